@@ -1,0 +1,10 @@
+namespace beldalio
+{
+    class Playlists
+    {
+
+        public Playlists()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace lanleLor.Base
+{
+    public enum ExtensionTabChangeEffect
+    {
+        ConnectionControllerSetPropertyOffsetEqualToTabIndex,
+        NoEffectOnConnectionController
+    }
+}

@@ -1,0 +1,7 @@
+namespace lanleLor.Base.Interfaces.Communication
+{
+	public interface ICommandsManager
+	{
+		void Execute(string property);
+	}
+}

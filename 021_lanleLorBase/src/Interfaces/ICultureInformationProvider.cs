@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace lanleLor.Base.Interfaces
+{
+	public interface ICultureInformationProvider
+	{
+		CultureInfo GetCurrentCultureInfo();
+	}
+}

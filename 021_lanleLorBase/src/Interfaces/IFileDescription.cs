@@ -1,0 +1,7 @@
+namespace lanleLor.Base.Interfaces
+{
+	public interface IFileDescription
+	{
+		string File { get; set; }
+	}
+}

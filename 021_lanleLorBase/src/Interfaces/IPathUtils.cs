@@ -1,0 +1,9 @@
+namespace lanleLor.Base.Interfaces
+{
+	public interface IPathUtils
+	{
+		string GetApplicationDirectory();
+		string GetLogsDirectory();
+		string GetFirmwaresDirectory();
+	}
+}

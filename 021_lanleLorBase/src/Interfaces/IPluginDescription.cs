@@ -1,0 +1,7 @@
+namespace lanleLor.Base.Interfaces
+{
+	public interface IPluginDescription
+	{
+		string GetPluginDescription(BrandingMode mode);
+	}
+}

@@ -1,0 +1,7 @@
+namespace lanleLor.Base.Interfaces
+{
+	public interface ISleepService
+	{
+		void Sleep(int miliseconds);
+	}
+}

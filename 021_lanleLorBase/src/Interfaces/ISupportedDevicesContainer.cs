@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace lanleLor.Base.Interfaces
+{
+	public interface ISupportedDevicesContainer
+	{
+		IEnumerable<SupportedDevices> GetSupportedDevices();
+	}
+}

@@ -1,0 +1,8 @@
+namespace lanleLor.Base.Interfaces
+{
+	public interface IUpdateButtonController
+	{
+		void EnableUpdateButton();
+		void DisableUpdateButton();
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace lanleLor.Base.Interfaces
+{
+	public interface IUpdateChecker
+	{
+		event EventHandler UpdatesAvailableChanged;
+
+		bool UpdatesAvailable { get; }
+	}
+}

@@ -1,0 +1,9 @@
+using lanleLor.Base.ViewModels;
+
+namespace lanleLor.Base.Interfaces
+{
+	public interface IUpdatesTab
+	{
+		IUpdateOverview Overview { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace lanleLor.Base.Interfaces
+{
+	public enum UpdateMode
+	{
+		Update,
+		CurrentVersion,
+		New
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace lanleLor.Base.Logger
+{
+	public interface IAppender : IDisposable
+	{
+		long Append(LogItem logItem);
+
+		string LogDirectoryPath { get; }
+	}
+}

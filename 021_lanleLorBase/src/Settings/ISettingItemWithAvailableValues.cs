@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace lanleLor.Base.Settings
+{
+	public interface ISettingItemWithAvailableValues
+	{
+		IEnumerable<string> AllowedValues { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace lanleLor.Base.ViewModels
+{
+	public enum TriStateStatus
+	{
+		Ok,
+		Warning,
+		Error
+	}
+}

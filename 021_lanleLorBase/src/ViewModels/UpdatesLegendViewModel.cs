@@ -1,0 +1,10 @@
+namespace lanleLor.Base.ViewModels
+{
+  public class UpdatesLegendViewModel : ViewModelBase
+  {
+    public UpdatesLegendViewModel()
+    {
+
+    }
+  }
+}

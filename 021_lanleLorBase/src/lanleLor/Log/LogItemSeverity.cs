@@ -1,0 +1,10 @@
+namespace lanleLor.Log
+{
+	public enum LogItemSeverity
+	{
+		Info,
+		Warning,
+		Error,
+		Debug
+	}
+}

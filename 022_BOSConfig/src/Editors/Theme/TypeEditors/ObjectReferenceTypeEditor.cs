@@ -1,0 +1,79 @@
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Common;
+using BOSConfig.Editors.Common.Config.SettingsAdapters;
+using BOSConfig.Editors.Theme.Config;
+using BOSCommon;
+using BOSTheme;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Windows.Forms.Design;
+using BOSCommon.Extensions;
+using BOSCommon.Interfaces;
+using BOSCommon.References;
+using BOSCommon.References.Common;
+using TelvaZo.References;
+using TelvaZo.Common;
+using BOSCommon.Helpers;
+
+namespace BOSConfig.Editors.Theme.TypeEditors
+{
+    public class ObjectReferenceTypeEditor : UITypeEditor
+    {
+        /// <summary>
+        /// The editor service in the ITypeDescriptorContext supports the ability
+        /// of a UITypeEditor to launch a modal dialog.
+        /// </summary>
+        private IWindowsFormsEditorService? wfes;
+
+        /// <summary>
+        /// Because this editor uses a modal dialog box, it is needed to return the Modal editor style
+        /// during the invocation of the EditValue method.
+        /// </summary>
+        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext? context)
+        {
+            return UITypeEditorEditStyle.Modal;
+        }
+
+        /// <summary>
+        /// This method is invoked by the associated TypeConverter only when the GetEditStyle method returns Modal.
+        /// This method launches a modal dialog to edit the value for the property.
+        /// </summary>
+        /// <param name="context">Can be used to retrieve additional information about the environment this editor  is being invoked from</param>
+        /// <param name="provider">Used to find additional services available during the invocation of the editor</param>
+        /// <param name="value">Currently assigned value of the property that will be passed to the editor</param>
+        /// <returns>If this method does not modify the value, or is unsupported, the value parameter is returned unchanged</returns>
+        public override object? EditValue(ITypeDescriptorContext? context, IServiceProvider? provider, object value)
+        {
+            var config = SettingsInfoGridAdapterHelpers.GetIConfigFromContext(context);
+            var host = SettingsInfoGridAdapterHelpers.GetHostFromContext(context);
+            var objects = SettingsInfoGridAdapterHelpers.GetObjectsFromContext(context);
+            wfes = provider?.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
+
+            if (wfes is not null)
+            {
+                var addfunction = new AddUI(config);
+                if (value is not null)
+                    addfunction.EditObject(host, (IThemeControl)objects[0], (ReferenceBase)value);
+
+                addfunction.ShowDialog();
+
+                if (addfunction.DialogResult == DialogResult.OK )
+                {
+                    if (objects[0] is IObjectControl)
+                    {
+                        var themeObject = new ThemeObjectReference() { ObjectName = addfunction.ObjectPath};
+                        context?.PropertyDescriptor?.SetValue(context.Instance, themeObject);
+                        value = themeObject;
+                    }
+                    if (objects[0] is ILinkControl)
+                    {
+                        var themeObject = new ThemePanelReference() { ObjectName = addfunction.ObjectPath };
+                        context?.PropertyDescriptor?.SetValue(context.Instance, themeObject);
+                        value = themeObject;
+                    }
+                }
+            }
+            return value;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using BOSConfig.Editors.Common.Config.Editors;
+using BOSConfig.Forms;
+
+namespace BOSConfig.Editors.TypeEditors {
+    public class UpdatesEditor : EditorBaseForm {
+        public override object LoadForm(object value) {
+            
+            var myForm = new UpdatesForm();
+            myForm.LoadPanel(Host!.Config);
+            myForm.ShowDialog();
+            return value;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.ComponentModel;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using JsonIgnore = System.Text.Json.Serialization.JsonIgnoreAttribute;
+using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
+using System.Runtime.Serialization;
+using NORSAVANCommon.Drawing;
+using NORSAVANCommon;
+using NORSAVANCommon.UI;
+using NORSAVANCommon.Object.Attributes;
+using TelvaZo.References;
+using NORSAVANCommon.Node.Object;
+using NORSAVANCommon.Node.Common;
+using NORSAVANCommon.Node.Attributes;
+using NORSAVANCommon.Interfaces;
+using NORSAVANCommon.Helpers.Namespace;
+
+namespace TelvaZo.Common
+{
+    public abstract class ButtonObject : ButtonWithStatusBase, IObjectControl
+    {
+        protected ButtonObject() : base()
+        {
+        }
+
+        protected ButtonObject(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt)
+        {
+        }
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+
+            this.CMObject = new ThemeObjectReference();
+        }
+
+        [SettingInfo(DisplayName = "Object", Description = "Object controlled by this user control.", TemplateIgnore = true, OldSerName = "CMObjectName")]
+        public ThemeObjectReference CMObject { get; set; }
+    }
+}

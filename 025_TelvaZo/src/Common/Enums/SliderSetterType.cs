@@ -1,0 +1,8 @@
+namespace TelvaZo.Common.Enums
+{
+    public enum SliderSetterType
+    {
+        Linear,
+        Round
+    }
+}

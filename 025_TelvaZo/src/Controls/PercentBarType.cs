@@ -1,0 +1,7 @@
+namespace TelvaZo.Controls;
+
+public enum PercentBarType
+{
+    Falling,
+    Rising
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace TelvaZo.Nodes
+{
+    public class ActionAndTime
+    {
+        public object Action;
+        public DateTime Time;
+
+        public ActionAndTime(object action, DateTime now)
+        {
+            Action = action;
+            Time = now;
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using NORSAVANCommon.Client.Actions;
+using NORSAVANCommon.Json;
+using NORSAVANCommon.Node.Attributes;
+using NORSAVANCommon.Node.Common;
+using NORSAVANCommon.Node.Object;
+using NORSAVANCommon.References.Common;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+namespace TelvaZo.Nodes
+{
+    [Serializable()]
+    [NodeInfo(DisplayName = "Menu", Icon = "MenuNode.svg", Info = "Visualization category.",
+    Parents="TelvaZo.Nodes.MainNode, TelvaZo;TelvaZo.Nodes.MenuNode, TelvaZo", Catergory = "Themes",
+    Movable =true,UnsortedNode = true, NodeIcon = true)]
+    public class MenuNode : NodeBase, NORSAVANCommon.Obsolete.IConvertSettings
+    {
+        #region Standard Code
+        public MenuNode() : base()
+        {
+
+        }
+
+        public MenuNode(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt)
+        {
+
+        }
+        #endregion
+
+        #region Node Overrides
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            Image = new NORSAVANCommon.References.ImageReference(@"Common\" + "Floor.svg");
+            Users = new DorroFen.Helpers.Addresses();
+        }
+        #endregion
+        #region Settings
+
+        [NodeSetting(DisplayName = "Image", Category = "Visual Appearance", Description = "Image that represents the panel. Image will be displayed on navigation menus.")]
+        [Browsable(true), DefaultValue(null)]
+        public NORSAVANCommon.References.ImageReference Image
+        {
+            get;
+            set;
+        }
+
+        [NodeSetting(DisplayName = "Admin", Category ="\tSecurity", Description = "Admin panel in not shown in menus for User and Guest profiles.")]
+        public bool Admin
+        {
+            get;
+            set;
+        }
+
+        [NodeSetting(DisplayName = "Users", Category = "\tSecurity", Description = "Allowed users.", Editor = "General.Config.Messages.RecipientsTypeEditor",
+             FilterPropertyName = "Admin", FilterPropertyValue = false)]
+        public DorroFen.Helpers.Addresses Users
+        {
+            get;
+            set;
+        }
+        #endregion
+
+        [Browsable(false)]
+        public string Text
+        {
+            get;
+            private set;
+        }
+        #region Node Overrides
+        protected override void OnInit()
+        {
+            base.OnInit();
+            Text = Host.Name;
+        }
+
+        public override void RegisterTranslations()
+        {
+            base.RegisterTranslations();
+
+            //register the member name (Host.Name)  as a translatable string also
+            Host.RegisterTranslationString(Host.Name);
+        }
+        #endregion
+        public List<NodeSettingData> ConvertSettings(List<NodeSettingData> input)
+        {
+            foreach (var item in input)
+            {
+                if (item.Name == "Image" && item.Value is string)
+                {
+                    item.Value = new NORSAVANCommon.References.ImageReference(item.Value as string);
+                }
+            }
+
+            return input;
+        }
+
+        public bool HasUser(string userPath, NORSAVANCommon.Data.UserType userType)
+        {
+            if (Admin)
+                return userType == NORSAVANCommon.Data.UserType.Admin || userType == NORSAVANCommon.Data.UserType.System;
+            else
+                return Users.HasUser(userPath);
+        }
+    }
+}

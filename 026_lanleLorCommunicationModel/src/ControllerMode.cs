@@ -1,0 +1,8 @@
+namespace lanleLor.CommunicationModel
+{
+    public enum ControllerMode
+    {
+        Manual = 0,
+        Automatic = 1
+    }
+}

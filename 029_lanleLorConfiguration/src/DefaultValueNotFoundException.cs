@@ -1,0 +1,11 @@
+namespace lanleLor.Configuration
+{
+    using System;
+
+    public class DefaultValueNotFoundException : Exception
+    {
+        public DefaultValueNotFoundException()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DRAVEVIO.DALI.Interfaces
+{
+    public interface ILocalizedStringProvider
+    {
+        string Localize(string input);
+    }
+}

@@ -1,0 +1,9 @@
+namespace DRAVEVIO.DALI.Model
+{
+    public enum EmergencyConverters
+    {
+        ByIdentification,
+
+        ByFunctionTest
+    }
+}

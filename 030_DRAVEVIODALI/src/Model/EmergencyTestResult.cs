@@ -1,0 +1,12 @@
+namespace DRAVEVIO.DALI.Model
+{
+    public enum EmergencyTestResult
+    {
+        Ended,
+        Error,
+        Timeout,
+        NotPassed,
+        BatteryOperatingLifeTooShort,
+        NoResult = 0xFF
+    }
+}

@@ -1,0 +1,13 @@
+namespace DRAVEVIO.DALI.Model
+{
+    public enum EmergencyTestStatus
+    {
+        IdleEnded,
+
+        Pending,
+
+        Running,
+
+        Interrupted
+    }
+}

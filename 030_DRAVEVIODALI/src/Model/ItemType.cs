@@ -1,0 +1,11 @@
+namespace DRAVEVIO.DALI.Model
+{
+    public enum ItemType
+    {
+        Group,
+
+        DaliDevice,
+
+        EmergencyDevice
+    }
+}

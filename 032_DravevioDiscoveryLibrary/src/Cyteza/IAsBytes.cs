@@ -1,0 +1,7 @@
+namespace Dravevio.DiscoveryLibrary.Cyteza
+{
+    public interface IAsBytes
+    {
+        byte[] AsBytes { get; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dravevio.DiscoveryLibrary.Cyteza.Srps
+{
+    public class SelectByProgrammingModeSrp : SrpBlock
+    {
+        public SelectByProgrammingModeSrp(byte[] frame, int offset) : base(frame, offset)
+        {
+        }
+
+        public SelectByProgrammingModeSrp() : base(8, TypeCode.SelectByProgrammingMode, true)
+        {
+        }
+    }
+}

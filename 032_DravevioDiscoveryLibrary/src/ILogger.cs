@@ -1,0 +1,7 @@
+namespace Dravevio.DiscoveryLibrary
+{
+    public interface ILogger
+    {
+        void Log(string msg);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dravevio.DiscoveryLibrary
+{
+    internal class NullLogger : ILogger
+    {
+        public void Log(string msg)
+        {
+        }
+    }
+}

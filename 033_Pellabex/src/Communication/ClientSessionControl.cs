@@ -1,0 +1,9 @@
+namespace Pellabex.Communication
+{
+    public enum ClientSessionControl
+    {
+        StopClientSession = 0,
+        StartClientSession = 1,
+        RevokeClientAdjustments = 2,
+    }
+}

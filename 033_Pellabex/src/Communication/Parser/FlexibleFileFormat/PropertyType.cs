@@ -1,0 +1,41 @@
+namespace Pellabex.Communication.Parser.FlexibleFileFormat
+{
+	public enum PropertyType
+	{
+		PayloadOrImage = 0x00,
+		CRC16 = 0x01,
+		FirmwareVersion = 0x02,
+		ManufacturerAndDeviceId = 0x03,
+		ManufacturerString = 0x04,
+		DescriptionString = 0x05,
+		TargetId = 0x06,
+		FileType = 0x07,
+		UniqueFirmwareId = 0x08,
+		BinaryBlockId = 0x09,
+		GenericDeviceDescriptionVersion = 0x0a,
+		GenericDeviceDescriptionLayout = 0x0b,
+		GenericDeviceDescriptionValues = 0x0c,
+		MemoryControlBlockDescription = 0x0d,
+		MemoryControlBlockPayload = 0x0e,
+		Encryption = 0x10,
+		Compression = 0x11,
+		ApplicationEntry = 0x12,
+		Nonce = 0x13,
+		MessageSize = 0x14,
+		AdditionalAuthenticatedDataSize = 0x15,
+		AuthenticationValue = 0x16,
+		LZMAHeader = 0x17,
+		RequiredMinFirmwareVersion = 0x18,
+		RequiredMaxFirmwareVersion = 0x19,
+		BuildNumber = 0x1a,
+		DescryptionValidator = 0x1b,
+		RequiredMinActorVersion = 0x1c,
+		RequiredMaxActorVersion = 0x1d,
+		ResourceFamily = 0x1e,
+		ResourceVariant = 0x1f,
+		ResourceDevice = 0x20,
+		AuthenticatedData = 0x3d,
+		Header = 0x3e,
+		Payload = 0x3f
+	}
+}

@@ -1,0 +1,7 @@
+namespace Pellabex.Communication.Parser.Strategies
+{
+	public interface IParsingStrategyFactory
+	{
+		IParsingFlexibleFileStrategy Create(BinaryBlockId binaryBlockId);
+	}
+}

@@ -1,0 +1,9 @@
+namespace Pellabex.Communication.Services.Interfaces
+{
+	public interface IService
+	{
+		void Clear();
+
+		bool IsSimulatedDevice();
+	}
+}

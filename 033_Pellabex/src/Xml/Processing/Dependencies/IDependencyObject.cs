@@ -1,0 +1,7 @@
+namespace Pellabex.Xml.Processing.Dependencies
+{
+    public interface IDependencyObject
+    {
+        string NodeName { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Xml;
+
+namespace Pellabex.Xml.Processing.Dependencies
+{
+    public interface IOperatorFactory
+    {
+        IOperator Create(XmlReader xmlReader);
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using Pellabex.Xml.Processing.Dependencies.Operands;
+using Pellabex.Xml.Processing.Dependencies.Utils;
+
+namespace Pellabex.Xml.Processing.Dependencies.Operators
+{
+    public class OperatorXOr : IOperator
+    {
+        public OperatorType Type => OperatorType.OperatorXOr;
+        
+        public string NodeName => "operatorXOr";
+
+        public int OperandsCount => 2;
+
+        public IOperand Evaluate(params IOperand[] operands)
+        {
+            OperandsUtil.CheckOperands(operands, OperandsCount, typeof(OperatorXOr));
+
+            return new Operand(OperandType.Boolean, Convert.ToBoolean(operands[0].Value) ^ Convert.ToBoolean(operands[1].Value));
+        }
+    }
+}

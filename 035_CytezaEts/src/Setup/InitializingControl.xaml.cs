@@ -1,0 +1,16 @@
+using Cyteza.Ets.Setup.Extensions;
+using System.Windows.Controls;
+
+namespace Cyteza.Ets.Setup
+{
+    /// <summary>
+    /// Interaction logic for InitializingControl.xaml
+    /// </summary>
+    public partial class InitializingControl : UserControl
+    {
+        public InitializingControl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Pellabex.Communication.Model.Parameters;
+using Extension.NGFC.Communication.Model.Handle;
+
+namespace Extension.NGFC.Communication.Model.Parameters
+{
+    public class NgfcDeviceParameter : IParameter
+    {
+        #region Properties
+
+        public NgfcDeviceParameterHandle Handle { get; }
+        public object Value { get; }
+        public ushort Index { get; }
+
+        #endregion
+
+        public NgfcDeviceParameter(NgfcDeviceParameterHandle handle, object value, string index)
+        {
+            Handle = handle;
+            Value = value;
+            Index = Convert.ToUInt16(index, 16);
+        }
+    }
+}

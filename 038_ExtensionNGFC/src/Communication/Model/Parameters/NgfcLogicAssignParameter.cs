@@ -1,0 +1,26 @@
+using System;
+using Pellabex.Communication.Model.Parameters;
+using Extension.NGFC.Communication.Model.Handle;
+
+namespace Extension.NGFC.Communication.Model.Parameters
+{
+    public class NgfcLogicAssignParameter : IParameter
+    {
+        #region Properties
+
+        public NgfcLogicAssignParameterHandle Handle { get; }
+
+        public object Value { get; }
+
+        public ushort Index { get; }
+
+        #endregion
+
+        public NgfcLogicAssignParameter(NgfcLogicAssignParameterHandle handle, object value, string index)
+        {
+            Handle = handle;
+            Value = value;
+            Index = Convert.ToUInt16(index, 16);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Pellabex.Communication.Model.Parameters;
+using Extension.NGFC.Communication.Model.Handle;
+
+namespace Extension.NGFC.Communication.Model.Parameters
+{
+    public class NgfcManualParameter : IParameter
+    {
+        #region Properties
+
+        public NgfcManualParameterHandle Handle { get; }
+        public object Value { get; }
+        public ushort Index { get; }
+
+        #endregion
+
+        public NgfcManualParameter(NgfcManualParameterHandle handle, object value, string index)
+        {
+            Handle = handle;
+            Value = value;
+            Index = Convert.ToUInt16(index, 16);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Pellabex.Communication.Services.Interfaces;
+using Extension.NGFC.Communication.Model;
+using lanleLor.Base.Interfaces.Communication;
+
+namespace Extension.NGFC.Communication.Services.Interfaces
+{
+    public interface INgfcManualService : IService
+    {
+        bool IsShortFrames();
+
+        NgfcManual GetNgfcManualParameters();
+
+        IEnumerable<IOperationRequest> GetAllNgfcManualParametersOperation();
+    }
+}

@@ -1,0 +1,33 @@
+using Extension.NGFC.Devices;
+using Extension.NGFC.Simulation;
+using lanleLor.Base;
+using lanleLor.Base.Interfaces;
+
+namespace Extension.NGFC.Extensions
+{
+    public class Ngfc2307ExtensionBase<T> : NgfcExtensionBase<T> where T : Ngfc2307Device
+    {
+        public Ngfc2307ExtensionBase(
+          IBranding branding,
+          ushort deviceType,
+          byte numberOfOutputs,
+          ICommunicationController communicationController,
+          IConnectionController connectionController,
+          IMessageBoxService messageBoxService)
+          : base(branding, deviceType, numberOfOutputs, communicationController, connectionController, messageBoxService)
+        {
+        }
+
+        protected override string GetBaseProductLine()
+        {
+            return "JRA/S";
+        }
+
+        public override void InitializeSimulationMode()
+        {
+            this.SimulatedDevice = new SimulatedDevice(this.Branding, (byte)0, this.DeviceInfo.DeviceType, (IExtension)this);
+            SimulatedDeviceGenerator.GenerateSimulatedPropertiesForNgfc2307((int)this.DeviceInfo.NumberOfOutputChannels, this.SimulatedDevice);
+            this.RegisterSimulatedApplicationProperty(this.DeviceInfo.DeviceType, (byte)16);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Extension.NGFC.Model
+{
+    public enum OutputConfiguration
+    {
+        Switch = 0x00,
+        Blind = 0x01,
+        Shutter = 0x02,
+        Deactivated = 0x03
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Turns the UI's channel list on or off.
+ */
+namespace lanleLor.Calbevio.Model
+{
+    public interface IChannelsListController
+    {
+        void EnableChannelsList();
+
+        void DisableChannelsList();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObdaLio.Common.Constants
+{
+    public class AlexaTemperatureSensorConstats
+    {
+        public const string Temperature = "temperature";
+    }
+}

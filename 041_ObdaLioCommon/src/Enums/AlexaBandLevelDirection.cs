@@ -1,0 +1,10 @@
+namespace ObdaLio.Common.Enums
+{
+    [System.Serializable]
+    public enum AlexaBandLevelDirection
+    {
+        UP,
+
+        DOWN
+    }
+}

@@ -1,0 +1,9 @@
+namespace ObdaLio.Common.Enums
+{
+    [System.Serializable]
+    public enum AlexaDetectionStateEnum
+    {
+        DETECTED,
+        NOT_DETECTED
+    }
+}

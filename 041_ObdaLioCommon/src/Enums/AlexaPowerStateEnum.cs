@@ -1,0 +1,9 @@
+namespace ObdaLio.Common.Enums
+{
+    [System.Serializable]
+    public enum AlexaPowerStateEnum
+    {
+        ON,
+        OFF
+    }
+}

@@ -1,0 +1,11 @@
+namespace ObdaLio.Common.Enums
+{
+    public enum AlexaSupportedEqualizerBands 
+    {
+        BASS,
+
+        MIDRANGE,
+
+        TREBLE,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ObdaLio.Common.Enums
+{
+    public enum AlexaSupportedEqualizerModes
+    {
+        MOVIE,
+        MUSIC,
+        NIGHT,
+        SPORT,
+        TV
+    }
+}

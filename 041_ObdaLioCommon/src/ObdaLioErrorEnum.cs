@@ -1,0 +1,9 @@
+namespace ObdaLio.Common
+{
+    public enum ObdaLioErrorEnum
+    {
+        None,
+        NoSuchEndpoint,
+        InvalidDirective
+    }
+}

@@ -1,0 +1,8 @@
+namespace Cyteza.Ets.Sdk.AddIns.AddInViews
+{
+    [Properties.PublicAPI]
+    public interface IAddInToolbarMenuItem : IAddInToolbarItem
+    {
+        bool IsChecked { get; set; }
+    }
+}

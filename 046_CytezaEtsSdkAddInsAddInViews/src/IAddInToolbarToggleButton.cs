@@ -1,0 +1,8 @@
+namespace Cyteza.Ets.Sdk.AddIns.AddInViews
+{
+    [Properties.PublicAPI]
+    public interface IAddInToolbarToggleButton : IAddInToolbarItem
+    {
+        bool IsChecked { get; set; }
+    }
+}

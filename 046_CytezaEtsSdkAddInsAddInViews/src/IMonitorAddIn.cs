@@ -1,0 +1,9 @@
+namespace Cyteza.Ets.Sdk.AddIns.AddInViews
+{
+    [Properties.PublicAPI]
+    public interface IMonitorAddIn
+    {
+        void InspectTelegram(ITelegram telegram);
+        void ProjectSelectionChanged(Project.Project project);
+    }
+}

@@ -1,0 +1,38 @@
+using Autofac;
+using lanleLor.Base;
+using lanleLor.Base.Exceptions;
+using lanleLor.Base.Interfaces.Communication;
+using Cyteza.Falcon;
+
+namespace lanleLor.Communication.Commands
+{
+    public class ReadPropertyCommand : CommunicationCommandBase
+    {
+        private readonly DeviceInfoProperty _deviceInfoProperty;
+        private readonly byte _input;
+
+        public ReadPropertyCommand(IDeviceAccess deviceAccess, DeviceInfoProperty deviceInfoProperty, byte input) : base(deviceAccess)
+        {
+            _deviceInfoProperty = deviceInfoProperty;
+            _input = input;
+
+            Result = ExecutionResult.NotStarted;
+            IgnoreFailure = false;
+        }
+
+        public override bool Execute()
+        {
+            Value = DeviceAccess.ReadProperty(_deviceInfoProperty, _input);
+            Result = ExecutionResult.Valid;
+
+            AutoResetEvent.Set();
+
+            return true;
+        }
+
+        public override string ToString()
+        {
+            return "READ " + _deviceInfoProperty.Name;
+        }
+    }
+}

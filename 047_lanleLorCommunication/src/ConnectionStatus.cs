@@ -1,0 +1,9 @@
+namespace lanleLor.Communication
+{
+    public enum ConnectionStatus
+    {
+        NotConnected,
+        Connected,
+        Connecting
+    }
+}

@@ -1,0 +1,13 @@
+using System.IO;
+
+namespace lanleLor.Communication.Interfaces
+{
+    public interface IConfiguredConnectionsStorage
+    {
+        bool CheckIfStorageExists();
+
+        Stream GetInputStream();
+
+        Stream GetOutputStream();
+    }
+}

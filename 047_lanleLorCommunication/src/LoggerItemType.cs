@@ -1,0 +1,8 @@
+namespace lanleLor.Communication
+{
+    internal enum LoggerItemType
+    {
+        Info,
+        Error
+    }
+}

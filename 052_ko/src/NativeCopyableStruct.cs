@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+using Microsoft.VisualC;
+
+[MiscellaneousBits(64)]
+[NativeCppClass]
+[DebugInfoInPDB]
+internal struct NativeCopyableStruct
+{
+	public unsafe static void CopyFrom(NativeCopyableStruct* c, NativeCopyableStruct* d)
+	{
+	}
+}

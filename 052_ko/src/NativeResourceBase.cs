@@ -1,0 +1,8 @@
+internal class NativeResourceBase
+{
+	public NativeResourceBase()
+	{
+	}
+
+	public static bool Enabled = true;
+}

@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+using Microsoft.VisualC;
+
+[NativeCppClass]
+[MiscellaneousBits(64)]
+[DebugInfoInPDB]
+internal struct NativeTrivialStruct
+{
+	public unsafe static void CopyFrom(NativeTrivialStruct* c, NativeTrivialStruct* d)
+	{
+	}
+}

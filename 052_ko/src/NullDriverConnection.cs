@@ -1,0 +1,8 @@
+using Cyteza.Ets.BusConnection;
+
+internal class NullDriverConnection : DriverConnection
+{
+	public NullDriverConnection()
+	{
+	}
+}

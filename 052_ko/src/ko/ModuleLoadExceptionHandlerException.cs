@@ -1,0 +1,57 @@
+using System;
+using System.Runtime.Serialization;
+using System.Security;
+using ko;
+
+namespace ko
+{
+	[Serializable]
+	internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+	{
+		private const string formatString = "\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n";
+
+		protected ModuleLoadExceptionHandlerException(SerializationInfo a, StreamingContext c) : base(a, c)
+		{
+			this.NestedException = (System.Exception)a.GetValue("NestedException", typeof(System.Exception));
+		}
+
+		public ModuleLoadExceptionHandlerException(string a, System.Exception c, System.Exception d) : base(a, c)
+		{
+			this.NestedException = d;
+		}
+
+		public System.Exception NestedException
+		{
+			get
+			{
+				return this.nestedException;
+			}
+			set
+			{
+				this.nestedException = value;
+			}
+		}
+
+		public override string ToString()
+		{
+			string text = (this.InnerException != null) ? this.InnerException.ToString() : string.Empty;
+			string text2 = (this.NestedException != null) ? this.NestedException.ToString() : string.Empty;
+			return string.Format(formatString, new object[]
+			{
+				base.GetType(),
+				(this.Message != null) ? this.Message : string.Empty,
+				(text != null) ? text : string.Empty,
+				(text2 != null) ? text2 : string.Empty
+			});
+		}
+
+		[SecurityCritical]
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue("NestedException", this.NestedException, typeof(System.Exception));
+		}
+
+		private System.Exception nestedException;
+	}
+}

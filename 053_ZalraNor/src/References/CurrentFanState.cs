@@ -1,0 +1,82 @@
+using System.Runtime.Serialization;
+using NORSAVANCommon.Object.Attributes;
+using ZalraNor.References.Base;
+
+namespace ZalraNor.References;
+
+/// <summary>
+/// Read-only, notifying uint8 under type code AF, fed from an int source.
+/// </summary>
+[Serializable]
+public class CurrentFanState : IntReference
+{
+    #region Constructors
+
+    /// <instdoc/>
+    public CurrentFanState()
+    {
+    }
+
+    /// <instdoc/>
+    public CurrentFanState(SerializationInfo info, StreamingContext contex) : base(info, contex)
+    {
+    }
+
+    #endregion
+
+    #region Protected Properties
+
+    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Format" />
+    public override string Format => "uint8";
+
+    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Type" />
+    public override string Type => "AF";
+
+    /// <inheritdoc />
+    protected override bool IsDouble => false;
+
+    /// <inheritdoc />
+    protected override bool SupportsRead => true;
+
+    /// <inheritdoc />
+    public override bool SupportsWrite => false;
+
+    /// <inheritdoc />
+    protected override bool SupportsNotify => true;
+
+    /// <inheritdoc />
+    protected override bool SupportsMinValue => true;
+
+    /// <inheritdoc />
+    protected override bool SupportsMaxValue => true;
+
+    /// <inheritdoc />
+    protected override bool SupportsStepValue => true;
+
+    #endregion
+
+    #region Public Properties
+
+    /// <inheritdoc />
+    [SettingInfo(DisplayName = "Charging State",
+        ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
+    public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+
+    #endregion
+
+    #region Methods
+
+    /// <inheritdoc />
+    protected override void OnCreate()
+    {
+        // The base runs first so the limits below replace its defaults.
+        base.OnCreate();
+        // The range 0 to 2 in whole steps gives three states. Values outside it fall beyond the
+        // advertised limits.
+        MinValue = 0;
+        MaxValue = 2;
+        StepValue = 1;
+    }
+
+    #endregion
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Runtime.Serialization;
+using NORSAVANCommon.Object.Attributes;
+using NORSAVANCommon.References;
+using ZalraNor.References.Base;
+
+namespace ZalraNor.References
+{
+    /// <summary>
+    /// Characteristic with type code 1E, sent as uint8, that can be read, written and notified. Its
+    /// target range is narrower than the current-state range of 0 to 3.
+    /// </summary>
+    [Serializable]
+    public class LockTargetState : IntReference
+    {
+        #region Constructor(s)
+
+        public LockTargetState()
+        {
+        }
+
+        public LockTargetState(SerializationInfo info, StreamingContext contex) : base(info, contex)
+        {
+        }
+
+        #endregion
+
+        #region Variable(s)
+
+        #endregion
+
+        #region Propert(y/ies)
+
+        public override string Format => "uint8";
+        public override string Type => "1E";
+
+        protected override bool IsDouble => false;
+        protected override bool SupportsRead => true;
+        /// <summary>
+        /// Because this is writable, controllers can set the target state.
+        /// </summary>
+        public override bool SupportsWrite => true;
+        protected override bool SupportsNotify => true;
+        protected override bool SupportsMinValue => true;
+        protected override bool SupportsMaxValue => true;
+        protected override bool SupportsStepValue => true;
+
+        [SettingInfo(DisplayName = "Lock Target State", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
+        public override ValueReference ValueReference { get; set; }
+
+        #endregion
+
+        #region Method(s)
+
+        /// <summary>
+        /// The base setup runs first, so the range assigned below is the one left in place.
+        /// </summary>
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+
+            // A range of 0 to 1 in steps of 1 allows only two target states.
+            MinValue = 0d;
+            MaxValue = 1d;
+            StepValue = 1d;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using ZalraNor.References.Base;
+using NORSAVANCommon.Object.Attributes;
+using NORSAVANCommon.References;
+using System.Runtime.Serialization;
+
+namespace ZalraNor.References
+{
+    /// <summary>
+    /// Writable fan target restricted to 0..1, readable and notifying.
+    /// </summary>
+    [Serializable()]
+    public class TargetFanState : IntReference
+    {
+        public TargetFanState() : base()
+        {
+        }
+
+        public TargetFanState(SerializationInfo info, StreamingContext contex) : base(info, contex)
+        {
+        }
+
+        public override string Format => "uint8";
+
+        public override string Type => "BF";
+
+        protected override bool IsDouble => false;
+
+        protected override bool SupportsRead => true;
+
+        public override bool SupportsWrite => true;
+
+        protected override bool SupportsNotify => true;
+
+        protected override bool SupportsMinValue => true;
+
+        protected override bool SupportsMaxValue => true;
+
+        protected override bool SupportsStepValue => true;
+
+        [SettingInfo(DisplayName = "Target Fan State",
+           ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
+        public override ValueReference ValueReference { get; set; }
+
+        /// <summary>
+        /// Limits are set after base.OnCreate so base defaults do not override them.
+        /// </summary>
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            MinValue = 0;
+            // With step 1, only 0 and 1 lie within the range.
+            MaxValue = 1;
+            StepValue = 1;
+        }
+    }
+}

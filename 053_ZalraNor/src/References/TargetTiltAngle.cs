@@ -1,0 +1,39 @@
+using NORSAVANCommon.Object.Attributes;
+using NORSAVANCommon.References;
+using NORSAVANCommon.References.Common;
+using ZalraNor.References.Base;
+using System;
+using System.Runtime.Serialization;
+
+namespace ZalraNor.References
+{
+    [Serializable]
+    public class TargetTiltAngle : IntReference
+    {
+        public TargetTiltAngle() { }
+        public TargetTiltAngle(SerializationInfo info, StreamingContext contex) : base(info, contex) { }
+
+        public override string Format => "int";
+        public override string Type => "C2";
+
+        protected override bool IsDouble => false;
+        protected override bool SupportsRead => true;
+        public override bool SupportsWrite => true;
+        protected override bool SupportsNotify => true;
+        protected override bool SupportsMinValue => true;
+        protected override bool SupportsMaxValue => true;
+        protected override bool SupportsStepValue => true;
+
+        [SettingInfo(DisplayName = "Target Tilt Angle",
+           ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
+        public override ValueReference ValueReference { get; set; }
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            MinValue = -90;
+            MaxValue = 90;
+            StepValue = 1;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using NORSAVANCommon.Object.Attributes;
+using NORSAVANCommon.References;
+using NORSAVANCommon.References.Common;
+using ZalraNor.References.Base;
+using System;
+using System.Runtime.Serialization;
+
+namespace ZalraNor.References
+{
+    [Serializable]
+    public class VOCDensity : IntReference
+    {
+        public VOCDensity() { }
+        public VOCDensity(SerializationInfo info, StreamingContext contex) : base(info, contex) { }
+
+        public override string Format => "float";
+        public override string Type => "C8";
+
+        protected override bool IsDouble => false;
+        protected override bool SupportsRead => true;
+        public override bool SupportsWrite => false;
+        protected override bool SupportsNotify => true;
+        protected override bool SupportsMinValue => true;
+        protected override bool SupportsMaxValue => true;
+        protected override bool SupportsStepValue => false;
+
+        [SettingInfo(DisplayName = "VOC Density",
+           ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
+        public override ValueReference ValueReference { get; set; }
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            MinValue = 0;
+            MaxValue = 1000;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Cyteza.Ets.Sdk.AddIns.Contracts;
+
+namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
+{
+    public class AddInActivationAdapter : IAddInActivation
+    {
+        HostViews.IAddInActivation _view;
+
+        public AddInActivationAdapter(HostViews.IAddInActivation view) => _view = view;
+
+        public void AddInActivated() => _view.AddInActivated();
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+public class LicenseException : Exception
+{
+	internal LicenseException(string message) : base(message)
+	{
+	}
+}

@@ -1,0 +1,11 @@
+/*
+ * Two product kinds: Bus is 0 and Power is 1.
+ */
+namespace JaldeMex.Omega.Common.Controls.OmegaProduct
+{
+    public enum ProductType
+    {
+        Bus = 0,
+        Power
+    }
+}

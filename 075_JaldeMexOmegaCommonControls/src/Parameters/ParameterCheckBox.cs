@@ -1,0 +1,31 @@
+/*
+ * A check box that registers with ParametersFocusHelper when loaded and unregisters when unloaded;
+ * because both handlers are detached on unload, a reloaded instance is not registered again.
+ */
+using System.Windows;
+using System.Windows.Controls;
+
+namespace JaldeMex.Omega.Common.Controls.Parameters
+{
+	public class ParameterCheckBox : CheckBox
+	{
+		public ParameterCheckBox()
+			: base()
+		{
+			Loaded += ParameterCheckBox_Loaded;
+			Unloaded += ParameterCheckBox_Unloaded;
+		}
+
+		private void ParameterCheckBox_Loaded(object sender, RoutedEventArgs e)
+		{
+			ParametersFocusHelper.AddControl(this);
+		}
+
+		private void ParameterCheckBox_Unloaded(object sender, RoutedEventArgs e)
+		{
+			Loaded -= ParameterCheckBox_Loaded;
+			Unloaded -= ParameterCheckBox_Unloaded;
+			ParametersFocusHelper.RemoveControl(this);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using log4net;
+
+public class LoggingSupport
+{
+    private static readonly ILog Log = LogManager.GetLogger("ReconstructionSupport");
+
+    public LoggingSupport()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * IP configuration mode; StaticIP = 0 is the default value.
+ */
+namespace JaldeMex.Omega.Services.Controllers
+{
+    public enum  EthernetProtocol
+    {
+        StaticIP = 0,
+        Dhcp = 1
+    }
+
+}

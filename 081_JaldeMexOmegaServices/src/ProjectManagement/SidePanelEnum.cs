@@ -1,0 +1,15 @@
+/*
+ * Side panel content, none, catalog or scene; None is the default value.
+ */
+namespace JaldeMex.Omega.Services.ProjectManagement
+{
+    /// <summary>
+    /// Detail enum Enum.
+    /// </summary>
+    public enum SidePanelEnum
+    {
+        None,
+        Catalog,
+        Scene
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Whether an address is present or not present.
+ */
+namespace lanleLor.Ip
+{
+    public enum AddressState
+    {
+        Present,
+        NotPresent
+    }
+}

@@ -1,0 +1,17 @@
+/*
+ * Bus state with display text from Description; Na, shown as "-", is the default.
+ */
+using System.ComponentModel;
+
+namespace lanleLor.Ip.Devices
+{
+    public enum BusState
+    {
+        [Description("-")]
+        Na,
+        [Description("OK")]
+        Ok, 
+        [Description("Not OK")]
+        Nok
+    }
+}

@@ -1,0 +1,33 @@
+using System.Security.Cryptography;
+using System.IO.Compression;
+using lanleLor.Base.Admin;
+using lanleLor.Base.Extensions;
+using lanleLor.Base.Interfaces;
+using lanleLor.Base.Interfaces.Communication;
+using lanleLor.Base.Logger;
+using lanleLor.Base.Newtonsoft.Ext;
+using lanleLor.Ip.Communication;
+using lanleLor.Ip.Database;
+using lanleLor.Ip.Exceptions;
+using lanleLor.Ip.Firmware;
+using lanleLor.Ip.IPRS30;
+using lanleLor.Ip.IPRS30.Interfaces;
+using lanleLor.Ip.IPRS30.Operations;
+using lanleLor.Utils;
+using lanleLor.Base.Options;
+using System.Net.NetworkInformation;
+using Newtonsoft.Json.Linq;
+using lanleLor.Ip.Devices.FirmwareUpdaters;
+using lanleLor.Ip.Firmware.Firmwares;
+using Newtonsoft.Json;
+using lanleLor.Base;
+
+namespace lanleLor.Ip.Devices
+{
+    public class IpDeviceCommunicationDescriptor
+    {
+        public int ServiceEndPort { get; internal set; }
+        public int CommandEndPort { get; internal set; }
+        public int FirmwareUpdatePort { get; internal set; }
+    }
+}

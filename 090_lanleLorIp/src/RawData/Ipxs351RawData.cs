@@ -1,0 +1,14 @@
+using System;
+
+using Utils;
+
+namespace lanleLor.Ip.RawData
+{
+    public class Ipxs351RawData : RawDataBase
+    {
+        public Ipxs351RawData(string rawData, IIPDevice device) : base(rawData)
+        {
+            Console.WriteLine(rawData.Split(new[] { Environment.NewLine, "\n" }, StringSplitOptions.None));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace lanleLor.Ip.ViewModels.FirmwareUpdate
+{
+	using Base.ViewModels;
+
+	public class IpFirmwareUpdatesHeaderViewModel : TabHeaderViewModelBase
+	{
+	}
+}

@@ -1,0 +1,85 @@
+using Cyteza.Ets.Sdk.ObjectModel;
+using Kna = Cyteza.Ets.ObjectModel.Annotations;
+using Knd = Cyteza.Ets.ObjectModel.DomObject;
+using Knpk = Cyteza.Ets.ObjectModel.Project;
+using Knpa = Cyteza.Ets.ObjectModel.Project.Annotations;
+namespace Cyteza.Ets.Sdk.Project
+{
+    public sealed class Connector : ProjectRelatedObject
+    {
+        private Cyteza.Ets.Sdk.Project.GroupAddress _groupAddress;
+
+		internal Connector(Knpk.Connector deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
+
+		public bool Acknowledge
+		{
+			get { return TypedDeagleObject.Acknowledge; }
+			set
+			{
+                this.Root.ValidateWriteAccess(this);
+				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Acknowledge", this, this.Acknowledge, value))
+				{
+					TypedDeagleObject.Acknowledge = value;
+					undo.Commit();
+				}
+			}
+		}
+
+		public Cyteza.Ets.Sdk.Project.GroupAddress GroupAddress
+		{
+			get
+			{
+                if (_groupAddress == null)
+                {
+                    Cyteza.Ets.ObjectModel.Project.GroupAddress deagleGroupAddress = this.TypedDeagleObject.GroupAddress;
+                    Cyteza.Ets.ObjectModel.Project.GroupRange deagleGroupRange = deagleGroupAddress.GroupRange;
+                    Cyteza.Ets.Sdk.Project.GroupRange groupRange = this.GetGroupRange(deagleGroupRange);
+                    _groupAddress = (Cyteza.Ets.Sdk.Project.GroupAddress)groupRange.GroupAddresses[deagleGroupAddress];
+                }
+                return _groupAddress;
+			}
+		}
+
+        private Cyteza.Ets.Sdk.Project.GroupRange GetGroupRange(Knpk.GroupRange deagleRange)
+        {
+            if (deagleRange.ParentGroupRange != null)
+            {
+                Cyteza.Ets.Sdk.Project.GroupRange parentGroupRange = this.GetGroupRange(deagleRange.ParentGroupRange);
+                return (Cyteza.Ets.Sdk.Project.GroupRange)parentGroupRange.GroupRanges[deagleRange];
+            }
+            else
+            {
+                return (Cyteza.Ets.Sdk.Project.GroupRange)this.ParentInstallation.GroupRanges[deagleRange];
+            }
+        }
+
+		public Cyteza.Ets.Sdk.Project.ComObjectInstanceRef Parent
+		{
+			get { return (Cyteza.Ets.Sdk.Project.ComObjectInstanceRef)this.ParentInternal; }
+		}
+
+		public Cyteza.Ets.Sdk.Project.ConnectorCollection ParentCollection
+		{
+			get { return (Cyteza.Ets.Sdk.Project.ConnectorCollection)this.ParentCollectionInternal; }
+		}
+
+		public bool Send
+		{
+			get { return TypedDeagleObject.Send; }
+			set
+			{
+                this.Root.ValidateWriteAccess(this);
+				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Send", this, this.Send, value))
+				{
+					TypedDeagleObject.Send = value;
+					undo.Commit();
+				}
+			}
+		}
+
+		internal new Knpk.Connector TypedDeagleObject
+		{
+			get { return (Knpk.Connector)(this.DeagleObject); }
+		}
+    }
+}

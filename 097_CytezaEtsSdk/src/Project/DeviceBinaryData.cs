@@ -1,0 +1,70 @@
+using Cyteza.Ets.Sdk.ObjectModel;
+using Kna = Cyteza.Ets.ObjectModel.Annotations;
+using Knd = Cyteza.Ets.ObjectModel.DomObject;
+using Knpk = Cyteza.Ets.ObjectModel.Project;
+using Knpa = Cyteza.Ets.ObjectModel.Project.Annotations;
+
+namespace Cyteza.Ets.Sdk.Project
+{
+    public sealed class DeviceBinaryData : ProjectRelatedObject
+    {
+        private Ets.Sdk.Product.ApplicationBinaryData _applicationBinaryData;
+		internal DeviceBinaryData(Knpk.DeviceBinaryData deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
+
+		public Cyteza.Ets.Sdk.Product.ApplicationBinaryData ApplicationBinaryData
+		{
+			get 
+            {
+                if(_applicationBinaryData == null)
+                {
+                    _applicationBinaryData = this.Parent.Hardware2Program.ApplicationProgram.ApplicationBinaryDatas[this.TypedDeagleObject.ApplicationBinaryData.Name];
+                }
+                return _applicationBinaryData; 
+            }
+		}
+
+		public byte[] Data
+		{
+			get { return TypedDeagleObject.Data; }
+			set
+			{
+                this.Root.ValidateWriteAccessWhileDeviceIsLocked(this.Parent, this);
+				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Data", this, this.Data, value))
+				{
+					TypedDeagleObject.Data = value;
+					undo.Commit();
+				}
+			}
+		}
+
+		public string Name
+		{
+			get { return TypedDeagleObject.Name; }
+			set
+			{
+                this.Root.ValidateWriteAccess(this);
+				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Name", this, this.Name, value))
+				{
+					TypedDeagleObject.Name = value;
+					undo.Commit();
+				}
+			}
+		}
+
+		public Cyteza.Ets.Sdk.Project.Device Parent
+		{
+			get { return (Cyteza.Ets.Sdk.Project.Device)this.ParentInternal; }
+		}
+
+		public Cyteza.Ets.Sdk.Project.DeviceBinaryDataCollection ParentCollection
+		{
+			get { return (Cyteza.Ets.Sdk.Project.DeviceBinaryDataCollection)this.ParentCollectionInternal; }
+		}
+
+		internal new Knpk.DeviceBinaryData TypedDeagleObject
+		{
+			get { return (Knpk.DeviceBinaryData)(this.DeagleObject); }
+		}
+
+    }
+}

@@ -1,0 +1,71 @@
+using Cyteza.Kim.Common;
+using Cyteza.Kim.KIM;
+using Cyteza.Kim.Kim.Predefined.Owl;
+
+namespace Cyteza.Kim.Kim.Predefined;
+
+/// <summary>
+///     Provides information about CopyTo-calls, so that
+///     multiple copies of the same instance can be prevented.
+/// </summary>
+/// <remarks>
+///     This is necessary when generated code contain "recursive" data structures.
+///     For example:
+///     <code>
+/// var immutableInstance = ImmutableInstance.Load();
+/// IMutableInstance mutinstance1 = immutableInstance.CopyToIMutableInstance();
+/// mutatedInstance1.Child = mutatedInstance1;
+/// var mutInstance2 = mutInstance1.CopyToIMutableInstance();
+/// ... mutInstance2.Child is new copy of instance1.Child 
+/// ... but should be the new copied mutatedInstance1 = mutInstance2 Child-reference pointing back to the new copy.
+/// </code>
+///     Use <see cref="CopyToEntityScope" /> together with
+///     <see cref="CopyOrReturnExistingCopy{TCopyFrom,TCopyTo}" />
+///     in all casese where <see cref="IThing.CopyToIImmutableThing()" /> or
+///     <see cref="IThing.CopyToIMutableThing()" /> are called.
+/// </remarks>
+internal class CopyToEntityScope : IDisposable
+{
+    private readonly Dictionary<IThing, IThing> existingCopies = new(new ThingReferenceEqualityComparer());
+    private static CopyToEntityScope? currentEntityScope;
+
+    public void Dispose()
+    {
+        currentEntityScope = null;
+    }
+
+    internal static CopyToEntityScope GetOrCreateScope()
+    {
+        return currentEntityScope ?? ( currentEntityScope = new CopyToEntityScope() );
+    }
+
+    internal TCopyTo CopyOrReturnExistingCopy<TCopyFrom, TCopyTo>(TCopyFrom copyFrom, Func<TCopyTo> copyToFunc)
+        where TCopyFrom : class, IThing
+        where TCopyTo : class, IThing
+    {
+        lock ( existingCopies )
+        {
+            if ( existingCopies.TryGetValue(copyFrom, out var existingCopy) )
+            {
+                return ( existingCopy as TCopyTo ).Required();
+            }
+            else
+            {
+                var newCopy = copyToFunc();
+                RegisterCopy(copyFrom, newCopy);
+                return newCopy;
+            }
+        }
+    }
+
+    internal void RegisterCopy(IThing copyFrom, IThing existingCopy)
+    {
+        lock ( existingCopies )
+        {
+            if ( !existingCopies.ContainsKey(copyFrom) )
+            {
+                existingCopies.Add(copyFrom, existingCopy);
+            }
+        }
+    }
+}

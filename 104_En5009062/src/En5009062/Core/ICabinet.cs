@@ -1,0 +1,24 @@
+namespace En5009062.Core
+{
+    using System.Collections.Generic;
+    using System.Collections.Immutable;
+    using Cyteza.Kim.Kim;
+    using Cyteza.Kim.Kim.AttributeAnnotations;
+    using Cyteza.Kim.Kim.Conversions;
+    using Cyteza.Kim.Kim.Helpers;
+    using Cyteza.Kim.Kim.NodeAttributes;
+    using Cyteza.Kim.Kim.Predefined;
+
+    /// <summary>
+    /// Превдоним C#-пользователя типа http://schema.cyteza.org/2023/en50090-6-2/core#Cabinet
+    /// </summary>
+    public interface ICabinet : IEquipment
+    {
+    	/// <summary>
+    	/// Kim .property Comment (http://schema.cyteza.org/2023/en50090-6-2/core#comment)
+    	/// </summary>
+    	[Order(20)]
+    	[Iri("http://schema.cyteza.org/2023/en50090-6-2/core#comment")]
+    	IReadOnlyCollection<string> Comment { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace En5009062.Loc
+{
+    public interface IMutableSite : ISite, IMutableLocation
+    {
+        IImmutableSite CopyToIImmutableSite();
+        IMutableSite CopyToIMutableSite();
+    }
+}

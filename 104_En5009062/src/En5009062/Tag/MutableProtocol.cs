@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using En5009062.Core;
+using Cyteza.Kim.Common;
+using Cyteza.Kim.Common.TaggedString.Interfaces;
+using Cyteza.Kim.Kim;
+using Cyteza.Kim.Kim.AttributeAnnotations;
+using Cyteza.Kim.Kim.Predefined;
+using static Cyteza.Kim.Kim.Predefined.NullableCloneHelper;
+
+
+using VDS.RDF;
+
+
+namespace En5009062.Tag
+{
+    /// <summary>
+    /// Data class for rdfType http://schema.cyteza.org/2023/en50090-6-2/tag#Protocol
+    /// </summary>
+    [Iri("http://schema.cyteza.org/2023/en50090-6-2/tag#Protocol")]
+    public class MutableProtocol :    UniqueKimInstance, IMutableProtocol, Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity
+
+    {
+    private IList<(string,INode)> additionalproperties;
+    private string iri;
+    private IList<ILanguageTaggedString> description;
+    private IList<ILanguageTaggedString> title;
+    public MutableProtocol(IList<(string,INode)> additionalproperties,string iri,IList<ILanguageTaggedString> description,IList<ILanguageTaggedString> title)
+    {
+        // assign backing fields
+        this.additionalproperties = additionalproperties;
+        this.iri = iri;
+        this.description = description;
+        this.title = title;
+    }
+    private MutableProtocol()
+
+    {    
+    }
+
+    // attribute Iri("http://iot.cyteza.org/_additionalProperties")
+
+    [Order(54)]
+    [Iri("http://iot.cyteza.org/_additionalProperties")]
+    public IList<(string,INode)> _additionalProperties
+    {
+        get // non-functional zero-or-many
+        {
+
+        return NullableHelper.Required( additionalproperties);
+        }
+        set // non-functional zero-or-many
+        {
+         additionalproperties = value;
+        }
+    }
+    IReadOnlyCollection<(string, INode)> IThing._additionalProperties
+    {
+        get
+        {
+            return new List<(string, INode)>(_additionalProperties);
+        }
+    }
+
+
+
+    // attribute Iri("http://iot.cyteza.org/_iri")
+
+    [Order(66)]
+    [Iri("http://iot.cyteza.org/_iri")]
+    public string _iri
+    {
+        get // functional one-and-only
+        {
+
+        return NullableHelper.Required( iri);
+        }
+        set // functional one-and-only
+        {
+         iri = value;
+        }
+    }
+    string IThing._iri
+    {
+        get
+        {
+            return  _iri;
+        }
+    }
+
+
+
+    // attribute Iri("http://purl.org/dc/terms/description")
+    // attribute LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")
+
+    [Order(78)]
+    [Iri("http://purl.org/dc/terms/description")]
+    [LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
+    public IList<ILanguageTaggedString> Description
+    {
+        get // non-functional one-or-many
+        {
+
+        return NullableHelper.Required( description);
+        }
+        set // non-functional one-or-many
+        {
+         description = value;
+        }
+    }
+    IReadOnlyCollection<ILanguageTaggedString> IThing.Description
+    {
+        get
+        {
+            return new List<ILanguageTaggedString>(Description);
+        }
+    }
+
+
+
+    // attribute Iri("http://purl.org/dc/terms/title")
+    // attribute LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")
+
+    [Order(91)]
+    [Iri("http://purl.org/dc/terms/title")]
+    [LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
+    public IList<ILanguageTaggedString> Title
+    {
+        get // non-functional one-or-many
+        {
+
+        return NullableHelper.Required( title);
+        }
+        set // non-functional one-or-many
+        {
+         title = value;
+        }
+    }
+    IReadOnlyCollection<ILanguageTaggedString> IThing.Title
+    {
+        get
+        {
+            return new List<ILanguageTaggedString>(Title);
+        }
+    }
+
+
+        public IMutableProtocol CopyToIMutableProtocol()
+        {
+            MutableProtocol it = this;
+            MutableProtocol res = new MutableProtocol();
+            using (CopyToEntityScope scope = CopyToEntityScope.GetOrCreateScope())
+            {
+            scope.RegisterCopy(it, res);
+            IList<(string,INode)> additionalproperties = new List<(string, INode)>( it._additionalProperties);
+            string iri = it._iri;
+            IList<ILanguageTaggedString> description = new List<ILanguageTaggedString>( it.Description);
+            IList<ILanguageTaggedString> title = new List<ILanguageTaggedString>( it.Title);
+
+
+            res._additionalProperties = additionalproperties;
+            res._iri = iri;
+            res.Description = description;
+            res.Title = title;
+            return res;
+            }
+        }
+
+        public IImmutableProtocol CopyToIImmutableProtocol()
+        {
+           return ImmutableProtocol.CopyFromIMutableProtocol(this);
+        }
+
+
+
+
+            IImmutableTag IMutableTag.CopyToIImmutableTag()=>CopyToIImmutableProtocol();
+            IMutableTag IMutableTag.CopyToIMutableTag()=>CopyToIMutableProtocol();
+
+            IImmutableThing IMutableThing.CopyToIImmutableThing()=>CopyToIImmutableProtocol();
+            IMutableThing IMutableThing.CopyToIMutableThing()=>CopyToIMutableProtocol();
+
+            Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIImmutableThing()=>CopyToIImmutableProtocol();
+            Cyteza.Kim.Kim.Predefined.Owl.IMutableThing Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIMutableThing()=>CopyToIMutableProtocol();
+
+            ICodeGeneratedImmutableEntity ICodeGeneratedMutableEntity.CopyToImmutableEntity()=>CopyToIImmutableProtocol();
+            ICodeGeneratedMutableEntity ICodeGeneratedMutableEntity.CopyToMutableEntity()=>CopyToIMutableProtocol();
+
+
+        internal static IMutableProtocol CopyFromIImmutableProtocol(IImmutableProtocol copyFrom)
+        {
+            MutableProtocol res = new MutableProtocol();
+            using (Cyteza.Kim.Kim.Predefined.CopyToEntityScope scope = Cyteza.Kim.Kim.Predefined.CopyToEntityScope.GetOrCreateScope())
+            {
+            scope.RegisterCopy(copyFrom, res);
+            IList<(string,INode)> additionalproperties = new List<(string, INode)>( copyFrom._additionalProperties);
+            string iri = copyFrom._iri;
+            IList<ILanguageTaggedString> description = new List<ILanguageTaggedString>( copyFrom.Description);
+            IList<ILanguageTaggedString> title = new List<ILanguageTaggedString>( copyFrom.Title);
+
+
+            res._additionalProperties = additionalproperties;
+            res._iri = iri;
+            res.Description = description;
+            res.Title = title;
+
+            return res;
+            }
+        }
+
+
+    }
+
+}

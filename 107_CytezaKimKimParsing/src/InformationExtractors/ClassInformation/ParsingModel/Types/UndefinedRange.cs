@@ -1,0 +1,7 @@
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Base;
+
+namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
+
+public record UndefinedRange : TypeRange
+{
+}

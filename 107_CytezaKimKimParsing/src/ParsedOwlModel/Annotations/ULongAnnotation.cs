@@ -1,0 +1,28 @@
+using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
+using Cyteza.Kim.Common.Rfc3987;
+using System;
+using Cyteza.Kim.KimParsing.Exceptions;
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Types;
+using Cyteza.Kim.OWL2Reasoner;
+namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Annotations;
+
+public class ULongAnnotation : ParsedTypedLiteralAnnotation<ulong>, Interfaces.IULongAnnotation
+{
+    private ULongAnnotation(Iri subjectIri, IOWLAnnotationSubject annotationSubject, IOWLAnnotationProperty annotationProperty, IOWLAnnotationValue annotationValue, IOWLLiteral literalValue, ulong parsedLiteralValue) : base(subjectIri, annotationSubject, annotationProperty, annotationValue, literalValue, parsedLiteralValue)
+    {
+    }
+
+    public static ULongAnnotation Create(Iri subjectIri, IOWLAnnotationSubject annotationSubject, IOWLAnnotationProperty annotationProperty, IOWLAnnotationValue annotationValue, IOWLLiteral literalValue)
+    {
+        if (!ulong.TryParse(literalValue.Value, out var parsedLiteralValue))
+            throw new InvalidCastException($"Could not cast the given literal value \"{literalValue.Value}\" to a ulong.");
+
+        return new ULongAnnotation(subjectIri, annotationSubject, annotationProperty, annotationValue, literalValue, parsedLiteralValue);
+    }
+
+    public override void Accept(IParsedAnnotationVisitor visitor)
+    {
+        visitor.Visit(this);
+    }
+}

@@ -1,0 +1,24 @@
+/*
+ * Datatype for its Iri carrying the IXSDDateTimeDatatype marker and its own visitor dispatch.
+ */
+using Cyteza.Kim.Common.Rfc3987;
+using Cyteza.Kim.OWL2Reasoner.DataTypes.Visitor;
+
+namespace Cyteza.Kim.OWL2Reasoner.DataTypes
+{
+  internal class XSDDateTimeDatatype : OWLDatatype, IXSDDateTimeDatatype
+  {
+    public XSDDateTimeDatatype(Iri iri)
+      : base(iri)
+    {
+    }
+
+    /// <summary>
+    /// Visit(this) binds to the visitor overload for this exact type.
+    /// </summary>
+    public override void Accept(IDatatypeVisitor datatypeVisitor)
+    {
+      datatypeVisitor.Visit(this);
+    }
+  }
+}

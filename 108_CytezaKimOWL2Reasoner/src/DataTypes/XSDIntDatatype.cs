@@ -1,0 +1,19 @@
+using Cyteza.Kim.OWL2Reasoner.DataTypes.Visitor;
+using Cyteza.Kim.Common.Rfc3987;
+
+namespace Cyteza.Kim.OWL2Reasoner.DataTypes
+{
+    internal class XSDIntDatatype :
+        OWLDatatype, IXSDIntDatatype, IXSDLongDatatype, IXSDIntegerDatatype, IXSDDecimalDatatype
+    {
+        public XSDIntDatatype(Iri iri)
+            : base(iri)
+        {
+        }
+
+        public override void Accept(IDatatypeVisitor datatypeVisitor)
+        {
+            datatypeVisitor.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Cyteza.Kim.OWL2Reasoner.DataTypes.Visitor;
+using Cyteza.Kim.Common.Rfc3987;
+
+namespace Cyteza.Kim.OWL2Reasoner.DataTypes
+{
+    internal class XSDIntegerDatatype : OWLDatatype, IXSDIntegerDatatype
+    {
+        public XSDIntegerDatatype(Iri iri)
+            : base(iri)
+        {
+
+        }
+
+        public override void Accept(IDatatypeVisitor datatypeVisitor)
+        {
+            datatypeVisitor.Visit(this);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Cyteza.Kim.OWL2Reasoner.DataTypes.Visitor;
+using Cyteza.Kim.Common.Rfc3987;
+
+namespace Cyteza.Kim.OWL2Reasoner.DataTypes
+{
+    internal class XSDLanguageDatatype : OWLDatatype, IXSDLanguageDatatype
+    {
+        public XSDLanguageDatatype(Iri iri)
+            : base(iri)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Cyteza.Kim.OWL2Reasoner.DataTypes.Visitor;
+using Cyteza.Kim.Common.Rfc3987;
+
+namespace Cyteza.Kim.OWL2Reasoner.DataTypes
+{
+    internal class XSDUnsignedLongDatatype : OWLDatatype, IXSDUnsignedLongDatatype
+    {
+        public XSDUnsignedLongDatatype(Iri iri) : base(iri)
+        {
+        }
+
+        public override void Accept(IDatatypeVisitor datatypeVisitor)
+        {
+            datatypeVisitor.Visit(this);
+        }
+    }
+}

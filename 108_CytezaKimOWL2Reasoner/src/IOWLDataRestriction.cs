@@ -1,0 +1,7 @@
+namespace Cyteza.Kim.OWL2Reasoner
+{
+    public interface IOWLDataRestriction : IOWLRestriction
+    {
+        IOWLDataPropertyExpression DataProperty { get; }
+    }
+}

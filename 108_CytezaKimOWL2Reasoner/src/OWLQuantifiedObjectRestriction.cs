@@ -1,0 +1,19 @@
+namespace Cyteza.Kim.OWL2Reasoner
+{
+    /// <inheritdoc/>
+    internal abstract class OWLQuantifiedObjectRestriction : OWLQuantifiedRestriction<IOWLClassExpression>, IOWLObjectRestriction
+    {
+        /// <inheritdoc/>
+        protected OWLQuantifiedObjectRestriction(IOWLObjectPropertyExpression property, IOWLClassExpression filler)
+            : base(filler)
+        {
+            this.ObjectProperty = property;
+        }
+
+        /// <inheritdoc/>
+        public override IOWLPropertyExpression PropertyExpression => ObjectProperty;
+
+        /// <inheritdoc/>
+        public IOWLObjectPropertyExpression ObjectProperty { get; }
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Gives the severity of a reported entry: error, warning or info.
+ */
+namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Validation
+{
+    public enum ValidationResultErrorType
+    {
+        Error,
+        Warning,
+        Info
+    }
+}

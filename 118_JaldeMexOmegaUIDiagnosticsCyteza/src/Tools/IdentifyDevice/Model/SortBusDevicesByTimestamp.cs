@@ -1,0 +1,32 @@
+/*
+ * Sorts BusDevice objects by their LastTimestamp text, newest first, by parsing both values with
+ * DateTime.Parse; any other object type throws ArgumentException.
+ */
+using System;
+using System.Collections;
+using JaldeMex.Omega.UI.Diagnostics.Cyteza.Model;
+
+namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice.Model
+{
+    public class SortBusDevicesByTimestamp : IComparer
+    {
+        public int Compare(object x, object y)
+        {
+            if (!(x is BusDevice) || !(y is BusDevice))
+            {
+                throw new ArgumentException("SortBusDevices can only sort BusDevice objects.");
+            }
+
+            DateTime dateTime1 = DateTime.Parse(((BusDevice)x).LastTimestamp);
+            DateTime dateTime2 = DateTime.Parse(((BusDevice)y).LastTimestamp);
+
+            // Equal timestamps also return -1, so this method never returns 0.
+            if (dateTime1 >= dateTime2)
+            {
+                return -1;
+            }
+
+            return 1;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Velvalin.Datatypes
+{
+    class ClientClick
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Velvalin
+{
+    public static class Html5Processor
+    {
+        private const string executable = "project2html.exe";
+        private const string artefact = "device_independet.zip";
+
+        //
+        // Methods
+        //
+        public static void Run()
+        {
+            if (File.Exists(executable))
+            {
+                try
+                {
+                    string f = Path.Combine(Program.ClientPath, "design_0");
+                    string h = Path.Combine(Path.Combine(Program.HSUpload, "client"), "design_0");
+                    Process p = new Process();
+                    p.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), Html5Processor.executable);
+                    p.StartInfo.Arguments = "\"" + f + ";" + h + "\" \"" + h + "\"";
+                    p.StartInfo.WorkingDirectory = Path.GetTempPath();
+
+                    p.Start();
+                    p.PriorityClass = ProcessPriorityClass.AboveNormal;
+                    p.WaitForExit();
+                    OutputFiles.Systems.Files.Add("\\hsupload\\quad\\client\\" + "design_0" + "\\" + Html5Processor.artefact);
+                    if (p.ExitCode != 0)
+                    {
+                        Logger.LogError("Fehler beim Erzeugen der html5-Daten: project2html.exe ExitCode = " + p.ExitCode, Logger.ErrorType.Fatal, "kfexcproj", Logger.ItemType.None, 0L);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.LogError("Fehler beim Erzeugen der html5-Daten: " + ex, Logger.ErrorType.Fatal, "kfexcproj", Logger.ItemType.None, 0L);
+                }
+            }
+        }
+    }
+}
