@@ -1,4 +1,4 @@
-using Cyteza.Falcon;
+using Cyteza.Bus.Common;
 
 namespace lanleLor.Base
 {

@@ -1,6 +1,5 @@
 using de.cyteza.config_lib.Addons;
 using de.cyteza.config_lib.Core.Attribute;
-using de.cyteza.config_lib.Icon;
 using de.cyteza.config_lib.Widget;
 using Selsatia.Common.Core.Extension;
 using ICSharpCode.SharpZipLib.Zip;

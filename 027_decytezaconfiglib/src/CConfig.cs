@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Linq;
 
-using QC.Common;
 
 namespace de.cyteza.config_lib
 {

@@ -1,4 +1,3 @@
-using QC.Common;
 
 namespace de.cyteza.config_lib
 {

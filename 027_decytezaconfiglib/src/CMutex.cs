@@ -3,7 +3,6 @@ using System.IO;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Threading;
-using QC.Common;
 
 namespace de.cyteza.config_lib
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using QC.Common;
 
 
 namespace de.cyteza.config_lib

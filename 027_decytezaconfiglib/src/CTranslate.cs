@@ -54,6 +54,22 @@ namespace de.cyteza.config_lib
             return defaultValue;
         }
 
+        /// <summary>
+        /// Adds the texts of a widget package ("i18n": { "&lt;lang&gt;": { "&lt;key&gt;": "&lt;text&gt;" } })
+        /// for the current language (else English) under "#&lt;identifier&gt;.&lt;key&gt;".
+        /// </summary>
+        public void Add(object i18n, string identifier)
+        {
+            var languages = i18n as Newtonsoft.Json.Linq.JObject;
+            if (languages == null) return;
+            var texts = (languages[languageCode] ?? languages["en"]) as Newtonsoft.Json.Linq.JObject;
+            if (texts == null) return;
+            foreach (var text in texts.Properties())
+            {
+                data["#" + identifier + "." + text.Name] = text.Value.ToString();
+            }
+        }
+
         public void Open(string file)
         {
             if (!System.IO.File.Exists(file)) return;

@@ -153,11 +153,11 @@ namespace de.cyteza.config_system
 		public void Init()
 		{
 			//プラグイン一覧を初期化する
-			AddonManager.PlugIns.Init(CConfig.PluginPath, AddonType.Plugin);
+			AddonManager.PlugIns.Init(CConfig.PluginPath, AddonType.PlugIn);
 			// Each manager is reloaded from its configured folder before any list is refilled, so
 			// the lists show exactly what was just loaded.
 			AddonManager.Templates.Init(CConfig.TemplatePath, AddonType.Template);
-			AddonManager.Symbols.Init(CConfig.ClientPath, AddonType.Symbol);
+			AddonManager.Symbols.Init(CConfig.ClientPath, AddonType.Symbols);
 
 			//プラグイン一覧
 			this.lvPlugins.BeginUpdate();

@@ -27,13 +27,13 @@ namespace lanleLor.Configuration
         public SettingsManager()
         {
             _appConfigPath = GetAppConfigPath();
-            ProtectedConfiguration.Providers.Add(new CustomProtectedConfigurationProvider());
+            if (ProtectedConfiguration.Providers["CustomProtectedConfigurationProvider"] == null) ProtectedConfiguration.Providers.Add(new CustomProtectedConfigurationProvider());
         }
 
         public SettingsManager(string executable)
         {
             _appConfigPath = executable;
-            ProtectedConfiguration.Providers.Add(new CustomProtectedConfigurationProvider());
+            if (ProtectedConfiguration.Providers["CustomProtectedConfigurationProvider"] == null) ProtectedConfiguration.Providers.Add(new CustomProtectedConfigurationProvider());
         }
 
         #endregion
@@ -73,6 +73,17 @@ namespace lanleLor.Configuration
             {
                 var element = GetSettingsElement(GetAppConfig(), name, GetSectionName(isProtected));
                 return DecryptedValue(element.Value, isProtected);
+            }
+        }
+
+        public T GetValue<T>(string name, bool isProtected = false) where T : IConvertible
+        {
+            lock (Lock)
+            {
+                var element = GetSettingsElement(GetAppConfig(), name, GetSectionName(isProtected));
+                if (element == null)
+                    return SettingsDefaultValues.GetDefaultValue<T>(name);
+                return (T)Convert.ChangeType(DecryptedValue(element.Value, isProtected), typeof(T), CultureInfo.InvariantCulture);
             }
         }
 

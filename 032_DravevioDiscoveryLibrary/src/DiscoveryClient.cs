@@ -35,7 +35,7 @@ namespace Dravevio.DiscoveryLibrary
 
         public async Task<IObservable<DeviceInfo>> Search(TimeSpan waitTime, CancellationToken cancellationToken = default(CancellationToken))
         {
-            var addresses = Dns.GetHostAddresses(Dns.GetHostName())
+            var addresses = _settings.InterfaceAddress != null ? new[] { _settings.InterfaceAddress } : Dns.GetHostAddresses(Dns.GetHostName())
                 .Where(ipAddress => ipAddress.AddressFamily == AddressFamily.InterNetwork)
                 .Where(ipAddress => !IPAddress.IsLoopback(ipAddress));
 
@@ -178,6 +178,11 @@ namespace Dravevio.DiscoveryLibrary
             public IPAddress MulticastAddress { get; }
 
             public int Port { get; }
+
+            /// <summary>
+            /// The one local address to search from; when null, every non-loopback IPv4 address of this host.
+            /// </summary>
+            public IPAddress InterfaceAddress { get; set; }
         }
     }
 }

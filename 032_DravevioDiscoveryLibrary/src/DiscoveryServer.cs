@@ -35,7 +35,7 @@ namespace Dravevio.DiscoveryLibrary
         {
             _settings = settings;
             _logger = logger;
-            _server = new UdpClient(settings.Port);
+            _server = new UdpClient(new IPEndPoint(settings.InterfaceAddress, settings.Port));
         }
 
         public void NotifyThatDiscoveryServerAddressHasChanged(IPAddress ipAddress)

@@ -17,7 +17,7 @@ namespace JaldeMex.Omega.Infrastructure
     /// <summary>
     /// Provides methods to create, build and stop the service provider object.
     /// </summary>
-    public static class DIHelper
+    public abstract class DIHelper
     {
         #region Private Properties
 

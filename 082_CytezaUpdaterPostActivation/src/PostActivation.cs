@@ -97,6 +97,8 @@ namespace Cyteza.Updater.PostActivation
                 try
                 {
                     mustStop = new ManualResetEvent(false);
+                    thread = new Thread(DoActivationLifestamp);
+                    thread.Start();
                     Logger.LogInformation("PostActivation.exe: going to resume pending updates.");
                     ApplicationUpdaterManager.GetUpdater(patchId).ResumePendingUpdates();
                     Logger.LogInformation("PostActivation.exe: ResumePendingUpdates finished.");

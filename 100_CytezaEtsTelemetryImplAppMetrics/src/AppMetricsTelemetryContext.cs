@@ -75,11 +75,11 @@ namespace Cyteza.Ets.Telemetry.Impl.AppMetrics
             var metricId = MetricId.CreateFor<AppMetricsTelemetryContext>();
 
             _metricIdToMetadataMap[metricId] = tags;
-            _metricsRoot.Measure.Timer.Time(new App.Metrics.Timer.TimerOptions {Name = metricId.ToString(), DurationUnit = TimeUnit.Nanoseconds}, timeSpan.Ticks * 100);
+            _metricsRoot.Provider.Timer.Instance(new App.Metrics.Timer.TimerOptions {Name = metricId.ToString(), DurationUnit = TimeUnit.Nanoseconds}).Record(timeSpan.Ticks * 100, TimeUnit.Nanoseconds);
         }
 
         /// <inheritdoc />
-        public ICounter Counter(IMetadataCollection tags)
+        public ICounter Counter(IMetadataCollection tags, bool isMandatory = false)
         {
             var metric = new Counter(this, _metricsRoot, tags);
             _metricIdToMetadataMap[metric.Id] = tags;
@@ -95,7 +95,7 @@ namespace Cyteza.Ets.Telemetry.Impl.AppMetrics
         }
 
         /// <inheritdoc />
-        public IGauge Gauge(IMetadataCollection tags)
+        public IGauge Gauge(IMetadataCollection tags, bool isMandatory = false)
         {
             var metric = new Gauge(this, _metricsRoot, tags);
             _metricIdToMetadataMap[metric.Id] = tags;
@@ -111,7 +111,7 @@ namespace Cyteza.Ets.Telemetry.Impl.AppMetrics
         }
 
         /// <inheritdoc />
-        public ITimer Timer(IMetadataCollection tags)
+        public ITimer Timer(IMetadataCollection tags, bool isMandatory = false)
         {
             var metric = new Timer(this, _metricsRoot, tags);
             _metricIdToMetadataMap[metric.Id] = tags;

@@ -30,7 +30,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator
             // same scope share them.
             builder.RegisterType<ExcelSheetDescriptor>().As<IBulkDescriptor>().InstancePerLifetimeScope();
 
-            builder.RegisterType<Container.ContainerGenerator>().As<IContainerGenerator>().InstancePerLifetimeScope();
+            builder.RegisterType<ContainerGenerator>().As<IContainerGenerator>().InstancePerLifetimeScope();
 
             builder.RegisterType<JsonSerializer>().As<ISerializer>().InstancePerLifetimeScope();
             builder.RegisterType<XmlDeserializer>().As<IDeserializer>().InstancePerLifetimeScope();
@@ -46,7 +46,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator
 
             builder.RegisterType<XmlDeserializerReader>().As<IDeserializerReader>();
 
-            builder.RegisterType<BulkUploadJsonValidator>().As<IValidator<BulkUploadJson>>().InstancePerLifetimeScope();
+            builder.RegisterType<BulkUploadJsonValidator>().As<IValidator<Data.BulkUploadJson>>().InstancePerLifetimeScope();
 
             builder.RegisterType<MarketLanguageValidator>().As<IValidator<MarketLanguage>>().InstancePerLifetimeScope();
             builder.RegisterType<ProductValidator>().As<IValidator<Data.Product>>().InstancePerLifetimeScope();

@@ -1,7 +1,6 @@
 using Selsatia.Common.Core;
 using Selsatia.Common.Core.Extension;
 using Selsatia.Common.L10N;
-using Selsatia.Common.Xml;
 using Selsatia.QC.Config.Xml;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,5 @@
 using Selsatia.Common.L10N;
+using Selsatia.QC.Config.Xml;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -10,7 +11,7 @@ namespace quad_client_config_editor
 {
 
 
-	public class CMyPropertyGrid : PropertyGrid
+	public class CMyPropertyGrid : VisualHint.SmartPropertyGrid.PropertyGrid
 	{
 		private int cat = -1;
 		PropertyEnumerator catEnum;

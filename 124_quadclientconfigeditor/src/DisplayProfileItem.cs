@@ -1,4 +1,5 @@
 using System;
+using Selsatia.QC.Config.Xml;
 
 namespace quad_client_config_editor
 {

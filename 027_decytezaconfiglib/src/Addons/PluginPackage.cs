@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 using de.cyteza.config_lib.Core;
-using de.cyteza.config_lib.Core.AssemblyValidator;
+using static de.cyteza.config_lib.Core.AssemblyValidator;
 
 using Selsatia.Common.Core;
 using Selsatia.Common.Core.Extension;
@@ -46,7 +46,7 @@ namespace de.cyteza.config_lib.Addons
 
         public static IEnumerable<Dependency> ConfigDependencies
         {
-            get { return allDependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Configuration) != 0); }
+            get { return allDependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Config) != 0); }
         }
 
         public string ClassName
@@ -122,7 +122,7 @@ namespace de.cyteza.config_lib.Addons
             {
                 if (dependencies.IsNotNullOrEmpty())
                 {
-                    var configDependencies = dependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Configuration) != 0);
+                    var configDependencies = dependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Config) != 0);
                     if (configDependencies.IsNotNullOrEmpty())
                     {
                         IList<string> lst = new List<string>();
@@ -151,7 +151,7 @@ namespace de.cyteza.config_lib.Addons
             {
                 if (dependencies.IsNotNullOrEmpty())
                 {
-                    var configDependencies = dependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Configuration) != 0);
+                    var configDependencies = dependencies.Where(d => ((byte)d.Deployment & (byte)Deployment.Config) != 0);
                     if (configDependencies.IsNotNullOrEmpty())
                     {
                         IList<string> lst = new List<string>();

@@ -524,7 +524,7 @@ namespace de.cyteza.config_lib.Addons
         private static string GetPreviewPath(SymbolScope scope)
         {
             var path = Path.Combine(CConfig.BasePath, @"client\preview\");
-            if (scope >= SymbolScope.TemplateData)
+            if (scope == SymbolScope.Template)
             {
                 path += @"template\";
             }

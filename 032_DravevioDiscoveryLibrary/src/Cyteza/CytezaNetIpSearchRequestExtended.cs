@@ -51,6 +51,8 @@ namespace Dravevio.DiscoveryLibrary.Cyteza
 
         public ICollection<SrpBlock> Srps { get; }
 
+        public IEnumerable<DibType> RequestedDibCodes => Srps.OfType<RequestDibsSrp>().SelectMany(srp => srp.Dibs);
+
         public override byte[] AsBytes
         {
             get

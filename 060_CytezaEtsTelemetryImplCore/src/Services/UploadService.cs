@@ -81,13 +81,13 @@ namespace Cyteza.Ets.Telemetry.Impl.Core.Services
 
                 _exitCode = null;
 
-                // deleteFilesWhenSuccessFull is false here, so this call does not ask the uploader
-                // to delete files after a successful upload.
+                // dryRun is false and startProcess true here, so the uploader really uploads (and
+                // deletes what it sent) and its process is started at once.
                 _process = _processStarter.Start(
                     _configuration.MetricsDirectoryPath,
                     _configuration.ServiceUrl,
-                    deleteFilesWhenSuccessFull: false,
-                    garbageCollectorCleanup: true);
+                    dryRun: false,
+                    startProcess: true);
 
                 if (_process is not null)
                 {

@@ -23,7 +23,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
   /// variables and the devices template together. A variable that is declared but not spliced into
   /// the template never reaches the result, and a variable spliced twice appears twice.
   /// </summary>
-  public class ZigbeeHttpClientTest : IZigbeeHttpClient
+  public partial class ZigbeeHttpClientTest : IZigbeeHttpClient
   {
     /// <summary>
     /// Works in three stages: declare one string per device, interpolate them into the response

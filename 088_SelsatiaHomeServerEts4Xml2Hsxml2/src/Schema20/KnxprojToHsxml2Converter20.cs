@@ -6,6 +6,7 @@ using Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.HomeServerObjectModel;
 using Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser;
 using Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Serialization;
 using Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared;
+using ComObject = Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared.ComObject;
 
 namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20
 {

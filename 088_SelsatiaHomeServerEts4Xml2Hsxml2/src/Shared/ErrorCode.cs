@@ -13,6 +13,9 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared {
         ProjectIsNotPasswordProtected,
         InvalidNumberOfArguments,
         InstallationFileMissing,
-        SchemaVersionNotFound
+        SchemaVersionNotFound,
+        Success = Ok,
+        UnknownError = Unexpected,
+        ArgumentCountInvalid = InvalidNumberOfArguments
     }
 }

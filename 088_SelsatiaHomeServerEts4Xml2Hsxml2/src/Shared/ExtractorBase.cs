@@ -44,6 +44,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
             _projectPath = projectPath;
             _resultFile = resultFile;
             _extendedLog = extendedLog;
+            Logger.ExtendenLog = _extendedLog;
 
             Logger.WriteLog("Logging is on.");
         }

@@ -14,6 +14,11 @@ namespace Cyteza.Ets.Telemetry.Abstractions.Data
         {
         }
 
+        public MetadataCollection(IEnumerable<IMetadata> tags)
+            : this(ImmutableSortedDictionary<string, IMetadata>.Empty.SetItems(tags.Where(tag => tag != null).Select(tag => new KeyValuePair<string, IMetadata>(tag.Key, tag))))
+        {
+        }
+
         private MetadataCollection(ImmutableSortedDictionary<string, IMetadata> tags)
         {
             _internalDictionary = tags ?? throw new ArgumentNullException(nameof(tags));

@@ -2,6 +2,7 @@ using App.Metrics;
 using App.Metrics.Counter;
 using Cyteza.Ets.Telemetry.Abstractions.Data;
 using Cyteza.Ets.Telemetry.Abstractions.Metrics;
+using ICounter = Cyteza.Ets.Telemetry.Abstractions.Metrics.ICounter;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -3,6 +3,7 @@ using App.Metrics.Gauge;
 using Cyteza.Ets.Telemetry.Abstractions;
 using Cyteza.Ets.Telemetry.Abstractions.Data;
 using Cyteza.Ets.Telemetry.Abstractions.Metrics;
+using IGauge = Cyteza.Ets.Telemetry.Abstractions.Metrics.IGauge;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -2,6 +2,7 @@ using App.Metrics;
 using App.Metrics.Timer;
 using Cyteza.Ets.Telemetry.Abstractions.Data;
 using Cyteza.Ets.Telemetry.Abstractions.Metrics;
+using ITimer = Cyteza.Ets.Telemetry.Abstractions.Metrics.ITimer;
 using System.Collections.Generic;
 using System.Diagnostics;
 

@@ -189,7 +189,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
                 currentMarket = new MarketLanguage {Market = key, Languages = new List<string>()};
                 languages.Add(currentMarket);
             };
-            var parser = new KeyedRowReader<OneValueColumnRowData>(_reporter, worksheet, sheet.Market, sheet, key => newRow(key), data => currentMarket.Languages.Add(data.Value));
+            var parser = new KeyedRowReader<OneValueColumnRowData>(_reporter, worksheet, sheet.Market, sheet, key => newRow(key), data => ((List<string>)currentMarket.Languages).Add(data.Value));
             parser.Parse();
 
             // Markets with no language rows are dropped; if none remain, json.MarketLanguages is

@@ -61,7 +61,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
             this._sections = new List<IndexFileSection>();
             foreach (var dataSection in data.Sections) {
                 // Each section receives this index as its owner.
-                this._sections.Add(new IndexFileSection(dataSection, this));
+                this._sections.Add(new IndexFileSection(dataSection, this, null));
 			}
 
             this._markets = new List<Market>();

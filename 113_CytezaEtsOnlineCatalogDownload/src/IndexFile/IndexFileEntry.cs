@@ -301,10 +301,10 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
                 // give 5, and catalogue 7 and application 5 give 7.
                 _nonRegistrationRelevantDataVersion = Math.Max(_nonRegistrationRelevantDataVersion,
                                                                applicationProgramInfo.NonRegRelevantDataVersion);
-                // Only two outcomes are produced here: Secured when the program supports security,
+                // Only two outcomes are produced here: SupportsSecurity when the program supports security,
                 // otherwise None.
                 _securityInfo = applicationProgramInfo.SupportsSecurity
-                                    ? SecurityInformation.Secured
+                                    ? SecurityInformation.SupportsSecurity
                                     : SecurityInformation.None;
                 _plugInInformation = applicationProgramInfo.HasPlugIn ? 1 : 0;
             }

@@ -1,5 +1,5 @@
 using de.cyteza.config_lib.Widget;
-using fastJSON;
+using Newtonsoft.Json;
 using Selsatia.Common.Core.Extension;
 using Selsatia.Common.IO.Extension;
 using ICSharpCode.SharpZipLib.Core;

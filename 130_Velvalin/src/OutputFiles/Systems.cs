@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml;
 using Velvalin.Datatypes;
 using System.Linq;
-using fastJSON;
+using Newtonsoft.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

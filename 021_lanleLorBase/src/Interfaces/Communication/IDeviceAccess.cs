@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
 using lanleLor.Base.EventHandlers;
-using Cyteza.Falcon;
-using Cyteza.Falcon.Configuration;
+using Cyteza.Bus.Common;
+using Cyteza.Bus.Common.Configuration;
+
 
 namespace lanleLor.Base.Interfaces.Communication
 {
@@ -33,9 +34,9 @@ namespace lanleLor.Base.Interfaces.Communication
 		/// Closes the open connection.
 		/// </summary>
 		void CloseConnection();
-		BusConnectionState TestConnection(ConnectorParameters connectorParameters);
+		CheckCommunicationResult TestConnection(ConnectorParameters connectorParameters);
 		void Restart();
-		Task<TimeSpan> MasterResetAsync(IConnectionInterface connectionInterface, string individualAddress);
+		Task<RestartResult> MasterResetAsync(IConnectionInterface connectionInterface, string individualAddress);
 		object ReadProperty(DeviceInfoProperty deviceInfoProperty, byte channel);
 		byte[] ReadProperty(DeviceProperty deviceProperty, byte offset = 1, byte numberOfElements = 1);
 		void WriteProperty(DeviceInfoProperty deviceInfoProperty, byte channel, int elements, object value);

@@ -89,7 +89,7 @@ namespace DRAVEVIO.DALI.Reports.Generators
 
         private void RenderEmergencyHeader(byte channel, StreamWriter sw, ILocalizedStringProvider lsp)
         {
-            sw.WriteLine($"{lsp.Localize("Output")} {ExtensionMethods.Offset('A', channel)}" + Environment.NewLine);
+            sw.WriteLine($"{lsp.Localize("Output")} {Utils.ExtensionMethods.Offset('A', channel)}" + Environment.NewLine);
             sw.Write(lsp.Localize("EvgInformation").ToString().PadRight(PaddingForEmergencyItems));
             sw.Write(lsp.Localize("BatteryCapacity").ToString().PadRight(PaddingForEmergencyItems));
             sw.Write(lsp.Localize("TestType").ToString().PadRight(PaddingForEmergencyItems));
@@ -124,7 +124,7 @@ namespace DRAVEVIO.DALI.Reports.Generators
 
         private void RenderEvgHeader(byte channel, StreamWriter sw, ILocalizedStringProvider lsp)
         {
-            sw.WriteLine($"{lsp.Localize("Output")} {ExtensionMethods.Offset('A', channel)}" + Environment.NewLine);
+            sw.WriteLine($"{lsp.Localize("Output")} {Utils.ExtensionMethods.Offset('A', channel)}" + Environment.NewLine);
             sw.Write(lsp.Localize("EvgInformation").ToString().PadRight(ItemNumberAndNameLength));
             sw.Write(lsp.Localize("GroupAssignment").ToString().PadRight(AssignmentLength));
             sw.Write("Device type");

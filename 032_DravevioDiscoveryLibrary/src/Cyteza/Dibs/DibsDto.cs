@@ -39,9 +39,15 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Dibs
 
     public enum CytezaManufacturerId : short
     {
+        Unknown = 0,
+
         DravevioCaterpillar = 1,
 
-        DravevioDib = 2
+        DravevioDib = 2,
+
+        Caterpillar = DravevioCaterpillar,
+
+        Dravevio = DravevioDib
     }
 
     public enum CytezaMedium : byte

@@ -31,6 +31,23 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Dibs
             }
         }
 
+        public OldCaterpillarDataDib(DibBlock dib) : this(ToProperties(dib))
+        {
+        }
+
+        private static ICollection<Property> ToProperties(DibBlock dib)
+        {
+            switch (dib)
+            {
+                case OldCaterpillarDataDib oldDib:
+                    return oldDib.Properties;
+                case CaterpillarDib caterpillarDib:
+                    return new List<Property> { new Property { Id = "WebLink", Value = Encoding.UTF8.GetBytes(caterpillarDib.WebUrl ?? string.Empty) } };
+                default:
+                    throw new ArgumentException($"A {dib?.DescriptionTypeCode} DIB has no Caterpillar data.");
+            }
+        }
+
         public ICollection<Property> Properties
         {
             get

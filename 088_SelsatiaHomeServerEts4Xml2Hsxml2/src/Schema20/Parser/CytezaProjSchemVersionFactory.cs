@@ -12,6 +12,8 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
         public ICytezaProjSchemaVersion Create(string xmlFilePath, string projectId)
         {
             CheckInstallationFile(xmlFilePath);
+            if (!Error.NoError)
+                return null;
 
             var cytezaSchemaNamesapce = GetNamespaceFromCyteza(xmlFilePath);
             var schemaVersion = GetVersion(cytezaSchemaNamesapce);

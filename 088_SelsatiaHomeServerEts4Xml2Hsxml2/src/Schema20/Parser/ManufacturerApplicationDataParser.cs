@@ -100,7 +100,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
                 comObjectRef.Id = node.Attributes?["Id"]?.Value;
                 comObjectRef.RefId = node.Attributes?["RefId"]?.Value;
 
-                ComObject tmpComObject = comObjectRef;
+                Shared.ComObject tmpComObject = comObjectRef;
                 KnxprojToHsxml2Converter.PatchComObjectWithRefValues(node, ref tmpComObject);
 
                 yield return comObjectRef;

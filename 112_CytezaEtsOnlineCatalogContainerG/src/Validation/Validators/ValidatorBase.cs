@@ -80,7 +80,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Validation.Validators
                 return true;
             }
 
-            return ValidateAndReport(fileName.HasExtension(extension),
+            return ValidateAndReport(FileInfoExtensions.HasExtension(fileName, extension),
                 validationState.ToString("The file \"{0}\" must be of type \"{1}\".", fileName, extension), validationResultReporter);
         }
 

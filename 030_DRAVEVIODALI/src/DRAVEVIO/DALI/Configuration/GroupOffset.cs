@@ -1,4 +1,4 @@
-namespace DRAVEVIO.DALI.DRAVEVIO.DALI.Configuration
+namespace DRAVEVIO.DALI.Configuration
 {
     public enum GroupOffset : int
     {

@@ -1,0 +1,76 @@
+/*
+ * ICommand over delegates: Execute runs the action, CanExecute asks the predicate (always true
+ * without one), and RaiseCanExecuteChanged tells bound controls to ask again.
+ */
+using System;
+using System.Windows.Input;
+
+namespace JaldeMex.Omega.Common.Toolkit
+{
+    public class DelegateCommand : ICommand
+    {
+        private readonly Action execute;
+        private readonly Func<bool> canExecute;
+
+        public DelegateCommand(Action execute, Func<bool> canExecute = null)
+        {
+            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
+            this.canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter)
+        {
+            return canExecute == null || canExecute();
+        }
+
+        public void Execute(object parameter)
+        {
+            execute();
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> execute;
+        private readonly Func<T, bool> canExecute;
+
+        public DelegateCommand(Action<T> execute, Func<T, bool> canExecute = null)
+        {
+            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
+            this.canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter)
+        {
+            return canExecute == null || canExecute(Cast(parameter));
+        }
+
+        public void Execute(object parameter)
+        {
+            execute(Cast(parameter));
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A null or mismatched parameter becomes default(T), so a command bound before its
+        /// parameter is set does not throw.
+        /// </summary>
+        private static T Cast(object parameter)
+        {
+            return parameter is T value ? value : default(T);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Cyteza.Ets.Telemetry.Abstractions.Data
+{
+    public interface IMetadata
+    {
+        string Key { get; }
+
+        object ObjectValue { get; }
+    }
+
+    public interface IMetadata<out T> : IMetadata
+    {
+        T Value { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Cyteza.Ets.Telemetry.Uploader.UploaderProcess.Commands
+{
+    public interface IUploadMetricsCommand : IUploaderCommand
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cyteza.Kim.Common.Logging
+{
+	public interface ILogEntry
+	{
+		string Message { get; }
+	}
+}

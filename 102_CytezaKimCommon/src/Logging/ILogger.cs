@@ -1,0 +1,7 @@
+namespace Cyteza.Kim.Common.Logging
+{
+	public interface ILogger
+	{
+		void Write(string message);
+	}
+}

@@ -1,0 +1,1 @@
+namespace Velvalin.InputFiles { internal static class TmpI {} }

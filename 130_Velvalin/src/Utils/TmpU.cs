@@ -1,0 +1,1 @@
+namespace Velvalin.Utils { internal static class TmpU {} }

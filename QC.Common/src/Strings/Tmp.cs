@@ -1,0 +1,1 @@
+namespace QC.Common.Strings { internal static class Tmp {} }

@@ -1,0 +1,78 @@
+// Stand-in for Prism 4's event aggregator (Microsoft.Practices.Prism.Events): a plain in-process publish/subscribe.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.Practices.Prism.Events
+{
+    public interface IEventAggregator
+    {
+        TEventType GetEvent<TEventType>() where TEventType : EventBase, new();
+    }
+
+    public class EventAggregator : IEventAggregator
+    {
+        private readonly Dictionary<Type, EventBase> _events = new Dictionary<Type, EventBase>();
+
+        public TEventType GetEvent<TEventType>() where TEventType : EventBase, new()
+        {
+            lock (_events)
+            {
+                EventBase existing;
+                if (!_events.TryGetValue(typeof(TEventType), out existing))
+                {
+                    existing = new TEventType();
+                    _events[typeof(TEventType)] = existing;
+                }
+                return (TEventType)existing;
+            }
+        }
+    }
+
+    public abstract class EventBase
+    {
+    }
+
+    public class SubscriptionToken
+    {
+    }
+
+    public class CompositePresentationEvent<TPayload> : EventBase
+    {
+        private readonly List<KeyValuePair<SubscriptionToken, Action<TPayload>>> _subscribers = new List<KeyValuePair<SubscriptionToken, Action<TPayload>>>();
+
+        public SubscriptionToken Subscribe(Action<TPayload> action)
+        {
+            var token = new SubscriptionToken();
+            lock (_subscribers)
+                _subscribers.Add(new KeyValuePair<SubscriptionToken, Action<TPayload>>(token, action));
+            return token;
+        }
+
+        public void Unsubscribe(Action<TPayload> subscriber)
+        {
+            lock (_subscribers)
+                _subscribers.RemoveAll(s => s.Value == subscriber);
+        }
+
+        public void Unsubscribe(SubscriptionToken token)
+        {
+            lock (_subscribers)
+                _subscribers.RemoveAll(s => s.Key == token);
+        }
+
+        public bool Contains(Action<TPayload> subscriber)
+        {
+            lock (_subscribers)
+                return _subscribers.Exists(s => s.Value == subscriber);
+        }
+
+        public void Publish(TPayload payload)
+        {
+            List<Action<TPayload>> actions;
+            lock (_subscribers)
+                actions = _subscribers.ConvertAll(s => s.Value);
+            foreach (var action in actions)
+                action(payload);
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autofac;
+using Cyteza.Ets.OnlineCatalog.ContainerGenerator;
+using Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile;
+using Cyteza.Ets.OnlineCatalog.ContainerGenerator.Validation;
+using Ionic.Zip;
+using OfficeOpenXml;
+using Xunit;
+
+namespace Catalogue.Tests
+{
+    public class ContainerGeneratorTests
+    {
+        private class NoProgress : IProgress
+        {
+            public void NextStep(string message, params object[] args)
+            {
+            }
+        }
+
+        /// <summary>Writes a workbook with every sheet and header of the layout and one product row.</summary>
+        private static string Workbook(string folder, string name, string commentLanguage)
+        {
+            var path = Path.Combine(folder, name);
+            using (var package = new ExcelPackage())
+            {
+                foreach (var sheet in Excel.Sheets.AllSheets)
+                {
+                    WriteHeaders(package.Workbook.Worksheets.Add(sheet.Name), sheet.Columns);
+                }
+                package.Workbook.Worksheets["KNXPROD"].Cells[2, 1].Value = "product.knxprod";
+                var products = package.Workbook.Worksheets["Products"];
+                products.Cells[3, 1].Value = "P1";
+                products.Cells[3, 2].Value = "NewProduct";
+                products.Cells[3, 5].Value = "A comment";
+                products.Cells[3, 6].Value = commentLanguage;
+                var markets = package.Workbook.Worksheets["Market languages"];
+                markets.Cells[2, 1].Value = "DE";
+                markets.Cells[2, 2].Value = "de-DE";
+                package.SaveAs(new FileInfo(path));
+            }
+            return path;
+        }
+
+        private static void WriteHeaders(ExcelWorksheet worksheet, IEnumerable<Column> columns)
+        {
+            foreach (var column in columns.Where(c => c.Name != null))
+            {
+                worksheet.Cells[column.Cell.Row, column.Cell.Col].Value = column.Name;
+                WriteHeaders(worksheet, column.Columns);
+            }
+        }
+
+        [Fact]
+        public void GeneratesContainerFromSheetAndReportsRuleViolation()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            File.WriteAllText(Path.Combine(folder, "product.knxprod"), "product");
+            var good = Workbook(folder, "good.xlsx", "en-US");
+            var bad = Workbook(folder, "bad.xlsx", "english");
+            var xml = Path.Combine(folder, "described.xml");
+            File.WriteAllText(xml, "<BulkUpload><ProductFiles><ProductFile Location='product.knxprod' /></ProductFiles><Products><Product Identifier='P2' LifeType='EndOfLife' /></Products></BulkUpload>");
+
+            var builder = new ContainerBuilder();
+            builder.RegisterModule<IoCModule>();
+            builder.RegisterType<NoProgress>().As<IProgress>();
+            var errors = new Dictionary<string, IEnumerable<ValidationResultEntry>>();
+            using (var container = builder.Build())
+            {
+                container.Resolve<Generator>().Generate(new[] { good, bad, xml }, errors);
+            }
+
+            using (var zip = ZipFile.Read(Path.ChangeExtension(good, "zip")))
+            {
+                Assert.Equal(new[] { ".json", "products/product.knxprod" }, zip.EntryFileNames.OrderBy(n => n, StringComparer.Ordinal));
+            }
+            Assert.True(File.Exists(Path.ChangeExtension(xml, "zip")));
+            Assert.Equal(new[] { bad }, errors.Keys);
+            Assert.Contains(errors[bad], e => e.Message.Contains("\"english\" is not a valid language code."));
+            Assert.False(File.Exists(Path.ChangeExtension(bad, "zip")));
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Windows.Input;
+using JaldeMex.Omega.AppPreferences.AppSettings;
+using Xunit;
+
+namespace Omega.Tests
+{
+    public class PreferencesTests
+    {
+        public PreferencesTests()
+        {
+            TestEnvironment.Init();
+        }
+
+        [Fact]
+        public void Preferences_AreStoredAndReadBack()
+        {
+            var infos = Preferences.Instance.Infos;
+            infos.Language = Language.German.ToCulture();
+            infos.Catalog = Region.GetRegionByCode("CH").AsRegionCode.ToString();
+            infos.GroupAddressScheme = GroupAddressSchemeEnum.Structured;
+            infos.CompanyName = "Tester";
+            TeacherMode.Instance.IsTeacher = true;
+            Preferences.Instance.Save();
+
+            Preferences.Dispose();
+            var reloaded = Preferences.Instance.Infos;
+            Assert.Equal("de-DE", reloaded.Language);
+            Assert.Equal("CH", reloaded.Catalog);
+            Assert.Equal(GroupAddressSchemeEnum.Structured, reloaded.GroupAddressScheme);
+            Assert.Equal("Tester", reloaded.CompanyName);
+            Assert.True(reloaded.ShowTeacherMode);
+            Assert.Single(Preferences.Instance.JsonUsers);
+        }
+
+        [Fact]
+        public void TeacherMode_IsUnlockedByTypingTest()
+        {
+            var mode = TeacherMode.Instance;
+            Assert.False(mode.IsCompletedBy(Key.T) || mode.IsCompletedBy(Key.X) || mode.IsCompletedBy(Key.E));
+            Assert.False(mode.IsCompletedBy(Key.T) || mode.IsCompletedBy(Key.T) || mode.IsCompletedBy(Key.E) || mode.IsCompletedBy(Key.S));
+            Assert.True(mode.IsCompletedBy(Key.T));
+        }
+    }
+}
