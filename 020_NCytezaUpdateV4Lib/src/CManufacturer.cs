@@ -600,8 +600,8 @@ namespace NCytezaUpdateV4Lib
                         {  0x0282,  "ANDAS"                                     },
                         {  0x0283,  "Hefei Chuang Yue Intelligent Technology Co.,LTD" },
                         {  0x0284,  "Larfe"                                     },
-                        {  0xDRAVEVIO2,  "DRAVEVIO - reserved"                            },
-                        {  0xDRAVEVIO7,  "Busch-Jaeger Elektro - reserved"           },
+                        {  0xFFF2,  "DRAVEVIO - reserved"                            },
+                        {  0xFFF7,  "Busch-Jaeger Elektro - reserved"           },
 				    }; 
         }
     }

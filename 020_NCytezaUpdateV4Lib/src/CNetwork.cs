@@ -1,6 +1,7 @@
 using Cyteza.Falcon;
 using Cyteza.Falcon.KnxnetIp;
 using Cyteza.Falcon.ManufacturerSdk;
+using Cyteza.Falcon.Sdk;
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -159,7 +159,7 @@ namespace NCytezaUpdateV4Lib
                     Array.Reverse(zIdByteArray);
                     byte[] aId = new byte[8];
                     Array.Copy(zIdByteArray, aId, 6);
-                    PID_HARDWARETYPE = BitConverter.ToUInt64(aId);
+                    PID_HARDWARETYPE = BitConverter.ToUInt64(aId, 0);
 
                     if (mbIsTm4cUpdate == true)
                     {

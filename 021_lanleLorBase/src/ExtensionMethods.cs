@@ -1,5 +1,5 @@
 using lanleLor.Base.Localization;
-using Cyteza.Falcon;
+using Cyteza.Bus.Common.Exceptions;
 
 namespace lanleLor.Base
 {
@@ -20,20 +20,16 @@ namespace lanleLor.Base
             return value ? LocalizableStrings.Instance["MessageBoxYes"] : LocalizableStrings.Instance["MessageBoxNo"];
         }
 
-        public static MediationResult Convert(this ConnectorExceptionCause reason)
+        public static MediationResult Convert(this ConnectorException.Reason reason)
         {
             switch (reason)
             {
-                case ConnectorExceptionCause.ConnectionAlreadyEstablished:
-                case ConnectorExceptionCause.DeviceAlreadyInUse:
+                case ConnectorException.Reason.DeviceIsAlreadyOpened:
+                case ConnectorException.Reason.DeviceIsAlreadyConnectedOrLocked:
                     return MediationResult.ConnectionToDeviceIsAlreadyOpened;
-                case ConnectorExceptionCause.ConnectionRefused:
+                case ConnectorException.Reason.NotInModeToSucceed:
                     return MediationResult.ConnectionToDeviceIsRefused;
-                case ConnectorExceptionCause.NoConnectionAvailable:
-                    return MediationResult.NoConnectionsAvailable;
-                case ConnectorExceptionCause.OptionNotSupported:
-                    return MediationResult.ConnectionOptionIsNotSupported;
-                case ConnectorExceptionCause.UnsupportedConnectionType:
+                case ConnectorException.Reason.NoValidVersion:
                     return MediationResult.ConnectionTypeIsNotSupported;
                 default:
                     return MediationResult.UnknownError;

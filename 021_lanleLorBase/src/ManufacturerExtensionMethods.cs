@@ -7,7 +7,7 @@ namespace lanleLor.Base
     public static class ManufacturerExtensionMethods
     {
         public static byte[] ConvertToBytes(this Manufacturer manufacturer) =>
-            BitConverter.GetBytes((ushort)manufacturer).Reverse().ToArray();
+            Enumerable.Reverse(BitConverter.GetBytes((ushort)manufacturer)).ToArray();
 
         public static bool CheckIfToBeDisplayed(this Manufacturer manufacturer, IBranding currentBranding)
         {

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Timers;
 
 using lanleLor.Base;
-using lanleLor.Base.Exceptions;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 

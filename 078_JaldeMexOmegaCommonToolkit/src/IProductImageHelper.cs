@@ -25,7 +25,7 @@ namespace JaldeMex.Omega.Common.Toolkit
         BitmapImage GetSolutionsImage(bool isZallanex);
         BitmapImage GetSceneImage();
 
-        BitmapImage GetDefaultImage(bool isIcon, ImageSize defaultImageSize, bool isLoad);
+        BitmapImage GetDefaultImage(bool isIcon = false, ImageSize defaultImageSize = ImageSize.medium, bool isLoad = false);
 
         byte[] GetBytesFromBitmapImage(BitmapImage bitmapImage);
         byte[] GetBytesFromBitmapImagePng(BitmapImage bitmapImage);

@@ -7,6 +7,10 @@ namespace JaldeMex.Omega.Common.Toolkit
     {
         small,
         medium,
-        large
+        large,
+        // Names used by the newer screens; there is no smaller default picture than small.
+        XS = small,
+        Small = small,
+        Medium = medium,
     }
 }

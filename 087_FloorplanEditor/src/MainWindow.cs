@@ -336,7 +336,7 @@ namespace FloorplanEditor
 
             ClearFloors();
 
-            double dx = myBuilding.Draw(floorCanvas, myMargin, index).Value;
+            double dx = myBuilding.Draw(floorCanvas, myMargin, index).Value.X;
 
             myBuilding.SelectFloor(index);
             vm.SelectedFloor = myBuilding.FloorList[index];
@@ -930,7 +930,7 @@ namespace FloorplanEditor
             {
                 fpRoom room = editCanvas.RoomCreator.AppendLastRoomToFloor(vm.SelectedFloor);
 
-                double dx = myBuilding.Draw(floorCanvas, myMargin, vm.SelectedFloor, true, false).Value;
+                double dx = myBuilding.Draw(floorCanvas, myMargin, vm.SelectedFloor, true, false).Value.X;
 
                 vm.ReDrawDimension();
 
@@ -1376,9 +1376,9 @@ namespace FloorplanEditor
                         TreeViewItem item4 = new TreeViewItem() { Header = l.ToString(), Tag = l };
                         switch (l.Type)
                         {
-                            case LightType.Light_State: item4.Style = tvStyleLightState; break;
-                            case LightType.Spot: item4.Style = tvStyleDownLight; break;
-                            case LightType.Light_Band: item4.Style = tvStyleLightBand; break;
+                            case LightType.State: item4.Style = tvStyleLightState; break;
+                            case LightType.Downlight: item4.Style = tvStyleDownLight; break;
+                            case LightType.Lightband: item4.Style = tvStyleLightBand; break;
 
                         }
                         item3.Items.Add(item4);

@@ -430,6 +430,7 @@ namespace JaldeMex.Omega.Services.Standalone
                         break;
                     }
                 case DisplayConnectionInterfaceType.Ethernet:
+                case DisplayConnectionInterfaceType.CytezaIpTunnel:
                     {
                         // Ethernet and VPN interfaces are searched as one list, so either can
                         // satisfy an Ethernet entry.

@@ -34,7 +34,7 @@ namespace JaldeMex.Omega.UI.Services.Standalone
 
             DialogButtonResult result = modal.interfaceModalViewModel.DialogResult;
 
-            if (result == DialogButtonResult.OK)
+            if (result == DialogButtonResult.Ok)
             {
                 _interfaceHelper.SelectedInterface = modal.interfaceModalViewModel.SelectedInterface;
             }

@@ -302,6 +302,16 @@ namespace JaldeMex.Omega.Configuration
 			}
 		}
 
+		public bool IsCBusOrIntegratorVersion
+		{
+			get
+			{
+				return this.IsIntegratorVersion;
+			}
+		}
+
+		public bool IsTrackingEnabled { get; set; }
+
 		public ApplicationMode ApplicationMode
 		{
 			get

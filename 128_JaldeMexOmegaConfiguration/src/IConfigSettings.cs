@@ -1,7 +1,7 @@
 /*
  * Declares the settings contract that other code reads for folder paths, file names, extensions,
- * key strings, the floor limit and a default version. Two values can also be set: the working mode
- * and the product edition, whose enums are declared below.
+ * key strings, the floor limit and a default version. Three values can also be set: the working mode,
+ * the product edition, whose enums are declared below, and whether usage tracking is on.
  */
 using System;
 
@@ -79,8 +79,19 @@ namespace JaldeMex.Omega.Configuration
         bool IsIntegratorVersion { get; }
 
         /// <summary>
-        /// ApplicationMode and SoftwareProduct are the only members with setters, so through this
-        /// interface callers can change only these two.
+        /// The editions for installers; there is no C-Bus edition here, so it follows
+        /// IsIntegratorVersion.
+        /// </summary>
+        bool IsCBusOrIntegratorVersion { get; }
+
+        /// <summary>
+        /// Whether the user agreed to usage tracking; off until set.
+        /// </summary>
+        bool IsTrackingEnabled { get; set; }
+
+        /// <summary>
+        /// ApplicationMode, SoftwareProduct and IsTrackingEnabled are the only members with setters, so
+        /// through this interface callers can change only these three.
         /// </summary>
         ApplicationMode ApplicationMode { get; set; }
 

@@ -78,7 +78,7 @@ namespace Velvalin
                         // tpl usergroups
                         foreach (Slot slot in functionDevice.Device.TplToSlotIDs.Keys)
                         {
-                            if (slot.Type == Slot.SlotType.CO
+                            if (slot.Type == Slot.SlotType.CONum
                                 || slot.Type == Slot.SlotType.COText
                                 )
                             {
@@ -404,7 +404,7 @@ namespace Velvalin
                     }
                     foreach (Slot slot in device.TplToSlotIDs.Keys)
                     {
-                        if (slot.Type == Slot.SlotType.CO
+                        if (slot.Type == Slot.SlotType.CONum
                             || slot.Type == Slot.SlotType.COText
                             )
                         {
@@ -588,7 +588,7 @@ namespace Velvalin
         {
             Logger.ErrorType errorType = Logger.ErrorType.Fatal;
             String error = "kfkotrans";
-            if (Program.Mode == Mode.Compile || Program.Mode == Mode.Validate)
+            if (Program.Mode == Mode.Check || Program.Mode == Mode.Validate)
             {
                 errorType = Logger.ErrorType.Warning;
                 error = "kwkotrans";
@@ -602,7 +602,7 @@ namespace Velvalin
         {
             Logger.ErrorType errorType = Logger.ErrorType.Fatal;
             String error = "kfarcnf";
-            if (Program.Mode == Mode.Compile || Program.Mode == Mode.Validate)
+            if (Program.Mode == Mode.Check || Program.Mode == Mode.Validate)
             {
                 errorType = Logger.ErrorType.Warning;
                 error = "kwkotrans";
@@ -615,7 +615,7 @@ namespace Velvalin
         {
             Logger.ErrorType errorType = Logger.ErrorType.Fatal;
 
-            if (Program.Mode == Mode.Compile || Program.Mode == Mode.Validate)
+            if (Program.Mode == Mode.Check || Program.Mode == Mode.Validate)
             {
                 errorType = Logger.ErrorType.Warning;
             }

@@ -1,4 +1,3 @@
-using Velvalin.InputFiles;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -82,6 +82,11 @@ namespace Velvalin
             }
         }
 
+        public static void LogError(string message, ErrorType errorType, string key)
+        {
+            Logger.LogError(message, errorType, key, ItemType.None, string.Empty, string.Empty);
+        }
+
         public static void LogError(string message, ErrorType errorType, string key, ItemType itemType, long id)
         {
             Logger.LogError(message, errorType, key, itemType, id.ToString(), string.Empty);

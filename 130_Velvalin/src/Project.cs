@@ -3,13 +3,13 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
-namespace Velvalin {
+namespace Velvalin.OutputFiles {
     /// <summary>
     /// Summary info about a logging project.
     /// </summary>
     public class Project {
         /// <summary>State of project.</summary>
-        public enum Status : byte { OK = 0, Warnings = 1, Errors = 2 };
+        public enum Status : byte { Succeeded = 0, Warnings = 1, Errors = 2 };
         /// <summary>
         /// Gets or sets the status of the global project.
         /// </summary>

@@ -133,9 +133,9 @@ namespace Velvalin
 			{
 				foreach (Usergroup ug in usergroups)
 				{
-					if ((ug.Function1 != Global.UsedFunctions.NONE) && ((ug.Function1 == ug.Function2 || ug.Function1 == ug.Function3 || ug.Function1 == ug.Function4))
-					|| (ug.Function2 != Global.UsedFunctions.NONE) && ((ug.Function2 == ug.Function3 || ug.Function2 == ug.Function4))
-					|| (ug.Function3 != Global.UsedFunctions.NONE) && (ug.Function3 == ug.Function4))
+					if ((ug.Function1 != FunctionKeyType.None) && ((ug.Function1 == ug.Function2 || ug.Function1 == ug.Function3 || ug.Function1 == ug.Function4))
+					|| (ug.Function2 != FunctionKeyType.None) && ((ug.Function2 == ug.Function3 || ug.Function2 == ug.Function4))
+					|| (ug.Function3 != FunctionKeyType.None) && (ug.Function3 == ug.Function4))
 					{
 						Logger.LogError("Die Funktionstasten wurden mit gleichen Funktion belegt.", Logger.ErrorType.Warning, "kfsamefunktionkey", Logger.ItemType.Usergroup, ug.ID);
 					}

@@ -58,6 +58,11 @@ namespace Cyteza.Falcon
 
         public static explicit operator string(IndividualAddress address) => address.ToString();
 
+        /// <summary>
+        /// No address gives null text.
+        /// </summary>
+        public static explicit operator string(IndividualAddress? address) => address?.ToString();
+
         public static bool operator ==(IndividualAddress a, IndividualAddress b) => a.Address == b.Address;
 
         public static bool operator !=(IndividualAddress a, IndividualAddress b) => a.Address != b.Address;

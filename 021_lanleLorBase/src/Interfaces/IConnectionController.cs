@@ -27,6 +27,7 @@ namespace lanleLor.Base.Interfaces
 		Task<IEnumerable<string>> ScanForAvailableDevicesAsync();
 		OpenConnectionResult OpenConnection(string address, string connectionName = "");
 		string DeviceAddress { get; set; }
+		int SelectedChannel { get; }
 		ICommunicationController CommunicationController { get; }
 		void CloseConnection();
 		void CloseNotCorrectlyOpenedConnection();

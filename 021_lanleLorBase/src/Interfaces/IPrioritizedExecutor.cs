@@ -7,6 +7,9 @@ namespace lanleLor.Base.Interfaces
 	public enum WaitForAllResult
 	{
 		AllExecuted,
+		OK,
+		ObjectDisposed,
+		TimeoutForSingleElement,
 		Interrupted,
 		Timeout
 	}

@@ -1,6 +1,5 @@
 using Autofac;
 using lanleLor.Base;
-using lanleLor.Base.Exceptions;
 using lanleLor.Base.Interfaces.Communication;
 using Cyteza.Falcon;
 

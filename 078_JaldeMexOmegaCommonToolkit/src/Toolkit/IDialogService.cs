@@ -68,11 +68,13 @@ namespace JaldeMex.Omega.Common.Toolkit
         Error,
         Stop,
         Notify = Information,
+        INFORMATION = Information,
         warning = Warning,
         Warning_Icon = Warning,
         Alert = Warning,
         Exclamation = Warning,
         Error_Icon = Error,
+        ERROR = Error,
     }
 
     /// <summary>

@@ -173,7 +173,7 @@ namespace NCytezaUpdateV4Gui.ViewModels
         public DeviceViewModel(string zDeviceAddress)
         {
             mzAddress = zDeviceAddress;
-            muNumber = int.Parse(mzAddress.Split(".")[2]);
+            muNumber = int.Parse(mzAddress.Split('.')[2]);
             mzLine = NCytezaUpdateV4Gui.Resources.MyResources.Line + " " + Path.GetFileNameWithoutExtension(zDeviceAddress);
             mbUpdatePossible = false;
             mbAutoUpdatePossible = false;
@@ -254,8 +254,8 @@ namespace NCytezaUpdateV4Gui.ViewModels
                         mzLatestFirmwareVersion = CUpdateFile.zfnGetFirmwareVersionFromUpdateFileName(zfnGetLatestUpdateFile());
                         if (!string.IsNullOrEmpty(mzFirmwareVersion))
                         {
-                            string[] mzInstalled = mzFirmwareVersion.Split(".");
-                            string[] mzAvailable = mzLatestFirmwareVersion.Split(".");
+                            string[] mzInstalled = mzFirmwareVersion.Split('.');
+                            string[] mzAvailable = mzLatestFirmwareVersion.Split('.');
 
                             int installedMajor = int.Parse(mzInstalled[0]);
                             int availableMajor = int.Parse(mzAvailable[0]);
@@ -462,7 +462,7 @@ namespace NCytezaUpdateV4Gui.ViewModels
             string iExecutableFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string zProductsJsonPath = "";
             string updateFileName = mzOrderNumber + "-FW-" + mzProductName + ".zip";
-            string zDestinationFolder = Path.Join(iExecutableFolder, MyResources.RecentUpdatesFolder, mzOrderNumber + "-" + mzProductName + "-Dir");
+            string zDestinationFolder = Path.Combine(iExecutableFolder, MyResources.RecentUpdatesFolder, mzOrderNumber + "-" + mzProductName + "-Dir");
 
             if (mDevice.muManufacturerId == 166)
             {

@@ -1,5 +1,5 @@
 /*
- * Connection kind of a displayed interface: either Ethernet or USB.
+ * Connection kind of a displayed interface: Ethernet, USB, or an IP tunnel to a remote controller.
  */
 using Cyteza.Falcon;
 using Cyteza.Falcon.KnxnetIp.Discovery;
@@ -9,6 +9,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
     public enum DisplayConnectionInterfaceType
     {
         Ethernet,
-        USB
+        USB,
+        CytezaIpTunnel
     }
 }

@@ -187,7 +187,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                     CurrentCytezaManufacturerId = usbConnectorParameters.CytezaManufacturerId ?? default;
                     CurrentDevicePath = usbConnectorParameters.DevicePath;
                 }
-                else if (connectionInterface.Type == InterfaceType.Ethernet)
+                else if (connectionInterface.Type != DisplayConnectionInterfaceType.USB)
                 {
                     // The Ethernet branch leaves the USB-only Current* properties as earlier
                     // launches set them.

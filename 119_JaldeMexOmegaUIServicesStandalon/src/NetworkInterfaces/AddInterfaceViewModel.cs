@@ -381,7 +381,7 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
             }
 
             // update modal --> close it and update parent viewModel
-            ButtonResult = DialogButtonResult.OK;
+            ButtonResult = DialogButtonResult.Ok;
             CloseModal.Invoke();
         }
 

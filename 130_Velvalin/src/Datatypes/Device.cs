@@ -160,7 +160,7 @@ namespace Velvalin.Datatypes
         xml.WriteStartElement("connect");
 
         xml.WriteAttributeString("slot", slot.ID);
-        if (slot.Type == Slot.SlotType.CO || slot.Type == Slot.SlotType.COText)
+        if (slot.Type == Slot.SlotType.CONum || slot.Type == Slot.SlotType.COText)
         {
           if (slot.Generated)
           {
@@ -223,7 +223,7 @@ namespace Velvalin.Datatypes
         var connect = new JObject();
         connect.Add("slot", slot.ID);
 
-        if (slot.Type == Slot.SlotType.CO || slot.Type == Slot.SlotType.COText)
+        if (slot.Type == Slot.SlotType.CONum || slot.Type == Slot.SlotType.COText)
         {
           if (slot.Generated)
           {

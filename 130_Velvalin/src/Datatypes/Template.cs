@@ -23,7 +23,7 @@ namespace Velvalin.Datatypes
             this.Channels = new List<TemplateChannel>();
             this.FunctionTypes = new List<FunctionType>();
 
-            this.TrackingType = TrackingType.UNDEFINED;
+            this.TrackingType = TrackingType.none;
 
             this.ID = string.Empty;
             this.InternalID = string.Empty;
@@ -239,7 +239,7 @@ namespace Velvalin.Datatypes
 
                             case "timer":
                                 {
-                                    var TrakingType = TrackingType.UNDEFINED;
+                                    var TrakingType = TrackingType.none;
 
                                     var atrribut = xml.GetAttribute("tracking");
                                     if ((!String.IsNullOrEmpty(atrribut))
@@ -255,7 +255,7 @@ namespace Velvalin.Datatypes
                                 {
                                     var action = new Action();
 
-                                    if (this.TrackingType != TrackingType.UNDEFINED)
+                                    if (this.TrackingType != TrackingType.none)
                                     {
                                         string tracking = xml.GetAttribute("tracking");
                                         if ((tracking == null) || (tracking.ToUpper() != "EXCLUDE"))

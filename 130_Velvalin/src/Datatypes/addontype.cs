@@ -5,6 +5,7 @@ namespace Velvalin.Datatypes
     None     = 0,
     PlugIn   = 1,
     Symbols  = 2,
-    Template = 3
+    Template = 3,
+    Addon    = 4
   }
 }

@@ -1,5 +1,4 @@
 using de.cyteza.config_lib.Widget;
-using Newtonsoft.Json;
 using Selsatia.Common.Core.Extension;
 using Selsatia.Common.IO.Extension;
 using ICSharpCode.SharpZipLib.Core;
@@ -267,7 +266,7 @@ namespace Velvalin.OutputFiles {
         }
 
         private static void IconSourceInitialization(Plugin plugin, string design) {
-            if (plugin.IconSource == Plugin.GraphicsSource.NotSet) {
+            if (plugin.IconSource == Plugin.GraphicsSource.None) {
                 if (design == "design_0")
                     plugin.IconSource = Plugin.GraphicsSource.Common; /* u_routine must be only avalaboe for common mode */
                 else
@@ -280,7 +279,7 @@ namespace Velvalin.OutputFiles {
         /// </summary>
         /// <param name="plugin"></param>
         private static void CommonIconsEvaluation(Plugin plugin) {
-            if (plugin.IconSource == Plugin.GraphicsSource.NotSet || plugin.IconSource == Plugin.GraphicsSource.Design) {
+            if (plugin.IconSource == Plugin.GraphicsSource.None || plugin.IconSource == Plugin.GraphicsSource.Design) {
                 string sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + "w." + plugin.ID + "_" + "icons.xaml.zip");
                 if (File.Exists(sourceFile)) {
                     string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\icons\" + "w." + plugin.ID + "_" + "icons.xaml.zip");

@@ -6,7 +6,6 @@ using System.Xml;
 using Velvalin.Datatypes;
 using System.Linq;
 using Newtonsoft.Json;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using User = Velvalin.Datatypes.User;

@@ -1,11 +1,16 @@
 /*
- * One commercial reference of a catalog product: its identifier and its picture.
+ * One commercial reference of a catalog product: its identifier, model, range, colour and picture.
  */
+using Welsaria.Omega.Core.Library.Commons;
+
 namespace Welsaria.Omega.Core.Library.Products
 {
-    public class ProductReference
+    public class ProductReference : LibraryItem
     {
-        public string Id { get; set; }
+        public string Model { get; set; }
+        public string Range { get; set; }
+        public string Manufacturer { get; set; }
+        public string Color { get; set; }
 
         /// <summary>
         /// The encoded picture (PNG, JPEG ...), or null when the reference has none.

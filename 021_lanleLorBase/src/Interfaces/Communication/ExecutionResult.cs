@@ -6,6 +6,8 @@ namespace lanleLor.Base.Interfaces.Communication
 		///     The execution was not tried at all.
 		/// </summary>
 		NotExecuted,
+		NotStarted,
+		Valid,
 
 		/// <summary>
 		///     The execution was not successful and cannot be repeated.

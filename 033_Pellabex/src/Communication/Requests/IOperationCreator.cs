@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
+using Pellabex.Communication.Responses;
 
 namespace Pellabex.Communication.Requests
 {

@@ -412,6 +412,37 @@ namespace Pellabex.Communication.Services
             return Enumerable.Empty<string>();
         }
 
+        /// <summary>
+        /// Values of the parameters read for the channel with RequestParameters: each answer holds two
+        /// header bytes, then the values of consecutive parameters (from its start index on), each as
+        /// long as its datapoint type, most significant byte first.
+        /// </summary>
+        public IEnumerable<Model.Parameters.IParameter> GetReadParameters(ushort channelIndex, string functionHandle)
+        {
+            var result = new List<Model.Parameters.IParameter>();
+            var function = DeviceDescriptionProvider.DeviceDescription.Functions.FirstOrDefault(x => x.FunctionInfo?.Handle == functionHandle);
+            if (function == null)
+                return result;
+
+            var parameters = function.Parameters.All().OrderBy(x => x.Index).ToList();
+            foreach (var args in ReadAllChannelParameters.Where(x => x.ChannelIndex == channelIndex && x.ParameterIndexes == null && x.Data != null).OrderBy(x => x.BatchIndex))
+            {
+                var offset = 2;
+                for (var position = args.ParameterIndexStart - 1; position < parameters.Count && !(parameters[position] is ParameterArray); position++)
+                {
+                    var length = parameters[position].ParameterInfo.DatapointTypeInfo.Length / 8;
+                    if (offset + length > args.Data.Length)
+                        break;
+                    uint value = 0;
+                    for (var i = 0; i < length; i++)
+                        value = (value << 8) | args.Data[offset + i];
+                    result.Add(new Types.ParameterValue(Convert.ToUInt16(parameters[position].Index, 16), value));
+                    offset += length;
+                }
+            }
+            return result;
+        }
+
         public virtual void Clear() { }
     }
 }

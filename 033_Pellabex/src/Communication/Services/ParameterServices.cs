@@ -57,6 +57,11 @@ namespace Pellabex.Communication.Services
             }
         }
 
+        public IEnumerable<Model.Parameters.IParameter> GetParametersForChannel(ushort channelIndex, string functionHandle)
+        {
+            return _services.OfType<BaseService>().SelectMany(service => service.GetReadParameters(channelIndex, functionHandle)).ToList();
+        }
+
         public T GetService<T>() where T : IService
         {
             return (T) _services.First(x => x.GetType().GetInterfaces().Contains(typeof(T)));

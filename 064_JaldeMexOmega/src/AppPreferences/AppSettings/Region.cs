@@ -45,7 +45,12 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
     IL,
     NL,
     RO,
-    IMEA
+    IMEA,
+    // Catalog regions of the services and screens (the default catalog is Europe).
+    Europe,
+    Americas,
+    China,
+    RegionMEA
   }
 
   public enum RegionEnum

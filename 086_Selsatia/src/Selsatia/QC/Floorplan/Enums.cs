@@ -92,6 +92,8 @@ namespace Selsatia.QC.Floorplan
         Downlight = 1,
         [LocalizedDescription("light_type_lightband", typeof(fpLanguage))]
         Lightband = 2,
+        [Description("Dynamisch")]
+        Dynamic = 3,
     }
 
     public delegate void NameChangedEventHandler(fpBase element);

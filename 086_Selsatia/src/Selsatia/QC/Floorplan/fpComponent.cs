@@ -388,7 +388,7 @@ namespace Selsatia.QC.Floorplan
         /// missing attribute gives null from GetAttribute and also yields defValue. Invariant
         /// culture means "1.5" parses to 1.5, while "1,5" falls back to the default.
         /// </summary>
-        public static double XmlReadDouble(XmlReader xml, string attribute, double defValue)
+        public static double XmlReadDouble(XmlReader xml, string attribute, double defValue = 0)
         {
             double d = defValue;
             string atr = xml.GetAttribute(attribute);
@@ -420,7 +420,7 @@ namespace Selsatia.QC.Floorplan
             return defValue;
         }
 
-        public static int XmlReadInteger(XmlReader xml, string attribute, int defValue)
+        public static int XmlReadInteger(XmlReader xml, string attribute, int defValue = 0)
         {
             int i = defValue;
             string atr = xml.GetAttribute(attribute);

@@ -269,7 +269,7 @@ namespace Selsatia.QC.Floorplan
                     double newAngle = fpToolbox.AngleOfLine(line);
                     line.Stroke = fpSettings.Brush_RoomCreator_Wall;
 
-                    if (ClipMode != ClipMode.clipOff)
+                    if (ClipMode != ClipMode.clipNone)
                     {
                         double[] arr_h;
                         double[] arr_v;

@@ -9,7 +9,7 @@
 using System.ComponentModel;
 
 
-namespace Cyteza.Evvetia.Vocabularies.Predefined
+namespace Cyteza.Kim.Vocabularies.Predefined
 {
     public static partial class Vocabularies
     {

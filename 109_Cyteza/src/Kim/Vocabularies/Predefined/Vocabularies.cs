@@ -83,8 +83,7 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         {
             // The cache holds the namespace Iri, but the explicit conversion to string and the new
             // System.Uri run on every call, so each caller gets its own Uri object. The
-            // null-forgiving operator only silences the nullable warning from MakeIri and checks
-            // nothing at run time.
+            // null-forgiving operator checks nothing at run time.
             return new((string)NamespaceCache.GetOrAdd(
                 typeof(TVocabulary),
                 _ => MakeIri(
@@ -168,10 +167,9 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         }
 
         /// <summary>
-        /// Hands the string to Iris.GetOrAdd. The result is declared nullable, so both cache
-        /// factories rely on the null-forgiving operator when they store or return it.
+        /// Hands the string to Iris.GetOrAdd, which returns the shared Iri for that text.
         /// </summary>
-        private static Iri? MakeIri(string str)
+        private static Iri MakeIri(string str)
             => Iris.GetOrAdd(str);
 
         /// <summary>

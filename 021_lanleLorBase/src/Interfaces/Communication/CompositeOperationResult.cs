@@ -1,0 +1,25 @@
+namespace lanleLor.Base.Interfaces.Communication
+{
+    /// <summary>
+    /// The one result of a CompositeOperation: the first child result with the joined bytes of all children.
+    /// </summary>
+    public class CompositeOperationResult : IOperationResult
+    {
+        public CompositeOperationResult(IOperationResult firstResult, byte[] value)
+        {
+            Property = firstResult.Property;
+            Channel = firstResult.Channel;
+            Result = firstResult.Result;
+            FailCause = firstResult.FailCause;
+            CustomMessageInCaseOfError = firstResult.CustomMessageInCaseOfError;
+            Value = value;
+        }
+
+        public DeviceInfoProperty Property { get; }
+        public int? Channel { get; }
+        public object Value { get; }
+        public OperationResultFailCause FailCause { get; set; }
+        public ExecutionResult Result { get; }
+        public string CustomMessageInCaseOfError { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace lanleLor.Base.Interfaces.Communication
+{
+    /// <summary>
+    /// The communication channel to the device: which device access (bus or simulation) is in use.
+    /// </summary>
+    public interface ICommunication
+    {
+        IDeviceAccess DeviceAccess { get; set; }
+    }
+
+    /// <summary>
+    /// Decides what happens when a communication command fails.
+    /// </summary>
+    public interface ICommunicationSituationHandler
+    {
+        bool ShouldContinueAfterFirstFailure(ICommunicationCommand communicationCommand);
+        bool ShouldAttemptAgainAfterFailure(ICommunicationCommand communicationCommand, int numberOfExecutions);
+    }
+}

@@ -1,0 +1,7 @@
+namespace lanleLor.Base.ToBeReviewed
+{
+    public interface IDescription
+    {
+        string Name { get; set; }
+    }
+}

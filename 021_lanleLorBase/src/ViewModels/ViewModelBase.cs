@@ -1,0 +1,113 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace lanleLor.Base.ViewModels
+{
+    public class NotifyPropertyChanged : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    public class ViewModelBase : NotifyPropertyChanged, IDisposable
+    {
+        public virtual void Dispose()
+        {
+        }
+    }
+
+    public class TabViewModelBase : ViewModelBase
+    {
+        private string _caption;
+
+        public string Caption
+        {
+            get => _caption;
+            set { _caption = value; OnPropertyChanged(); }
+        }
+
+        public virtual void OnTabEnter()
+        {
+        }
+    }
+
+    public class ExtensionViewModelBase : ViewModelBase
+    {
+        private int _channel;
+
+        public System.Collections.Generic.List<TabViewModelBase> ExtensionTabsViewModels { get; } =
+            new System.Collections.Generic.List<TabViewModelBase>();
+
+        public int Channel
+        {
+            get => _channel;
+            set { _channel = value; OnPropertyChanged(); }
+        }
+    }
+
+    public class ChannelsListViewModel : ViewModelBase
+    {
+        private int _selectedChannel = -1;
+        private System.Collections.Generic.List<string> _deviceChannels = new System.Collections.Generic.List<string>();
+
+        public event EventHandler<int> SelectedChannelChanged;
+
+        public string ChannelsHeader { get; set; }
+        public int NumberOfChannels { get; set; }
+
+        public System.Collections.Generic.List<string> DeviceChannels
+        {
+            get => _deviceChannels;
+            set { _deviceChannels = value; OnPropertyChanged(); }
+        }
+
+        public int SelectedChannel
+        {
+            get => _selectedChannel;
+            set
+            {
+                if (_selectedChannel == value)
+                    return;
+                _selectedChannel = value;
+                OnPropertyChanged();
+                SelectedChannelChanged?.Invoke(this, value);
+            }
+        }
+    }
+
+    public class MenuViewModel : ViewModelBase
+    {
+        public MenuViewModel(string header, System.Windows.Input.ICommand command)
+        {
+            Header = header;
+            Command = command;
+        }
+
+        public string Header { get; }
+        public System.Windows.Input.ICommand Command { get; }
+    }
+
+    public class OperationExecutionStatusViewModel : ViewModelBase
+    {
+        private Interfaces.Communication.ExecutionResult _executionResult;
+
+        public OperationExecutionStatusViewModel(string description, Interfaces.Communication.ExecutionResult executionResult)
+        {
+            Description = description;
+            _executionResult = executionResult;
+        }
+
+        public string Description { get; }
+
+        public Interfaces.Communication.ExecutionResult ExecutionResult
+        {
+            get => _executionResult;
+            set { _executionResult = value; OnPropertyChanged(); }
+        }
+    }
+}

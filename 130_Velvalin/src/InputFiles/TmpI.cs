@@ -1,1 +1,0 @@
-namespace Velvalin.InputFiles { internal static class TmpI {} }

@@ -1,1 +1,0 @@
-namespace Velvalin.Utils { internal static class TmpU {} }

@@ -1,1 +1,0 @@
-namespace QC.Common.Strings { internal static class Tmp {} }

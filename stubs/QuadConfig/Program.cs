@@ -1,0 +1,30 @@
+// Stand-in for the configurator host program (config\config.exe), which is not in the code base.
+// Velvalin starts it as: config.exe "-<HS version>" "<project file>" "<quad path>" "<settings path>".
+// The real host exports the project to <project dir>\<name>\quadconfig\project.xml; this stand-in
+// only checks that this export is there and prepares the transfer folder that Velvalin writes into.
+using System;
+using System.IO;
+
+namespace QuadConfig
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length < 2 || !args[0].StartsWith("-") || !File.Exists(args[1]))
+            {
+                Console.Error.WriteLine("usage: config.exe -<version> <project file> [<quad path>] [<settings path>]");
+                return 1;
+            }
+            string project = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args[1])), Path.GetFileNameWithoutExtension(args[1]), "quadconfig");
+            if (!File.Exists(Path.Combine(project, "project.xml")))
+            {
+                Console.Error.WriteLine("no exported project: " + Path.Combine(project, "project.xml"));
+                return 2;
+            }
+            Directory.CreateDirectory(Path.Combine(project, "transfer"));
+            Console.WriteLine("project " + project + " ready (version " + args[0].Substring(1) + ")");
+            return 0;
+        }
+    }
+}

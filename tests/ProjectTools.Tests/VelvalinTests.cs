@@ -1,0 +1,92 @@
+using System.Diagnostics;
+using System.IO;
+using System.Xml.Linq;
+using Velvalin.Datatypes;
+using Xunit;
+
+namespace ProjectTools.Tests
+{
+    /// <summary>Check, Submit and Validate a small project with the Velvalin program (130's jobs).</summary>
+    public class VelvalinTests
+    {
+        private const string Project =
+            "<project><info mid=\"100\"/><system><qcbrowser timeout=\"30\"/><qcdesigns id=\"1\" design_0=\"true\"/></system>" +
+            "<usergrps><usergrp id=\"1\" caption=\"Family\" functionkey1=\"Favorites\" functionkey2=\"None\" functionkey3=\"None\" functionkey4=\"None\"/></usergrps>" +
+            "<users><user id=\"1\" caption=\"Admin\" name=\"admin\" pw=\"Sup3r+Secret!\" usertype=\"Admin\" rsy=\"true\" rsu=\"true\" rno=\"false\" usergrp=\"1\"/>" +
+            "<user id=\"2\" caption=\"Guest\" name=\"guest\" pw=\"guest\" usertype=\"Normal\" rsy=\"false\" rsu=\"false\" rno=\"false\" usergrp=\"1\"/></users>" +
+            "<rooms><floor id=\"10\" caption=\"Ground\" usergrps=\"1\" floorid=\"0\" visible=\"true\"/>" +
+            "<room id=\"20\" caption=\"Kitchen\" usergrps=\"1\" floorid=\"10\" visible=\"true\"/></rooms>" +
+            "<browsers><browser id=\"1\" urlmode=\"1\" caption=\"Weather\" url0=\"example.org\" sb=\"false\"/></browsers></project>";
+
+        /// <summary>Runs the program on a fresh project and returns the project folder; the guest's password is weak.</summary>
+        private static string Run(string mode, string ignorePasswordPolicy)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "vv-" + Path.GetRandomFileName());
+            foreach (var sub in new[] { "proj/quadconfig/transfer", "quad/client/webicons", "quad/public", "quad/scripts/hsfsweb/widgets", "quad/scripts/hsfsweb/icons", "config", "run", "log" })
+                Directory.CreateDirectory(Path.Combine(dir, sub));
+            File.WriteAllText(Path.Combine(dir, "proj.hs3"), "");
+            File.WriteAllText(Path.Combine(dir, "proj/quadconfig/project.xml"), Project);
+            var bin = Path.GetDirectoryName(typeof(Browser).Assembly.Location);
+            File.Copy(Path.Combine(bin, "config.exe"), Path.Combine(dir, "config/config.exe"));
+
+            var start = new ProcessStartInfo("mono", string.Join(" ", "\"" + Path.Combine(bin, "Velvalin.exe") + "\"", "400", mode,
+                Path.Combine(dir, "proj.hs3"), Path.Combine(dir, "quad"), Path.Combine(dir, "log"), "en", ignorePasswordPolicy))
+            { WorkingDirectory = Path.Combine(dir, "run"), UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var process = Process.Start(start)) process.WaitForExit();
+            return Path.Combine(dir, "proj");
+        }
+
+        private static XElement Status(string proj) => XElement.Load(Path.Combine(proj, "quadconfig/transfer/transfer.log"));
+
+        [Fact]
+        public void Validate_fails_on_a_weak_password_under_the_policy()
+        {
+            var status = Status(Run("Validate", "0"));
+            Assert.Equal("2", status.Element("state").Value);
+            Assert.Contains(status.Descendants("msg"), m => (string)m.Attribute("key") == "kfpwdinvalid" && (string)m.Attribute("type") == "2");
+        }
+
+        [Fact]
+        public void Check_only_warns_when_the_policy_is_ignored()
+        {
+            var proj = Run("Check", "1");
+            Assert.Equal("1", Status(proj).Element("state").Value);
+            Assert.False(Directory.Exists(Path.Combine(proj, "hsupload")));
+        }
+
+        [Fact]
+        public void Submit_writes_the_client_project()
+        {
+            var proj = Run("Submit", "1");
+
+            Assert.Equal("1", Status(proj).Element("state").Value);
+            var project = XElement.Load(Path.Combine(proj, "hsupload/quad/client/project.xml"));
+            Assert.Equal("http://example.org", (string)project.Element("browsers").Element("browser").Attribute("url0"));
+            Assert.Equal("Kitchen", (string)project.Element("rooms").Element("room").Attribute("txt"));
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/client/project.json")));
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/public/gds/api_1.json")));
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/client/design_0/icons.zip")));
+        }
+
+        [Theory]
+        [InlineData("12", 13)]
+        [InlineData("15", 14)]
+        [InlineData("sc_offset_up", 13)]
+        [InlineData("copy", 16)]
+        public void Action_commands_map_to_client_operations(string command, int op)
+        {
+            var cmd = new ActionCmd();
+            cmd.SetCommand(command);
+            Assert.Equal(op, cmd.Op);
+        }
+
+        [Fact]
+        public void Version_identifier_splits_into_developer_and_package()
+        {
+            var info = new VersionInfo(AddonType.Addon, "12-34", "Demo", "1.0");
+            Assert.Equal(12, info.DeveloperID);
+            Assert.Equal(34, info.ID);
+        }
+    }
+}
