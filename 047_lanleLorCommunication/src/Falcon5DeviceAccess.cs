@@ -46,6 +46,8 @@ namespace lanleLor.Communication
 
         public MaskVersion MaskVersion { get; private set; }
 
+        public int MaxApduLength => _bus?.MaxApduLength ?? 0;
+
         public Falcon5DeviceAccess(ConnectionStatistics connectionStatistics,
             IValueLengthCalculator valueLengthCalculator, IEventAggregator eventAggregator,
             IConnectionsManagerService connectionsManagerService)

@@ -32,6 +32,8 @@ namespace lanleLor.Communication
 
         public MaskVersion MaskVersion { get; } = MaskVersion.MV0701;
 
+        public int MaxApduLength { get; } = 15;
+
         private readonly ConnectionStatistics _connectionStatistics;
 
         private readonly IRegisteredSimulatedDevices _registeredSimulatedDevices;

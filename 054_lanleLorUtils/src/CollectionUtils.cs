@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace lanleLor.Utils
 {
-   public static class CollectionUtils
+   public static partial class CollectionUtils
     {
         public static int Remove<T>(this ObservableCollection<T> collection, Predicate<T> predicate)
         {

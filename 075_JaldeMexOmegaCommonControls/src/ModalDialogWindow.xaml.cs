@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
+using Resources_Controls = JaldeMex.Omega.Common.Controls.Resources.Resources_Controls;
 
 namespace JaldeMex.Omega.Common.Controls
 {
@@ -298,36 +299,36 @@ namespace JaldeMex.Omega.Common.Controls
             {
                 case DialogButtons.Ok:
                     {
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources.Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
                         break;
                     }
                 case DialogButtons.OkCancel:
                     {
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources.Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
                         // IsCancel follows escapeKeyEnabled, so Escape presses this button only
                         // when that is allowed.
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonCancel", Caption = Resources.Resources_Controls.btnCancel, Result = DialogButtonResult.Cancel, IsCancel = escapeKeyEnabled });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonCancel", Caption = Resources_Controls.btnCancel, Result = DialogButtonResult.Cancel, IsCancel = escapeKeyEnabled });
                         break;
                     }
                 case DialogButtons.YesNo:
                     {
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonYes", Caption = Resources.Resources_Controls.btnYes, Result = DialogButtonResult.Yes, IsDefault = true });
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonNo", Caption = Resources.Resources_Controls.btnNo, Result = DialogButtonResult.No, IsCancel = escapeKeyEnabled });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonYes", Caption = Resources_Controls.btnYes, Result = DialogButtonResult.Yes, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonNo", Caption = Resources_Controls.btnNo, Result = DialogButtonResult.No, IsCancel = escapeKeyEnabled });
                         break;
                     }
                 case DialogButtons.YesNoCancel:
                     {
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonYes", Caption = Resources.Resources_Controls.btnYes, Result = DialogButtonResult.Yes, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonYes", Caption = Resources_Controls.btnYes, Result = DialogButtonResult.Yes, IsDefault = true });
                         // No stays a plain button here, because Cancel takes the Escape role.
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonNo", Caption = Resources.Resources_Controls.btnNo, Result = DialogButtonResult.No });
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonCancel", Caption = Resources.Resources_Controls.btnCancel, Result = DialogButtonResult.Cancel, IsCancel = escapeKeyEnabled });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonNo", Caption = Resources_Controls.btnNo, Result = DialogButtonResult.No });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonCancel", Caption = Resources_Controls.btnCancel, Result = DialogButtonResult.Cancel, IsCancel = escapeKeyEnabled });
                         break;
                     }
                 case DialogButtons.Close:
                     {
                         // Close is both the default button and, when allowed, the cancel button,
                         // so both Enter and Escape press it.
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonClose", Caption = Resources.Resources_Controls.btnClose, Result = DialogButtonResult.Close, IsDefault = true, IsCancel = escapeKeyEnabled });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonClose", Caption = Resources_Controls.btnClose, Result = DialogButtonResult.Close, IsDefault = true, IsCancel = escapeKeyEnabled });
 
                         break;
                     }
@@ -335,16 +336,16 @@ namespace JaldeMex.Omega.Common.Controls
                     {
                         // Stop has its own caption but reports the Close result, so callers cannot
                         // tell the two apart.
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonStop", Caption = Resources.Resources_Controls.btnStop, Result = DialogButtonResult.Close, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonStop", Caption = Resources_Controls.btnStop, Result = DialogButtonResult.Close, IsDefault = true });
 
                         break;
                     }
 
                 case DialogButtons.OkDelete:
                     {
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources.Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonOk", Caption = Resources_Controls.btnOk, Result = DialogButtonResult.Ok, IsDefault = true });
                         // Delete is neither default nor cancel, so only a click triggers it.
-                        listButtons.Add(new DialogButtonItem { Name = "ButtonDelete", Caption = Resources.Resources_Controls.btnDelete, Result = DialogButtonResult.Delete });
+                        listButtons.Add(new DialogButtonItem { Name = "ButtonDelete", Caption = Resources_Controls.btnDelete, Result = DialogButtonResult.Delete });
 
                         break;
                     }

@@ -117,6 +117,7 @@ namespace JaldeMex.Omega.Configuration
     public enum ApplicationMode
     {
         Normal,
-        Draft
+        Draft,
+        Designer
     }
 }

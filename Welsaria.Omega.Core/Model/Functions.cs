@@ -13,11 +13,13 @@ namespace Welsaria.Omega.Core.Model
     {
         InputFunction,
         OutputFunction,
+        External,
+        System,
     }
 
     public interface IFunction
     {
-        Guid Id { get; }
+        int Id { get; }
         string Name { get; set; }
         Channel Channel { get; }
         AbstractDevice Device { get; }
@@ -28,7 +30,9 @@ namespace Welsaria.Omega.Core.Model
 
     public abstract class AbstractFunction : IFunction, IDatabaseObject
     {
-        public Guid Id { get; set; } = Guid.NewGuid();
+        private static int _lastId;
+
+        public int Id { get; set; } = System.Threading.Interlocked.Increment(ref _lastId);
         public string Name { get; set; }
         public Channel Channel { get; set; }
         public AbstractDevice Device { get; set; }
@@ -37,6 +41,11 @@ namespace Welsaria.Omega.Core.Model
         public string PresetId => Preset?.Id ?? "None";
         public bool IsVisible { get; set; } = true;
         public List<BusParameter> Parameters { get; } = new List<BusParameter>();
+
+        /// <summary>
+        /// The function's data type (its main connection code), which linked functions share.
+        /// </summary>
+        public string DataType => GetDatapoints(null).FirstOrDefault()?.MainCC?.DPT;
 
         public IReadOnlyCollection<Datapoint> GetDatapoints(Func<Datapoint, bool> filter) =>
             (Channel?.Datapoints ?? new List<Datapoint>()).Where(d => filter == null || filter(d)).ToList();
@@ -64,7 +73,9 @@ namespace Welsaria.Omega.Core.Model
             Value = definition?.DefaultValue;
         }
 
-        public string Id => Definition?.Id;
+        private static int _lastId;
+
+        public int Id { get; } = System.Threading.Interlocked.Increment(ref _lastId);
         public ParameterDefinition Definition { get; }
 
         /// <summary>

@@ -47,6 +47,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPointCollection : Collection<DataPoint>
     {
+        internal Action Changed;
+
+        protected override void InsertItem(int index, DataPoint item)
+        {
+            base.InsertItem(index, item);
+            Changed?.Invoke();
+        }
+
         public int AddXY(double x, double y)
         {
             Add(new DataPoint(x, y));
@@ -75,6 +83,21 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class SeriesCollection : Collection<Series>
     {
+        internal Action Changed;
+
+        protected override void InsertItem(int index, Series item)
+        {
+            base.InsertItem(index, item);
+            item.Points.Changed = () => Changed?.Invoke();
+            Changed?.Invoke();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Changed?.Invoke();
+        }
+
         public Series Add(string name)
         {
             Series series = new Series(name);
@@ -91,6 +114,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             DoubleBuffered = true;
             BackColor = Color.White;
+            Series.Changed = Invalidate;
         }
 
         public Collection<ChartArea> ChartAreas { get; } = new Collection<ChartArea>();

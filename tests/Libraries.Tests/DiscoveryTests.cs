@@ -51,10 +51,9 @@ namespace Libraries.Tests
         {
             var port = FreePort();
             using (var cts = new CancellationTokenSource())
-            using (var server = new DiscoveryServer(new DiscoveryServer.DiscoveryServerSettings(IPAddress.Loopback, IPAddress.Loopback, (ushort)port), new ConsoleLog()))
+            using (var server = new DiscoveryServer(new DiscoveryServer.DiscoveryServerSettings(IPAddress.Loopback, IPAddress.Loopback, (ushort)port)))
             using (var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                var dbg = new DiscoveryServer(new DiscoveryServer.DiscoveryServerSettings(IPAddress.Loopback, IPAddress.Loopback, (ushort)FreePort()), new ConsoleLog());
                 await server.Start(_ => Gateway(), IPAddress.Loopback, cts.Token);
                 var local = (IPEndPoint)udp.Client.LocalEndPoint;
                 var request = new CytezaNetIpFrame(new CytezaNetIpHeader(ServiceIdentifier.SEARCH_REQUEST),
@@ -66,7 +65,7 @@ namespace Libraries.Tests
                 Assert.Same(receive, await Task.WhenAny(receive, Task.Delay(5000)));
                 cts.Cancel();
 
-                var response = Assert.IsType<CytezaNetIpSearchResponseExtended>(new CytezaNetIpFrame(receive.Result.Buffer).Body);
+                var response = Assert.IsType<CytezaNetIpSearchResponseExtended>(new CytezaNetIpFrame((await receive).Buffer).Body);
                 var oldDib = Assert.IsType<OldCaterpillarDataDib>(Assert.Single(response.Dibs));
                 var webLink = Assert.Single(oldDib.Properties);
                 Assert.Equal("WebLink", webLink.Id);
@@ -76,4 +75,3 @@ namespace Libraries.Tests
     }
 }
 
-namespace Libraries.Tests { class ConsoleLog : Dravevio.DiscoveryLibrary.ILogger { public void Log(string m) { System.IO.File.AppendAllText("/tmp/i2_dbg.txt", m + "\n"); } } }

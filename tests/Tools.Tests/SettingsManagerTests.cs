@@ -3,6 +3,8 @@ using System.IO;
 using lanleLor.Configuration;
 using Xunit;
 
+// SettingsManager registers its provider in a process-wide collection: the tests that create one run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 namespace Tools.Tests
 {
     public class SettingsManagerTests

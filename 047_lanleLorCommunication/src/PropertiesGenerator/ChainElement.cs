@@ -100,6 +100,11 @@ namespace lanleLor.Communication.PropertiesGenerator
             throw new NotSupportedException();
         }
 
+        public IChainable ReadMemoryExtended(uint startAddress, int count, Action<byte[]> resultHandler)
+        {
+            throw new NotSupportedException();
+        }
+
         public IChainable InvokeFunctionProperty(byte propertyNumber, byte objectId, IEnumerable<byte> data, Action<byte[]> resultHandler, int sleepTimeAfterExecution)
         {
             throw new NotSupportedException();

@@ -23,7 +23,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
         Task<int> GetAddressAsync(CancellationToken token);
 
-        Task<ZigbeeConfigurationData> GetConfigurationAsync(CancellationToken token);
+        Task<ZigbeeConfigurationData> GetConfigurationAsync(CancellationToken token = default);
 
         Task SetConfigurationAsync(ZigbeeConfigurationData configuration, CancellationToken token);
     }

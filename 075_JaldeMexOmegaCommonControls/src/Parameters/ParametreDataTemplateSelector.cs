@@ -10,6 +10,7 @@ using Welsaria.Omega.Core.Library.ParameterTypes;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using DataFormat = Welsaria.Omega.Core.Library.ParameterTypes.DataFormat;
 
 
 namespace JaldeMex.Omega.Common.Controls.Parameters

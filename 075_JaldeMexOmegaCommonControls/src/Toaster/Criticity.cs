@@ -8,6 +8,7 @@ namespace JaldeMex.Omega.Common.Controls.Toaster
         Critical, 
         Warning, 
         Information, 
-        Checked
+        Checked,
+        Warn = Warning
    }
 }

@@ -11,7 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
-using JaldeMex.Omega.Services.ControllerEnvironment.Config;
+using JaldeMex.Omega.Configuration.ControllerEnvironment.Config;
 using JaldeMex.Omega.Configuration;
 using System.ComponentModel;
 using NLog;

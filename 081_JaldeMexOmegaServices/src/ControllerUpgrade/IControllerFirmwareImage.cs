@@ -6,7 +6,7 @@
  * so a caller can check availability first and then fetch and write the image under that name. One
  * hardware value stands for several physical generations across both controller types.
  */
-using JaldeMex.Omega.Services.ControllerEnvironment.Config;
+using JaldeMex.Omega.Configuration.ControllerEnvironment.Config;
 
 namespace JaldeMex.Omega.Services.ControllerUpgrade
 {

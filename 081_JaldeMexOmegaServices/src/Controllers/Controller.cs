@@ -29,7 +29,6 @@ using Welsaria.Omega.Core.Design;
 using Welsaria.Omega.Core.Library.Catalog;
 using Welsaria.Omega.Core.Library.Products;
 using Welsaria.Omega.Core.Model;
-using Omega.Core.Converter;
 
 namespace JaldeMex.Omega.Services.Controllers
 {

@@ -6,8 +6,8 @@
 using Newtonsoft.Json;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Services.ControllerEnvironment.Config;
-using JaldeMex.Omega.Services.ControllerEnvironment.Service;
+using JaldeMex.Omega.Configuration.ControllerEnvironment.Config;
+using JaldeMex.Omega.Configuration.ControllerEnvironment;
 using JaldeMex.Omega.Services.ControllerUpgrade;
 using System;
 using static JaldeMex.Omega.Services.Resources.Resources_Controllers;

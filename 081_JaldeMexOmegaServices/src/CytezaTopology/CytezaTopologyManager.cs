@@ -27,7 +27,6 @@ using JaldeMex.Omega.Services.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JaldeMex.Omega.Configuration.DependencyInjection;
 using JaldeMex.Omega.CommonProtocol;
 
 namespace JaldeMex.Omega.Services.CytezaTopology

@@ -1118,8 +1118,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement
             // Called by CreateProject and OpenProjectAndInitCatalog with the region code derived
             // from the project's catalog preference; the country catalog is loaded first, then the
             // third-party catalog.
-            CountryCatalog.Initialize(catalogLocalization, 
-                includeUnlocalized: false);
+            CountryCatalog.Initialize(catalogLocalization);
             ThirdPartyCatalog.Initialize();
         }
 

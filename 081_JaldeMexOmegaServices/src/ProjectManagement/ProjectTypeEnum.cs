@@ -14,6 +14,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement
         Education,
         HealthCare,
         Retail,
-        Other
+        Other,
+        Home
     }
 }

@@ -12,6 +12,18 @@ namespace Welsaria.Omega.Core.Library.Catalog
     }
 
     /// <summary>
+    /// What a bus product does on the bus topology.
+    /// </summary>
+    public enum DeviceRole
+    {
+        Device,
+        PowerSupply,
+        Repeater,
+        LineCoupler,
+        IpCoupler,
+    }
+
+    /// <summary>
     /// An entry of the catalog: a product with its commercial references and categories.
     /// </summary>
     public class CatalogProduct : LibraryItem
@@ -22,6 +34,12 @@ namespace Welsaria.Omega.Core.Library.Catalog
         public bool IsThirdParty { get; set; }
         public bool IsDeprecated { get; set; }
         public Mounting Mounting { get; set; }
+        public DeviceRole Role { get; set; }
+
+        /// <summary>
+        /// Current drawn from the bus, in mA (for a power supply: the current it delivers).
+        /// </summary>
+        public double Consumption { get; set; }
         public Product Product { get; set; }
 
         /// <summary>
@@ -30,5 +48,7 @@ namespace Welsaria.Omega.Core.Library.Catalog
         public object Extension { get; set; }
         public List<string> Categories { get; } = new List<string>();
         public List<ProductReference> References { get; } = new List<ProductReference>();
+
+        public bool IsInCategory(ProductCategories.ProductCategory category) => Categories.Contains(category?.Id);
     }
 }

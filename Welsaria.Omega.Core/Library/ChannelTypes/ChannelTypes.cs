@@ -36,6 +36,16 @@ namespace Welsaria.Omega.Core.Library.ChannelTypes
         /// <summary>
         /// The main connection code (datapoint type) of the datapoint.
         /// </summary>
-        public string MainCC { get; set; }
+        public ConnectionCode MainCC { get; set; }
+    }
+
+    /// <summary>
+    /// A datapoint type: its abbreviation, size in bits and DPT number.
+    /// </summary>
+    public class ConnectionCode
+    {
+        public string Abbrev { get; set; }
+        public int Size { get; set; }
+        public string DPT { get; set; }
     }
 }

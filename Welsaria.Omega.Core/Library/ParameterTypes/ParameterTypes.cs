@@ -51,6 +51,11 @@ namespace Welsaria.Omega.Core.Library.ParameterTypes
         public string Unit { get; set; }
 
         /// <summary>
+        /// A type without a list or a range carries no value the user sets.
+        /// </summary>
+        public bool IsDummy => ListParameter == null && RangeParameter == null;
+
+        /// <summary>
         /// A list of exactly two items is shown as a check box.
         /// </summary>
         public bool IsCheckBox => Type == ParameterTypeType.List && ListParameter?.Items.Count == 2;
@@ -63,5 +68,10 @@ namespace Welsaria.Omega.Core.Library.ParameterTypes
         public bool IsVisible { get; set; } = true;
         public bool IsReadOnly { get; set; }
         public bool IsLockedForScene { get; set; }
+
+        /// <summary>
+        /// Shown in the simple (basic) design.
+        /// </summary>
+        public bool IsBasic { get; set; }
     }
 }

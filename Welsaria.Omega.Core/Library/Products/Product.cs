@@ -12,9 +12,13 @@ namespace Welsaria.Omega.Core.Library.Products
     {
         public string Model { get; set; }
         public BusType BusType { get; set; }
+        public bool IsThirdParty { get; set; }
         public List<Channel> Channels { get; } = new List<Channel>();
         public List<ParameterDefinition> Parameters { get; } = new List<ParameterDefinition>();
         public List<Preset> Presets { get; } = new List<Preset>();
         public List<ProductReference> References { get; } = new List<ProductReference>();
+        public List<string> Categories { get; } = new List<string>();
+
+        public bool IsInCategory(ProductCategories.ProductCategory category) => Categories.Contains(category?.Id);
     }
 }

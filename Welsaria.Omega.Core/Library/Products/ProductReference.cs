@@ -13,6 +13,12 @@ namespace Welsaria.Omega.Core.Library.Products
         public string Color { get; set; }
 
         /// <summary>
+        /// The reference whose picture and texts stand for the product.
+        /// </summary>
+        public bool IsTemplate { get; set; }
+        public bool IsDeprecated { get; set; }
+
+        /// <summary>
         /// The encoded picture (PNG, JPEG ...), or null when the reference has none.
         /// </summary>
         public byte[] Image { get; set; }

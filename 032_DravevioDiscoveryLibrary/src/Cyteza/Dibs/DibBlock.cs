@@ -38,7 +38,7 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Dibs
 
         public DibType DescriptionTypeCode
         {
-            get => (DibType) Bytes[1];
+            get => (DibType) AsBytes[1];
             private set => Bytes[1] = (byte) value;
         }
 

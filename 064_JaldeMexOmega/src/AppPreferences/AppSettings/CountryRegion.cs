@@ -66,6 +66,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
     Romania,
     UnitedArabEmirates,
     Egypt,
-    India
+    India,
+    None
   }
 }

@@ -22,6 +22,8 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
     Unknown = -1,
     Incremental = 0,
     Structured = 1,
+    Undefined = Unknown,
+    None = 2,
   };
 }
 

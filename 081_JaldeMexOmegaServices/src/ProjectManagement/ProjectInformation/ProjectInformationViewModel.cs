@@ -25,6 +25,8 @@ using System.Windows.Input;
 
 namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
 {
+    using AppSettings = JaldeMex.Omega.AppPreferences.AppSettings;
+
     public class ProjectInformationViewModel : NotifyPropertyChangedBase, IDataErrorInfo
     {
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();

@@ -1,0 +1,8 @@
+namespace lanleLor.Communication
+{
+    public enum DeviceAccessActionType
+    {
+        Read,
+        Write
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Linq;
+
+namespace lanleLor.Utils
+{
+    public static class ReflectionUtils
+    {
+        /// <summary>
+        /// The attribute of the given type put on an enum member, or null.
+        /// </summary>
+        public static T ExtractAttributeFromEnumValue<T>(Enum value) where T : Attribute
+        {
+            var member = value.GetType().GetField(value.ToString());
+            return member?.GetCustomAttributes(typeof(T), false).Cast<T>().FirstOrDefault();
+        }
+    }
+}
