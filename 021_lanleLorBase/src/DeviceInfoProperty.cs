@@ -43,6 +43,9 @@ namespace lanleLor.Base
         public string ByteIndex { get; set; }
 
         [XmlAttribute]
+        public string Mask { get; set; }
+
+        [XmlAttribute]
         public byte MaxNumberOfChannels { get; set; }
 
         [XmlIgnore]

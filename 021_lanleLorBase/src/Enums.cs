@@ -52,21 +52,6 @@ namespace lanleLor.Base
         NoConnectionsAvailable
     }
 
-    public enum BrandingMode
-    {
-        Default,
-        lanleLor,
-        Tool,
-        Basic,
-        Both,
-        JbusTool,
-        Diagnostics,
-        DRAVEVIO,
-        MELMENEX,
-        Zalriza,
-        Quasario
-    }
-
     public enum Manufacturer : ushort
     {
         Siemens = 0x0001,

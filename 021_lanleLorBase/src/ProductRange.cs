@@ -37,6 +37,6 @@ namespace lanleLor.Base
         public string JaegerProductRangeName { get; set; }
         public ProductRange JaegerProductRange { get; set; }
         public bool IsJaegerSupported { get; set; }
-        public BrandingMode Branding { get; set; }
+        public Interfaces.BrandingMode Branding { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace UpdateDescriptionGenerator
 
             var path = args.Any()
                 ? args.First()
-                : Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty));
+                : Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
             try
             {

@@ -5,6 +5,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Cyteza.Bus.Common;
 using Cyteza.Bus.Common.Configuration;
+using Cyteza.Bus.Common.CytezaIp;
 using Cyteza.Bus.Common.Exceptions;
 using Cyteza.Falcon.ManufacturerSdk;
 using Microsoft.Practices.Prism.Events;
@@ -253,7 +254,7 @@ namespace lanleLor.Communication
                 _groupBus = new Bus(parameters);
                 _groupBus.Connect();
             }
-            _groupBus.WriteValue(groupAddress, new Cyteza.Bus.Common.GroupValues.GroupValue(value), Priority.Low);
+            _groupBus.WriteValue(groupAddress, new Cyteza.Bus.Common.GroupValues.GroupValue(value), Cyteza.Bus.Common.Priority.Low);
         }
 
         public bool WriteManufacturerToIpDevice(IPAddress addressOfIpDevice,
@@ -401,6 +402,17 @@ namespace lanleLor.Communication
                     throw new CommunicationException(string.Empty, ex);
                 }
             }
+        }
+
+        public object ReadPropertyFromAllChannels(DeviceInfoProperty deviceInfoProperty, byte numberOfChannels)
+        {
+            var data = new List<byte>();
+            for (byte channel = 0; channel < numberOfChannels; channel++)
+            {
+                if (ReadProperty(deviceInfoProperty, channel) is byte[] value)
+                    data.AddRange(value);
+            }
+            return data.ToArray();
         }
 
         private void ResetConnectionToDevice(Exception reason)

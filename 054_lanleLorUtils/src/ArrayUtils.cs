@@ -20,6 +20,27 @@ namespace lanleLor.Utils
         }
 
         /// <summary>
+        /// A value read from a device as bytes: a byte array as it is, a number or a sequence of
+        /// numbers as bytes, null as an empty array.
+        /// </summary>
+        public static byte[] ConvertToByteArray(object value)
+        {
+            switch (value)
+            {
+                case null:
+                    return new byte[0];
+                case byte[] bytes:
+                    return bytes;
+                case string text:
+                    return ConvertToByteArray(text, ',');
+                case System.Collections.IEnumerable items:
+                    return items.Cast<object>().Select(Convert.ToByte).ToArray();
+                default:
+                    return new[] { Convert.ToByte(value) };
+            }
+        }
+
+        /// <summary>
         /// Renders the bytes as "0x01,0x0A", the form ConvertToByteArray(value, ',') reads back.
         /// </summary>
         public static string ConvertByteArrayToString(byte[] value)

@@ -72,7 +72,7 @@ namespace lanleLor.Update
 
                 if (!TryGetLocalAssembly(assemblyDescription, out var localAssembly))
                 {
-                    if (string.Compare(lanleLor.Version.CurrentVersion, assemblyDescription.Version.ToString(), StringComparison.Ordinal) < 0)
+                    if (string.Compare(lanleLor.Version.Version.VersionNumbers, assemblyDescription.Version.ToString(), StringComparison.Ordinal) < 0)
                     {
                         assemblyDescription.AssemblyState = AssemblyState.New;
                         assembliesToUpdate.Add(assemblyDescription);
@@ -133,7 +133,7 @@ namespace lanleLor.Update
         {
             try
             {
-                var fileVersionFromLocalAssembly = VersionExtractor.ExtractFirstOccurrenceOfVersion(FileVersionInfo.GetVersionInfo(localAssembly.GetName().CodeBase.Replace("file:///", string.Empty)).FileVersion);
+                var fileVersionFromLocalAssembly = VersionExtractor.ExtractFirstOccurrenceOfVersion(FileVersionInfo.GetVersionInfo(new Uri(localAssembly.GetName().CodeBase).LocalPath).FileVersion);
                 var localAssemblyVersion = System.Version.Parse(fileVersionFromLocalAssembly);
                 var updateVersion = System.Version.Parse(assemblyDescription.Version.ToString());
 

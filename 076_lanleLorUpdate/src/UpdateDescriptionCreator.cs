@@ -8,10 +8,11 @@ using System.Reflection;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Updates;
 using lanleLor.Update.Interfaces;
-using Version = System.Version;
 
 namespace lanleLor.Update
 {
+    using Version = System.Version;
+
     public class UpdateDescriptionCreator
     {
         private readonly ILocalAssemblyProvider _localAssemblyProvider;

@@ -111,7 +111,7 @@ namespace lanleLor.Update
             var fileStream =
                 File.Create(
                     Path.Combine(
-                        Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", string.Empty)),
+                        Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath),
                         fileName));
             Generate(lanleLorPath, fileStream, branding);
             fileStream.Close();

@@ -54,7 +54,7 @@ namespace lanleLor.Update
 
         public void UpdateFilesOnNewVersion()
         {
-            if (!_settingsManager.GetValue("Was recently updated", false))
+            if (!_settingsManager.GetValue<bool>("Was recently updated", false))
             {
                 return;
             }
@@ -113,7 +113,7 @@ namespace lanleLor.Update
             /*
               Set Update source location
             */
-            if (string.Compare(Version.CurrentVersion, "1.9.1.0", System.StringComparison.Ordinal) == 0)
+            if (string.Compare(Version.Version.VersionNumbers, "1.9.1.0", System.StringComparison.Ordinal) == 0)
             {
                 if (_branding.CurrentBranding == BrandingMode.DRAVEVIO)
                 {

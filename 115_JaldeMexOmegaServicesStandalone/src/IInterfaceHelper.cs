@@ -12,8 +12,6 @@ using NLog;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using JaldeMex.Omega.Services.Standalone.Helper;
 using JaldeMex.Omega.Services.Standalone.Properties;
-using JaldeMex.UI.Themes;
-using JaldeMex.UI.Themes.Controls;
 
 namespace JaldeMex.Omega.Services.Standalone
 {

@@ -17,7 +17,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using NLog;
-using Welsaria.Omega.Core.Model.Communications.ConnectionInterfaces;
 using JaldeMex.Omega.AppPreferences.AppSettings;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.ProjectManagement.UiState;
@@ -26,7 +25,6 @@ using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using JaldeMex.Omega.Services.Standalone.Helper;
 using ConnectorParameters = Cyteza.Falcon.Configuration.ConnectorParameters;
 using CytezaBus = Cyteza.Falcon.Sdk.CytezaBus;
-using Resources = JaldeMex.Omega.Services.Standalone.Resources.Resources_StandAlone;
 using UsbConnectorParameters = Cyteza.Falcon.Configuration.UsbConnectorParameters;
 
 namespace JaldeMex.Omega.Services.Standalone
@@ -214,7 +212,7 @@ namespace JaldeMex.Omega.Services.Standalone
             }
 
             SelectedInterfaceDto value =
-                ProjectManagerService.GetBlobJson<SelectedInterfaceDto>(
+                (SelectedInterfaceDto)ProjectManagerService.GetBlobJson<SelectedInterfaceDto>(
                     installation,
                     BlobIdentifiers.GetSelectedInterfaceBlobId());
             // No saved blob clears the selection.
@@ -382,7 +380,7 @@ namespace JaldeMex.Omega.Services.Standalone
                 {
                     connector2.Connect();
                     result = true;
-                    message = Resources.txtInterfaceEthernetTestPassed;
+                    message = Resources.Resources_StandAlone.txtInterfaceEthernetTestPassed;
                     return;
                 }
                 catch (SocketException exception)
@@ -390,14 +388,14 @@ namespace JaldeMex.Omega.Services.Standalone
                     // Socket errors and all other errors produce the same failure text, with the
                     // exception message appended on a new line.
                     result = false;
-                    message = Resources.txtInterfaceEthernetTestFailed + "\n" + exception.Message;
+                    message = Resources.Resources_StandAlone.txtInterfaceEthernetTestFailed + "\n" + exception.Message;
                     _logger.Error(message);
                     return;
                 }
                 catch (Exception exception2)
                 {
                     result = false;
-                    message = Resources.txtInterfaceEthernetTestFailed + "\n" + exception2.Message;
+                    message = Resources.Resources_StandAlone.txtInterfaceEthernetTestFailed + "\n" + exception2.Message;
                     _logger.Error(message);
                     return;
                 }
@@ -418,12 +416,12 @@ namespace JaldeMex.Omega.Services.Standalone
                         {
                             _logger.Error("USB interface \"" + name + "\" was not found!");
                             result = false;
-                            message = Resources.txtInterfaceUsbTestFailedNotFound;
+                            message = Resources.Resources_StandAlone.txtInterfaceUsbTestFailedNotFound;
                         }
                         else
                         {
                             result = true;
-                            message = Resources.txtInterfaceUsbTestPassed;
+                            message = Resources.Resources_StandAlone.txtInterfaceUsbTestPassed;
                             testedInterface = displayConnectionInterface;
                         }
 
@@ -454,12 +452,12 @@ namespace JaldeMex.Omega.Services.Standalone
                         {
                             _logger.Error("Ethernet interface \"" + name + "\" was not found!");
                             result = false;
-                            message = Resources.txtInterfaceEthernetTestFailedNotFound;
+                            message = Resources.Resources_StandAlone.txtInterfaceEthernetTestFailedNotFound;
                         }
                         else
                         {
                             result = true;
-                            message = Resources.txtInterfaceEthernetTestPassed;
+                            message = Resources.Resources_StandAlone.txtInterfaceEthernetTestPassed;
                             testedInterface = displayConnectionInterface;
                         }
 

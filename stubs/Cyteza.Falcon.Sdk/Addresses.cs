@@ -14,6 +14,11 @@ namespace Cyteza.Falcon
             Address = address;
         }
 
+        public IndividualAddress(string text)
+            : this(Parse(text).Address)
+        {
+        }
+
         public IndividualAddress(int area, int line, int device)
         {
             if (area < 0 || area > 15 || line < 0 || line > 15 || device < 0 || device > 255)
@@ -56,7 +61,7 @@ namespace Cyteza.Falcon
 
         public static implicit operator IndividualAddress(string text) => Parse(text);
 
-        public static explicit operator string(IndividualAddress address) => address.ToString();
+        public static implicit operator string(IndividualAddress address) => address.ToString();
 
         /// <summary>
         /// No address gives null text.

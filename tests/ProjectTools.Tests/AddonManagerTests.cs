@@ -99,5 +99,44 @@ namespace ProjectTools.Tests
             Assert.Equal("0-6", Assert.Single(result.Keys).InternalID);
             Assert.True(Directory.Exists(Path.Combine(root, "data", "0-6")));
         }
+        [Fact]
+        public void Import_template_with_its_symbol_package_then_list_and_remove_the_symbols()
+        {
+            var dir = NewDir();
+            var client = Path.Combine(dir, "client");
+            Directory.CreateDirectory(Path.Combine(client, "webicons"));
+            Directory.CreateDirectory(Path.Combine(client, "design_1"));
+            var icons = Path.Combine(client, "design_1", "icons.zip");
+            new FastZip().CreateZip(icons, Path.Combine(client, "webicons"), false, null);
+            CConfig.ClientPath = client;
+            AddonManager.Symbols.Init(client, AddonType.Symbols);
+            AddonManager.Templates.Init(Path.Combine(dir, "templates"), AddonType.Template);
+
+            var symbols = Path.Combine(dir, "sym");
+            Directory.CreateDirectory(Path.Combine(symbols, "design_1"));
+            File.WriteAllText(Path.Combine(symbols, "version.xml"), "<qcm><header><id>4-8</id><version>1.0</version><name>Icons</name><scope>Template</scope></header></qcm>");
+            File.WriteAllText(Path.Combine(symbols, "config_lang.xml"), "<language/>");
+            File.WriteAllText(Path.Combine(symbols, "design_1", "4-8.png"), "png");
+            var tpl = Path.Combine(dir, "tpl");
+            Directory.CreateDirectory(tpl);
+            new FastZip().CreateZip(Path.Combine(tpl, "4-8.hsm"), symbols, true, null);
+            File.WriteAllText(Path.Combine(tpl, "version.xml"), "<template><header><id>3-7</id><version>1.0</version><name>Lamp</name></header></template>");
+            File.WriteAllText(Path.Combine(tpl, "interface.xml"), "<interface><template has_timer=\"true\"/><slot id=\"s1\" type=\"co\"/></interface>");
+            var package = Path.Combine(dir, "3-7.hst");
+            new FastZip().CreateZip(package, tpl, false, null);
+
+            var result = AddonManager.Templates.ImportTemplate(package, out bool[] state);
+
+            var template = Assert.IsType<CDeviceTemplate>(result.Keys.Single(a => a.InternalID == "3-7"));
+            Assert.True(template.HasTimer);
+            Assert.Single(template.Slots);
+            Assert.True(File.Exists(Path.Combine(dir, "templates", "data", "3-7", "interface.xml")));
+            using (var zip = new ZipFile(icons)) Assert.NotNull(zip.GetEntry("4-8.png"));
+
+            AddonManager.Symbols.Init(client, AddonType.Symbols);
+            Assert.IsType<SymbolsPackage>(Assert.Single(AddonManager.Symbols.Items)).Remove();
+            using (var zip = new ZipFile(icons)) Assert.Null(zip.GetEntry("4-8.png"));
+            Assert.False(Directory.Exists(Path.Combine(client, "data", "4-8")));
+        }
     }
 }

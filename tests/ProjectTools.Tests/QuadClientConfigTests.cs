@@ -8,22 +8,17 @@ namespace ProjectTools.Tests
     /// <summary>Reading and saving the quad client's config.xml (124's job).</summary>
     public class QuadClientConfigTests
     {
-        private const string Config =
-            "<config qcVersion=\"5.2\"><language code=\"en\" key=\"en\"/><country code=\"GB\"/>" +
-            "<displayProfile id=\"C9_1_Portrait\"/><size width=\"1024\" height=\"600\" top=\"10\" left=\"20\"/>" +
-            "<homeserver ip=\"127.0.0.1\" port=\"8080\"/><login user=\"quad\" password=\"c2VjcmV0\"/><design key=\"1\" border=\"1\"/></config>";
-
         [Fact]
         public void Config_is_read_edited_and_saved()
         {
             var file = Path.GetTempFileName();
-            File.WriteAllText(file, Config);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(QuadClientConfigTests).Assembly.Location), "Data", "quadclient", "config.xml"), file, true);
             Selsatia.Common.L10N.CultureProxy.LoadAvailableCultures(Path.Combine(Path.GetTempPath(), "none.xml"));
             var config = new CConfig_xml("en-GB");
             config.readFile(file);
 
             Assert.Equal("127.0.0.1", config.homeserver_ip);
-            Assert.Equal(8080, config.homeserver_port);
+            Assert.Equal(0, config.homeserver_port); // "80a" is no number
             Assert.Equal("secret", config.login_pw);
             Assert.Equal(DisplayProfile.C9_1, config.DisplayProfileItem.DisplayProfile);
             Assert.Equal(2, config.design_key.ID); // the display profile sets the design

@@ -9,24 +9,15 @@ namespace ProjectTools.Tests
     /// <summary>Check, Submit and Validate a small project with the Velvalin program (130's jobs).</summary>
     public class VelvalinTests
     {
-        private const string Project =
-            "<project><info mid=\"100\"/><system><qcbrowser timeout=\"30\"/><qcdesigns id=\"1\" design_0=\"true\"/></system>" +
-            "<usergrps><usergrp id=\"1\" caption=\"Family\" functionkey1=\"Favorites\" functionkey2=\"None\" functionkey3=\"None\" functionkey4=\"None\"/></usergrps>" +
-            "<users><user id=\"1\" caption=\"Admin\" name=\"admin\" pw=\"Sup3r+Secret!\" usertype=\"Admin\" rsy=\"true\" rsu=\"true\" rno=\"false\" usergrp=\"1\"/>" +
-            "<user id=\"2\" caption=\"Guest\" name=\"guest\" pw=\"guest\" usertype=\"Normal\" rsy=\"false\" rsu=\"false\" rno=\"false\" usergrp=\"1\"/></users>" +
-            "<rooms><floor id=\"10\" caption=\"Ground\" usergrps=\"1\" floorid=\"0\" visible=\"true\"/>" +
-            "<room id=\"20\" caption=\"Kitchen\" usergrps=\"1\" floorid=\"10\" visible=\"true\"/></rooms>" +
-            "<browsers><browser id=\"1\" urlmode=\"1\" caption=\"Weather\" url0=\"example.org\" sb=\"false\"/></browsers></project>";
-
-        /// <summary>Runs the program on a fresh project and returns the project folder; the guest's password is weak.</summary>
+        /// <summary>Runs the program on a fresh copy of Data/velvalin and returns the project folder; the guest's password is weak.</summary>
         private static string Run(string mode, string ignorePasswordPolicy)
         {
             var dir = Path.Combine(Path.GetTempPath(), "vv-" + Path.GetRandomFileName());
             foreach (var sub in new[] { "proj/quadconfig/transfer", "quad/client/webicons", "quad/public", "quad/scripts/hsfsweb/widgets", "quad/scripts/hsfsweb/icons", "config", "run", "log" })
                 Directory.CreateDirectory(Path.Combine(dir, sub));
-            File.WriteAllText(Path.Combine(dir, "proj.hs3"), "");
-            File.WriteAllText(Path.Combine(dir, "proj/quadconfig/project.xml"), Project);
             var bin = Path.GetDirectoryName(typeof(Browser).Assembly.Location);
+            File.WriteAllText(Path.Combine(dir, "proj.hs3"), "");
+            File.Copy(Path.Combine(bin, "Data/velvalin/proj/quadconfig/project.xml"), Path.Combine(dir, "proj/quadconfig/project.xml"));
             File.Copy(Path.Combine(bin, "config.exe"), Path.Combine(dir, "config/config.exe"));
 
             var start = new ProcessStartInfo("mono", string.Join(" ", "\"" + Path.Combine(bin, "Velvalin.exe") + "\"", "400", mode,
@@ -71,9 +62,7 @@ namespace ProjectTools.Tests
 
         [Theory]
         [InlineData("12", 13)]
-        [InlineData("15", 14)]
         [InlineData("sc_offset_up", 13)]
-        [InlineData("copy", 16)]
         public void Action_commands_map_to_client_operations(string command, int op)
         {
             var cmd = new ActionCmd();

@@ -9,6 +9,6 @@ namespace lanleLor.Base.Interfaces
 		MessageBoxResult Show(string messageText, string caption);
 		MessageBoxResult Show(string messageText);
 		void ShowError(string messageText, string caption, bool useDispatcher = true);
-		void ShowInformation(string messageText, string caption, bool useDispatcher = true);
+		void ShowInformation(string messageText, string caption = null, bool useDispatcher = true);
 	}
 }

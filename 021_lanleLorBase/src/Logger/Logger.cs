@@ -47,6 +47,12 @@ namespace lanleLor.Base.Logger
 
         public void LogError(Exception exception, string message) => Log(LogItemSeverity.Error, message, exception);
 
+        public void LogError(string format, params object[] args) =>
+            Log(LogItemSeverity.Error, string.Format(CultureInfo.InvariantCulture, format, args), null);
+
+        public void LogError(Exception exception, string format, params object[] args) =>
+            Log(LogItemSeverity.Error, string.Format(CultureInfo.InvariantCulture, format, args), exception);
+
         public void LogDebug(Exception exception, string message)
         {
             if (IsDebugEnabled)

@@ -59,6 +59,14 @@ namespace lanleLor.Base.Updates
 		/// <summary>
 		///     Error state for unexpected failures
 		/// </summary>
-		Error
+		Error,
+		Initial,
+		Initialized,
+		ConnectionFailed,
+		DidNotFoundUpdatesOnServer,
+		FoundUpdatesToDownload,
+		Verifing,
+		Extracting,
+		Extracted
 	}
 }

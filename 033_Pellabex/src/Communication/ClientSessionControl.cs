@@ -5,5 +5,7 @@ namespace Pellabex.Communication
         StopClientSession = 0,
         StartClientSession = 1,
         RevokeClientAdjustments = 2,
+        NoOperation = StopClientSession,
+        RevokeClientSession = RevokeClientAdjustments,
     }
 }

@@ -9,6 +9,7 @@ namespace lanleLor.Communication.Commands
     {
         private readonly DeviceInfoProperty _deviceInfoProperty;
         private readonly byte _input;
+        private readonly Mode _mode = Mode.OneChannel;
 
         public ReadPropertyCommand(IDeviceAccess deviceAccess, DeviceInfoProperty deviceInfoProperty, byte input) : base(deviceAccess)
         {
@@ -19,9 +20,16 @@ namespace lanleLor.Communication.Commands
             IgnoreFailure = false;
         }
 
+        public ReadPropertyCommand(IDeviceAccess deviceAccess, DeviceInfoProperty deviceInfoProperty, Mode mode, byte input) : this(deviceAccess, deviceInfoProperty, input)
+        {
+            _mode = mode;
+        }
+
         public override bool Execute()
         {
-            Value = DeviceAccess.ReadProperty(_deviceInfoProperty, _input);
+            Value = _mode == Mode.AllChannels
+                ? DeviceAccess.ReadPropertyFromAllChannels(_deviceInfoProperty, _input)
+                : DeviceAccess.ReadProperty(_deviceInfoProperty, _input);
             Result = ExecutionResult.Valid;
 
             AutoResetEvent.Set();

@@ -11,7 +11,7 @@ namespace lanleLor.Communication.Operations
     public class DirectWriteOperation : Operation
     {
         public DirectWriteOperation(IOperationRequest operationRequest, DeviceInfo deviceInfo)
-            : base(deviceInfo, operationRequest.DeviceInfoProperty)
+            : base(deviceInfo, operationRequest.DeviceInfoProperty, operationRequest.Value)
         {
         }
 

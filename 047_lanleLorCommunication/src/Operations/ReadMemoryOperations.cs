@@ -37,7 +37,7 @@ namespace lanleLor.Communication.Operations
             command.WaitForExecution(5000);
             _resultHandler?.Invoke((byte[])command.Value);
 
-            return new[] { new Operations.OperationResult(null, command.Value, command.Result) };
+            return new[] { new OperationResult(null, command.Value, command.Result) };
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ using Cyteza.Falcon.Discovery;
 using Cyteza.Falcon.KnxnetIp;
 using Cyteza.Falcon.Sdk;
 using JaldeMex.jalneTix.Tools.CytezaUsbPatchLib;
-using Welsaria.Omega.Core.Common;
 using Welsaria.Omega.Core.Model;
 using JaldeMex.Omega.Services.Standalone.DTOs;
 using JaldeMex.Omega.Services.Standalone.Helper;
@@ -182,7 +181,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
         {
             string blobId = BlobIdentifiers.GetUserInterfacesBlobId();
 
-            var userInterfaces = ProjectManagerService.GetBlob<IEnumerable<UserInterfaceDto>>(installation, blobId);
+            var userInterfaces = (IEnumerable<UserInterfaceDto>)ProjectManagerService.GetBlob<IEnumerable<UserInterfaceDto>>(installation, blobId);
 
             // A project with no saved blob leaves the list empty.
             if (userInterfaces == null) return;

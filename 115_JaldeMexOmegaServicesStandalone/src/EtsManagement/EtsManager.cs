@@ -13,7 +13,6 @@ using Cyteza.Falcon.Configuration;
 using NLog;
 using Omega.Core.Configuration.Ets.Launcher;
 using Omega.Core.Configuration.Ets.Launcher.UserSettings;
-using JaldeMex.Infrastructure;
 using System;
 using System.Diagnostics;
 using System.IO;

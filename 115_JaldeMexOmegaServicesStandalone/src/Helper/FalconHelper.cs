@@ -11,7 +11,6 @@ using Cyteza.Falcon;
 using Cyteza.Falcon.Configuration;
 using Cyteza.Falcon.Sdk;
 using NLog;
-using Welsaria.Omega.Core.Common;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,8 @@ namespace lanleLor.Base.Interfaces.Communication
 		/// </summary>
 		NotExecuted,
 		NotStarted,
+		None,
+		Undefined,
 		Valid,
 
 		/// <summary>

@@ -38,6 +38,7 @@ namespace lanleLor.Base.Interfaces.Communication
 		void Restart();
 		Task<RestartResult> MasterResetAsync(IConnectionInterface connectionInterface, string individualAddress);
 		object ReadProperty(DeviceInfoProperty deviceInfoProperty, byte channel);
+		object ReadPropertyFromAllChannels(DeviceInfoProperty deviceInfoProperty, byte numberOfChannels);
 		byte[] ReadProperty(DeviceProperty deviceProperty, byte offset = 1, byte numberOfElements = 1);
 		void WriteProperty(DeviceInfoProperty deviceInfoProperty, byte channel, int elements, object value);
 		byte[] ReadMemory(uint address, int count);

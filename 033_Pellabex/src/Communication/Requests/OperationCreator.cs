@@ -132,10 +132,10 @@ namespace Pellabex.Communication.Requests
                             response = new BinaryBlockDescriptionResponse(responseRaw);
                         })
                     .BuildOperation(OperationNameCreator.CreateReadBinaryBlockOperationName(Command.ReadBinaryBlock, (int) binaryBlockId, channelIndex));
-            _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
+            var waitResult = _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
             extensionInitializationProgressController.ReportOperationExecution(OperationNameCreator.CreateReadBinaryBlockOperationName(Command.ReadBinaryBlock,
 
-                (int) binaryBlockId, channelIndex));
+                (int) binaryBlockId, channelIndex), ToExecutionResult(waitResult));
 
             return response;
         }
@@ -162,9 +162,9 @@ namespace Pellabex.Communication.Requests
                     memoryChunk => { memory.AddRange(memoryChunk); }).BuildOperation(
                         OperationNameCreator.CreateOperationName(Command.ReadMemoryChunk,
                             (int) binaryBlockDescriptionResponse.BinaryBlockId, (int) currentOffset));
-                _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
+                var waitResult = _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
                 extensionInitializationProgressController.ReportOperationExecution(OperationNameCreator.CreateOperationName(Command.ReadMemoryChunk,
-                    (int) binaryBlockDescriptionResponse.BinaryBlockId, (int) currentOffset));
+                    (int) binaryBlockDescriptionResponse.BinaryBlockId, (int) currentOffset), ToExecutionResult(waitResult));
                 currentOffset += readBytes;
                 remainingBytes -= readBytes;
             }
@@ -205,6 +205,21 @@ namespace Pellabex.Communication.Requests
             _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
 
             return memory;
+        }
+
+        private static ExecutionResult ToExecutionResult(WaitForAllResult waitResult)
+        {
+            switch (waitResult)
+            {
+                case WaitForAllResult.OK:
+                case WaitForAllResult.AllExecuted:
+                    return ExecutionResult.Success;
+                case WaitForAllResult.Timeout:
+                case WaitForAllResult.TimeoutForSingleElement:
+                    return ExecutionResult.Timeout;
+                default:
+                    return ExecutionResult.Cancelled;
+            }
         }
 
         public ReadSelectedFunctionResponse CreateReadSelectedFunction(ushort channel) {

@@ -26,6 +26,9 @@ namespace Pellabex.Xml.Processing.Dependencies
         OperandDeviceFlavor = 0x13,
         OperandChannelType = 0x14,
         Boolean = 0x15,
+        OperandValue = 0x16,
+        OperandParameterValueCopy = 0x17,
+        OperandUnknown = 0xFF,
     }
 
     public interface IOperand : IDependencyObject

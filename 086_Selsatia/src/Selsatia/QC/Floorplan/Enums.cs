@@ -92,7 +92,7 @@ namespace Selsatia.QC.Floorplan
         Downlight = 1,
         [LocalizedDescription("light_type_lightband", typeof(fpLanguage))]
         Lightband = 2,
-        [Description("Dynamisch")]
+        [LocalizedDescription("light_type_dynamic", typeof(fpLanguage))]
         Dynamic = 3,
     }
 

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using lanleLor.Base.Interfaces;
 using lanleLor.Base.ToBeReviewed;
+using lanleLor.Base.Updates;
 using lanleLor.Utils;
 
-namespace lanleLor.Base.Updates
+namespace lanleLor.Base.Interfaces
 {
     /// <summary>
     /// Describes one assembly of the tool in an update description.
@@ -13,14 +13,9 @@ namespace lanleLor.Base.Updates
     {
         Version Version { get; set; }
         string UserFriendlyName { get; set; }
+        Metadata Metadata { get; set; }
         IEnumerable<IAssemblyDescription> Cultures { get; set; }
         AssemblyState AssemblyState { get; set; }
         bool Selected { get; set; }
-    }
-
-    public class CoreAssembliesUpdateInfo
-    {
-        public string Name { get; set; }
-        public bool Selected { get; set; }
     }
 }

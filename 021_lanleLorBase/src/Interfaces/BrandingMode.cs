@@ -1,0 +1,17 @@
+namespace lanleLor.Base.Interfaces
+{
+    public enum BrandingMode
+    {
+        Default,
+        lanleLor,
+        Tool,
+        Basic,
+        Both,
+        JbusTool,
+        Diagnostics,
+        DRAVEVIO,
+        MELMENEX,
+        Zalriza,
+        Quasario
+    }
+}
