@@ -246,11 +246,14 @@ namespace lanleLor.Communication
             });
         }
 
+        /// <summary>The local interface address group telegrams are routed from (a setting of the host).</summary>
+        public static string GroupRoutingLocalAddress { get; set; } = "10.3.102.149";
+
         public void WriteGroupValue(GroupAddress groupAddress, byte[] value)
         {
             if (_groupBus == null)
             {
-                var parameters = new CytezaIpRoutingConnectorParameters("224.0.23.12", new IndividualAddress("15.11.0"), "10.3.102.149");
+                var parameters = new CytezaIpRoutingConnectorParameters("224.0.23.12", new IndividualAddress("15.11.0"), GroupRoutingLocalAddress);
                 _groupBus = new Bus(parameters);
                 _groupBus.Connect();
             }

@@ -50,7 +50,7 @@ namespace lanleLor.Update
 
         private readonly UpdateValidator _updateValidator;
 
-        private UpdateManagerState _updateManagerState;
+        private UpdateManagerState _updateManagerState = UpdateManagerState.Initial;
 
         private ZipFile _updateZipFile;
 
@@ -224,7 +224,7 @@ namespace lanleLor.Update
                         Logger.GetLogger().LogError(ex, "Update failed. Reason: " + ex.Message + ".");
                         return;
                     }
-                    Application.Current.Shutdown();
+                    ShutdownApplication();
                 }
             }
             catch (WebException ex)
@@ -234,6 +234,16 @@ namespace lanleLor.Update
         }
 
         public event EventHandler<EventArgs> UpdateFailedEvent;
+
+        /// <summary>
+        /// Ends the tool so that the standalone updater can replace its files. Kept apart so that
+        /// only this step needs WPF to be loaded.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ShutdownApplication()
+        {
+            Application.Current.Shutdown();
+        }
 
         private void RemoteUpdateFilesDirectory()
         {

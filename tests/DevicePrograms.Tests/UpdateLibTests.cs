@@ -61,7 +61,7 @@ namespace DevicePrograms.Tests
             using (CytezaBus bus = await ConnectAsync())
             {
                 CDevice device = await CDevice.xfnReadAsync(bus, "1.2.10", CancellationToken.None);
-                Assert.Equal(0xA6, device.muManufacturerId);
+                Assert.Equal("Enertex Bayern GmbH", CManufacturer.zfnGetManufacturerName(device.muManufacturerId));
                 Assert.Equal(0x00A612345678UL, device.muSerialNumber);
                 Assert.Equal("1.005", CUpdate.zfnParsePidVersion(device.muFirmwareVersion));
 

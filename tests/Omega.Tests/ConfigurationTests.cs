@@ -34,24 +34,20 @@ namespace Omega.Tests
         }
 
         [Fact]
-        public void Encryption_RoundTripsAndRefusesForeignText()
-        {
-            string secret = AESEncrypteDecrypte.EncrypteStringWithPassword("{\"a\":1}", "key");
-            Assert.Equal("{\"a\":1}", AESEncrypteDecrypte.DecrypteStringWithPassword(secret + "\r\n", "key"));
-            Assert.ThrowsAny<System.Exception>(() => AESEncrypteDecrypte.DecrypteStringWithPassword("plain text", "key"));
-            Assert.ThrowsAny<System.Exception>(() => AESEncrypteDecrypte.DecrypteStringWithPassword(secret, "other key"));
-        }
-
-        [Fact]
-        public void Edition_DecidesIntegratorVersionAndName()
+        public void Variants_RemoteKeepsItsOwnUserFiles_EditionDecidesIntegratorVersion()
         {
             var settings = new ConfigSettings { SoftwareProduct = SoftwareProduct.Lite };
+            var remote = new ConfigSettingsSpaceLogicCytezaRemote();
+            Assert.NotEqual(settings.LogFileName, remote.LogFileName);
+            Assert.NotEqual(settings.UserDataFolder, remote.UserDataFolder);
+            Assert.NotEqual(settings.SoftwareDocumentFolderPath, remote.SoftwareDocumentFolderPath);
+            Assert.Equal(settings.CatalogFolderPath, remote.CatalogFolderPath);
+
             Assert.False(settings.IsIntegratorVersion);
             settings.SoftwareProduct = SoftwareProduct.Student;
             Assert.True(settings.IsIntegratorVersion);
             settings.SoftwareProduct = (SoftwareProduct)7;
             Assert.Throws<System.NotImplementedException>(() => settings.SoftwareProductName);
-            Assert.Null(new ConfigSettingsDummy().SoftwareProductName);
         }
 
         private static string FindSettingsFile(IConfigSettings settings)

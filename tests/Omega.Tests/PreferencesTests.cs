@@ -1,4 +1,6 @@
+using System.IO;
 using System.Windows.Input;
+using JaldeMex.Omega.Configuration;
 using JaldeMex.Omega.AppPreferences.AppSettings;
 using Xunit;
 
@@ -30,6 +32,22 @@ namespace Omega.Tests
             Assert.Equal("Tester", reloaded.CompanyName);
             Assert.True(reloaded.ShowTeacherMode);
             Assert.Single(Preferences.Instance.JsonUsers);
+        }
+
+        [Fact]
+        public void UnreadablePreferencesFile_GivesDefaultsAndIsRewritten()
+        {
+            Preferences.Instance.Infos.CompanyName = "Tester";
+            Preferences.Instance.Save();
+            var settings = (IConfigSettings)DIHelper.GetRequiredService<IConfigSettings>();
+            string file = Path.Combine(settings.UserDataFolder, settings.PreferencesFileName);
+            File.WriteAllText(file, "plain text");
+
+            Preferences.Dispose();
+            Assert.NotEqual("Tester", Preferences.Instance.Infos.CompanyName);
+            Assert.NotEqual("plain text", File.ReadAllText(file));
+            Preferences.Dispose();
+            Assert.NotNull(Preferences.Instance.Infos.Language);
         }
 
         [Fact]

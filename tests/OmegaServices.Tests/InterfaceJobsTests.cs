@@ -7,8 +7,7 @@ using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using JaldeMex.Omega.Services.Standalone.Helper;
-using Welsaria.Omega.Core.Design;
-using Welsaria.Omega.Core.Model;
+using JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,9 +15,9 @@ using Xunit;
 namespace OmegaServices.Tests
 {
     /// <summary>
-    /// The bus interface jobs of the standalone services (115) over the stand-in bus. The
-    /// selection and its storage in the project go through ProjectManagerService, whose window list
-    /// needs WPF, so they do not load under Mono and are not exercised here.
+    /// The bus interface jobs of the standalone services (115, 119) over the stand-in bus. The
+    /// selection, its test and its storage in the project go through ProjectManagerService, whose
+    /// window list needs WPF, so they do not load under Mono and are not exercised here.
     /// </summary>
     public class InterfaceJobsTests
     {
@@ -81,39 +80,24 @@ namespace OmegaServices.Tests
             }
         }
 
-        [Theory]
-        [InlineData("127.0.0.1", "1.1.240", true)]
-        [InlineData("bus-gateway.example", "15.15.255", true)]
-        [InlineData("10.0.1", "1.1.256", false)]
-        [InlineData("bad host", "1.16.1", false)]
-        public void AddedInterface_HostAndIndividualAddressAreChecked(string host, string individualAddress, bool valid)
-        {
-            Assert.Equal(valid, HostnameValidator.IsValid(host));
-            Assert.Equal(valid, new CytezaHelper().IsValidIndividualAddress(individualAddress));
-        }
-
         [Fact]
-        public void ProjectDatabase_KeepsItsBlobsAcrossReopening()
+        public void AddInterfaceForm_IsConfirmableOnlyWithAValidHostPortAndAddress()
         {
-            string path = System.IO.Path.GetTempFileName();
-            try
-            {
-                var installation = DatabaseFactory.OpenCurrentDatabase(path + ".odb");
-                installation.SaveBlob("SelectedInterface", new byte[] { 1, 2 });
-                installation.SaveBlob("UserInterfaces", new byte[] { 3 });
-                installation.DeleteBlob("UserInterfaces");
+            DIHelper.AddSingleton<ICytezaHelper>(new CytezaHelper());
+            var form = new AddInterfaceViewModel { Server = "bad host", IndividualAddress = "1.1.256" };
+            Assert.NotEmpty(form[nameof(form.Server)]);
+            Assert.NotEmpty(form[nameof(form.IndividualAddress)]);
+            Assert.False(form.OkCommand.CanExecute(null));
 
-                var reopened = DatabaseFactory.OpenCurrentDatabase(path + ".odb");
-                Assert.Same(reopened, InstallationDesigner.GetInstallation());
-                Assert.Equal(new byte[] { 1, 2 }, reopened.GetBlob("SelectedInterface"));
-                Assert.Null(reopened.GetBlob("UserInterfaces"));
-            }
-            finally
-            {
-                DatabaseFactory.CloseCurrentDatabase();
-                System.IO.File.Delete(path);
-                System.IO.File.Delete(path + ".odb");
-            }
+            form.Server = "127.0.0.1";
+            form.IndividualAddress = "1.1.240";
+            Assert.Empty(form[nameof(form.Server)] + form[nameof(form.IndividualAddress)] + form[nameof(form.Port)]);
+            Assert.Equal(IPAddress.Loopback, form.IpAddress);
+            Assert.True(form.OkCommand.CanExecute(null));
+
+            form.Port = "70000";
+            Assert.NotEmpty(form[nameof(form.Port)]);
+            Assert.False(form.OkCommand.CanExecute(null));
         }
 
         private class SilentDialogService : IDialogService

@@ -55,7 +55,7 @@ namespace JaldeMex.Omega.Common.Controls.Catalog
         /// <summary>
         /// Set by the solution products of the design catalog.
         /// </summary>
-        public virtual bool IsSolution => false;
+        public bool IsSolution { get; protected set; }
         public double GhostRectWidth { get; set; }
         public double GhostRectHeight { get; set; }
         public double MarginLeft { get; set; }

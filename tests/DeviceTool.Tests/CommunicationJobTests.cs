@@ -1,0 +1,90 @@
+using System.Linq;
+using Cyteza.Bus.Common;
+using Cyteza.Bus.Common.Configuration;
+using Cyteza.Falcon.ManufacturerSdk;
+using lanleLor.Base;
+using lanleLor.Base.Interfaces;
+using lanleLor.Base.Interfaces.Communication;
+using lanleLor.Communication;
+using lanleLor.Communication.Impl;
+using lanleLor.Communication.Operations;
+using lanleLor.CommunicationModel;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+using Priority = lanleLor.Base.Priority;
+
+namespace DeviceTool.Tests
+{
+    [Collection("Bus")]
+    public class CommunicationJobTests
+    {
+        private static readonly DeviceInfoProperty Brightness = new DeviceInfoProperty
+        {
+            Name = "Brightness", ObjectId = 1, PropertyId = 60, Index = 1, Elements = 1,
+            EibPropertyDataType = "Byte", ChannelsAware = "NoChannels"
+        };
+
+        private static ConnectionsManagerService CreateConnectionsManager()
+        {
+            var manager = new ConnectionsManagerService(
+                new ConfiguredConnectionsProvider(new ConfiguredConnectionsStorage()), new ConnectionsScanner());
+            manager.SavjalneTixdConnections(new[] { new ConnectionConfiguration { Name = "USB0", Type = ConnectionType.Usb, Index = 0 } });
+            return manager;
+        }
+
+        [Fact]
+        public void Reads_and_writes_a_device_through_the_controller_then_resets_it()
+        {
+            SimulatedBus.Clear();
+            SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
+            var device = SimulatedBus.AddDevice("1.1.5", 0x07B0);
+            device.Memory[0x103] = 0x00;
+            device.Memory[0x104] = 0x02;
+
+            var manager = CreateConnectionsManager();
+            var deviceAccess = new Falcon5DeviceAccess(new ConnectionStatistics(), new ValueLengthCalculator(), new EventAggregator(), manager);
+            var opened = deviceAccess.OpenConnection(manager.GetConnectionConfiguration("USB0"), "1.1.5");
+            Assert.True(opened.IsConnected, opened.ErrorMessage);
+
+            TimeDrivenCommandQueue.Instance.ExecutionsPerSecond = 50;
+            using (var controller = new CommunicationController(new lanleLor.Communication.Communication(deviceAccess),
+                new EventAggregator(), TimeDrivenCommandQueue.Instance, null, null))
+            {
+                controller.Start();
+                var write = new DirectWriteOperation(new OperationRequest(Brightness, new byte[] { 0x7F }), null);
+                Assert.Equal(WaitForAllResult.OK, controller.ScheduleAndWaitUntilExecuted(write, Priority.High));
+
+                byte[] read = null, memory = null;
+                controller.ScheduleAndWaitUntilExecuted(new DirectReadOperation(new OperationRequest(Brightness), null, v => read = v), Priority.Normal);
+                controller.ScheduleAndWaitUntilExecuted(new ReadMemoryOperation(0x103, 2, v => memory = v), Priority.Normal);
+                controller.Stop();
+
+                Assert.Equal(new byte[] { 0x7F }, read);
+                Assert.Equal(new byte[] { 0x00, 0x02 }, memory);
+            }
+
+            Falcon5DeviceAccess.GroupRoutingLocalAddress = "127.0.0.1";
+            deviceAccess.WriteGroupValue(new GroupAddress("1/2/3"), new byte[] { 1 });
+            Assert.Equal(new byte[] { 1 }, SimulatedBus.GroupTelegrams.Single().Value);
+
+            deviceAccess.CloseConnection();
+            var usb = new ConnectionInterface { Name = "USB0", Type = ConnectionType.Usb };
+            Assert.Equal(RestartResult.Success, deviceAccess.MasterResetAsync(usb, "1.1.5").Result);
+            Assert.Empty(device.Properties);
+        }
+
+        [Fact]
+        public void Opening_an_address_without_a_device_reports_it_unavailable()
+        {
+            SimulatedBus.Clear();
+            SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
+            var manager = CreateConnectionsManager();
+            var deviceAccess = new Falcon5DeviceAccess(new ConnectionStatistics(), new ValueLengthCalculator(), new EventAggregator(), manager);
+
+            var result = deviceAccess.OpenConnection(manager.GetConnectionConfiguration("USB0"), "1.1.9");
+
+            Assert.False(result.IsConnected);
+            Assert.Equal(MediationResult.DeviceWithAddressNotAvailable, result.OpenConnectionRequesStatus);
+        }
+    }
+}
