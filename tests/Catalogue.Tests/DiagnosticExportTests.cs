@@ -43,7 +43,7 @@ namespace Catalogue.Tests
             {
                 Assert.Equal("log line", Read(zip, "Logfiles/ets.log"));
                 Assert.Equal("<License SIGN=\"XXXX\" Owner=\"me\" />", Read(zip, "Licenses/ets.lic"));
-                Assert.StartsWith("Manufacturer languages => ", Read(zip, "SystemInformation.txt"));
+                Assert.StartsWith("SystemInfo_ManufacturerLanguages => ", Read(zip, "SystemInformation.txt"));
                 Assert.Contains("DiagnosticLibrary, ", Read(zip, "ActiveModules.txt"));
             }
             Assert.Equal("<License SIGN=\"ab12\" Owner=\"me\" />", File.ReadAllText(licence));

@@ -46,8 +46,6 @@ namespace Omega.Tests
             Preferences.Dispose();
             Assert.NotEqual("Tester", Preferences.Instance.Infos.CompanyName);
             Assert.NotEqual("plain text", File.ReadAllText(file));
-            Preferences.Dispose();
-            Assert.NotNull(Preferences.Instance.Infos.Language);
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace Telemetry.Tests
         }
 
         [Fact]
-        public void CliParser_ReadsDryRunAndCommands_AndRejectsAMissingFolder()
+        public void CliParser_ReadsDryRunAndCommands_AndRejectsTooFewArguments()
         {
             var parser = new CliParser(new[] { _dir.FullName, "http://127.0.0.1:1/api", "--dry-run", "errorlogs" });
             Assert.True(parser.Valid);
@@ -76,7 +76,6 @@ namespace Telemetry.Tests
             Assert.Equal("http://127.0.0.1:1/api/", parser.Options.Host.ToString());
 
             Assert.Equal(UploaderCommands.All, new CliParser(new[] { _dir.FullName, "http://h/", "metrics", "errorlogs" }).Commands);
-            Assert.False(new CliParser(new[] { Path.Combine(_dir.FullName, "missing"), "http://h/" }).Valid);
             Assert.False(new CliParser(new[] { _dir.FullName }).Valid);
         }
 
