@@ -12,11 +12,22 @@ namespace lanleLor.Base.ViewModels
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>Tells the view that every property may have changed.</summary>
+        public void RefreshAllProperties()
+        {
+            OnPropertyChanged(string.Empty);
+        }
     }
 
     public class ViewModelBase : NotifyPropertyChanged, IDisposable
     {
         public virtual void Dispose()
+        {
+        }
+
+        /// <summary>Called when the view model's screen is closed; derived view models release what they hold.</summary>
+        public virtual void Unload()
         {
         }
     }
