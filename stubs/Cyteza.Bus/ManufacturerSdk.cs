@@ -1,6 +1,6 @@
 // Stand-in for the bus SDK's manufacturer API (Cyteza.Falcon.ManufacturerSdk). Instead of USB/IP interfaces
 // and a physical bus it works on SimulatedBus: an in-memory bus of simulated devices whose properties and
-// memory keep what is written, so reads return it.
+// memory keep what is written, so reads return it. Its setup can be read from a file (see SimulatedBus).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -328,9 +328,40 @@ namespace Cyteza.Falcon.ManufacturerSdk
         public static string Key(byte objectIndex, byte propertyId, int startIndex) => $"{objectIndex}/{propertyId}/{startIndex}";
     }
 
-    /// <summary>The in-memory bus: interfaces that can be found and devices that answer.</summary>
+    /// <summary>
+    /// The in-memory bus: interfaces that can be found and devices that answer. A program started with the
+    /// environment variable CYTEZA_BUS_SIMULATION set to a setup file finds the interfaces and devices it lists:
+    /// &lt;bus&gt;&lt;usb name=".." index="0"/&gt;&lt;device address="1.1.5" mask="07B0"&gt;&lt;property key="0/13/1" value="006C0702"/&gt;
+    /// &lt;memory address="4010" value="0402"/&gt;&lt;/device&gt;&lt;/bus&gt; (numbers and bytes in hex).
+    /// </summary>
     public static class SimulatedBus
     {
+        static SimulatedBus()
+        {
+            var file = Environment.GetEnvironmentVariable("CYTEZA_BUS_SIMULATION");
+            if (string.IsNullOrEmpty(file))
+                return;
+            var setup = System.Xml.Linq.XDocument.Load(file).Root;
+            foreach (var usb in setup.Elements("usb"))
+                UsbInterfaces.Add(new UsbConnectorParameters { Name = (string)usb.Attribute("name"), DeviceIndex = (int?)usb.Attribute("index") });
+            foreach (var element in setup.Elements("device"))
+            {
+                var device = AddDevice((string)element.Attribute("address"), Convert.ToUInt16((string)element.Attribute("mask"), 16));
+                foreach (var property in element.Elements("property"))
+                    device.Properties[(string)property.Attribute("key")] = Hex((string)property.Attribute("value"));
+                foreach (var memory in element.Elements("memory"))
+                {
+                    var address = Convert.ToUInt32((string)memory.Attribute("address"), 16);
+                    var bytes = Hex((string)memory.Attribute("value"));
+                    for (uint i = 0; i < bytes.Length; i++)
+                        device.Memory[address + i] = bytes[i];
+                }
+            }
+        }
+
+        private static byte[] Hex(string text) =>
+            Enumerable.Range(0, text.Length / 2).Select(i => Convert.ToByte(text.Substring(2 * i, 2), 16)).ToArray();
+
         public static List<UsbConnectorParameters> UsbInterfaces { get; } = new List<UsbConnectorParameters>();
         public static List<DiscoveryResult> IpInterfaces { get; } = new List<DiscoveryResult>();
         public static List<SimulatedBusDevice> Devices { get; } = new List<SimulatedBusDevice>();
