@@ -256,13 +256,20 @@ namespace Cyteza.Falcon.ManufacturerSdk
                     _device.Memory[address + (uint)i] = data[i];
         }
 
-        /// <summary>Stores the data under the function property and answers return code 0 followed by the data.</summary>
+        /// <summary>
+        /// Answers with the device's function property handler when it has one; else stores the data under the
+        /// function property and answers return code 0 followed by the data.
+        /// </summary>
         public FunctionPropertyResult InvokeFunctionProperty(byte objectIndex, byte propertyId, IEnumerable<byte> data)
         {
             Check();
             var bytes = data.ToArray();
             lock (_device)
+            {
+                if (_device.FunctionPropertyHandler != null)
+                    return new FunctionPropertyResult(_device.FunctionPropertyHandler(objectIndex, propertyId, bytes));
                 _device.Properties[SimulatedBusDevice.Key(objectIndex, propertyId, 1)] = bytes;
+            }
             return new FunctionPropertyResult(new byte[] { 0 }.Concat(bytes));
         }
 
@@ -324,6 +331,9 @@ namespace Cyteza.Falcon.ManufacturerSdk
         public bool IsOpened { get; internal set; }
         public Dictionary<string, byte[]> Properties { get; } = new Dictionary<string, byte[]>();
         public Dictionary<uint, byte> Memory { get; } = new Dictionary<uint, byte>();
+
+        /// <summary>The device's own answer to a function property call (object index, property id, data), if set.</summary>
+        public Func<byte, byte, byte[], byte[]> FunctionPropertyHandler { get; set; }
 
         public static string Key(byte objectIndex, byte propertyId, int startIndex) => $"{objectIndex}/{propertyId}/{startIndex}";
     }

@@ -6,12 +6,13 @@ using Cyteza.Bus.Common.Configuration;
 using Cyteza.Falcon.ManufacturerSdk;
 using Xunit;
 
-namespace DevicePrograms.Tests
+namespace DeviceTool.Tests
 {
     /// <summary>
     /// 031: the dimmer operations over the in-memory bus and DataManager's reading of their results
     /// (both internal to the program, so reached by name).
     /// </summary>
+    [Collection("Bus")]
     public class DimmerLoadTesterTests
     {
         private static readonly Assembly Program = typeof(DimmerLoadTester.DimmerLoadTester).Assembly;

@@ -13,7 +13,7 @@ using Pellabex.Communication.Responses;
 using Pellabex.Utils;
 using Xunit;
 
-namespace DevicePrograms.Tests
+namespace DeviceTool.Tests
 {
     /// <summary>
     /// 033: a device-description binary block (flexible file of version, layout and values) parsed into XML.

@@ -9,7 +9,7 @@ using lanleLor.SBus.ViewModels;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
 
-namespace DevicePrograms.Tests
+namespace DeviceTool.Tests
 {
     /// <summary>
     /// 127: a strand's powers and voltages, and its CSV export and import.
