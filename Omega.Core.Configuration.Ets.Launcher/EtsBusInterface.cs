@@ -2,7 +2,6 @@
  * The bus interface the engineering program is started with: a USB interface or an IP tunneling
  * interface, each written as one connection string into the program's user settings.
  */
-using System;
 using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;

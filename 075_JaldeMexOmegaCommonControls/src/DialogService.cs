@@ -41,12 +41,8 @@ namespace JaldeMex.Omega.Common.Controls
         /// <summary>
         /// The control brings its own buttons; its view model closes the window.
         /// </summary>
-        public UserInputResult ShowDialog(object content, object viewModel, bool isModal, string title, string smallMessage = "", string message = "")
-        {
-            var window = new ModalDialogWindow(content, !string.IsNullOrEmpty(title), title);
-            Attach(window, content, viewModel);
-            return ToUserInputResult(window.ShowDialog(isModal));
-        }
+        public UserInputResult ShowDialog(object content, object viewModel, bool isModal, string title, string smallMessage = "", string message = "") =>
+            ShowDialog(content, isModal, title, showButtons: false, dataContext: viewModel);
 
         public UserInputResult ShowDialog(string windowTitle, string message, bool isModal, string header) =>
             ToUserInputResult(ModalDialogWindow.ShowModalDialog(windowTitle, message, !string.IsNullOrEmpty(header), header,

@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 
 namespace quad_client_config_editor

@@ -26,8 +26,7 @@ namespace Welsaria.Omega.Core.Design
         }
 
         /// <summary>
-        /// An extension sits on the line of its master; proc, when given, receives the staged
-        /// parameters of the new device's preset.
+        /// An extension sits on the line of its master.
         /// </summary>
         public static BusDevice CreateExtensionDevice(Domain domain, CatalogProduct product, string name, BusDevice master, ActivationProcessor proc = null)
         {

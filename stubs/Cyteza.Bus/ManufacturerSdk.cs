@@ -278,7 +278,6 @@ namespace Cyteza.Falcon.ManufacturerSdk
             Check();
             lock (_device)
             {
-                _device.RestartCount++;
                 _device.ProgrammingMode = false;
             }
         }
@@ -293,7 +292,6 @@ namespace Cyteza.Falcon.ManufacturerSdk
                     _device.Properties.Clear();
                     _device.Memory.Clear();
                 }
-                _device.RestartCount++;
                 _device.ProgrammingMode = false;
             }
             return RestartResult.Success;
@@ -327,7 +325,6 @@ namespace Cyteza.Falcon.ManufacturerSdk
         public IndividualAddress Address { get; }
         public ushort MaskVersion { get; }
         public bool ProgrammingMode { get; set; }
-        public int RestartCount { get; set; }
         public bool IsOpened { get; internal set; }
         public Dictionary<string, byte[]> Properties { get; } = new Dictionary<string, byte[]>();
         public Dictionary<uint, byte> Memory { get; } = new Dictionary<uint, byte>();

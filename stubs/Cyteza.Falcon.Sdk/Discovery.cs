@@ -2,7 +2,6 @@
  * STAND-IN for the bus SDK (Cyteza.Falcon.Discovery): what an IP search or the USB enumeration
  * reports about one bus interface.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;

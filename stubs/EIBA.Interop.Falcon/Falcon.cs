@@ -17,8 +17,6 @@ namespace EIBA.Interop.Falcon
 
     public interface ConnectionObject
     {
-        FalconOpenMode Mode { get; }
-
         bool IsOpen { get; }
 
         /// <summary>Individual address of the interface's gateway, -1 while none has answered.</summary>
@@ -29,25 +27,11 @@ namespace EIBA.Interop.Falcon
 
     public class ConnectionObjectClass : ConnectionObject
     {
+        /// <summary>Opens the object; with no bus interface attached, the driver, its parameters, the mode and the address go nowhere.</summary>
         public ConnectionObjectClass(Guid driverId, string parameters, FalconOpenMode mode, int address, int timeout)
         {
-            DriverId = driverId;
-            Parameters = parameters;
-            Mode = mode;
-            Address = address;
-            Timeout = timeout;
             IsOpen = true;
         }
-
-        public Guid DriverId { get; }
-
-        public string Parameters { get; }
-
-        public FalconOpenMode Mode { get; }
-
-        public int Address { get; }
-
-        public int Timeout { get; }
 
         public bool IsOpen { get; private set; }
 

@@ -32,45 +32,27 @@ namespace Microsoft.Practices.Prism.Events
     {
     }
 
-    public class SubscriptionToken
-    {
-    }
-
     public class CompositePresentationEvent<TPayload> : EventBase
     {
-        private readonly List<KeyValuePair<SubscriptionToken, Action<TPayload>>> _subscribers = new List<KeyValuePair<SubscriptionToken, Action<TPayload>>>();
+        private readonly List<Action<TPayload>> _subscribers = new List<Action<TPayload>>();
 
-        public SubscriptionToken Subscribe(Action<TPayload> action)
+        public void Subscribe(Action<TPayload> action)
         {
-            var token = new SubscriptionToken();
             lock (_subscribers)
-                _subscribers.Add(new KeyValuePair<SubscriptionToken, Action<TPayload>>(token, action));
-            return token;
+                _subscribers.Add(action);
         }
 
         public void Unsubscribe(Action<TPayload> subscriber)
         {
             lock (_subscribers)
-                _subscribers.RemoveAll(s => s.Value == subscriber);
-        }
-
-        public void Unsubscribe(SubscriptionToken token)
-        {
-            lock (_subscribers)
-                _subscribers.RemoveAll(s => s.Key == token);
-        }
-
-        public bool Contains(Action<TPayload> subscriber)
-        {
-            lock (_subscribers)
-                return _subscribers.Exists(s => s.Value == subscriber);
+                _subscribers.RemoveAll(s => s == subscriber);
         }
 
         public void Publish(TPayload payload)
         {
             List<Action<TPayload>> actions;
             lock (_subscribers)
-                actions = _subscribers.ConvertAll(s => s.Value);
+                actions = new List<Action<TPayload>>(_subscribers);
             foreach (var action in actions)
                 action(payload);
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Infrastructure;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

@@ -1,18 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using lanleLor.Log;
 
 namespace lanleLor.Base.Logger
 {
     /// <summary>
-    /// The tool's process-wide logger: every entry goes to the registered appenders and to
-    /// the subscribers of DataLoggedEvent (the log viewer).
+    /// The tool's process-wide logger: every entry goes to the subscribers of DataLoggedEvent (the log viewer).
     /// </summary>
     public class Logger
     {
         private static readonly Logger Instance = new Logger();
-        private readonly List<IAppender> _appenders = new List<IAppender>();
 
         private Logger()
         {
@@ -23,18 +20,6 @@ namespace lanleLor.Base.Logger
         public static Logger GetLogger() => Instance;
 
         public bool IsDebugEnabled { get; set; }
-
-        public void AddAppender(IAppender appender)
-        {
-            lock (_appenders)
-                _appenders.Add(appender);
-        }
-
-        public void RemoveAppender(IAppender appender)
-        {
-            lock (_appenders)
-                _appenders.Remove(appender);
-        }
 
         public void LogInfo(string message) => Log(LogItemSeverity.Info, message, null);
 
@@ -61,13 +46,7 @@ namespace lanleLor.Base.Logger
 
         private void Log(LogItemSeverity severity, string message, Exception exception)
         {
-            var logItem = new LogItem(severity, message, exception);
-            IAppender[] appenders;
-            lock (_appenders)
-                appenders = _appenders.ToArray();
-            foreach (var appender in appenders)
-                appender.Append(logItem);
-            DataLoggedEvent?.Invoke(this, new DataLoggedEventArgs(logItem));
+            DataLoggedEvent?.Invoke(this, new DataLoggedEventArgs(new LogItem(severity, message, exception)));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace lanleLor.Communication.PropertiesGenerator
         IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type, Action<byte[]> resultHandler, int startIndex = 1);
         IChainable ReadMemory(uint startAddress, int count, Action<byte[]> resultHandler);
         IChainable ReadMemoryExtended(uint startAddress, int count, Action<byte[]> resultHandler);
-        IChainable InvokeFunctionProperty(byte propertyNumber, byte objectId, IEnumerable<byte> data, Action<byte[]> resultHandler, int sleepTimeAfterExecution);
+        IChainable InvokeFunctionProperty(byte propertyNumber, byte objectId, IEnumerable<byte> data, Action<byte[]> resultHandler = null, int sleepTimeAfterExecution = 0);
         IChainable Pooling(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type, int startIndex, Func<byte[], bool> endPoolingCondition, int maxNumberOfPoolings = 3, int delayBetwenPoolings = 100);
         IChainable Sleep(int miliseconds);
         DeviceInfoProperty Build(string name, ExecutionMode executionMode);

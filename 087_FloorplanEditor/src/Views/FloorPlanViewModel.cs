@@ -121,13 +121,7 @@ namespace FloorplanEditor.Views
                     room.HSLink = owner.HS3Prj.RoomByID(value);
                 }
                 OnPropertyChanged();
-                OnPropertyChanged(nameof(LinkName));
             }
-        }
-
-        public string LinkName
-        {
-            get { return owner.QCPrj?.RoomNameByID(room.ID); }
         }
     }
 

@@ -57,7 +57,7 @@ namespace Pellabex.Communication.Services
             }
         }
 
-        public IEnumerable<Model.Parameters.IParameter> GetParametersForChannel(ushort channelIndex, string functionHandle)
+        public virtual IEnumerable<Model.Parameters.IParameter> GetParametersForChannel(ushort channelIndex, string functionHandle)
         {
             return _services.OfType<BaseService>().SelectMany(service => service.GetReadParameters(channelIndex, functionHandle)).ToList();
         }
