@@ -4,13 +4,15 @@ using System.IO;
 using System.Windows.Forms;
 using Selsatia.Common.L10N;
 
+[assembly: System.Reflection.AssemblyVersion("5.2.0.0")]
+
 namespace quad_client_config_editor
 {
     static class Program
     {
         /// <summary>Version of this editor; a config.xml of an older version is saved with this one.</summary>
         internal static readonly Version Version = typeof(Program).Assembly.GetName().Version;
-        /// <summary>From version 5.1 on, the login password is stored base64 encoded.</summary>
+        /// <summary>Up to version 5.1 the login password is stored plain; later versions store it base64 encoded.</summary>
         internal static readonly Version Version51 = new Version(5, 1);
 
         /// <summary>

@@ -10,7 +10,9 @@ using Pellabex.Communication.Parser;
 using Pellabex.Communication.Parser.FlexibleFileFormat;
 using Pellabex.Communication.Parser.Strategies;
 using Pellabex.Communication.Responses;
+using Pellabex.Models;
 using Pellabex.Utils;
+using Pellabex.Xml.Processing.Steps;
 using Xunit;
 
 namespace DeviceTool.Tests
@@ -20,20 +22,12 @@ namespace DeviceTool.Tests
     /// </summary>
     public class PellabexTests
     {
-        private const string BinaryTags =
-            "<binaryTags><elements>" +
-            "<elementTag id=\"8001\" name=\"description\"><attributeTag id=\"01\" name=\"version\" length=\"1\"/><attributeTag id=\"02\" name=\"id\" length=\"2\"/></elementTag>" +
-            "<elementTag id=\"8002\" name=\"parameter\"><attributeTag id=\"01\" name=\"index\" length=\"1\"/></elementTag>" +
-            "</elements></binaryTags>";
-
-        /// <summary>The binary tag table, which the device tool ships as a resource of its own.</summary>
-        private class TagsStreamProvider : IXmlFileStreamProvider
+        /// <summary>The tag table as the program loads it: the resource shipped with 033.</summary>
+        private static XmlFileStreamProvider ShippedTables()
         {
-            public Stream ProvideCommonFileStream(XmlCommonInfoFile xmlInfoFile) => new MemoryStream(Encoding.UTF8.GetBytes(BinaryTags));
-            public void SetDeviceName(string fileName) { }
-            public void SetParsedModelStream(MemoryStream stream) { }
-            public Stream ProvideDeviceFileStream() => throw new NotSupportedException();
-            public void SetFilesPath(string xmlProjectManifestPrefix, string deviceDefinitionsProjectManifextPrefix, Assembly assembly) { }
+            var provider = new XmlFileStreamProvider();
+            provider.SetFilesPath("Extension.Xml", "Extension.Devices", typeof(XmlFileStreamProvider).Assembly);
+            return provider;
         }
 
         private static byte[] Triplet(PropertyType type, params byte[] data) =>
@@ -41,12 +35,13 @@ namespace DeviceTool.Tests
 
         private static IBinaryParser Parser() =>
             new BinaryParser(new FlexibleFileFormatReader(), new ParsingStrategyFactory(
-                new BinaryLayoutBuilder(new ExternalDataProvider(new TagsStreamProvider(), new ExternalDataSerializer()))));
+                new BinaryLayoutBuilder(new ExternalDataProvider(ShippedTables(), new ExternalDataSerializer()))));
 
         private static MemoryStream Block(BinaryBlockId id, bool withValues)
         {
-            byte[] layout = { 0x80, 0x01, 0x01, 0x00, 0x02, 0x00, 0xFF, 0x01, 0x80, 0x02, 0x01, 0x00, 0xFF, 0x00 };
-            byte[] values = { 0x05, 0x12, 0x34, 0x02, 0x0A, 0x0B };
+            // description > device (id, version) > functions > function (id) x2
+            byte[] layout = { 0x80, 0x01, 0xFF, 0x01, 0x80, 0x02, 0x01, 0x00, 0x02, 0x00, 0xFF, 0x01, 0x80, 0x11, 0xFF, 0x01, 0x80, 0x12, 0x01, 0x00, 0xFF, 0x00, 0xFF, 0x00, 0xFF, 0x00 };
+            byte[] values = { 0x01, 0x12, 0x34, 0x05, 0x01, 0x02, 0x00, 0x0A, 0x00, 0x0B };
             var file = new byte[] { 1, 2, 3, 4, 0, 1 }
                 .Concat(Triplet(PropertyType.BinaryBlockId, (byte)id))
                 .Concat(Triplet(PropertyType.GenericDeviceDescriptionVersion, 1))
@@ -61,11 +56,12 @@ namespace DeviceTool.Tests
             IParsedBinaryBlock block = Parser().Parse(Block(BinaryBlockId.GenericDescriptionOfTheDevice, true));
 
             Assert.Equal(BinaryBlockId.GenericDescriptionOfTheDevice, block.BlockId);
-            XElement description = XDocument.Load(block.ParsedModel.ParsedModelStream).Root;
-            Assert.Equal("description", description.Name.LocalName);
-            Assert.Equal("0x05", (string)description.Attribute("version"));
-            Assert.Equal("0x1234", (string)description.Attribute("id"));
-            Assert.Equal(new[] { "0x0A", "0x0B" }, description.Elements("parameter").Select(p => (string)p.Attribute("index")));
+            var provider = ShippedTables();
+            provider.SetParsedModelStream(block.ParsedModel.ParsedModelStream);
+            DeviceDescription device = new ReadDeviceDescriptionFileStep(provider).Process(null);
+            Assert.Equal("0x1234", device.Id);
+            Assert.Equal("0x05", device.Version);
+            Assert.Equal(new[] { "0x000A", "0x000B" }, device.Functions.Select(f => f.Id));
         }
 
         [Fact]

@@ -33,5 +33,23 @@ namespace ProjectTools.Tests
             Assert.Equal("other", again.login_pw);
             Assert.Contains("password=\"b3RoZXI=\"", File.ReadAllText(file));
         }
+
+        [Fact]
+        public void Plain_password_of_a_5_1_file_stays_the_same_after_save()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "<config qcVersion=\"5.1\"><login user=\"quad\" password=\"geheim42\"/></config>");
+            Selsatia.Common.L10N.CultureProxy.LoadAvailableCultures(Path.Combine(Path.GetTempPath(), "none.xml"));
+            var config = new CConfig_xml("en-GB");
+            config.readFile(file);
+            Assert.Equal("geheim42", config.login_pw);
+
+            config.saveFile();
+            var again = new CConfig_xml("en-GB");
+            again.readFile(file);
+
+            Assert.Equal("geheim42", again.login_pw);
+            Assert.Contains("qcVersion=\"5.2\"", File.ReadAllText(file));
+        }
     }
 }
