@@ -76,7 +76,7 @@ public class SomfyBOSDevice : NodeBase
         }
     }
 
-    public async Task DeviceExecuteAsync(string commandName, object[] parameters)
+    public async Task DeviceExecuteAsync(string commandName, params object[] parameters)
     {
         var parentSomfy = (Somfy)Host.GetParentObject(typeof(Somfy));
         await parentSomfy.DeviceExecuteAsync(DeviceURL, Host.Name, commandName, parameters);

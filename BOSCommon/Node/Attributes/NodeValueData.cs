@@ -1,0 +1,72 @@
+using System.Reflection;
+using BOSCommon.Interfaces;
+using BOSCommon.Node.Common;
+
+namespace BOSCommon.Node.Attributes
+{
+    /// <summary>One value of a node: its description and current value.</summary>
+    public class NodeValueData
+    {
+        public NodeValueData(NodeBase node, PropertyInfo property)
+        {
+            var attribute = property.GetCustomAttribute<NodeValueAttribute>(true);
+            Node = node;
+            Name = property.Name;
+            DisplayName = attribute.DisplayName ?? property.Name;
+            Description = attribute.Description;
+            ReadOnly = attribute.ReadOnly || property.GetSetMethod() == null;
+            Hidden = attribute.Hidden;
+            Template = attribute.Template;
+            Controls = attribute.Controls;
+            ValueType = property.PropertyType;
+            Host = node.Host;
+        }
+
+        public NodeBase Node { get; }
+        public NodeHost Host { get; set; }
+        public string Name { get; }
+        public string DisplayName { get; }
+        public string Description { get; }
+        public bool ReadOnly { get; }
+        public bool Hidden { get; }
+        public string Template { get; }
+        /// <summary>"Type, Assembly" of the visualisation control that shows this value by default.</summary>
+        public string Controls { get; }
+        public Type ValueType { get; set; }
+        public object Value => Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
+    }
+
+    /// <summary>One function of a node.</summary>
+    public class NodeFunctionData
+    {
+        public NodeFunctionData(MethodInfo method)
+        {
+            var attribute = method.GetCustomAttribute<NodeFunctionAttribute>(true);
+            Name = method.Name;
+            DisplayName = attribute.DisplayName ?? method.Name;
+            Description = attribute.Description;
+            Hidden = attribute.Hidden;
+            Parameters = method.GetParameters().Select(p => new NodeFunctionParameter(p)).ToArray();
+        }
+
+        public string Name { get; }
+        public string DisplayName { get; }
+        public string Description { get; }
+        public bool Hidden { get; }
+        public NodeFunctionParameter[] Parameters { get; }
+    }
+
+    /// <summary>A parameter of a node function; Type is its assembly-qualified type name.</summary>
+    [Serializable]
+    public class NodeFunctionParameter
+    {
+        public NodeFunctionParameter(ParameterInfo parameter)
+        {
+            Name = parameter.Name;
+            Type = parameter.ParameterType.AssemblyQualifiedName;
+        }
+
+        public string Name { get; }
+        public string Type { get; }
+    }
+}

@@ -1,0 +1,352 @@
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using BOSCommon.Interfaces;
+using BOSCommon.Log.Common;
+using BOSCommon.Node.Attributes;
+using BOSCommon.References.Common;
+using BOSCommon.Server.Project.Common;
+
+namespace BOSCommon.Node.Common
+{
+    /// <summary>
+    /// Holds one node of the server's tree: its name, its node object, its parent and subnodes. It runs the
+    /// node's life cycle (Init, Start, Stop, MinuteTick), reads and sets its values, calls its functions and
+    /// tells listeners (the server, references) when a value changes. Paths are the names from the main node
+    /// down, joined with '\' (the main node's own path is empty).
+    /// </summary>
+    public class NodeHost
+    {
+        private readonly List<NodeHost> mNodes = new List<NodeHost>();
+        private readonly IBOSServer mServer;
+        private bool mInitialised;
+        private bool mStarted;
+
+        /// <summary>Creates the main node's host of a tree run by a server.</summary>
+        public NodeHost(string name, NodeBase nodeObject, IBOSServer server)
+            : this(name, nodeObject, (NodeHost)null)
+        {
+            mServer = server;
+        }
+
+        private NodeHost(string name, NodeBase nodeObject, NodeHost parent)
+        {
+            Name = name;
+            NodeObject = nodeObject;
+            Parent = parent;
+            nodeObject.Host = this;
+        }
+
+        public string Name { get; private set; }
+        public NodeBase NodeObject { get; private set; }
+        public NodeHost Parent { get; private set; }
+        public IBOSServer Server => MainNode.mServer;
+        public NodeHost MainNode => Parent == null ? this : Parent.MainNode;
+        public Type NodeObjectType => NodeObject.GetType();
+        public int Depth => Parent == null ? 0 : Parent.Depth + 1;
+        public bool Started => mStarted;
+
+        public string Path => Parent == null ? "" : Parent.Parent == null ? Name : Parent.Path + "\\" + Name;
+
+        /// <summary>Values kept from the last run (see GetSavedValue); the server fills them.</summary>
+        public Dictionary<string, object> SavedValues { get; } = new Dictionary<string, object>();
+
+        /// <summary>References that point at this node.</summary>
+        public List<ReferenceBase> Usages { get; } = new List<ReferenceBase>();
+
+        /// <summary>Raised on the changed node's host and on the main node's host: (host, value name, value).</summary>
+        public event Action<NodeHost, string, object> ValueChanged;
+
+        #region Tree
+
+        public IList<NodeHost> Nodes => mNodes.AsReadOnly();
+        public List<NodeHost> GetNodes() => mNodes.ToList();
+        public int GetNodeCount() => mNodes.Count;
+
+        /// <summary>This host and all hosts below it, parents before children.</summary>
+        public List<NodeHost> ToList()
+        {
+            var list = new List<NodeHost> { this };
+            foreach (var node in mNodes) list.AddRange(node.ToList());
+            return list;
+        }
+
+        /// <summary>The host at a path below this one ("A\B\C"), or null.</summary>
+        public NodeHost GetNode(string path)
+        {
+            if (path == null) return null;
+            if (path.Length == 0) return this;
+            var current = this;
+            foreach (var name in path.Split('\\', '/'))
+            {
+                current = current.mNodes.FirstOrDefault(n => n.Name == name);
+                if (current == null) return null;
+            }
+            return current;
+        }
+
+        /// <summary>The node object at a path below this host, or null.</summary>
+        public NodeBase GetObject(string path) => GetNode(path)?.NodeObject;
+
+        /// <summary>The node objects of the direct subnodes that are of type T.</summary>
+        public IEnumerable<T> GetObjects<T>() => mNodes.Select(n => n.NodeObject).OfType<T>().ToList();
+
+        /// <summary>The node objects of all nodes below this one that are of type T.</summary>
+        public IEnumerable<T> GetDescendantsNodeObjectsOfType<T>() => ToList().Skip(1).Select(n => n.NodeObject).OfType<T>().ToList();
+
+        public IEnumerable<T> GetSubobjects<T>() => GetDescendantsNodeObjectsOfType<T>();
+
+        /// <summary>The node object of the nearest node above this one that is of the given type, or null.</summary>
+        public NodeBase GetParentObject(Type type)
+        {
+            for (var host = Parent; host != null; host = host.Parent)
+                if (type.IsInstanceOfType(host.NodeObject)) return host.NodeObject;
+            return null;
+        }
+
+        /// <summary>
+        /// Adds a node under this one. A name already used here gets a number appended. Under a tree that is
+        /// initialised or running, the new node is initialised and started at once.
+        /// </summary>
+        public NodeHost AddSubnode(string name, NodeBase node)
+        {
+            var uniqueName = name;
+            for (var i = 1; mNodes.Any(n => n.Name == uniqueName); i++) uniqueName = name + " " + i;
+            var host = new NodeHost(uniqueName, node, this);
+            mNodes.Add(host);
+            if (mInitialised) host.Init();
+            if (mStarted) host.Start();
+            return host;
+        }
+
+        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name.</summary>
+        public NodeHost AddSubnodeCopy(NodeHost source)
+        {
+            var copy = CopyOf(source.NodeObject);
+            var host = AddSubnode(source.Name, copy);
+            foreach (var child in source.mNodes) host.AddSubnodeCopy(child);
+            return host;
+        }
+
+        /// <summary>Takes over a node of another tree under this one, replacing nothing.</summary>
+        public NodeHost ImportNode(NodeHost source) => AddSubnodeCopy(source);
+
+        /// <summary>Replaces the subnode of the same name by a copy of the given node.</summary>
+        public NodeHost ReplaceNode(NodeHost source)
+        {
+            GetNode(source.Name)?.Remove();
+            return AddSubnodeCopy(source);
+        }
+
+        public void ClearNodes()
+        {
+            foreach (var node in mNodes.ToList()) node.Remove();
+        }
+
+        /// <summary>Stops this node and removes it from its parent.</summary>
+        public void Remove()
+        {
+            Stop();
+            Parent?.mNodes.Remove(this);
+        }
+
+        /// <summary>Moves this node under the node at a path (from the main node), to a position among its subnodes.</summary>
+        public NodeHost Move(string parentPath, int index)
+        {
+            var target = MainNode.GetNode(parentPath) ?? Parent;
+            Parent.mNodes.Remove(this);
+            target.mNodes.Insert(Math.Max(0, Math.Min(index, target.mNodes.Count)), this);
+            Parent = target;
+            return this;
+        }
+
+        public void RenameNode(string newName)
+        {
+            Name = newName;
+            NodeObject.Rename();
+        }
+
+        private static NodeBase CopyOf(NodeBase node)
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, node);
+                stream.Position = 0;
+                return (NodeBase)formatter.Deserialize(stream);
+            }
+        }
+
+        #endregion
+
+        #region Life cycle
+
+        /// <summary>Initialises this node (HostInit, OnInit), then its subnodes.</summary>
+        public void Init()
+        {
+            NodeObject.Host = this;
+            mInitialised = true;
+            NodeObject.HostInit();
+            NodeObject.CallInit();
+            foreach (var node in mNodes.ToList()) node.Init();
+        }
+
+        /// <summary>Starts this node, the host objects in its settings, then its subnodes.</summary>
+        public void Start()
+        {
+            if (mStarted) return;
+            mStarted = true;
+            foreach (var hostObject in SettingsStore.HostObjectsOf(NodeObject)) hostObject.CallStart();
+            NodeObject.CallStart();
+            foreach (var node in mNodes.ToList()) node.Start();
+        }
+
+        /// <summary>Stops the subnodes, then this node and the host objects in its settings.</summary>
+        public void Stop()
+        {
+            if (!mStarted) return;
+            foreach (var node in mNodes.ToList()) node.Stop();
+            NodeObject.CallStop();
+            foreach (var hostObject in SettingsStore.HostObjectsOf(NodeObject)) hostObject.CallStop();
+            mStarted = false;
+        }
+
+        public void NodeStart() => Start();
+        public void NodeStop() => Stop();
+
+        /// <summary>Stops, initialises and starts this node and its subnodes again.</summary>
+        public Task RestartAsync()
+        {
+            return Task.Run(() =>
+            {
+                Stop();
+                Init();
+                Start();
+            });
+        }
+
+        public void MinuteTick()
+        {
+            NodeObject.MinuteTick();
+            foreach (var node in mNodes.ToList()) node.MinuteTick();
+        }
+
+        #endregion
+
+        #region Values and functions
+
+        private PropertyInfo Property(string name) => NodeObject.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+
+        /// <summary>The current value of a node value or setting, or null when the node has none of that name.</summary>
+        public object GetValue(string name)
+        {
+            var property = Property(name);
+            return property?.GetGetMethod() == null ? null : property.GetValue(NodeObject, null);
+        }
+
+        /// <summary>
+        /// Sets a node value as a client or a reference does. Only [NodeValue] properties that are not read-only
+        /// can be set; the value is converted to the property's type. Returns false when the value can't be set.
+        /// </summary>
+        public bool SetValue(string name, object value)
+        {
+            var property = Property(name);
+            var attribute = property?.GetCustomAttribute<NodeValueAttribute>(true);
+            if (attribute == null || attribute.ReadOnly || property.GetSetMethod() == null) return false;
+            property.SetValue(NodeObject, SettingsStore.ConvertValue(value, property.PropertyType), null);
+            return true;
+        }
+
+        /// <summary>Calls a node function; arguments are converted to the parameter types.</summary>
+        public object CallFunction(string name, params object[] parameters)
+        {
+            parameters = parameters ?? new object[0];
+            var method = NodeObject.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .Where(m => m.Name == name).OrderByDescending(m => m.IsDefined(typeof(NodeFunctionAttribute), true))
+                .FirstOrDefault(m => m.GetParameters().Length == parameters.Length);
+            if (method == null) throw new MissingMethodException(NodeObject.GetType().Name, name);
+            var types = method.GetParameters();
+            var arguments = parameters.Select((p, i) => SettingsStore.ConvertValue(p, types[i].ParameterType)).ToArray();
+            return method.Invoke(NodeObject, arguments);
+        }
+
+        public NodeValueData GetValueData(string valueName) => NodeObject.GetValueData(valueName);
+
+        /// <summary>The current value of a setting of this node, or null.</summary>
+        public object GetSetting(string name) => NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)?.Value;
+
+        /// <summary>Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.</summary>
+        public void SetSetting(string name, object value, bool save)
+        {
+            var setting = NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)
+                          ?? throw new ArgumentException($"{NodeObjectType.Name} has no setting {name}.", nameof(name));
+            setting.SetValue(value);
+            PropertyChanged(name, setting.Value);
+            if (save) SaveSettings();
+        }
+
+        public NodeFunctionParameter[] GetFunctionParameters(string functionName) =>
+            NodeObject.NodeFunctions.FirstOrDefault(f => f.Name == functionName)?.Parameters;
+
+        /// <summary>Announces a changed value to the listeners of this node and of the main node.</summary>
+        public void PropertyChanged(string name, object value)
+        {
+            ValueChanged?.Invoke(this, name, value);
+            if (Parent != null) MainNode.ValueChanged?.Invoke(this, name, value);
+        }
+
+        /// <summary>Announces a value's current value (read from the node).</summary>
+        public void ForcePropertyChange(string name) => PropertyChanged(name, GetValue(name));
+
+        /// <summary>Tells the references that point at this node to read it again.</summary>
+        public void NotifyUsages()
+        {
+            foreach (var usage in Usages.ToList()) usage.ReferenceChanged();
+        }
+
+        /// <summary>A value kept from the last run, or the default.</summary>
+        public object GetSavedValue(string name, object defaultValue) =>
+            SavedValues.TryGetValue(name, out var value) && value != null ? value : defaultValue;
+
+        /// <summary>Has the server store the tree's settings now.</summary>
+        public void SaveSettings() => Server?.SaveSettings(this);
+
+        #endregion
+
+        #region System nodes, messages, translations
+
+        private NodeHost FindSystemHost(string typeName) =>
+            MainNode.ToList().FirstOrDefault(h => h.NodeObject.GetType().Name == typeName);
+
+        public NodeHost UsersHost => FindSystemHost("Users");
+        public NodeHost MessagesHost => FindSystemHost("Messaging");
+        public NodeHost ThemesHost => FindSystemHost("Themes");
+        public NodeHost ImagesHost => FindSystemHost("ImageFolder");
+        public NodeHost GeneralHost => FindSystemHost("General");
+
+        /// <summary>The folder of the building's files (media...), from the server.</summary>
+        public string BuildingFilePath => Server?.BuildingFilePath;
+
+        private IConfigurationTranslator Translator =>
+            MainNode.ToList().Select(h => h.NodeObject).OfType<IConfigurationTranslator>().FirstOrDefault();
+
+        /// <summary>The translation of a configuration text into a language, or the text itself.</summary>
+        public string GetTranslation(string text, CultureInfo language)
+        {
+            var translation = Translator?.GetTranslation(text, language);
+            return string.IsNullOrEmpty(translation) ? text : translation;
+        }
+
+        public void RegisterTranslationString(string text) => Translator?.RegisterTranslationString(Path, text);
+
+        /// <summary>Writes a message of this node to the server's device log.</summary>
+        public void Message(MessageType type, string text) => Server?.LogDeviceMessage(type, NodeObjectType.Namespace, Path, text);
+
+        public void Exception(string text, Exception exception = null) =>
+            Server?.LogDeviceMessage(MessageType.Exception, NodeObjectType.Namespace, Path, exception == null ? text : text + " " + exception.Message, exception);
+
+        #endregion
+
+        public override string ToString() => Path;
+    }
+}

@@ -1,0 +1,76 @@
+using System.Runtime.Serialization;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Common;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References.Common;
+
+namespace BOSCommon.References
+{
+    /// <summary>A link to one value of another node: reads and sets it, and tells when it changes.</summary>
+    [Serializable]
+    public class ValueReference : ReferenceBase
+    {
+        [NonSerialized] private NodeHost mWatchedHost;
+        [NonSerialized] private NodeValueData mValueData;
+
+        public ValueReference()
+        {
+        }
+
+        public ValueReference(string objectName, string propertyName) : base(objectName)
+        {
+            PropertyName = propertyName;
+        }
+
+        protected ValueReference(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt)
+        {
+        }
+
+        [SettingInfo]
+        public string PropertyName { get; set; }
+
+        /// <summary>Raised with the new value when the referenced value changes.</summary>
+        [field: NonSerialized]
+        public event EventHandler<object> PropertyChanged;
+
+        /// <summary>The description of the referenced value.</summary>
+        public NodeValueData ValueData
+        {
+            get => mValueData ?? ReferencedHost?.GetValueData(PropertyName);
+            set => mValueData = value;
+        }
+
+        /// <summary>The referenced value; setting it sets the value on the referenced node.</summary>
+        public object Value
+        {
+            get => ReferencedHost?.GetValue(PropertyName);
+            set => ReferencedHost?.SetValue(PropertyName, value);
+        }
+
+        protected override void OnInit()
+        {
+            base.OnInit();
+            Watch();
+        }
+
+        public override void ReferenceChanged()
+        {
+            base.ReferenceChanged();
+            Watch();
+        }
+
+        private void Watch()
+        {
+            if (mWatchedHost != null) mWatchedHost.ValueChanged -= OnValueChanged;
+            mWatchedHost = ReferencedHost;
+            if (mWatchedHost != null) mWatchedHost.ValueChanged += OnValueChanged;
+        }
+
+        private void OnValueChanged(NodeHost host, string name, object value)
+        {
+            if (name == PropertyName) PropertyChanged?.Invoke(this, value);
+        }
+
+        public override string ToString() => Empty ? "[Empty]" : (Error ? "[Error]" : "") + ObjectName + "." + PropertyName;
+    }
+}
