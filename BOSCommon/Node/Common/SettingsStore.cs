@@ -96,16 +96,16 @@ namespace BOSCommon.Node.Common
             if (target.IsEnum)
                 return value is string text ? Enum.Parse(target, text, true) : Enum.ToObject(target, value);
             if (target == typeof(CultureInfo)) return new CultureInfo(value.ToString());
+            if (value is string flag && target == typeof(bool) && (flag == "1" || flag == "0")) return flag == "1";
+            if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(target))
+                return System.Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
             if (value is string s)
             {
-                if (target == typeof(bool) && (s == "1" || s == "0")) return s == "1";
                 var ctor = target.GetConstructor(new[] { typeof(string) });
-                if (ctor != null && !typeof(IConvertible).IsAssignableFrom(target)) return ctor.Invoke(new object[] { s });
+                if (ctor != null) return ctor.Invoke(new object[] { s });
                 var converter = TypeDescriptor.GetConverter(target);
                 if (converter.CanConvertFrom(typeof(string))) return converter.ConvertFromInvariantString(s);
             }
-            if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(target))
-                return System.Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
             throw new InvalidCastException($"Cannot convert {value.GetType().Name} to {type.Name}.");
         }
 
