@@ -1,10 +1,10 @@
 using ObdaLio.Interfaces;
 using ObdaLio.Utilities;
 using ObdaLio.Objects;
-using NORSAVANCommon.Client.Actions;
-using NORSAVANCommon.Host.Server.Database;
-using NORSAVANCommon.Log.Common;
-using NORSAVANCommon.Node.Attributes;
+using BOSCommon.Client.Actions;
+using BOSCommon.Host.Server.Database;
+using BOSCommon.Log.Common;
+using BOSCommon.Node.Attributes;
 using SollaRex.Interfaces;
 using SollaRex.Objects;
 using SollaRex.Utilities;

@@ -1,9 +1,9 @@
 using ObdaLio.Objects;
-using NORSAVANCommon;
-using NORSAVANCommon.Drivers;
-using NORSAVANCommon.Drivers.Common;
-using NORSAVANCommon.Log.Data;
-using NORSAVANCommon.Node.Common;
+using BOSCommon;
+using BOSCommon.Drivers;
+using BOSCommon.Drivers.Common;
+using BOSCommon.Log.Data;
+using BOSCommon.Node.Common;
 using DorroFen.Drivers.Common;
 using DorroFen.Helpers;
 using System;
@@ -15,7 +15,7 @@ using System.Timers;
 
 namespace DorroFen.Drivers
 {
-    public sealed class GSMModemDriver : NORSAVANSerialClient
+    public sealed class GSMModemDriver : BOSSerialClient
     {
         private bool mSmsSendingFlag;
         private string mSendText = "";

@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using NORSAVANCommon.Node;
-using NORSAVANCommon.Node.Object;
+using BOSCommon.Node;
+using BOSCommon.Node.Object;
 using DorroFen.Drivers.Common;
 
 namespace DorroFen.Drivers

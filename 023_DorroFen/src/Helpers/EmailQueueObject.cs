@@ -3,11 +3,11 @@
  * EmailRecipientsString joins into one string.
  */
 #region using directives
-using NORSAVANCommon;
+using BOSCommon;
 using DorroFen.Properties;
 using System.Net.Mail;
 using System.Security.Cryptography;
-using NORSAVANCommon.Extensions;
+using BOSCommon.Extensions;
 using System.Collections.Generic;
 #endregion
 

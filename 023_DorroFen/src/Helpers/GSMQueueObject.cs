@@ -2,7 +2,7 @@
  * Wraps a modem command as an acknowledged queue item. The request is sent as ASCII bytes ending
  * in CR LF, optionally tied to the SMS it carries, and has an acknowledgement timeout of 5000.
  */
-using NORSAVANCommon.Drivers.Common;
+using BOSCommon.Drivers.Common;
 using System.Text;
 
 namespace DorroFen.Helpers

@@ -5,10 +5,10 @@
  */
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon;
-using NORSAVANCommon.Extensions;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.References.Common;
+using BOSCommon;
+using BOSCommon.Extensions;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References.Common;
 using DorroFen.Properties;
 
 namespace DorroFen.Helpers

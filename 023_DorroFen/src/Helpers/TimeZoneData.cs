@@ -8,8 +8,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using NORSAVANCommon.Casters;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Casters;
+using BOSCommon.Object.Attributes;
 using System.Collections.ObjectModel;
 
 namespace DorroFen.Helpers

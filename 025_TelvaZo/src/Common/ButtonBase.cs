@@ -4,27 +4,27 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using JsonIgnore = System.Text.Json.Serialization.JsonIgnoreAttribute;
 using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
-using NORSAVANCommon.Enums;
-using NORSAVANCommon.Node.Common.Interfaces;
-using NORSAVANCommon.Objects.Device;
-using NORSAVANCommon.References;
-using NORSAVANCommon.Settings.Attributes;
-using NORSAVANCommon.Settings.Dictionaries;
+using BOSCommon.Enums;
+using BOSCommon.Node.Common.Interfaces;
+using BOSCommon.Objects.Device;
+using BOSCommon.References;
+using BOSCommon.Settings.Attributes;
+using BOSCommon.Settings.Dictionaries;
 using NORSAVANBasic;
-using NORSAVANCommon.UI;
+using BOSCommon.UI;
 using TelvaZo;
-using NORSAVANCommon;
+using BOSCommon;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 
-using NORSAVANCommon.Drawing;
+using BOSCommon.Drawing;
 using TelvaZo.Nodes;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Helpers.Namespace;
-using NORSAVANCommon.References.Common;
-using NORSAVANCommon.Node.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.Interfaces;
+using BOSCommon.Node.Common;
+using BOSCommon.Helpers.Namespace;
+using BOSCommon.References.Common;
+using BOSCommon.Node.Attributes;
 
 namespace TelvaZo.Common
 {

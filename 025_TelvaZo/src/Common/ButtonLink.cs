@@ -4,15 +4,15 @@ using Newtonsoft.Json.Converters;
 using JsonIgnore = System.Text.Json.Serialization.JsonIgnoreAttribute;
 using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Drawing;
-using NORSAVANCommon;
-using NORSAVANCommon.UI;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Helpers.Namespace;
-using NORSAVANCommon.References;
+using BOSCommon.Drawing;
+using BOSCommon;
+using BOSCommon.UI;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.Node.Common;
+using BOSCommon.Interfaces;
+using BOSCommon.Helpers.Namespace;
+using BOSCommon.References;
 
 namespace TelvaZo.Common
 {

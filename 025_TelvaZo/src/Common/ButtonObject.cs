@@ -5,16 +5,16 @@ using Newtonsoft.Json.Converters;
 using JsonIgnore = System.Text.Json.Serialization.JsonIgnoreAttribute;
 using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Drawing;
-using NORSAVANCommon;
-using NORSAVANCommon.UI;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Drawing;
+using BOSCommon;
+using BOSCommon.UI;
+using BOSCommon.Object.Attributes;
 using TelvaZo.References;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Helpers.Namespace;
+using BOSCommon.Node.Object;
+using BOSCommon.Node.Common;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Interfaces;
+using BOSCommon.Helpers.Namespace;
 
 namespace TelvaZo.Common
 {

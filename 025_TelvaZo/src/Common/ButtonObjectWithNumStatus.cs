@@ -3,8 +3,8 @@
  * empty reference. The `IObjectControl` host reuses the inherited `Host`.
  */
 using TelvaZo.References;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Node.Common;
+using BOSCommon.Object.Attributes;
 using System.Runtime.Serialization;
 
 namespace TelvaZo.Common

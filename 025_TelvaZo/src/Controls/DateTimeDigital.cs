@@ -5,12 +5,12 @@
  * one part always stays shown. Both also write the clock/date ratio field directly to match the
  * visible parts.
  */
-using NORSAVANCommon.Drawing;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Helpers.Namespace;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Drawing;
+using BOSCommon.Helpers;
+using BOSCommon.Helpers.Namespace;
+using BOSCommon.Interfaces;
+using BOSCommon.Node.Common;
+using BOSCommon.Object.Attributes;
 using TelvaZo.Common;
 
 #nullable enable
@@ -55,8 +55,8 @@ namespace TelvaZo.Controls
             base.OnCreate();
 
             BackColor = Color.Empty;
-            TimeColor = NORSAVANColors.TextSelected;
-            DateColor = NORSAVANColors.TextDark;
+            TimeColor = BOSColors.TextSelected;
+            DateColor = BOSColors.TextDark;
 
             // This sets displayClock while displayDate is still false, so the ratio is left alone.
             // The next line then sees both parts on and sets the ratio to 0.75.

@@ -4,14 +4,14 @@
  * two separator strings. OnCreate sets their defaults after the base creation has run. EnableEdit
  * is the single switch that decides whether the button can set a value.
  */
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Helpers.Namespace;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Helpers;
+using BOSCommon.Helpers.Namespace;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object;
+using BOSCommon.Node.Common;
 using TelvaZo.Common;
 using System;
-using NORSAVANCommon.References;
+using BOSCommon.References;
 
 #nullable enable
 

@@ -1,9 +1,9 @@
 using System;
-using NORSAVANCommon.Drawing;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Helpers.Namespace;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Drawing;
+using BOSCommon.Helpers;
+using BOSCommon.Helpers.Namespace;
+using BOSCommon.Interfaces;
+using BOSCommon.Object.Attributes;
 using TelvaZo.Common;
 using System.Runtime.Serialization;
 
@@ -25,7 +25,7 @@ namespace TelvaZo.Controls
             base.OnCreate();
 
             this.Size = new Size(300, 300);
-            this.URL = NORSAVANUrls.WebsiteUrl + "Software/Manuals/NORSAVANClient?print=true";
+            this.URL = BOSUrls.WebsiteUrl + "Software/Manuals/NORSAVANClient?print=true";
             this.RefreshInterval = 0;
             this.HideDialogs = false;
         }

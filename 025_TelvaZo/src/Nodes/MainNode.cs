@@ -1,19 +1,19 @@
-using NORSAVANCommon;
-using NORSAVANCommon.Client.Actions;
-using NORSAVANCommon.Controls;
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.References;
+using BOSCommon;
+using BOSCommon.Client.Actions;
+using BOSCommon.Controls;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.References;
 using DorroFen;
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Drawing;
-using NORSAVANCommon.References.Common;
-using NORSAVANCommon.Data;
-using NORSAVANCommon.Json;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.ValueTypes;
-using NORSAVANCommon.Node;
+using BOSCommon.Drawing;
+using BOSCommon.References.Common;
+using BOSCommon.Data;
+using BOSCommon.Json;
+using BOSCommon.Node.Common;
+using BOSCommon.ValueTypes;
+using BOSCommon.Node;
 
 namespace TelvaZo.Nodes
 {

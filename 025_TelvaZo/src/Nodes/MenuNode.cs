@@ -1,9 +1,9 @@
-using NORSAVANCommon.Client.Actions;
-using NORSAVANCommon.Json;
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.References.Common;
+using BOSCommon.Client.Actions;
+using BOSCommon.Json;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Common;
+using BOSCommon.Node.Object;
+using BOSCommon.References.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,7 +15,7 @@ namespace TelvaZo.Nodes
     [NodeInfo(DisplayName = "Menu", Icon = "MenuNode.svg", Info = "Visualization category.",
     Parents="TelvaZo.Nodes.MainNode, TelvaZo;TelvaZo.Nodes.MenuNode, TelvaZo", Catergory = "Themes",
     Movable =true,UnsortedNode = true, NodeIcon = true)]
-    public class MenuNode : NodeBase, NORSAVANCommon.Obsolete.IConvertSettings
+    public class MenuNode : NodeBase, BOSCommon.Obsolete.IConvertSettings
     {
         #region Standard Code
         public MenuNode() : base()
@@ -34,7 +34,7 @@ namespace TelvaZo.Nodes
         protected override void OnCreate()
         {
             base.OnCreate();
-            Image = new NORSAVANCommon.References.ImageReference(@"Common\" + "Floor.svg");
+            Image = new BOSCommon.References.ImageReference(@"Common\" + "Floor.svg");
             Users = new DorroFen.Helpers.Addresses();
         }
         #endregion
@@ -42,7 +42,7 @@ namespace TelvaZo.Nodes
 
         [NodeSetting(DisplayName = "Image", Category = "Visual Appearance", Description = "Image that represents the panel. Image will be displayed on navigation menus.")]
         [Browsable(true), DefaultValue(null)]
-        public NORSAVANCommon.References.ImageReference Image
+        public BOSCommon.References.ImageReference Image
         {
             get;
             set;
@@ -91,17 +91,17 @@ namespace TelvaZo.Nodes
             {
                 if (item.Name == "Image" && item.Value is string)
                 {
-                    item.Value = new NORSAVANCommon.References.ImageReference(item.Value as string);
+                    item.Value = new BOSCommon.References.ImageReference(item.Value as string);
                 }
             }
 
             return input;
         }
 
-        public bool HasUser(string userPath, NORSAVANCommon.Data.UserType userType)
+        public bool HasUser(string userPath, BOSCommon.Data.UserType userType)
         {
             if (Admin)
-                return userType == NORSAVANCommon.Data.UserType.Admin || userType == NORSAVANCommon.Data.UserType.System;
+                return userType == BOSCommon.Data.UserType.Admin || userType == BOSCommon.Data.UserType.System;
             else
                 return Users.HasUser(userPath);
         }

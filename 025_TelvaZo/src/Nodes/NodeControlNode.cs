@@ -1,6 +1,6 @@
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.References;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.References;
 using TelvaZo.Controls;
 using System;
 using System.Runtime.Serialization;

@@ -1,16 +1,16 @@
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.References.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.References.Common;
+using BOSCommon.Object.Attributes;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Data;
+using BOSCommon.Data;
 
 namespace TelvaZo.References
 {
     [Serializable()]
-    [NORSAVANCommon.Object.Attributes.Editor("Theme.TypeEditors.FunctionReferenceTypeEditor")]
+    [BOSCommon.Object.Attributes.Editor("Theme.TypeEditors.FunctionReferenceTypeEditor")]
     public class ThemeFunctionReference : ReferenceBase
     {
         public ThemeFunctionReference()

@@ -1,8 +1,8 @@
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Node.Object;
+using BOSCommon.Interfaces;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Node.Object;
 using TelvaZo.Common;
-using NORSAVANCommon.References.Common;
+using BOSCommon.References.Common;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System;

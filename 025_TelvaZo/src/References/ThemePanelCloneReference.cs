@@ -1,5 +1,5 @@
-using NORSAVANCommon.References.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.References.Common;
+using BOSCommon.Object.Attributes;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,8 +1,8 @@
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Interfaces;
+using BOSCommon.Object.Attributes;
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon.References;
+using BOSCommon.References;
 
 namespace TelvaZo.References
 {

@@ -1,7 +1,7 @@
-using NORSAVANCommon.Cloud;
-using NORSAVANCommon.Log.Common;
-using NORSAVANCommon.Node;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Cloud;
+using BOSCommon.Log.Common;
+using BOSCommon.Node;
+using BOSCommon.Node.Common;
 using System;
 
 namespace DorroFen.Drivers.Common

@@ -1,8 +1,8 @@
-using NORSAVANCommon.Cloud;
-using NORSAVANCommon.Log.Common;
-using NORSAVANCommon.Node;
+using BOSCommon.Cloud;
+using BOSCommon.Log.Common;
+using BOSCommon.Node;
 using System;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Node.Common;
 
 namespace DorroFen.Drivers.Common
 {

@@ -1,4 +1,4 @@
-using NORSAVANCommon.Drivers.Common;
+using BOSCommon.Drivers.Common;
 
 namespace DorroFen.Drivers.Common
 {

@@ -1,6 +1,6 @@
-using NORSAVANCommon.Cloud;
-using NORSAVANCommon.Log.Common;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Cloud;
+using BOSCommon.Log.Common;
+using BOSCommon.Node.Common;
 using System;
 
 namespace DorroFen.Drivers.Common

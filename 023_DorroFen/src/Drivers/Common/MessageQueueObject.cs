@@ -1,6 +1,6 @@
-using NORSAVANCommon.Cloud;
-using NORSAVANCommon.Node;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Cloud;
+using BOSCommon.Node;
+using BOSCommon.Node.Common;
 
 namespace DorroFen.Drivers.Common
 {

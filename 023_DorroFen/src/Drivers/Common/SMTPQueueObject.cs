@@ -1,11 +1,11 @@
-using NORSAVANCommon.Cloud;
-using NORSAVANCommon.Log.Common;
-using NORSAVANCommon.Node;
+using BOSCommon.Cloud;
+using BOSCommon.Log.Common;
+using BOSCommon.Node;
 using System;
 using System.Net;
 using System.Net.Mail;
 using System.Text.RegularExpressions;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Node.Common;
 
 namespace DorroFen.Drivers.Common
 {
