@@ -24,6 +24,7 @@ namespace BOSServer
         private ServerConfiguration mConfiguration;
         private string mBaseFolder;
         private Timer mMinuteTimer;
+        private DateTime mLastTick = DateTime.Now;
         private TcpListener mClientListener;
         private readonly List<Assembly> mPlugins = new List<Assembly>();
 
@@ -87,7 +88,10 @@ namespace BOSServer
         {
             try
             {
-                MainNode.MinuteTick();
+                var now = DateTime.Now;
+                if (now < mLastTick) MainNode.ClockSentBackInTime(now);
+                mLastTick = now;
+                MainNode.MinuteTick(now);
             }
             catch (Exception exception)
             {

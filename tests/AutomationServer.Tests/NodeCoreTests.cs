@@ -34,7 +34,7 @@ namespace AutomationServer.Tests
         protected override void OnInit() => Calls.Add("init " + Host.Name);
         protected override void OnStart() => Calls.Add("start " + Host.Name);
         protected override void OnStop() => Calls.Add("stop " + Host.Name);
-        public override void MinuteTick() => Calls.Add("tick " + Host.Name);
+        public override void MinuteTick(DateTime time) => Calls.Add("tick " + Host.Name);
 
         public List<NodeSettingData> ConvertSettings(List<NodeSettingData> input)
         {
@@ -60,7 +60,7 @@ namespace AutomationServer.Tests
             TestNode.Calls.Clear();
             root.Init();
             root.Start();
-            root.MinuteTick();
+            root.MinuteTick(DateTime.Now);
             var late = a.AddSubnode("C", new TestNode());
             root.Stop();
             Assert.Equal(new[] { "init Root", "init A", "init B", "start Root", "start A", "start B", "tick Root", "tick A", "tick B",

@@ -87,7 +87,13 @@ namespace BOSCommon.Node.Common
         {
         }
 
-        public virtual void MinuteTick()
+        /// <summary>Called once a minute with the server's time.</summary>
+        public virtual void MinuteTick(DateTime time)
+        {
+        }
+
+        /// <summary>Called when the server's clock was set back, with the new time.</summary>
+        public virtual void ClockSentBackInTime(DateTime time)
         {
         }
 

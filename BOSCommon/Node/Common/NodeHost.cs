@@ -225,10 +225,16 @@ namespace BOSCommon.Node.Common
             });
         }
 
-        public void MinuteTick()
+        public void MinuteTick(DateTime time)
         {
-            NodeObject.MinuteTick();
-            foreach (var node in mNodes.ToList()) node.MinuteTick();
+            NodeObject.MinuteTick(time);
+            foreach (var node in mNodes.ToList()) node.MinuteTick(time);
+        }
+
+        public void ClockSentBackInTime(DateTime time)
+        {
+            NodeObject.ClockSentBackInTime(time);
+            foreach (var node in mNodes.ToList()) node.ClockSentBackInTime(time);
         }
 
         #endregion
