@@ -13,6 +13,9 @@ using Microsoft.Practices.Prism.Events;
 using Xunit;
 using Priority = lanleLor.Base.Priority;
 
+// one test at a time: Mono's type loader has crashed the host when several tests loaded types at once
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DeviceTool.Tests
 {
     [Collection("Bus")]
