@@ -13,7 +13,7 @@ namespace hs_config_universalplayer {
         private CGridFieldCobject configChangedField = null;
 
         [COType(COFormatType.ONInt8)]
-        [Validation(type.Validation.Level.Mandatory)]
+        [Validation(Validation.Level.Mandatory)]
         public CPluginLinkCObject ConfigChanged { get; set; }
 
         public void Init(string defaultLang, XmlReader xml, CPluginImageManager imageManager) {

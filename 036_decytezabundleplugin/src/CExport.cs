@@ -651,7 +651,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
         /// </summary>
         /// <param name="name">Anzeigename des Bundles</param>
         /// <param name="pfad">Wenn null, dann fragt der Plugin per Filedialog nach dem Speicherort</param>
-        public void WriteBundle(string name, string pfad)
+        public void WriteBundle(string name, string pfad = null)
         {
             if (pfad == null)
             {
