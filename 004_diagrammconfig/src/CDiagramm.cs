@@ -674,7 +674,7 @@ namespace diagramm_config
 								xml.WriteAttributeString("calc", item.compression.type.ToString());
 							}
 							xml.WriteAttributeString("tag", item.aktWert.ID.ToString());
-							if (axis_count == CAxisCount.axis2)
+							if (axis_count == CAxisCount.axis2 && item.axis != null)
 							{
 								xml.WriteAttributeString("axis", item.axis.id.ToString());
 							}

@@ -43,7 +43,6 @@ namespace de.cyteza.config_net.data.type
 
         public virtual void AppendFields(CGridFields fields)
         {
-            fields.Title = Name;
             fields.Fields.Add(NameField);
         }
 

@@ -23,6 +23,7 @@ namespace de.cyteza.config_net
             Hs3File = Path.GetFullPath(hs3File);
             ProjectPath = Path.Combine(Path.GetDirectoryName(Hs3File), Path.GetFileNameWithoutExtension(Hs3File));
             ProjectFile = Path.Combine(ProjectPath, "quadconfig", "project.xml");
+            Directory.CreateDirectory(Path.Combine(ProjectPath, "quadconfig", "plugins"));
             Document = new XmlDocument();
             if (File.Exists(ProjectFile))
             {
@@ -37,6 +38,7 @@ namespace de.cyteza.config_net
                 XmlDocument hs3 = new XmlDocument();
                 hs3.Load(Hs3File);
                 Read(hs3.DocumentElement, null, hs3Items, CreateHs3Item);
+                hs3Items.ForEach(i => i.Exportable = false);
             }
         }
 

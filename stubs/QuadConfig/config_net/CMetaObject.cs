@@ -3,6 +3,7 @@
 // its attributes are the object's data, nested elements its children. Objects of the home server project come
 // from the stand-in's .hs3 file (see CHsProject).
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using de.cyteza.config_framework;
 
@@ -74,17 +75,24 @@ namespace de.cyteza.config_net.data
             return clone;
         }
 
-        /// <summary>The object as a project.xml element of the document, its children nested.</summary>
+        /// <summary>False for objects of the home server project, which are no part of project.xml.</summary>
+        public bool Exportable { get; internal set; } = true;
+
+        /// <summary>The object as a project.xml element of the document, its children nested; null when it is not exportable.</summary>
         public XmlElement XmlExport(XmlDocument doc)
         {
+            if (!Exportable)
+            {
+                return null;
+            }
             XmlElement element = doc.CreateElement(Data.Name);
             foreach (XmlAttribute attribute in Data.Attributes)
             {
                 element.SetAttribute(attribute.Name, attribute.Value);
             }
-            foreach (CMetaObject child in childs)
+            foreach (XmlElement child in childs.Select(c => c.XmlExport(doc)).Where(c => c != null))
             {
-                element.AppendChild(child.XmlExport(doc));
+                element.AppendChild(child);
             }
             return element;
         }
