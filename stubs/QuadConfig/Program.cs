@@ -24,6 +24,8 @@ namespace QuadConfig
             if (args.Length < 2 || !args[0].StartsWith("-") || !File.Exists(args[1]))
             {
                 Console.Error.WriteLine("usage: config.exe -<version> <project file> [<quad path>] [<settings path>]");
+                Console.Error.WriteLine(Host.PluginHost.Usage);
+                Console.Error.WriteLine(Host.BundleHost.Usage);
                 return 1;
             }
             string project = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args[1])), Path.GetFileNameWithoutExtension(args[1]), "quadconfig");

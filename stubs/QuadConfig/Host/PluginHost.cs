@@ -243,7 +243,7 @@ namespace QuadConfig.Host
 
         private static CHsBase Find(CHsProject project, string id)
         {
-            CHsBase item = project.GetItemByID(int.Parse(id), true) as CHsBase;
+            CHsBase item = (project.GetHs3Item(int.Parse(id)) ?? project.GetItemByID(int.Parse(id), false)) as CHsBase;
             if (item == null)
             {
                 throw new ArgumentException("the project has no object " + id);

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Linq;
+using de.cyteza.bundle_plugin;
+using de.cyteza.config_net;
+using Xunit;
+
+namespace ConfigPlugins.Tests
+{
+    /// <summary>The bundle plug-in (036): a room with its device and a plug-in instance, exported to a zip and imported into a project.</summary>
+    public class BundlePluginTests
+    {
+        [Fact]
+        public void Exported_bundle_is_imported_under_new_ids()
+        {
+            var source = new Configurator();
+            source.Plugin("plugin_ajax.dll", "5", "StartURL=http://example.org/page");
+            var bundle = Path.Combine(source.Dir, "lib.qclib");
+            Assert.Equal(0, source.Bundle("export", bundle, "20,5"));
+
+            var target = new Configurator();
+            Assert.Equal(0, target.Bundle("import", bundle, "/yes"));
+            var project = XElement.Load(Path.Combine(target.Dir, "proj", "quadconfig", "project.xml"));
+            var room = project.Element("rooms").Elements("room").Last();
+            Assert.Equal("Kitchen", (string)room.Attribute("caption"));
+            Assert.True((int)room.Attribute("id") > 100);
+            var device = project.Element("devices").Elements("device").Last();
+            Assert.Equal((string)device.Attribute("id"), (string)room.Element("roomdevice").Attribute("deviceid"));
+            Assert.StartsWith("Ground floor\\Kitchen light|101|", (string)device.Attribute("tpl_switch"));
+            var plugin = project.Element("plugins").Elements("plugin").Last();
+            Assert.Contains("http://example.org/page", File.ReadAllText(Path.Combine(target.Plugins, "0-9_" + (string)plugin.Attribute("id") + ".xml")));
+        }
+
+        [Fact]
+        public void Import_dialog_links_references_by_object_path()
+        {
+            var c = new Configurator();
+            CHsProject.Project = new CHsProject(c.Hs3);
+            var doc = new XmlDocument();
+            doc.LoadXml("<device tpl_switch=\"Ground floor\\Kitchen light|7|#Object-Type:#CHsCobjectEIB\"/>");
+            var attribute = doc.DocumentElement.Attributes[0];
+            using (var form = new ImportForm(new Dictionary<string, List<XmlAttribute>> { { attribute.Value, new List<XmlAttribute> { attribute } } }))
+            {
+                typeof(ImportForm).GetMethod("auto_match_button_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+            Assert.Equal("101", attribute.Value);
+        }
+    }
+}
