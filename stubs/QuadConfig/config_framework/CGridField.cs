@@ -53,10 +53,7 @@ namespace de.cyteza.config_framework
 
         public string PropertyName { get; private set; }
 
-        /// <summary>Format the linked communication object must have (from the property's COType attribute).</summary>
-        public COFormatType? Format { get; private set; }
-
-        /// <summary>Sets caption and comment from text keys and takes format and validation from the property that holds the link.</summary>
+        /// <summary>Sets caption and comment from text keys; a link that must be set (Validation.Level.Mandatory on the property holding it) is marked "*".</summary>
         public void Label(string key, string infoKey, object owner, CPluginLink link)
         {
             Caption = CQConfig.FW.Translate(key);
@@ -65,11 +62,6 @@ namespace de.cyteza.config_framework
             if (property == null)
             {
                 return;
-            }
-            COTypeAttribute type = (COTypeAttribute)Attribute.GetCustomAttribute(property, typeof(COTypeAttribute));
-            if (type != null)
-            {
-                Format = type.Format;
             }
             Validation validation = (Validation)Attribute.GetCustomAttribute(property, typeof(Validation));
             if (validation != null && validation.Value == Validation.Level.Mandatory)
