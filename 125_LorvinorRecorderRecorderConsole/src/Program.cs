@@ -37,13 +37,19 @@ namespace Lorvinor.Recorder.RecorderConsole
 	{
 		private static readonly string DefaultServiceName = "Recorder";
 
+		/// <summary>
+		/// Mono always reports a non-interactive process, so there a process counts as interactive
+		/// unless systemd started it.
+		/// </summary>
+		private static bool IsUserInteractive => Environment.UserInteractive || (Type.GetType("Mono.Runtime") != null && !SystemdHostBuilderExtensions.IsSystemdService());
+
 		private static async Task<int> Main(string[] args)
 		{
 			Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
 
 			string appDataBaseDir = Path.Combine(
-				Environment.UserInteractive
+				IsUserInteractive
 					? Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)
 					: Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
 				"Northwind Labs",
@@ -87,7 +93,7 @@ namespace Lorvinor.Recorder.RecorderConsole
 
 				// Install and uninstall are only handled from a console. A null result means
 				// neither was asked for, and recording goes ahead.
-				if (Environment.UserInteractive)
+				if (IsUserInteractive)
 				{
 					var result = await HandleServiceConfigurationCommandsAsync(commandLineOptions);
 
@@ -101,7 +107,7 @@ namespace Lorvinor.Recorder.RecorderConsole
 
 					// Unlicensed runs are refused outside a console, so the demo timeout below
 					// only applies to console sessions.
-					if (!Environment.UserInteractive)
+					if (!IsUserInteractive)
 					{
 						Log.Error("Demo mode does not support running as a Service");
 						return 3;
@@ -149,7 +155,7 @@ namespace Lorvinor.Recorder.RecorderConsole
 					// stops the host through the token passed to RunAsync.
 					var cancel = isLicensed ? new CancellationTokenSource() : new CancellationTokenSource(TimeSpan.FromMinutes(30));
 
-					if (Environment.UserInteractive)
+					if (IsUserInteractive)
 					{
 						if (commandLineOptions.PipeHandle != null)
 							config.Sinks.Add(new PipeSinkConfiguration { PipeHandle = commandLineOptions.PipeHandle });
