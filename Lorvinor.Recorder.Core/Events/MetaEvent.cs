@@ -70,3 +70,14 @@ namespace Lorvinor.Recorder.Core.Events
         }
     }
 }
+
+namespace Lorvinor.Recorder.Core.Events
+{
+    /// <summary>How an event stands to the filter of a view: not filtered, taken, or rejected.</summary>
+    public enum FilterMatch
+    {
+        None,
+        Match,
+        NoMatch,
+    }
+}

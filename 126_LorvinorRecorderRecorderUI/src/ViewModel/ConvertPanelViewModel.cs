@@ -94,6 +94,7 @@ public class ConvertPanelViewModel : PageViewModel
     {
         _serviceProvider = serviceProvider;
         _logger = _serviceProvider.GetRequiredService<ILogger<ConvertPanelViewModel>>();
+        _dependencies.Attach(this);
         Operation = ConvertOperation.ConvertIndividual;
         DatabaseProvider = DatabaseProviders.First();
     }
@@ -300,7 +301,7 @@ public class ConvertPanelViewModel : PageViewModel
     public IEnumerable<string> MruConnectionStrings
         => _mruConnectionStrings
             ?? (_mruConnectionStrings = DatabaseProvider != null ? new MruList("MruConnectionStrings_" + DatabaseProvider.Key.ToString()) : null)
-            ?? [];
+            ?? Enumerable.Empty<string>();
 
     private void AddMruConnectionString(string connectionString)
     {

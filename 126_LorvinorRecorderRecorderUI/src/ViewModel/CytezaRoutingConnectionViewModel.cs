@@ -25,7 +25,7 @@ public class CytezaRoutingConnectionViewModel : CytezaConnectionViewModel
 				// A non-empty value that is not a valid IP address makes IPAddress.Parse throw. An
 				// empty value clears the entry.
 				var address = !string.IsNullOrEmpty(value) ? IPAddress.Parse(value) : null;
-				ConnectionStringBuilder["HostAddress"] = address?.ToString();
+				ConnectionStringBuilder["MulticastAddress"] = address?.ToString();
 				OnPropertyChanged(nameof(MulticastAddress));
 			}
 		}

@@ -331,6 +331,16 @@ public partial class LoggerEventViewModel : ObservableObject
     }
 
     /// <summary>
+    /// Re-reads the tags after something else, such as an analysis plug-in, changed them on the event.
+    /// </summary>
+    internal void OnTagsChanged()
+    {
+        _tagList = null;
+        OnPropertyChanged(nameof(TagList));
+        OnPropertyChanged(nameof(Tags));
+    }
+
+    /// <summary>
     /// Allows the event to be formatted. See <see cref="LoggerEvent.Format(string, Func{string, string}?, IServiceProvider?)"/> for 
     /// how to use this.
     /// Notice that there is no fallback format string here and formats not supported will result in empty strings
