@@ -53,6 +53,13 @@ namespace dalnetix {
       }
     }
 
+    /// <summary>Error codes that name the part of the client a message comes from.</summary>
+    public static class ISugar {
+      public static class Ecode {
+        public const int QUAD = 1;
+      }
+    }
+
     public static void logError(string _msg) {
       logError("Error", _msg, null);
     }

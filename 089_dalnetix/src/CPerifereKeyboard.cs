@@ -125,6 +125,14 @@ namespace dalnetix
         public const int keyClearAll = 908;
         public const int keyReturn = 909;
 
+        /// <summary>Key codes of the ok, cancel and bottom-left buttons of a popup.</summary>
+        public enum BtnID
+        {
+            Select = 1,
+            Esc = 2,
+            LeftBottomMenu = 3
+        }
+
         private static CTastatur myItem = null;
 
         public static CTastatur _item

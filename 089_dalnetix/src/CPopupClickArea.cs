@@ -1,4 +1,3 @@
-using Selsatia.Common.Data;
 using Selsatia.Common.L10N;
 using System;
 using System.Collections.Generic;

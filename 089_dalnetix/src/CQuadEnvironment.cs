@@ -130,7 +130,7 @@ namespace dalnetix
         public  string hsIPAddress   { get { return _hsIPAddress; } set { _hsIPAddress = value; } }
         private string _currentUser  = null;
         public  string currentUser   { get { return _currentUser; } set { _currentUser = value; } }
-        public  string macAddress    { get { return Selsatia.Net.NetUtils.RequestMACAddress(); } }
+        public  string macAddress    { get { return Net.Util.NetUtils.RequestMACAddress(); } }
         private int    _screenMode   = 1;
         public  int    ScreenMode    { get { return _screenMode; } set { _screenMode = value; } }
         private clientType _clientType = clientType.WPF_ClientDefault;

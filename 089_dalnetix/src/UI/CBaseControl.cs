@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using dalnetix.UI.Extension;
-using QC;
 
 namespace dalnetix.UI
 {

@@ -117,6 +117,20 @@ namespace dalnetix.Net.Util
         }
         #endregion
         
+        #region MAC address
+        /// <summary>
+        /// The physical address of the first active network interface (not the loopback), as
+        /// twelve hex digits; an empty string when there is none.
+        /// </summary>
+        public static string RequestMACAddress()
+        {
+            var nic = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(n =>
+                n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback &&
+                n.GetPhysicalAddress().GetAddressBytes().Length > 0);
+            return nic == null ? string.Empty : nic.GetPhysicalAddress().ToString();
+        }
+        #endregion
+
         #region Ping
         public static bool Ping(string ip)
         {

@@ -6,6 +6,7 @@ using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Cell
 {
+    using Panel = System.Windows.Controls.Panel;
   public class CClickableListCell : CListCell
   {
     public new class Data : CListCell.Data

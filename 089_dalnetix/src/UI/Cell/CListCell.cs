@@ -5,6 +5,7 @@ using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Cell
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CListCell : CCell
     {
         public class Item : CCell.Item

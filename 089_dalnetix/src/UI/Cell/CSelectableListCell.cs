@@ -4,6 +4,7 @@ using System.Xml;
 
 namespace dalnetix.UI.Cell
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CSelectableListCell : CClickableListCell
     {
         public class Item : CListCell.Item

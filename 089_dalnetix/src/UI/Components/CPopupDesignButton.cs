@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using QC.Common.QCUtilities;
 using System.Windows.Media;
 using System.Windows;
 using System.Windows.Input;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Input;
-using QC.Common.QCUtilities;
 
 namespace dalnetix.UI.Components
 {

@@ -8,6 +8,7 @@ using System.Xml;
 
 namespace dalnetix.UI.Components
 {
+    using Panel = System.Windows.Controls.Panel;
     /// <summary>
     /// Provides functions to create user interface components.
     /// </summary>

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 
 namespace dalnetix.UI.Components
 {
+    using Panel = System.Windows.Controls.Panel;
     /// <summary>
     /// Panel control for config area.
     /// </summary>

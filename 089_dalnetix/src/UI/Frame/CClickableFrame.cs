@@ -1,4 +1,3 @@
-using Selsatia.Common.Controls.Canvas;
 using dalnetix.UI.Extension;
 using System;
 using System.Windows;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Xml;
 using dalnetix.Data;
-using dalnetix.UI.Controller;
 using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Frame

@@ -1,11 +1,8 @@
 using System.Xml;
 using System.Windows.Controls;
-using QC.Common.QCUtilities;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using CefSharp;
-using CefSharp.Wpf;
 using Microsoft.Win32;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;

@@ -17,6 +17,7 @@ using dalnetix.UI.Popup;
 
 namespace dalnetix.UI.Frame
 {
+    using Panel = System.Windows.Controls.Panel;
     public class GaugeFrame : CTagFrame, IConfigurable
     {
         public static readonly int GridID = (typeof(GaugeFrame).FullName + typeof(Grid).Name).GetHashCode();

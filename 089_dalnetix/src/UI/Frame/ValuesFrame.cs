@@ -1,4 +1,3 @@
-using Selsatia.Common.Controls.Canvas;
 using dalnetix.Core.Extension;
 using dalnetix.UI.Panel;
 using System;

@@ -1,6 +1,4 @@
-using dalnetix.Area.Code.Utility.Log;
 using dalnetix.Data;
-using dalnetix.Misc;
 using dalnetix.UI;
 using dalnetix.UI.Components;
 using dalnetix.UI.Extension;
@@ -11,6 +9,7 @@ using System.Xml;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CBaseColorPickerPopup : CDesignPopup
     {
         protected static Data data;

@@ -7,6 +7,7 @@ using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CBaseListPopup<C, D, I> : CPopup where C : CListCell, new() where D : CListCell.Data, new() where I : CListCell.Item
     {
         protected new class Data : CPopup.Data

@@ -3,6 +3,7 @@ using dalnetix.UI.Cell;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CClickableListPopup<C, D, I> : CListPopup<C, D, I> where C : CClickableListCell, new() where D : CClickableListCell.Data, new() where I : CListCell.Item
     {
         protected int key;

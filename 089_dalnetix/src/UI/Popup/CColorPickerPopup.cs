@@ -3,13 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml;
-using dalnetix.Core.Logger;
 using dalnetix.Data;
 using dalnetix.UI.Components;
 using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CColorPickerPopup : CBaseColorPickerPopup
     {
         protected static Data data;

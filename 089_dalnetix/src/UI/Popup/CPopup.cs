@@ -9,6 +9,7 @@ using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public abstract class CPopup : Canvas, IPopupBase, ILocalizable
     {
         protected static Data data;
@@ -410,7 +411,9 @@ namespace dalnetix.UI.Popup
         {
             None,
             OK,
-            Cancel
+            Cancel,
+            Confirmed = OK,
+            Rejected = Cancel
         }
 
         protected class Data

@@ -5,6 +5,7 @@ using dalnetix.UI.Cell;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CSelectableListPopup<C, D, I> : CClickableListPopup<C, D, I>
         where C : CSelectableListCell, new()
         where D : CSelectableListCell.Data, new()

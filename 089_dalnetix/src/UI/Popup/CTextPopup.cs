@@ -7,6 +7,7 @@ using System.Xml;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CTextPopup : CPopup
     {
         protected class Data : CPopup.Data

@@ -8,6 +8,7 @@ using System.Xml;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class CTunableWhitePopup : CBaseColorPickerPopup
     {
         protected new class Data : CBaseColorPickerPopup.Data
@@ -311,16 +312,16 @@ namespace dalnetix.UI.Popup
 
                     int value;
                     if (int.TryParse(data.ButtonMinusBrightnessData.myLeft, out value))
-                        this.btnMinusBrightness.Left = (double)value;
+                        this.btnMinusBrightness.Left = value;
 
                     if (int.TryParse(data.ButtonMinusBrightnessData.myTop, out value))
-                        this.btnMinusBrightness.Top = (double)value;
+                        this.btnMinusBrightness.Top = value;
 
                     if (int.TryParse(data.ButtonPlusBrightnessData.myLeft, out value))
-                        this.btnPlusBrightness.Left = (double)value;
+                        this.btnPlusBrightness.Left = value;
 
                     if (int.TryParse(data.ButtonPlusBrightnessData.myTop, out value))
-                        this.btnPlusBrightness.Top = (double)value;
+                        this.btnPlusBrightness.Top = value;
 
                     sliderTwBrightness.Left(data.SliderTwBrightnessData.Left);
                     this.colorPreview.Left(data.preview_left);
@@ -342,24 +343,24 @@ namespace dalnetix.UI.Popup
                     int value2;
 
                     if (int.TryParse(data.ButtonMinusData.myLeft, out value2))
-                        this.btnMinusBrightness.Left = (double)value2;
+                        this.btnMinusBrightness.Left = value2;
 
                     if (int.TryParse(data.ButtonMinusData.myTop, out value2))
-                        this.btnMinusBrightness.Top = (double)value2;
+                        this.btnMinusBrightness.Top = value2;
 
                     if (int.TryParse(data.ButtonPlusData.myLeft, out value2))
-                        this.btnPlusBrightness.Left = (double)value2;
+                        this.btnPlusBrightness.Left = value2;
 
                     if (int.TryParse(data.ButtonPlusData.myTop, out value2))
-                        this.btnPlusBrightness.Top = (double)value2;
+                        this.btnPlusBrightness.Top = value2;
 
                     this.sliderTwBrightness.Left(data.SliderTwBrightnessOnlyData.Left);
 
                     if (int.TryParse(data.ButtonColorPadData.myLeft, out value2))
-                        btnColorPad.Left = (double)value2;
+                        btnColorPad.Left = value2;
 
                     if (int.TryParse(data.ButtonColorPadData.myTop, out value2))
-                        btnColorPad.Top = (double)value2;
+                        btnColorPad.Top = value2;
 
                     this.colorPreview.Left(data.preview_left);
                     this.colorPreview.Top(data.preview_top);

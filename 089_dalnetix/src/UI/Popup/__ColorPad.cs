@@ -5,13 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
 using dalnetix.Core.Extension;
-using dalnetix.Core.Logger;
 using dalnetix.Data;
 using dalnetix.UI.Components;
 using dalnetix.UI.Extension;
 
 namespace dalnetix.UI.Popup
 {
+    using Panel = System.Windows.Controls.Panel;
     public class ColorPreset
     {
         public int ID;

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using dalnetix.UI.Frame;
 using System.Xml;
 using System.Timers;
-using QC.Common.Localization;
-using QC.Common.Frame;
 
 namespace dalnetix.UI.Module.Chart
 {

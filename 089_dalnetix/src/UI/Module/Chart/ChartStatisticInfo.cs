@@ -1,4 +1,3 @@
-using dalnetix.Core.Module;
 using dalnetix.Core.Util;
 using System.Xml;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using dalnetix.Core.Module;
 using dalnetix.Core.Util;
 using System.Windows.Controls;
 using System.Xml;
