@@ -56,7 +56,7 @@ namespace hs_client_quad_diagramm
             l10nPrefix = Regex.Replace(_title, @"(^.*)title$", "$1");
         }
 
-        public int Id
+        public int _id
         {
             get { return myId; }
             set { myId = value; }

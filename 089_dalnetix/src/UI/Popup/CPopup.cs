@@ -413,7 +413,10 @@ namespace dalnetix.UI.Popup
             OK,
             Cancel,
             Confirmed = OK,
-            Rejected = Cancel
+            Rejected = Cancel,
+            Accept = OK,
+            Okay = OK,
+            Esc = Cancel
         }
 
         protected class Data
