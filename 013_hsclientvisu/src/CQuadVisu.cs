@@ -26,7 +26,7 @@ namespace hs_client_visu
 
         public sealed class Settings
         {
-            internal enum ButtonFunction : byte { None = 0, Floor_1 = 1, Floor_2 = 2, Floor_4 = 3 }
+            internal enum ButtonFunction : byte { None = 0, Floor_1 = 1, Floor_2 = 2, Floor_4 = 3, Preferred_Floor = 4 }
             internal class ButtonSetting
             {
                 internal string Caption { get; set; }
@@ -236,13 +236,13 @@ namespace hs_client_visu
                             case "background":
                                 string color = reader.GetAttribute("color");
                                 if (!string.IsNullOrEmpty(color))
-                                    this.colorDark = ColorUtils.String2Color(color);
+                                    this.colorDark = CTools.String2Color(color);
 
                                 color = reader.GetAttribute("w.color");
                                 if (string.IsNullOrEmpty(color))
                                     continue;
 
-                                this.colorLight = ColorUtils.String2Color(color);
+                                this.colorLight = CTools.String2Color(color);
                                 break;
                             case "btn_scale_up":
                                 this.btnScaleUpData = new CButtonData(reader);
