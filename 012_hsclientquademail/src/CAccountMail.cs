@@ -1,5 +1,4 @@
 using MailBee.Pop3Mail;
-using MailBee.Global;
 using MailBee.ImapMail;
 
 namespace hs_client_quad_email
