@@ -19,8 +19,9 @@ namespace dalnetix.Data
     /// </summary>
     public class RGBValue
     {
-        private static readonly Color WarmWhite = Color.FromRgb(255, 190, 90);
-        private static readonly Color ColdWhite = Color.FromRgb(255, 255, 255);
+        // warm and cold white as red, green, blue
+        private static readonly double[] WarmWhite = { 255, 190, 90 };
+        private static readonly double[] ColdWhite = { 255, 255, 255 };
 
         public RGBValue(double red, double green, double blue) : this(red, green, blue, 0) { }
 
@@ -39,9 +40,9 @@ namespace dalnetix.Data
         public RGBValue(double temperature)
         {
             double t = Clamp(temperature, 0, 100) / 100.0;
-            ColorRed = ColdWhite.R + (WarmWhite.R - ColdWhite.R) * t;
-            ColorGreen = ColdWhite.G + (WarmWhite.G - ColdWhite.G) * t;
-            ColorBlue = ColdWhite.B + (WarmWhite.B - ColdWhite.B) * t;
+            ColorRed = ColdWhite[0] + (WarmWhite[0] - ColdWhite[0]) * t;
+            ColorGreen = ColdWhite[1] + (WarmWhite[1] - ColdWhite[1]) * t;
+            ColorBlue = ColdWhite[2] + (WarmWhite[2] - ColdWhite[2]) * t;
         }
 
         public double ColorRed { get; set; }

@@ -11,13 +11,13 @@ namespace hs_client_feedReader.Feed.Extension
 
         /// <summary>
         /// The text of a feed text element without markup: HTML tags are dropped, entities decoded
-        /// and runs of white space joined.
+        /// and runs of white space joined. RSS gives its HTML descriptions as plain text, so every
+        /// kind of text is treated so.
         /// </summary>
         public static string PlainText(this TextSyndicationContent content)
         {
             if (content == null || content.Text == null) return string.Empty;
-            string text = content.Text;
-            if (content.Type != "text") text = WebUtility.HtmlDecode(Tags.Replace(text, " "));
+            string text = WebUtility.HtmlDecode(Tags.Replace(content.Text, " "));
             return Spaces.Replace(text, " ").Trim();
         }
     }
