@@ -33,6 +33,16 @@ namespace MailBee
         {
             Run(() => { call(); return true; });
         }
+
+        /// <summary>
+        /// Connects a MailKit client, with TLS from the start when the SSL mode asks for it.
+        /// </summary>
+        internal static void Connect(MailKit.MailService client, Security.SslStartupMode mode, string serverName, int port, Logger log)
+        {
+            var options = mode == Security.SslStartupMode.OnConnect ? MailKit.Security.SecureSocketOptions.SslOnConnect : MailKit.Security.SecureSocketOptions.None;
+            Run(() => client.Connect(serverName, port, options));
+            log.WriteLine("Connected to " + serverName + ":" + port);
+        }
     }
 
     public enum AuthenticationMethods

@@ -11,7 +11,6 @@ using MailBee.Mime;
 using MailBee.Security;
 using MailKit;
 using MailKit.Net.Imap;
-using MailKit.Security;
 
 namespace MailBee.ImapMail
 {
@@ -67,9 +66,7 @@ namespace MailBee.ImapMail
 
         public bool Connect(string serverName, int port)
         {
-            var options = SslMode == SslStartupMode.OnConnect ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.None;
-            MailBeeException.Run(() => client.Connect(serverName, port, options));
-            Log.WriteLine("Connected to " + serverName + ":" + port);
+            MailBeeException.Connect(client, SslMode, serverName, port, Log);
             return true;
         }
 

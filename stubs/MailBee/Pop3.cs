@@ -7,7 +7,6 @@ using System.Linq;
 using MailBee.Mime;
 using MailBee.Security;
 using MailKit.Net.Pop3;
-using MailKit.Security;
 
 namespace MailBee.Pop3Mail
 {
@@ -38,9 +37,7 @@ namespace MailBee.Pop3Mail
 
         public bool Connect(string serverName, int port)
         {
-            var options = SslMode == SslStartupMode.OnConnect ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.None;
-            MailBeeException.Run(() => client.Connect(serverName, port, options));
-            Log.WriteLine("Connected to " + serverName + ":" + port);
+            MailBeeException.Connect(client, SslMode, serverName, port, Log);
             return true;
         }
 

@@ -91,13 +91,27 @@ namespace QuadTiles.Tests
             return field("username") == "user" && field("uri") == request.Url.PathAndQuery && field("response") == expected;
         }
 
-        private static int FreePort()
+        /// <summary>
+        /// Starts a camera on a free local port that answers each request with the handler.
+        /// </summary>
+        private static HttpListener Camera(Action<HttpListenerContext> handle, out string prefix)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
             listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (listener.IsListening) handle(listener.GetContext());
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         [Fact]
@@ -106,44 +120,33 @@ namespace QuadTiles.Tests
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             var pictures = new[] { Picture(0x11), Picture(0x22), Picture(0x33) };
             var challenged = 0;
-            string prefix = "http://127.0.0.1:" + FreePort() + "/";
-            using (var listener = new HttpListener())
+            string prefix;
+            using (var listener = Camera(context =>
             {
-                listener.Prefixes.Add(prefix);
-                listener.Start();
-                new Thread(() =>
+                if (!DigestValid(context.Request))
                 {
-                    try
-                    {
-                        while (listener.IsListening)
-                        {
-                            var context = listener.GetContext();
-                            if (!DigestValid(context.Request))
-                            {
-                                challenged++;
-                                context.Response.StatusCode = 401;
-                                context.Response.AddHeader("WWW-Authenticate", "Digest realm=\"" + Realm + "\", nonce=\"" + Nonce + "\", algorithm=MD5, qop=\"auth\"");
-                                context.Response.Close();
-                                continue;
-                            }
-                            context.Response.ContentType = "multipart/x-mixed-replace; boundary=frame";
-                            context.Response.SendChunked = true;
-                            var output = context.Response.OutputStream;
-                            foreach (var picture in pictures)
-                            {
-                                var head = Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\nContent-Length: " + picture.Length + "\r\n\r\n");
-                                output.Write(head, 0, head.Length);
-                                output.Write(picture, 0, picture.Length);
-                                output.Write(new byte[] { 13, 10 }, 0, 2);
-                            }
-                            var tail = Encoding.ASCII.GetBytes("--frame\r\n");
-                            output.Write(tail, 0, tail.Length);
-                            Thread.Sleep(2000);
-                            context.Response.Close();
-                        }
-                    }
-                    catch (Exception) { }
-                }) { IsBackground = true }.Start();
+                    challenged++;
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Digest realm=\"" + Realm + "\", nonce=\"" + Nonce + "\", algorithm=MD5, qop=\"auth\"");
+                    context.Response.Close();
+                    return;
+                }
+                context.Response.ContentType = "multipart/x-mixed-replace; boundary=frame";
+                context.Response.SendChunked = true;
+                var output = context.Response.OutputStream;
+                foreach (var picture in pictures)
+                {
+                    var head = Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\nContent-Length: " + picture.Length + "\r\n\r\n");
+                    output.Write(head, 0, head.Length);
+                    output.Write(picture, 0, picture.Length);
+                    output.Write(new byte[] { 13, 10 }, 0, 2);
+                }
+                var tail = Encoding.ASCII.GetBytes("--frame\r\n");
+                output.Write(tail, 0, tail.Length);
+                Thread.Sleep(2000);
+                context.Response.Close();
+            }, out prefix))
+            {
 
                 var uri = new Uri(prefix + "video.mjpg?resolution=640x480");
                 // Credentials as the tile makes them for auth-type NTLM: the platform does not answer
@@ -168,27 +171,16 @@ namespace QuadTiles.Tests
         public void JpegDecoderFetchesOnePicturePerRequest()
         {
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            string prefix = "http://127.0.0.1:" + FreePort() + "/";
             int served = 0;
-            using (var listener = new HttpListener())
+            string prefix;
+            using (var listener = Camera(context =>
             {
-                listener.Prefixes.Add(prefix);
-                listener.Start();
-                new Thread(() =>
-                {
-                    try
-                    {
-                        while (listener.IsListening)
-                        {
-                            var context = listener.GetContext();
-                            var picture = Picture((byte)(0x40 + served++), 2000);
-                            context.Response.ContentType = "image/jpeg";
-                            context.Response.OutputStream.Write(picture, 0, picture.Length);
-                            context.Response.Close();
-                        }
-                    }
-                    catch (Exception) { }
-                }) { IsBackground = true }.Start();
+                var picture = Picture((byte)(0x40 + served++), 2000);
+                context.Response.ContentType = "image/jpeg";
+                context.Response.OutputStream.Write(picture, 0, picture.Length);
+                context.Response.Close();
+            }, out prefix))
+            {
 
                 var decoder = new CapturingJpegDecoder(new Uri(prefix + "snapshot.jpg"));
                 decoder.Start();
