@@ -20,7 +20,7 @@ namespace hs_client_feedReader
     /// shows its text and marks it read, and the action button of a channel opens the channel
     /// editor (CPopupChannelEdit). The edited channel list is the user's data
     /// (&lt;channels&gt;&lt;channel .../&gt;&lt;/channels&gt;), handed to the client with uploadUserDef.
-    /// Every minute each channel reloads when its interval has passed.
+    /// While the tile is shown, each channel reloads every minute once its interval has passed.
     /// </summary>
     public sealed class CQuadFeedReader : ILocalizableQuadContent
     {
@@ -36,11 +36,6 @@ namespace hs_client_feedReader
 
         public int _id { get; set; }
         public string _title { get; set; }
-
-        /// <summary>
-        /// The channels as the project and the user's changes give them.
-        /// </summary>
-        public IList<Channel> Channels { get { return channels; } }
 
         public void init(int _id, string _title)
         {
@@ -100,9 +95,6 @@ namespace hs_client_feedReader
         public void run(Canvas _display)
         {
             display = _display;
-            reloadTimer = new Timer(ReloadCheckInterval) { AutoReset = true };
-            reloadTimer.Elapsed += (sender, args) => CheckReload();
-            reloadTimer.Start();
             CPopupChannelEdit.Item.run(CQuadEnvironment._item.mainCanvas);
         }
 
@@ -113,6 +105,9 @@ namespace hs_client_feedReader
                 list = new CQuadListe();
                 list.show(display, false, actionButtonData, false, true);
                 ShowChannels();
+                reloadTimer = new Timer(ReloadCheckInterval) { AutoReset = true };
+                reloadTimer.Elapsed += (sender, args) => CheckReload();
+                reloadTimer.Start();
                 System.Threading.ThreadPool.QueueUserWorkItem(state => CheckReload());
             }
             catch (Exception ex)
@@ -138,7 +133,11 @@ namespace hs_client_feedReader
             shownChannel = null;
         }
 
-        public void onHaltPlugin() { clear(); }
+        public void onHaltPlugin()
+        {
+            clear();
+            CPopupChannelEdit.Item.clear();
+        }
 
         public void onSetConfigState(bool _state) { }
 
@@ -168,7 +167,7 @@ namespace hs_client_feedReader
         /// <summary>
         /// Marks a news item of a channel as read.
         /// </summary>
-        public void MarkRead(Channel channel, SyndicationItem item)
+        private static void MarkRead(Channel channel, SyndicationItem item)
         {
             int key = !string.IsNullOrEmpty(item.Id) ? item.Id.GetHashCode() : item.Title.GetHashCode();
             channel.ReadItems[key] = item.PublishDate;
@@ -177,7 +176,7 @@ namespace hs_client_feedReader
         /// <summary>
         /// The user's channel list as the tile stores it.
         /// </summary>
-        public byte[] StoreChannels()
+        private byte[] StoreChannels()
         {
             using (var stream = new MemoryStream())
             {
@@ -195,7 +194,7 @@ namespace hs_client_feedReader
         /// Takes the result of the channel editor: the edited copy replaces the channel, or the
         /// channel is removed; the list is then stored as the user's data.
         /// </summary>
-        public void OnChannelEdited(Channel edited, bool removed)
+        private void OnChannelEdited(Channel edited, bool removed)
         {
             int index = channels.FindIndex(c => c.ID == edited.ID);
             if (index >= 0)
