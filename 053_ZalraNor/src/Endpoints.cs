@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 using ZalraNor.Common;
 using ZalraNor.Devices.Base;
 using ZalraNor.Driver;
+using ZalraNor.Driver.Enums;
 using ZalraNor.HAP;
 using ZalraNor.HAP.Service;
 
@@ -452,11 +453,11 @@ namespace ZalraNor
         /// <returns>Root accessory</returns>
         private Accessory GetAccessory()
         {
-            var accessoryInformationService = new AccessoryInformationService(manufacturer: "RenriLia", 
-                model: "BOS", 
-                name: Host.Name, 
-                serialNumber: "B054", 
-                firmwareRevision: "4.0.0");
+            var accessoryInformationService = new AccessoryInformationService(manufacturerName: "RenriLia", 
+                modelName: "BOS", 
+                accessoryName: Host.Name, 
+                serial: "B054", 
+                firmware: "4.0.0");
 
             // This service and the information service together make up the root accessory, which
             // has AID 1.

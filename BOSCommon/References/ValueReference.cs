@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using BOSCommon.Events;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Object.Attributes;
@@ -29,9 +30,9 @@ namespace BOSCommon.References
         [SettingInfo]
         public string PropertyName { get; set; }
 
-        /// <summary>Raised with the new value when the referenced value changes.</summary>
+        /// <summary>Raised with the referenced node's path, the value's name and its new value when the referenced value changes.</summary>
         [field: NonSerialized]
-        public event EventHandler<object> PropertyChanged;
+        public event ValueChangedEventHandler PropertyChanged;
 
         /// <summary>The description of the referenced value.</summary>
         public NodeValueData ValueData
@@ -46,6 +47,12 @@ namespace BOSCommon.References
             get => ReferencedHost?.GetValue(PropertyName);
             set => ReferencedHost?.SetValue(PropertyName, value);
         }
+
+        /// <summary>The type of the referenced value.</summary>
+        public Type PropertyType => ValueData?.ValueType ?? Value?.GetType();
+
+        /// <summary>Sets the referenced value (converted to its type).</summary>
+        public void SetValue(object value) => Value = value;
 
         protected override void OnInit()
         {
@@ -68,7 +75,7 @@ namespace BOSCommon.References
 
         private void OnValueChanged(NodeHost host, string name, object value)
         {
-            if (name == PropertyName) PropertyChanged?.Invoke(this, value);
+            if (name == PropertyName) PropertyChanged?.Invoke(host.Path, name, value);
         }
 
         public override string ToString() => Empty ? "[Empty]" : (Error ? "[Error]" : "") + ObjectName + "." + PropertyName;

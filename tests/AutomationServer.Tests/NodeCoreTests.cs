@@ -111,7 +111,7 @@ namespace AutomationServer.Tests
             root.Init();
             var reference = ((TestNode)b.NodeObject).Source;
             object seen = null;
-            reference.PropertyChanged += (sender, value) => seen = value;
+            reference.PropertyChanged += (device, name, value) => seen = value;
 
             Assert.True(a.SetValue("Level", "7"));
             Assert.Equal(7, reference.Value);

@@ -1,5 +1,4 @@
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Objects.Server;
+using BOSCommon.Node.Attributes;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
 using ZalraNor.HAP.Service;

@@ -1,11 +1,9 @@
-using NORSAVANCommon.Node.Attributes;
-using ZalraNor.Base;
+using BOSCommon.Node.Attributes;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
 using ZalraNor.HAP.Service;
 using ZalraNor.References;
 using ZalraNor.References.Base;
-using ZalraNor.References.Types;
 
 namespace ZalraNor.Devices
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using MelviLix.Node.Attributes;
+using BOSCommon.Node.Attributes;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
 using ZalraNor.HAP.Service;

@@ -1,5 +1,5 @@
-using NORSAVANCommon;
-using NORSAVANCommon.Node.Attributes;
+using BOSCommon;
+using BOSCommon.Node.Attributes;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP.Service;
 using ZalraNor.References;

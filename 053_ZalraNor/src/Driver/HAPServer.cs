@@ -1,17 +1,13 @@
-using NORSAVANCommon.Drivers;
-using NORSAVANCommon.Enums;
-using NORSAVANCommon.Interfaces;
-using NORSAVANCommon.Log.Data;
-using NORSAVANCommon.Services.Http;
-using NORSAVANCommon.Services.Mdns;
-using NORSAVANCommon.Services.Mdns.Data;
+using BOSCommon.Drivers;
+using BOSCommon.Interfaces;
+using BOSCommon.Log.Data;
+using BOSCommon.Services.Http;
 using ZalraNor.Common;
 using ZalraNor.Devices.Base;
 using ZalraNor.Driver.Common;
 using ZalraNor.Driver.Enums;
 using ZalraNor.Driver.Pairing;
 using ZalraNor.HAP;
-using ZalraNor.HAP.Characteristic;
 using ZalraNor.HAP.Service;
 using NaCl.Core;
 using Newtonsoft.Json;
@@ -31,7 +27,7 @@ namespace ZalraNor.Driver
     /// pair-setup, or pair-verify followed by an encrypted session. Any other first request is
     /// logged and the connection ends.
     /// </summary>
-    internal class HAPServer : NORSAVANTcpServer
+    internal class HAPServer : BOSTcpServer
     {
         private readonly Endpoints mEndpoints;
         private bool mPairingInProgress;
@@ -47,12 +43,12 @@ namespace ZalraNor.Driver
 
         public override void BeginReceive(NetworkStream stream, TcpClient client)
         {
-            mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, $"New connection to HAPServer from {client.Client.RemoteEndPoint}");
+            mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, $"New connection to HAPServer from {client.Client.RemoteEndPoint}");
 
             HttpRequest request = new HttpRequest();
             request.FromStream(stream);
 
-            mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Received " + request.Name);
+            mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Received " + request.Name);
             if (request.Name == Constants.HttpRequestPairSetup)
             {
                 // Only one pair-setup may run at a time across all connections. A second attempt
@@ -72,7 +68,7 @@ namespace ZalraNor.Driver
                 HandleConnection(client, stream, request);
             }
 
-            mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, $"HAPServer connection closed for {client.Client.RemoteEndPoint}");
+            mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, $"HAPServer connection closed for {client.Client.RemoteEndPoint}");
         }
 
         /// <summary>
@@ -116,17 +112,17 @@ namespace ZalraNor.Driver
 
                     if (state == 1)
                     {
-                        mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Handle Pairing M1");
+                        mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Handle Pairing M1");
                         response = pairSetup.HandleM1();
                     }
                     if (state == 3)
                     {
-                        mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Handle Pairing M3");
+                        mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Handle Pairing M3");
                         response = pairSetup.HandleM3(requestContent);
                     }
                     if (state == 5)
                     {
-                        mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Handle Pairing M5");
+                        mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Handle Pairing M5");
                         response = pairSetup.HandleM5(requestContent);
                     }
 
@@ -156,7 +152,7 @@ namespace ZalraNor.Driver
                 }
             }
 
-            mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, $"HandlePairSetup loop exited for {client.Client.RemoteEndPoint}.");
+            mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, $"HandlePairSetup loop exited for {client.Client.RemoteEndPoint}.");
 
             // The flag is cleared on every loop exit, including abort and disconnect, so a dropped
             // pairing never blocks later attempts.
@@ -464,7 +460,7 @@ namespace ZalraNor.Driver
                                             Dictionary<TlvType, List<byte>> requestContent = Tlv.Decode(requestMHAP.Data2.ToList());
                                             byte method = requestContent[Enums.TlvType.Method][0];
 
-                                            mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, Enum.GetName(typeof(TlvMethods), method));
+                                            mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, Enum.GetName(typeof(TlvMethods), method));
 
                                             if (method == 3) //AddPairing
                                             {
@@ -560,7 +556,7 @@ namespace ZalraNor.Driver
                                 {
                                     byte[] responsePOSTEncrypted = EncodeHttpFrame(responsePOST, authData);
                                     Send(stream, responsePOSTEncrypted);
-                                    mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Sent response to /pairings POST.");
+                                    mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Sent response to /pairings POST.");
                                 }
                             }
                         }
@@ -584,12 +580,12 @@ namespace ZalraNor.Driver
 
                             if (state == 1)
                             {
-                                mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Handle Pair Verify M1");
+                                mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Handle Pair Verify M1");
                                 response = pairVerify.HandleM1(requestContent);
                             }
                             if (state == 3)
                             {
-                                mEndpoints.WriteDebug(DebugLogSourceType.DLST_HomeKit, "Handle Pair Verify M3");
+                                mEndpoints.WriteDebug(DebugLogSourceType.HomeKit, "Handle Pair Verify M3");
                                 response = pairVerify.HandleM3(requestContent);
 
                                 // From here on authData is set, so every later read on this
@@ -630,7 +626,7 @@ namespace ZalraNor.Driver
             }
             catch (Exception ex)
             {
-                mEndpoints.WriteDebug(DebugLogSourceType.DLST_Error, ex.Message);
+                mEndpoints.WriteDebug(DebugLogSourceType.Error, ex.Message);
             }
         }
 

@@ -1,7 +1,6 @@
 using ZalraNor.HAP.Service;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using ZalraNor.HAP.Service.Base;
 
 namespace ZalraNor.HAP
 {

@@ -7,7 +7,7 @@ namespace ZalraNor.HAP;
 /// Serialized characteristic entry; the nullable members (ev, aid, status, r) are meant to be set
 /// only when a given response needs them.
 /// </summary>
-public class HAPCharacteristic
+public partial class HAPCharacteristic
 {
     [JsonProperty(PropertyName = "iid")]
     public uint Iid { get; set; }

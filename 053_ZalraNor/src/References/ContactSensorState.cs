@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References;
@@ -27,10 +27,10 @@ public class ContactSensorState : IntReference
 
     #region Protected Properties
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Format" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Format" />
     public override string Format => "uint8";
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Type" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Type" />
     public override string Type => "6A";
 
     /// <inheritdoc />
@@ -62,7 +62,7 @@ public class ContactSensorState : IntReference
     [SettingInfo(DisplayName = "Contact Sensor State",
         Description = "Can select boolean or integer.",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Boolean, System.Private.CoreLib;")]
-    public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+    public override BOSCommon.References.ValueReference ValueReference { get; set; }
 
     #endregion
 

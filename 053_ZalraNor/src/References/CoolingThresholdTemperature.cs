@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References;
@@ -27,10 +27,10 @@ public class CoolingThresholdTemperature : DoubleReference
 
     #region Protected Properties
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Format" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Format" />
     public override string Format => "float";
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Type" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Type" />
     public override string Type => "D";
 
     /// <inheritdoc />
@@ -61,7 +61,7 @@ public class CoolingThresholdTemperature : DoubleReference
     /// <inheritdoc />
     [SettingInfo(DisplayName = "Cooling Threshold Temperature",
         ObjectReferenceTypeFilter = "System.Double, System.Private.CoreLib;")]
-    public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+    public override BOSCommon.References.ValueReference ValueReference { get; set; }
 
     #endregion
 

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References;
@@ -26,10 +26,10 @@ public class FilterChangeIndication : IntReference
 
     #region Protected Properties
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Format" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Format" />
     public override string Format => "uint8";
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Type" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Type" />
     public override string Type => "AC";
 
     /// <inheritdoc />
@@ -60,7 +60,7 @@ public class FilterChangeIndication : IntReference
     /// <inheritdoc />
     [SettingInfo(DisplayName = "Carbon Dioxide Detected",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
-    public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+    public override BOSCommon.References.ValueReference ValueReference { get; set; }
 
     #endregion
 

@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References;
@@ -27,10 +27,10 @@ public class Identify : ReferenceBase
 
     #region Protected Properties
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Format" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Format" />
     public override string Format => "bool";
 
-    /// <inheritdoc cref="NORSAVANCommon.References.ValueReference.Type" />
+    /// <inheritdoc cref="BOSCommon.References.ValueReference.Type" />
     public override string Type => "14";
 
     /// <inheritdoc />
@@ -63,7 +63,7 @@ public class Identify : ReferenceBase
     public bool IdentifyValue { get; set; }
     
     /// <inheritdoc />
-    public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+    public override BOSCommon.References.ValueReference ValueReference { get; set; }
 
     #endregion
 

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References
@@ -45,7 +45,7 @@ namespace ZalraNor.References
         protected override bool SupportsStepValue => false;
 
         [SettingInfo(DisplayName = "Mute", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib;")]
-        public override NORSAVANCommon.References.ValueReference ValueReference { get; set; }
+        public override BOSCommon.References.ValueReference ValueReference { get; set; }
 
         #endregion
 

@@ -1,7 +1,7 @@
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon.References;
+using BOSCommon.References;
 using ZalraNor.Common;
 using ZalraNor.References.Base;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References;
 using ZalraNor.References.Base;
 
 namespace ZalraNor.References

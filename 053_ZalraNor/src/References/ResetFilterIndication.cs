@@ -1,7 +1,7 @@
 using System;
 using ZalraNor.References.Base;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References;
 using System.Runtime.Serialization;
 
 namespace ZalraNor.References

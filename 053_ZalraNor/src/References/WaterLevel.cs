@@ -1,6 +1,6 @@
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.References;
-using NORSAVANCommon.References.Common;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References;
+using BOSCommon.References.Common;
 using ZalraNor.References.Base;
 using System;
 using System.Runtime.Serialization;

@@ -11,5 +11,10 @@ namespace BOSCommon.Log.Data
         Hex,
         Send,
         Receive,
+        Driver,
+        Connector,
+        Endpoint,
+        HomeKit,
+        HapSocket,
     }
 }

@@ -14,7 +14,7 @@ namespace BOSCommon.Node.Common
     /// OnStop when it stops, and Rename after the node's name changed.
     /// </summary>
     [Serializable]
-    public abstract class NodeBase : ISerializable
+    public abstract partial class NodeBase : ISerializable
     {
         [NonSerialized] private NodeHost mHost;
 

@@ -1,5 +1,5 @@
-using NORSAVANCommon.Log.Data;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Log.Data;
+using BOSCommon.Node.Common;
 using ZalraNor.Driver.Enums;
 using System;
 using System.Collections.Generic;
@@ -131,7 +131,7 @@ namespace ZalraNor.Driver.Common
       // Only the low 16 bits of the length are used, so bodies over 65535 bytes get a wrong size.
       string lengthString = null;
       //Convert int to 2 bytes and reverse their order
-      foreach (byte dataByte in BitConverter.GetBytes((ushort)length).Reverse())
+      foreach (byte dataByte in Enumerable.Reverse(BitConverter.GetBytes((ushort)length)))
       {
         if (lengthString == null)
         { 

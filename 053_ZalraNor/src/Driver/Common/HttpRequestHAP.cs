@@ -1,10 +1,11 @@
-using NORSAVANCommon.Services.Http;
+using BOSCommon.Services.Http;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Collections.Specialized;
 using System.Web;
+using HttpRequest = BOSCommon.Services.Http.HttpRequest;
 
 namespace ZalraNor.Driver.Common
 {

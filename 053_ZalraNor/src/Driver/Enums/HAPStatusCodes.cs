@@ -16,6 +16,7 @@ namespace ZalraNor.Driver.Enums
         OutOfResources = -70407,    /* Out of resources to process request. */
         TimedOut = -70408,    /* Operation timed out. */
         DoesNotExists = -70409, /* Resource does not exist. */
+        ResourceDoesNotExist = DoesNotExists,
         InvalidValue = -70410, /* Can't write new value. */
         InsufficientAuthorization = -70411  /* Insufficient Authorization */
     }

@@ -6,10 +6,10 @@ using ZalraNor.Driver.Common;
 using ZalraNor.Driver.Enums;
 using NaCl.Core;
 using NSec.Cryptography;
-using NORSAVANCommon.Log;
+using BOSCommon.Log;
 using System.Numerics;
 using System.Security.Authentication;
-using NORSAVANCommon.Log.Data;
+using BOSCommon.Log.Data;
 
 namespace ZalraNor.Driver.Pairing;
 
@@ -174,7 +174,7 @@ internal class PairSetup
         var pairingId = BitConverter.ToString(clientDevice[TlvType.Identifier].ToArray()).Replace("-", "");
         // The controller is stored only after its signature checks out. Its identifier and public
         // key are kept as hex, the same form PairVerify uses for lookup.
-        mEndpoints.AddUser(pairingId, publicKey, true);
+        mEndpoints.AddUser(pairingId, publicKey, true, 0x01);
         mEndpoints.SetPaired(true);
 
         var ed25519 = SignatureAlgorithm.Ed25519;

@@ -7,9 +7,9 @@ using ZalraNor.Driver.Enums;
 using NaCl.Core;
 using NSec.Cryptography;
 using Rebex.Security.Cryptography;
-using NORSAVANCommon.Log;
+using BOSCommon.Log;
 using System.Numerics;
-using NORSAVANCommon.Log.Data;
+using BOSCommon.Log.Data;
 
 namespace ZalraNor.Driver.Pairing;
 

@@ -1,6 +1,6 @@
 using ZalraNor.Driver.Common;
 using ZalraNor.Driver.Enums;
-using NORSAVANCommon.Node.Common;
+using BOSCommon.Node.Common;
 
 namespace ZalraNor.Driver.Pairing;
 

@@ -1,6 +1,5 @@
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
-using ZalraNor.HAP.Service.Ch12;
 using System;
 using System.Runtime.Serialization;
 

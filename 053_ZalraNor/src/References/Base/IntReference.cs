@@ -1,7 +1,6 @@
-using NORSAVANCommon.Node.Object;
+using BOSCommon.Node.Object;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
-using ZalraNor.HAP.Service.Ch12;
 using System;
 using System.Runtime.Serialization;
 

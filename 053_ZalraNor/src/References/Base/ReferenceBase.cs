@@ -1,14 +1,14 @@
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.References;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Node.Object;
+using BOSCommon.References;
+using BOSCommon.Object.Attributes;
 using ZalraNor.Devices.Base;
 using ZalraNor.HAP;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using NORSAVANCommon.References.Common;
-using NORSAVANCommon.Events;
+using BOSCommon.References.Common;
+using BOSCommon.Events;
 
 namespace ZalraNor.References.Base
 {
