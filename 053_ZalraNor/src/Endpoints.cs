@@ -338,7 +338,7 @@ namespace ZalraNor
             }
             else
             {
-                return homeKitDevices.Max(x => x.Aid) + 1;
+                return Math.Max(homeKitDevices.Max(x => x.Aid) + 1, 2);
             }
         }
 

@@ -140,8 +140,7 @@ namespace BOSServer
         private NodeBase CreateNode(TreeNode node)
         {
             var nodeObject = (NodeBase)Activator.CreateInstance(FindType(node.Type));
-            if (node.Settings != null)
-                SettingsStore.Apply(nodeObject, node.Settings.Select(s => new NodeSettingData { Name = s.Key, Value = s.Value }).ToList());
+            if (node.Settings != null) TreeFile.ApplySettings(nodeObject, node.Settings);
             return nodeObject;
         }
 

@@ -1,11 +1,14 @@
 /*
  * The stand-in server's configuration file (JSON) and its node tree: each node has a name, a type
  * ("Namespace.Type, Assembly"), its settings by name, and its subnodes. The same tree format is
- * written to StateFile when the nodes store their settings.
+ * written to StateFile when the nodes store their settings. A setting holding a host object (a
+ * reference...) is written as an object of its own settings; a list of plain serializable items (not
+ * host objects) as a JSON array.
  */
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using BOSCommon.Node.Common;
+using BOSCommon.Node.Object;
 
 namespace BOSServer
 {
@@ -52,14 +55,7 @@ namespace BOSServer
         public static TreeNode ToTreeNode(NodeHost host)
         {
             var type = host.NodeObjectType;
-            var settings = new Dictionary<string, object>();
-            foreach (var setting in SettingsStore.StoredSettings(type))
-            {
-                var value = setting.Key.GetValue(host.NodeObject, null);
-                if (value is string || value is bool || value is Enum) settings[setting.Key.Name] = value.ToString();
-                else if (value is IConvertible convertible && !(value is DateTime)) settings[setting.Key.Name] = convertible.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                else if (value is System.Globalization.CultureInfo culture) settings[setting.Key.Name] = culture.Name;
-            }
+            var settings = SettingsOf(host.NodeObject);
             return new TreeNode
             {
                 Name = host.Name,
@@ -67,6 +63,56 @@ namespace BOSServer
                 Settings = settings.Count > 0 ? settings : null,
                 Nodes = host.Nodes.Count > 0 ? host.Nodes.Select(ToTreeNode).ToList() : null,
             };
+        }
+
+        private static object ToSetting(object value) =>
+            value is HostObject ? (object)SettingsOf(value) : JsonSerializer.SerializeToElement(value, value.GetType(), Options);
+
+        private static bool IsPlainList(object value) =>
+            value is System.Collections.IList list && !(value is Array) && list.GetType().IsGenericType &&
+            list.GetType().GetGenericArguments()[0] is var item && item.IsSerializable && !typeof(HostObject).IsAssignableFrom(item);
+
+        /// <summary>
+        /// Sets the settings read from a tree file on a node or host object: an object value goes into the
+        /// host object that the setting holds (one is made when it holds none), an array becomes the setting's
+        /// list, other values are converted by SettingsStore.
+        /// </summary>
+        public static void ApplySettings(object owner, Dictionary<string, object> settings)
+        {
+            var plain = new List<NodeSettingData>();
+            foreach (var setting in settings)
+            {
+                var property = SettingsStore.FindSetting(owner.GetType(), setting.Key);
+                if (!(setting.Value is JsonElement element) || property == null ||
+                    (element.ValueKind != JsonValueKind.Object && element.ValueKind != JsonValueKind.Array))
+                {
+                    plain.Add(new NodeSettingData { Name = setting.Key, Value = setting.Value });
+                    continue;
+                }
+                if (element.ValueKind == JsonValueKind.Object && typeof(HostObject).IsAssignableFrom(property.PropertyType))
+                {
+                    var hostObject = property.GetValue(owner, null) ?? Activator.CreateInstance(property.PropertyType);
+                    ApplySettings(hostObject, element.Deserialize<Dictionary<string, object>>(Options));
+                    property.SetValue(owner, hostObject, null);
+                }
+                else
+                    property.SetValue(owner, element.Deserialize(property.PropertyType, Options), null);
+            }
+            SettingsStore.Apply(owner, plain);
+        }
+
+        private static Dictionary<string, object> SettingsOf(object owner)
+        {
+            var settings = new Dictionary<string, object>();
+            foreach (var setting in SettingsStore.StoredSettings(owner.GetType()))
+            {
+                var value = setting.Key.GetValue(owner, null);
+                if (value is string || value is bool || value is Enum) settings[setting.Key.Name] = value.ToString();
+                else if (value is IConvertible convertible && !(value is DateTime)) settings[setting.Key.Name] = convertible.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                else if (value is System.Globalization.CultureInfo culture) settings[setting.Key.Name] = culture.Name;
+                else if (value is HostObject || IsPlainList(value)) settings[setting.Key.Name] = ToSetting(value);
+            }
+            return settings;
         }
     }
 }
