@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Node.Object;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Helpers;
+using BOSCommon.Node.Object;
+using BOSCommon.Object.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json.Linq;
@@ -48,7 +48,7 @@ namespace SollaRex.Common
                 if (command.Challenge == null)
                 {
                     response.ErrorCode = "challengeNeeded";
-                    response.AuthRequired(NORSAVANCommon.Helpers.EnumHelper.GetEnumDescription(TwoFactorAuth));
+                    response.AuthRequired(BOSCommon.Helpers.EnumHelper.GetEnumDescription(TwoFactorAuth));
                     return ExecuteStateEnum.ERROR;
                 }
                 else

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using SollaRex.Common.Enums;
-using NORSAVANCommon.Helpers;
+using BOSCommon.Helpers;
 
 namespace SollaRex.Common.Attributes
 {

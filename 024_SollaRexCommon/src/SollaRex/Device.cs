@@ -1,9 +1,8 @@
-using NORSAVANCommon;
-using NORSAVANCommon.Data;
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Node.Values;
-using NORSAVANCommon.Obsolete;
+using BOSCommon;
+using BOSCommon.Data;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Common;
+using BOSCommon.Obsolete;
 using SollaRex.Common;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;

@@ -5,10 +5,10 @@ using System.Net.Http;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Timers;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Node.Attributes;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Node.Object;
+using BOSCommon.Helpers;
+using BOSCommon.Node.Attributes;
+using BOSCommon.Node.Common;
+using BOSCommon.Node.Object;
 using SollaRex.Common;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -186,7 +186,7 @@ namespace SollaRex
             {
                 HttpClient client = new HttpClient
                 {
-                    BaseAddress = new Uri(NORSAVANCommon.Helpers.NORSAVANUrls.WebsiteUrl),
+                    BaseAddress = new Uri(BOSCommon.Helpers.BOSUrls.WebsiteUrl),
                 };
                 foreach (string agentId in agentIds)
                 {

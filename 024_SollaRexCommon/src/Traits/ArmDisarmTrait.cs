@@ -6,8 +6,8 @@
  * references. The trait counts as configured only when the arm reference is bound, and OnStart and
  * OnStop attach and detach its change handler in pairs.
  */
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.Helpers;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -37,7 +37,7 @@ namespace SollaRex.Common.Traits
             // ordering flag and exit allowance are optional, and the zero exit allowance keeps
             // exitAllowance out of the reported state.
             ArmDisarmReference = new References.GoogleValueBoolean();
-            CurrentArmLevelReference = new References.GoogleValueNORSAVANEnum();
+            CurrentArmLevelReference = new References.GoogleValueBOSEnum();
             SynonymsLanguageEnum = Enums.LanguageEnum.English;
             ArmLevelsOrdered = false;
             ExitAllowance = 0;
@@ -57,27 +57,27 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// True if device is currently armed.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Arm/Disarm", Description = "True if device is currently armed.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Arm/Disarm", Description = "True if device is currently armed.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
         public References.GoogleValueBoolean ArmDisarmReference { get; set; }
         /// <summary>
         /// [Optional] Supported security levels of the device. If not set, the device only supports one level.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Arm Levels", Category = "Arm Levels", Description = "[Optional] Supported security levels of the device. If not set, the device only supports one level.", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public References.GoogleValueNORSAVANEnum CurrentArmLevelReference { get; set; }
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Arm Levels", Category = "Arm Levels", Description = "[Optional] Supported security levels of the device. If not set, the device only supports one level.", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public References.GoogleValueBOSEnum CurrentArmLevelReference { get; set; }
         /// <summary>
         /// [Optional] Language in which synonyms for arm levels are. 
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Arm Levels Language", Category = "Arm Levels", Description = "[Optional] Language in which synonyms for arm levels are.")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Arm Levels Language", Category = "Arm Levels", Description = "[Optional] Language in which synonyms for arm levels are.")]
         public LanguageEnum SynonymsLanguageEnum { get; set; }
         /// <summary>
         /// [Optional] If set to true, additional grammar for increase/decrease logic applies, in the order of the levels array. For example: Hey Google, increase my security level by 1.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Ordered", Category = "Arm Levels", Description = "[Optional] If set to true, additional grammar for increase/decrease logic applies, in the order of the levels array. For example: Hey Google, increase my security level by 1.")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Ordered", Category = "Arm Levels", Description = "[Optional] If set to true, additional grammar for increase/decrease logic applies, in the order of the levels array. For example: Hey Google, increase my security level by 1.")]
         public bool ArmLevelsOrdered { get; set; }
         /// <summary>
         /// [Optional] Indicates the time, in seconds, the user has to leave before current arm level takes effect.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Exit Allowance", Category = "Arm Levels", Description = "[Optional] Indicates the time, in seconds, the user has to leave before current arm level takes effect.")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Exit Allowance", Category = "Arm Levels", Description = "[Optional] Indicates the time, in seconds, the user has to leave before current arm level takes effect.")]
         public int ExitAllowance { get; set; }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace SollaRex.Common.Traits
             device.Traits.Add("action.devices.traits.ArmDisarm");
             // Value is the bound enum itself, whose StatusValues list the possible levels; when it
             // is null the trait is still declared but availableArmLevels is left out.
-            NORSAVANEnum cPetMode = (NORSAVANEnum)CurrentArmLevelReference.Value;
+            BOSEnum cPetMode = (BOSEnum)CurrentArmLevelReference.Value;
 
             //set attribute with available arm levels
             if(cPetMode != null)

@@ -45,7 +45,7 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// 
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Brightness", Description = "Control the brightness level of a device.", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Brightness", Description = "Control the brightness level of a device.", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
         public References.GoogleValueInteger BrightnessReference { get; set; }
 
         /// <summary>

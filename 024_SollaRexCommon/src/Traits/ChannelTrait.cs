@@ -5,7 +5,7 @@
  * the previous channel. No state is reported, since GetStates adds nothing, and OnStart and OnStop
  * attach and detach the change handler in pairs.
  */
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -30,7 +30,7 @@ namespace SollaRex.Common.Traits
         /// </summary>
         public ChannelTrait()
         {
-            ChannelsReference = new References.GoogleValueNORSAVANEnum();
+            ChannelsReference = new References.GoogleValueBOSEnum();
         }
 
         /// <summary>
@@ -46,8 +46,8 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// 
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Channels", Description = "List of channels.", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public References.GoogleValueNORSAVANEnum ChannelsReference { get; set; }
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Channels", Description = "List of channels.", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public References.GoogleValueBOSEnum ChannelsReference { get; set; }
 
         /// <summary>
         /// 
@@ -80,7 +80,7 @@ namespace SollaRex.Common.Traits
             device.Traits.Add("action.devices.traits.Channel");
             // The bound enum's StatusValues form the channel list; when Value is null the trait is
             // still declared, only without availableChannels.
-            NORSAVANEnum cChannels = (NORSAVANEnum)ChannelsReference.Value;
+            BOSEnum cChannels = (BOSEnum)ChannelsReference.Value;
 
             if(cChannels != null)
             {
@@ -149,8 +149,8 @@ namespace SollaRex.Common.Traits
                 int iRelativeChannelChange = command.Params["relativeChannelChange"].ToObject<int>();
                 // GetValue gives the current selection, whose Mode is compared with each status
                 // value to find its position in the list.
-                var currentChannel = (NORSAVANEnum)ChannelsReference.GetValue();
-                var allChannels = (NORSAVANEnum)ChannelsReference.Value;
+                var currentChannel = (BOSEnum)ChannelsReference.GetValue();
+                var allChannels = (BOSEnum)ChannelsReference.Value;
                 // When the current mode is not in the list FindIndex gives -1, so a change of +1
                 // lands on the first channel.
                 int iChannel = allChannels.StatusValues.FindIndex(x => x.Value == currentChannel.Mode);

@@ -6,7 +6,7 @@
  * the flagged one is unbound, and FulfillCommand writes an RGB value, a temperature or both,
  * depending on the keys in the request.
  */
-using NORSAVANCommon.Drawing;
+using BOSCommon.Drawing;
 using SollaRex.Common.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -57,28 +57,28 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// This trait applies to devices that can change color.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "RGB Color", Category = "RGB Color", Description = "This trait applies to devices that can change color.", ObjectReferenceTypeFilter = "NORSAVANCommon.Drawing.Color, NORSAVANCommon")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "RGB Color", Category = "RGB Color", Description = "This trait applies to devices that can change color.", ObjectReferenceTypeFilter = "BOSCommon.Drawing.Color, BOSCommon")]
         public References.GoogleValueRGB ColorRGBReference { get; set; }
         /// <summary>
         /// This trait belongs to any devices that is able to set color temperature.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature", Category = "Color Temperature", Description = "This trait belongs to any devices that is able to set color temperature.", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature", Category = "Color Temperature", Description = "This trait belongs to any devices that is able to set color temperature.", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
         public References.GoogleValueInteger ColorTemperatureReference { get; set; }
         /// <summary>
         /// Minimum temperature supported by the light, in Kelvin.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature Min (K)", Category = "Color Temperature", Description = "Minimum temperature supported by the light, in Kelvin.")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature Min (K)", Category = "Color Temperature", Description = "Minimum temperature supported by the light, in Kelvin.")]
         public int ColorTemperatureMin { get; set; }
         /// <summary>
         /// Maximum temperature supported by the light, in Kelvin.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature Max (K)", Category = "Color Temperature", Description = "Maximum temperature supported by the light, in Kelvin.")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Color Temperature Max (K)", Category = "Color Temperature", Description = "Maximum temperature supported by the light, in Kelvin.")]
         public int ColorTemperatureMax { get; set; }
 
         /// <summary>
         /// true = device is in RGB mode; false = device is in color temperature mode
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "RGBMode", Description = "true = device is in RGB mode; false = device is in color temperature mode", ReadOnly = true)]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "RGBMode", Description = "true = device is in RGB mode; false = device is in color temperature mode", ReadOnly = true)]
         public bool IsRGBMode { get; set; }
 
         /// <summary>

@@ -5,7 +5,7 @@
  * request. Only the mode reference decides whether the trait is set, and only its changes are
  * hooked up in OnStart and OnStop.
  */
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -30,7 +30,7 @@ namespace SollaRex.Common.Traits
         /// </summary>
         public CookTrait()
         {
-            CookingModesReference = new References.GoogleValueNORSAVANEnum();
+            CookingModesReference = new References.GoogleValueBOSEnum();
             // The start/stop reference is optional; when it is unbound a Cook command still sets
             // the mode but ignores start.
             StartStopReference = new References.GoogleValueBoolean();
@@ -50,12 +50,12 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// Cooking modes supported by this device. Supported values: UNKNOWN_COOKING_MODE, BAKE, BEAT, BLEND, BOIL, BREW, BROIL, CONVECTION_BAKE, COOK, DEFROST, DEHYDRATE, FERMENT, FRY, GRILL, KNEAD, MICROWAVE, MIX, PRESSURE_COOK, PUREE, ROAST, SAUTE, SLOW_COOK, SOUS_VIDE, STEAM, STEW, STIR, WARM, WHIP
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Cooking Modes", Description = "Cooking modes supported by this device. Supported values: UNKNOWN_COOKING_MODE, BAKE, BEAT, BLEND, BOIL, BREW, BROIL, CONVECTION_BAKE, COOK, DEFROST, DEHYDRATE, FERMENT, FRY, GRILL, KNEAD, MICROWAVE, MIX, PRESSURE_COOK, PUREE, ROAST, SAUTE, SLOW_COOK, SOUS_VIDE, STEAM, STEW, STIR, WARM, WHIP", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public References.GoogleValueNORSAVANEnum CookingModesReference { get; set; }
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Cooking Modes", Description = "Cooking modes supported by this device. Supported values: UNKNOWN_COOKING_MODE, BAKE, BEAT, BLEND, BOIL, BREW, BROIL, CONVECTION_BAKE, COOK, DEFROST, DEHYDRATE, FERMENT, FRY, GRILL, KNEAD, MICROWAVE, MIX, PRESSURE_COOK, PUREE, ROAST, SAUTE, SLOW_COOK, SOUS_VIDE, STEAM, STEW, STIR, WARM, WHIP", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public References.GoogleValueBOSEnum CookingModesReference { get; set; }
         /// <summary>
         /// True for start.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Start/stop", Description = "True for start.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Start/stop", Description = "True for start.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
         public References.GoogleValueBoolean StartStopReference { get; set; }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace SollaRex.Common.Traits
             device.Traits.Add("action.devices.traits.Cook");
             // Value is the bound enum whose StatusValues are the modes; when it is null the trait
             // is declared without supportedCookingModes.
-            NORSAVANEnum cCookingModes = (NORSAVANEnum)CookingModesReference.Value;
+            BOSEnum cCookingModes = (BOSEnum)CookingModesReference.Value;
 
             if(cCookingModes != null)
             {

@@ -43,7 +43,7 @@ namespace SollaRex.Common.Traits
         /// <summary>
         /// This trait is designed for self-mobile devices that can be commanded to return for charging. By and large, these are currently robotic vacuum cleaners, but this would also apply to some drones, delivery robots, and other future devices.
         /// </summary>
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Dock", Description = "This trait is designed for self-mobile devices that can be commanded to return for charging. By and large, these are currently robotic vacuum cleaners, but this would also apply to some drones, delivery robots, and other future devices.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Dock", Description = "This trait is designed for self-mobile devices that can be commanded to return for charging. By and large, these are currently robotic vacuum cleaners, but this would also apply to some drones, delivery robots, and other future devices.", ObjectReferenceTypeFilter = "System.Boolean, System.Private.CoreLib")]
         public References.GoogleValueBoolean DockReference { get; set; }
 
         /// <summary>

@@ -9,9 +9,8 @@
  */
 using System;
 using System.Collections.Generic;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Objects;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Helpers;
+using BOSCommon.Object.Attributes;
 using SollaRex.Common.Enums;
 using SollaRex.Common.Data;
 using SollaRex.Common.Attributes;
@@ -34,7 +33,7 @@ namespace SollaRex.Common.Traits
             QueryOnlyEnergyStorage = false;
             EnergyStorageDistanceUnitForUX = DistanceEnum.None;
             IsRechargeable = true;
-            DescriptiveCapacityRemaining = new GoogleValueNORSAVANEnum();
+            DescriptiveCapacityRemaining = new GoogleValueBOSEnum();
             CapacityRemainingReference = new GoogleValueInteger();
             CapacityUntilFullReference = new GoogleValueInteger();
             IsChargingReference = new GoogleValueBoolean();
@@ -82,8 +81,8 @@ namespace SollaRex.Common.Traits
         /// data is also available, it will be preferred over descriptive when possible.
         /// Supported values: CRITICALLY_LOW, LOW, MEDIUM, HIGH, FULL
         /// </summary>
-        [SettingInfo(DisplayName = "Descriptive Capacity Remaining", Description = "A qualitative description of the energy capacity level. Note this is for when there's no numeric capacity data. If numeric capacity data is also available, it will be preferred over descriptive when possible. Supported values: CRITICALLY_LOW, LOW, MEDIUM, HIGH, FULL", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public GoogleValueNORSAVANEnum DescriptiveCapacityRemaining { get; set; }
+        [SettingInfo(DisplayName = "Descriptive Capacity Remaining", Description = "A qualitative description of the energy capacity level. Note this is for when there's no numeric capacity data. If numeric capacity data is also available, it will be preferred over descriptive when possible. Supported values: CRITICALLY_LOW, LOW, MEDIUM, HIGH, FULL", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public GoogleValueBOSEnum DescriptiveCapacityRemaining { get; set; }
 
         /// <summary>
         /// [Optional] Information on the energy capacity the device currently holds.

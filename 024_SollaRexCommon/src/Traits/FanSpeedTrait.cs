@@ -10,16 +10,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Objects;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Helpers;
+using BOSCommon.Object.Attributes;
 using SollaRex.Common.Enums;
 using SollaRex.Common.Data;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using System.Runtime.Serialization;
 using SollaRex.Common.References;
-using NORSAVANCommon.References;
+using BOSCommon.References;
 using Newtonsoft.Json.Linq;
 
 namespace SollaRex.Common.Traits
@@ -34,7 +33,7 @@ namespace SollaRex.Common.Traits
         /// </summary>
         public FanSpeedTrait() : base()
         {
-            FanSpeedReference = new GoogleValueNORSAVANEnum();
+            FanSpeedReference = new GoogleValueBOSEnum();
             FanSpeedPercentageReference = new GoogleValueInteger();
             FanSpeedLanguageEnum = LanguageEnum.English;
             Reversible = false;
@@ -61,8 +60,8 @@ namespace SollaRex.Common.Traits
         /// Set fan speed modes.
         /// This or 'Fan Speed Percentage' (or both) reference must be set.
         /// </summary>
-        [SettingInfo(DisplayName = "Fan Speed", Description = "Set fan speed modes. This or 'Fan Speed Percentage' (or both) reference must be set.", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public GoogleValueNORSAVANEnum FanSpeedReference { get; set; }
+        [SettingInfo(DisplayName = "Fan Speed", Description = "Set fan speed modes. This or 'Fan Speed Percentage' (or both) reference must be set.", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public GoogleValueBOSEnum FanSpeedReference { get; set; }
 
         /// <summary>
         /// Language in which synonyms are.
@@ -135,7 +134,7 @@ namespace SollaRex.Common.Traits
             {
                 // Reads the linked enum object itself rather than its current value, so that its
                 // full list of status values can be offered as speeds.
-                NORSAVANEnum norsavanEnum = (NORSAVANEnum)FanSpeedReference.Value;
+                BOSEnum norsavanEnum = (BOSEnum)FanSpeedReference.Value;
 
                 FanSpeeds speeds = new FanSpeeds()
                 {

@@ -8,12 +8,11 @@
  */
 using System;
 using System.Collections.Generic;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Objects;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Helpers;
+using BOSCommon.Object.Attributes;
 using SollaRex.Common.Enums;
 using SollaRex.Common.Data;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using System.Runtime.Serialization;
 using SollaRex.Common.References;
@@ -32,7 +31,7 @@ namespace SollaRex.Common.Traits
         {
             FilledReference = new GoogleValueBoolean();
             FillPercentageReference = new GoogleValueInteger();
-            FillLevelsReference = new GoogleValueNORSAVANEnum();
+            FillLevelsReference = new GoogleValueBOSEnum();
             FillModesLanguageEnum = LanguageEnum.English;
             Ordered = false;
         }
@@ -53,8 +52,8 @@ namespace SollaRex.Common.Traits
         [SettingInfo(DisplayName = "Fill Percentage", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
         public GoogleValueInteger FillPercentageReference { get; set; }
 
-        [SettingInfo(DisplayName = "Fill Levels", Description = "[Optional]", Category = "Fill Levels", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public GoogleValueNORSAVANEnum FillLevelsReference { get; set; }
+        [SettingInfo(DisplayName = "Fill Levels", Description = "[Optional]", Category = "Fill Levels", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public GoogleValueBOSEnum FillLevelsReference { get; set; }
 
         [SettingInfo(DisplayName = "Language", Description = "Language of fill levels.", Category = "Fill Levels")]
         public LanguageEnum FillModesLanguageEnum { get; set; }
@@ -91,7 +90,7 @@ namespace SollaRex.Common.Traits
 
             // Uses the linked enum object itself so every level can be listed. When the
             // reference's Value is null, no availableFillLevels attribute is sent.
-            NORSAVANEnum avalaibleFill = (NORSAVANEnum)FillLevelsReference.Value;
+            BOSEnum avalaibleFill = (BOSEnum)FillLevelsReference.Value;
             if (avalaibleFill != null)
             {
                 AvailableLevels availableLevels = new AvailableLevels()

@@ -7,11 +7,10 @@
  */
 using System;
 using System.Collections.Generic;
-using NORSAVANCommon.Helpers;
-using NORSAVANCommon.Objects;
+using BOSCommon.Helpers;
 using SollaRex.Common.Enums;
 using SollaRex.Common.Data;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using System.Runtime.Serialization;
 using SollaRex.Common.References;
 using Newtonsoft.Json.Linq;

@@ -9,8 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Generic;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using SollaRex.Common.Helpers;

@@ -8,9 +8,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using NORSAVANCommon.Generic;
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json.Linq;

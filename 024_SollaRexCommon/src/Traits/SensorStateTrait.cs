@@ -8,8 +8,8 @@
  * rebuilds a notification from current values and raises it on the owning device. OnStop detaches
  * the same handlers, and the trait accepts no commands.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.Object.Attributes;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Attributes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
@@ -39,9 +39,9 @@ namespace SollaRex.Common.Traits
         public SensorStateTrait() : base()
         {
             AirQualityIndexReference = new GoogleValueInteger();
-            AirQualityDescriptiveReference = new GoogleValueNORSAVANEnum();
+            AirQualityDescriptiveReference = new GoogleValueBOSEnum();
             CarbonMonoxideLevelReference = new GoogleValueInteger();
-            CarbonMonoxideDescriptiveReference = new GoogleValueNORSAVANEnum();
+            CarbonMonoxideDescriptiveReference = new GoogleValueBOSEnum();
             CarbonDioxideLevelReference = new GoogleValueInteger();
             VolatileOrganicCompoundsReference = new GoogleValueInteger();
             PM25Reference = new GoogleValueDouble();
@@ -70,14 +70,14 @@ namespace SollaRex.Common.Traits
         /// Only the enum values' texts are used later: GetAttributes lists every StatusValues text
         /// as an available state, and GetStates sends the current value's ToString.
         /// </summary>
-        [SettingInfo(DisplayName = "Air Quality Descriptive", Description = "Descriptive air quality, which can be used for notificions on google supported devices. Supported values: healthy, moderate, unhealthy, unhealthy for sensitive groups, very unhealthy, hazardous, good, fair, poor, very poor, severe, unknown. [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public GoogleValueNORSAVANEnum AirQualityDescriptiveReference { get; set; }
+        [SettingInfo(DisplayName = "Air Quality Descriptive", Description = "Descriptive air quality, which can be used for notificions on google supported devices. Supported values: healthy, moderate, unhealthy, unhealthy for sensitive groups, very unhealthy, hazardous, good, fair, poor, very poor, severe, unknown. [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public GoogleValueBOSEnum AirQualityDescriptiveReference { get; set; }
 
         [SettingInfo(DisplayName = "Carbon Monoxide Level", Description = "Carbon Monoxide level in parts per million (ppm). [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
         public GoogleValueInteger CarbonMonoxideLevelReference { get; set; }
 
-        [SettingInfo(DisplayName = "Carbon Monoxide Descriptive", Description = "Descriptive carbon monoxide level, which can be used for notificions on google supported devices. Supported values: carbon monoxide detected, high, no carbon monoxide detected, unknown. [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public GoogleValueNORSAVANEnum CarbonMonoxideDescriptiveReference { get; set; }
+        [SettingInfo(DisplayName = "Carbon Monoxide Descriptive", Description = "Descriptive carbon monoxide level, which can be used for notificions on google supported devices. Supported values: carbon monoxide detected, high, no carbon monoxide detected, unknown. [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public GoogleValueBOSEnum CarbonMonoxideDescriptiveReference { get; set; }
 
         [SettingInfo(DisplayName = "Carbon Dioxide Level", Description = "Carbon Dioxide level in parts per million (ppm). [Only one of those settings can be set.]", ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
         public GoogleValueInteger CarbonDioxideLevelReference { get; set; }
@@ -181,7 +181,7 @@ namespace SollaRex.Common.Traits
                 SensorDescriptiveCapabilities aqDesc = new SensorDescriptiveCapabilities();
                 // The available states are read from the enum currently held by the reference, so
                 // every StatusValues text becomes an allowed state.
-                aqDesc.AvailableStates = ((NORSAVANEnum)AirQualityDescriptiveReference.Value).StatusValues.Select(x => x.Text).ToList();
+                aqDesc.AvailableStates = ((BOSEnum)AirQualityDescriptiveReference.Value).StatusValues.Select(x => x.Text).ToList();
                 aq.DescriptiveCapabilities = aqDesc;
                 sensors.Add(aq);
                 // Only the descriptive and detection branches flag the device as able to receive
@@ -203,7 +203,7 @@ namespace SollaRex.Common.Traits
                 SensorCapabilities ComL = new SensorCapabilities();
                 ComL.Name = "CarbonMonoxideLevel";
                 SensorDescriptiveCapabilities ComLDesc = new SensorDescriptiveCapabilities();
-                ComLDesc.AvailableStates = ((NORSAVANEnum)CarbonMonoxideDescriptiveReference.Value).StatusValues.Select(x => x.Text).ToList();
+                ComLDesc.AvailableStates = ((BOSEnum)CarbonMonoxideDescriptiveReference.Value).StatusValues.Select(x => x.Text).ToList();
                 ComL.DescriptiveCapabilities = ComLDesc;
                 sensors.Add(ComL);
                 device.NotificationSupportedByAgent = true;

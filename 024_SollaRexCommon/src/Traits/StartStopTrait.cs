@@ -4,9 +4,9 @@
  * two calls go in pairs. GetAttributes and GetStates add nothing until a start reference is
  * linked. FulfillCommand writes incoming start or pause values straight to the linked references.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object.Interfaces;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object.Interfaces;
+using BOSCommon.References;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json;

@@ -6,9 +6,9 @@
  * requested value to the setpoint reference and returns that write's result as the command
  * outcome.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object.Interfaces;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object.Interfaces;
+using BOSCommon.References;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json;

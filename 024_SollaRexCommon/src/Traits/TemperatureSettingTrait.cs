@@ -7,10 +7,10 @@
  * matching references and fail when a needed reference is unlinked. OnStart and OnStop attach and
  * detach the shared PropertyChanged handler on every reference.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object.Interfaces;
-using NORSAVANCommon.References;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object.Interfaces;
+using BOSCommon.References;
+using BOSCommon.ValueTypes;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json;
@@ -29,7 +29,7 @@ namespace SollaRex.Common.Traits
         /// </summary>
         public TemperatureSettingTrait() : base()
         {
-            ThermostatModeReference = new References.GoogleValueNORSAVANEnum();
+            ThermostatModeReference = new References.GoogleValueBOSEnum();
             ThermostatSetpointReference = new References.GoogleValueDouble();
             ThermostatHighSetpointReference = new References.GoogleValueDouble();
             ThermostatLowSetpointReference = new References.GoogleValueDouble();
@@ -42,12 +42,12 @@ namespace SollaRex.Common.Traits
 
         #region SETTINGS
         /// <summary>
-        /// The filter allows only NORSAVANEnum sources, and GetAttributes reads their items to
+        /// The filter allows only BOSEnum sources, and GetAttributes reads their items to
         /// build the list of modes.
         /// </summary>
         [SettingInfo(DisplayName = "Mode", Description = "The only possible modes are: off, heat, cool, on, heatcool, auto, fan-only, purifier, eco, dry. This is required.",
-            ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public References.GoogleValueNORSAVANEnum ThermostatModeReference { get; set; }
+            ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public References.GoogleValueBOSEnum ThermostatModeReference { get; set; }
 
         [SettingInfo(DisplayName = "Single Setpoint", Description = "[Optional] Current temperature set point (single target), in C.",
             ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib; System.Double, System.Private.CoreLib")]
@@ -110,10 +110,10 @@ namespace SollaRex.Common.Traits
                 return;
 
             device.Traits.Add("action.devices.traits.TemperatureSetting");
-            // The mode list is built only when the linked value is currently a NORSAVANEnum
+            // The mode list is built only when the linked value is currently a BOSEnum
             // instance. Otherwise availableThermostatModes is left out and only the trait and the
             // unit are sent.
-            if(ThermostatModeReference.Value is NORSAVANEnum bEnum)
+            if(ThermostatModeReference.Value is BOSEnum bEnum)
             {
                 List<string> modeStrings = new List<string>();
                 // Item texts are lower-cased, so an item with the text Heat is offered as heat.

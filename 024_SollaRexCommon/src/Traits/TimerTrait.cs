@@ -5,9 +5,9 @@
  * the matching function on a new thread, so the command returns without waiting for the function.
  * A pause also adds timerPaused to the returned state.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object.Interfaces;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object.Interfaces;
+using BOSCommon.References;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json;

@@ -4,9 +4,9 @@
  * available-toggles attribute, in the reported current settings and in incoming SetToggles
  * updates. OnStart and OnStop attach and detach the shared PropertyChanged handler.
  */
-using NORSAVANCommon.Object.Attributes;
-using NORSAVANCommon.Object.Interfaces;
-using NORSAVANCommon.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.Object.Interfaces;
+using BOSCommon.References;
 using SollaRex.Common.Data;
 using SollaRex.Common.Enums;
 using Newtonsoft.Json;

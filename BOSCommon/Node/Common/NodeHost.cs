@@ -15,7 +15,7 @@ namespace BOSCommon.Node.Common
     /// tells listeners (the server, references) when a value changes. Paths are the names from the main node
     /// down, joined with '\' (the main node's own path is empty).
     /// </summary>
-    public class NodeHost
+    public partial class NodeHost
     {
         private readonly List<NodeHost> mNodes = new List<NodeHost>();
         private readonly IBOSServer mServer;

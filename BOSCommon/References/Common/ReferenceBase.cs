@@ -47,7 +47,7 @@ namespace BOSCommon.References.Common
         }
 
         public bool Empty => string.IsNullOrEmpty(ObjectName);
-        public bool IsEmpty => Empty;
+        public bool IsEmpty() => Empty;
 
         /// <summary>True when the reference names a node that can't be found.</summary>
         public bool Error => !Empty && ReferencedHost == null;

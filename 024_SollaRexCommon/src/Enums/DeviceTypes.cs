@@ -1,0 +1,51 @@
+using System.ComponentModel;
+
+namespace SollaRex.Common.Enums
+{
+    /// <summary>Google device types; the description is the type sent in a SYNC answer.</summary>
+    public enum DeviceTypes
+    {
+        [Description("action.devices.types.AC_UNIT")] AirConditioningUnit,
+        [Description("action.devices.types.AIRFRESHENER")] AirFreshener,
+        [Description("action.devices.types.AIRPURIFIER")] AirPurifier,
+        [Description("action.devices.types.AWNING")] Awning,
+        [Description("action.devices.types.BATHTUB")] Bathtub,
+        [Description("action.devices.types.BLINDS")] Blinds,
+        [Description("action.devices.types.BOILER")] Boiler,
+        [Description("action.devices.types.COFFEE_MAKER")] CoffeeMaker,
+        [Description("action.devices.types.CURTAIN")] Curtain,
+        [Description("action.devices.types.DEHUMIDIFIER")] Dehumidifier,
+        [Description("action.devices.types.DISHWASHER")] Dishwasher,
+        [Description("action.devices.types.DOOR")] Door,
+        [Description("action.devices.types.DRYER")] Dryer,
+        [Description("action.devices.types.FAN")] Fan,
+        [Description("action.devices.types.FAUCET")] Faucet,
+        [Description("action.devices.types.FIREPLACE")] Fireplace,
+        [Description("action.devices.types.GARAGE")] GarageDoor,
+        [Description("action.devices.types.GATE")] Gate,
+        [Description("action.devices.types.HEATER")] Heater,
+        [Description("action.devices.types.HOOD")] Hood,
+        [Description("action.devices.types.HUMIDIFIER")] Humidifier,
+        [Description("action.devices.types.KETTLE")] Kettle,
+        [Description("action.devices.types.LIGHT")] Light,
+        [Description("action.devices.types.LOCK")] Lock,
+        [Description("action.devices.types.MOP")] Mop,
+        [Description("action.devices.types.MICROWAVE")] Microwave,
+        [Description("action.devices.types.OUTLET")] Outlet,
+        [Description("action.devices.types.OVEN")] Oven,
+        [Description("action.devices.types.PERGOLA")] Pergola,
+        [Description("action.devices.types.REFRIGERATOR")] Refrigerator,
+        [Description("action.devices.types.SCENE")] Scene,
+        [Description("action.devices.types.SECURITYSYSTEM")] SecuritySystem,
+        [Description("action.devices.types.SHUTTER")] Shutter,
+        [Description("action.devices.types.SHOWER")] Shower,
+        [Description("action.devices.types.SPRINKLER")] Sprinkler,
+        [Description("action.devices.types.SWITCH")] Switch,
+        [Description("action.devices.types.THERMOSTAT")] Thermostat,
+        [Description("action.devices.types.VACUUM")] Vacuum,
+        [Description("action.devices.types.VALVE")] Valve,
+        [Description("action.devices.types.WASHER")] Washer,
+        [Description("action.devices.types.WATERHEATER")] WaterHeater,
+        [Description("action.devices.types.WINDOW")] Window,
+    }
+}

@@ -1,0 +1,63 @@
+namespace SollaRex.Common.References
+{
+  using BOSCommon.References;
+  using SollaRex.Common.Enums;
+  using System;
+  using System.Runtime.Serialization;
+
+  /// <summary>Called when the referenced value changes: the referenced node, the value's name and the new value.</summary>
+  public delegate void GoogleValueChangedHandler(string deviceName, string propertyName, object value);
+
+  /// <summary>
+  /// A reference to a value of another node that a trait reports and sets. GetValue gives the value in
+  /// the type the trait reports; SetReferenceValue writes a value from a command and tells how it went.
+  /// </summary>
+  [Serializable]
+  public abstract class GoogleValueReferenceBase : ValueReference
+  {
+    protected GoogleValueReferenceBase()
+    {
+    }
+
+    protected GoogleValueReferenceBase(SerializationInfo info, StreamingContext contex)
+      : base(info, contex)
+    {
+    }
+
+    /// <summary>Raised when the referenced value changes.</summary>
+    [field: NonSerialized]
+    public new event GoogleValueChangedHandler PropertyChanged;
+
+    /// <summary>The referenced value in the type this reference reports.</summary>
+    public abstract object GetValue();
+
+    /// <summary>
+    /// Writes a value from a command: OFFLINE when the referenced node is missing, ERROR when the value
+    /// can't be set, else SUCCESS.
+    /// </summary>
+    public virtual ExecuteStateEnum SetReferenceValue(object value)
+    {
+      if (this.ReferencedHost == null)
+        return ExecuteStateEnum.OFFLINE;
+      return this.SetValue(value) ? ExecuteStateEnum.SUCCESS : ExecuteStateEnum.ERROR;
+    }
+
+    /// <summary>Sets the referenced value; false when the reference doesn't resolve or the value can't be set.</summary>
+    public bool SetValue(object value)
+    {
+      return this.ReferencedHost != null && this.ReferencedHost.SetValue(this.PropertyName, value);
+    }
+
+    protected override void OnInit()
+    {
+      base.OnInit();
+      base.PropertyChanged -= this.OnReferencedValueChanged;
+      base.PropertyChanged += this.OnReferencedValueChanged;
+    }
+
+    private void OnReferencedValueChanged(object sender, object value)
+    {
+      this.PropertyChanged?.Invoke(this.ObjectName, this.PropertyName, value);
+    }
+  }
+}
