@@ -59,6 +59,12 @@ namespace BOSCommon.References
             Watch();
         }
 
+        protected override void OnResolved()
+        {
+            base.OnResolved();
+            Watch();
+        }
+
         private void Watch()
         {
             if (mWatchedHost != null) mWatchedHost.ValueChanged -= OnValueChanged;

@@ -4,13 +4,14 @@
  * environment variable BOS_SERVER_CONFIG), loads the node plug-in assemblies from its PluginFolder,
  * builds the node tree under a NodeHost (from StateFile when an earlier run saved one, else from Tree),
  * initialises and starts the nodes, ticks MinuteTick once a minute, logs the tree, every value change and
- * the nodes' messages, and answers clients on a local port (see ClientConnection). Stop stops the nodes
- * and saves their settings to StateFile.
+ * the nodes' messages, and answers clients on a local port (see ClientConnection) and cloud requests on
+ * another (see CloudConnection). Stop stops the nodes and saves their settings to StateFile.
  */
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using BOSCommon.Helpers;
 using BOSCommon.Log.Common;
 using BOSCommon.Log.Data;
 using BOSCommon.Node.Common;
@@ -26,6 +27,7 @@ namespace BOSServer
         private Timer mMinuteTimer;
         private DateTime mLastTick = DateTime.Now;
         private TcpListener mClientListener;
+        private CloudConnection mCloudConnection;
         private readonly List<Assembly> mPlugins = new List<Assembly>();
 
         public NodeHost MainNode { get; private set; }
@@ -50,6 +52,7 @@ namespace BOSServer
             BuildingFilePath = FullPath(mConfiguration.DataFolder ?? "data");
             Directory.CreateDirectory(BuildingFilePath);
             Log($"Server starting with {ConfigurationFile}");
+            if (mConfiguration.WebsiteUrl != null) BOSUrls.WebsiteUrl = mConfiguration.WebsiteUrl;
 
             LoadPlugins(FullPath(mConfiguration.PluginFolder ?? "plugins"));
             var stateFile = mConfiguration.StateFile == null ? null : FullPath(mConfiguration.StateFile);
@@ -57,6 +60,7 @@ namespace BOSServer
             if (tree == null) throw new InvalidDataException("The configuration has no Tree.");
 
             MainNode = new NodeHost(tree.Name, CreateNode(tree), this);
+            if (tree.Id != null) MainNode.ID = tree.Id;
             AddSubnodes(MainNode, tree);
             MainNode.ValueChanged += (host, name, value) => Log($"{host.Path}.{name} = {Describe(value)}");
             MainNode.Init();
@@ -71,12 +75,18 @@ namespace BOSServer
                 _ = AcceptClientsAsync(mClientListener);
                 Log($"Clients: 127.0.0.1:{mConfiguration.ClientPort}");
             }
+            if (mConfiguration.CloudPort > 0)
+            {
+                mCloudConnection = new CloudConnection(this, mConfiguration.CloudPort);
+                Log($"Cloud link: http://127.0.0.1:{mConfiguration.CloudPort}/");
+            }
             Log("Server started.");
         }
 
         public void Stop()
         {
             mClientListener?.Stop();
+            mCloudConnection?.Stop();
             mMinuteTimer?.Dispose();
             if (MainNode == null) return;
             MainNode.Stop();
@@ -140,8 +150,7 @@ namespace BOSServer
         private NodeBase CreateNode(TreeNode node)
         {
             var nodeObject = (NodeBase)Activator.CreateInstance(FindType(node.Type));
-            if (node.Settings != null)
-                SettingsStore.Apply(nodeObject, node.Settings.Select(s => new NodeSettingData { Name = s.Key, Value = s.Value }).ToList());
+            if (node.Settings != null) TreeFile.ApplySettings(nodeObject, node.Settings);
             return nodeObject;
         }
 
@@ -150,6 +159,7 @@ namespace BOSServer
             foreach (var child in node.Nodes ?? new List<TreeNode>())
             {
                 var childHost = host.AddSubnode(child.Name, CreateNode(child));
+                if (child.Id != null) childHost.ID = child.Id;
                 AddSubnodes(childHost, child);
             }
         }

@@ -40,6 +40,7 @@ namespace BOSCommon.References.Common
                 {
                     mReferencedHost = Host.MainNode.GetNode(ObjectName);
                     mReferencedHost?.Usages.Add(this);
+                    if (mReferencedHost != null) OnResolved();
                 }
                 return mReferencedHost;
             }
@@ -57,6 +58,11 @@ namespace BOSCommon.References.Common
             base.OnInit();
             mReferencedHost = null;
             _ = ReferencedHost;
+        }
+
+        /// <summary>Called when the reference has found its node (at init, or later when the node was added after it).</summary>
+        protected virtual void OnResolved()
+        {
         }
 
         /// <summary>Called when the referenced node tells its usages that it changed.</summary>
