@@ -12,7 +12,7 @@ namespace AutomationServer.Tests
     /// </summary>
     public class ServiceTests
     {
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -35,7 +35,7 @@ namespace AutomationServer.Tests
             }
         }
 
-        private static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             for (var i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
             Assert.True(condition());

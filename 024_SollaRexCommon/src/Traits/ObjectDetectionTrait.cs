@@ -78,7 +78,7 @@ namespace SollaRex.Common.Traits
             return ExecuteStateEnum.SUCCESS;
         }
 
-        protected override List<string> SupportedCommands => null;
+        protected override List<string> SupportedCommands => new List<string>();
 
         private void GetNotification(JObject jStates)
         {
