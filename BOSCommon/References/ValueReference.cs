@@ -51,8 +51,8 @@ namespace BOSCommon.References
         /// <summary>The type of the referenced value.</summary>
         public Type PropertyType => ValueData?.ValueType ?? Value?.GetType();
 
-        /// <summary>Sets the referenced value (converted to its type).</summary>
-        public void SetValue(object value) => Value = value;
+        /// <summary>Sets the referenced value (converted to its type); false when the reference doesn't resolve or the value can't be set.</summary>
+        public bool SetValue(object value) => ReferencedHost != null && ReferencedHost.SetValue(PropertyName, value);
 
         protected override void OnInit()
         {
@@ -63,6 +63,12 @@ namespace BOSCommon.References
         public override void ReferenceChanged()
         {
             base.ReferenceChanged();
+            Watch();
+        }
+
+        protected override void OnResolved()
+        {
+            base.OnResolved();
             Watch();
         }
 

@@ -1,9 +1,9 @@
 /*
  * The stand-in server's configuration file (JSON) and its node tree: each node has a name, a type
  * ("Namespace.Type, Assembly"), its settings by name, and its subnodes. The same tree format is
- * written to StateFile when the nodes store their settings. A setting holding a host object (a
- * reference...) is written as an object of its own settings; a list of plain serializable items (not
- * host objects) as a JSON array.
+ * written to StateFile when the nodes store their settings. A node may give its ID (Id). A setting
+ * holding a host object (a trait, a reference...) is written as an object of its own settings; a list
+ * of plain serializable items (not host objects) as a JSON array.
  */
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -19,6 +19,10 @@ namespace BOSServer
         public string LogFile { get; set; }
         public string StateFile { get; set; }
         public int ClientPort { get; set; }
+        /// <summary>Port of the cloud link stand-in on 127.0.0.1 (see CloudConnection); 0: none.</summary>
+        public int CloudPort { get; set; }
+        /// <summary>Address of the maker's web site (BOSUrls.WebsiteUrl), where the bridges post: a setting pointed at this machine.</summary>
+        public string WebsiteUrl { get; set; }
         public TreeNode Tree { get; set; }
 
         public static ServerConfiguration Load(string file) =>
@@ -28,6 +32,7 @@ namespace BOSServer
     public class TreeNode
     {
         public string Name { get; set; }
+        public string Id { get; set; }
         public string Type { get; set; }
         public Dictionary<string, object> Settings { get; set; }
         public List<TreeNode> Nodes { get; set; }
@@ -59,6 +64,7 @@ namespace BOSServer
             return new TreeNode
             {
                 Name = host.Name,
+                Id = host.ID,
                 Type = type.FullName + ", " + type.Assembly.GetName().Name,
                 Settings = settings.Count > 0 ? settings : null,
                 Nodes = host.Nodes.Count > 0 ? host.Nodes.Select(ToTreeNode).ToList() : null,
@@ -101,6 +107,7 @@ namespace BOSServer
             SettingsStore.Apply(owner, plain);
         }
 
+        /// <summary>The stored settings of a node or host object that have a value; host objects as their own settings.</summary>
         private static Dictionary<string, object> SettingsOf(object owner)
         {
             var settings = new Dictionary<string, object>();
