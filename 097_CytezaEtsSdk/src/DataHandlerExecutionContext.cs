@@ -11,7 +11,6 @@ using Cyteza.Ets.ObjectModel;
 using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Product;
 using Cyteza.Ets.ObjectModel.Project;
-using Cyteza.Ets.ObjectModel.Trades;
 using UnauthorizedAccessException = System.UnauthorizedAccessException;
 
 namespace Cyteza.Ets.Sdk

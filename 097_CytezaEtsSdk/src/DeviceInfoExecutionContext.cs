@@ -7,7 +7,6 @@
 using System;
 using Cyteza.Ets.Common.Types.Exceptions;
 using Cyteza.Ets.Naming;
-using Cyteza.Ets.Naming.Exceptions;
 using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Product;
 using Cyteza.Ets.ObjectModel.Project;

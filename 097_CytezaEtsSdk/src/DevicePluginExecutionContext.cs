@@ -15,8 +15,6 @@ using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Product;
 using Cyteza.Ets.ObjectModel.Project;
 using Cyteza.Ets.ObjectModel.Project.GroupRanges;
-using Cyteza.Ets.ObjectModel.Project.Operations;
-using Cyteza.Ets.ObjectModel.Trades;
 using EtsProductApplicationProgram = Cyteza.Ets.ObjectModel.Product.ApplicationProgram;
 
 namespace Cyteza.Ets.Sdk

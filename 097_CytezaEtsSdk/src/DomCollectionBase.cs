@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Cyteza.Ets.Sdk
 {
-    public abstract class DomCollectionBase : DomObject, IEnumerable<DomObject>
+    public abstract class DomCollectionBase : DomObject, IEnumerable
     {
         private readonly ObjectModel.ReadOnlyDomCollection _deagleCollection;
         private readonly Dictionary<ObjectModel.ID, DomObject> _innerList;

@@ -24,6 +24,11 @@ namespace Cyteza.Ets.Sdk
         private Root _root;
 
 
+        internal DomObject(global::Cyteza.Ets.ObjectModel.DomObject deagleObject)
+            : this(deagleObject, null, null)
+        {
+        }
+
         internal DomObject(global::Cyteza.Ets.ObjectModel.DomObject deagleObject, DomObject parent, DomCollectionBase parentCollection)
         {
             _deagleObject = deagleObject;

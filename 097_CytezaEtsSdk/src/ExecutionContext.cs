@@ -9,13 +9,10 @@
  */
 using System;
 using Cyteza.Ets.Naming;
-using Cyteza.Ets.Naming.Exceptions;
 using Cyteza.Ets.ObjectModel;
 using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Product;
 using Cyteza.Ets.ObjectModel.Project;
-using Cyteza.Ets.ObjectModel.Project.Operations;
-using Cyteza.Ets.ObjectModel.Trades;
 using EtsProductApplicationProgram = Cyteza.Ets.ObjectModel.Product.ApplicationProgram;
 
 namespace Cyteza.Ets.Sdk

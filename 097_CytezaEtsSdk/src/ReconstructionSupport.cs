@@ -6,6 +6,8 @@ using Cyteza.Ets.Sdk.Product;
 using Cyteza.Ets.Sdk.Project;
 using Cyteza.Ets.Sdk.Reconstruction;
 using Cyteza.Ets.Hawk;
+using DeviceManagement = Cyteza.Ets.Sdk.Network.DeviceManagement;
+using DeviceDescriptor = Cyteza.Ets.Sdk.Network.DeviceDescriptor;
 
 namespace Cyteza.Ets.Sdk
 {

@@ -30,7 +30,22 @@ namespace Cyteza.Ets.Common.Types.Exceptions
             /// <summary>
             /// Undo or redo is currently disabled.
             /// </summary>
-            UndoManagerDisabled
+            UndoManagerDisabled,
+
+            /// <summary>
+            /// The marker is no longer pending (committed or discarded).
+            /// </summary>
+            NotValid,
+
+            /// <summary>
+            /// The marker is not among the markers that can be undone or redone here.
+            /// </summary>
+            NotValidMarker,
+
+            /// <summary>
+            /// A nested marker is still open.
+            /// </summary>
+            Nested
         }
 
         private readonly Reason _reason;

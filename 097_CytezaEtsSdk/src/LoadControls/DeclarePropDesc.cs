@@ -5,6 +5,7 @@ namespace Cyteza.Ets.Sdk.LoadControls
     using Cyteza.Ets.Common.Types.Enumerations;
     using Cyteza.Ets.Sdk.Network;
     using Cyteza.Ets.Xml.ObjectModel;
+    using PropType = Cyteza.Ets.Common.Types.Enumerations.PropType;
 
     public sealed class DeclarePropDesc : LoadControl
     {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using Cyteza.Ets.BusConnection.Configuration;
 using Cyteza.Ets.Hawk.TypeDefinitions;
 using Cyteza.Ets.Xml.ObjectModel;
 using Microsoft.Xml.Serialization.GeneratedAssembly;

@@ -28,7 +28,7 @@ namespace Cyteza.Ets.Sdk.MasterData
         /// CytezaMasterData, since every property below casts it to that type.
         /// </summary>
         internal CytezaMasterData (ObjectModel.MasterData.CytezaMasterData deagleObject, DomObject parent, 
-            DomCollection parentCollection) : base (deagleObject, parent, parentCollection)
+            DomCollection parentCollection = null) : base (deagleObject, parent, parentCollection)
             {
             }
 

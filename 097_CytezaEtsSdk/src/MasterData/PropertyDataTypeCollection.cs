@@ -12,7 +12,6 @@ namespace Cyteza.Ets.Sdk.MasterData
     using System.Linq;
 
     using Cyteza.Ets.ObjectModel.MasterData;
-    using Cyteza.Ets.Sdk.BuildingBlocks;
 
     /// <summary>
     /// Represents a collection of <see cref="PropertyDataType"/> objects.

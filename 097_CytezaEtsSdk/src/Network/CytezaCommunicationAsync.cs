@@ -3,9 +3,15 @@ namespace Cyteza.Ets.Sdk.Network
     using Common.Types.Enumerations;
     using Common.Types.Exceptions;
     using EIBA.Interop.Falcon;
+    using Priority = EIBA.Interop.Falcon.Priority;
 
     public class CytezaCommunicationAsync : CytezaCommunicationSync
     {
+        internal CytezaCommunicationAsync(Cyteza.Ets.BusConnection.Connection falconConnection, Root root)
+            : base(falconConnection, root)
+        {
+        }
+
         public event GroupDataHandler GroupDataConfirmationReadEvent; 
         
         public event GroupDataHandler GroupDataConfirmationWriteEvent; 

@@ -2,6 +2,7 @@ using Cyteza.Ets.BusConnection;
 using Cyteza.Ets.Common.Types.Enumerations;
 using Cyteza.Ets.Common.Types.Exceptions;
 using EIBA.Interop.Falcon;
+using Priority = EIBA.Interop.Falcon.Priority;
 using System;
 using System.Runtime.InteropServices;
 using Cyteza.Ets.Sdk.Project;

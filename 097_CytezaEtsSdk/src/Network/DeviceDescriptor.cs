@@ -8,7 +8,7 @@ namespace Cyteza.Ets.Sdk.Network
 	public class DeviceDescriptor : IAdditionalDeviceProperties
 	{
 		private readonly Sdk.MasterData.MaskVersion _maskVersion;
-		private readonly bool _has4ByteAssociationTableEntries;
+		private bool _has4ByteAssociationTableEntries;
 		private readonly IDeviceDescriptor _deviceDescriptor;
 		public MasterData.MaskVersion MaskVersion
 		{
@@ -60,6 +60,7 @@ namespace Cyteza.Ets.Sdk.Network
 	    public bool BigAssociationTableFormat
 	    {
 	        get { return _has4ByteAssociationTableEntries; }
+	        set { _has4ByteAssociationTableEntries = value; }
 	    }
 	}
 }

@@ -130,8 +130,8 @@ namespace Cyteza.Ets.Sdk.Network
             // compatibility. Individual device management devices need always the physical address to
             // decide the routing option between TP/PL and IP.
             var accessType = FalconConnection.GatewayIndividualAddress == device.IndividualAddress
-                                 ? DeviceAccessType.Broadcast
-                                 : DeviceAccessType.Point2Point;
+                                 ? Hawk.TypeDefinitions.DeviceAccessType.Broadcast
+                                 : Hawk.TypeDefinitions.DeviceAccessType.Point2Point;
 
             // Example: if the gateway's individual address equals the device's, Hawk gets
             // Broadcast access, otherwise Point2Point. Only .Value of the device's address is
@@ -185,8 +185,8 @@ namespace Cyteza.Ets.Sdk.Network
             // compatibility. Individual device management devices need always the physical address to
             // decide the routing option between TP/PL and IP.
             var accessType = _falconConnection.GatewayIndividualAddress == individualAddress
-                                 ? DeviceAccessType.Broadcast
-                                 : DeviceAccessType.Point2Point;
+                                 ? Hawk.TypeDefinitions.DeviceAccessType.Broadcast
+                                 : Hawk.TypeDefinitions.DeviceAccessType.Point2Point;
 
             // Here the raw address itself is compared with the gateway's. For example, a target
             // with the same individual address as the gateway gets Broadcast, and any other

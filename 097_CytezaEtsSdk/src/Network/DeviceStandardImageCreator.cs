@@ -1,5 +1,6 @@
 using Cyteza.Ets.Hawk.TypeDefinitions;
 using Cyteza.Ets.Sdk.PlugIn;
+using LoadDeviceOptions = Cyteza.Ets.Sdk.PlugIn.LoadDeviceOptions;
 using Cyteza.Ets.Sdk.Project;
 using System;
 namespace Cyteza.Ets.Sdk.Network

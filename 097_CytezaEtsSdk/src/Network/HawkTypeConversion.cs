@@ -4,7 +4,6 @@ using System.Linq;
 
 using Cyteza.Ets.Hawk.TypeDefinitions;
 using Cyteza.Ets.Sdk.Product;
-using Cyteza.Ets.Sdk.Project.Topology;
 using Cyteza.Ets.Sdk.PlugIn;
 using Cyteza.Ets.Sdk.Project;
 using Cyteza.Ets.Sdk.LoadControls;
@@ -86,7 +85,7 @@ namespace Cyteza.Ets.Sdk.Network
             return result;
         }
 
-        internal static Hawk.TypeDefinitions.DeviceAccessType ToHawk(DeviceAccessType deviceAccessType)
+        internal static Hawk.TypeDefinitions.DeviceAccessType ToHawk(this DeviceAccessType deviceAccessType)
         {
             switch (deviceAccessType)
             {
@@ -107,7 +106,7 @@ namespace Cyteza.Ets.Sdk.Network
             }
         }
 
-        internal static DeviceAccessType ToSdk(Hawk.TypeDefinitions.DeviceAccessType deviceAccessType)
+        internal static DeviceAccessType ToSdk(this Hawk.TypeDefinitions.DeviceAccessType deviceAccessType)
         {
             switch (deviceAccessType)
             {
@@ -128,7 +127,7 @@ namespace Cyteza.Ets.Sdk.Network
             }
         }
 
-        internal static HawkImageSegment[] ToHawk(ImageSegments imageSegments)
+        internal static HawkImageSegment[] ToHawk(this ImageSegments imageSegments)
         {           
             return new List<ImageSegment>(imageSegments).Select(segment => segment.HawkSegment).ToArray();
         }
@@ -142,7 +141,7 @@ namespace Cyteza.Ets.Sdk.Network
             return new ImageAndProcedure { Image = ToHawk(imageSegments) };
         }
 
-        internal static ImageSegments ToSdk(HawkImageSegment[] imageSegments)
+        internal static ImageSegments ToSdk(this HawkImageSegment[] imageSegments)
         {
             if (imageSegments == null)
             {
@@ -294,7 +293,7 @@ namespace Cyteza.Ets.Sdk.Network
             };
         }
 
-        internal static ImageAndProcedure ToHawk(DownloadProcedure procedure)
+        internal static ImageAndProcedure ToHawk(this DownloadProcedure procedure)
         {
             if (procedure == null)
             {
@@ -585,7 +584,7 @@ namespace Cyteza.Ets.Sdk.Network
             }
         }
 
-        internal static Hawk.TypeDefinitions.ReconstructDeviceOperation ToHawk(Cyteza.Ets.Sdk.Reconstruction.ReconstructDeviceOperation operation)
+        internal static Hawk.TypeDefinitions.ReconstructDeviceOperation ToHawk(this Cyteza.Ets.Sdk.Reconstruction.ReconstructDeviceOperation operation)
         {
             switch (operation)
             {
@@ -604,7 +603,7 @@ namespace Cyteza.Ets.Sdk.Network
 
         }
 
-        internal static Cyteza.Ets.Sdk.Reconstruction.ReconstructDeviceOperation ToSdk(Hawk.TypeDefinitions.ReconstructDeviceOperation operation)
+        internal static Cyteza.Ets.Sdk.Reconstruction.ReconstructDeviceOperation ToSdk(this Hawk.TypeDefinitions.ReconstructDeviceOperation operation)
         {
             switch (operation)
             {

@@ -6,7 +6,6 @@
  * layer, and ToString and WriteAsInfoLog describe the location in one line.
  */
 using System;
-using Cyteza.Bau.Common.Log;
 using Cyteza.Ets.Hawk.TypeDefinitions;
 
 namespace Cyteza.Ets.Sdk.Network

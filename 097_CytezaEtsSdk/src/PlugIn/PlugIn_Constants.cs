@@ -101,6 +101,11 @@ namespace Cyteza.Ets.Sdk.PlugIn
         ProgramNetworkConfigurationBySerialNumber = 4*16*1024*1024,
 
         /// <summary>
+        /// The device was master-reset before the download.
+        /// </summary>
+        DeviceInMasterResetState = 8*16*1024*1024,
+
+        /// <summary>
         /// all
         /// </summary>
         All = ExpectDeviceInProgrammingMode + LoadNetworkConfiguration + LoadApplicationProgram,

@@ -5,7 +5,6 @@ using DOMasterData = Cyteza.Ets.ObjectModel.MasterData;
 using CytezaTypes = Cyteza.Ets.Common.Types;
 using CytezaEnum = Cyteza.Ets.Common.Types.Enumerations;
 using Cyteza.Ets.Hawk.TypeDefinitions;
-using Cyteza.Ets.Sdk.Common;
 using Cyteza.Ets.Sdk.MasterData;
 
 namespace Cyteza.Ets.Sdk.Product

@@ -6,7 +6,6 @@ using CytezaTypes = Cyteza.Ets.Common.Types;
 using CytezaEnum = Cyteza.Ets.Common.Types.Enumerations;
 using Cyteza.Ets.Hawk.TypeDefinitions;
 using Cyteza.Ets.Sdk.MasterData;
-using Cyteza.Ets.Sdk.Common;
 
 namespace Cyteza.Ets.Sdk.Product
 {

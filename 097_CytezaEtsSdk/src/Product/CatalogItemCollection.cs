@@ -27,7 +27,7 @@ namespace Cyteza.Ets.Sdk.Product {
         /// Each new CatalogItem gets this collection as its parent collection; the as cast passes
         /// null when the underlying object is not a deagle.CatalogItem.
         /// </summary>
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             return new CatalogItem(deagleObject as deagle.CatalogItem, this);
         }
 

@@ -27,7 +27,7 @@ namespace Cyteza.Ets.Sdk.Product {
         internal CatalogSectionCollection(deagle.CatalogSectionCollection deagleCollection, CatalogSection parentObject) : base(deagleCollection, parentObject) { }
         #region Overrides of DomCollection
 
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             // Each new CatalogSection is given this collection as its parent collection.
             return new CatalogSection(deagleObject as deagle.CatalogSection, this);
         }
@@ -54,7 +54,7 @@ namespace Cyteza.Ets.Sdk.Product {
             // Only values of type CatalogSection are yielded; any other stored value is skipped.
             return this.InnerList.Values.OfType<CatalogSection>().GetEnumerator();
         }
-        public DomObject Parent {
+        public Sdk.DomObject Parent {
             get {
                 // Returned untyped, so callers must test for Manufacturer or CatalogSection
                 // depending on which constructor built the collection.

@@ -5,9 +5,7 @@ namespace Cyteza.Ets.Sdk.Product
 	using System.Collections.Generic;
 
     using Cyteza.Ets.Common.Types.Enumerations;
-    using Cyteza.Ets.ObjectModel.Parameters;
     using Cyteza.Ets.Sdk.MasterData;
-    using Cyteza.Ets.Sdk.Parameters;
 
 
 

@@ -22,7 +22,7 @@ namespace Cyteza.Ets.Sdk.Product {
 
         #region Overrides of DomCollection
 
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             // Passing this collection lets each ComObject return it from its own ParentCollection
             // property.
             return new ComObject(deagleObject as deagle.CommunicationObject, this);

@@ -22,7 +22,7 @@ namespace Cyteza.Ets.Sdk.Product {
 
         #region Overrides of DomCollection
 
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             // Each ComObjectRef is built around a deagle.CommunicationObjectReference with this
             // collection as its parent collection.
             return new ComObjectRef(deagleObject as deagle.CommunicationObjectReference, this);

@@ -4,9 +4,7 @@ namespace Cyteza.Ets.Sdk.Product
 {
 	using System.Linq;
 
-    using Cyteza.Ets.ObjectModel.Parameters;
     using Cyteza.Ets.ObjectModel.Product;
-    using Cyteza.Ets.Sdk.Parameters;
     using Cyteza.Ets.Sdk.Product;
 
 

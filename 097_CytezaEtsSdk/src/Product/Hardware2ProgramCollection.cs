@@ -33,7 +33,7 @@ namespace Cyteza.Ets.Sdk.Product {
 
         #region Overrides of DomCollection
 
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             // Each link is built around a deagle.Hardware2Program with this collection as its
             // parent collection.
             return new Hardware2Program(deagleObject as deagle.Hardware2Program, this);

@@ -23,7 +23,7 @@ namespace Cyteza.Ets.Sdk.Product {
 
         #region Overrides of DomCollection
 
-        internal override DomObject CreateInstance(deagle.DomObject deagleObject) {
+        internal override Sdk.DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject) {
             // Each Hardware is given this collection as its parent collection; the as cast passes
             // null when the underlying object is not a deagle.Hardware.
             return new Hardware(deagleObject as deagle.Hardware, this);

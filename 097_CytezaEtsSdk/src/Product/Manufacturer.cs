@@ -17,11 +17,11 @@ namespace Cyteza.Ets.Sdk.Product
         {
         }
 
-        public global::Cyteza.Ets.Sdk.Product.Root Parent
+        public global::Cyteza.Ets.Sdk.Root Parent
         {
             get
             {
-                return (global::Cyteza.Ets.Sdk.Product.Root)ParentInternal;
+                return (global::Cyteza.Ets.Sdk.Root)ParentInternal;
             }
         }
 

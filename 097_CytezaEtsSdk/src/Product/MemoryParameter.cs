@@ -3,7 +3,6 @@
  * segment that holds it. The segment is looked up among the parent's absolute segments and then
  * its relative segments, matched against the object model's own segment, and cached once found.
  */
-using Cyteza.Ets.Sdk.Application;
 using System;
 using System.Linq;
 

@@ -132,7 +132,7 @@ namespace Cyteza.Ets.Sdk.Project
       IList<ObjectModel.Project.GroupRange> deagleRanges = new List<ObjectModel.Project.GroupRange>();
       foreach( var range in ranges )
       {
-        deagleRanges.Add(range.DeagleObject);
+        deagleRanges.Add(range.TypedDeagleObject);
       }
 
       // This overload records the wrapper sequence itself and passes no count. The GroupAddress
@@ -158,7 +158,7 @@ namespace Cyteza.Ets.Sdk.Project
       IList<ObjectModel.Project.GroupAddress> deagleAddresses = new List<ObjectModel.Project.GroupAddress>();
       foreach( var address in addresses )
       {
-        deagleAddresses.Add(address.DeagleObject);
+        deagleAddresses.Add(address.TypedDeagleObject);
       }
 
       // Passing the materialized list means the recorded items and count match exactly what is
@@ -268,7 +268,7 @@ namespace Cyteza.Ets.Sdk.Project
       IList<ObjectModel.Project.GroupRange> deagleRanges = new List<ObjectModel.Project.GroupRange>();
       foreach( var range in ranges )
       {
-        deagleRanges.Add(range.DeagleObject);
+        deagleRanges.Add(range.TypedDeagleObject);
       }
 
       // It records the wrapper ranges with no count, matching Add(IEnumerable<GroupRange>).
@@ -293,7 +293,7 @@ namespace Cyteza.Ets.Sdk.Project
       IList<ObjectModel.Project.GroupAddress> deagleAddresses = new List<ObjectModel.Project.GroupAddress>();
       foreach( var address in addresses )
       {
-        deagleAddresses.Add(address.DeagleObject);
+        deagleAddresses.Add(address.TypedDeagleObject);
       }
 
       // It records the unwrapped list and its count, so the undo data matches the delete call

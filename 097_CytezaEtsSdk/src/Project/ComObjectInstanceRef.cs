@@ -19,7 +19,7 @@ namespace Cyteza.Ets.Sdk.Project
     /// <remarks>
     /// See the definitions in the ETS documentation for more details.
     /// </remarks>
-    public sealed class ComObjectInstanceRef : DomObject
+    public sealed class ComObjectInstanceRef : Sdk.DomObject
     {
         private NullableCrossReference<Cyteza.Ets.Sdk.Product.ComObjectRef> _comObjectRef;
         private ConnectorCollection _connectors;

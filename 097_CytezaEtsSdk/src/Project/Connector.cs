@@ -1,8 +1,4 @@
-using Cyteza.Ets.Sdk.ObjectModel;
-using Kna = Cyteza.Ets.ObjectModel.Annotations;
-using Knd = Cyteza.Ets.ObjectModel.DomObject;
 using Knpk = Cyteza.Ets.ObjectModel.Project;
-using Knpa = Cyteza.Ets.ObjectModel.Project.Annotations;
 namespace Cyteza.Ets.Sdk.Project
 {
     public sealed class Connector : ProjectRelatedObject
@@ -17,7 +13,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Acknowledge", this, this.Acknowledge, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Acknowledge", this, this.Acknowledge, value))
 				{
 					TypedDeagleObject.Acknowledge = value;
 					undo.Commit();
@@ -69,7 +65,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Send", this, this.Send, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Send", this, this.Send, value))
 				{
 					TypedDeagleObject.Send = value;
 					undo.Commit();

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Cyteza.Ets.Sdk.ObjectModel;
-using Kna = Cyteza.Ets.ObjectModel.Annotations;
-using Knd = Cyteza.Ets.ObjectModel.DomObject;
 using Knpk = Cyteza.Ets.ObjectModel.Project;
-using Knpa = Cyteza.Ets.ObjectModel.Project.Annotations;
 namespace Cyteza.Ets.Sdk.Project
 {
     public sealed class Device : ProjectRelatedObject
@@ -188,7 +184,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Address", this, this.Address, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Address", this, this.Address, value))
 				{
 					TypedDeagleObject.Address = value;
 					undo.Commit();
@@ -207,7 +203,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("SerialNumber", this, this.SerialNumber, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("SerialNumber", this, this.SerialNumber, value))
 				{
 					TypedDeagleObject.SerialNumber = value;
 					undo.Commit();
@@ -221,7 +217,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("ApplicationProgramLoaded", this, this.ApplicationProgramLoaded, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("ApplicationProgramLoaded", this, this.ApplicationProgramLoaded, value))
 				{
 					TypedDeagleObject.ApplicationProgramLoaded = value;
 					undo.Commit();
@@ -319,7 +315,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Comment", this, this.Comment, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Comment", this, this.Comment, value))
 				{
 					TypedDeagleObject.Comment = value;
 					undo.Commit();
@@ -333,7 +329,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("CommunicationPartLoaded", this, this.CommunicationPartLoaded, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("CommunicationPartLoaded", this, this.CommunicationPartLoaded, value))
 				{
 					TypedDeagleObject.CommunicationPartLoaded = value;
 					undo.Commit();
@@ -359,7 +355,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("CompletionStatus", this, this.CompletionStatus, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("CompletionStatus", this, this.CompletionStatus, value))
 				{
 					TypedDeagleObject.CompletionStatus = value;
 					undo.Commit();
@@ -373,7 +369,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Description", this, this.Description, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Description", this, this.Description, value))
 				{
 					TypedDeagleObject.Description = value;
 					undo.Commit();
@@ -430,7 +426,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("IndividualAddressLoaded", this, this.IndividualAddressLoaded, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("IndividualAddressLoaded", this, this.IndividualAddressLoaded, value))
 				{
 					TypedDeagleObject.IndividualAddressLoaded = value;
 					undo.Commit();
@@ -444,7 +440,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("InstallationHints", this, this.InstallationHints, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("InstallationHints", this, this.InstallationHints, value))
 				{
 					TypedDeagleObject.InstallationHints = value;
 					undo.Commit();
@@ -458,7 +454,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("IpConfig", this, this.IpConfig, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("IpConfig", this, this.IpConfig, value))
 				{
 					TypedDeagleObject.IpConfig = value;
 					undo.Commit();
@@ -530,7 +526,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("MediumConfigLoaded", this, this.MediumConfigLoaded, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("MediumConfigLoaded", this, this.MediumConfigLoaded, value))
 				{
 					TypedDeagleObject.MediumConfigLoaded = value;
 					undo.Commit();
@@ -544,7 +540,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Name", this, this.Name, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Name", this, this.Name, value))
 				{
 					TypedDeagleObject.Name = value;
 					undo.Commit();
@@ -558,7 +554,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("ParametersLoaded", this, this.ParametersLoaded, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("ParametersLoaded", this, this.ParametersLoaded, value))
 				{
 					TypedDeagleObject.ParametersLoaded = value;
 					undo.Commit();

@@ -1,8 +1,4 @@
-using Cyteza.Ets.Sdk.ObjectModel;
-using Kna = Cyteza.Ets.ObjectModel.Annotations;
-using Knd = Cyteza.Ets.ObjectModel.DomObject;
 using Knpk = Cyteza.Ets.ObjectModel.Project;
-using Knpa = Cyteza.Ets.ObjectModel.Project.Annotations;
 
 namespace Cyteza.Ets.Sdk.Project
 {
@@ -29,7 +25,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccessWhileDeviceIsLocked(this.Parent, this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Data", this, this.Data, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Data", this, this.Data, value))
 				{
 					TypedDeagleObject.Data = value;
 					undo.Commit();
@@ -43,7 +39,7 @@ namespace Cyteza.Ets.Sdk.Project
 			set
 			{
                 this.Root.ValidateWriteAccess(this);
-				using(Ets.Sdk.ObjectModel.UndoRedo.PropertyChangeUndoSupport undo = new ObjectModel.UndoRedo.PropertyChangeUndoSupport("Name", this, this.Name, value))
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("Name", this, this.Name, value))
 				{
 					TypedDeagleObject.Name = value;
 					undo.Commit();

@@ -13,8 +13,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cyteza.Ets.Common;
-using Cyteza.Ets.Common.BusAccess;
-using Cyteza.Ets.Common.ServiceInterfaces;
 using Cyteza.Ets.Common.Types.Exceptions;
 using Cyteza.Ets.Common.Types.Strategies;
 using Cyteza.Ets.Hawk;
@@ -23,8 +21,6 @@ using Cyteza.Ets.ObjectModel;
 using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Operations.GroupAddressOperations;
 using Cyteza.Ets.ObjectModel.Operations.Strategies;
-using Cyteza.Ets.Sdk.Project.Internal;
-using Cyteza.Ets.Xml.ObjectModel.XmlSerializers.Common;
 
 namespace Cyteza.Ets.Sdk.Project
 {

@@ -389,7 +389,7 @@ namespace Cyteza.Ets.Sdk.Project
         /// Converts the objects returned by an add or copy into SDK wrappers, keeping only those
         /// that belong directly under this collection's parent.
         /// </summary>
-        private IList<GroupRange> ConvertDeagleToSdkObjectList(IEnumerable<DomObject> deagleObjectList)
+        private IList<GroupRange> ConvertDeagleToSdkObjectList(IEnumerable<Cyteza.Ets.ObjectModel.DomObject> deagleObjectList)
         {
             IList<GroupRange> SdkObjectList = new List<GroupRange>();
 

@@ -429,7 +429,7 @@ namespace Cyteza.Ets.Sdk.Project
 			// ParentInternal; if that parent is not an Area, the as-cast passes null to the
 			// operation.
 			var operation = new CopyLinesOperation(ConvertSdkToDeagleList(sourceLines),
-							   ((DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount);
+							   ((Cyteza.Ets.ObjectModel.DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount);
 
 			var validation = operation.Validate();
 			if (validation.Succeeded)
@@ -456,7 +456,7 @@ namespace Cyteza.Ets.Sdk.Project
 
 
 			var operation = new CopyLinesOperation(ConvertSdkToDeagleList(sourceLines),
-							   ((DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount, areaStrategy);
+							   ((Cyteza.Ets.ObjectModel.DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount, areaStrategy);
 
 			var validation = operation.Validate();
 			if (validation.Succeeded)
@@ -489,7 +489,7 @@ namespace Cyteza.Ets.Sdk.Project
 			// groupAddressStrategy is converted to its object-model counterpart before being
 			// handed to the operation; the other arguments match the previous overload.
 			var operation = new CopyLinesOperation(ConvertSdkToDeagleList(sourceLines),
-							   ((DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount, areaStrategy, groupAddressStrategy.Convert());
+							   ((Cyteza.Ets.ObjectModel.DomObject)DeagleCollection).ParentInternal as Cyteza.Ets.ObjectModel.Project.Area, copyCount, areaStrategy, groupAddressStrategy.Convert());
 
 			var validation = operation.Validate();
 			if (validation.Succeeded)

@@ -8,9 +8,6 @@ using System.Linq;
 
 using Cyteza.Ets.ObjectModel;
 using Cyteza.Ets.ObjectModel.Project;
-using Cyteza.Ets.ObjectModel.Topology;
-using Cyteza.Ets.Sdk.Contracts;
-using Cyteza.Ets.Sdk.Core;
 
 
 namespace Cyteza.Ets.Sdk.Project

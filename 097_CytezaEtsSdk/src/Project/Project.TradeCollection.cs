@@ -13,12 +13,10 @@ using System.Linq;
 using Cyteza.Ets.Common;
 using Cyteza.Ets.Common.Types.Exceptions;
 using Cyteza.Ets.ObjectModel;
-using Cyteza.Ets.ObjectModel.Links;
 using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Operations.Strategies;
 using Cyteza.Ets.ObjectModel.Operations.TradeOperations;
 using Cyteza.Ets.ObjectModel.Project;
-using Cyteza.Ets.ObjectModel.Tree;
 using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 
 namespace Cyteza.Ets.Sdk.Project

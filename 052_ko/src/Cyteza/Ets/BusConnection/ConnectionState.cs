@@ -4,6 +4,7 @@ namespace Cyteza.Ets.BusConnection
 	{
 		OpenBroken = 2,
 		OpenOK = 1,
+		Open = OpenOK,
 		Closed = 0
 	}
 }

@@ -1,0 +1,12 @@
+namespace Cyteza.Ets.Common.Types.Enumerations
+{
+    /// <summary>
+    /// How much the project records in its trace.
+    /// </summary>
+    public enum ProjectTracingLevels
+    {
+        None,
+        Normal,
+        Detailed
+    }
+}

@@ -1,0 +1,55 @@
+namespace Cyteza.Ets.Common.Types.Enumerations
+{
+    /// <summary>
+    /// Interface-object property of a device, as device management and load controls name it.
+    /// </summary>
+    public enum PropType
+    {
+        PID_MANUFACTURER_ID,
+        PID_DEVICE_CONTROL,
+        PID_ORDER_INFO,
+        PID_RUN_ERROR,
+        PID_T_POLL_GROUP,
+        PID_SERIAL,
+        PID_MANAGEMENT_DESCRIPTOR,
+        PID_GRP_OBJ_TABLE,
+        PID_GRP_OBJ_TABLE_LOC,
+        PID_GRP_OBJ_TABLE_CTRL,
+        PID_GRP_ADR_TABLE,
+        PID_GRP_ADR_TABLE_LOC,
+        PID_GRP_ADR_TABLE_CTRL,
+        PID_GRP_ASSOC_TABLE,
+        PID_GRP_ASSOC_TABLE_LOC,
+        PID_GRP_ASSOC_TABLE_CTRL,
+        PID_APPLICATION_ID,
+        PID_APPLICATION_CONTROL,
+        PID_APPLICATION_RUN_CONTROL,
+        PID_APPLICATION_RUN_STATUS,
+        PID_PEI_PROGRAM_ID,
+        PID_PEI_PROGRAM_CONTROL,
+        PID_PEI_PROGRAM_RUN_CONTROL,
+        PID_PEI_PROGRAM_RUN_STATUS,
+        PID_PEI_TYPE,
+        PID_RE_CONFIGURED,
+        PID_ADDRESS_TABLE,
+        PID_DOMAIN_ADDRESS,
+        PID_RF_ENABLE_SBC,
+        PID_RF_SBC_NET_TIMEOUT,
+        PID_RF_DEVEL_MODE_TIMEOUT,
+        PID_RF_FILTER_TABLE,
+        PID_RF_FILTER_TABLE_LOC,
+        PID_RF_FILTER_TABLE_CTRL,
+        PID_SELECTION_TIMEOUT,
+        PID_MEDIUM_TYPE,
+        PID_FRIENDLY_NAME,
+        PID_GROUP_TELEGR_RATE_LIMIT_TIME_BASE,
+        PID_GROUP_TELEGR_RATE_LIMIT_NO_OF_TELEGR,
+        PID_EMI_TYPE,
+        BCU_OPERATION_MODE,
+        BCU_ADDITIONAL_INDIVIDUAL_ADDRESS_S_TAB,
+        BPSU_EXTEND_STATUS_INFORMATION,
+        RF_DOMAIN_ADDRESS,
+        PID_PLEI_OFFSETS_FOR_RF,
+        RF_PHYSICAL_MEDIUM_PROPERTIES
+    }
+}
