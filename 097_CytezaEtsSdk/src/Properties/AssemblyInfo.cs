@@ -1,0 +1,6 @@
+using System.Runtime.CompilerServices;
+
+// The add-in side adapter (044) creates Root and AddinExecutionContext through their internal
+// constructors; the tests start the SDK the same way.
+[assembly: InternalsVisibleTo("Cyteza.Ets.Sdk.AddIns.AddInSideAdapters")]
+[assembly: InternalsVisibleTo("EtsSdk.Tests")]
