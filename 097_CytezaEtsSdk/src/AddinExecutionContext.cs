@@ -3,17 +3,20 @@ using System;
 namespace Cyteza.Ets.Sdk
 {
     /// <summary>
-    /// The write permission of a project add-in: it may change the elements of its own project.
+    /// The write permission of a project add-in: it may change what lies in its own project.
     /// </summary>
     partial class AddinExecutionContext
     {
         public override void ValidateWriteAccess(ObjectModel.DomObject objectToBeValidated)
         {
-            var projectRelatedObject = objectToBeValidated as ObjectModel.ProjectRelatedDomObject;
-            if (projectRelatedObject == null || projectRelatedObject.ParentProject != ContextObject)
+            for (ObjectModel.DomObject current = objectToBeValidated; current != null; current = current.ParentInternal)
             {
-                throw new UnauthorizedAccessException();
+                if (current == ContextObject)
+                {
+                    return;
+                }
             }
+            throw new UnauthorizedAccessException();
         }
     }
 }
