@@ -88,7 +88,8 @@ namespace Cyteza.Ets.Sdk.Network
 		{
 			if (this._groupData != null)
 			{
-				Marshal.ReleaseComObject(this._groupData);
+				// The bus driver's stand-in hands out managed objects, which have no COM reference to release.
+				if (Marshal.IsComObject(this._groupData)) Marshal.ReleaseComObject(this._groupData);
 				this._groupData = null;
 			}
 			if (this._openConnection)

@@ -224,12 +224,13 @@ namespace Cyteza.Ets.Sdk.Network
 		{
 			if (this._networkManagement != null)
 			{
-				Marshal.FinalReleaseComObject(this._networkManagement);
+				// The bus driver's stand-in hands out managed objects, which have no COM reference to release.
+				if (Marshal.IsComObject(this._networkManagement)) Marshal.FinalReleaseComObject(this._networkManagement);
 				this._networkManagement = null;
 			}
 			if (this._connectionObject != null)
 			{
-				Marshal.FinalReleaseComObject(this._connectionObject);
+				if (Marshal.IsComObject(this._connectionObject)) Marshal.FinalReleaseComObject(this._connectionObject);
 				this._connectionObject = null;
 			}
 		}
