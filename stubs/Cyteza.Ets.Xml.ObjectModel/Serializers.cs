@@ -7,10 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Cyteza.Ets.Xml.ObjectModel;
 
-namespace Cyteza.Ets.Xml.ObjectModel.XmlSerializers.Common
-{
-}
-
 namespace Microsoft.Xml.Serialization.GeneratedAssembly
 {
     public sealed class LoadProcedureSerializer : XmlSerializer

@@ -55,5 +55,23 @@ namespace EtsSdk.Tests
             Assert.Equal(2047, added.RangeEnd);
             Assert.Equal((ushort)0, added.Address);
         }
+    
+        /// <summary>A copied device gets a new group address in the target range where its source had one.</summary>
+        [Fact]
+        public void CopiesADeviceWithNewGroupAddresses()
+        {
+            GroupRange groundFloor = GroundFloor(out Project project);
+            Installation installation = project.Installations.Single();
+            Device kitchen = installation.AllDevices.Single(d => d.Name == "Kitchen actuator");
+            Line line = kitchen.Line;
+
+            Device copy = installation.AllDevices.Copy(new[] { kitchen }, line, 1, GroupAddressStrategy.CreateNewThisRange(groundFloor, AddressAllocations.FirstFree), AddressAllocations.FirstFree).Single();
+
+            Assert.Equal("1.1.3", copy.IndividualAddressString);
+            GroupAddress linked = copy.ComObjectInstanceRefs.First().Connectors.Single().GroupAddress;
+            Assert.Equal("1/1/0", Text(linked));
+            Assert.Equal("Kitchen light", linked.Name);
+            Assert.Single(groundFloor.GroupAddresses.First(g => g.Name == "Kitchen light" && g != linked).Connectors);
+        }
     }
 }
