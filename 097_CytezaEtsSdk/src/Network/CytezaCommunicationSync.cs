@@ -2,6 +2,7 @@ using Cyteza.Ets.BusConnection;
 using Cyteza.Ets.Common.Types.Enumerations;
 using Cyteza.Ets.Common.Types.Exceptions;
 using EIBA.Interop.Falcon;
+using Priority = EIBA.Interop.Falcon.Priority;
 using System;
 using System.Runtime.InteropServices;
 using Cyteza.Ets.Sdk.Project;
@@ -87,7 +88,8 @@ namespace Cyteza.Ets.Sdk.Network
 		{
 			if (this._groupData != null)
 			{
-				Marshal.ReleaseComObject(this._groupData);
+				// The bus driver's stand-in hands out managed objects, which have no COM reference to release.
+				if (Marshal.IsComObject(this._groupData)) Marshal.ReleaseComObject(this._groupData);
 				this._groupData = null;
 			}
 			if (this._openConnection)
