@@ -1,0 +1,23 @@
+/*
+ * True shows the element; false collapses it.
+ */
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace JaldeMex.Omega.Common.Controls.Converters
+{
+    public class BoolToVisibilityCollapsedConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is bool b && b ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value is Visibility v && v == Visibility.Visible;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * True when the application's resources hold the key given as value.
+ */
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace JaldeMex.Omega.Common.Controls.Converters
+{
+    public class KeyExistsConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value != null && Application.Current?.TryFindResource(value) != null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * A text shows the element; null, empty or white space collapses it.
+ */
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace JaldeMex.Omega.Common.Controls.Converters
+{
+    public class WhiteSpaceOrNullStringToVisibilityConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return string.IsNullOrWhiteSpace(value as string) ? Visibility.Collapsed : Visibility.Visible;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

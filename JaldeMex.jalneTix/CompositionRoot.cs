@@ -1,0 +1,67 @@
+/*
+ * Registers, once at start, the implementation of each service that the screens and services
+ * resolve through DIHelper. Every implementation is a class of the parts; a type-registered
+ * service is created on its first use.
+ */
+using JaldeMex.Omega.Common.Controls;
+using JaldeMex.Omega.Common.Controls.Helpers;
+using JaldeMex.Omega.Common.Controls.OmegaProduct;
+using JaldeMex.Omega.Common.Toolkit;
+using JaldeMex.Omega.CommonProtocol;
+using JaldeMex.Omega.Configuration;
+using JaldeMex.Omega.Configuration.ControllerEnvironment;
+using DIHelper = JaldeMex.Omega.Infrastructure.DIHelper;
+using JaldeMex.Omega.Services.Controllers;
+using JaldeMex.Omega.Services.ControllerUpgrade;
+using JaldeMex.Omega.Services.CytezaTopology;
+using JaldeMex.Omega.Services.Standalone;
+using JaldeMex.Omega.Services.Standalone.Helper;
+using JaldeMex.Omega.Services.SutTracking;
+using JaldeMex.Omega.UI.Services.Standalone;
+using JaldeMex.Omega.Zigbee.ConnectionInfo;
+using JaldeMex.Omega.Zigbee.Net;
+using JaldeMex.Omega.Zigbee.ZigbeeHttp;
+
+namespace JaldeMex.jalneTix
+{
+    public static class CompositionRoot
+    {
+        public static void RegisterServices()
+        {
+            // Settings and dialogs first: most of the services below read them when created.
+            DIHelper.AddSingleton<IConfigSettings, ConfigSettings>();
+            DIHelper.AddSingleton<IDialogService, DialogService>();
+            DIHelper.AddSingleton<IControllerEnvironmentService, ControllerEnvironmentService>();
+
+            // Toolkit and common controls.
+            DIHelper.AddSingleton<IProductImageHelper, ProductImageHelper>();
+            DIHelper.AddSingleton<IStringComparerHelper, StringComparerHelper>();
+            DIHelper.AddSingleton<ITreeHelper, TreeHelper>();
+            DIHelper.AddSingleton<IProductParameterHelper, ProductParameterHelper>();
+            DIHelper.AddSingleton<IDefaultPathHelper, DefaultPathHelper>();
+            DIHelper.AddSingleton<IDeviceHelper, DeviceHelper>();
+
+            // Services of the project: controllers, topology, firmware, tracking.
+            DIHelper.AddSingleton<IControllerManager, ControllerManager>();
+            DIHelper.AddSingleton<ICytezaTopologyManager, CytezaTopologyManager>();
+            DIHelper.AddSingleton<IControllerFirmwareImage, ControllerFirmwareImage>();
+            DIHelper.AddSingleton<IRemoteTrackingService, SutTrackingService>();
+
+            // Bus interfaces (the selection dialog takes the interface helper).
+            DIHelper.AddSingleton<ICytezaHelper, CytezaHelper>();
+            DIHelper.AddSingleton<IInterfaceHelper, InterfaceHelper>();
+            DIHelper.AddSingleton<IInterfaceUIHelper, InterfaceUIHelper>();
+
+            // The Zigbee gateway: its connection settings and certificate check feed the client.
+            DIHelper.AddSingleton<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
+            DIHelper.AddSingleton<IZigbeeCertificateValidation, ZigbeeCertificateValidation>();
+            DIHelper.AddSingleton<IZigbeeHttpClient, ZigbeeHttpClient>();
+
+            // The design screen's services: its report (IReportCreatorHelper) and picture import
+            // (IImport) are registered here once that part is built.
+
+            // The Zigbee screens of 056 resolve their services in markup through DISource: its
+            // Resolver is set here once that part is built (DISource.Resolver = DIHelper.GetRequiredService).
+        }
+    }
+}
