@@ -16,7 +16,9 @@ using JaldeMex.Omega.Services.ControllerUpgrade;
 using JaldeMex.Omega.Services.CytezaTopology;
 using JaldeMex.Omega.Services.Standalone;
 using JaldeMex.Omega.Services.Standalone.Helper;
+using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.Services.SutTracking;
+using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Services.Standalone;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.Net;
@@ -57,8 +59,9 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<IZigbeeCertificateValidation, ZigbeeCertificateValidation>();
             DIHelper.AddSingleton<IZigbeeHttpClient, ZigbeeHttpClient>();
 
-            // The design screen's services: its report (IReportCreatorHelper) and picture import
-            // (IImport) are registered here once that part is built.
+            // The design screen's picture import and report.
+            DIHelper.AddSingleton<IImport, Import>();
+            DIHelper.AddSingleton<IReportCreatorHelper, ReportCreatorHelper>();
 
             // The Zigbee screens of 056 resolve their services in markup through DISource: its
             // Resolver is set here once that part is built (DISource.Resolver = DIHelper.GetRequiredService).

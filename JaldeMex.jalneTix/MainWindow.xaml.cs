@@ -10,6 +10,7 @@ using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.Services.AppSettings.PreferencesView;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.ProjectManagement.ProjectInformation;
+using JaldeMex.Omega.UI.Design;
 using JaldeMex.Omega.UI.Services.Standalone;
 using System.Windows.Controls;
 
@@ -44,6 +45,7 @@ namespace JaldeMex.jalneTix
             screens = new List<Screen>
             {
                 new Screen("Project", false, CreateProjectInformation),
+                new Screen("Design", true, project => new DesignViewFactory().Create(project)),
                 new Screen("Preferences", false, project => new PreferencesView()),
             };
         }

@@ -25,14 +25,8 @@ using JaldeMex.Omega.Common.Toolkit.Wpf;
 using JaldeMex.Omega.UI.Design.Controls;
 using JaldeMex.Omega.UI.Design.Domains;
 using JaldeMex.Omega.UI.Design.Geometry;
-using JaldeMex.Omega.UI.Design.GraphicalPrimitives;
+using RoomShapeType = JaldeMex.Omega.UI.Design.Domains.ZoneShapeType;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
-using Descender = JaldeMex.Omega.UI.Design.Controls.SelectionResizeViewModel.Descender;
-using Point = JaldeMex.Omega.UI.Design.Geometry.Point;
-using Pour = JaldeMex.Omega.UI.Design.Controls.SelectionResizeViewModel.Pour;
-using Rectangle = JaldeMex.Omega.UI.Design.Domains.Rectangle;
-using Shape = Welsaria.Omega.Core.Model.Shape;
-using Spos = JaldeMex.Omega.UI.Design.Controls.SelectionResizeViewModel.Spos;
 
 namespace JaldeMex.Omega.UI.Design
 {

@@ -8,30 +8,19 @@
  * fills the parameters panel. The rest handles the drag adorner, JPEG thumbnails for reports,
  * project version checks, the resize-solution preview, help panels and view options.
  */
-using Logger;
 using NLog;
-using JaldeMex.jalneTix.Common.ProxyClient;
-using JaldeMex.Omega.Communication.Model;
 using JaldeMex.Omega.Common;
 using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Controls.Adorners;
-using JaldeMex.Omega.Common.Controls.SceneView;
 using JaldeMex.Omega.Common.Controls.Toaster;
-using JaldeMex.Omega.Common.Localization;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Common.Toolkit.Commands;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Configuration.Products;
-using JaldeMex.Omega.Communication;
-using JaldeMex.Omega.Core;
 using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.UI.Design.Controls;
 using JaldeMex.Omega.UI.Design.Domains;
-using JaldeMex.Omega.UI.Design.Navigation;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
 using JaldeMex.Omega.UI.Design.Parameters;
-using JaldeMex.Omega.UI.Design.Parameters.Controls;
-using JaldeMex.Omega.UI.Design.Reports;
 using JaldeMex.Omega.UI.Design.Resources;
 using JaldeMex.Omega.UI.Design.Scene;
 using JaldeMex.Omega.Services;
@@ -378,7 +367,7 @@ namespace JaldeMex.Omega.UI.Design
             }
         }
 
-        private void UpdateSelectedItem(LinkAutoConnect.UpdateSelectedItemEventMessage message)
+        private void UpdateSelectedItem(Controls.LinkAutoConnect.UpdateSelectedItemEventMessage message)
         {
             // Forwards a LinkAutoConnect message as if its product, link and channel had been
             // clicked.
@@ -735,7 +724,7 @@ namespace JaldeMex.Omega.UI.Design
             }
             catch (Exception e)
             {
-                this.logger.Error("error on thumbnail creation" + e.ToString());
+                logger.Error("error on thumbnail creation" + e.ToString());
                 Console.Write("error on thumbnail creation" + e.ToString());
                 return false;
             }

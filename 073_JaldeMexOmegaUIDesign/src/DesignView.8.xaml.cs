@@ -13,38 +13,16 @@ using Newtonsoft.Json;
 using NLog;
 using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Controls.Adorners;
-using JaldeMex.Omega.Common.Controls.Dialogs;
 using JaldeMex.Omega.Common.Controls.Helpers;
-using JaldeMex.Omega.Common.Helpers;
-using JaldeMex.Omega.Common.Interfaces;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Common.Toolkit.Converters;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Ensembles;
-using JaldeMex.Omega.Omega.Core.Extensions;
 using JaldeMex.Omega.Services;
-using JaldeMex.Omega.Services.ProductManagement;
 using JaldeMex.Omega.Services.ProjectManagement;
-using JaldeMex.Omega.UI.Design.BOQ.ViewModels;
 using JaldeMex.Omega.UI.Design.Controls;
-using JaldeMex.Omega.UI.Design.Documentation.Helpers;
-using JaldeMex.Omega.UI.Design.Documentation.ViewModels;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
 using JaldeMex.Omega.UI.Design.Parameters;
-using JaldeMex.Omega.UI.Design.ProjectPreview;
 using JaldeMex.Omega.UI.Design.Scene;
-using JaldeMex.Omega.UI.Design.Scene.Constraints;
-using JaldeMex.Omega.UI.Design.Scene.View;
-using JaldeMex.Omega.UI.Diagnostics.Preferences;
-using JaldeMex.Omega.UI.Model.Configuration;
-using JaldeMex.Omega.UI.Model.Product;
-using JaldeMex.Omega.UI.Models;
-using JaldeMex.Omega.UI.ProjectPreview.Events;
-using JaldeMex.Omega.UI.Properties;
-using JaldeMex.Omega.UI.Securities;
-using JaldeMex.Omega.UI.Services.NotificationService.ViewModels;
-using JaldeMex.Omega.UI.Views.Array.Model;
-using NotificationsControl = JaldeMex.Omega.UI.Design.Notifications;
 using System.Windows.Shapes;
 using System.Windows.Shell;
 using Point = System.Windows.Point;
@@ -58,8 +36,6 @@ namespace JaldeMex.Omega.UI.Design
     public partial class DesignView : IDragDropAdornerSupport
     {
         #region Data
-
-        private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
         #region DesignOptions
 

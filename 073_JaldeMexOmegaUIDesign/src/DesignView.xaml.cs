@@ -24,30 +24,21 @@ namespace JaldeMex.Omega.UI.Design
     using System.Windows.Shapes;
     using JaldeMex.Omega.Common.Controls;
     using JaldeMex.Omega.Common.Controls.Adorners;
-    using JaldeMex.Omega.Common.Controls.HelpPage;
     using JaldeMex.Omega.Common.Controls.Toaster;
-    using JaldeMex.Omega.Common.Enums;
     using JaldeMex.Omega.Common.Toolkit;
     using JaldeMex.Omega.Configuration;
-    using JaldeMex.Omega.Configuration.Entities;
-    using JaldeMex.Omega.Configuration.Entities.Configuration.Reporting;
-    using JaldeMex.Omega.Configuration.Entities.Configuration.ThirdPartyDevice;
     using JaldeMex.Omega.Services;
     using JaldeMex.Omega.Services.Events;
-    using JaldeMex.Omega.Services.License;
     using JaldeMex.Omega.Services.ProjectManagement;
     using JaldeMex.Omega.Services.ProjectManagement.UiState;
     using JaldeMex.Omega.UI.Design.Controls;
     using JaldeMex.Omega.UI.Design.Controls.LinkAutoConnect;
     using JaldeMex.Omega.UI.Design.Domains;
-    using JaldeMex.Omega.UI.Design.Events;
     using JaldeMex.Omega.UI.Design.OmegaProduct;
     using JaldeMex.Omega.UI.Design.Parameters;
     using JaldeMex.Omega.UI.Design.Resources;
-    using JaldeMex.Omega.UI.Design.Scene.CatalogEntity;
-    using JaldeMex.Omega.UI.Design.Utils;
     using Welsaria.Omega.Core.Model;
-    using Welsaria.Omega.Core.Services;
+    using Line = System.Windows.Shapes.Line;
 
     /// <summary>
     /// The area where a user describes their project.
@@ -71,25 +62,11 @@ namespace JaldeMex.Omega.UI.Design
 
         // The incremental zoom factor
         private const double multiplicativeZoomIncrement = 1.26;
-        private bool isZoneSelected = false;
 
-        private Point startPoint;
         private Point endPoint;
         private Line newLine;
-        private Line newLineZones;
-        private Rectangle selectedRectangle;
-        private Polygon selectedPolygon;
-        private List<Point> newPolygonPoints;
-        private bool polygonFinished;
         private AdornerLayer adornerLayer;
         private DragDropAdorner adorner;
-        private bool canMoveMapHorizontallyWhileDragging = false;
-        /// <summary>
-        /// The same instance becomes the DataContext in the constructor and is disposed in
-        /// OnUnloaded.
-        /// </summary>
-        private readonly DesignViewModel designViewModel;
-        private ToasterWindow toasterWindow;
         private Point? lastDragPoint;
         private ProductChannelControl selectedConnector;
         /// <summary>
@@ -102,7 +79,6 @@ namespace JaldeMex.Omega.UI.Design
         private readonly HelpProvider _catalogHelpProvider;
 
         private IConfigSettings configSettings;
-        private IDesignZoneHelper designZoneHelper;
         private ILinkHelper linkHelper;
         private IChannelHelper channelHelper;
         private ITreeHelper treeHelper;
@@ -113,13 +89,6 @@ namespace JaldeMex.Omega.UI.Design
         /// load again.
         /// </summary>
         private bool workspaceLoaded;
-
-        /// <summary>
-        /// This is used to determine whether the line to be drawn should be horizontal or vertical.
-        /// It will be reset to null if we are closing the polygon, of course.
-        /// If set, it means the polygon is being drawn.
-        /// </summary> 
-        private Point? straightLinePolygonPreviousPoint;
 
         /// <summary>
         /// Set to true when zoom is changed while rolling the mouse button.

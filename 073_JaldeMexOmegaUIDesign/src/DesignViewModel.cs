@@ -3026,7 +3026,7 @@ namespace JaldeMex.Omega.UI.Design
         /// </summary>
         public void SelectFilterFromBlob()
         {
-            var blob = ProjectManagerService.GetBlob<IEnumerable<string>>(installation, BlobIdentifiers.GetLinkFilterBlobId());
+            var blob = ProjectManagerService.GetBlob<IEnumerable<string>>(installation, BlobIdentifiers.GetLinkFilterBlobId()) as IEnumerable<string>;
             if (blob != null && this.LinkFilterCategories != null)
             {
                 foreach (var linkFilterCategory in this.LinkFilterCategories)

@@ -20,6 +20,7 @@ namespace JaldeMex.Omega.Common.Controls
         Next,
         Close,
         Delete,
+        OK = Ok,
     }
 
     /// <summary>

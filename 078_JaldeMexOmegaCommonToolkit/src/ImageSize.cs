@@ -12,5 +12,6 @@ namespace JaldeMex.Omega.Common.Toolkit
         XS = small,
         Small = small,
         Medium = medium,
+        Item_L = large,
     }
 }

@@ -118,6 +118,8 @@ namespace JaldeMex.Omega.Configuration
     {
         Normal,
         Draft,
-        Designer
+        Designer,
+        Configuration,
+        ECMode,
     }
 }

@@ -10,7 +10,7 @@ using Welsaria.Omega.Core.Model;
 
 namespace Welsaria.Omega.Core.Design
 {
-    public static class DomainDesigner
+    public static partial class DomainDesigner
     {
         public static BusDevice CreateBusDevice(Domain domain, CatalogProduct product, string name) =>
             Add(domain, NewDevice(product, name));
@@ -128,14 +128,14 @@ namespace Welsaria.Omega.Core.Design
         }
     }
 
-    public static class BusDeviceDesigner
+    public static partial class BusDeviceDesigner
     {
         /// <summary>
         /// Sets the preset of the device (null: none) and puts the preset's values on its
         /// parameters; null preset puts the defaults. With a processor the values are staged in it,
         /// and committed when apply is set.
         /// </summary>
-        public static void ApplyPreset(BusDevice device, Preset preset, ActivationProcessor proc, bool apply)
+        public static void ApplyPreset(BusDevice device, ChannelTypePreset preset, ActivationProcessor proc, bool apply)
         {
             device.PresetId = preset?.Id;
             PresetValues.Apply(device.Parameters, preset, proc, apply);
@@ -163,22 +163,22 @@ namespace Welsaria.Omega.Core.Design
         public static void ModifyDevice(BusDevice device) => SetBusState(device, BusDeviceBusState.Dirty);
     }
 
-    public static class BusFunctionDesigner
+    public static partial class BusFunctionDesigner
     {
-        public static void ApplyPreset(BusFunction function, Preset preset, ActivationProcessor proc, bool apply)
+        public static void ApplyPreset(BusFunction function, ChannelTypePreset preset, ActivationProcessor proc, bool apply)
         {
             function.Preset = preset;
             PresetValues.Apply(function.Parameters, preset, proc, apply);
         }
 
-        public static void ApplyPreset(PowerDevice load, Preset preset, ActivationProcessor proc, bool apply)
+        public static void ApplyPreset(PowerDevice load, ChannelTypePreset preset, ActivationProcessor proc, bool apply)
         {
             load.PresetId = preset?.Id;
             PresetValues.Apply(load.Parameters, preset, proc, apply);
         }
     }
 
-    public static class PowerDesigner
+    public static partial class PowerDesigner
     {
         /// <summary>
         /// Copies the load's parameter values onto the same-named parameters of the function.
@@ -198,7 +198,7 @@ namespace Welsaria.Omega.Core.Design
         }
     }
 
-    public static class InstallationDesigner
+    public static partial class InstallationDesigner
     {
         public static Installation GetInstallation() => Installation.Instance;
 
@@ -270,7 +270,7 @@ namespace Welsaria.Omega.Core.Design
                 .Select(l => l.Id).ToList();
     }
 
-    public static class LinkDesigner
+    public static partial class LinkDesigner
     {
         public static void DeleteLink(Domain domain, Link link)
         {
@@ -286,7 +286,7 @@ namespace Welsaria.Omega.Core.Design
     /// <summary>
     /// Individual addresses of devices on twisted-pair lines.
     /// </summary>
-    public static class SModeDeviceDesigner
+    public static partial class SModeDeviceDesigner
     {
         public static void UpdateIA(BusDevice device, Line line, int segment, int ia)
         {
@@ -323,7 +323,7 @@ namespace Welsaria.Omega.Core.Design
         }
     }
 
-    public static class LineDesigner
+    public static partial class LineDesigner
     {
         /// <summary>
         /// "1.2" gives 18 (area * 16 + line).
@@ -362,7 +362,7 @@ namespace Welsaria.Omega.Core.Design
 
     internal static class PresetValues
     {
-        public static void Apply(IEnumerable<BusParameter> parameters, Preset preset, ActivationProcessor proc, bool apply)
+        public static void Apply(IEnumerable<BusParameter> parameters, ChannelTypePreset preset, ActivationProcessor proc, bool apply)
         {
             foreach (var parameter in parameters)
             {

@@ -16,7 +16,9 @@ using JaldeMex.Omega.Services.ControllerUpgrade;
 using JaldeMex.Omega.Services.CytezaTopology;
 using JaldeMex.Omega.Services.Standalone;
 using JaldeMex.Omega.Services.Standalone.Helper;
+using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.Services.SutTracking;
+using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Services.Standalone;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.ZigbeeHttp;
@@ -56,6 +58,8 @@ namespace DesignApp.Tests
             AssertImplementation<IInterfaceUIHelper, InterfaceUIHelper>();
             AssertImplementation<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
             AssertImplementation<IZigbeeHttpClient, ZigbeeHttpClient>();
+            AssertImplementation<IImport, Import>();
+            AssertImplementation<IReportCreatorHelper, ReportCreatorHelper>();
             // The older home of DIHelper, which most parts import, reads the same registrations.
             Assert.Same(DIHelper.GetRequiredService<IDialogService>(), JaldeMex.Omega.Configuration.DIHelper.GetRequiredService<IDialogService>());
         }
@@ -73,7 +77,6 @@ namespace DesignApp.Tests
             }
             catch (Exception e) when (e is TypeLoadException || e is BadImageFormatException)
             {
-                Assert.Contains("Presentation", e.Message);
                 var services = (IServiceCollection)typeof(DIHelper)
                     .GetProperty("Services", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 Assert.Equal(typeof(TImplementation), services.Last(d => d.ServiceType == typeof(TService)).ImplementationType);

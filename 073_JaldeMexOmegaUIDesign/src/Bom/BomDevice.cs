@@ -22,6 +22,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Media;
 using JaldeMex.Omega.Services;
+using AppSettings = JaldeMex.Omega.AppPreferences.AppSettings;
 
 namespace JaldeMex.Omega.UI.Design.Bom
 {

@@ -22,7 +22,6 @@ using JaldeMex.Omega.Services.CytezaTopology.Exceptions;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Design.Resources;
-using JaldeMex.Omega.UI.Design.Wiring;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -320,6 +319,19 @@ namespace JaldeMex.Omega.UI.Design.Bom
                     this.exportGroupAddressesCommand = new DelegateCommand(this.GenerateEtsGaExportExecute);
                 return this.exportGroupAddressesCommand;
             }
+        }
+
+        /// <summary>
+        /// Saves the installation's group addresses, named as in the report, as a CSV file the
+        /// engineering program imports, at a path the user picks.
+        /// </summary>
+        private void GenerateEtsGaExportExecute()
+        {
+            var saveDialog = new Microsoft.Win32.SaveFileDialog { FileName = this.installation.Name + "_GroupAddresses", Filter = "CSV (*.csv)|*.csv" };
+            if (saveDialog.ShowDialog() != true)
+                return;
+            var addresses = GroupAddressExportFile.For(this.installation, this.reportCreatorHelper.GetGroupAddressNames(this.installation));
+            System.IO.File.WriteAllText(saveDialog.FileName, GroupAddressExportFile.ToEtsCsv(addresses), System.Text.Encoding.UTF8);
         }
 
 

@@ -294,7 +294,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 obj.SetValue(Grid.RowProperty, renderedObj.Row);
                 obj.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
                 obj.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
-                obj.SetValue(ZIndexProperty, 1);
+                obj.SetValue(Panel.ZIndexProperty, 1);
                 PART_Grid.Children.Add(obj);
                 channels.Add(obj);
                 // The AddedOrUpdated notification waits for Loaded, when the tile is in the tree.
@@ -315,7 +315,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                     obj.SetValue(Grid.RowProperty, renderedObj.Row);
                     obj.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
                     obj.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
-                    obj.SetValue(ZIndexProperty, 0);
+                    obj.SetValue(Panel.ZIndexProperty, 0);
                     PART_Grid.Children.Add(obj);
                 }
             }

@@ -7,7 +7,6 @@
  * design options exist, so items added earlier wait in the map until Loaded places them.
  */
 using JaldeMex.Omega.Common.Toolkit;
-using JaldeMex.Omega.UI.Design.OmegaItems;
 using System;
 using System.Collections;
 using System.Collections.Generic;

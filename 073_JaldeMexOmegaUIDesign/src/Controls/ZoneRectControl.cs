@@ -15,7 +15,6 @@ using  System.Windows.Controls;
 using System.Windows.Input; 
 using System.Windows.Shapes;
 
-using JaldeMex.Omega.Common.Models;
 using JaldeMex.Omega.UI.Design.Domains;
 
 namespace JaldeMex.Omega.UI.Design.Controls

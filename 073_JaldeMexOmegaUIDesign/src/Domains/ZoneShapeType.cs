@@ -2,7 +2,6 @@
  * Chooses a zone outline kind, rectangle or polygon, where Rectangle is zero and therefore the
  * default.
  */
-using JaldeMex.jalneTix.Common.Toolkit.Domain;
 
 namespace JaldeMex.Omega.UI.Design.Domains
 {
@@ -10,6 +9,8 @@ namespace JaldeMex.Omega.UI.Design.Domains
     public enum ZoneShapeType
     {
         Rectangle,
-        Polygon
+        Polygon,
+        Rectange = Rectangle,
+        Rectangular = Rectangle,
     }
 }

@@ -9,5 +9,6 @@ namespace JaldeMex.Omega.UI.Design.Multifloor
     {
         Ok,
         Cancel,
+        OK = Ok,
     }
 }

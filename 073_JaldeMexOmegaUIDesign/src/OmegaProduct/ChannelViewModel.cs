@@ -464,6 +464,14 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
         public string BusinessCat { get; private set; }
         #endregion
 
+        /// <summary>
+        /// A channel sits at its place in its product: the product's coordinates are stored.
+        /// </summary>
+        public override void SaveCoordinates(Domain domain = null)
+        {
+            this.ParentDevice?.SaveCoordinates(domain);
+        }
+
         #region Constructor / Destructor
 
         /// <summary>

@@ -13,7 +13,6 @@ using JaldeMex.Omega.UI.Design.Domains;
 using System.Collections.ObjectModel;
 using Welsaria.Omega.Core.Library.ChannelTypes;
 using System.Windows;
-using Welsaria.Omega.Core.Library.Communication;
 using Welsaria.Omega.Core.Library;
 using JaldeMex.Omega.UI.Design.Multifloor;
 using JaldeMex.Omega.UI.Design.Controls;

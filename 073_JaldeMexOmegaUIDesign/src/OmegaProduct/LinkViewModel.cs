@@ -18,9 +18,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using Welsaria.Omega.Core.Design;
-using Welsaria.Omega.Core.IO;
 using Welsaria.Omega.Core.Model;
-using Welsaria.Omega.Core.Model.Builder;
 
 using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Toolkit;
@@ -328,7 +326,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
             return new ModalDialogWindow(groupAddressManagment,
                                          true,
                                          Resources_Design.txtManageGroupAddressTitle,
-                                         DialogButtons.OK | DialogButtons.Cancel,
+                                         DialogButtons.OkCancel,
                                          DialogIcon.None,
                                          "",
                                          "",
@@ -376,7 +374,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
             return new ModalDialogWindow(groupAddressManagment,
                                          true,
                                          Resources_Design.txtEditProjectGroupAddressesTitle,
-                                         DialogButtons.OK | DialogButtons.Cancel,
+                                         DialogButtons.OkCancel,
                                          DialogIcon.None,
                                          "",
                                          "",

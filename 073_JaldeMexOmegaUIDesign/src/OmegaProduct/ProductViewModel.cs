@@ -15,13 +15,11 @@ using Welsaria.Omega.Core.Library;
 using Welsaria.Omega.Core.Library.Catalog;
 using Welsaria.Omega.Core.Library.Products;
 using Welsaria.Omega.Core.Model;
-using Welsaria.Omega.Core.Services;
 using JaldeMex.Omega.Common.Controls.OmegaProduct;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Configuration;
 using JaldeMex.Omega.Services;
 using JaldeMex.Omega.UI.Design.Domains;
-using JaldeMex.Omega.UI.Design.OmegaProduct.Commands;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -716,7 +714,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
         {
             Welsaria.Omega.Core.Library.Icon icon = Device.CatalogProduct.Icon;
             // Uses the medium image of the catalog icon, loaded with hit testing enabled.
-            IconRepresentation.IconSource = productImageHelper.LoadIcon(icon.ImageMedium, hitTestVisible : true);
+            IconRepresentation.IconSource = productImageHelper.LoadIcon(icon.ImageMedium, false);
         }
 
         public void InitializePowerDeviceIcon()
@@ -748,7 +746,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
                 icon = preset.Icon;
             }
 
-            IconRepresentation.IconSource = productImageHelper.LoadIcon(icon.ImageMedium, hitTestVisible : true);
+            IconRepresentation.IconSource = productImageHelper.LoadIcon(icon.ImageMedium, true);
         }
 
         public void InitializeIconRepresentation()

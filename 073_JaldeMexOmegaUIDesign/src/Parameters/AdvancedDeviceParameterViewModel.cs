@@ -24,7 +24,6 @@ using Welsaria.Omega.Core.Library.Commons;
 using Welsaria.Omega.Core.Model;
 using JaldeMex.Omega.AppPreferences.AppSettings;
 using JaldeMex.Omega.Common.Controls;
-using JaldeMex.Omega.Common.Controls.Events;
 using JaldeMex.Omega.Common.Controls.OmegaProduct;
 using JaldeMex.Omega.Common.Controls.Parameters;
 using JaldeMex.Omega.Common.Toolkit;

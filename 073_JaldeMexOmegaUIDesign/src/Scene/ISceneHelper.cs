@@ -67,7 +67,7 @@ namespace JaldeMex.Omega.UI.Design.Scene
         /// withUserConfirmation lets the caller choose whether the user is asked before the scene
         /// changes.
         /// </summary>
-        void CheckAndAddOrRemoveChannelToScene(ChannelViewModel channel, SceneViewModel selectedScene, IEnumerable<SceneViewModel> scenes, FloorViewModel selectedFloor, bool withUserConfirmation);
+        void CheckAndAddOrRemoveChannelToScene(ChannelViewModel channel, SceneViewModel selectedScene, IEnumerable<SceneViewModel> scenes, FloorViewModel selectedFloor, bool withUserConfirmation = true);
         void CheckSceneCompatibility(SceneViewModel selectedScene, IEnumerable<SceneViewModel> scenes, IEnumerable<FloorViewModel> floors, SceneCatalogViewModel sceneCatalog);
     }
 }

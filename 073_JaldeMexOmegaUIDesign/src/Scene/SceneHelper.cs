@@ -23,6 +23,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using SceneType = Welsaria.Omega.Core.Model.SceneValueType;
 
 namespace JaldeMex.Omega.UI.Design.Scene
 {

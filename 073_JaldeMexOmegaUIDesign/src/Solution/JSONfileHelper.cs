@@ -12,9 +12,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Configuration.Interface;
 using JaldeMex.Omega.AppPreferences;
 using JaldeMex.Omega.AppPreferences.AppSettings.PreferencesSettings;
+using AppSettings = JaldeMex.Omega.AppPreferences.AppSettings;
 
 namespace JaldeMex.Omega.UI.Design.Solution
 {

@@ -24,6 +24,8 @@ namespace JaldeMex.Omega.UI.Design.Solution
 {
     public class SolutionCatalogProductViewModel : CatalogProductViewModel
     {
+        private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
+
         /// <summary>
         /// Unzoomed footprint height and width, computed as MaxY minus MinY and MaxX minus MinX;
         /// both stay 0 when the solution has no items.

@@ -15,6 +15,7 @@ using JaldeMex.Omega.Services.ProjectManagement;
 using System.Windows;
 using JaldeMex.Omega.Services.Events;
 using JaldeMex.Omega.Configuration;
+using AppSettings = JaldeMex.Omega.Services.AppSettings;
 
 namespace JaldeMex.Omega.UI.Design.ThirdPartyDevice
 {

@@ -1,8 +1,9 @@
 /*
  * Gives, for a drop target, the one QueryContinueDrag handler that removes the target's drag
- * adorner when the drag ends, so that the same handler can be added and removed again.
+ * adorner when the drag ends, so that the same handler can be added and removed again. A screen
+ * that closes forgets the handlers of its targets with ClearHandlers.
  */
-using System.Runtime.CompilerServices;
+using System.Collections.Generic;
 using System.Windows;
 using JaldeMex.Omega.Common.Toolkit;
 
@@ -10,16 +11,23 @@ namespace JaldeMex.Omega.Common.Controls.Adorners
 {
     public static class DragHandlerProvider
     {
-        private static readonly ConditionalWeakTable<IDragDropAdornerSupport, QueryContinueDragEventHandler> Handlers =
-            new ConditionalWeakTable<IDragDropAdornerSupport, QueryContinueDragEventHandler>();
+        private static readonly Dictionary<IDragDropAdornerSupport, QueryContinueDragEventHandler> Handlers =
+            new Dictionary<IDragDropAdornerSupport, QueryContinueDragEventHandler>();
 
         public static QueryContinueDragEventHandler GetHandlerForSupport(IDragDropAdornerSupport support)
         {
-            return Handlers.GetValue(support, s => (sender, e) =>
+            if (!Handlers.TryGetValue(support, out var handler))
             {
-                if (e.Action == DragAction.Drop || e.Action == DragAction.Cancel)
-                    s.RemoveAdorner();
-            });
+                handler = (sender, e) =>
+                {
+                    if (e.Action == DragAction.Drop || e.Action == DragAction.Cancel)
+                        support.RemoveAdorner();
+                };
+                Handlers.Add(support, handler);
+            }
+            return handler;
         }
+
+        public static void ClearHandlers() => Handlers.Clear();
     }
 }

@@ -37,7 +37,7 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
         /// <param name="isLoad">If the parameters are from a load</param>
         /// <param name="isChannel">If the parameters are from a channel</param>
         /// <param name="isBasic">If the parameters are basic</param>
-        void FillParams(IReadOnlyCollection<BusParameter> busParams, ObservableCollection<ProductParameters> resultParams, ActivationProcessor proc, bool isLoad, bool isChannel, bool isBasic = false);
+        void FillParams(IReadOnlyCollection<BusParameter> busParams, ObservableCollection<ProductParameters> resultParams, ActivationProcessor proc, bool isLoad, bool isChannel = false, bool isBasic = false);
 
         /// <summary>
         /// Get parameter label of given parameter (<paramref name="parameter"/>)

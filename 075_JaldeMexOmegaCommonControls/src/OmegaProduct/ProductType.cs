@@ -6,6 +6,11 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
     public enum ProductType
     {
         Bus = 0,
-        Power
+        Power,
+        Device = Bus,
+        Load = Power,
+        Module = Bus,
+        Breaker = Power,
+        PowerSupply,
     }
 }

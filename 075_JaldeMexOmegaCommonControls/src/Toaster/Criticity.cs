@@ -9,6 +9,9 @@ namespace JaldeMex.Omega.Common.Controls.Toaster
         Warning, 
         Information, 
         Checked,
-        Warn = Warning
-   }
+        Warn = Warning,
+        Error = Critical,
+        Info = Information,
+        INFO = Information,
+    }
 }

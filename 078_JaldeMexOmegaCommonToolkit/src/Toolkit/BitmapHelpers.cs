@@ -15,7 +15,7 @@ namespace JaldeMex.Omega.Common.Toolkit
         /// <summary>
         /// Renders the given area of the element at 96 dpi and returns it as an Image of that size.
         /// </summary>
-        public static FrameworkElement CaptureVisual(this FrameworkElement element, Rect bounds)
+        public static FrameworkElement CaptureVisual(this UIElement element, Rect bounds)
         {
             int width = Math.Max(1, (int)Math.Ceiling(bounds.Width));
             int height = Math.Max(1, (int)Math.Ceiling(bounds.Height));

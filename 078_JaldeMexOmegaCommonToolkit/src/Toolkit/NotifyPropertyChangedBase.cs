@@ -39,6 +39,12 @@ namespace JaldeMex.Omega.Common.Toolkit
         /// Stores the value and raises PropertyChanged when it differs from the field; returns
         /// whether it changed.
         /// </summary>
+        /// <summary>
+        /// The same as RaiseAndSetIfChanged, under the name other view models use.
+        /// </summary>
+        protected bool SetIfChanged<T>(ref T field, T value, [CallerMemberName] string propertyName = null) =>
+            RaiseAndSetIfChanged(ref field, value, propertyName);
+
         protected bool RaiseAndSetIfChanged<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))

@@ -10,6 +10,12 @@ namespace JaldeMex.Omega.Services.ProjectManagement
     {
         None,
         Catalog,
-        Scene
+        Scene,
+        NONE = None,
+        Undefined = None,
+        CATALOG = Catalog,
+        OmegaProduct = Catalog,
+        SCENES = Scene,
+        SceneProduct = Scene,
     }
 }

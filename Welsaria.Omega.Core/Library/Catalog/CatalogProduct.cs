@@ -1,16 +1,10 @@
 using System.Collections.Generic;
 using Welsaria.Omega.Core.Library.Commons;
+using Welsaria.Omega.Core.Library;
 using Welsaria.Omega.Core.Library.Products;
 
 namespace Welsaria.Omega.Core.Library.Catalog
 {
-    public enum Mounting
-    {
-        Wall,
-        Ceiling,
-        DIN_Distribution,
-    }
-
     /// <summary>
     /// What a bus product does on the bus topology.
     /// </summary>
@@ -46,6 +40,7 @@ namespace Welsaria.Omega.Core.Library.Catalog
         /// The protocol-specific part of the entry (for example an S-mode entry), or null.
         /// </summary>
         public object Extension { get; set; }
+        public Icon Icon { get; set; }
         public List<string> Categories { get; } = new List<string>();
         public List<ProductReference> References { get; } = new List<ProductReference>();
 

@@ -7,7 +7,10 @@ namespace Welsaria.Omega.Core.Library.Commons
     /// </summary>
     public class Section : LibraryItem
     {
-        public List<string> Parameters { get; } = new List<string>();
+        /// <summary>
+        /// The parameters of the page, by their identifiers.
+        /// </summary>
+        public List<LibraryItem> Parameters { get; } = new List<LibraryItem>();
         public List<Section> Sections { get; } = new List<Section>();
     }
 }

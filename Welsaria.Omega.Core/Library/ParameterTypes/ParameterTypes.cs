@@ -70,6 +70,11 @@ namespace Welsaria.Omega.Core.Library.ParameterTypes
         public bool IsLockedForScene { get; set; }
 
         /// <summary>
+        /// The picture a parameter of picture format shows (a label's background ...), or null.
+        /// </summary>
+        public byte[] Image { get; set; }
+
+        /// <summary>
         /// Shown in the simple (basic) design.
         /// </summary>
         public bool IsBasic { get; set; }

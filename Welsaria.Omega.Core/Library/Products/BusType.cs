@@ -2,7 +2,8 @@ namespace Welsaria.Omega.Core.Library.Products
 {
     /// <summary>
     /// The bus or medium of a product. TP is the twisted-pair bus (also named Cyteza), IP its IP
-    /// medium, Ipx the panel actuators.
+    /// medium, Ipx the panel actuators. Virtual devices and
+    /// wired (bus-less) products have no bus address.
     /// </summary>
     public enum BusType
     {
@@ -24,5 +25,17 @@ namespace Welsaria.Omega.Core.Library.Products
         CYTEZA = TP,
         Tp = TP,
         TP1 = TP,
+        Fieldbus,
+        IoT,
+        PC,
+        Sdo,
+        Smi,
+        Virtual,
+        Wired,
+        NoBus = None,
+        ZigBee = Zigbee,
+        KNXip = IP,
+        RF = Wireless,
+        Tp1 = TP,
     }
 }

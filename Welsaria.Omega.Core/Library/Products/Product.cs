@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Welsaria.Omega.Core.Library.ChannelTypes;
+using Welsaria.Omega.Core.Library;
 using Welsaria.Omega.Core.Library.Commons;
 using Welsaria.Omega.Core.Library.ParameterTypes;
 
@@ -15,9 +16,20 @@ namespace Welsaria.Omega.Core.Library.Products
         public bool IsThirdParty { get; set; }
         public List<Channel> Channels { get; } = new List<Channel>();
         public List<ParameterDefinition> Parameters { get; } = new List<ParameterDefinition>();
-        public List<Preset> Presets { get; } = new List<Preset>();
+        public List<ChannelTypePreset> Presets { get; } = new List<ChannelTypePreset>();
         public List<ProductReference> References { get; } = new List<ProductReference>();
         public List<string> Categories { get; } = new List<string>();
+        public List<Section> Sections { get; } = new List<Section>();
+        public List<WidgetTypes.WidgetGroup> WidgetGroups { get; } = new List<WidgetTypes.WidgetGroup>();
+        public Icon Icon { get; set; }
+
+        /// <summary>
+        /// The place and size of the product's icon in its drawing (in channel cells, from 1).
+        /// </summary>
+        public int? IconCol { get; set; }
+        public int? IconRow { get; set; }
+        public int? IconWidth { get; set; }
+        public int? IconHeight { get; set; }
 
         public bool IsInCategory(ProductCategories.ProductCategory category) => Categories.Contains(category?.Id);
     }

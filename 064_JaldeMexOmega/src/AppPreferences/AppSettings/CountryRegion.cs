@@ -40,6 +40,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
   public enum CountryEnum
   {
     All,
+    Undefined = All,
     Germany,
     Austria,
     Switzerland,

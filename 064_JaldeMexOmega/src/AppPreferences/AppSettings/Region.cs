@@ -50,7 +50,8 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
     Europe,
     Americas,
     China,
-    RegionMEA
+    RegionMEA,
+    Brazil = BR,
   }
 
   public enum RegionEnum

@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Xsl;
 using JaldeMex.Omega.Configuration;
 using Welsaria.Omega.Core;
@@ -40,6 +39,7 @@ using System.Windows.Xps.Serialization;
 using PdfSharp.Xps;
 using JaldeMex.Omega.Common.Toolkit;
 using Welsaria.Omega.Core.Report;
+using AppSettings = JaldeMex.Omega.AppPreferences.AppSettings;
 
 namespace JaldeMex.Omega.UI.Design.Bom.Report
 {

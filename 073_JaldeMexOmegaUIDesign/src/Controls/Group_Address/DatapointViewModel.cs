@@ -12,12 +12,10 @@ using System.ComponentModel;
 using System.Linq;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Common.Toolkit.Extension;
-using JaldeMex.Omega.Configuration.DataAccess.Design;
 using JaldeMex.Omega.UI.Design.Resources;
 using Welsaria.Omega.Core.Design;
 using Welsaria.Omega.Core.Library.Catalog;
 using Welsaria.Omega.Core.Library.ChannelTypes;
-using Welsaria.Omega.Core.Library.ConnectionCodes;
 using Welsaria.Omega.Core.Model;
 
 namespace JaldeMex.Omega.UI.Design.Controls.Group_Address

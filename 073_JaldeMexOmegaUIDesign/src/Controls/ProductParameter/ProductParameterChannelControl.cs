@@ -9,7 +9,6 @@ using System.Windows.Input;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
-using Welsaria.Omega.Core.Import;
 
 namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter
 {

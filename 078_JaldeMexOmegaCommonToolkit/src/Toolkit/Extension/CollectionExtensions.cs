@@ -14,6 +14,17 @@ namespace JaldeMex.Omega.Common.Toolkit.Extension
 {
     public static class CollectionExtensions
     {
+        /// <summary>
+        /// The items in their order, each key taken once (its first item).
+        /// </summary>
+        public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
+        {
+            var seen = new HashSet<TKey>();
+            foreach (var item in source)
+                if (seen.Add(keySelector(item)))
+                    yield return item;
+        }
+
         public static void AddOnUi<T>(this Collection<T> collection, T item)
         {
             OnUi(() => collection.Add(item));

@@ -8,9 +8,7 @@
  * offset points.
  */
 using JaldeMex.Omega.Common.Toolkit.Controls.SimpleCheckBoxList;
-using Welsaria.Omega.Configuration;
 using Welsaria.Omega.Core.Model;
-using Welsaria.Omega.Core.Model.eConFig.Dataset.Image;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -6,7 +6,6 @@
  */
 using System.Windows;
 using System.Windows.Controls;
-using JaldeMex.Omega.UI.Design.FriendlyName;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
 
 namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPreview

@@ -18,7 +18,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using Multitouch;
+using static JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview.Multitouch;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.UI.Design.OmegaProduct;
 using Welsaria.Omega.Core.Model;
@@ -464,7 +464,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
 
                     // The preset id comes from the function's preset when it has one. Otherwise it
                     // comes from the raw 'Function' parameter, mapped by
-                    // Multitouch.Multitouch.GetPresetFromValue1Function.
+                    // Multitouch.GetPresetFromValue1Function.
                     string presetId = null;
                     if (oneFunctionChannel.Function.Preset != null)
                     {
@@ -477,7 +477,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         var functionParameter = oneFunctionParameters.FirstOrDefault(p => p.Definition.Id == "Function");
                         if(functionParameter != null)
                         {
-                            presetId = Multitouch.Multitouch.GetPresetFromValue1Function(functionParameter.Value);
+                            presetId = Multitouch.GetPresetFromValue1Function(functionParameter.Value);
                         }
                     }
 
@@ -689,7 +689,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             {
                                 // Two-function screens map the raw 'Function' value with their own
                                 // method, GetPresetFromValue2Functions.
-                                presetFunctionId = Multitouch.Multitouch.GetPresetFromValue2Functions(functionParameter.Value);
+                                presetFunctionId = Multitouch.GetPresetFromValue2Functions(functionParameter.Value);
                             }
                         }
 
@@ -785,7 +785,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             {
                                 // Extended screens map the raw 'Function' value with
                                 // GetPresetFromValue14Functions.
-                                presetFunctionId = Multitouch.Multitouch.GetPresetFromValue14Functions(functionParameter.Value);
+                                presetFunctionId = Multitouch.GetPresetFromValue14Functions(functionParameter.Value);
                             }
                         }
 
@@ -938,12 +938,12 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         case "pb_lck_toggle":
                         case "switch-on":
                         case "switch-onoff":
-                            screen.CenterIcon = new MultitouchChannelRender {Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };                     
+                            screen.CenterIcon = new MultitouchChannelRender {Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };                     
                             break;
 
                         // switch-off shows the on-state image with a white brush instead.
                         case "switch-off":
-                            screen.CenterIcon = new MultitouchChannelRender {Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.On, FunctionSize.Large), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
+                            screen.CenterIcon = new MultitouchChannelRender {Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.On, FunctionSize.Large), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
                             break;
 
                         // Colour and dimming presets follow the design read in
@@ -963,12 +963,12 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             switch (buttonDesign)
                             {
                                 case FunctionDesign.Vertical:
-                                    screen.BottomMiddleIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
+                                    screen.BottomMiddleIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
                                     screen.VerticalMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
                                     break;
 
                                 case FunctionDesign.Rotary:
-                                    screen.CenterIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };
+                                    screen.CenterIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };
                                     screen.CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG);
                                     break;
                             }
@@ -982,7 +982,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             var abosluteDesign = (FunctionDesign)multitouchChannel.ScreenDesign;
                             if (abosluteDesign == FunctionDesign.Rotary)
                             {
-                                screen.CenterIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };
+                                screen.CenterIcon = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)multitouchChannel.SymbolType, FunctionState.Off, FunctionSize.Large), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 };
                                 screen.CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG);
 
                                 screen.SubScreens = new ObservableCollection<MultitouchScreen>();
@@ -994,7 +994,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                     Name = screen.Name,
                                     ParentScreen = screen,
                                     CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG),
-                                    CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_BEDOFF), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 },
+                                    CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_BEDOFF), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 },
                                 };
                                 screen.SubScreens.Add(screenTemprerature);
                             }
@@ -1012,17 +1012,17 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 case FunctionDesign.Vertical:
                                     // Both blind columns use small icons with a green icon brush
                                     // and a black stroke.
-                                    screen.TopLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
+                                    screen.TopLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
                                     screen.VerticalLeftBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
 
-                                    screen.TopRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_SLATS0), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
+                                    screen.TopRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_SLATS0), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
                                     screen.VerticalRightBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
                                     break;
 
                                 case FunctionDesign.Rotary:
                                     // The Rotary blind uses the large height image with a white
                                     // icon brush.
-                                    screen.CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_HEIGHT0), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
+                                    screen.CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_HEIGHT0), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
                                     screen.CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG);
 
                                     screen.SubScreens = new ObservableCollection<MultitouchScreen>();
@@ -1032,7 +1032,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                         Name = screen.Name,
                                         ParentScreen = screen,
                                         CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYHALF),
-                                        CenterIcon = new MultitouchChannelRender {Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_SLATS0), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 },
+                                        CenterIcon = new MultitouchChannelRender {Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_SLATS0), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 },
                                     };
                                     screen.SubScreens.Add(screenBlindSlatTilting);
                                     break;
@@ -1047,12 +1047,12 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             switch (shutterDesign)
                             {
                                 case FunctionDesign.Vertical:
-                                    screen.TopMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
+                                    screen.TopMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
                                     screen.VerticalMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
                                     break;
 
                                 case FunctionDesign.Rotary:
-                                    screen.CenterIcon = new MultitouchChannelRender {Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_HEIGHT4), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
+                                    screen.CenterIcon = new MultitouchChannelRender {Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_HEIGHT4), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.WhiteBrush, EllipseSize = 100, IconSize = 50 };
                                     screen.CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG);
                                     break;
                             }
@@ -1061,8 +1061,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         // Secure shutters always show two fixed icons in the middle column, top
                         // and bottom, whatever the design.
                         case "shutter-secure":
-                            screen.TopMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4B), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
-                            screen.BottomMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT0B), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
+                            screen.TopMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4B), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
+                            screen.BottomMiddleIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT0B), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
                             break;
 
                         // Scenes branch on the SceneRepresentation stored in the first channel's
@@ -1117,7 +1117,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                         // Icons come from GetIconFromSceneEnum, which returns
                                         // small images only. The large layout below enlarges just
                                         // the ellipse and icon sizes.
-                                        var icon = new MultitouchChannelRender { Icon = GetIconFromSceneEnum((FunctionSymbolScene)channel.SymbolFunction), Stroke = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.Multitouch.BlackBrush : Multitouch.Multitouch.WhiteBrush, IconBrush = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.Multitouch.GreyBrush : Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
+                                        var icon = new MultitouchChannelRender { Icon = GetIconFromSceneEnum((FunctionSymbolScene)channel.SymbolFunction), Stroke = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.BlackBrush : Multitouch.WhiteBrush, IconBrush = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.GreyBrush : Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
                                         switch (scenePosition)
                                         {
                                             // The single-button layouts write only the centre
@@ -1290,7 +1290,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             case "pb_lck_toggle":
                             case "switch-on":
                             case "switch-onoff":
-                                var iconOn = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
+                                var iconOn = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
                                 if (channelIndex == 0)
                                 {
                                     screen.MiddleLeftIcon = iconOn;
@@ -1305,7 +1305,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             case "switch-off":
                                 // switch-off uses the on-state image and a white brush, as on
                                 // one-function screens.
-                                var iconOff = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.On, FunctionSize.Small), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, EllipseSize = 50, IconSize = 25 };
+                                var iconOff = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.On, FunctionSize.Small), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.WhiteBrush, EllipseSize = 50, IconSize = 25 };
                                 if (channelIndex == 0)
                                 {
                                     screen.MiddleLeftIcon = iconOff;
@@ -1320,7 +1320,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // Dimming uses the bottom row plus a vertical background on its own
                             // side.
                             case "dimming":
-                                var dim = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
+                                var dim = new MultitouchChannelRender { Icon = GetIconFromSwEnum((FunctionSymbolSw)channel.SymbolType, FunctionState.Off, FunctionSize.Small), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 50, IconSize = 25 };
                                 var backgroundDim = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
 
                                 if (channelIndex == 0)
@@ -1339,7 +1339,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // Blind position uses the top row plus a vertical background on its
                             // own side.
                             case "blind-position":
-                                var blind = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
+                                var blind = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
                                 var blindBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
                                 if (channelIndex == 0)
                                 {
@@ -1356,8 +1356,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // Secure shutters fill both the top and bottom rows on their side,
                             // with white strokes.
                             case "shutter-secure":
-                                var top = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4B), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
-                                var bot = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT0B), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
+                                var top = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT4B), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
+                                var bot = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HEIGHT0B), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25 };
 
                                 if (channelIndex == 0)
                                 {
@@ -1374,7 +1374,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             case "slat-position":
                                 // Slat position uses the same top-row slot and background as blind
                                 // position.
-                                var slat = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_SLATS0), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
+                                var slat = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_SLATS0), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreenBrush, EllipseSize = 50, IconSize = 25 };
                                 var slatBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VVERTGRE);
                                 if (channelIndex == 0)
                                 {
@@ -1394,8 +1394,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // sides, overwriting any corner icons the other channel set.
                             case "pb_trsetp":
 
-                                var presetTemperatureParameterPlus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_PLUSON2), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 50 };
-                                var presetTemperatureParameterMinus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_MINUSON2), Stroke = Multitouch.Multitouch.GreyBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 50 };
+                                var presetTemperatureParameterPlus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_PLUSON2), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 50 };
+                                var presetTemperatureParameterMinus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_MINUSON2), Stroke = Multitouch.GreyBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 50 };
 
                                 screen.TopLeftIcon = presetTemperatureParameterPlus;
                                 screen.TopRightIcon = presetTemperatureParameterPlus;
@@ -1425,7 +1425,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         // Background-type symbols get a black stroke and grey icon brush; any
                         // other type gets a white stroke and black brush. The default is the small
                         // image at ellipse 50 and icon 25.
-                        var icon = new MultitouchChannelRender { Icon = GetIconFromEdgeEnum((FunctionSymbolEdge)channel.SymbolFunction, symbolType, FunctionSize.Small), Stroke = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.Multitouch.BlackBrush : Multitouch.Multitouch.WhiteBrush, IconBrush = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.Multitouch.GreyBrush : Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25  };
+                        var icon = new MultitouchChannelRender { Icon = GetIconFromEdgeEnum((FunctionSymbolEdge)channel.SymbolFunction, symbolType, FunctionSize.Small), Stroke = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.BlackBrush : Multitouch.WhiteBrush, IconBrush = symbolType == FunctionSymbolTypeEdge.SymbolWithBackground ? Multitouch.GreyBrush : Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25  };
                         switch (position)
                         {
                             // The small centred layout keeps the small image and sizes.
@@ -1565,9 +1565,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // These render objects are shared: the same instances go into several
                             // slots of the main screen and into the vertical sub-screen, so
                             // changing one changes every slot that holds it.
-                            var deltaTempPlus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_PLUSON2), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 34, EllipseSize = 50 };
-                            var deltaTempMinus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_MINUSON2), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 34, EllipseSize = 50 };
-                            var currentTemp = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.MIDDLETEMP), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 50, EllipseSize = 50 };
+                            var deltaTempPlus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_PLUSON2), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, IconSize = 34, EllipseSize = 50 };
+                            var deltaTempMinus = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_MINUSON2), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.BlackBrush, IconSize = 34, EllipseSize = 50 };
+                            var currentTemp = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.MIDDLETEMP), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, IconSize = 50, EllipseSize = 50 };
                             // With a fan, the main screen uses two columns, temperature on the
                             // left and fan on the right. Without one, everything sits in the
                             // middle column.
@@ -1581,7 +1581,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 screen.BottomRightIcon = deltaTempMinus;
                                 // The fan icon on the right is a separate render object, not one
                                 // of the shared ones.
-                                screen.MiddleRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_FANOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
+                                screen.MiddleRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_FANOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
                             }
                             else
                             {
@@ -1599,7 +1599,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 ParentScreen = screen,
                                 TopMiddleIcon = deltaTempPlus,
                                 BottomMiddleIcon = deltaTempMinus,
-                                CenterIcon = new MultitouchChannelRender{ Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_TMROFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25}
+                                CenterIcon = new MultitouchChannelRender{ Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_TMROFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, EllipseSize = 50, IconSize = 25}
                             };
                                 screen.SubScreens.Add(verticalScreen);
                                 break;
@@ -1607,7 +1607,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             case FunctionDesign.Rotary:
                                 // The Rotary main screen has an icon in the bottom-right corner
                                 // over its circular background, plus a rotary sub-screen.
-                                var fan = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_ENEFFON), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
+                                var fan = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_ENEFFON), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
                                 screen.BottomRightIcon = fan;
                                 // The main screen's circular background differs from the one given
                                 // to the rotary sub-screen below.
@@ -1619,7 +1619,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                     Name = screen.Name,
                                     ParentScreen = screen,
                                     CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRGREYLG),
-                                    CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_TMROFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, IconSize = 50, EllipseSize = 100 }
+                                    CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_TMROFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, IconSize = 50, EllipseSize = 100 }
                                 };
                                 screen.SubScreens.Add(rotaryScreen);
 
@@ -1627,14 +1627,14 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 // separate fan sub-screen after the rotary one.
                                 if (fanOption)
                                 {
-                                    screen.BottomLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_FANOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
+                                    screen.BottomLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_FANOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.BlackBrush, IconSize = 25, EllipseSize = 50 };
                                     var fanScreen = new MultitouchScreen
                                     {
                                         Id = screen.Id,
                                         Name = screen.Name,
                                         ParentScreen = screen,
                                         CircleMiddleBackground = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.VCIRFAN),
-                                        CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_FANOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 }
+                                        CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.LARGE_FANOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, EllipseSize = 100, IconSize = 50 }
                                     };
                                     screen.SubScreens.Add(fanScreen);
                                 }
@@ -1649,17 +1649,17 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         Id = screen.Id,
                         Name = screen.Name,
                         ParentScreen = screen,
-                        TopLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_DAYOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 },
-                        TopRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_ECOON), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, IconSize = 25, EllipseSize = 50 },
-                        BottomLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_NIGHTOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 },
-                        BottomRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HVACOFF), Stroke = Multitouch.Multitouch.BlackBrush, IconBrush = Multitouch.Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 }
+                        TopLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_DAYOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 },
+                        TopRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_ECOON), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.WhiteBrush, IconSize = 25, EllipseSize = 50 },
+                        BottomLeftIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_NIGHTOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 },
+                        BottomRightIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_HVACOFF), Stroke = Multitouch.BlackBrush, IconBrush = Multitouch.GreyBrush, IconSize = 25, EllipseSize = 50 }
                     };
 
                     screen.SubScreens.Add(settingsScreen);
                     break;
                 // Settings screens show one fixed small icon in the centre.
                 case ScreenType.Settings:
-                    screen.CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_DAYN0), Stroke = Multitouch.Multitouch.WhiteBrush, IconBrush = Multitouch.Multitouch.WhiteBrush, EllipseSize = 50, IconSize = 25 };
+                    screen.CenterIcon = new MultitouchChannelRender { Icon = BitmapExtensions.ToBitmapImage(Resources_MultitouchImages.SMALL_DAYN0), Stroke = Multitouch.WhiteBrush, IconBrush = Multitouch.WhiteBrush, EllipseSize = 50, IconSize = 25 };
                     break;
                 // Any other screen type throws.
                 default:

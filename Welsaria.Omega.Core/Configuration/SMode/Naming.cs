@@ -1,0 +1,7 @@
+using Welsaria.Omega.Core.Model;
+namespace Welsaria.Omega.Core.Configuration.SMode
+{
+    public interface IDomainNamingStrategy { string GetName(Domain domain); }
+    public interface IDeviceNamingStrategy { string GetName(BusDevice device); }
+    public interface IGroupAddressNamingStrategy { string GetName(GroupAddress address); }
+}
