@@ -274,7 +274,7 @@ namespace Welsaria.Omega.Core.Model
         public AbstractDevice GetDevice() => this;
 
         public IReadOnlyCollection<Datapoint> GetDatapoints(Func<Datapoint, bool> filter = null) =>
-            (Channel?.Datapoints ?? new List<Datapoint>()).Where(d => filter == null || filter(d)).ToList();
+            (Channel?.GetDatapoints() ?? new List<Datapoint>()).Where(d => filter == null || filter(d)).ToList();
 
         public BusParameter GetParameter(string id, bool allowParameterWithoutEntity = false) =>
             GetParameters(allowParameterWithoutEntity).FirstOrDefault(p => p.Definition?.Id == id);

@@ -180,7 +180,7 @@ namespace Welsaria.Omega.Core.Model
         public AbstractDevice GetDevice() => Device;
 
         public IReadOnlyCollection<Datapoint> GetDatapoints(Func<Datapoint, bool> filter = null) =>
-            (Channel?.Datapoints ?? new List<Datapoint>()).Where(d => filter == null || filter(d)).ToList();
+            (Channel?.GetDatapoints() ?? new List<Datapoint>()).Where(d => filter == null || filter(d)).ToList();
 
         /// <summary>
         /// The parameters of the function; without allowParameterWithoutEntity only those that have
@@ -202,7 +202,7 @@ namespace Welsaria.Omega.Core.Model
 
         internal static FunctionDirection DirectionOf(Channel channel)
         {
-            var datapoints = channel?.Datapoints ?? new List<Datapoint>();
+            var datapoints = channel?.GetDatapoints() ?? new List<Datapoint>();
             if (datapoints.Count == 0)
                 return FunctionDirection.Auto;
             if (datapoints.All(d => d.IsOutput))

@@ -61,6 +61,11 @@ namespace Welsaria.Omega.Core.Library.ChannelTypes
         /// </summary>
         public bool ForceVisible { get; set; }
         public List<Datapoint> Datapoints { get; } = new List<Datapoint>();
+
+        /// <summary>
+        /// The datapoints of the channel: its own, else those of its type.
+        /// </summary>
+        public IReadOnlyList<Datapoint> GetDatapoints() => Datapoints.Count > 0 ? (IReadOnlyList<Datapoint>)Datapoints : Type?.Datapoints ?? new List<Datapoint>();
     }
 
     public class Datapoint : LibraryItem
@@ -76,7 +81,7 @@ namespace Welsaria.Omega.Core.Library.ChannelTypes
     /// <summary>
     /// A datapoint type: its abbreviation, size in bits and DPT number.
     /// </summary>
-    public class ConnectionCode
+    public class ConnectionCode : LibraryItem
     {
         public string Abbrev { get; set; }
         public int Size { get; set; }
