@@ -23,6 +23,9 @@ namespace JaldeMex.jalneTix
             var window = new MainWindow();
             MainWindow = window;
             window.Show();
+            // The screens that need no project show first, so the window is usable even when the
+            // last project cannot be opened (the crash handler then reports it).
+            window.ShowProject(null);
             window.ShowProject(ProjectManagerService.OpenLastProject());
         }
 
