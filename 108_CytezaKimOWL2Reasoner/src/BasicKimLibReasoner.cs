@@ -3,7 +3,6 @@ namespace Cyteza.Kim.OWL2Reasoner
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using PartialReasoning;
 
     public class BasicKimLibReasoner : IOWLReasoner, IOWLClassReasoner, IOWLObjectPropertyReasoner,
             IOWLDataPropertyReasoner, IOWLIndividualReasoner, IOWLDatatypeReasoner

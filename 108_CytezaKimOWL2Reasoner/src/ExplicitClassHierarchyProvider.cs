@@ -4,7 +4,6 @@ namespace Cyteza.Kim.OWL2Reasoner
     using System.Collections.Generic;
     using System.Linq;
 
-    using Cyteza.Kim.Common.IEnumerableExtension;
 
     /// <summary>
     /// Provides access to the parents and children of classes in the asserted class hierarchy of an ontology and its imports closure.

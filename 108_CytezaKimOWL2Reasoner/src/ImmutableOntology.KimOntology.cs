@@ -11,6 +11,7 @@ using Cyteza.Kim.Vocabularies.Predefined;
 using System.IO;
 
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+using PredefinedVocabularies = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
 namespace Cyteza.Kim.OWL2Reasoner
 {
@@ -49,19 +50,19 @@ namespace Cyteza.Kim.OWL2Reasoner
         /// do not depend on any loaded ontology, so they can be used without calling Create.
         /// </summary>
         public static IOWLClass ApplicationFunction { get; }
-            = new OWLClass( Iri< KNXv2Core >( KNXv2Core.ApplicationFunction ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Core >( KNXv2Core.ApplicationFunction ) );
 
         public static IOWLClass Aspect { get; }
-            = new OWLClass( Iri< KNXv2Core >( KNXv2Core.Aspect ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Core >( KNXv2Core.Aspect ) );
 
         public static IOWLClass Datapoint { get; }
-            = new OWLClass( Iri< KNXv1 >( KNXv1.Datapoint ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv1 >( KNXv1.Datapoint ) );
 
         public static IOWLClass DatapointType { get; }
-            = new OWLClass( Iri< KNXv2 >( KNXv2.DatapointType ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2 >( KNXv2.DatapointType ) );
 
         public static IOWLClass Device { get; }
-            = new OWLClass( Iri< KNXv2Core >( KNXv2Core.Device ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Core >( KNXv2Core.Device ) );
 
         /// <summary>
         /// Unlike the other classes, this class IRI comes from a literal string interned through
@@ -71,24 +72,24 @@ namespace Cyteza.Kim.OWL2Reasoner
             = new OWLClass( Iris.GetOrAdd( "http://schema.cyteza.org/2020/ontology/dictionaries/dic#fb.417" ) );
 
         public static IOWLClass Location { get; }
-            = new OWLClass( Iri< KNXv2Loc >( KNXv2Loc.Location ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Loc >( KNXv2Loc.Location ) );
 
         public static IOWLClass QuantityKind { get; }
-            = new OWLClass( Iri< KNXv2Tag >( KNXv2Tag.QuantityKind ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Tag >( KNXv2Tag.QuantityKind ) );
 
         public static IOWLClass Site { get; }
-            = new OWLClass( Iri< KNXv2Loc >( KNXv2Loc.Site ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Loc >( KNXv2Loc.Site ) );
 
         public static IOWLClass Tag { get; }
-            = new OWLClass( Iri< KNXv2Tag >( KNXv2Tag.Tag ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Tag >( KNXv2Tag.Tag ) );
 
         public static IOWLClass Thing { get; }
-            = new OWLClass( Iri< KNXv2Core >( KNXv2Core.Thing ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Core >( KNXv2Core.Thing ) );
 
         public static IOWLClass Trade { get; }
-            = new OWLClass( Iri< KNXv2Tag >( KNXv2Tag.Trade ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv2Tag >( KNXv2Tag.Trade ) );
 
         public static IOWLClass TypedPoint { get; }
-            = new OWLClass( Iri< KNXv1 >( KNXv1.TypedPoint ) );
+            = new OWLClass( PredefinedVocabularies.Iri< KNXv1 >( KNXv1.TypedPoint ) );
     }
 }

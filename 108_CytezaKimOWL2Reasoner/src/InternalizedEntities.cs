@@ -11,10 +11,10 @@ namespace Cyteza.Kim.OWL2Reasoner
 		public static readonly IOWLClass OWLThing = new OWLClass(Vocabularies.Predefined.Vocabularies.Iri(OWL2.Thing));
 		public static readonly IOWLClass OWLNothing = new OWLClass(Vocabularies.Predefined.Vocabularies.Iri(OWL2.Nothing));
 
-		public static readonly IOWLObjectProperty OWLTopObjectProperty = new OWLObjectProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.TopObjectProperty));
-		public static readonly IOWLObjectProperty OWLBottomObjectProperty = new OWLObjectProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.BottomObjectProperty));
+		public static readonly IOWLObjectProperty OWLTopObjectProperty = new OWLObjectProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.topObjectProperty));
+		public static readonly IOWLObjectProperty OWLBottomObjectProperty = new OWLObjectProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.bottomObjectProperty));
 
-		public static readonly IOWLDataProperty OWLTopDataProperty = new OWLDataProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.TopDataProperty));
-		public static readonly IOWLDataProperty OWLBottomDataProperty = new OWLDataProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.BottomDataProperty));
+		public static readonly IOWLDataProperty OWLTopDataProperty = new OWLDataProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.topDataProperty));
+		public static readonly IOWLDataProperty OWLBottomDataProperty = new OWLDataProperty(Vocabularies.Predefined.Vocabularies.Iri(OWL2.bottomDataProperty));
 	}
 }

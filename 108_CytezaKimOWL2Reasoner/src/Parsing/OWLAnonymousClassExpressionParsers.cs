@@ -4,7 +4,8 @@ using System.Linq;
 
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.Vocabularies;
-using Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+using Predefined = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
 namespace Cyteza.Kim.OWL2Reasoner.Parsing
 {
@@ -27,11 +28,11 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
             public ConcurrentDictionary<IRDFIdentifier, IOWLAnonymousClassExpression> AnonymousClassExpressions { get; set; }
         }
 
-        private static readonly Iri RDFType = Predefined.Iri<RDF>(RDF.Type);
+        private static readonly Iri RDFType = Predefined.Iri<RDF>(RDF.type);
         private static readonly RDFUri OWLClass = RDFUri.GetOrCreate(Predefined.Iri<OWL2>(OWL2.Class));
         private static readonly RDFUri OWLRestriction = RDFUri.GetOrCreate(Predefined.Iri<OWL2>(OWL2.Restriction));
         private static readonly RDFUri RDFSDatatype = RDFUri.GetOrCreate(Predefined.Iri<RDFS>(RDFS.Datatype));
-        private static readonly Iri OWLOnProperty = Predefined.Iri<OWL2>(OWL2.OnProperty);
+        private static readonly Iri OWLOnProperty = Predefined.Iri<OWL2>(OWL2.onProperty);
 
         public OWLAnonymousClassExpressionParsers()
         {
@@ -273,7 +274,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class IntersectionOf : ListValuedBooleanClassExpressionParser
         {
             public IntersectionOf()
-                :base(Predefined.Iri<OWL2>(OWL2.IntersectionOf))
+                :base(Predefined.Iri<OWL2>(OWL2.intersectionOf))
             {
             }
 
@@ -286,7 +287,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class UnionOf : ListValuedBooleanClassExpressionParser
         {
             public UnionOf()
-                : base(Predefined.Iri<OWL2>(OWL2.UnionOf))
+                : base(Predefined.Iri<OWL2>(OWL2.unionOf))
             {
             }
 
@@ -299,7 +300,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class OneOf : ListValuedOneOfClassExpressionParser
         {
             public OneOf()
-                : base(Predefined.Iri<OWL2>(OWL2.OneOf))
+                : base(Predefined.Iri<OWL2>(OWL2.oneOf))
             {
             }
 
@@ -341,7 +342,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class HasValue : RestrictionParserBase
         {
             public HasValue()
-                : base(Predefined.Iri<OWL2>(OWL2.HasValue))
+                : base(Predefined.Iri<OWL2>(OWL2.hasValue))
             {
             }
 
@@ -381,7 +382,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
                 }
 
                 IOWLRestriction restriction = null;
-                context.Statements.ApplyWithSubjectPredicate(identifier, Predefined.Iri<OWL2>(OWL2.OnClass), classExpressionNode =>
+                context.Statements.ApplyWithSubjectPredicate(identifier, Predefined.Iri<OWL2>(OWL2.onClass), classExpressionNode =>
                 {
                     if (classExpressionNode is RDFUri uri && context.Declarations.OWLClasses.TryGetValue(uri.Iri, out IOWLClass @class))
                     {
@@ -407,7 +408,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
                 }
 
                 IOWLRestriction restriction = null;
-                context.Statements.ApplyWithSubjectPredicate(identifier, Predefined.Iri<OWL2>(OWL2.OnDataRange), dataRangeNode =>
+                context.Statements.ApplyWithSubjectPredicate(identifier, Predefined.Iri<OWL2>(OWL2.onDataRange), dataRangeNode =>
                 {
                     if (dataRangeNode is RDFUri uri && context.Declarations.OWLDatatypes.TryGetValue(uri.Iri, out IOWLDatatype datatype))
                     {
@@ -428,7 +429,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class ExactCardinality : CardinalityRestrictionParserBase
         {
             public ExactCardinality()
-                : base(Predefined.Iri<OWL2>(OWL2.QualifiedCardinality))
+                : base(Predefined.Iri<OWL2>(OWL2.qualifiedCardinality))
             { }
 
             private protected sealed override IOWLRestriction CreateObjectRestriction(IOWLObjectProperty property, uint cardinality, IOWLClassExpression filler)
@@ -445,7 +446,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class MinCardinality : CardinalityRestrictionParserBase
         {
             public MinCardinality()
-                : base(Predefined.Iri<OWL2>(OWL2.MinQualifiedCardinality))
+                : base(Predefined.Iri<OWL2>(OWL2.minQualifiedCardinality))
             { }
 
             private protected override IOWLRestriction CreateObjectRestriction(IOWLObjectProperty property, uint cardinality, IOWLClassExpression filler)
@@ -462,7 +463,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class MaxCardinality : CardinalityRestrictionParserBase
         {
             public MaxCardinality()
-                : base(Predefined.Iri<OWL2>(OWL2.MaxQualifiedCardinality))
+                : base(Predefined.Iri<OWL2>(OWL2.maxQualifiedCardinality))
             { }
 
             private protected override IOWLRestriction CreateObjectRestriction(IOWLObjectProperty property, uint cardinality, IOWLClassExpression filler)
@@ -507,7 +508,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class AllValuesFrom : UniversalRestrictionParserBase
         {
             public AllValuesFrom()
-                :base(Predefined.Iri<OWL2>(OWL2.AllValuesFrom))
+                :base(Predefined.Iri<OWL2>(OWL2.allValuesFrom))
             {
             }
 
@@ -525,7 +526,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         private class SomeValuesFrom : UniversalRestrictionParserBase
         {
             public SomeValuesFrom()
-                :base(Predefined.Iri<OWL2>(OWL2.SomeValuesFrom))
+                :base(Predefined.Iri<OWL2>(OWL2.someValuesFrom))
             {}
 
             public sealed override IOWLRestriction Parse(ParserContext context, IRDFIdentifier restriction, IOWLDataProperty property, IRDFNode value)

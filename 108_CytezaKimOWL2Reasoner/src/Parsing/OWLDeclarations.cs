@@ -23,19 +23,19 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         /// </summary>
         public OWLDeclarations()
         {
-            foreach (var owlClass in OWLClass.IRIs)
+            foreach (var owlClass in Vocab.OWLClass.IRIs)
                 OWLClasses.Emplace(owlClass);
 
-            foreach (var owlDatatype in OWLDatatype.DatatypeIRIs)
+            foreach (var owlDatatype in Vocab.OWLDatatype.DatatypeIRIs)
                 OWLDatatypes.Emplace(owlDatatype);
 
-            foreach (var owlObjectProperty in OWLObjectProperty.IRIs)
+            foreach (var owlObjectProperty in Vocab.OWLObjectProperty.IRIs)
                 OWLObjectProperties.Emplace(owlObjectProperty);
 
-            foreach (var owlDataProperty in OWLDataProperty.IRIs)
+            foreach (var owlDataProperty in Vocab.OWLDataProperty.IRIs)
                 OWLDataProperties.Emplace(owlDataProperty);
 
-            foreach (var owlAnnotationProperty in OWLAnnotationProperty.AnnotationPropertyIRIs)
+            foreach (var owlAnnotationProperty in Vocab.OWLAnnotationProperty.AnnotationPropertyIRIs)
                 OWLAnnotationProperties.Emplace(owlAnnotationProperty);
         }
     }

@@ -1,7 +1,6 @@
 using Cyteza.Kim.Common.Interned;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.OWL2Reasoner.Extensions;
-using Cyteza.Kim.OWL2Reasoner.Vocabulary;
 using System;
 using System.Buffers;
 using System.Collections.Generic;

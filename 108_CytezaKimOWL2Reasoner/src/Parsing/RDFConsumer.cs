@@ -189,7 +189,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
             indexedStatements.Accept((subj, pred, obj) =>
             {
                 (INode s, INode p, INode o) = ToINodeTriple(subj, pred, obj);
-                Extensions.Assert(graph, s, p, o);
+                VDS.RDF.Extensions.Assert(graph, s, p, o);
             });
             log.WriteLine("### Remaining statements");
             new VDS.RDF.Writing.CompressingTurtleWriter().Save(graph, log, true);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Cyteza.Kim.Common.Rfc3987;
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+using PredefinedVocabularies = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
 namespace Cyteza.Kim.OWL2Reasoner.Parsing
 {
@@ -58,11 +59,11 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
             }
         }
 
-        private static readonly Iri RDFFirst = Iri(RDF.first);
+        private static readonly Iri RDFFirst = PredefinedVocabularies.Iri(RDF.first);
 
-        private static readonly Iri RDFRest = Iri(RDF.rest);
+        private static readonly Iri RDFRest = PredefinedVocabularies.Iri(RDF.rest);
 
-        private static readonly RDFUri RDFNil = RDFUri.GetOrCreate(Iri(RDF.nil));
+        private static readonly RDFUri RDFNil = RDFUri.GetOrCreate(PredefinedVocabularies.Iri(RDF.nil));
 
         private readonly RDFParser rdfParser = new RDFParser();
 

@@ -7,16 +7,25 @@
  */
 using System;
 using System.Collections.Generic;
-using static Cyteza.Kim.Common.Rfc3987.Predefined.Iris;
-using static Cyteza.Kim.OWL2Reasoner.Parsing.Owl2Parser;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.Vocabularies.Predefined;
-using Cyteza.Kim.OWL2Reasoner.DataTypes.Interned;
+using static Cyteza.Kim.OWL2Reasoner.DataTypes.Interned;
 
 namespace Cyteza.Kim.OWL2Reasoner.Parsing
 {
-    internal class RDFLiteral : OWLObject, IRDFNode
+    internal class RDFLiteral : OWLObject, IRDFNode, IOWLLiteral, VDS.RDF.ILiteralNode
     {
+        private readonly Iri datatype;
+
+        public string Value { get; }
+
+        public string Language { get; }
+
+        public IOWLDatatype Datatype { get; }
+
+        //ILiteralNode
+        public Uri DataType => new Uri(datatype);
+
         /// <summary>
         /// The raw IRI is kept for DataTypeIri, while Datatype ends up holding the object returned
         /// by Datatypes.GetOrAdd; ValueEquals compares that object's Iri.
@@ -35,7 +44,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         /// vocabularies, whether or not a language is passed.
         /// </summary>
         public RDFLiteral(string value, string language = null)
-            : this(value, language, Cyteza.Kim.Vocabularies.Predefined.Vocabularies.Iri(Cyteza.Kim.Vocabularies.Predefined.Vocabularies.RDF.Literal))
+            : this(value, language, Cyteza.Kim.Vocabularies.Predefined.Vocabularies.Iri(Cyteza.Kim.Vocabularies.Predefined.Vocabularies.RDFS.Literal))
         {
         }
 

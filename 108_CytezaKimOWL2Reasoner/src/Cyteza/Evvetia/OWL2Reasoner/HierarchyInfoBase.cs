@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Cyteza.Evvetia.Common;
-using Cyteza.Evvetia.Common.DisjointSet;
+using Cyteza.Kim.Common;
+using Cyteza.Kim.Common.DisjointSet;
 
-namespace Cyteza.Evvetia.OWL2Reasoner
+namespace Cyteza.Kim.OWL2Reasoner
 {
     internal abstract class HierarchyInfoBase<T> where T : IOWLObject
     {
@@ -65,7 +65,7 @@ namespace Cyteza.Evvetia.OWL2Reasoner
             // invariant 1: path holds nodes ready to expand but not yet expanded, with
             // the top of the stack being closest (i.e. if we pop we get the node closest
             // to the node being processed currently).
-            var path = new Stack<INode<T>>();
+            var path = new Stack<Common.DisjointSet.INode<T>>();
 
             // invariant 2: stack holds all the nodes that still need to be expanded with
             // top of the stack holding the next node to expand; path is always a subset
@@ -103,9 +103,9 @@ namespace Cyteza.Evvetia.OWL2Reasoner
             return equivalences;
         }
 
-        private static void CheckAndRegisterEquivalence(IUnionFind<T> equivalences, Stack<INode<T>> path, INode<T> node)
+        private static void CheckAndRegisterEquivalence(IUnionFind<T> equivalences, Stack<Common.DisjointSet.INode<T>> path, Common.DisjointSet.INode<T> node)
         {
-            var retract = new List<INode<T>>();
+            var retract = new List<Common.DisjointSet.INode<T>>();
             foreach (var onPath in path)
             { 
                 if (onPath.Equals(node))

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Cyteza.Evvetia.OWL2Reasoner
+namespace Cyteza.Kim.OWL2Reasoner
 {
     internal class OWLObjectPropertyNode : DefaultNode<IOWLObjectProperty>
     {

@@ -12,7 +12,7 @@ using Cyteza.Kim.Common.Rfc3987;
 using VDS.RDF;
 using VDS.RDF.Parsing.Handlers;
 using VDS.RDF.Writing.Formatting;
-using static Cyteza.Kim.Common.Interned;
+using Cyteza.Kim.Common.Interned;
 
 namespace Cyteza.Kim.OWL2Reasoner.Parsing.Adapters.DotnetRdf
 {

@@ -1,12 +1,12 @@
-using Cyteza.Evvetia.Common;
-using Cyteza.Evvetia.Common.Rfc3987;
+using Cyteza.Kim.Common;
+using Cyteza.Kim.Common.Rfc3987;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Cyteza.Evvetia.OWL2Reasoner.Parsing
+namespace Cyteza.Kim.OWL2Reasoner.Parsing
 {
     public class AnnotationAssertionIndex : IEnumerable<IOWLAnnotationAssertionAxiom>
     {

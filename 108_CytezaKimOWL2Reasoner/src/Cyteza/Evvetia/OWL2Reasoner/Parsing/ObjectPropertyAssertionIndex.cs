@@ -7,7 +7,7 @@ using System.Linq;
 
 #endregion
 
-namespace Cyteza.Evvetia.OWL2Reasoner.Parsing
+namespace Cyteza.Kim.OWL2Reasoner.Parsing
 {
   /// <summary>
   /// Object property assertion index class.

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Cyteza.Evvetia.Common.Rfc3987;
+using Cyteza.Kim.Common.Rfc3987;
 
-namespace Cyteza.Evvetia.OWL2Reasoner.Vocab
+namespace Cyteza.Kim.OWL2Reasoner.Vocab
 {
-    using Cyteza.Evvetia.Vocabularies.Predefined;
-    using static Cyteza.Evvetia.Vocabularies.Predefined.Vocabularies;
+    using Cyteza.Kim.Vocabularies.Predefined;
+    using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
     internal static class OWLDataProperty
     {

@@ -1,58 +1,59 @@
-using Cyteza.Evvetia.Common.Rfc3987;
-using Cyteza.Evvetia.Vocabularies.Predefined;
+using Cyteza.Kim.Common.Rfc3987;
+using Cyteza.Kim.Vocabularies.Predefined;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
 
-namespace Cyteza.Evvetia.OWL2Reasoner.Vocab
+namespace Cyteza.Kim.OWL2Reasoner.Vocab
 {
-    using static Cyteza.Evvetia.Vocabularies.Predefined.Vocabularies;
+    using Cyteza.Kim.Vocabularies.Predefined;
+    using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
     internal static class OWLDatatype
     {
-        public static Iri RDFSLiteral => Iri<RDFS>(RDFS.Literal);
+        public static Iri RDFSLiteral => Vocabularies.Iri<RDFS>(RDFS.Literal);
 
-        public static Iri RDFXmlLiteral => Iri<RDF>(RDF.XMLLiteral);
-        public static Iri RDFPlainLiteral => Iri<RDF>(RDF.PlainLiteral);
-        public static Iri RDFLangString => Iri<RDF>(RDF.LangString);
+        public static Iri RDFXmlLiteral => Vocabularies.Iri<RDF>(RDF.XMLLiteral);
+        public static Iri RDFPlainLiteral => Vocabularies.Iri<RDF>(RDF.PlainLiteral);
+        public static Iri RDFLangString => Vocabularies.Iri<RDF>(RDF.langString);
 
-        public static Iri XSDString => Iri<XSD>(XSD.String);
-        public static Iri XSDNormalizedString => Iri<XSD>(XSD.NormalizedString);
-        public static Iri XSDToken => Iri<XSD>(XSD.Token);
-        public static Iri XSDLanguage => Iri<XSD>(XSD.Language);
-        public static Iri XSDName => Iri<XSD>(XSD.Name);
-        public static Iri XSDNCName => Iri<XSD>(XSD.NCName);
-        public static Iri XSDNMToken => Iri<XSD>(XSD.NMTOKEN);
+        public static Iri XSDString => Vocabularies.Iri<XSD>(XSD.String);
+        public static Iri XSDNormalizedString => Vocabularies.Iri<XSD>(XSD.NormalizedString);
+        public static Iri XSDToken => Vocabularies.Iri<XSD>(XSD.Token);
+        public static Iri XSDLanguage => Vocabularies.Iri<XSD>(XSD.Language);
+        public static Iri XSDName => Vocabularies.Iri<XSD>(XSD.Name);
+        public static Iri XSDNCName => Vocabularies.Iri<XSD>(XSD.NCName);
+        public static Iri XSDNMToken => Vocabularies.Iri<XSD>(XSD.NMTOKEN);
 
-        public static Iri XSDDecimal => Iri<XSD>(XSD.Decimal);
-        public static Iri XSDInteger => Iri<XSD>(XSD.Integer);
-        public static Iri XSDNonNegativeInteger => Iri<XSD>(XSD.NonNegativeInteger);
-        public static Iri XSDNonPositiveInteger => Iri<XSD>(XSD.NonPositiveInteger);
-        public static Iri XSDPositiveInteger => Iri<XSD>(XSD.PositiveInteger);
-        public static Iri XSDNegativeInteger => Iri<XSD>(XSD.NegativeInteger);
-        public static Iri XSDLong => Iri<XSD>(XSD.Long);
-        public static Iri XSDInt => Iri<XSD>(XSD.Int);
-        public static Iri XSDShort => Iri<XSD>(XSD.Short);
-        public static Iri XSDByte => Iri<XSD>(XSD.Byte);
-        public static Iri XSDUnsignedLong => Iri<XSD>(XSD.UnsignedLong);
-        public static Iri XSDUnsignedInt => Iri<XSD>(XSD.UnsignedInt);
-        public static Iri XSDUnsignedShort => Iri<XSD>(XSD.UnsignedShort);
-        public static Iri XSDUnsignedByte => Iri<XSD>(XSD.UnsignedByte);
+        public static Iri XSDDecimal => Vocabularies.Iri<XSD>(XSD.Decimal);
+        public static Iri XSDInteger => Vocabularies.Iri<XSD>(XSD.Integer);
+        public static Iri XSDNonNegativeInteger => Vocabularies.Iri<XSD>(XSD.NonNegativeInteger);
+        public static Iri XSDNonPositiveInteger => Vocabularies.Iri<XSD>(XSD.NonPositiveInteger);
+        public static Iri XSDPositiveInteger => Vocabularies.Iri<XSD>(XSD.PositiveInteger);
+        public static Iri XSDNegativeInteger => Vocabularies.Iri<XSD>(XSD.NegativeInteger);
+        public static Iri XSDLong => Vocabularies.Iri<XSD>(XSD.Long);
+        public static Iri XSDInt => Vocabularies.Iri<XSD>(XSD.Int);
+        public static Iri XSDShort => Vocabularies.Iri<XSD>(XSD.Short);
+        public static Iri XSDByte => Vocabularies.Iri<XSD>(XSD.Byte);
+        public static Iri XSDUnsignedLong => Vocabularies.Iri<XSD>(XSD.UnsignedLong);
+        public static Iri XSDUnsignedInt => Vocabularies.Iri<XSD>(XSD.UnsignedInt);
+        public static Iri XSDUnsignedShort => Vocabularies.Iri<XSD>(XSD.UnsignedShort);
+        public static Iri XSDUnsignedByte => Vocabularies.Iri<XSD>(XSD.UnsignedByte);
 
-        public static Iri XSDDouble => Iri<XSD>(XSD.Double);
-        public static Iri XSDFloat => Iri<XSD>(XSD.Float);
+        public static Iri XSDDouble => Vocabularies.Iri<XSD>(XSD.Double);
+        public static Iri XSDFloat => Vocabularies.Iri<XSD>(XSD.Float);
 
-        public static Iri XSDBoolean => Iri<XSD>(XSD.Boolean);
+        public static Iri XSDBoolean => Vocabularies.Iri<XSD>(XSD.Boolean);
 
-        public static Iri XSDHexBinary => Iri<XSD>(XSD.HexBinary);
-        public static Iri XSDBase64Binary => Iri<XSD>(XSD.Base64Binary);
+        public static Iri XSDHexBinary => Vocabularies.Iri<XSD>(XSD.HexBinary);
+        public static Iri XSDBase64Binary => Vocabularies.Iri<XSD>(XSD.Base64Binary);
 
-        public static Iri XSDAnyURI => Iri<XSD>(XSD.AnyURI);
+        public static Iri XSDAnyURI => Vocabularies.Iri<XSD>(XSD.AnyURI);
 
-        public static Iri XSDDateTime => Iri<XSD>(XSD.DateTime);
-        public static Iri XSDDateTimeStamp => Iri<XSD>(XSD.DateTimeStamp);
+        public static Iri XSDDateTime => Vocabularies.Iri<XSD>(XSD.DateTime);
+        public static Iri XSDDateTimeStamp => Vocabularies.Iri<XSD>(XSD.DateTimeStamp);
 
         public static IImmutableSet<Iri> DatatypeIRIs => OWLDatatypes.AsImmutableSet();
 

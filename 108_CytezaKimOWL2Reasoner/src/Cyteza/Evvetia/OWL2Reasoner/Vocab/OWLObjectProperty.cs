@@ -1,9 +1,10 @@
-using Cyteza.Evvetia.Vocabularies.Predefined;
+using Cyteza.Kim.Vocabularies.Predefined;
 using System.Collections.Generic;
 
-namespace Cyteza.Evvetia.OWL2Reasoner.Vocab
+namespace Cyteza.Kim.OWL2Reasoner.Vocab
 {
-    using static Cyteza.Evvetia.Vocabularies.Predefined.Vocabularies;
+    using Cyteza.Kim.Vocabularies.Predefined;
+    using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
     internal static class OWLObjectProperty
     {
@@ -11,8 +12,8 @@ namespace Cyteza.Evvetia.OWL2Reasoner.Vocab
         {
             get
             {
-                yield return Iri<OWL2>(OWL2.TopObjectProperty);
-                yield return Iri<OWL2>(OWL2.BottomObjectProperty);
+                yield return Vocabularies.Iri<OWL2>(OWL2.topObjectProperty);
+                yield return Vocabularies.Iri<OWL2>(OWL2.bottomObjectProperty);
             }
         }
     }
