@@ -85,7 +85,14 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// Highest value, 14; a cast from a larger int compiles but names no member, and
             /// Enum.IsDefined returns false for it.
             /// </summary>
-            Datatype = 14
+            Datatype = 14,
+            /// <summary>
+            /// The same terms under the capitalised names that the Kim parser uses.
+            /// </summary>
+            [System.ComponentModel.Description("label")]
+            Label = 15,
+            [System.ComponentModel.Description("comment")]
+            Comment = 16,
         }
     }
 }

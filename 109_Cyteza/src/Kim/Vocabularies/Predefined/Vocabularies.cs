@@ -683,6 +683,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2
         {
+            Api,
+            ApiCategory,
+            CytezaContent,
+
             actsOnPhenomenonQualityKind,
             adjustsEquipmentQualityKind,
             certificationStatus,
@@ -766,6 +770,11 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2Core
         {
+            CommonCategory,
+            CytezaUnit,
+            ModuleArchetype,
+            Rules,
+
             Actionpoint,
             ApplicationFunction,
             ApplicationProgram,
@@ -887,6 +896,8 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2Mac
         {
+            hasName,
+
             assignedTrade,
             Building,
             Floor,
