@@ -1,0 +1,22 @@
+namespace Cyteza.Kim.Common
+{
+	/// <summary>
+	/// Turns a value that may be null into one that is not, or throws.
+	/// </summary>
+	public static class NullableHelper
+	{
+		/// <summary>The value; an <see cref="ArgumentNullException"/> when it is null.</summary>
+		public static T Required<T>(this T value, string message = null) where T : class =>
+			value ?? throw new ArgumentNullException(nameof(value), message ?? $"A value of type {typeof(T).Name} is required.");
+
+		public static T Required<T>(this T? value, string message = null) where T : struct =>
+			value ?? throw new ArgumentNullException(nameof(value), message ?? $"A value of type {typeof(T).Name} is required.");
+
+		/// <summary>The value; an <see cref="InvalidOperationException"/> when it is null.</summary>
+		public static T InvalidOperationWhenNull<T>(this T value, string message = null) where T : class =>
+			value ?? throw new InvalidOperationException(message ?? $"A value of type {typeof(T).Name} was expected, but there is none.");
+
+		public static T InvalidOperationWhenNull<T>(this T? value, string message = null) where T : struct =>
+			value ?? throw new InvalidOperationException(message ?? $"A value of type {typeof(T).Name} was expected, but there is none.");
+	}
+}
