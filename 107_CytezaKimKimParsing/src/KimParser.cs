@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 
 using Cyteza.Kim.Common;
-using Cyteza.Kim.Common.ExceptionHelper;
 using Cyteza.Kim.Common.Exceptions;
 using Cyteza.Kim.Common.LoggingMicrosoftExtension;
 using Cyteza.Kim.Common.Rfc3987;
@@ -14,7 +13,8 @@ using Cyteza.Kim.KimParsing.ParsedOwlModel;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Annotations;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Classes;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Constraints;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Constraints.AnonymousTemplateConstraint;
+using Cyteza.Kim.KimParsing.ParsedOwlModel.Individuals;
+using static Cyteza.Kim.KimParsing.ParsedOwlModel.Constraints.AnonymousTemplateConstraint;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Values;
@@ -26,6 +26,7 @@ using Cyteza.Kim.Vocabularies.Predefined;
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 
 using Microsoft.Extensions.Logging;
+using ProgressReporting = Cyteza.Kim.Common.ProgressReporting;
 
 namespace Cyteza.Kim.KimParsing
 {
@@ -663,7 +664,7 @@ namespace Cyteza.Kim.KimParsing
             {
                 if (cardConstr.ContainsOnlyTemplates(Reasoner, Ontology))
                 {
-                    var minBound = superProperty.CardinalityConstraints.GetBounds(cardConstr).min;
+                    var minBound = superProperty.CardinalityConstraints.GetBounds(cardConstr).lowerBound;
                     if (minBound > 0)
                     {
                         int successCount = property.LinkedTemplates.Where((linkedTemplate) => linkedTemplate.Requirement == ParsedOwlModel.Properties.ObjectProperty.LinkedTemplate.LinkedTemplateRequirement.OnlyIf ||

@@ -1,7 +1,7 @@
 namespace Cyteza.Kim.OWL2Reasoner
 {
     /// <inheritdoc/>
-    internal abstract class OWLQuantifiedDataRestriction : OWLQuantifiedRestriction<IOWLDataRange>, IOWLDataRestriction
+    internal abstract class OWLQuantifiedDataRestriction : OWLQuantifiedRestriction<IOWLDataRange>, IOWLQuantifiedDataRestriction
     {
         /// <inheritdoc/>
         protected OWLQuantifiedDataRestriction(IOWLDataPropertyExpression property, IOWLDataRange filler)

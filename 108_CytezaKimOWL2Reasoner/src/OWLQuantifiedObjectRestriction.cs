@@ -1,7 +1,7 @@
 namespace Cyteza.Kim.OWL2Reasoner
 {
     /// <inheritdoc/>
-    internal abstract class OWLQuantifiedObjectRestriction : OWLQuantifiedRestriction<IOWLClassExpression>, IOWLObjectRestriction
+    internal abstract class OWLQuantifiedObjectRestriction : OWLQuantifiedRestriction<IOWLClassExpression>, IOWLQuantifiedObjectRestriction
     {
         /// <inheritdoc/>
         protected OWLQuantifiedObjectRestriction(IOWLObjectPropertyExpression property, IOWLClassExpression filler)

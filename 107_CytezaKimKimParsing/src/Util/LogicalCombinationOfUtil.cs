@@ -3,10 +3,10 @@ namespace Cyteza.Kim.KimParsing.Util
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Kim.Common;
-    using Kim.Common.Exceptions;
-    using Kim.Common.LogicalCombinationOf;
-    using Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.ParsedClass;
+    using Common;
+    using Common.Exceptions;
+    using Common.LogicalCombinationOf;
+    using Cyteza.Kim.KimParsing.ParsedOwlModel.Classes;
     using Cyteza.Kim.OWL2Reasoner;
 
     public static class LogicalCombinationOfUtil
@@ -52,7 +52,7 @@ namespace Cyteza.Kim.KimParsing.Util
             }
         }
 
-        public static bool IsSubsetPossible(LogicalCombinationOf<IOWLClass> possibleSubset,
+        public static bool IsSubsetPossible(this LogicalCombinationOf<IOWLClass> possibleSubset,
             LogicalCombinationOf<IOWLClass> superSetToCheck,
             BasicKimLibReasoner reasoner)
         {

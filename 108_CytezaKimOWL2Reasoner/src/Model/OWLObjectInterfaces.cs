@@ -33,11 +33,16 @@ namespace Cyteza.Kim.OWL2Reasoner
     {
     }
 
-    public interface IOWLObjectProperty : IOWLObjectPropertyExpression, IOWLEntity
+    /// <summary>A named object or data property.</summary>
+    public interface IOWLProperty : IOWLPropertyExpression, IOWLEntity
     {
     }
 
-    public interface IOWLDataProperty : IOWLDataPropertyExpression, IOWLEntity
+    public interface IOWLObjectProperty : IOWLObjectPropertyExpression, IOWLProperty
+    {
+    }
+
+    public interface IOWLDataProperty : IOWLDataPropertyExpression, IOWLProperty
     {
     }
 
@@ -122,11 +127,19 @@ namespace Cyteza.Kim.OWL2Reasoner
         IOWLObjectPropertyExpression ObjectProperty { get; }
     }
 
-    public interface IOWLObjectCardinalityRestriction : IOWLCardinalityRestriction<IOWLClassExpression>, IOWLObjectRestriction
+    public interface IOWLQuantifiedObjectRestriction : IOWLQuantifiedRestriction<IOWLClassExpression>, IOWLObjectRestriction
     {
     }
 
-    public interface IOWLDataCardinalityRestriction : IOWLCardinalityRestriction<IOWLDataRange>, IOWLDataRestriction
+    public interface IOWLQuantifiedDataRestriction : IOWLQuantifiedRestriction<IOWLDataRange>, IOWLDataRestriction
+    {
+    }
+
+    public interface IOWLObjectCardinalityRestriction : IOWLCardinalityRestriction<IOWLClassExpression>, IOWLQuantifiedObjectRestriction
+    {
+    }
+
+    public interface IOWLDataCardinalityRestriction : IOWLCardinalityRestriction<IOWLDataRange>, IOWLQuantifiedDataRestriction
     {
     }
 
@@ -162,19 +175,19 @@ namespace Cyteza.Kim.OWL2Reasoner
     {
     }
 
-    public interface IOWLObjectAllValuesFrom : IOWLQuantifiedRestriction<IOWLClassExpression>, IOWLObjectRestriction
+    public interface IOWLObjectAllValuesFrom : IOWLQuantifiedObjectRestriction
     {
     }
 
-    public interface IOWLObjectSomeValuesFrom : IOWLQuantifiedRestriction<IOWLClassExpression>, IOWLObjectRestriction
+    public interface IOWLObjectSomeValuesFrom : IOWLQuantifiedObjectRestriction
     {
     }
 
-    public interface IOWLDataAllValuesFrom : IOWLQuantifiedRestriction<IOWLDataRange>, IOWLDataRestriction
+    public interface IOWLDataAllValuesFrom : IOWLQuantifiedDataRestriction
     {
     }
 
-    public interface IOWLDataSomeValuesFrom : IOWLQuantifiedRestriction<IOWLDataRange>, IOWLDataRestriction
+    public interface IOWLDataSomeValuesFrom : IOWLQuantifiedDataRestriction
     {
     }
 }

@@ -55,7 +55,8 @@ namespace Cyteza.Kim.OWL2Reasoner
     {
     }
 
-    public interface IOWLReasoner
+    /// <summary>A reasoner over classes, object properties and individuals.</summary>
+    public interface IOWLReasoner : IOWLClassReasoner, IOWLObjectPropertyReasoner, IOWLIndividualReasoner
     {
         string ReasonerName { get; }
     }

@@ -1,7 +1,6 @@
 using System;
 using Cyteza.Kim.KimParsing.Exceptions;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
-using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Uris;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Types;

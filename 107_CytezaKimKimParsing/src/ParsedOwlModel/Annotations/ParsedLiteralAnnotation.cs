@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
-using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Uris;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.OWL2Reasoner;
 namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Annotations;

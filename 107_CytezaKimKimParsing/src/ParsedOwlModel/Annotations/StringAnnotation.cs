@@ -1,5 +1,4 @@
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
-using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Uris;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Types;

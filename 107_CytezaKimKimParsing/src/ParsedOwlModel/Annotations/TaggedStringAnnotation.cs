@@ -1,7 +1,6 @@
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.Common.TaggedString;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
-using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Uris;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
 using Cyteza.Kim.OWL2Reasoner;

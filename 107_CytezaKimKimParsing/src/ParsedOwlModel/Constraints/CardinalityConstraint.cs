@@ -30,7 +30,7 @@ public abstract class CardinalityConstraint<TFiller, TElement>
 
     public IEnumerable<LogicalCombinationOf<TElement>> ConstrainedCombinations => this.bounds.Keys;
 
-    public (uint? Lower, uint? Upper) GetBounds(
+    public (uint? lowerBound, uint? upperBound) GetBounds(
         LogicalCombinationOf<TElement> constrainedCombination)
     {
         if (this.bounds.TryGetValue(constrainedCombination, out var tuple))
@@ -43,7 +43,7 @@ public abstract class CardinalityConstraint<TFiller, TElement>
         }
     }
 
-    public void Add(TFiller filler, uint? lowerBound, uint? upperBound)
+    public void Add(TFiller filler, uint? lowerBound, uint? upperBound = null)
     {
         var fillerTransformation = this.fillerProcessor(filler);
         this.Add(fillerTransformation, lowerBound, upperBound);

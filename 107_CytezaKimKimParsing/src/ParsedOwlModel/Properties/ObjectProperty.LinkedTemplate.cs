@@ -93,7 +93,9 @@ public partial class ObjectProperty
             NoRequirement,
             OptionalChild,
             MandatoryChild,
-            Refer
+            Refer,
+            OnlyIf,
+            Trap
         }
     }
 }

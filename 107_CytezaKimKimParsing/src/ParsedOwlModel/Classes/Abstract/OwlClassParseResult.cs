@@ -103,9 +103,9 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             return parsedAnnotationsForDataProperties.Where(parsedAnnotation => parsedAnnotation.SubjectIri == owlDataProperty.Iri && parsedAnnotation.Property.Iri == annotationPropertyIri).ToList();
         }
         
-        public ICollection<IOWLNamedIndividualParseResult> GetIndividuals(bool direct = true)
+        public ICollection<IOWLNamedIndividualParseResult> GetIndividuals(bool searchDirectDeclarations = true)
         {
-            return direct ? Individuals : parsedSubClasses.SelectMany((psc) => psc.GetIndividuals(false)).Concat(Individuals).ToList();
+            return searchDirectDeclarations ? Individuals : parsedSubClasses.SelectMany((psc) => psc.GetIndividuals(false)).Concat(Individuals).ToList();
         }
         
         public void AddParsedSuperClass(IParsedClassResult parsedSuperClass)
@@ -117,15 +117,15 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             parsedSubClasses.Add(parsedSubClass);
         }
         
-        public ICollection<IParsedClassResult> ParsedSuperClasses(bool direct = true)
+        public ICollection<IParsedClassResult> ParsedSuperClasses(bool directProperties = true)
         {
-            return direct ? parsedSuperClasses : parsedSuperClasses.Concat(parsedSuperClasses.SelectMany(parsedSuperclass => parsedSuperclass.ParsedSuperClasses(false))).Distinct().ToList();
+            return directProperties ? parsedSuperClasses : parsedSuperClasses.Concat(parsedSuperClasses.SelectMany(parsedSuperclass => parsedSuperclass.ParsedSuperClasses(false))).Distinct().ToList();
         }
         
-        public ICollection<ObjectProperty> ParsedObjectRestrictions(bool direct = false, bool includeSubProperties = false)
+        public ICollection<ObjectProperty> ParsedObjectRestrictions(bool directProperties = false, bool includeSubProperties = false)
         {
             ICollection<ObjectProperty> result;
-            if(direct)
+            if(directProperties)
             {
                 result = parsedObjectRestrictions.ToList();
             }
@@ -153,10 +153,10 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             return result;
         }
         
-        public ICollection<DataProperty> ParsedDataRestrictions(bool direct = false, bool includeSubProperties = false)
+        public ICollection<DataProperty> ParsedDataRestrictions(bool directProperties = false, bool includeSubProperties = false)
         {
             ICollection<DataProperty> result;
-            if(direct)
+            if(directProperties)
             {
                 result = parsedDataRestrictions.ToList();
             }

@@ -1,3 +1,4 @@
+using Cyteza.Kim.DataStructures;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Exceptions;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Other;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel;

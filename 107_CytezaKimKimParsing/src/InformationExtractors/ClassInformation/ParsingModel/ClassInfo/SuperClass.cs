@@ -6,7 +6,6 @@
  */
 using Cyteza.Kim.DataStructures;
 using Cyteza.Kim.Common.Rfc3987;
-using Cyteza.Kim.Common.Resources;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Interfaces;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
 using System.Linq;

@@ -1,5 +1,3 @@
-using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Base;
-
 namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
 
 public record UndefinedRange : TypeRange

@@ -1,0 +1,31 @@
+namespace Cyteza.Kim.Common
+{
+	/// <summary>
+	/// Single-element look-ups that tell "exactly one" apart from "none" and "several" without throwing.
+	/// </summary>
+	public static class EnumerableExtensions
+	{
+		/// <returns>Whether the sequence holds exactly one element; that element is <paramref name="single"/>.</returns>
+		public static bool TryGetSingle<T>(this IEnumerable<T> source, out T single) => source.TryGetSingle(_ => true, out single);
+
+		/// <returns>Whether exactly one element matches <paramref name="predicate"/>; that element is <paramref name="single"/>.</returns>
+		public static bool TryGetSingle<T>(this IEnumerable<T> source, Func<T, bool> predicate, out T single)
+		{
+			single = default;
+			var found = false;
+			foreach (var element in source)
+			{
+				if (!predicate(element))
+					continue;
+				if (found)
+				{
+					single = default;
+					return false;
+				}
+				single = element;
+				found = true;
+			}
+			return found;
+		}
+	}
+}
