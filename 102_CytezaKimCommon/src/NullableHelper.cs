@@ -12,6 +12,11 @@ namespace Cyteza.Kim.Common
 		public static T Required<T>(this T? value, string message = null) where T : struct =>
 			value ?? throw new ArgumentNullException(nameof(value), message ?? $"A value of type {typeof(T).Name} is required.");
 
+		/// <summary>The same check called as a plain static method (through using static).</summary>
+		public static T Required<T>(T value) where T : class => value.Required(null);
+
+		public static T Required<T>(T? value) where T : struct => value.Required(null);
+
 		/// <summary>The value; an <see cref="InvalidOperationException"/> when it is null.</summary>
 		public static T InvalidOperationWhenNull<T>(this T value, string message = null) where T : class =>
 			value ?? throw new InvalidOperationException(message ?? $"A value of type {typeof(T).Name} was expected, but there is none.");

@@ -10,7 +10,7 @@ using Cyteza.Kim.KimGenerator.CodeGeneration.Models.Properties;
 using Cyteza.Kim.KimParsing;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Classes;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
-using Cyteza.Kim.Owl2Reasoner;
+using Cyteza.Kim.OWL2Reasoner;
 using Microsoft.Extensions.Logging;
 
 namespace Cyteza.Kim.KimGenerator

@@ -143,7 +143,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         public virtual bool IsTemplateInstance => false;
         public virtual bool IsTemplateContainer => false;
 
-        public void AddSuperClassTemplates(IEnumerable<ClassTemplate> templates)
+        public void AddSuperClassTemplates(params ClassTemplate[] templates)
         {
             templates = templates ?? throw new ArgumentNullException(nameof(templates));
 

@@ -3,5 +3,5 @@
  */
 namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
 {
-    public record ImplementedInterface(InterfaceName Interface, bool AnotherInterfaceWithTheSameUnqualifiedNameIsImplemented = false, bool IsPredefined = false);
+    public record ImplementedInterface(InterfaceName Interface, bool isClassWhileInterfaceRequired = false, bool isInterfaceWhileClassRequired = false);
 }

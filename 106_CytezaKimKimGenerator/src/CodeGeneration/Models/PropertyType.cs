@@ -25,7 +25,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         /// <summary>
         /// Passes null for all three namespaces, for types that take no namespace.
         /// </summary>
-        public static PropertyType WithoutNameSpace(UnqualifiedType unqualifiedType, bool isNullable)
+        public static PropertyType WithoutNameSpace(UnqualifiedType unqualifiedType, bool isNullable = false)
         {
             var qualifiedType = new QualifiedType(unqualifiedType, null, null, null);
             var propertyType = new PropertyType(unqualifiedType, qualifiedType, isNullable);

@@ -12,7 +12,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         private readonly string mutableType;
         private readonly string immutableType;
         private readonly bool isNativeType;
-        public UnqualifiedType(string AgnosticType, string MutableType, string ImmutableType, bool IsNativeType)
+        public UnqualifiedType(string AgnosticType, string MutableType, string ImmutableType, bool IsNativeType = false)
         {
             agnosticType = AgnosticType;
             mutableType = MutableType;

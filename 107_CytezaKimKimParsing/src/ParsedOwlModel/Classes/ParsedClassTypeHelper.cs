@@ -22,9 +22,10 @@ internal static class ParsedClassTypeHelper
             return ParsedClass.ParsedClassType.ParsedTemplateContainer;
 
         var superClassIris = basicKimLibReasoner.GetSuperClasses(owlClass, false).Select(c => c.Iri).ToList();
-        var container = KimParser.EntitiesWithTemplates.FirstOrDefault(superClassIris.Contains);
-        if (container == default)
+        if (!KimParser.EntitiesWithTemplates.Any(superClassIris.Contains))
             return ParsedClass.ParsedClassType.ParsedKimClass;
+
+        var container = KimParser.EntitiesWithTemplates.First(superClassIris.Contains);
 
         if (KimParser.CategoryIndicatingProperties.TryGetValue(container, out var categoryIri)
             && IsCategory(owlClass, superClassIris, categoryIri, quantifiedRestrictions ?? RestrictionsOf(owlClass, ontology)))

@@ -29,9 +29,9 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models.Properties
             ? string.Empty
             : NamingExtractor.ExtractNameFromIri(PropertyIri.Value)!;
 
-        public override uint UpperBound => TypeCardinalityExtractor.ExtractCardinalityFrom(ParsedRestrictionSet.CardinalityConstraints, ParsedRestrictionSet.TypeConstraint).UpperCardinality;
+        public override uint UpperBound => TypeCardinalityExtractor.ExtractCardinalityFrom(ParsedRestrictionSet.CardinalityConstraints, ParsedRestrictionSet.TypeConstraint).upperCardinality;
 
-        public override uint LowerBound => TypeCardinalityExtractor.ExtractCardinalityFrom(ParsedRestrictionSet.CardinalityConstraints, ParsedRestrictionSet.TypeConstraint).LowerCardinality;
+        public override uint LowerBound => TypeCardinalityExtractor.ExtractCardinalityFrom(ParsedRestrictionSet.CardinalityConstraints, ParsedRestrictionSet.TypeConstraint).lowerCardinality;
 
         public override Iri? LiteralType =>
             ParsedRestrictionSet.TypeConstraint.LogicalCombinationOf is SingleElement<IOWLDatatype> ? ((SingleElement<IOWLDatatype>)ParsedRestrictionSet.TypeConstraint.LogicalCombinationOf).Element.Iri : (Iri?)null;

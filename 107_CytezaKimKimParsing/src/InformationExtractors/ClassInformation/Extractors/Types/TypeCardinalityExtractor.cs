@@ -31,7 +31,7 @@ public static class TypeCardinalityExtractor {
         return FindCardinalityWithMostGenericTypeSpecification(newState, superClassReasoner);
     }
 
-    public static (uint lowerBound, uint upperBound) ExtractCardinalityFrom<TFiller, TElement, TTypeConstraint>(
+    public static (uint lowerCardinality, uint upperCardinality) ExtractCardinalityFrom<TFiller, TElement, TTypeConstraint>(
         CardinalityConstraint<TFiller, TElement> cardinalityConstraint, TTypeConstraint typeConstraint
     ) where TTypeConstraint : ITypeConstraint<TFiller, TElement> {
         uint? upperBound = cardinalityConstraint.GetBounds(typeConstraint.LogicalCombinationOf).upperBound ?? uint.MaxValue;

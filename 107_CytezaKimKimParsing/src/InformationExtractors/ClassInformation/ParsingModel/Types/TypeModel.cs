@@ -26,6 +26,19 @@ public enum NativeTypes
     String,
     LangString,
     DateTime,
+
+    // The same types under the names the generator (106) and the runtime classes (105) use.
+    Boolean = Bool,
+    Short = Int16,
+    UShort = UInt16,
+    UnsignedShort = UInt16,
+    Int = Int32,
+    UInt = Uint32,
+    UnsignedInt = Uint32,
+    Long = Int64,
+    ULong = UInt64,
+    UnsignedLong = UInt64,
+    ILanguageTaggedString = LangString,
 }
 
 /// <summary>A type a property may take, named by its IRI.</summary>
