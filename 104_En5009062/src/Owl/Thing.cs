@@ -24,7 +24,7 @@ namespace Owl
 
         [Order(40)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string DataProperty, global::VDS.RDF.INode Value)> _additionalProperties { get; set; }
+        public ICollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
 
         /// <summary>
         /// DatapointTypeField.Includes accepts instances of this class through IThing, so any OWL

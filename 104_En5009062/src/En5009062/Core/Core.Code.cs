@@ -34,7 +34,7 @@ namespace En5009062.Core
 
 		[Order(82)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IList<(string key, global::VDS.RDF.INode value)> _additionalProperties
+		public IList<(string, global::VDS.RDF.INode)> _additionalProperties
 		{
 			get
 			{
@@ -47,7 +47,7 @@ namespace En5009062.Core
 			}
 		}
 
-		IReadOnlyCollection<(string key, global::VDS.RDF.INode value)> IThing._additionalProperties
+		IReadOnlyCollection<(string, global::VDS.RDF.INode)> IThing._additionalProperties
 		{
 			get
 			{
@@ -437,7 +437,7 @@ namespace En5009062.Core
 
 		[Order(54)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IList<(string key, global::VDS.RDF.INode value)> _additionalProperties
+		public IList<(string, global::VDS.RDF.INode)> _additionalProperties
 		{
 			get
 			{
@@ -450,7 +450,7 @@ namespace En5009062.Core
 			}
 		}
 
-		IReadOnlyCollection<(string key, global::VDS.RDF.INode value)> IThing._additionalProperties
+		IReadOnlyCollection<(string, global::VDS.RDF.INode)> IThing._additionalProperties
 		{
 			get
 			{

@@ -4,9 +4,6 @@ namespace En5009062.Core
     using System.Collections.Immutable;
     using Cyteza.Kim.Kim;
     using Cyteza.Kim.Kim.AttributeAnnotations;
-    using Cyteza.Kim.Kim.Conversions;
-    using Cyteza.Kim.Kim.Helpers;
-    using Cyteza.Kim.Kim.NodeAttributes;
     using Cyteza.Kim.Kim.Predefined;
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace En5009062.Core
 		/// <summary>http://iot.cyteza.org/_additionalProperties</summary>
 		[Order(21)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		new IList<(string attributeUri, INode node)> _additionalProperties
+		new IList<(string, INode)> _additionalProperties
 		{
 			get;
 			set;

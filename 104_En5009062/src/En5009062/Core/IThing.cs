@@ -16,7 +16,7 @@ namespace En5009062.Core
 		/// <summary>http://iot.cyteza.org/_additionalProperties</summary>
 		[Order(21)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		IReadOnlyCollection<(string attributeUri, INode node)> _additionalProperties
+		IReadOnlyCollection<(string, INode)> _additionalProperties
 		{
 			get;
 		}

@@ -30,7 +30,7 @@ namespace En5009062.Core
 
         [Order(58)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string Key, INode Value)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get { return Cyteza.Kim.Common.NullableHelper.Required(additionalproperties); }
             private set { additionalproperties = value; }

@@ -3,14 +3,10 @@
 #pragma warning disable 0169 // Delegate "..." is unused.
 
 using Cyteza.Kim.Common;
-using Cyteza.Kim.Common.Interfaces;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
-using Cyteza.Kim.Kim.Predefined.Attributes;
-using Cyteza.Kim.Kim.Predefined.Exceptions;
 using Cyteza.Kim.Kim.Predefined.Owl;
-using Cyteza.Kim.Kim.Predefined.Rdfs;
 using System;
 using System.Collections;
 using System.Collections.Generic;

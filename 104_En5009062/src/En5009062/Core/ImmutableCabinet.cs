@@ -52,7 +52,7 @@ namespace En5009062.Core
 
         [Order(94)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string Name, INode Value)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get => this.additionalproperties.Required(null);
             private set => this.additionalproperties = value;

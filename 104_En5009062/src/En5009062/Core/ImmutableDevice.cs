@@ -119,7 +119,7 @@ namespace En5009062.Core
     ///</summary>
 	[Order(146)]
 	[Iri("http://iot.cyteza.org/_additionalProperties")]
-	public IReadOnlyCollection<(string predicate, INode)> _additionalProperties
+	public IReadOnlyCollection<(string, INode)> _additionalProperties
 	{
 		get { return NullableHelper.Required(this.additionalproperties); }
 		private set { this.additionalproperties = value; }

@@ -1,10 +1,8 @@
-using Cyteza.Kim.Common.ImplementHelpers;
 using Cyteza.Kim.Common.TaggedString;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
-using Cyteza.Kim.Kim.Predefined.Rdfs;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -28,7 +26,7 @@ namespace En5009062.Core{
 		
 		[Order(58)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IReadOnlyCollection<(string Cyteza_Kim_Common_KeyValuePair_Key, INode Cyteza_Kim_Common_KeyValuePair_Value)> _additionalProperties { get => additionalproperties.Required(); private set => additionalproperties = value; }
+		public IReadOnlyCollection<(string, INode)> _additionalProperties { get => additionalproperties.Required(); private set => additionalproperties = value; }
 		
 		[Order(67)]
 		[Iri("http://iot.cyteza.org/_iri")]

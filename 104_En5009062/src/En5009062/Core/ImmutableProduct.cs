@@ -39,7 +39,7 @@ namespace En5009062.Core
 
         [Order(70)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string property, VDS.RDF.INode type)> _additionalProperties
+        public IReadOnlyCollection<(string, VDS.RDF.INode)> _additionalProperties
         {
             get
             {

@@ -43,7 +43,7 @@ namespace En5009062.Core
         /// </summary>
         [Order(58)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string CytezaSubject, INode CytezaObject)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get =>
 	            NullableHelper.Required(additionalproperties, null, 62);

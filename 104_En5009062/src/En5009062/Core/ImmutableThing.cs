@@ -40,7 +40,7 @@ namespace En5009062.Core
         /// </summary>
         [Order(54)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string CytezaSubject, INode CytezaObject)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get =>
 	            NullableHelper.Required(additionalproperties, null, 58);

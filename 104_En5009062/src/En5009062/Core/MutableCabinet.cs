@@ -70,12 +70,12 @@ public class MutableCabinet: UniqueKimInstance, IMutableCabinet
 
  [Order(94)]
  [Iri("http://iot.cyteza.org/_additionalProperties")]
- public IList<(string key, INode? value)> _additionalProperties {
+ public IList<(string, INode?)> _additionalProperties {
    get => additionalproperties.Required(null, 98);
    set => additionalproperties = value;
  }
   
- IReadOnlyCollection<(string key, INode? value)> IThing._additionalProperties
+ IReadOnlyCollection<(string, INode?)> IThing._additionalProperties
  {
    get => new List<(string key, INode? value)>(_additionalProperties);
  }

@@ -38,7 +38,7 @@ namespace En5009062.Core
 
 		[Order(58)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IList<(string,INode)> _additionalProperties
+		public IList<(string, INode)> _additionalProperties
 		{
 			get
 			{

@@ -291,7 +291,7 @@ namespace En5009062.Core
       var returnVal = new MutableFunctionality();
       using var scope = CopyToEntityScope.GetOrCreateScope();
       scope.RegisterCopy(copyFrom, returnVal);
-      IList<(string PropertyUri, INode Value)> propertyCopyOf_additionalProperties = copyFrom._additionalProperties.ToList();
+      IList<(string, INode)> propertyCopyOf_additionalProperties = copyFrom._additionalProperties.ToList();
       var propertyCopyOf_iri = copyFrom._iri;
       IList<ILanguageTaggedString> propertyCopyOf_description = new List<ILanguageTaggedString>(copyFrom.Description);
       IList<ILanguageTaggedString> propertyCopyOf_title = new List<ILanguageTaggedString>(copyFrom.Title);

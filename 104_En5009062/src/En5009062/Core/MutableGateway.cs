@@ -19,7 +19,7 @@ namespace En5009062.Core
 
         [Order(154)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string propertyName, INode value)> _additionalProperties
+        public IList<(string, INode)> _additionalProperties
         {
             get => additionalproperties.Required();
             set => additionalproperties = value;

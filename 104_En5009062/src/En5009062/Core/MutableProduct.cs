@@ -4,13 +4,9 @@ namespace En5009062.Core
     using System.ComponentModel;
     using System.Linq;
     using Cyteza.Kim.Common;
-    using Cyteza.Kim.Common.EntityBaseInterfaces;
-    using Cyteza.Kim.Common.JsonLd.JsonSchema;
     using Cyteza.Kim.Common.TaggedString.Interfaces;
-    using Cyteza.Kim.Common.TaggedString.ResourceValueService;
     using En5009062.Core;
     using Cyteza.Kim.Kim.Predefined;
-    using Cyteza.Kim.Kim.DisplayNamePreferences;
     using VDS.RDF;
 
     /// <summary>

@@ -83,7 +83,7 @@ namespace En5009062.Loc
         /// </summary>
         [Order(118)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string NameSpaceAndPropertyName, INode ValueNNode)> _additionalProperties { get => this.additionalproperties.Required(); set => this.additionalproperties = value; }
+        public IList<(string, INode)> _additionalProperties { get => this.additionalproperties.Required(); set => this.additionalproperties = value; }
 
         IReadOnlyCollection<(string NameSpaceAndPropertyName, INode ValueNNode)> En5009062.Core.IThing._additionalProperties => new List<(string NameSpaceAndPropertyName, INode ValueNNode)>(_additionalProperties);
 

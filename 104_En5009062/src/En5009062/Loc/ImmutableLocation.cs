@@ -45,7 +45,7 @@ namespace En5009062.Loc
       private IReadOnlyCollection<(string iri,INode value)>? additionalproperties;
       [Order(118)]
       [Iri("http://iot.cyteza.org/_additionalProperties")]
-      public IReadOnlyCollection<(string iri,INode value)> _additionalProperties
+      public IReadOnlyCollection<(string, INode)> _additionalProperties
       {
          get=>NullableHelper.Required(additionalproperties);
          private set=>additionalproperties=value;

@@ -2,7 +2,6 @@ using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
-using Cyteza.Kim.Kim.Predefined.ValueConstraintAttributes;
 using En5009062.Core;
 using En5009062.Tag;
 using VDS.RDF;
@@ -59,7 +58,7 @@ namespace En5009062.Loc
         /// </summary>
         [Order(118)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string AttributeName, INode PropertyValue)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get
             {

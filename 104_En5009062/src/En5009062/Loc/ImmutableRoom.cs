@@ -6,11 +6,8 @@ using Cyteza.Kim.Common;
 using VDS.RDF.Parsing;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Cyteza.Kim.Common.TaggedString.String;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.Predefined;
-using Cyteza.Kim.Kim.Predefined.Mutable;
-using Cyteza.Kim.Kim.Predefined.Immutable;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 
 namespace En5009062.Loc

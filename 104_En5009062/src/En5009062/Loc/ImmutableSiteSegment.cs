@@ -9,7 +9,6 @@ namespace En5009062.Loc
 	using global::System;
 	using global::System.Linq;
 	using global::System.Collections.Generic;
-	using global::Cyteza.Kim.Kim.Annotations;
 	using global::VDS.RDF;
 	using global::Vcard.Ns;
 	using global::En5009062.Loc;

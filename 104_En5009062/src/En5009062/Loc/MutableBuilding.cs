@@ -83,11 +83,11 @@ namespace En5009062.Loc
         }
     
         #region Additional Properties
-        IReadOnlyCollection<(string IriOfThePredicate, INode ValueNode)> global::En5009062.Core.IThing._additionalProperties => this._additionalProperties.ToList();
+        IReadOnlyCollection<(string, INode)> global::En5009062.Core.IThing._additionalProperties => this._additionalProperties.ToList();
 
         [Order(118)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string IriOfThePredicate, INode ValueNode)> _additionalProperties
+        public IList<(string, INode)> _additionalProperties
         {
             get => NullableHelper.Required(additionalproperties, null, 122);
             set => additionalproperties = value;

@@ -53,7 +53,7 @@ namespace En5009062.Loc
         
         [Order(118)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string propertyName, INode value)> _additionalProperties { get => additionalproperties.Required(); set { additionalproperties = value; } }
+        public IList<(string, INode)> _additionalProperties { get => additionalproperties.Required(); set { additionalproperties = value; } }
         IReadOnlyCollection<(string propertyName, INode value)> Core.IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
 
         private string iri;

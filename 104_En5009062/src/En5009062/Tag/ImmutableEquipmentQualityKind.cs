@@ -41,7 +41,7 @@ namespace En5009062.Tag
         }
         [Order(74)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string Predicate, INode Object)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get => additionalproperties.Required();
             private set => additionalproperties = value;

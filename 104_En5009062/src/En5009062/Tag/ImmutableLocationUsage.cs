@@ -31,7 +31,7 @@ namespace En5009062.Tag
         }
         
         [Order(54),Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string Relation, INode Node)> _additionalProperties { get => NullableHelper.Required(additionalproperties); private set => additionalproperties = value; }
+        public IReadOnlyCollection<(string, INode)> _additionalProperties { get => NullableHelper.Required(additionalproperties); private set => additionalproperties = value; }
         [Order(63),Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get => NullableHelper.Required(iri); private set => iri = value; }
         [Order(72),Iri("http://purl.org/dc/terms/description"),LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]

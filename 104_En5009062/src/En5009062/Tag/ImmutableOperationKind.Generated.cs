@@ -5,10 +5,7 @@ namespace En5009062.Tag
     using global::Cyteza.Kim.Common;
     using global::Cyteza.Kim.Kim;
     using global::Cyteza.Kim.Kim.AttributeAnnotations;
-    using global::Cyteza.Kim.Kim.Base;
-    using global::Cyteza.Kim.Kim.Builders;
     using global::Cyteza.Kim.Kim.Predefined;
-    using global::Cyteza.Kim.Kim.Replacements;
     using global::Cyteza.Kim.Common.TaggedString.Interfaces;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -50,7 +47,7 @@ namespace En5009062.Tag
 
         [Order(78)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string PropertyUri, INode Value)> _additionalProperties { get { return NullableHelper.Required<IReadOnlyCollection<(string PropertyUri, INode Value)>>(additionalproperties, null, 82); }  private set { additionalproperties = value; } }
+        public IReadOnlyCollection<(string, INode)> _additionalProperties { get { return NullableHelper.Required<IReadOnlyCollection<(string, INode)>>(additionalproperties, null, 82); }  private set { additionalproperties = value; } }
 			
         [Order(87)]
         [Iri("http://iot.cyteza.org/_iri")]

@@ -37,7 +37,7 @@ namespace En5009062.Tag
 
 		[Order(54)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IReadOnlyCollection<( string iri, INode value )> _additionalProperties {
+		public IReadOnlyCollection<(string, INode)> _additionalProperties {
 			get => additionalproperties.Required();
 			private set => this.additionalproperties = value;	
 		}

@@ -1,6 +1,5 @@
 using En5009062.Core;
 using Cyteza.Kim.Common;
-using Cyteza.Kim.Common.Builder;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
@@ -47,7 +46,7 @@ namespace En5009062.Tag
 
         [Order(74)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string Predicate, INode Value)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get => NullableHelper.Required(additionalproperties, null, 78);
             private set => additionalproperties = value;

@@ -48,7 +48,7 @@ namespace En5009062.Tag
 
         [Order(54)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public System.Collections.Generic.IReadOnlyCollection<(string Iri, INode Value)> _additionalProperties { get => additionalproperties.Required(null, 58); private set => additionalproperties = value; }
+        public System.Collections.Generic.IReadOnlyCollection<(string, INode)> _additionalProperties { get => additionalproperties.Required(null, 58); private set => additionalproperties = value; }
 
         [Order(63)]
         [Iri("http://iot.cyteza.org/_iri")]

@@ -56,7 +56,7 @@ namespace En5009062.Tag
 
         [Order(74)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string propertyIri, INode propertyNode)> _additionalProperties
+        public IReadOnlyCollection<(string, INode)> _additionalProperties
         {
             get => this.additionalproperties.Required();
             private set => this.additionalproperties = value;

@@ -30,12 +30,12 @@ namespace En5009062.Tag
         
         [Order(54)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string Predicate, INode Object)> _additionalProperties
+        public IList<(string, INode)> _additionalProperties
         {
             get { return Cyteza.Kim.Common.NullableHelper.Required(in additionalproperties); }
             set { additionalproperties = value; }
         }
-        IReadOnlyCollection<(string Predicate, INode Object)> IThing._additionalProperties
+        IReadOnlyCollection<(string, INode)> IThing._additionalProperties
         {
             get
             {

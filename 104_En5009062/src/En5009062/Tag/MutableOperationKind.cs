@@ -50,7 +50,7 @@ namespace En5009062.Tag
     /// <exclude />
     [Order( 78 )]
     [Iri( "http://iot.cyteza.org/_additionalProperties" )]
-    public IList<(string Predicate, INode Object)> _additionalProperties
+    public IList<(string, INode)> _additionalProperties
     {
       get
       {

@@ -5,7 +5,6 @@ using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
-using static Cyteza.Kim.Kim.Predefined.NullableCloneHelper;
 
 
 using VDS.RDF;
@@ -41,7 +40,7 @@ namespace En5009062.Tag
 
     [Order(54)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public IList<(string,INode)> _additionalProperties
+    public IList<(string, INode)> _additionalProperties
     {
         get // non-functional zero-or-many
         {

@@ -1,5 +1,4 @@
 using En5009062.Core;
-using En5009062.Tag.Unions;
 using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;

@@ -4,8 +4,6 @@ using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim;
 using Cyteza.Kim.Kim.AttributeAnnotations;
-using Cyteza.Kim.Kim.Extensions.Compare;
-using Cyteza.Kim.Kim.Extensions.SerializeDeserialize;
 using Cyteza.Kim.Kim.Predefined;
 using VDS.RDF;
 namespace Ontology.Cyteza

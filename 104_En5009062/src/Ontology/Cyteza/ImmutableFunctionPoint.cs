@@ -19,7 +19,7 @@ namespace Ontology.Cyteza {
 
         [Order(130)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IReadOnlyCollection<(string parameterName, INode value)> _additionalProperties {
+        public IReadOnlyCollection<(string, INode)> _additionalProperties {
             get {
                 return KimBakeableHelper.MaybeNullForPrototypeOrWhenBaked(additionalproperties);
             }

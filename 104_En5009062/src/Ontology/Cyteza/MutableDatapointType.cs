@@ -3,7 +3,6 @@ namespace Ontology.Cyteza {
     using global::Cyteza.Kim.Kim;
     using global::Cyteza.Kim.Kim.AttributeAnnotations;
     using global::Cyteza.Kim.Kim.Predefined;
-    using global::Cyteza.Kim.Kim.Predefined.Functions.BuiltInFunctions;
     using global::Cyteza.Kim.Kim.Predefined.Owl;
     using global::Cyteza.Kim.Common.TaggedString.Interfaces;
     using global::VDS.RDF;

@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Cyteza.Kim.Runtime.Dpt;
 using Ontology.Cyteza;
 
 namespace Cyteza.Kim.Kim.Predefined;

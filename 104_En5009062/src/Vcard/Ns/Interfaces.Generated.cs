@@ -1,0 +1,35 @@
+/*
+ * Interfaces of the generated classes that the classes of this namespace implement and that were
+ * not in the code base: each declares the members its classes implement for it (derived from the
+ * classes).
+ */
+#pragma warning disable CS0108
+using System.Collections.Generic;
+using VDS.RDF;
+using Cyteza.Kim.Common.TaggedString.Interfaces;
+using Unions;
+
+namespace Vcard.Ns
+{
+    public partial interface IAddress
+    {
+        IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
+        string _iri { get; }
+    }
+
+    public partial interface IImmutableAddress : global::Vcard.Ns.IAddress, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing
+    {
+        new IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
+        new string _iri { get; }
+        global::Vcard.Ns.IImmutableAddress CopyToIImmutableAddress();
+        global::Vcard.Ns.IMutableAddress CopyToIMutableAddress();
+    }
+
+    public partial interface IMutableAddress : global::Vcard.Ns.IAddress, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    {
+        new IList<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
+        new string _iri { get; set; }
+        global::Vcard.Ns.IImmutableAddress CopyToIImmutableAddress();
+        global::Vcard.Ns.IMutableAddress CopyToIMutableAddress();
+    }
+}
