@@ -14,10 +14,6 @@ namespace Unions
     {
     }
 
-    public partial interface IEquipmentTypeOrLocalityOrPhenomenonTypeOrQuantityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IThing, global::Cyteza.Kim.Kim.Predefined.IKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedEntity
-    {
-    }
-
     public partial interface IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
     {
         global::Unions.IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind CopyToIImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind();

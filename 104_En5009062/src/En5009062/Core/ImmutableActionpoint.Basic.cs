@@ -4,7 +4,6 @@ using System.Linq;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
-using Owl = Cyteza.Kim.Kim.Predefined.Owl;
 
 namespace En5009062.Core
 {
@@ -60,12 +59,12 @@ namespace En5009062.Core
             return CopyToIMutableActionpoint();
         }
 
-        Owl.IImmutableThing Owl.IImmutableThing.CopyToIImmutableThing()
+        Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing.CopyToIImmutableThing()
         {
             return CopyToIImmutableActionpoint();
         }
 
-        Owl.IMutableThing Owl.IImmutableThing.CopyToIMutableThing()
+        Cyteza.Kim.Kim.Predefined.Owl.IMutableThing Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing.CopyToIMutableThing()
         {
             return CopyToIMutableActionpoint();
         }

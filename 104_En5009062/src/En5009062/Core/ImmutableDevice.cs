@@ -43,7 +43,7 @@ namespace En5009062.Core
 		private IReadOnlyCollection<IImmutableGateway> hasProxy;
 		private IReadOnlyCollection<IImmutableQualityKind> hasQualityKind;
 		private IReadOnlyCollection<IImmutableApplicationProgram> hosts;
-		private IReadOnlyCollection<IImmutableLocation> isEquipmentOf;
+		private IReadOnlyCollection<En5009062.Loc.IImmutableLocation> isEquipmentOf;
 		private IReadOnlyCollection<IImmutableEquipmentQualityKind> measuresEquipmentQualityKind;
 		private IReadOnlyCollection<IImmutablePhenomenonQualityKind> observesPhenomenonQualityKind;
 		private IReadOnlyCollection<IImmutableFunctionalBlock> supportsFunctionalBlock;
@@ -78,7 +78,7 @@ namespace En5009062.Core
 		/// <param name="measuresEquipmentQualityKind">Collection of <see cref="Device.MeasuresEquipmentQualityKind"/></param>
 		/// <param name="observesPhenomenonQualityKind">Collection of <see cref="Device.ObservesPhenomenonQualityKind"/></param>
 		/// <param name="supportsFunctionalBlock">Collection of <see cref="Device.SupportsFunctionalBlock"/></param>
-        public ImmutableDevice(IReadOnlyCollection<(string predicate, INode)> additionalproperties, String iri, System.String assignedTrade, IReadOnlyCollection<System.String> comment, IReadOnlyCollection<ILanguageTaggedString> description, System.String firmware, System.String hardware, System.String individualAddress, System.String installationHints, System.Nullable<System.DateTime> lastDownloaded, System.Nullable<System.DateTime> lastModified, System.String serialNumber, System.String state, IReadOnlyCollection<ILanguageTaggedString> title, IReadOnlyCollection<IImmutablePhenomenonQualityKind> actsOnPhenomenonQualityKind, IReadOnlyCollection<IImmutableEquipmentQualityKind> adjustsEquipmentQualityKind, IReadOnlyCollection<IImmutableAsset> containsAsset, IReadOnlyCollection<IImmutableChannel> hasChannel, IReadOnlyCollection<IImmutableEquipment> hasPart, IImmutableProduct hasProduct, IReadOnlyCollection<IImmutableGateway> hasProxy, IReadOnlyCollection<IImmutableQualityKind> hasQualityKind, IReadOnlyCollection<IImmutableApplicationProgram> hosts, IReadOnlyCollection<IImmutableLocation> isEquipmentOf, IReadOnlyCollection<IImmutableEquipmentQualityKind> measuresEquipmentQualityKind, IReadOnlyCollection<IImmutablePhenomenonQualityKind> observesPhenomenonQualityKind, IReadOnlyCollection<IImmutableFunctionalBlock> supportsFunctionalBlock)
+        public ImmutableDevice(IReadOnlyCollection<(string predicate, INode)> additionalproperties, String iri, System.String assignedTrade, IReadOnlyCollection<System.String> comment, IReadOnlyCollection<ILanguageTaggedString> description, System.String firmware, System.String hardware, System.String individualAddress, System.String installationHints, System.Nullable<System.DateTime> lastDownloaded, System.Nullable<System.DateTime> lastModified, System.String serialNumber, System.String state, IReadOnlyCollection<ILanguageTaggedString> title, IReadOnlyCollection<IImmutablePhenomenonQualityKind> actsOnPhenomenonQualityKind, IReadOnlyCollection<IImmutableEquipmentQualityKind> adjustsEquipmentQualityKind, IReadOnlyCollection<IImmutableAsset> containsAsset, IReadOnlyCollection<IImmutableChannel> hasChannel, IReadOnlyCollection<IImmutableEquipment> hasPart, IImmutableProduct hasProduct, IReadOnlyCollection<IImmutableGateway> hasProxy, IReadOnlyCollection<IImmutableQualityKind> hasQualityKind, IReadOnlyCollection<IImmutableApplicationProgram> hosts, IReadOnlyCollection<En5009062.Loc.IImmutableLocation> isEquipmentOf, IReadOnlyCollection<IImmutableEquipmentQualityKind> measuresEquipmentQualityKind, IReadOnlyCollection<IImmutablePhenomenonQualityKind> observesPhenomenonQualityKind, IReadOnlyCollection<IImmutableFunctionalBlock> supportsFunctionalBlock)
         {
 			this.additionalproperties = additionalproperties;
 			this.iri = iri;
@@ -410,13 +410,13 @@ namespace En5009062.Core
     ///</summary>
 	[Order(392)]
 	[Iri("http://schema.cyteza.org/2023/en50090-6-2/loc#isEquipmentOf")]
-	public IReadOnlyCollection<IImmutableLocation> IsEquipmentOf
+	public IReadOnlyCollection<En5009062.Loc.IImmutableLocation> IsEquipmentOf
 	{
 		get { return NullableHelper.Required(this.isEquipmentOf); }
 		private set { this.isEquipmentOf = value; }
 	}
 	#pragma warning disable 1591
-	IReadOnlyCollection<ILocation> IEquipment.IsEquipmentOf => IsEquipmentOf;
+	IReadOnlyCollection<En5009062.Loc.ILocation> IEquipment.IsEquipmentOf => IsEquipmentOf;
 	#pragma warning restore 1591
 
 	/// <summary>
@@ -496,7 +496,7 @@ namespace En5009062.Core
 				var newhasProxy = new ReadOnlyCollection<IImmutableGateway>(copyFrom.HasProxy.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableGateway)).ToList());
 				var newhasQualityKind = new ReadOnlyCollection<IImmutableQualityKind>(copyFrom.HasQualityKind.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableQualityKind)).ToList());
 				var newhosts = new ReadOnlyCollection<IImmutableApplicationProgram>(copyFrom.Hosts.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableApplicationProgram)).ToList());
-				var newisEquipmentOf = new ReadOnlyCollection<IImmutableLocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableLocation)).ToList());
+				var newisEquipmentOf = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableLocation)).ToList());
 				var newmeasuresEquipmentQualityKind = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(copyFrom.MeasuresEquipmentQualityKind.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableEquipmentQualityKind)).ToList());
 				var newobservesPhenomenonQualityKind = new ReadOnlyCollection<IImmutablePhenomenonQualityKind>(copyFrom.ObservesPhenomenonQualityKind.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutablePhenomenonQualityKind)).ToList());
 				var newsupportsFunctionalBlock = new ReadOnlyCollection<IImmutableFunctionalBlock>(copyFrom.SupportsFunctionalBlock.Select(propertyToCopy => scope.CopyOrReturnExistingCopy(propertyToCopy,  propertyToCopy.CopyToIImmutableFunctionalBlock)).ToList());
@@ -617,7 +617,7 @@ namespace En5009062.Core
 				var newhasProxy = new ReadOnlyCollection<IImmutableGateway>(copyFrom.HasProxy.Select(propertyToCopy => propertyToCopy is IMutableGateway mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableGateway) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableGateway).InvalidOperationWhenNull().CopyToIImmutableGateway)).ToList());
 				var newhasQualityKind = new ReadOnlyCollection<IImmutableQualityKind>(copyFrom.HasQualityKind.Select(propertyToCopy => propertyToCopy is IMutableQualityKind mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableQualityKind) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind)).ToList());
 				var newhosts = new ReadOnlyCollection<IImmutableApplicationProgram>(copyFrom.Hosts.Select(propertyToCopy => propertyToCopy is IMutableApplicationProgram mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableApplicationProgram) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableApplicationProgram).InvalidOperationWhenNull().CopyToIImmutableApplicationProgram)).ToList());
-				var newisEquipmentOf = new ReadOnlyCollection<IImmutableLocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy => propertyToCopy is IMutableLocation mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableLocation) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
+				var newisEquipmentOf = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy => propertyToCopy is En5009062.Loc.IMutableLocation mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableLocation) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
 				var newmeasuresEquipmentQualityKind = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(copyFrom.MeasuresEquipmentQualityKind.Select(propertyToCopy => propertyToCopy is IMutableEquipmentQualityKind mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableEquipmentQualityKind) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind)).ToList());
 				var newobservesPhenomenonQualityKind = new ReadOnlyCollection<IImmutablePhenomenonQualityKind>(copyFrom.ObservesPhenomenonQualityKind.Select(propertyToCopy => propertyToCopy is IMutablePhenomenonQualityKind mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutablePhenomenonQualityKind) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind)).ToList());
 				var newsupportsFunctionalBlock = new ReadOnlyCollection<IImmutableFunctionalBlock>(copyFrom.SupportsFunctionalBlock.Select(propertyToCopy => propertyToCopy is IMutableFunctionalBlock mutable ? scope.CopyOrReturnExistingCopy(propertyToCopy, mutable.CopyToIImmutableFunctionalBlock) : scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableFunctionalBlock).InvalidOperationWhenNull().CopyToIImmutableFunctionalBlock)).ToList());

@@ -34,7 +34,7 @@ namespace En5009062.Core
       // Tag
       IReadOnlyCollection<IImmutableQualityKind> hasQualityKind,         
       // Loc
-      IReadOnlyCollection<IImmutableLocation> isEquipmentOf,         
+      IReadOnlyCollection<En5009062.Loc.IImmutableLocation> isEquipmentOf,         
       // Tag
       IReadOnlyCollection<IImmutableEquipmentQualityKind> measuresEquipmentQualityKind,         
       // Tag
@@ -274,7 +274,7 @@ namespace En5009062.Core
 
     [Order(200)]
     [Iri("http://schema.cyteza.org/2023/en50090-6-2/loc#isEquipmentOf")]    
-    public IReadOnlyCollection<IImmutableLocation> IsEquipmentOf
+    public IReadOnlyCollection<En5009062.Loc.IImmutableLocation> IsEquipmentOf
     {
       get
       {
@@ -288,11 +288,11 @@ namespace En5009062.Core
     }
 
 
-    IReadOnlyCollection<ILocation> IEquipment.IsEquipmentOf
+    IReadOnlyCollection<En5009062.Loc.ILocation> IEquipment.IsEquipmentOf
     {
       get
       {
-        return (IReadOnlyCollection<ILocation>)IsEquipmentOf;
+        return (IReadOnlyCollection<En5009062.Loc.ILocation>)IsEquipmentOf;
       }
     }
 
@@ -418,7 +418,7 @@ namespace En5009062.Core
                     copyMethod: propertyToCopy.CopyToIImmutableQualityKind)).ToList());
 
         var copyIsEquipmentOf
-          = new ReadOnlyCollection<IImmutableLocation>(
+          = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(
               copyFrom.IsEquipmentOf.Select(
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
@@ -606,15 +606,15 @@ namespace En5009062.Core
                       copyMethod: (propertyToCopy as IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind)).ToList());
 
         var copyIsEquipmentOf
-          = new ReadOnlyCollection<IImmutableLocation>(
+          = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(
               copyFrom.IsEquipmentOf.Select(
-                propertyToCopy => propertyToCopy is IMutableLocation mutableLocation ? 
+                propertyToCopy => propertyToCopy is En5009062.Loc.IMutableLocation mutableLocation ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
                       copyMethod: mutableLocation.CopyToIImmutableLocation) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
+                      copyMethod: (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
 
         var copyMeasuresEquipmentQualityKind
           = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(
@@ -672,7 +672,7 @@ namespace En5009062.Core
 
     IReadOnlyCollection<IImmutableQualityKind> hasQualityKind;
 
-    IReadOnlyCollection<IImmutableLocation> isEquipmentOf;
+    IReadOnlyCollection<En5009062.Loc.IImmutableLocation> isEquipmentOf;
 
     IReadOnlyCollection<IImmutablePhenomenonQualityKind> observesPhenomenonQualityKind;
 

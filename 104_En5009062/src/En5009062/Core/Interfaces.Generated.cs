@@ -88,7 +88,7 @@ namespace En5009062.Core
         new IReadOnlyCollection<global::En5009062.Core.IImmutableGateway> HasProxy { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutableQualityKind> HasQualityKind { get; }
         new IReadOnlyCollection<global::En5009062.Core.IImmutableApplicationProgram> Hosts { get; }
-        new IReadOnlyCollection<global::En5009062.Core.IImmutableLocation> IsEquipmentOf { get; }
+        new IReadOnlyCollection<global::En5009062.Loc.IImmutableLocation> IsEquipmentOf { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutableEquipmentQualityKind> MeasuresEquipmentQualityKind { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutablePhenomenonQualityKind> ObservesPhenomenonQualityKind { get; }
         new IReadOnlyCollection<global::En5009062.Core.IImmutableFunctionalBlock> SupportsFunctionalBlock { get; }
@@ -108,7 +108,7 @@ namespace En5009062.Core
         new IReadOnlyCollection<global::En5009062.Core.IImmutableEquipment> HasPart { get; }
         new global::En5009062.Core.IImmutableProduct HasProduct { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutableQualityKind> HasQualityKind { get; }
-        new IReadOnlyCollection<global::En5009062.Core.IImmutableLocation> IsEquipmentOf { get; }
+        new IReadOnlyCollection<global::En5009062.Loc.IImmutableLocation> IsEquipmentOf { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutableEquipmentQualityKind> MeasuresEquipmentQualityKind { get; }
         new IReadOnlyCollection<global::En5009062.Tag.IImmutablePhenomenonQualityKind> ObservesPhenomenonQualityKind { get; }
     }
@@ -218,8 +218,8 @@ namespace En5009062.Core
 
     public partial interface IImmutableLocation : global::En5009062.Core.ILocation, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::En5009062.Core.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing
     {
-        global::En5009062.Loc.IImmutableLocation CopyToIImmutableLocation();
-        global::En5009062.Loc.IMutableLocation CopyToIMutableLocation();
+        global::En5009062.Core.IImmutableLocation CopyToIImmutableLocation();
+        global::En5009062.Core.IMutableLocation CopyToIMutableLocation();
         new IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
         new string _iri { get; }
         new IReadOnlyCollection<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString> Description { get; }
@@ -262,7 +262,7 @@ namespace En5009062.Core
         new IReadOnlyCollection<global::En5009062.Core.IImmutableAsset> ContainsAsset { get; }
     }
 
-    public partial interface IImmutableThing : global::En5009062.Core.IThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
+    public partial interface IImmutableThing : global::En5009062.Core.IThing, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
     {
         global::En5009062.Core.IImmutableThing CopyToIImmutableThing();
         global::En5009062.Core.IMutableThing CopyToIMutableThing();
@@ -284,22 +284,6 @@ namespace En5009062.Core
 
     public partial interface ILocation : global::En5009062.Core.IThing
     {
-        System.Collections.Generic.IReadOnlyCollection<string> Comment { get; }
-        IReadOnlyCollection<global::En5009062.Core.IEquipment> ContainsEquipment { get; }
-        IReadOnlyCollection<global::Vcard.Ns.IAddress> HasAddress { get; }
-        IReadOnlyCollection<global::En5009062.Loc.ILocation> HasAdjacentLocation { get; }
-        IReadOnlyCollection<global::En5009062.Core.IApplicationFunction> HasApplicationFunction { get; }
-        IReadOnlyCollection<global::En5009062.Loc.IBuilding> HasBuilding { get; }
-        IReadOnlyCollection<global::En5009062.Loc.IFloor> HasFloor { get; }
-        IReadOnlyCollection<global::En5009062.Loc.ILocation> HasLocation { get; }
-        IReadOnlyCollection<global::En5009062.Tag.ILocationUsage> HasLocationUsage { get; }
-        IReadOnlyCollection<global::En5009062.Loc.IOutside> HasOutside { get; }
-        IReadOnlyCollection<global::En5009062.Loc.IRoom> HasRoom { get; }
-        IReadOnlyCollection<global::En5009062.Loc.IRoomSegment> HasRoomSegment { get; }
-        IReadOnlyCollection<global::En5009062.Loc.ISiteSegment> HasSiteSegment { get; }
-        IReadOnlyCollection<global::En5009062.Loc.ISpace> HasSpace { get; }
-        string Number { get; }
-        string State { get; }
     }
 
     public partial interface IMutableActionpoint : global::En5009062.Core.IActionpoint, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::En5009062.Core.IMutablePoint, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
@@ -386,7 +370,7 @@ namespace En5009062.Core
         new IList<global::En5009062.Core.IEquipment> HasPart { get; set; }
         new global::En5009062.Core.IProduct HasProduct { get; set; }
         new IList<global::En5009062.Tag.IQualityKind> HasQualityKind { get; set; }
-        new IList<global::En5009062.Core.ILocation> IsEquipmentOf { get; set; }
+        new IList<global::En5009062.Loc.ILocation> IsEquipmentOf { get; set; }
         new IList<global::En5009062.Tag.IEquipmentQualityKind> MeasuresEquipmentQualityKind { get; set; }
         new IList<global::En5009062.Tag.IPhenomenonQualityKind> ObservesPhenomenonQualityKind { get; set; }
         global::En5009062.Core.IImmutableCabinet CopyToIImmutableCabinet();
@@ -487,7 +471,7 @@ namespace En5009062.Core
         new System.Collections.Generic.IList<global::En5009062.Tag.IPhenomenonQualityKind> ObservesPhenomenonQualityKind { get; set; }
     }
 
-    public partial interface IMutableEventpoint : global::En5009062.Core.IEventpoint, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::En5009062.Core.IMutablePoint, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    public partial interface IMutableEventpoint : global::En5009062.Core.IEventpoint, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::En5009062.Core.IMutablePoint, global::En5009062.Core.IMutableThing
     {
         new IList<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
         new string _iri { get; set; }

@@ -29,7 +29,7 @@ public class MutableCabinet: UniqueKimInstance, IMutableCabinet
  private IList<IEquipment> hasPart;
  private IProduct hasProduct;
  private IList<IQualityKind> hasQualityKind;
- private IList<ILocation> isEquipmentOf;
+ private IList<En5009062.Loc.ILocation> isEquipmentOf;
  private IList<IEquipmentQualityKind> measuresEquipmentQualityKind;
  private IList<IPhenomenonQualityKind> observesPhenomenonQualityKind;
 
@@ -50,7 +50,7 @@ public class MutableCabinet: UniqueKimInstance, IMutableCabinet
   /// <param name="isEquipmentOf">Property Representing: isEquipmentOf</param>
   /// <param name="measuresEquipmentQualityKind">Property Representing: measuresEquipmentQualityKind</param>
   /// <param name="observesPhenomenonQualityKind">Property Representing: Identifies the phenomenonQualityKind(s) that is/are measured by a piece of Equipment.</param>
- public MutableCabinet (IList<(string key, INode? value)> additionalproperties, string iri, IList<string> comment, IList<ILanguageTaggedString> description, IList<ILanguageTaggedString> title, IList<IPhenomenonQualityKind> actsOnPhenomenonQualityKind, IList<IEquipmentQualityKind> adjustsEquipmentQualityKind, IList<IAsset> containsAsset, IList<IEquipment> hasPart, IProduct hasProduct, IList<IQualityKind> hasQualityKind, IList<ILocation> isEquipmentOf, IList<IEquipmentQualityKind> measuresEquipmentQualityKind, IList<IPhenomenonQualityKind> observesPhenomenonQualityKind)
+ public MutableCabinet (IList<(string key, INode? value)> additionalproperties, string iri, IList<string> comment, IList<ILanguageTaggedString> description, IList<ILanguageTaggedString> title, IList<IPhenomenonQualityKind> actsOnPhenomenonQualityKind, IList<IEquipmentQualityKind> adjustsEquipmentQualityKind, IList<IAsset> containsAsset, IList<IEquipment> hasPart, IProduct hasProduct, IList<IQualityKind> hasQualityKind, IList<En5009062.Loc.ILocation> isEquipmentOf, IList<IEquipmentQualityKind> measuresEquipmentQualityKind, IList<IPhenomenonQualityKind> observesPhenomenonQualityKind)
  {
    this.additionalproperties = additionalproperties;
    this.iri = iri;
@@ -205,14 +205,14 @@ public class MutableCabinet: UniqueKimInstance, IMutableCabinet
 
  [Order(229)]
  [Iri("http://schema.cyteza.org/2023/en50090-6-2/loc#isEquipmentOf")]
- public IList<ILocation> IsEquipmentOf {
+ public IList<En5009062.Loc.ILocation> IsEquipmentOf {
    get => isEquipmentOf.Required(null, 233);
    set => isEquipmentOf = value;
  }
   
- IReadOnlyCollection<ILocation> IEquipment.IsEquipmentOf
+ IReadOnlyCollection<En5009062.Loc.ILocation> IEquipment.IsEquipmentOf
  {
-   get => new List<ILocation>(IsEquipmentOf);
+   get => new List<En5009062.Loc.ILocation>(IsEquipmentOf);
  }
 
  [Order(241)]
@@ -285,10 +285,10 @@ private MutableCabinet() { }
           if(copyToMutableProperty is null) return copyScope.CopyOrReturnExistingCopy(propertyToCopy, ( (propertyToCopy as IImmutableQualityKind).InvalidOperationWhenNull(null, 330).CopyToIMutableQualityKind));
           return copyScope.CopyOrReturnExistingCopy(propertyToCopy, copyToMutableProperty.CopyToIMutableQualityKind);
       }).ToList());
-      var isEquipmentOf = new List<ILocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy =>
+      var isEquipmentOf = new List<En5009062.Loc.ILocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy =>
       {
-          var copyToMutableProperty = propertyToCopy as IMutableLocation;
-          if(copyToMutableProperty is null) return copyScope.CopyOrReturnExistingCopy(propertyToCopy, ( (propertyToCopy as IImmutableLocation).InvalidOperationWhenNull(null, 338).CopyToIMutableLocation));
+          var copyToMutableProperty = propertyToCopy as En5009062.Loc.IMutableLocation;
+          if(copyToMutableProperty is null) return copyScope.CopyOrReturnExistingCopy(propertyToCopy, ( (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull(null, 338).CopyToIMutableLocation));
           return copyScope.CopyOrReturnExistingCopy(propertyToCopy, copyToMutableProperty.CopyToIMutableLocation);
       }).ToList());
       var measuresEquipmentQualityKind = new List<IEquipmentQualityKind>(copyFrom.MeasuresEquipmentQualityKind.Select(propertyToCopy =>
@@ -386,7 +386,7 @@ private MutableCabinet() { }
       {
           return copyScope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy.CopyToIMutableQualityKind);
       }).ToList());
-      var isEquipmentOf = new List<ILocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy =>
+      var isEquipmentOf = new List<En5009062.Loc.ILocation>(copyFrom.IsEquipmentOf.Select(propertyToCopy =>
       {
           return copyScope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy.CopyToIMutableLocation);
       }).ToList());

@@ -231,7 +231,7 @@ namespace En5009062.Core
             }
         }
         
-        string? Cyteza.Kim.Kim.Predefined.Owl.IThing._iri => this._iri;
+        string? IThing._iri => this._iri;
 
         /// <summary>
         /// Gets or sets additional property values, for values of additional properties.
@@ -253,7 +253,7 @@ namespace En5009062.Core
             }
         }
         
-        IReadOnlyCollection<global::System.ValueTuple<string, global::VDS.RDF.INode>> Cyteza.Kim.Kim.Predefined.Owl.IThing._additionalProperties => new List<(string, global::VDS.RDF.INode)>(this._additionalProperties);
+        IReadOnlyCollection<global::System.ValueTuple<string, global::VDS.RDF.INode>> IThing._additionalProperties => new List<(string, global::VDS.RDF.INode)>(this._additionalProperties);
 
         /// <summary>
         /// Gets or sets comment of objects.
@@ -292,7 +292,7 @@ namespace En5009062.Core
                 this.description = value;
             }
         }
-        IReadOnlyCollection<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString> Cyteza.Kim.Kim.Predefined.Owl.IThing.Description => new List<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString>(this.Description);
+        IReadOnlyCollection<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString> IThing.Description => new List<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString>(this.Description);
 
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace En5009062.Core
                 this.title = value;
             }
         }
-        IReadOnlyCollection<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString> Cyteza.Kim.Kim.Predefined.Owl.IThing.Title => new List<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString>(this.Title);
+        IReadOnlyCollection<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString> IThing.Title => new List<global::Cyteza.Kim.Common.TaggedString.Interfaces.ILanguageTaggedString>(this.Title);
 
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace En5009062.Core
         [Order(146)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
         public System.Collections.Generic.IList<(string, INode)> _additionalProperties { get => additionalproperties.Required(null, 150); set => additionalproperties = value; }
-        IReadOnlyCollection<(string property, INode value)> IThing._additionalProperties => new List<(string property, INode value)>(this._additionalProperties);
+        IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string property, INode value)>(this._additionalProperties);
         
         private string iri;
        

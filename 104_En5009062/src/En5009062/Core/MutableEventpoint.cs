@@ -4,7 +4,6 @@ using Cyteza.Kim.Kim.Predefined;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using System.Collections.Generic;
 using VDS.RDF;
-using Owl = Cyteza.Kim.Kim.Predefined.Owl;
 
 namespace En5009062.Core
 {
@@ -51,7 +50,7 @@ namespace En5009062.Core
 			}
 		}
 
-		IReadOnlyCollection<(string ,INode)> IThing._additionalProperties => new List<(string ,INode)>(_additionalProperties);
+		IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string ,INode)>(_additionalProperties);
 
 		[Order(70)]
 		[Iri("http://iot.cyteza.org/_iri")]
@@ -160,9 +159,9 @@ namespace En5009062.Core
 
 		IMutableThing IMutableThing.CopyToIMutableThing() => CopyToIMutableEventpoint();
 
-		Owl.IImmutableThing Owl.IMutableThing.CopyToIImmutableThing() => CopyToIImmutableEventpoint();
+		Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIImmutableThing() => CopyToIImmutableEventpoint();
 
-		Owl.IMutableThing Owl.IMutableThing.CopyToIMutableThing() => CopyToIMutableEventpoint();
+		Cyteza.Kim.Kim.Predefined.Owl.IMutableThing Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIMutableThing() => CopyToIMutableEventpoint();
 
 		ICodeGeneratedImmutableEntity ICodeGeneratedMutableEntity.CopyToImmutableEntity() => CopyToIImmutableEventpoint();
 

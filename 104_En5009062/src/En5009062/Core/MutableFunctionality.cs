@@ -67,7 +67,7 @@ namespace En5009062.Core
     [Iri("http://iot.cyteza.org/_additionalProperties")]
     public IList<(string, INode)> _additionalProperties { get => additionalproperties.Required(); set => additionalproperties = value; }
 
-    IReadOnlyCollection<(string PropertyUri, INode Value)> IThing._additionalProperties => new List<(string PropertyUri, INode Value)>(this._additionalProperties);
+    IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string PropertyUri, INode Value)>(this._additionalProperties);
 
     [Order(102)]
     [Iri("http://iot.cyteza.org/_iri")]

@@ -25,7 +25,7 @@ namespace En5009062.Core
             set => additionalproperties = value;
         }
 
-        IReadOnlyCollection<(string propertyName, INode value)> IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
+        IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
 
         private string? iri;
 

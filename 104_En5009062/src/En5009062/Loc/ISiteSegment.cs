@@ -85,7 +85,7 @@ namespace En5009062.Loc
         [Iri("http://iot.cyteza.org/_additionalProperties")]
         public IList<(string, INode)> _additionalProperties { get => this.additionalproperties.Required(); set => this.additionalproperties = value; }
 
-        IReadOnlyCollection<(string NameSpaceAndPropertyName, INode ValueNNode)> En5009062.Core.IThing._additionalProperties => new List<(string NameSpaceAndPropertyName, INode ValueNNode)>(_additionalProperties);
+        IReadOnlyCollection<(string, INode)> En5009062.Core.IThing._additionalProperties => new List<(string NameSpaceAndPropertyName, INode ValueNNode)>(_additionalProperties);
 
         /// <summary>
         /// The Iri defines the unique identifier by which the entity is known to the outside world...

@@ -11,7 +11,27 @@ using Unions;
 
 namespace En5009062.Loc
 {
+    public partial interface IBuilding : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
+    {
+    }
+
     public partial interface IOutside : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
+    {
+    }
+
+    public partial interface IRoom : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
+    {
+    }
+
+    public partial interface IRoomSegment : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
+    {
+    }
+
+    public partial interface ISite : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
+    {
+    }
+
+    public partial interface ISpace : global::En5009062.Core.IThing, global::En5009062.Loc.ILocation
     {
     }
 }

@@ -54,7 +54,7 @@ namespace En5009062.Loc
         [Order(118)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
         public IList<(string, INode)> _additionalProperties { get => additionalproperties.Required(); set { additionalproperties = value; } }
-        IReadOnlyCollection<(string propertyName, INode value)> Core.IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
+        IReadOnlyCollection<(string, INode)> Core.IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
 
         private string iri;
         

@@ -228,7 +228,7 @@ namespace En5009062.Tag
         new IList<global::Unions.IEquipmentTypeOrILocalityOrIPhenomenonTypeOrIQuantityKind> HasTag { get; set; }
     }
 
-    public partial interface IMutableQuantityKind : global::En5009062.Tag.IQuantityKind, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind, global::En5009062.Tag.IMutableTag, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    public partial interface IMutableQuantityKind : global::En5009062.Tag.IQuantityKind, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Unions.IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind, global::En5009062.Tag.IMutableTag, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
     {
         new IList<ValueTuple<string, global::VDS.RDF.INode>> _additionalProperties { get; set; }
         new string _iri { get; set; }

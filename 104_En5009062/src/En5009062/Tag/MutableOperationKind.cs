@@ -62,7 +62,7 @@ namespace En5009062.Tag
       }
     }
 
-    IReadOnlyCollection<(string Predicate, INode Object)> Core.IThing._additionalProperties => new List<(string Predicate, INode Object)>( _additionalProperties );
+    IReadOnlyCollection<(string, INode)> Core.IThing._additionalProperties => new List<(string Predicate, INode Object)>( _additionalProperties );
     /// <exclude />
     [Order( 90 )]
     [Iri( "http://iot.cyteza.org/_iri" )]

@@ -1,3 +1,4 @@
+using Unions;
 using En5009062.Core;
 using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.TaggedString.Interfaces;

@@ -210,7 +210,7 @@ namespace Ontology.Cyteza
         global::Ontology.Cyteza.IMutableDatapointTypeField CopyToIMutableDatapointTypeField();
     }
 
-    public partial interface IMutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::En5009062.Tag.IMutableQualityKind, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    public partial interface IMutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
     {
         new System.Collections.Generic.IList<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
         new string _iri { get; set; }

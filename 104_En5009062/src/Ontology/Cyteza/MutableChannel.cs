@@ -6,7 +6,6 @@ using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
 using VDS.RDF;
-using Owl = Cyteza.Kim.Kim.Predefined.Owl;
 
 namespace Ontology.Cyteza
 {
@@ -327,12 +326,12 @@ namespace Ontology.Cyteza
       return CopyToIMutableChannel();
     }
 
-    Owl.IImmutableThing Owl.IMutableThing.CopyToIImmutableThing()
+    global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIImmutableThing()
     {
       return CopyToIImmutableChannel();
     }
 
-    Owl.IMutableThing Owl.IMutableThing.CopyToIMutableThing()
+    global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing.CopyToIMutableThing()
     {
       return CopyToIMutableChannel();
     }
