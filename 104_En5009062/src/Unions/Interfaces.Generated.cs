@@ -14,25 +14,25 @@ namespace Unions
     {
     }
 
-    public partial interface IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
+    public partial interface IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind : global::Unions.IEquipmentTypeOrILocalityOrIPhenomenonTypeOrIQuantityKind, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
     {
         global::Unions.IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind CopyToIImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind();
         global::Unions.IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind CopyToIMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind();
     }
 
-    public partial interface IImmutableOperationKindOrIImmutableQualityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
+    public partial interface IImmutableOperationKindOrIImmutableQualityKind : global::Unions.IOperationKindOrIQualityKind, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity
     {
         global::Unions.IImmutableOperationKindOrIImmutableQualityKind CopyToIImmutableOperationKindOrIImmutableQualityKind();
         global::Unions.IMutableOperationKindOrIMutableQualityKind CopyToIMutableOperationKindOrIMutableQualityKind();
     }
 
-    public partial interface IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IMutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity
+    public partial interface IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind : global::Unions.IEquipmentTypeOrILocalityOrIPhenomenonTypeOrIQuantityKind, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IMutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity
     {
         global::Unions.IImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind CopyToIImmutableEquipmentTypeOrIImmutableLocalityOrIImmutablePhenomenonTypeOrIImmutableQuantityKind();
         global::Unions.IMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind CopyToIMutableEquipmentTypeOrIMutableLocalityOrIMutablePhenomenonTypeOrIMutableQuantityKind();
     }
 
-    public partial interface IMutableOperationKindOrIMutableQualityKind : global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IMutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity
+    public partial interface IMutableOperationKindOrIMutableQualityKind : global::Unions.IOperationKindOrIQualityKind, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IMutableKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity
     {
         global::Unions.IImmutableOperationKindOrIImmutableQualityKind CopyToIImmutableOperationKindOrIImmutableQualityKind();
         global::Unions.IMutableOperationKindOrIMutableQualityKind CopyToIMutableOperationKindOrIMutableQualityKind();

@@ -372,57 +372,57 @@ namespace En5009062.Core
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutablePhenomenonQualityKind mutable ? mutable.CopyToIImmutablePhenomenonQualityKind : (propertyToCopy as En5009062.Tag.IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutablePhenomenonQualityKind mutable ? (Func<En5009062.Tag.IImmutablePhenomenonQualityKind>)mutable.CopyToIImmutablePhenomenonQualityKind : (propertyToCopy as En5009062.Tag.IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind);
                         }).ToList());
             var copyOfAdjustsEquipmentQualityKind = new ReadOnlyCollection<En5009062.Tag.IImmutableEquipmentQualityKind>(
                 copyFrom.AdjustsEquipmentQualityKind
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableEquipmentQualityKind mutable ? mutable.CopyToIImmutableEquipmentQualityKind : (propertyToCopy as En5009062.Tag.IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableEquipmentQualityKind mutable ? (Func<En5009062.Tag.IImmutableEquipmentQualityKind>)mutable.CopyToIImmutableEquipmentQualityKind : (propertyToCopy as En5009062.Tag.IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind);
                         }).ToList());
             var copyOfContainsAsset = new ReadOnlyCollection<IImmutableAsset>(
                 copyFrom.ContainsAsset
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is IMutableAsset mutable ? mutable.CopyToIImmutableAsset : (propertyToCopy as IImmutableAsset).InvalidOperationWhenNull().CopyToIImmutableAsset);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is IMutableAsset mutable ? (Func<IImmutableAsset>)mutable.CopyToIImmutableAsset : (propertyToCopy as IImmutableAsset).InvalidOperationWhenNull().CopyToIImmutableAsset);
                         }).ToList());
             var copyOfHasPart = new ReadOnlyCollection<IImmutableEquipment>(
                 copyFrom.HasPart
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is IMutableEquipment mutable ? mutable.CopyToIImmutableEquipment : (propertyToCopy as IImmutableEquipment).InvalidOperationWhenNull().CopyToIImmutableEquipment);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is IMutableEquipment mutable ? (Func<IImmutableEquipment>)mutable.CopyToIImmutableEquipment : (propertyToCopy as IImmutableEquipment).InvalidOperationWhenNull().CopyToIImmutableEquipment);
                         }).ToList());
-            var copyOfHasProduct = copyFrom.HasProduct is null ? null : scope.CopyOrReturnExistingCopy(copyFrom.HasProduct, copyFrom.HasProduct is IMutableProduct mutable ? mutable.CopyToIImmutableProduct : (copyFrom.HasProduct as IImmutableProduct).InvalidOperationWhenNull().CopyToIImmutableProduct);
+            var copyOfHasProduct = copyFrom.HasProduct is null ? null : scope.CopyOrReturnExistingCopy(copyFrom.HasProduct, copyFrom.HasProduct is IMutableProduct mutable ? (Func<IImmutableProduct>)mutable.CopyToIImmutableProduct : (copyFrom.HasProduct as IImmutableProduct).InvalidOperationWhenNull().CopyToIImmutableProduct);
             var copyOfHasQualityKind = new ReadOnlyCollection<En5009062.Tag.IImmutableQualityKind>(
                 copyFrom.HasQualityKind
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableQualityKind mutable ? mutable.CopyToIImmutableQualityKind : (propertyToCopy as En5009062.Tag.IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableQualityKind mutable ? (Func<En5009062.Tag.IImmutableQualityKind>)mutable.CopyToIImmutableQualityKind : (propertyToCopy as En5009062.Tag.IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind);
                         }).ToList());
             var copyOfIsEquipmentOf = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(
                 copyFrom.IsEquipmentOf
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Loc.IMutableLocation mutable ? mutable.CopyToIImmutableLocation : (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Loc.IMutableLocation mutable ? (Func<En5009062.Loc.IImmutableLocation>)mutable.CopyToIImmutableLocation : (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation);
                         }).ToList());
             var copyOfMeasuresEquipmentQualityKind = new ReadOnlyCollection<En5009062.Tag.IImmutableEquipmentQualityKind>(
                 copyFrom.MeasuresEquipmentQualityKind
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableEquipmentQualityKind mutable ? mutable.CopyToIImmutableEquipmentQualityKind : (propertyToCopy as En5009062.Tag.IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutableEquipmentQualityKind mutable ? (Func<En5009062.Tag.IImmutableEquipmentQualityKind>)mutable.CopyToIImmutableEquipmentQualityKind : (propertyToCopy as En5009062.Tag.IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind);
                         }).ToList());
             var copyOfObservesPhenomenonQualityKind = new ReadOnlyCollection<En5009062.Tag.IImmutablePhenomenonQualityKind>(
                 copyFrom.ObservesPhenomenonQualityKind
                     .Select(
                         propertyToCopy =>
                         {
-                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutablePhenomenonQualityKind mutable ? mutable.CopyToIImmutablePhenomenonQualityKind : (propertyToCopy as En5009062.Tag.IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind);
+                            return scope.CopyOrReturnExistingCopy(propertyToCopy, propertyToCopy is En5009062.Tag.IMutablePhenomenonQualityKind mutable ? (Func<En5009062.Tag.IImmutablePhenomenonQualityKind>)mutable.CopyToIImmutablePhenomenonQualityKind : (propertyToCopy as En5009062.Tag.IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind);
                         }).ToList());
             copiedItem._additionalProperties = copyOfAdditionalProperties;
             copiedItem._iri = copyOf_iri;

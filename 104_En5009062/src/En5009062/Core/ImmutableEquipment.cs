@@ -378,7 +378,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutablePhenomenonQualityKind)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutablePhenomenonQualityKind)).ToList());
 
         var copyAdjustsEquipmentQualityKind
           = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(
@@ -386,7 +386,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableEquipmentQualityKind)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableEquipmentQualityKind)).ToList());
 
         var copyContainsAsset
           = new ReadOnlyCollection<IImmutableAsset>(
@@ -394,7 +394,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableAsset)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableAsset)).ToList());
 
         var copyHasPart
           = new ReadOnlyCollection<IImmutableEquipment>(
@@ -402,12 +402,12 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableEquipment)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableEquipment)).ToList());
 
         var copyHasProduct
           = copyFrom.HasProduct == null ? null : copyScope.CopyOrReturnExistingCopy(
               copyFrom.HasProduct, 
-              copyMethod: copyFrom.HasProduct.CopyToIImmutableProduct);
+              copyPropertyToTo: copyFrom.HasProduct.CopyToIImmutableProduct);
 
         var copyHasQualityKind
           = new ReadOnlyCollection<IImmutableQualityKind>(
@@ -415,7 +415,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableQualityKind)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableQualityKind)).ToList());
 
         var copyIsEquipmentOf
           = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(
@@ -423,7 +423,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableLocation)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableLocation)).ToList());
 
         var copyMeasuresEquipmentQualityKind
           = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(
@@ -431,7 +431,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutableEquipmentQualityKind)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutableEquipmentQualityKind)).ToList());
 
         var copyObservesPhenomenonQualityKind
           = new ReadOnlyCollection<IImmutablePhenomenonQualityKind>(
@@ -439,7 +439,7 @@ namespace En5009062.Core
                 propertyToCopy => 
                   copyScope.CopyOrReturnExistingCopy(
                     propertyToCopy, 
-                    copyMethod: propertyToCopy.CopyToIImmutablePhenomenonQualityKind)).ToList());
+                    copyPropertyToTo: propertyToCopy.CopyToIImmutablePhenomenonQualityKind)).ToList());
 
         copyTo._additionalProperties = copy__additionalProperties;
         copyTo._iri = copy_iri;
@@ -547,10 +547,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutablePhenomenonQualityKind mutablePhenomenonQualityKind ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutablePhenomenonQualityKind.CopyToIImmutablePhenomenonQualityKind) : 
+                      copyPropertyToTo: mutablePhenomenonQualityKind.CopyToIImmutablePhenomenonQualityKind) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind)).ToList());
 
         var copyAdjustsEquipmentQualityKind
           = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(
@@ -558,10 +558,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutableEquipmentQualityKind mutableEquipmentQualityKind ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableEquipmentQualityKind.CopyToIImmutableEquipmentQualityKind) : 
+                      copyPropertyToTo: mutableEquipmentQualityKind.CopyToIImmutableEquipmentQualityKind) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind)).ToList());
 
         var copyContainsAsset
           = new ReadOnlyCollection<IImmutableAsset>(
@@ -569,10 +569,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutableAsset mutableAsset ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableAsset.CopyToIImmutableAsset) : 
+                      copyPropertyToTo: mutableAsset.CopyToIImmutableAsset) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableAsset).InvalidOperationWhenNull().CopyToIImmutableAsset)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutableAsset).InvalidOperationWhenNull().CopyToIImmutableAsset)).ToList());
 
         var copyHasPart
           = new ReadOnlyCollection<IImmutableEquipment>(
@@ -580,19 +580,19 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutableEquipment mutableEquipment ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableEquipment.CopyToIImmutableEquipment) : 
+                      copyPropertyToTo: mutableEquipment.CopyToIImmutableEquipment) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableEquipment).InvalidOperationWhenNull().CopyToIImmutableEquipment)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutableEquipment).InvalidOperationWhenNull().CopyToIImmutableEquipment)).ToList());
 
         var copyHasProduct
           = (copyFrom.HasProduct == null ? null : (copyFrom.HasProduct is IMutableProduct mutableProduct ? 
                   copyScope.CopyOrReturnExistingCopy(
                     copyFrom.HasProduct, 
-                    copyMethod: mutableProduct.CopyToIImmutableProduct) : 
+                    copyPropertyToTo: mutableProduct.CopyToIImmutableProduct) : 
                   copyScope.CopyOrReturnExistingCopy(
                     copyFrom.HasProduct, 
-                    copyMethod: (copyFrom.HasProduct as IImmutableProduct).InvalidOperationWhenNull().CopyToIImmutableProduct)));
+                    copyPropertyToTo: (copyFrom.HasProduct as IImmutableProduct).InvalidOperationWhenNull().CopyToIImmutableProduct)));
 
         var copyHasQualityKind
           = new ReadOnlyCollection<IImmutableQualityKind>(
@@ -600,10 +600,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutableQualityKind mutableQualityKind ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableQualityKind.CopyToIImmutableQualityKind) : 
+                      copyPropertyToTo: mutableQualityKind.CopyToIImmutableQualityKind) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutableQualityKind).InvalidOperationWhenNull().CopyToIImmutableQualityKind)).ToList());
 
         var copyIsEquipmentOf
           = new ReadOnlyCollection<En5009062.Loc.IImmutableLocation>(
@@ -611,10 +611,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is En5009062.Loc.IMutableLocation mutableLocation ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableLocation.CopyToIImmutableLocation) : 
+                      copyPropertyToTo: mutableLocation.CopyToIImmutableLocation) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
+                      copyPropertyToTo: (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIImmutableLocation)).ToList());
 
         var copyMeasuresEquipmentQualityKind
           = new ReadOnlyCollection<IImmutableEquipmentQualityKind>(
@@ -622,10 +622,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutableEquipmentQualityKind mutableEquipmentQualityKind ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutableEquipmentQualityKind.CopyToIImmutableEquipmentQualityKind) : 
+                      copyPropertyToTo: mutableEquipmentQualityKind.CopyToIImmutableEquipmentQualityKind) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutableEquipmentQualityKind).InvalidOperationWhenNull().CopyToIImmutableEquipmentQualityKind)).ToList());
 
         var copyObservesPhenomenonQualityKind
           = new ReadOnlyCollection<IImmutablePhenomenonQualityKind>(
@@ -633,10 +633,10 @@ namespace En5009062.Core
                 propertyToCopy => propertyToCopy is IMutablePhenomenonQualityKind mutablePhenomenonQualityKind ? 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: mutablePhenomenonQualityKind.CopyToIImmutablePhenomenonQualityKind) : 
+                      copyPropertyToTo: mutablePhenomenonQualityKind.CopyToIImmutablePhenomenonQualityKind) : 
                     copyScope.CopyOrReturnExistingCopy(
                       propertyToCopy, 
-                      copyMethod: (propertyToCopy as IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind)).ToList());
+                      copyPropertyToTo: (propertyToCopy as IImmutablePhenomenonQualityKind).InvalidOperationWhenNull().CopyToIImmutablePhenomenonQualityKind)).ToList());
 
         copyTo._additionalProperties = copy__additionalProperties;
         copyTo._iri = copy_iri;

@@ -410,12 +410,12 @@ namespace En5009062.Core
                 }).ToList());
                 var IsEquipmentOfCopy = new System.Collections.Generic.List<En5009062.Loc.ILocation>(source.IsEquipmentOf.Select(propertyToCopy =>
                 {
-                    if (propertyToCopy is IMutableLocation typedProperty)
+                    if (propertyToCopy is En5009062.Loc.IMutableLocation typedProperty)
                     {
                         return scope.CopyOrReturnExistingCopy(propertyToCopy, typedProperty.CopyToIMutableLocation);
                     }
 
-                    return scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as IImmutableLocation).InvalidOperationWhenNull().CopyToIMutableLocation);
+                    return scope.CopyOrReturnExistingCopy(propertyToCopy, (propertyToCopy as En5009062.Loc.IImmutableLocation).InvalidOperationWhenNull().CopyToIMutableLocation);
                 }).ToList());
                 var MeasuresEquipmentQualityKindCopy = new System.Collections.Generic.List<En5009062.Tag.IEquipmentQualityKind>(source.MeasuresEquipmentQualityKind.Select(propertyToCopy =>
                 {

@@ -58,7 +58,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.additionalproperties.Required(codeHintLine:62);
+                return this.additionalproperties.Required(sourceLineNumber:62);
             }
             set
             {
@@ -79,7 +79,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.iri.Required(codeHintLine:74);
+                return this.iri.Required(sourceLineNumber:74);
             }
             set
             {
@@ -107,7 +107,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.comment.Required(codeHintLine:87);
+                return this.comment.Required(sourceLineNumber:87);
             }
             set
             {
@@ -135,7 +135,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.description.Required(codeHintLine:100);
+                return this.description.Required(sourceLineNumber:100);
             }
             set
             {
@@ -162,7 +162,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.title.Required(codeHintLine:113);
+                return this.title.Required(sourceLineNumber:113);
             }
             set
             {

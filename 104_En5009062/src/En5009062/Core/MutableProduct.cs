@@ -58,7 +58,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.additionalproperties.Required(codeHintLine:74);
+                return this.additionalproperties.Required(sourceLineNumber:74);
             }
             set
             {
@@ -79,7 +79,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.iri.Required(codeHintLine:86);
+                return this.iri.Required(sourceLineNumber:86);
             }
             set
             {
@@ -106,7 +106,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.certificationStatus.Required(codeHintLine:99);
+                return this.certificationStatus.Required(sourceLineNumber:99);
             }
             set
             {
@@ -134,7 +134,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.description.Required(codeHintLine:112);
+                return this.description.Required(sourceLineNumber:112);
             }
             set
             {
@@ -161,7 +161,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.manufacturer.Required(codeHintLine:125);
+                return this.manufacturer.Required(sourceLineNumber:125);
             }
             set
             {
@@ -188,7 +188,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.mediaType.Required(codeHintLine:138);
+                return this.mediaType.Required(sourceLineNumber:138);
             }
             set
             {
@@ -242,7 +242,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.title.Required(codeHintLine:164);
+                return this.title.Required(sourceLineNumber:164);
             }
             set
             {

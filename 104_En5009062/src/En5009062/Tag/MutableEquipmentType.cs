@@ -32,7 +32,7 @@ namespace En5009062.Tag
         [Iri("http://iot.cyteza.org/_additionalProperties")]
         public IList<(string, INode)> _additionalProperties
         {
-            get { return Cyteza.Kim.Common.NullableHelper.Required(in additionalproperties); }
+            get { return Cyteza.Kim.Common.NullableHelper.Required(additionalproperties); }
             set { additionalproperties = value; }
         }
         IReadOnlyCollection<(string, INode)> IThing._additionalProperties
@@ -48,7 +48,7 @@ namespace En5009062.Tag
         [Iri("http://iot.cyteza.org/_iri")]
         public string _iri
         {
-            get { return Cyteza.Kim.Common.NullableHelper.Required(in iri); }
+            get { return Cyteza.Kim.Common.NullableHelper.Required(iri); }
             set { iri = value; }
         }
         string IThing._iri
@@ -65,7 +65,7 @@ namespace En5009062.Tag
         [LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
         public IList<ILanguageTaggedString> Description
         {
-            get { return Cyteza.Kim.Common.NullableHelper.Required(in description); }
+            get { return Cyteza.Kim.Common.NullableHelper.Required(description); }
             set { description = value; }
         }
         IReadOnlyCollection<ILanguageTaggedString> IThing.Description
@@ -82,7 +82,7 @@ namespace En5009062.Tag
         [LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
         public IList<ILanguageTaggedString> Title
         {
-            get { return Cyteza.Kim.Common.NullableHelper.Required(in title); }
+            get { return Cyteza.Kim.Common.NullableHelper.Required(title); }
             set { title = value; }
         }
         IReadOnlyCollection<ILanguageTaggedString> IThing.Title

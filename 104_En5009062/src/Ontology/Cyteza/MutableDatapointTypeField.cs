@@ -99,7 +99,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.additionalproperties.Required<IList<(string, INode)>>(message:null, order:114);
+                return this.additionalproperties.Required<IList<(string, INode)>>(message:null, sourceLineNumber:114);
             }
             set
             {
@@ -127,7 +127,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.iri.Required<string>(message:null, order:126);
+                return this.iri.Required<string>(message:null, sourceLineNumber:126);
             }
             set
             {
@@ -159,7 +159,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.description.Required<IList<ILanguageTaggedString>>(message:null, order:139);
+                return this.description.Required<IList<ILanguageTaggedString>>(message:null, sourceLineNumber:139);
             }
             set
             {
@@ -383,7 +383,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.title.Required<IList<ILanguageTaggedString>>(message:null, order:230);
+                return this.title.Required<IList<ILanguageTaggedString>>(message:null, sourceLineNumber:230);
             }
             set
             {
@@ -415,7 +415,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includes.Required<IList<IThing>>(message:null, order:242);
+                return this.includes.Required<IList<IThing>>(message:null, sourceLineNumber:242);
             }
             set
             {
@@ -446,7 +446,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesCounter.Required<IList<IDatapointTypeField>>(message:null, order:254);
+                return this.includesCounter.Required<IList<IDatapointTypeField>>(message:null, sourceLineNumber:254);
             }
             set
             {
@@ -477,7 +477,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesDigit.Required<IList<IThing>>(message:null, order:266);
+                return this.includesDigit.Required<IList<IThing>>(message:null, sourceLineNumber:266);
             }
             set
             {
@@ -508,7 +508,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesDPT.Required<IList<IDatapointType>>(message:null, order:278);
+                return this.includesDPT.Required<IList<IDatapointType>>(message:null, sourceLineNumber:278);
             }
             set
             {
@@ -540,7 +540,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesDPTField.Required<IList<IDatapointTypeField>>(message:null, order:290);
+                return this.includesDPTField.Required<IList<IDatapointTypeField>>(message:null, sourceLineNumber:290);
             }
             set
             {
@@ -571,7 +571,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesKVPair.Required<IList<IThing>>(message:null, order:302);
+                return this.includesKVPair.Required<IList<IThing>>(message:null, sourceLineNumber:302);
             }
             set
             {
@@ -602,7 +602,7 @@ namespace Ontology.Cyteza
         {
             get
             {
-                return this.includesReservedBit.Required<IList<IThing>>(message:null, order:314);
+                return this.includesReservedBit.Required<IList<IThing>>(message:null, sourceLineNumber:314);
             }
             set
             {

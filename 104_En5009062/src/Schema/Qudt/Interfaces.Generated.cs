@@ -27,7 +27,7 @@ namespace Schema.Qudt
         global::Schema.Qudt.IMutableUnit CopyToIMutableUnit();
     }
 
-    public partial interface IUnit
+    public partial interface IUnit : global::Cyteza.Kim.Kim.Predefined.Owl.IThing, global::Cyteza.Kim.Kim.Predefined.IKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedEntity
     {
         IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
         string _iri { get; }

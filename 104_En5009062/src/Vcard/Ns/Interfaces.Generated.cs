@@ -11,7 +11,7 @@ using Unions;
 
 namespace Vcard.Ns
 {
-    public partial interface IAddress
+    public partial interface IAddress : global::Cyteza.Kim.Kim.Predefined.Owl.IThing, global::Cyteza.Kim.Kim.Predefined.IKimEntity, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedEntity
     {
         IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
         string _iri { get; }

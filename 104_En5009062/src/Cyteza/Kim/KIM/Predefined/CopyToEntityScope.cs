@@ -39,7 +39,7 @@ internal class CopyToEntityScope : IDisposable
         return currentEntityScope ?? ( currentEntityScope = new CopyToEntityScope() );
     }
 
-    internal TCopyTo CopyOrReturnExistingCopy<TCopyFrom, TCopyTo>(TCopyFrom copyFrom, Func<TCopyTo> copyToFunc)
+    internal TCopyTo CopyOrReturnExistingCopy<TCopyFrom, TCopyTo>(TCopyFrom copyFrom, Func<TCopyTo> copyPropertyToTo)
         where TCopyFrom : class, IThing
         where TCopyTo : class, IThing
     {
@@ -51,12 +51,15 @@ internal class CopyToEntityScope : IDisposable
             }
             else
             {
-                var newCopy = copyToFunc();
+                var newCopy = copyPropertyToTo();
                 RegisterCopy(copyFrom, newCopy);
                 return newCopy;
             }
         }
     }
+
+    /// <summary>The same registration for callers that hold the two things as objects.</summary>
+    internal void RegisterCopy(object copyFrom, object existingCopy) => RegisterCopy((IThing)copyFrom, (IThing)existingCopy);
 
     internal void RegisterCopy(IThing copyFrom, IThing existingCopy)
     {
