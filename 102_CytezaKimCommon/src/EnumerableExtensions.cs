@@ -8,6 +8,13 @@ namespace Cyteza.Kim.Common
 		/// <returns>Whether the sequence holds exactly one element; that element is <paramref name="single"/>.</returns>
 		public static bool TryGetSingle<T>(this IEnumerable<T> source, out T single) => source.TryGetSingle(_ => true, out single);
 
+		/// <summary>Lets a key/value pair be deconstructed, as newer frameworks allow.</summary>
+		public static void Deconstruct<TKey, TValue>(this KeyValuePair<TKey, TValue> pair, out TKey key, out TValue value)
+		{
+			key = pair.Key;
+			value = pair.Value;
+		}
+
 		/// <returns>Whether exactly one element matches <paramref name="predicate"/>; that element is <paramref name="single"/>.</returns>
 		public static bool TryGetSingle<T>(this IEnumerable<T> source, Func<T, bool> predicate, out T single)
 		{

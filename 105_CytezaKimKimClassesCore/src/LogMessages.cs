@@ -7,18 +7,8 @@
  * configuring the DAG hierarchy. Debug-level messages fire once per element inside those phases.
  * The class holds no state.
  */
-using Cyteza.Kim.Common.Collections;
-using Cyteza.Kim.Common.Utils;
-using Cyteza.Kim.Kim.IndividualArguments;
-using Cyteza.Kim.Kim.Interfaces;
-using Cyteza.Kim.Kim.KimGenerator;
-using Cyteza.Kim.Kim.Cyteza.Kim.Kim.Error;
-using Cyteza.Kim.Kim.Numerics;
-using Cyteza.Kim.Kim.OntologyManagement;
 using Cyteza.Kim.Kim.Predefined;
-using Cyteza.Kim.KimClassesCore.Errors;
 using Cyteza.Kim.KimParsing;
-using Cyteza.Kim.KimParsing.KimConstructs;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Diagnostics;

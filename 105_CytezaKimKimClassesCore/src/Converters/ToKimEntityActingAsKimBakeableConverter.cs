@@ -16,7 +16,6 @@ using Cyteza.Kim.KimParsing.ParsedOwlModel.Constraints;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Interfaces;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Values;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Values.Abstract;
 using Cyteza.Kim.Kim.Predefined;
 using Microsoft.Extensions.Logging;
 using Cyteza.Kim.OWL2Reasoner;
@@ -347,7 +346,7 @@ namespace Cyteza.Kim.KimClassesCore.Converters
             return namedIndividualValueConstraint.ParsedHasValueRestrictions.OfType<IndividualAsIri>()
                 .Select(hasNamedIndividualRestriction =>
                     toKimEntityActingAsIndividualConverter.CreatedIndividuals[
-                        hasNamedIndividualRestriction.Individual.Iri]).ToList();
+                        hasNamedIndividualRestriction.Individual.Iri]).ToList<object>();
         }
 
 

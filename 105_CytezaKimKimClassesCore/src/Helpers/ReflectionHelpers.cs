@@ -10,6 +10,7 @@ using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Exceptions;
 using IList = System.Collections.IList;
+using Interned = Cyteza.Kim.Common.Interned;
 
 namespace Cyteza.Kim.KimClassesCore.Helpers
 {
@@ -23,7 +24,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
         private static readonly ConcurrentDictionary<Type, List<Type>> MostSpecificSubTypes =
             new ConcurrentDictionary<Type, List<Type>>();
         
-        public static List<(PropertyInfo prop, Iri uri)> GetOrderedPropertiesOfType(Type kimType)
+        public static List<(PropertyInfo prop, Iri uri)> GetOrderedPropertiesOfType(this Type kimType)
         {
             if (kimType == null)
             {
@@ -38,7 +39,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
                 .Select(t => (t.Item1, Interned.Iris.GetOrAdd(t.Item3.URI))).ToList());
         }
 
-        public static Type RetrievePropertyAtomicType(PropertyInfo propertyInfo)
+        public static Type RetrievePropertyAtomicType(this PropertyInfo propertyInfo)
         {
             if (propertyInfo == null)
             {
@@ -53,7 +54,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
             return propertyInfo.PropertyType;
         }
 
-        public static bool IsCollection(PropertyInfo propertyInfo)
+        public static bool IsCollection(this PropertyInfo propertyInfo)
         {
             if (propertyInfo == null)
             {
@@ -64,7 +65,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
                    propertyInfo.PropertyType != typeof(string);
         }
 
-        public static IList CreateListOfType(Type t)
+        public static IList CreateListOfType(this Type t)
         {
             var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(t));
             if (list == null)
@@ -165,7 +166,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
             return TypeOfKimEntityByIri.Value[kimTypeIri].immutableType;
         }
         
-        public static Type DeriveMutableTypeOfKimEntityByIri(Iri kimTypeIri)
+        public static Type DeriveMutableTypeOfKimEntityByIri(this Iri kimTypeIri)
         {
             return TypeOfKimEntityByIri.Value[kimTypeIri].mutableType;
         }
@@ -175,7 +176,7 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
             return TypeOfKimEntityByIri.Value.TryGetValue(kimTypeIri, out var t) ? t.mutableType : null;
         }
 
-        public static Iri GetIriForKimProperty(PropertyInfo propertyInfo)
+        public static Iri GetIriForKimProperty(this PropertyInfo propertyInfo)
         {
             var iriAttribute =
                 (IriAttribute)Attribute.GetCustomAttribute(propertyInfo, typeof(IriAttribute));

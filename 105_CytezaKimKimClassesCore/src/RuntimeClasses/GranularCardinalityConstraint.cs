@@ -7,10 +7,10 @@ namespace Cyteza.Kim.KimClassesCore.RuntimeClasses
 {
     public class GranularCardinalityConstraint
     {
-        public GranularCardinalityConstraint(IEnumerable<(LogicalCombinationOf<Type>, uint?, uint?)> typeInformation)
+        public GranularCardinalityConstraint(IEnumerable<(LogicalCombinationOf<Type> typecombination, uint? lowerbound, uint? upperbound)> typeInformation)
         {
             TypeInformation = typeInformation;
         }
-        public IEnumerable<(LogicalCombinationOf<Type>, uint?, uint?)> TypeInformation { get; }
+        public IEnumerable<(LogicalCombinationOf<Type> typecombination, uint? lowerbound, uint? upperbound)> TypeInformation { get; }
     }
 }

@@ -7,15 +7,10 @@ using Cyteza.Kim.KimClassesCore.Abstract;
 using Cyteza.Kim.KimClassesCore.RuntimeAnnotations;
 using Cyteza.Kim.KimParsing.ParsedOwlModel;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Constraints;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Datatypes;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.DatatypeProperty;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
+using static Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Values;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Values.ValueClass;
 using Cyteza.Kim.Common.Rfc3987;
 using En5009062.Core;
-using VDS.RDF.Parsing.Lexing;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Datatypes.Annotations;
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 using Cyteza.Kim.KimClassesCore.Templates;
 

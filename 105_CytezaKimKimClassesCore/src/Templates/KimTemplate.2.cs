@@ -6,12 +6,13 @@ using VDS.RDF;
 using Cyteza.Kim.Common;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
 using Cyteza.Kim.KimClassesCore.Abstract;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
+using static Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
 using Cyteza.Kim.KimClassesCore.Exceptions;
 using Cyteza.Kim.KimClassesCore.RuntimeClasses;
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
 using En5009062.Core;
 using Cyteza.Kim.Kim.Predefined;
+using static Cyteza.Kim.Kim.Predefined.IKimTemplate;
 using Cyteza.Kim.Common.LoggingMicrosoftExtension;
 using Cyteza.Kim.KimClassesCore.Helpers;
 using Microsoft.Extensions.Logging;
@@ -136,9 +137,9 @@ namespace Cyteza.Kim.KimClassesCore.Templates
                         }
 
                         var typedResultList = prop.RetrievePropertyAtomicType().CreateListOfType();
-                        foreach (var childTemplateConfiguration in childBakedTemplateConfigurations)
+                        foreach (var childBakedTemplateConfiguration in childBakedTemplateConfigurations)
                         {
-                            var childEntity = NullableHelper.InvalidOperationWhenNull(childTemplateConfiguration.Item2.Bake() as IKimBakeable);
+                            var childEntity = NullableHelper.InvalidOperationWhenNull(childBakedTemplateConfiguration.Item2.Bake() as IKimBakeable);
                             if (!NullableHelper.InvalidOperationWhenNull(childEntity.Template).Type.IsInstanceOfType(childEntity))
                             {
                                 throw new BakingNestedTemplateWrongTypeException($"Baking nested template {childEntity.Template.Label} for template {Iri} resulted in a wrong type.");

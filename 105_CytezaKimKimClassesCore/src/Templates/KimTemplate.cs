@@ -9,7 +9,7 @@ using Cyteza.Kim.KimClassesCore.Helpers;
 using Cyteza.Kim.KimClassesCore.RuntimeClasses;
 using Cyteza.Kim.KimGenerator.Config;
 using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties;
-using Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
+using static Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty;
 using Cyteza.Kim.OWL2Reasoner;
 using System;
 using System.Collections;
@@ -20,6 +20,7 @@ using static Cyteza.Kim.Kim.Predefined.IKimTemplate;
 using LinkedTemplate = Cyteza.Kim.KimParsing.ParsedOwlModel.Properties.ObjectProperty.LinkedTemplate;
 using IKimEntity = Cyteza.Kim.Kim.Predefined.IKimEntity;
 using IKimBakeable = Cyteza.Kim.Kim.Predefined.IKimBakeable;
+using Interned = Cyteza.Kim.Common.Interned;
 
 namespace Cyteza.Kim.KimClassesCore.Templates;
 

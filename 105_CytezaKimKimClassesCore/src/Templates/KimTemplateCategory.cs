@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.KimClassesCore.Abstract;
 using Cyteza.Kim.KimClassesCore.RuntimeClasses;
-using Cyteza.Kim.Owl2Reasoner.Individual;
 
 namespace Cyteza.Kim.KimClassesCore.Templates
 {

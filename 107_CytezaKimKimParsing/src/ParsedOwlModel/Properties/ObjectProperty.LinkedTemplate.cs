@@ -95,7 +95,12 @@ public partial class ObjectProperty
             MandatoryChild,
             Refer,
             OnlyIf,
-            Trap
+            Trap,
+
+            // The same requirements under the names the runtime templates (105) use.
+            MandatoryNew = MandatoryChild,
+            OptionalNew = OptionalChild,
+            MandatoryReference = Refer,
         }
     }
 }

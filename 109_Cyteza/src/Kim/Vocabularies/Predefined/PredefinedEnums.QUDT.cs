@@ -17,6 +17,9 @@ namespace Cyteza.Kim.Vocabularies.Predefined
 		/// </summary>
 		public enum QUDT : int
 		{
+			[System.ComponentModel.Description("Unit")]
+			qudt_Unit,
+
 			abbreviation,
 			AbstractQuantityKind,
 			acronym,

@@ -56,7 +56,9 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             type = 19,
             // The value of the RDF resource represented as a string
             value = 20,
-            XMLLiteral = 21
+            XMLLiteral = 21,
+            [System.ComponentModel.Description("subject")]
+            Eli_Subject = 22,
         }
 
         /// <summary>

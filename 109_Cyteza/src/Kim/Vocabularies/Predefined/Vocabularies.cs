@@ -770,6 +770,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2Core
         {
+            /// <summary>The root of the named Kim classes.</summary>
+            [System.ComponentModel.Description("Named")]
+            kim_Named,
+
             CommonCategory,
             CytezaUnit,
             ModuleArchetype,
@@ -968,6 +972,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum OWL2
         {
+            /// <summary>owl:Thing under the name the runtime classes use.</summary>
+            [System.ComponentModel.Description("Thing")]
+            owl_Thing,
+
             AllDifferent,
             AllDisjointClasses,
             AllDisjointProperties,
