@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Cyteza.Kim.Common.ProgressReporting;
 using Cyteza.Kim.Common.TaggedString.Interfaces;
-using Cyteza.Kim.Ext.FilterEngine;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.KimClassesCore;
 using Cyteza.Kim.KimClassesCore.RuntimeClasses;

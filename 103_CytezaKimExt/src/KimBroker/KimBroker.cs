@@ -12,6 +12,8 @@ using Ontology.Cyteza;
 
 namespace Cyteza.Kim.Ext.KimBroker
 {
+    using Vocabularies = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+
     public class KimBroker : IKimBroker
     {
         private const string BaseIri = "https://iot.cyteza.org";

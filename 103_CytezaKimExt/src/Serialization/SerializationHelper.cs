@@ -1,7 +1,6 @@
 using Cyteza.Kim.Common.Rfc3987;
 using Cyteza.Kim.KimClassesCore.Templates;
 using Cyteza.Kim.KimContentProvider;
-using me.ixvodor.kim_bootstrapper;
 using System.Collections.Generic;
 using System.Linq;
 

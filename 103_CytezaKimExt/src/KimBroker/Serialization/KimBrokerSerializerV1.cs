@@ -23,6 +23,8 @@ using VDS.RDF.Writing;
 
 namespace Cyteza.Kim.Ext.KimBroker.Serialization
 {
+    using Vocabularies = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+
     internal class KimBrokerSerializerV1 : IKimBrokerSerializer
     {
         /// <summary>
@@ -83,7 +85,7 @@ namespace Cyteza.Kim.Ext.KimBroker.Serialization
 
         private void Load(KimBroker broker, Stream additionalStream)
         {
-            RuntimeKimClass runtimeKimClass = RuntimeKimClassManager.CreateFromProjectOntology(additionalStream, KimBroker.KimRootClasses);
+            RuntimeKimClassManager runtimeKimClass = RuntimeKimClassManager.CreateFromProjectOntology(additionalStream, KimBroker.KimRootClasses);
 
             IEnumerable<IThing> things = runtimeKimClass.GetInstances<IThing>();
             foreach (IThing? model in things)
@@ -91,7 +93,7 @@ namespace Cyteza.Kim.Ext.KimBroker.Serialization
                 if (model is IChannel or IDatapoint or IFunctionalBlock)
                 {
                     // Datapoints & Channels have hasComponentId property
-                    var v3 = model._additionalProperties.FirstOrDefault(po => po.predicate == Vocabularies.Iri<Vocabularies.KNXv2Mac>(Vocabularies.KNXv2Mac.HasComponentId)!.IriString).@object;
+                    var v3 = model._additionalProperties.FirstOrDefault(po => po.Item1 == Vocabularies.Iri<Vocabularies.KNXv2Mac>(Vocabularies.KNXv2Mac.HasComponentId)!.IriString).Item2;
                     if (v3 != null)
                     {
                         if(v3 is not ILiteralNode textNode){

@@ -19,7 +19,7 @@ namespace En5009062.Core
     {
     }
 
-    public partial interface IImmutableDatapoint : global::En5009062.Core.IDatapoint, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::En5009062.Core.IImmutablePoint, global::En5009062.Core.IImmutableThing
+    public partial interface IImmutableDatapoint : global::En5009062.Core.IDatapoint, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.IImmutableKimEntity, global::En5009062.Core.IImmutablePoint, global::En5009062.Core.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new IReadOnlyCollection<(string, global::VDS.RDF.INode?)>? _additionalProperties { get; }
         new string? _iri { get; }
@@ -124,7 +124,7 @@ namespace En5009062.Core
         global::En5009062.Core.IMutableEventpoint CopyToIMutableEventpoint();
     }
 
-    public partial interface IImmutableFunctionalBlock : global::En5009062.Core.IFunctionalBlock, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::En5009062.Core.IImmutableAsset, global::En5009062.Core.IImmutableFunctionality, global::En5009062.Core.IImmutableSoftware, global::En5009062.Core.IImmutableThing
+    public partial interface IImmutableFunctionalBlock : global::En5009062.Core.IFunctionalBlock, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::En5009062.Core.IImmutableAsset, global::En5009062.Core.IImmutableFunctionality, global::En5009062.Core.IImmutableSoftware, global::En5009062.Core.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
         new string _iri { get; }
@@ -297,7 +297,7 @@ namespace En5009062.Core
         global::En5009062.Core.IMutableActionpoint CopyToIMutableActionpoint();
     }
 
-    public partial interface IMutableApplicationFunction : global::En5009062.Core.IApplicationFunction, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    public partial interface IMutableApplicationFunction : global::En5009062.Core.IApplicationFunction, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new IList<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
         new string _iri { get; set; }
@@ -377,7 +377,7 @@ namespace En5009062.Core
         global::En5009062.Core.IMutableCabinet CopyToIMutableCabinet();
     }
 
-    public partial interface IMutableDatapoint : global::En5009062.Core.IDatapoint, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::En5009062.Core.IMutablePoint, global::En5009062.Core.IMutableThing
+    public partial interface IMutableDatapoint : global::En5009062.Core.IDatapoint, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::En5009062.Core.IMutablePoint, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new string? _iri { get; set; }
         new IList<global::System.ValueTuple<string, global::VDS.RDF.INode>> _additionalProperties { get; set; }
@@ -482,7 +482,7 @@ namespace En5009062.Core
         global::En5009062.Core.IMutableEventpoint CopyToIMutableEventpoint();
     }
 
-    public partial interface IMutableFunctionalBlock : global::En5009062.Core.IFunctionalBlock, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::En5009062.Core.IMutableAsset, global::En5009062.Core.IMutableFunctionality, global::En5009062.Core.IMutableSoftware, global::En5009062.Core.IMutableThing
+    public partial interface IMutableFunctionalBlock : global::En5009062.Core.IFunctionalBlock, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::En5009062.Core.IMutableAsset, global::En5009062.Core.IMutableFunctionality, global::En5009062.Core.IMutableSoftware, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new System.Collections.Generic.IList<System.ValueTuple<string, global::VDS.RDF.INode>> _additionalProperties { get; set; }
         new string _iri { get; set; }

@@ -122,7 +122,7 @@ namespace Ontology.Cyteza
         global::Ontology.Cyteza.IMutableDatapointTypeField CopyToIMutableDatapointTypeField();
     }
 
-    public partial interface IImmutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IImmutableAspect, global::En5009062.Core.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing
+    public partial interface IImmutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IImmutableAspect, global::En5009062.Core.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedImmutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IImmutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new IReadOnlyCollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; }
         new string _iri { get; }
@@ -210,7 +210,7 @@ namespace Ontology.Cyteza
         global::Ontology.Cyteza.IMutableDatapointTypeField CopyToIMutableDatapointTypeField();
     }
 
-    public partial interface IMutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing
+    public partial interface IMutableFunctionPoint : global::Ontology.Cyteza.IFunctionPoint, global::En5009062.Core.IMutableAspect, global::En5009062.Core.IMutableThing, global::Cyteza.Kim.Kim.Predefined.ICodeGeneratedMutableEntity, global::Cyteza.Kim.Kim.Predefined.Owl.IMutableThing, global::Cyteza.Kim.Kim.Predefined.IKimBakeable
     {
         new System.Collections.Generic.IList<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
         new string _iri { get; set; }

@@ -95,6 +95,11 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             Label = 15,
             [System.ComponentModel.Description("comment")]
             Comment = 16,
+            /// <summary>The same terms under the names the datapoint filter uses.</summary>
+            [System.ComponentModel.Description("label")]
+            LabelClass = 17,
+            [System.ComponentModel.Description("comment")]
+            CommentClass = 18,
         }
     }
 }

@@ -282,6 +282,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum DCTerms
         {
+            /// <summary>dcterms:identifier under the name the datapoint filter uses.</summary>
+            [System.ComponentModel.Description("identifier")]
+            IdentifierClass,
+
             /// <summary>
             /// The @ only escapes the C# keyword; the term text produced is "abstract".
             /// </summary>
@@ -773,6 +777,12 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// <summary>The root of the named Kim classes.</summary>
             [System.ComponentModel.Description("Named")]
             kim_Named,
+            /// <summary>Terms under the names the Kim broker and serializers use.</summary>
+            Address,
+            [System.ComponentModel.Description("Thing")]
+            CYTEZAThing,
+            [System.ComponentModel.Description("dictionaryVersion")]
+            CYTEZABuildingVersion,
 
             CommonCategory,
             CytezaUnit,
@@ -901,6 +911,11 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         public enum KNXv2Mac
         {
             hasName,
+            /// <summary>Terms under the names the Kim broker and serializers use.</summary>
+            [System.ComponentModel.Description("hasComponentId")]
+            HasComponentId,
+            [System.ComponentModel.Description("macVersion")]
+            CYTEZAMacVersion,
 
             assignedTrade,
             Building,
@@ -975,6 +990,11 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// <summary>owl:Thing under the name the runtime classes use.</summary>
             [System.ComponentModel.Description("Thing")]
             owl_Thing,
+            /// <summary>Terms under the names the Kim broker uses.</summary>
+            [System.ComponentModel.Description("Class")]
+            OWLClass,
+            [System.ComponentModel.Description("AnnotationProperty")]
+            OWLAnnotationProperty,
 
             AllDifferent,
             AllDisjointClasses,
