@@ -69,7 +69,7 @@ ex:Thing rdfs:subClassOf [ a owl:Restriction ; owl:onProperty ex:hasPart ; owl:m
 
             Assert.Equal(2u, restriction.Cardinality);
             Assert.Equal(Class(ontology, "Part"), restriction.Filler);
-            Assert.IsAssignableFrom<Cyteza.Kim.OWL2Reasoner.DataTypes.IXSDUnsignedIntDatatype>(range);
+            Assert.IsAssignableFrom<global::Cyteza.Kim.OWL2Reasoner.DataTypes.IXSDUnsignedIntDatatype>(range);
             Assert.Equal(("thing", "en"), (label.Value, label.LanguageTag));
         }
 

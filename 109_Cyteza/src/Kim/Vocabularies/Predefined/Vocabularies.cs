@@ -777,7 +777,8 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// <summary>The root of the named Kim classes.</summary>
             [System.ComponentModel.Description("Named")]
             kim_Named,
-            /// <summary>Terms under the names the Kim broker and serializers use.</summary>
+            /// <summary>Terms under the names the Kim broker and serializers use (the broker's root classes are owl:Thing and core:Named).</summary>
+            [System.ComponentModel.Description("Named")]
             Address,
             [System.ComponentModel.Description("Thing")]
             CYTEZAThing,
@@ -990,8 +991,8 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// <summary>owl:Thing under the name the runtime classes use.</summary>
             [System.ComponentModel.Description("Thing")]
             owl_Thing,
-            /// <summary>Terms under the names the Kim broker uses.</summary>
-            [System.ComponentModel.Description("Class")]
+            /// <summary>Terms under the names the Kim broker uses (its root class is owl:Thing).</summary>
+            [System.ComponentModel.Description("Thing")]
             OWLClass,
             [System.ComponentModel.Description("AnnotationProperty")]
             OWLAnnotationProperty,
