@@ -67,7 +67,7 @@ namespace En5009062.Core
     [Iri("http://iot.cyteza.org/_additionalProperties")]
     public IList<(string, INode)> _additionalProperties { get => additionalproperties.Required(); set => additionalproperties = value; }
 
-    IReadOnlyCollection<(string PropertyUri, INode Value)> IThing._additionalProperties => new List<(string PropertyUri, INode Value)>(this._additionalProperties);
+    IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string PropertyUri, INode Value)>(this._additionalProperties);
 
     [Order(102)]
     [Iri("http://iot.cyteza.org/_iri")]
@@ -291,7 +291,7 @@ namespace En5009062.Core
       var returnVal = new MutableFunctionality();
       using var scope = CopyToEntityScope.GetOrCreateScope();
       scope.RegisterCopy(copyFrom, returnVal);
-      IList<(string PropertyUri, INode Value)> propertyCopyOf_additionalProperties = copyFrom._additionalProperties.ToList();
+      IList<(string, INode)> propertyCopyOf_additionalProperties = copyFrom._additionalProperties.ToList();
       var propertyCopyOf_iri = copyFrom._iri;
       IList<ILanguageTaggedString> propertyCopyOf_description = new List<ILanguageTaggedString>(copyFrom.Description);
       IList<ILanguageTaggedString> propertyCopyOf_title = new List<ILanguageTaggedString>(copyFrom.Title);

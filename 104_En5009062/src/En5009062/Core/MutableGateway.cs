@@ -19,13 +19,13 @@ namespace En5009062.Core
 
         [Order(154)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public IList<(string propertyName, INode value)> _additionalProperties
+        public IList<(string, INode)> _additionalProperties
         {
             get => additionalproperties.Required();
             set => additionalproperties = value;
         }
 
-        IReadOnlyCollection<(string propertyName, INode value)> IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
+        IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string propertyName, INode value)>(_additionalProperties);
 
         private string? iri;
 

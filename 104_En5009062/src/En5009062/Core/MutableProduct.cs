@@ -4,13 +4,9 @@ namespace En5009062.Core
     using System.ComponentModel;
     using System.Linq;
     using Cyteza.Kim.Common;
-    using Cyteza.Kim.Common.EntityBaseInterfaces;
-    using Cyteza.Kim.Common.JsonLd.JsonSchema;
     using Cyteza.Kim.Common.TaggedString.Interfaces;
-    using Cyteza.Kim.Common.TaggedString.ResourceValueService;
     using En5009062.Core;
     using Cyteza.Kim.Kim.Predefined;
-    using Cyteza.Kim.Kim.DisplayNamePreferences;
     using VDS.RDF;
 
     /// <summary>
@@ -62,7 +58,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.additionalproperties.Required(codeHintLine:74);
+                return this.additionalproperties.Required(sourceLineNumber:74);
             }
             set
             {
@@ -83,7 +79,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.iri.Required(codeHintLine:86);
+                return this.iri.Required(sourceLineNumber:86);
             }
             set
             {
@@ -110,7 +106,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.certificationStatus.Required(codeHintLine:99);
+                return this.certificationStatus.Required(sourceLineNumber:99);
             }
             set
             {
@@ -138,7 +134,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.description.Required(codeHintLine:112);
+                return this.description.Required(sourceLineNumber:112);
             }
             set
             {
@@ -165,7 +161,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.manufacturer.Required(codeHintLine:125);
+                return this.manufacturer.Required(sourceLineNumber:125);
             }
             set
             {
@@ -192,7 +188,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.mediaType.Required(codeHintLine:138);
+                return this.mediaType.Required(sourceLineNumber:138);
             }
             set
             {
@@ -246,7 +242,7 @@ namespace En5009062.Core
         {
             get
             {
-                return this.title.Required(codeHintLine:164);
+                return this.title.Required(sourceLineNumber:164);
             }
             set
             {

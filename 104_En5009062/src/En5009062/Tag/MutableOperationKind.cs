@@ -50,7 +50,7 @@ namespace En5009062.Tag
     /// <exclude />
     [Order( 78 )]
     [Iri( "http://iot.cyteza.org/_additionalProperties" )]
-    public IList<(string Predicate, INode Object)> _additionalProperties
+    public IList<(string, INode)> _additionalProperties
     {
       get
       {
@@ -62,7 +62,7 @@ namespace En5009062.Tag
       }
     }
 
-    IReadOnlyCollection<(string Predicate, INode Object)> Core.IThing._additionalProperties => new List<(string Predicate, INode Object)>( _additionalProperties );
+    IReadOnlyCollection<(string, INode)> Core.IThing._additionalProperties => new List<(string Predicate, INode Object)>( _additionalProperties );
     /// <exclude />
     [Order( 90 )]
     [Iri( "http://iot.cyteza.org/_iri" )]

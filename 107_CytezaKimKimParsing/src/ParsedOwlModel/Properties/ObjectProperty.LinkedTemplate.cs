@@ -93,7 +93,14 @@ public partial class ObjectProperty
             NoRequirement,
             OptionalChild,
             MandatoryChild,
-            Refer
+            Refer,
+            OnlyIf,
+            Trap,
+
+            // The same requirements under the names the runtime templates (105) use.
+            MandatoryNew = MandatoryChild,
+            OptionalNew = OptionalChild,
+            MandatoryReference = Refer,
         }
     }
 }

@@ -56,7 +56,9 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             type = 19,
             // The value of the RDF resource represented as a string
             value = 20,
-            XMLLiteral = 21
+            XMLLiteral = 21,
+            [System.ComponentModel.Description("subject")]
+            Eli_Subject = 22,
         }
 
         /// <summary>
@@ -85,7 +87,19 @@ namespace Cyteza.Kim.Vocabularies.Predefined
             /// Highest value, 14; a cast from a larger int compiles but names no member, and
             /// Enum.IsDefined returns false for it.
             /// </summary>
-            Datatype = 14
+            Datatype = 14,
+            /// <summary>
+            /// The same terms under the capitalised names that the Kim parser uses.
+            /// </summary>
+            [System.ComponentModel.Description("label")]
+            Label = 15,
+            [System.ComponentModel.Description("comment")]
+            Comment = 16,
+            /// <summary>The same terms under the names the datapoint filter uses.</summary>
+            [System.ComponentModel.Description("label")]
+            LabelClass = 17,
+            [System.ComponentModel.Description("comment")]
+            CommentClass = 18,
         }
     }
 }

@@ -282,6 +282,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum DCTerms
         {
+            /// <summary>dcterms:identifier under the name the datapoint filter uses.</summary>
+            [System.ComponentModel.Description("identifier")]
+            IdentifierClass,
+
             /// <summary>
             /// The @ only escapes the C# keyword; the term text produced is "abstract".
             /// </summary>
@@ -683,6 +687,10 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2
         {
+            Api,
+            ApiCategory,
+            CytezaContent,
+
             actsOnPhenomenonQualityKind,
             adjustsEquipmentQualityKind,
             certificationStatus,
@@ -766,6 +774,22 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2Core
         {
+            /// <summary>The root of the named Kim classes.</summary>
+            [System.ComponentModel.Description("Named")]
+            kim_Named,
+            /// <summary>Terms under the names the Kim broker and serializers use (the broker's root classes are owl:Thing and core:Named).</summary>
+            [System.ComponentModel.Description("Named")]
+            Address,
+            [System.ComponentModel.Description("Thing")]
+            CYTEZAThing,
+            [System.ComponentModel.Description("dictionaryVersion")]
+            CYTEZABuildingVersion,
+
+            CommonCategory,
+            CytezaUnit,
+            ModuleArchetype,
+            Rules,
+
             Actionpoint,
             ApplicationFunction,
             ApplicationProgram,
@@ -887,6 +911,13 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum KNXv2Mac
         {
+            hasName,
+            /// <summary>Terms under the names the Kim broker and serializers use.</summary>
+            [System.ComponentModel.Description("hasComponentId")]
+            HasComponentId,
+            [System.ComponentModel.Description("macVersion")]
+            CYTEZAMacVersion,
+
             assignedTrade,
             Building,
             Floor,
@@ -957,6 +988,15 @@ namespace Cyteza.Kim.Vocabularies.Predefined
         /// </summary>
         public enum OWL2
         {
+            /// <summary>owl:Thing under the name the runtime classes use.</summary>
+            [System.ComponentModel.Description("Thing")]
+            owl_Thing,
+            /// <summary>Terms under the names the Kim broker uses (its root class is owl:Thing).</summary>
+            [System.ComponentModel.Description("Thing")]
+            OWLClass,
+            [System.ComponentModel.Description("AnnotationProperty")]
+            OWLAnnotationProperty,
+
             AllDifferent,
             AllDisjointClasses,
             AllDisjointProperties,
