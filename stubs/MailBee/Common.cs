@@ -1,9 +1,10 @@
 /*
  * STAND-IN for MailBee.NET (a commercial mail library that no registry serves here): the members
- * that the e-mail tile (012) calls, in MailBee's namespaces. The POP3 and IMAP work is handed on to
- * MailKit/MimeKit. Every network or protocol error of MailKit comes out as a MailBeeException, as
- * the tile expects. The library's licence key is kept but not checked: the work is done by MailKit,
- * which needs none.
+ * that the e-mail tile (012) calls, in MailBee's namespaces. MailBee's POP3 and IMAP clients need a
+ * licence key, which this stand-in cannot validate: it always refuses the licence, so creating a
+ * Pop3 or Imap client throws a MailBeeLicenseException whatever LicenseKey holds, and their other
+ * members refuse the same way. What the tile uses besides them (MIME messages on MimeKit, the HTML
+ * processor, the session log, the enums) works.
  */
 using System;
 using System.IO;
@@ -12,37 +13,16 @@ namespace MailBee
 {
     public class MailBeeException : Exception
     {
-        public MailBeeException(string message, Exception innerException) : base(message, innerException) { }
+        public MailBeeException(string message) : base(message) { }
+    }
 
-        /// <summary>
-        /// Runs a MailKit call; its errors become MailBeeExceptions.
-        /// </summary>
-        internal static T Run<T>(Func<T> call)
-        {
-            try
-            {
-                return call();
-            }
-            catch (Exception ex) when (!(ex is MailBeeException))
-            {
-                throw new MailBeeException(ex.Message, ex);
-            }
-        }
-
-        internal static void Run(Action call)
-        {
-            Run(() => { call(); return true; });
-        }
-
-        /// <summary>
-        /// Connects a MailKit client, with TLS from the start when the SSL mode asks for it.
-        /// </summary>
-        internal static void Connect(MailKit.MailService client, Security.SslStartupMode mode, string serverName, int port, Logger log)
-        {
-            var options = mode == Security.SslStartupMode.OnConnect ? MailKit.Security.SecureSocketOptions.SslOnConnect : MailKit.Security.SecureSocketOptions.None;
-            Run(() => client.Connect(serverName, port, options));
-            log.WriteLine("Connected to " + serverName + ":" + port);
-        }
+    /// <summary>
+    /// The licence key is not valid: this stand-in cannot validate MailBee licence keys, so every
+    /// client refuses with this.
+    /// </summary>
+    public class MailBeeLicenseException : MailBeeException
+    {
+        public MailBeeLicenseException() : base("The MailBee licence key is not valid: this stand-in cannot validate MailBee licence keys.") { }
     }
 
     public enum AuthenticationMethods
