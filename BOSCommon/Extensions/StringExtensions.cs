@@ -1,0 +1,6 @@
+namespace BOSCommon.Extensions;
+
+public static class StringExtensions
+{
+    public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+}
