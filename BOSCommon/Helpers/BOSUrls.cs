@@ -4,8 +4,8 @@ namespace BOSCommon.Helpers;
 
 /// <summary>
 /// Addresses of the cloud services. The cloud API (controller lookup by access id, a web account's controllers)
-/// is read from the program's configuration file (appSettings "BOSApiUrl"); "-local" (Development.LocalCloud)
-/// points it at this machine.
+/// is read from the environment variable BOS_API_URL or else the program's configuration file (appSettings
+/// "BOSApiUrl"); "-local" (Development.LocalCloud) points it at this machine.
 /// </summary>
 public static class BOSUrls
 {
@@ -17,7 +17,7 @@ public static class BOSUrls
         {
             if (Development.LocalCloud)
                 return LocalApiUrl;
-            var url = ConfigurationManager.AppSettings["BOSApiUrl"];
+            var url = Environment.GetEnvironmentVariable("BOS_API_URL") ?? ConfigurationManager.AppSettings["BOSApiUrl"];
             return string.IsNullOrEmpty(url) ? LocalApiUrl : url.EndsWith("/") ? url : url + "/";
         }
     }
