@@ -65,7 +65,7 @@ namespace BOSCommon.Drawing
         public override bool Equals(object obj) => obj is Color other && other.SystemColor == SystemColor && other.Argb == Argb;
         public override int GetHashCode() => (SystemColor ?? "").GetHashCode() ^ Argb;
 
-        public override string ToString() => !string.IsNullOrEmpty(SystemColor) ? SystemColor : IsEmpty ? "[Empty]" : $"#{Argb:X8}";
+        public override string ToString() => !string.IsNullOrEmpty(SystemColor) ? SystemColor : IsEmpty ? "[Empty]" : $"{A};{R};{G};{B}";
     }
 
     /// <summary>A system colour as the configuration program lists it.</summary>

@@ -1,5 +1,5 @@
-using NORSAVANCommon;
-using NORSAVANCommon.Node.Object;
+using BOSCommon;
+using BOSCommon.Node.Object;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
@@ -26,10 +26,10 @@ namespace ObdaLio.Common.Common
         {
         }
 
-        [NORSAVANCommon.Object.Attributes.SettingInfo(DisplayName = "Proactively Reported", FilterPropertyValue = false, FilterPropertyName = nameof(DisableProactivelyReportedSetting))]
+        [BOSCommon.Object.Attributes.SettingInfo(DisplayName = "Proactively Reported", FilterPropertyValue = false, FilterPropertyName = nameof(DisableProactivelyReportedSetting))]
         public bool ProactivelyReported { get; set; }
 
-        [NORSAVANCommon.Object.Attributes.SettingInfo(Hidden = true)]
+        [BOSCommon.Object.Attributes.SettingInfo(Hidden = true)]
         public virtual bool DisableProactivelyReportedSetting
         {
             get { return false; }

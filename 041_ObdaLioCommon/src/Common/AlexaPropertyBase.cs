@@ -1,4 +1,4 @@
-using NORSAVANCommon.References;
+using BOSCommon.References;
 using System;
 using System.Runtime.Serialization;
 

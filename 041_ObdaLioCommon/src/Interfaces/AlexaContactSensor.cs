@@ -61,7 +61,7 @@ namespace ObdaLio.Common.Interfaces
                 properties.Add(DetectionReference.GetProperty(InterfaceName, "detectionState"));
 
             var connectivity = DetectionReference.GetProperty("Alexa.EndpointHealth", "connectivity");
-            connectivity.Value = new() { Value = Enums.AlexaConnectivityEnum.OK.ToString() };
+            connectivity.Value = new AlexaValue() { Value = Enums.AlexaConnectivityEnum.OK.ToString() };
             properties.Add(connectivity);
 
             return properties;

@@ -1,5 +1,4 @@
 using ObdaLio.Common.Common;
-using ObdaLio.Common.Configrances;
 using ObdaLio.Common.Enums;
 using ObdaLio.Common.Properties;
 using ObdaLio.Helpers;

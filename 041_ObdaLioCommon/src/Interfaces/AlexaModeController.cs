@@ -1,13 +1,13 @@
 using ObdaLio.Common.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using NORSAVANCommon.References.Common;
+using BOSCommon.References.Common;
 using ObdaLio.Helpers;
 using ObdaLio.Common.Properties;
 using ObdaLio.Common.Enums;
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 
 namespace ObdaLio.Common.Interfaces
 {
@@ -20,7 +20,7 @@ namespace ObdaLio.Common.Interfaces
         public AlexaModeController() : base()
         {
             FriendlyName = "";
-            ModesEnum = new AlexaNORSAVANEnumProperty();
+            ModesEnum = new AlexaBOSEnumProperty();
             Ordered = false;
         }
 
@@ -39,8 +39,8 @@ namespace ObdaLio.Common.Interfaces
         [SettingInfo(DisplayName = "Friendly Name")]
         public string FriendlyName { get; set; }
 
-        [SettingInfo(DisplayName = "Modes Enum", ObjectReferenceTypeFilter = "NORSAVANCommon.ValueTypes.NORSAVANEnum, NORSAVANCommon")]
-        public AlexaNORSAVANEnumProperty ModesEnum { get; set; }
+        [SettingInfo(DisplayName = "Modes Enum", ObjectReferenceTypeFilter = "BOSCommon.ValueTypes.BOSEnum, BOSCommon")]
+        public AlexaBOSEnumProperty ModesEnum { get; set; }
 
         [SettingInfo(DisplayName = "Ordered")]
         public bool Ordered { get; set; }
@@ -98,7 +98,7 @@ namespace ObdaLio.Common.Interfaces
                 case "SetMode":
                     if (directive.Payload.Mode != null)
                     {
-                        NORSAVANEnum Enum = (NORSAVANEnum)ModesEnum.Value;
+                        BOSEnum Enum = (BOSEnum)ModesEnum.Value;
                         foreach (EnumItem Item in Enum.StatusValues)
                             if (Item.Text.Equals(directive.Payload.Mode, StringComparison.InvariantCultureIgnoreCase))
                             {
@@ -110,7 +110,7 @@ namespace ObdaLio.Common.Interfaces
                 case "AdjustMode":
                     if (directive.Payload.ModeDelta != null)
                     {
-                        NORSAVANEnum Enum = (NORSAVANEnum)ModesEnum.Value;
+                        BOSEnum Enum = (BOSEnum)ModesEnum.Value;
                         int NewValue = Enum.Mode + (int)directive.Payload.ModeDelta;
                         if (Enum.StatusValues.Exists(new Predicate<EnumItem>(x => { return x.Value == NewValue; })))
                             Enum.Mode = NewValue;

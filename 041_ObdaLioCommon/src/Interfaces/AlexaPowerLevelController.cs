@@ -1,10 +1,10 @@
 using ObdaLio.Common.Common;
-using NORSAVANCommon.Object.Attributes;
+using BOSCommon.Object.Attributes;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ObdaLio.Common.Properties;
-using NORSAVANCommon.References.Common;
+using BOSCommon.References.Common;
 using ObdaLio.Common.Enums;
 using ObdaLio.Helpers;
 

@@ -1,8 +1,8 @@
 using ObdaLio.Common.Common;
 using ObdaLio.Common.Enums;
 using ObdaLio.Helpers;
-using MelviLix.Object.Attributes;
-using MelviLix.References;
+using BOSCommon.Object.Attributes;
+using BOSCommon.References;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

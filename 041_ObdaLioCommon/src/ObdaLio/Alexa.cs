@@ -7,13 +7,13 @@
  */
 using System;
 using System.Linq;
-using NORSAVANCommon.Node;
-using NORSAVANCommon.Node.Common;
-using NORSAVANCommon.Node.Attributes;
+using BOSCommon.Node;
+using BOSCommon.Node.Common;
+using BOSCommon.Node.Attributes;
 using ObdaLio.Common;
 using ObdaLio.Common.Discovery;
 using ObdaLio.Helpers;
-using NORSAVANCommon.Data;
+using BOSCommon.Data;
 using System.Runtime.Serialization;
 
 

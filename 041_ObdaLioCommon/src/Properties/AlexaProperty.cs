@@ -1,4 +1,4 @@
-using NORSAVANCommon.ValueTypes;
+using BOSCommon.ValueTypes;
 
 namespace ObdaLio.Common.Properties
 {
@@ -26,20 +26,20 @@ namespace ObdaLio.Common.Properties
     #region AlexaEnumProperty
 
     [Serializable]
-    public class AlexaNORSAVANEnumProperty : Common.AlexaPropertyBase
+    public class AlexaBOSEnumProperty : Common.AlexaPropertyBase
     {
-        public AlexaNORSAVANEnumProperty()
+        public AlexaBOSEnumProperty()
         {
         }
 
-        public AlexaNORSAVANEnumProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext contex) : base(info, contex)
+        public AlexaBOSEnumProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext contex) : base(info, contex)
         {
         }
 
         // Returns the current name of the NORSAVAN enum.
         public override object GetValue()
         {
-            return ((NORSAVANCommon.ValueTypes.NORSAVANEnum)Value).GetName();
+            return ((BOSCommon.ValueTypes.BOSEnum)Value).GetName();
         }
 
         public List<AlexaSupportedProperty> GetEnumValues(List<string> validValues)
@@ -68,7 +68,7 @@ namespace ObdaLio.Common.Properties
         {
             List<string> ret = new List<string>();
 
-            foreach (var status in ((NORSAVANEnum)Value).StatusValues)
+            foreach (var status in ((BOSEnum)Value).StatusValues)
             {
                 var value = status.Text;
                 ret.Add(value);

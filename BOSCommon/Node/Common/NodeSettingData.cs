@@ -42,6 +42,8 @@ namespace BOSCommon.Node.Common
         public string Category { get; set; }
         /// <summary>Assembly-qualified name of the setting's type.</summary>
         public string Type { get; set; }
+        /// <summary>The setting's type (the type that Type names).</summary>
+        public Type ValueType { get => Type == null ? null : System.Type.GetType(Type); set => Type = value?.AssemblyQualifiedName; }
         public object Value { get; set; }
         [field: NonSerialized] public object Object { get; set; }
         public bool ReadOnly { get; set; }

@@ -9,10 +9,10 @@ namespace ObdaLio.Converter
 {
     public class Converter
     {
-        public static NORSAVANRequest AlexaRequestToNORSAVANRequest(AlexaRequest alexaRequest, out ObdaLioError alexaError)
+        public static BOSRequest AlexaRequestToNORSAVANRequest(AlexaRequest alexaRequest, out ObdaLioError alexaError)
         {
             //initializing return object NorsavanRequest
-            NORSAVANRequest norsaVanRequest = new NORSAVANRequest();
+            BOSRequest norsaVanRequest = new BOSRequest();
 
             //initializing out parameter ObdaLioError
             alexaError = new ObdaLioError();
@@ -22,7 +22,7 @@ namespace ObdaLio.Converter
             //such as discovery as when customer discovers his devices on alexa app
             if (alexaRequest.Directive.Header.Namespace == "Alexa.Discovery")
             {
-                norsaVanRequest.CommandType = NORSAVANCommandType.Discovery;
+                norsaVanRequest.CommandType = BOSCommandType.Discovery;
 
                 //returning norsavanRequest if namespace comes as Alexa.Discovery
                 return norsaVanRequest;
@@ -42,8 +42,8 @@ namespace ObdaLio.Converter
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "ReportState":
-                                norsaVanRequest.CommandType = NORSAVANCommandType.Get;
-                                norsaVanRequest.Reference = NORSAVANReference.All;
+                                norsaVanRequest.CommandType = BOSCommandType.Get;
+                                norsaVanRequest.Reference = BOSReference.All;
                                 return norsaVanRequest;
                             default:
                                 break;
@@ -53,13 +53,13 @@ namespace ObdaLio.Converter
 
                 case "Alexa.BrightnessController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.Brightness;
+                        norsaVanRequest.Reference = BOSReference.Brightness;
                         //switch case for mapping name from alexa request to command type
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "AdjustBrightness":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     if (alexaRequest.Directive.Payload.BrightnessDelta.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.BrightnessDelta.Value;
@@ -70,7 +70,7 @@ namespace ObdaLio.Converter
 
                             case "SetBrightness":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     if (alexaRequest.Directive.Payload.Brightness.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.Brightness.Value;
@@ -87,27 +87,27 @@ namespace ObdaLio.Converter
 
                 case "Alexa.ColorTemperatureController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.ColorTemperature;
+                        norsaVanRequest.Reference = BOSReference.ColorTemperature;
                         //switch case for mapping name from alexa request to command type
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "DecreaseColorTemperature":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     norsaVanRequest.Value = -1;
                                     return norsaVanRequest;
                                 }
 
                             case "IncreaseColorTemperature":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     norsaVanRequest.Value = 1;
                                     return norsaVanRequest;
                                 }
 
                             case "SetColorTemperature":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     if (alexaRequest.Directive.Payload.ColorTemperatureInKelvin.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.ColorTemperatureInKelvin.Value;
@@ -125,13 +125,13 @@ namespace ObdaLio.Converter
 
                 case "Alexa.ColorController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.Color;
+                        norsaVanRequest.Reference = BOSReference.Color;
                         //switch case for mapping name from alexa request to command type
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "SetColor":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     var color = new RGBColor(alexaRequest.Directive.Payload.Color.Hue,
                                         alexaRequest.Directive.Payload.Color.Saturation, alexaRequest.Directive.Payload.Color.Brightness);
 
@@ -146,7 +146,7 @@ namespace ObdaLio.Converter
 
                 case "Alexa.LockController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.Lock;
+                        norsaVanRequest.Reference = BOSReference.Lock;
                         //switch case for mapping name from alexa request to command type
                         //lock value is 1 i.e. boolean
                         if (alexaRequest.Directive.Header.Name == "Unlock")
@@ -157,26 +157,26 @@ namespace ObdaLio.Converter
                         {
                             norsaVanRequest.Value = true;
                         }
-                        norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                        norsaVanRequest.CommandType = BOSCommandType.Set;
                         return norsaVanRequest;
                     }
                    
 
                 case "Alexa.PercentageController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.Percentage;
+                        norsaVanRequest.Reference = BOSReference.Percentage;
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "SetPercentage":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     norsaVanRequest.Value = alexaRequest.Directive.Payload.Percentage;
                                     return norsaVanRequest;
                                 }
 
                             case "AdjustPercentage":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     if (alexaRequest.Directive.Payload.PercentageDelta.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.PercentageDelta.Value;
@@ -197,43 +197,43 @@ namespace ObdaLio.Converter
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "Play":
-                                norsaVanRequest.Reference = NORSAVANReference.Play;
+                                norsaVanRequest.Reference = BOSReference.Play;
                                 break;
 
                             case "Pause":
-                                norsaVanRequest.Reference = NORSAVANReference.Pause;
+                                norsaVanRequest.Reference = BOSReference.Pause;
                                 break;
 
                             case "Stop":
-                                norsaVanRequest.Reference = NORSAVANReference.Stop;
+                                norsaVanRequest.Reference = BOSReference.Stop;
                                 break;
 
                             case "StartOver":
-                                norsaVanRequest.Reference = NORSAVANReference.StartOver;
+                                norsaVanRequest.Reference = BOSReference.StartOver;
                                 break;
 
                             case "Previous":
-                                norsaVanRequest.Reference = NORSAVANReference.Previous;
+                                norsaVanRequest.Reference = BOSReference.Previous;
                                 break;
 
                             case "Next":
-                                norsaVanRequest.Reference = NORSAVANReference.Next;
+                                norsaVanRequest.Reference = BOSReference.Next;
                                 break;
 
                             case "Rewind":
-                                norsaVanRequest.Reference = NORSAVANReference.Rewind;
+                                norsaVanRequest.Reference = BOSReference.Rewind;
                                 break;
 
                             case "FastForward":
-                                norsaVanRequest.Reference = NORSAVANReference.FastForward;
+                                norsaVanRequest.Reference = BOSReference.FastForward;
                                 break;
 
                             default:
                                 break;
                         }
-                        if (norsaVanRequest.Reference != NORSAVANReference.None)
+                        if (norsaVanRequest.Reference != BOSReference.None)
                         {
-                            norsaVanRequest.CommandType = NORSAVANCommandType.Run;
+                            norsaVanRequest.CommandType = BOSCommandType.Run;
                         }
 
 
@@ -243,8 +243,8 @@ namespace ObdaLio.Converter
 
                 case "Alexa.PowerController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.Power;
-                        norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                        norsaVanRequest.Reference = BOSReference.Power;
+                        norsaVanRequest.CommandType = BOSCommandType.Set;
 
                         //switch case for mapping name from alexa request to command type
                         //here true for Turn on as action and false for turn off
@@ -265,13 +265,13 @@ namespace ObdaLio.Converter
 
                 case "Alexa.PowerLevelController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.PowerLevel;
+                        norsaVanRequest.Reference = BOSReference.PowerLevel;
                         //switch case for mapping name from alexa request to command type
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "SetPowerLevel":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     if (alexaRequest.Directive.Payload.PowerLevel.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.PowerLevel.Value;
@@ -282,7 +282,7 @@ namespace ObdaLio.Converter
 
                             case "AdjustPowerLevel":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     if (alexaRequest.Directive.Payload.PowerLevelDelta.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.PowerLevelDelta.Value;
@@ -303,8 +303,8 @@ namespace ObdaLio.Converter
                         {
                             case "SetMute":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
-                                    norsaVanRequest.Reference = NORSAVANReference.Mute;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
+                                    norsaVanRequest.Reference = BOSReference.Mute;
                                     if (alexaRequest.Directive.Payload.Mute.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.Mute.Value;
@@ -315,8 +315,8 @@ namespace ObdaLio.Converter
 
                             case "SetVolume":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
-                                    norsaVanRequest.Reference = NORSAVANReference.Volume;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
+                                    norsaVanRequest.Reference = BOSReference.Volume;
                                     if (alexaRequest.Directive.Payload.Volume.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.Volume.Value;
@@ -327,8 +327,8 @@ namespace ObdaLio.Converter
 
                             case "AdjustVolume":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
-                                    norsaVanRequest.Reference = NORSAVANReference.Volume;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
+                                    norsaVanRequest.Reference = BOSReference.Volume;
                                     if (alexaRequest.Directive.Payload.Volume.HasValue)
                                     {
                                         norsaVanRequest.Value = alexaRequest.Directive.Payload.Volume.Value;
@@ -346,24 +346,24 @@ namespace ObdaLio.Converter
 
                 case "Alexa.ThermostatController":
                     {
-                        norsaVanRequest.Reference = NORSAVANReference.TargetSetpoint;
+                        norsaVanRequest.Reference = BOSReference.TargetSetpoint;
                         switch (alexaRequest.Directive.Header.Name)
                         {
                             case "SetTargetTemperature":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
-                                    var referenceValues = new List<NORSAVANReferenceValue>();
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
+                                    var referenceValues = new List<BOSReferenceValue>();
                                     if (alexaRequest.Directive.Payload.TargetSetpoint != null)
                                     {
-                                        referenceValues.Add(new NORSAVANReferenceValue() { ReferenceName = NORSAVANReference.TargetSetpoint, Value = alexaRequest.Directive.Payload.TargetSetpoint.Value });
+                                        referenceValues.Add(new BOSReferenceValue() { ReferenceName = BOSReference.TargetSetpoint, Value = alexaRequest.Directive.Payload.TargetSetpoint.Value });
                                     }
                                     if (alexaRequest.Directive.Payload.LowerSetpoint != null)
                                     {
-                                        referenceValues.Add(new NORSAVANReferenceValue() { ReferenceName = NORSAVANReference.LowerSetpoint, Value = alexaRequest.Directive.Payload.LowerSetpoint.Value });
+                                        referenceValues.Add(new BOSReferenceValue() { ReferenceName = BOSReference.LowerSetpoint, Value = alexaRequest.Directive.Payload.LowerSetpoint.Value });
                                     }
                                     if (alexaRequest.Directive.Payload.UpperSetpoint != null)
                                     {
-                                        referenceValues.Add(new NORSAVANReferenceValue() { ReferenceName = NORSAVANReference.UpperSetpoint, Value = alexaRequest.Directive.Payload.UpperSetpoint.Value });
+                                        referenceValues.Add(new BOSReferenceValue() { ReferenceName = BOSReference.UpperSetpoint, Value = alexaRequest.Directive.Payload.UpperSetpoint.Value });
                                     }
                                     norsaVanRequest.Value = referenceValues;
                                     return norsaVanRequest;
@@ -371,15 +371,15 @@ namespace ObdaLio.Converter
 
                             case "AdjustTargetTemperature":
                                 {
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.SetDelta;
+                                    norsaVanRequest.CommandType = BOSCommandType.SetDelta;
                                     norsaVanRequest.Value = alexaRequest.Directive.Payload.TargetSetpointDelta.Value;
                                     return norsaVanRequest;
                                 }
 
                             case "SetThermostatMode":
                                 {
-                                    norsaVanRequest.Reference = NORSAVANReference.ThermostatMode;
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.Reference = BOSReference.ThermostatMode;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     norsaVanRequest.Value = alexaRequest.Directive.Payload.ThermostatMode.Value;
                                     return norsaVanRequest;
                                 }
@@ -396,8 +396,8 @@ namespace ObdaLio.Converter
                         {
                             case "SelectInput":
                                 {
-                                    norsaVanRequest.Reference = NORSAVANReference.Input;
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Set;
+                                    norsaVanRequest.Reference = BOSReference.Input;
+                                    norsaVanRequest.CommandType = BOSCommandType.Set;
                                     norsaVanRequest.Value = alexaRequest.Directive.Payload.Input;
                                     return norsaVanRequest;
                                 }
@@ -413,8 +413,8 @@ namespace ObdaLio.Converter
                         {
                             case "Activate":
                                 {
-                                    norsaVanRequest.Reference = NORSAVANReference.Scene;
-                                    norsaVanRequest.CommandType = NORSAVANCommandType.Run;
+                                    norsaVanRequest.Reference = BOSReference.Scene;
+                                    norsaVanRequest.CommandType = BOSCommandType.Run;
                                     return norsaVanRequest;
                                 }
                             default:
@@ -435,9 +435,9 @@ namespace ObdaLio.Converter
             return null;
         }
 
-        public static AlexaResponse GetAlexaResponse(AlexaRequest alexaRequest, NORSAVANResponse norsavanResponse)
+        public static AlexaResponse GetAlexaResponse(AlexaRequest alexaRequest, BOSResponse norsavanResponse)
         {
-            if (norsavanResponse.Status == NORSAVANResponseStatus.NotFound)
+            if (norsavanResponse.Status == BOSResponseStatus.NotFound)
             {
                 var errorResponse = CreateAlexaResponse(alexaRequest, "ErrorResponse");
                 errorResponse.Context = null;
@@ -445,7 +445,7 @@ namespace ObdaLio.Converter
                 errorResponse.Event.Payload.Message = "Directive contains an invalid value.";
                 return errorResponse;
             }
-            else if (norsavanResponse.Status == NORSAVANResponseStatus.DeviceNotFound)
+            else if (norsavanResponse.Status == BOSResponseStatus.DeviceNotFound)
             {
                 var errorResponse = CreateAlexaResponse(alexaRequest, "ErrorResponse");
                 errorResponse.Context = null;
@@ -453,7 +453,7 @@ namespace ObdaLio.Converter
                 errorResponse.Event.Payload.Message = "The target endpoint does not exist or no longer exists.";
                 return errorResponse;
             }
-            else if (norsavanResponse.Status == NORSAVANResponseStatus.InvalidRequest)
+            else if (norsavanResponse.Status == BOSResponseStatus.InvalidRequest)
             {
                 var errorResponse = CreateAlexaResponse(alexaRequest, "ErrorResponse");
                 errorResponse.Context = null;
@@ -461,7 +461,7 @@ namespace ObdaLio.Converter
                 errorResponse.Event.Payload.Message = "Directive is not valid for this skill or is malformed.";
                 return errorResponse;
             }
-            else if (norsavanResponse.Status == NORSAVANResponseStatus.UnknownError)
+            else if (norsavanResponse.Status == BOSResponseStatus.UnknownError)
             {
                 var errorResponse = CreateAlexaResponse(alexaRequest, "ErrorResponse");
                 errorResponse.Context = null;
@@ -481,7 +481,7 @@ namespace ObdaLio.Converter
                                     var alexaResponse = CreateAlexaResponse(alexaRequest, "StateReport");
                                     foreach (var refValue in norsavanResponse.Values)
                                     {
-                                        if (refValue.ReferenceName == NORSAVANReference.Brightness)
+                                        if (refValue.ReferenceName == BOSReference.Brightness)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.BrightnessController";
@@ -490,7 +490,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Color)
+                                        if (refValue.ReferenceName == BOSReference.Color)
                                         {
                                             var strArray = refValue.Value.ToString().Split(';');
                                             var red = Convert.ToByte(strArray[1]);
@@ -510,7 +510,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.ColorTemperature)
+                                        if (refValue.ReferenceName == BOSReference.ColorTemperature)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.ColorTemperatureController";
@@ -519,7 +519,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Lock)
+                                        if (refValue.ReferenceName == BOSReference.Lock)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.LockController";
@@ -528,7 +528,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Percentage)
+                                        if (refValue.ReferenceName == BOSReference.Percentage)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.PercentageController";
@@ -537,7 +537,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Power)
+                                        if (refValue.ReferenceName == BOSReference.Power)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.PowerController";
@@ -546,7 +546,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.PowerLevel)
+                                        if (refValue.ReferenceName == BOSReference.PowerLevel)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.PowerLevelController";
@@ -555,7 +555,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Volume)
+                                        if (refValue.ReferenceName == BOSReference.Volume)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.Speaker";
@@ -564,7 +564,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Mute)
+                                        if (refValue.ReferenceName == BOSReference.Mute)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.Speaker";
@@ -573,7 +573,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.TemperatureSensor)
+                                        if (refValue.ReferenceName == BOSReference.TemperatureSensor)
                                         {
                                             var measurement = Convert.ToDouble(refValue.Value);
                                             measurement = Math.Round(measurement, 1, MidpointRounding.AwayFromZero);
@@ -585,7 +585,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.TargetSetpoint)
+                                        if (refValue.ReferenceName == BOSReference.TargetSetpoint)
                                         {
                                             var measurement = Convert.ToDouble(refValue.Value);
                                             measurement = Math.Round(measurement, 1, MidpointRounding.AwayFromZero);
@@ -597,7 +597,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.LowerSetpoint)
+                                        if (refValue.ReferenceName == BOSReference.LowerSetpoint)
                                         {
 
                                             var measurement = Convert.ToDouble(refValue.Value);
@@ -610,7 +610,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.UpperSetpoint)
+                                        if (refValue.ReferenceName == BOSReference.UpperSetpoint)
                                         {
                                             var measurement = Convert.ToDouble(refValue.Value);
                                             measurement = Math.Round(measurement, 1, MidpointRounding.AwayFromZero);
@@ -622,7 +622,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.ThermostatMode)
+                                        if (refValue.ReferenceName == BOSReference.ThermostatMode)
                                         {
                                             var mode = Convert.ToString(refValue.Value).ToLower();
                                             mode = GetAlexaThermostatMode(mode);
@@ -634,7 +634,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.EndpointHealth)
+                                        if (refValue.ReferenceName == BOSReference.EndpointHealth)
                                         {
                                             var alexaValue = new AlexaValue();
                                             if (Convert.ToBoolean(refValue.Value))
@@ -653,7 +653,7 @@ namespace ObdaLio.Converter
                                             alexaResponse.Context.Properties.Add(alexaProperty);
                                         }
 
-                                        if (refValue.ReferenceName == NORSAVANReference.Input)
+                                        if (refValue.ReferenceName == BOSReference.Input)
                                         {
                                             var alexaProperty = new AlexaProperty();
                                             alexaProperty.Namespace = "Alexa.InputController";
@@ -1001,7 +1001,7 @@ namespace ObdaLio.Converter
             return null;
         }
 
-        public static DiscoverResponse GetAlexaDiscoveryResponse(List<NORSAVANDeviceDiscovery> discoveryResponse)
+        public static DiscoverResponse GetAlexaDiscoveryResponse(List<BOSDeviceDiscovery> discoveryResponse)
         {
 
 
@@ -1013,109 +1013,109 @@ namespace ObdaLio.Converter
             {
                 var alexaCapabilities = new List<AlexaCapability>();
 
-                if (device.References.Contains(NORSAVANReference.Brightness))
+                if (device.References.Contains(BOSReference.Brightness))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.BrightnessController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "brightness" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Color))
+                if (device.References.Contains(BOSReference.Color))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.ColorController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "color" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Lock))
+                if (device.References.Contains(BOSReference.Lock))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.LockController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "lockState" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Percentage))
+                if (device.References.Contains(BOSReference.Percentage))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.PercentageController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "percentage" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Power))
+                if (device.References.Contains(BOSReference.Power))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.PowerController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "powerState" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.PowerLevel))
+                if (device.References.Contains(BOSReference.PowerLevel))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.PowerLevelController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "powerLevel" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Volume))
+                if (device.References.Contains(BOSReference.Volume))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.Speaker");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "volume" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Mute))
+                if (device.References.Contains(BOSReference.Mute))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.Speaker");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "muted" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.TemperatureSensor))
+                if (device.References.Contains(BOSReference.TemperatureSensor))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.TemperatureSensor");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "temperature" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.EndpointHealth))
+                if (device.References.Contains(BOSReference.EndpointHealth))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.EndpointHealth");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "connectivity" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.ColorTemperature))
+                if (device.References.Contains(BOSReference.ColorTemperature))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.ColorTemperatureController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "colorTemperatureInKelvin" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.Input))
+                if (device.References.Contains(BOSReference.Input))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.InputController");
                     alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "input" });
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(NORSAVANReference.ThermostatMode) || device.References.Contains(NORSAVANReference.TargetSetpoint)
-                    || (device.References.Contains(NORSAVANReference.LowerSetpoint) && device.References.Contains(NORSAVANReference.UpperSetpoint)))
+                if (device.References.Contains(BOSReference.ThermostatMode) || device.References.Contains(BOSReference.TargetSetpoint)
+                    || (device.References.Contains(BOSReference.LowerSetpoint) && device.References.Contains(BOSReference.UpperSetpoint)))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.ThermostatController");
                     var supportedProperties = new List<AlexaSupportedProperty>();
 
-                    if (device.References.Contains(NORSAVANReference.TargetSetpoint))
+                    if (device.References.Contains(BOSReference.TargetSetpoint))
                     {
                         supportedProperties.Add(new AlexaSupportedProperty { Name = "targetSetpoint" });
                     }
-                    if (device.References.Contains(NORSAVANReference.LowerSetpoint))
+                    if (device.References.Contains(BOSReference.LowerSetpoint))
                     {
                         supportedProperties.Add(new AlexaSupportedProperty { Name = "lowerSetpoint" });
                     }
-                    if (device.References.Contains(NORSAVANReference.UpperSetpoint))
+                    if (device.References.Contains(BOSReference.UpperSetpoint))
                     {
                         supportedProperties.Add(new AlexaSupportedProperty { Name = "upperSetpoint" });
                     }
-                    if (device.References.Contains(NORSAVANReference.ThermostatMode))
+                    if (device.References.Contains(BOSReference.ThermostatMode))
                     {
                         supportedProperties.Add(new AlexaSupportedProperty { Name = "thermostatMode" });
                     }
@@ -1126,42 +1126,42 @@ namespace ObdaLio.Converter
                 }
 
                 var supportedOperations = new List<string>();
-                if (device.References.Contains(NORSAVANReference.Play))
+                if (device.References.Contains(BOSReference.Play))
                 {
                     supportedOperations.Add("Play");
                 }
 
-                if (device.References.Contains(NORSAVANReference.Pause))
+                if (device.References.Contains(BOSReference.Pause))
                 {
                     supportedOperations.Add("Pause");
                 }
 
-                if (device.References.Contains(NORSAVANReference.Stop))
+                if (device.References.Contains(BOSReference.Stop))
                 {
                     supportedOperations.Add("Stop");
                 }
 
-                if (device.References.Contains(NORSAVANReference.StartOver))
+                if (device.References.Contains(BOSReference.StartOver))
                 {
                     supportedOperations.Add("StartOver");
                 }
 
-                if (device.References.Contains(NORSAVANReference.Previous))
+                if (device.References.Contains(BOSReference.Previous))
                 {
                     supportedOperations.Add("Previous");
                 }
 
-                if (device.References.Contains(NORSAVANReference.Next))
+                if (device.References.Contains(BOSReference.Next))
                 {
                     supportedOperations.Add("Next");
                 }
 
-                if (device.References.Contains(NORSAVANReference.Rewind))
+                if (device.References.Contains(BOSReference.Rewind))
                 {
                     supportedOperations.Add("Rewind");
                 }
 
-                if (device.References.Contains(NORSAVANReference.FastForward))
+                if (device.References.Contains(BOSReference.FastForward))
                 {
                     supportedOperations.Add("FastForward");
                 }
@@ -1174,7 +1174,7 @@ namespace ObdaLio.Converter
                     alexaCapabilities.Add(alexaCapability);
                 }
 
-                if (device.References.Contains(NORSAVANReference.Scene))
+                if (device.References.Contains(BOSReference.Scene))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.SceneController");
                     alexaCapability.Properties.Supported = null;
