@@ -2,7 +2,8 @@
  * Stand-in for a Somfy TaHoma box (a device, not in the code base): its local HTTPS API under
  * /enduser-mobile-web/1/enduserAPI/ as the RenriLia.Somfy driver uses it, on 127.0.0.1 with the
  * self-signed certificate gateway.pfx. It holds one roller shutter (open, close, stop, setClosure;
- * core:ClosureState, core:OpenClosedState) and one temperature sensor (core:TemperatureState).
+ * core:ClosureState, core:OpenClosedState), one temperature sensor (core:TemperatureState) and one light
+ * (on, off; core:OnOffState).
  *   GET  setup/devices          the devices
  *   POST events/register        a new event listener {"id"}
  *   POST events/{id}/fetch      the events since the last fetch (400 for an unknown listener)
@@ -25,10 +26,12 @@ namespace SomfyGateway
         private const string ApiPrefix = "/enduser-mobile-web/1/enduserAPI/";
         private const string ShutterUrl = "io://1234-5678-9012/1000001";
         private const string SensorUrl = "io://1234-5678-9012/2000002";
+        private const string LightUrl = "io://1234-5678-9012/3000003";
 
         private static readonly object Lock = new object();
         private static readonly Dictionary<string, List<JsonObject>> Listeners = new Dictionary<string, List<JsonObject>>();
         private static int sClosure = 100;
+        private static bool sLightOn;
         private static string sToken;
 
         public static int Main(string[] args)
@@ -138,23 +141,32 @@ namespace SomfyGateway
                     var name = (string)command["name"];
                     var parameters = command["parameters"]?.AsArray().Select(p => p.ToJsonString()).ToList() ?? new List<string>();
                     Console.WriteLine($"Command {name}({string.Join(", ", parameters)}) for {deviceUrl} ({(string)apply["label"]})");
+                    if (deviceUrl == LightUrl && (name == "on" || name == "off"))
+                    {
+                        sLightOn = name == "on";
+                        Changed(LightUrl, LightStates());
+                        Console.WriteLine($"Light is now {name}");
+                        continue;
+                    }
                     if (deviceUrl != ShutterUrl) continue;
                     if (name == "open") sClosure = 0;
                     else if (name == "close") sClosure = 100;
                     else if (name == "setClosure" && parameters.Count > 0) sClosure = Math.Max(0, Math.Min(100, int.Parse(parameters[0])));
                     else continue;
-                    var changed = new JsonObject
-                    {
-                        ["name"] = "DeviceStateChangedEvent",
-                        ["deviceURL"] = ShutterUrl,
-                        ["deviceStates"] = ShutterStates(),
-                    };
-                    foreach (var events in Listeners.Values) events.Add((JsonObject)changed.DeepClone());
+                    Changed(ShutterUrl, ShutterStates());
                     Console.WriteLine($"Shutter closure is now {sClosure}");
                 }
             }
             return new JsonObject { ["execId"] = Guid.NewGuid().ToString() }.ToJsonString();
         }
+
+        private static void Changed(string deviceUrl, JsonArray states)
+        {
+            var changed = new JsonObject { ["name"] = "DeviceStateChangedEvent", ["deviceURL"] = deviceUrl, ["deviceStates"] = states };
+            foreach (var events in Listeners.Values) events.Add((JsonObject)changed.DeepClone());
+        }
+
+        private static JsonArray LightStates() => new JsonArray(new JsonObject { ["name"] = "core:OnOffState", ["type"] = 3, ["value"] = sLightOn ? "on" : "off" });
 
         private static JsonArray ShutterStates() => new JsonArray(
             new JsonObject { ["name"] = "core:ClosureState", ["type"] = 1, ["value"] = sClosure },
@@ -183,6 +195,16 @@ namespace SomfyGateway
                 ["controllableName"] = "io:TemperatureIOSystemSensor",
                 ["definition"] = new JsonObject { ["uiClass"] = "TemperatureSensor", ["commands"] = Commands("refreshTemperature") },
                 ["states"] = new JsonArray(new JsonObject { ["name"] = "core:TemperatureState", ["type"] = 2, ["value"] = 21.5 }),
+            },
+            new JsonObject
+            {
+                ["deviceURL"] = LightUrl,
+                ["label"] = "Living Room Light",
+                ["available"] = true,
+                ["enabled"] = true,
+                ["controllableName"] = "io:OnOffIOComponent",
+                ["definition"] = new JsonObject { ["uiClass"] = "Light", ["commands"] = Commands("on", "off") },
+                ["states"] = LightStates(),
             });
     }
 }
