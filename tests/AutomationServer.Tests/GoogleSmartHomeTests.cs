@@ -33,6 +33,7 @@ namespace AutomationServer.Tests
     /// The Google smart-home bridge (024): SYNC, QUERY and EXECUTE through the server stand-in's cloud link, with
     /// the state report posted to the web site setting; then the rules the commands rest on, on a tree built here.
     /// </summary>
+    [Collection("BOSUrls")] // the server sets the one web site address of the process: classes that post to it run one after the other
     public class GoogleSmartHomeTests
     {
         private static JObject Post(HttpClient client, int cloudPort, string request)
@@ -56,20 +57,7 @@ namespace AutomationServer.Tests
             var cloudPort = ServiceTests.FreePort();
             var websitePort = ServiceTests.FreePort();
             var posts = new ConcurrentQueue<string>();
-            var website = new HttpListener();
-            website.Prefixes.Add($"http://127.0.0.1:{websitePort}/");
-            website.Start();
-            Task.Run(() =>
-            {
-                while (website.IsListening)
-                {
-                    var context = website.GetContext();
-                    using (var reader = new StreamReader(context.Request.InputStream)) posts.Enqueue(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
-                    var bytes = Encoding.UTF8.GetBytes("true");
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
-            });
+            var website = AlexaTests.Website(websitePort, posts);
 
             var folder = Path.Combine(Path.GetTempPath(), "bos-google-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
