@@ -48,7 +48,7 @@ namespace BOSCommon.Drawing
             get
             {
                 if (string.IsNullOrEmpty(SystemColor) || Host == null) return Argb;
-                var node = Host.MainNode.ToList().FirstOrDefault(h => h.Name == SystemColor && h.NodeObjectType.Name == "SystemColor");
+                var node = Host.MainNode.ToList().FirstOrDefault(h => h.Name == SystemColor && h.NodeObject.GetType().Name == "SystemColor");
                 var linked = node?.GetSetting("Color") as Color;
                 return linked != null && !ReferenceEquals(linked, this) && string.IsNullOrEmpty(linked.SystemColor) ? linked.Argb : Argb;
             }

@@ -170,7 +170,7 @@ namespace BOSServer
             var text = new StringBuilder();
             foreach (var host in MainNode.ToList())
             {
-                text.Append(new string(' ', host.Depth * 2)).Append(host.Name).Append(" (").Append(host.NodeObjectType.Name).Append(')');
+                text.Append(new string(' ', host.Depth * 2)).Append(host.Name).Append(" (").Append(host.NodeObject.GetType().Name).Append(')');
                 var values = host.NodeObject.NodeValues.Where(v => !v.Hidden).Select(v => $"{v.Name}={Describe(v.Value)}");
                 var settings = host.NodeObject.NodeSettings.Where(s => !s.Hidden && !s.PasswordField).Select(s => $"{s.Name}:{Describe(s.Value)}");
                 var all = settings.Concat(values).ToList();

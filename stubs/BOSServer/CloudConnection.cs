@@ -63,7 +63,7 @@ namespace BOSServer
             var slash = path.LastIndexOf('/');
             var host = slash < 0 ? null : mServer.MainNode.GetNode(path.Substring(0, slash));
             var function = path.Substring(slash + 1);
-            var method = host?.NodeObjectType.GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            var method = host?.NodeObject.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .FirstOrDefault(m => m.Name == function && m.GetParameters().Length == 1);
             if (method == null) return (404, JsonConvert.SerializeObject("no node function " + path));
             mServer.Log($"Cloud calls {host.Path}.{function}: {body}");

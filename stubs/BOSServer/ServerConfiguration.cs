@@ -59,7 +59,7 @@ namespace BOSServer
         /// </summary>
         public static TreeNode ToTreeNode(NodeHost host)
         {
-            var type = host.NodeObjectType;
+            var type = host.NodeObject.GetType();
             var settings = SettingsOf(host.NodeObject);
             return new TreeNode
             {

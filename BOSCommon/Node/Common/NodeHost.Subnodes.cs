@@ -6,8 +6,8 @@ namespace BOSCommon.Node.Common
         public IEnumerable<NodeHost> GetSubnodes(string typeName)
         {
             var name = typeName.Split(',').Select(part => part.Trim()).ToArray();
-            return ToList().Skip(1).Where(node => node.NodeObjectType.FullName == name[0]
-                && (name.Length < 2 || node.NodeObjectType.Assembly.GetName().Name == name[1])).ToList();
+            return ToList().Skip(1).Where(node => node.NodeObject.GetType().FullName == name[0]
+                && (name.Length < 2 || node.NodeObject.GetType().Assembly.GetName().Name == name[1])).ToList();
         }
     }
 }

@@ -42,7 +42,8 @@ namespace BOSCommon.Node.Common
         public NodeHost Parent { get; private set; }
         public IBOSServer Server => MainNode.mServer;
         public NodeHost MainNode => Parent == null ? this : Parent.MainNode;
-        public Type NodeObjectType => NodeObject.GetType();
+        /// <summary>The node's type as "Namespace.Type, Assembly", the form in which configurations and clients name it.</summary>
+        public string NodeObjectType => NodeObject.GetType().FullName + ", " + NodeObject.GetType().Assembly.GetName().Name;
         public int Depth => Parent == null ? 0 : Parent.Depth + 1;
         public bool Started => mStarted;
 
@@ -285,7 +286,7 @@ namespace BOSCommon.Node.Common
         public void SetSetting(string name, object value, bool save)
         {
             var setting = NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)
-                          ?? throw new ArgumentException($"{NodeObjectType.Name} has no setting {name}.", nameof(name));
+                          ?? throw new ArgumentException($"{NodeObject.GetType().Name} has no setting {name}.", nameof(name));
             setting.SetValue(value);
             PropertyChanged(name, setting.Value);
             if (save) SaveSettings();
@@ -346,10 +347,10 @@ namespace BOSCommon.Node.Common
         public void RegisterTranslationString(string text) => Translator?.RegisterTranslationString(Path, text);
 
         /// <summary>Writes a message of this node to the server's device log.</summary>
-        public void Message(MessageType type, string text) => Server?.LogDeviceMessage(type, NodeObjectType.Namespace, Path, text);
+        public void Message(MessageType type, string text) => Server?.LogDeviceMessage(type, NodeObject.GetType().Namespace, Path, text);
 
         public void Exception(string text, Exception exception = null) =>
-            Server?.LogDeviceMessage(MessageType.Exception, NodeObjectType.Namespace, Path, exception == null ? text : text + " " + exception.Message, exception);
+            Server?.LogDeviceMessage(MessageType.Exception, NodeObject.GetType().Namespace, Path, exception == null ? text : text + " " + exception.Message, exception);
 
         #endregion
 
