@@ -11,6 +11,8 @@ using JaldeMex.Omega.Services.AppSettings.PreferencesView;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.ProjectManagement.ProjectInformation;
 using JaldeMex.Omega.UI.Design;
+using JaldeMex.Omega.UI.Panels;
+using JaldeMex.Omega.AppPreferences.AppSettings;
 using JaldeMex.Omega.UI.Services.Standalone;
 using System.Windows.Controls;
 
@@ -46,6 +48,7 @@ namespace JaldeMex.jalneTix
             {
                 new Screen("Project", false, CreateProjectInformation),
                 new Screen("Design", true, project => new DesignViewFactory().Create(project)),
+                new Screen("Panels", true, project => new PanelsConfigurationView(project.Installation, Preferences.Instance.Infos.Spares, project.Project.ProjectType, null)),
                 new Screen("Preferences", false, project => new PreferencesView()),
             };
         }

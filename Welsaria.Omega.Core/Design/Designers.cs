@@ -33,7 +33,13 @@ namespace Welsaria.Omega.Core.Design
             var device = NewDevice(product, name);
             device.Master = master;
             if (master?.PhysicalDevice is SModeDevice address)
-                device.PhysicalDevice = new SModeDevice { Line = address.Line, Segment = address.Segment };
+                device.PhysicalDevice = new ExtensionDevice
+                {
+                    Line = address.Line,
+                    Segment = address.Segment,
+                    MasterId = address.DeviceId,
+                    Position = OptimusDesigner.GetExtensions(master).Count + 1,
+                };
             return Add(domain, device);
         }
 
@@ -51,10 +57,15 @@ namespace Welsaria.Omega.Core.Design
         }
 
         /// <summary>
-        /// Takes the device out of the installation, with its link memberships.
+        /// Takes the device out of the installation, with its link memberships and the wires
+        /// from panels to it; a physical deletion takes its extension modules with it.
         /// </summary>
         public static void DeleteDevice(Domain domain, AbstractDevice device, bool isPhysicalDeletion)
         {
+            if (isPhysicalDeletion && device is BusDevice master)
+                foreach (var extension in OptimusDesigner.GetExtensions(master))
+                    DeleteDevice(extension.Domain, extension, true);
+            DeletePanelConnectors(device);
             foreach (var link in device.GetLinks())
                 foreach (var function in link.GetMembers().Select(m => m.Function).Where(f => f.Device == device).ToList())
                     link.RemoveMember(function);
@@ -96,6 +107,7 @@ namespace Welsaria.Omega.Core.Design
                 device.Parameters.AddRange(definitions.Parameters.Select(d => new BusParameter(d, device)));
                 foreach (var channel in definitions.Channels)
                     device.Functions.Add(new BusFunction { Name = LocalizationManager.Label(channel), Channel = channel, Device = device });
+                ShowOneFunctionPerOutput(device);
             }
             return device;
         }

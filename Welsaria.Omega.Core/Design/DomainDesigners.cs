@@ -206,7 +206,8 @@ namespace Welsaria.Omega.Core.Design
     {
         /// <summary>
         /// Whether the bus function can drive the load: it must receive (an output or two-way
-        /// function) a datapoint type the load's channel takes.
+        /// function) a datapoint type the load's channel takes. When another function of its
+        /// output can, the function needs adapting (AdaptFunctionToPowerDevice).
         /// </summary>
         public static ConnectabilityStatus IsConnectable(PowerDevice load, IFunction function)
         {
@@ -214,11 +215,10 @@ namespace Welsaria.Omega.Core.Design
                 return ConnectabilityStatus.NotConnectable;
             if (load.Channel == null)
                 return ConnectabilityStatus.NoPower;
-            var loadTypes = load.GetDatapoints().Select(d => d.MainCC?.DPT).ToList();
-            bool receives = function.Direction != FunctionDirection.Input;
-            if (receives && function.GetDatapoints(d => !d.IsOutput).Any(d => loadTypes.Contains(d.MainCC?.DPT)))
+            if (CanDrive(function, load))
                 return ConnectabilityStatus.IsConnectable;
-            return function.Channel?.Type?.Presets.Count > 1 ? ConnectabilityStatus.ConnectableButNeedsAdaptedFunction : ConnectabilityStatus.NotConnectable;
+            return function is BusFunction busFunction && OutputFunctions(busFunction).Any(f => CanDrive(f, load))
+                ? ConnectabilityStatus.ConnectableButNeedsAdaptedFunction : ConnectabilityStatus.NotConnectable;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Welsaria.Omega.Core.Design
             string.IsNullOrEmpty(function?.Channel?.Type?.BusinessCategory) ? "other" : function.Channel.Type.BusinessCategory;
     }
 
-    public static class PanelDesigner
+    public static partial class PanelDesigner
     {
         /// <summary>
         /// Unwires the load: the connector leaves the panel and the function no longer drives it.

@@ -27,6 +27,8 @@ namespace Welsaria.Omega.Core.Model
         BusDevice,
         Bus = BusDevice,
         Load,
+        // The panel screens count the loads as the actuators' loads.
+        Actuator = Load,
     }
 
     [Flags]
@@ -127,6 +129,10 @@ namespace Welsaria.Omega.Core.Model
     /// </summary>
     public class SModeDevice
     {
+        /// <summary>
+        /// The identifier of the physical device (an extension module names its master's).
+        /// </summary>
+        public int DeviceId { get; set; } = Ids.Next();
         public Line Line { get; set; }
         public int Segment { get; set; }
         public int Ia { get; set; }
@@ -160,6 +166,8 @@ namespace Welsaria.Omega.Core.Model
         public int Segment => PhysicalDevice?.Segment ?? 0;
 
         public bool IsRepeater() => CatalogProduct?.Role == DeviceRole.Repeater;
+        public bool IsLineCoupler() => CatalogProduct?.Role == DeviceRole.LineCoupler;
+        public bool IsIpCoupler() => CatalogProduct?.Role == DeviceRole.IpCoupler;
 
         public override IReadOnlyCollection<IFunction> GetAllFunctions() => Functions;
 
@@ -204,7 +212,7 @@ namespace Welsaria.Omega.Core.Model
         NotConnectable,
     }
 
-    public class PowerDevice : AbstractDevice, IFunction
+    public partial class PowerDevice : AbstractDevice, IFunction
     {
         /// <summary>
         /// The power product (the kind of load) of the library.

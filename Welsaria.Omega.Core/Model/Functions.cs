@@ -53,6 +53,11 @@ namespace Welsaria.Omega.Core.Model
         string Name { get; set; }
         Channel Channel { get; }
         AbstractDevice Device { get; }
+
+        /// <summary>
+        /// The identifier of the function's device.
+        /// </summary>
+        int DeviceId { get; }
         FunctionType FunctionType { get; }
         FunctionDirection Direction { get; }
         ChannelTypePreset Preset { get; }
@@ -148,6 +153,9 @@ namespace Welsaria.Omega.Core.Model
 
         [JsonIgnore]
         public AbstractDevice Device { get; set; }
+
+        [JsonIgnore]
+        public int DeviceId => Device?.Id ?? 0;
         public virtual FunctionType FunctionType { get; set; } = FunctionType.Bus;
 
         /// <summary>
@@ -217,6 +225,12 @@ namespace Welsaria.Omega.Core.Model
     {
         [JsonIgnore]
         public BusDevice BusDevice => Device as BusDevice;
+
+        /// <summary>
+        /// Whether the function drives a load.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsConnected => GetConnectedFunctions().Count > 0;
 
         /// <summary>
         /// The loads this function drives.

@@ -36,6 +36,8 @@ namespace Welsaria.Omega.Core.Model
     {
         Tp,
         Net,
+        Tp1 = Tp,
+        Ip = Net,
     }
 
     /// <summary>
@@ -95,7 +97,7 @@ namespace Welsaria.Omega.Core.Model
 
         public IReadOnlyCollection<Domain> GetChildren() => Children;
         public IReadOnlyCollection<BusDevice> GetBusDevices() => Devices.OfType<BusDevice>().ToList();
-        public IReadOnlyCollection<BusDevice> GetBusDevices(BusType busType) => Devices.OfType<BusDevice>().Where(d => d.BusType == busType).ToList();
+        public IReadOnlyCollection<BusDevice> GetBusDevices(BusType busType) => Devices.OfType<BusDevice>().Where(d => busType.Includes(d.BusType)).ToList();
         public IReadOnlyCollection<PowerDevice> GetPowerDevices() => Devices.OfType<PowerDevice>().ToList();
 
         /// <summary>
@@ -232,7 +234,7 @@ namespace Welsaria.Omega.Core.Model
 
         public IReadOnlyCollection<BusDevice> GetBusDevices() => GetDevices().OfType<BusDevice>().ToList();
 
-        public IReadOnlyCollection<BusDevice> GetBusDevices(BusType busType) => GetBusDevices().Where(d => d.BusType == busType).ToList();
+        public IReadOnlyCollection<BusDevice> GetBusDevices(BusType busType) => GetBusDevices().Where(d => busType.Includes(d.BusType)).ToList();
 
         public IReadOnlyCollection<Line> GetLines() => Lines;
 

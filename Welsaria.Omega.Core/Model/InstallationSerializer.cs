@@ -53,6 +53,8 @@ namespace Welsaria.Omega.Core.Model
                         parameter.Parent = device;
                     if (device is BusDevice busDevice)
                     {
+                        if (busDevice.PhysicalDevice != null)
+                            Ids.Reserve(busDevice.PhysicalDevice.DeviceId);
                         foreach (var function in busDevice.Functions)
                         {
                             function.Device = busDevice;

@@ -32,7 +32,7 @@ namespace Welsaria.Omega.Core.Model
         int LinkId { get; }
     }
 
-    public abstract class AbstractLinkMember : ILinkMember
+    public abstract partial class AbstractLinkMember : ILinkMember
     {
         [JsonIgnore]
         public abstract IFunction Function { get; }
@@ -86,7 +86,7 @@ namespace Welsaria.Omega.Core.Model
         public double Y { get; set; }
     }
 
-    public class Link
+    public partial class Link
     {
         [JsonProperty]
         private readonly List<AbstractLinkMember> _members = new List<AbstractLinkMember>();

@@ -1,6 +1,6 @@
 /*
  * Wraps one bus device of an electrical panel for the UI. The second constructor creates a CYTEZA
- * device, a ZigBee extension of a master, or a Modbus device from a catalog product. The first
+ * device, an extension module of a master, or a Modbus device from a catalog product. The first
  * constructor is followed by UpdateProductFromCore, which loads an existing device. Both paths
  * build ChannelContainer entries from the device's bus functions, and InitializeChannels also
  * attaches the first connected load to each entry. ChannelDisplayList filters that list by bus
@@ -42,7 +42,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
     public class ActuatorViewModel : CatalogProductViewModel
     {
         /// <summary>
-        /// Used to log a ZigBee extension created without a master, a null device passed to
+        /// Used to log an extension module created without a master, a null device passed to
         /// UpdateProductFromCore, and naming a device outside a panel domain.
         /// </summary>
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
@@ -66,7 +66,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
         /// </summary>
         private readonly Installation installation;
         /// <summary>
-        /// Set only for ZigBee extensions; its ChannelList is the source from which this extension
+        /// Set only for extension modules; its ChannelList is the source from which this extension
         /// takes the channels it owns.
         /// </summary>
         private ActuatorViewModel masterActuatorViewModel;
@@ -245,11 +245,11 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
                 return list;
             }
 
-            // A ZigBee extension ignores its own list and takes the master's channels whose
+            // An extension module ignores its own list and takes the master's channels whose
             // function position matches its ExtensionDevice. The entries are the master's own
             // ChannelContainer objects marked IsExtension, not copies. The result is empty when
             // the physical device is not an ExtensionDevice or no master view model is set.
-            if (Actuator.BusType == BusType.ZigBee)
+            if (Actuator.BusType == BusType.OptimusExtension)
             {
                 ObservableCollection<ChannelContainer> clonedList = new ObservableCollection<ChannelContainer>();
                 // test if we have an extensionDevice
@@ -361,10 +361,10 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
                 var isWarningImageVisible = false;
                 if (urlConfig != null && Actuator != null)
                 {
-                    // Only ZigBee and CYTEZA devices can show the warning, and the decision per
+                    // Only extension modules and CYTEZA devices can show the warning, and the decision per
                     // product id is delegated to the URL configuration; Modbus devices, a missing
                     // configuration or a missing catalog product give false.
-                    if (Actuator.BusType == BusType.ZigBee || Actuator.BusType == BusType.CYTEZA)
+                    if (Actuator.BusType == BusType.OptimusExtension || Actuator.BusType == BusType.CYTEZA)
                     {
                         if (Actuator.CatalogProduct != null)
                         {
@@ -633,9 +633,9 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
                 {
                     this.AddCytezaDevice(domain, productModel, tempActuatorName);
                 }
-                else if (productModel.BusType == BusType.ZigBee)
+                else if (productModel.BusType == BusType.OptimusExtension)
                 {
-                    // A ZigBee product is created only as an extension of a master. Without a
+                    // An extension product is created only as an extension of a master. Without a
                     // master view model the error is logged and no device is created.
                     if (masterViewModel != null)
                     {
@@ -795,7 +795,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
                 // RefreshChannelList.
                 InitializeChannels();
 
-                if (busDevice.BusType == BusType.ZigBee)
+                if (busDevice.BusType == BusType.OptimusExtension)
                 {
                     ExtensionDevice extensionDevice = busDevice.PhysicalDevice as ExtensionDevice;
                     if (extensionDevice != null)
@@ -973,9 +973,9 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
         /// </summary>
         public void RepairExtensionActuatorName()
         {
-            // Only a ZigBee extension with a master view model is renamed, and only when the
+            // Only an extension module with a master view model is renamed, and only when the
             // master's name ends in a number.
-            if (masterActuatorViewModel != null && Actuator.BusType == BusType.ZigBee)
+            if (masterActuatorViewModel != null && Actuator.BusType == BusType.OptimusExtension)
             {
                 ExtensionDevice extensionDevice = Actuator.PhysicalDevice as ExtensionDevice;
                 if (extensionDevice != null)

@@ -143,8 +143,8 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorParameters
         /// </summary>
         public ActuatorAdvancedParametersViewModel(ActuatorViewModel selectedActuator, bool basic)
         {
-            productParameterHelper = DIHelper.GetRequiredService<IProductParameterHelper>();
-            dialogService = DIHelper.GetRequiredService<IDialogService>();
+            productParameterHelper = DIHelper.GetRequiredService<IProductParameterHelper>() as IProductParameterHelper;
+            dialogService = DIHelper.GetRequiredService<IDialogService>() as IDialogService;
             IsBasic = basic;
             SelectedActuator = selectedActuator;
             // Assigned to the field directly, so no Proc change notification is raised during

@@ -5,7 +5,6 @@
  */
 using JaldeMex.Omega.Common.Controls.Parameters;
 using JaldeMex.Omega.Services;
-using JaldeMex.Omega.Services.Security;
 using JaldeMex.Omega.UI.Panels.ActuatorCatalog;
 
 namespace JaldeMex.Omega.UI.Panels.ActuatorParameters

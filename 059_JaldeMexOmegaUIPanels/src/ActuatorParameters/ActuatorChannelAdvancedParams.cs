@@ -4,7 +4,6 @@
  */
 using JaldeMex.Omega.Common.Controls.Parameters;
 using JaldeMex.Omega.Services;
-using JaldeMex.Omega.Services.Security;
 using JaldeMex.Omega.UI.Panels.ActuatorCatalog;
 using Welsaria.Omega.Core.Model;
 

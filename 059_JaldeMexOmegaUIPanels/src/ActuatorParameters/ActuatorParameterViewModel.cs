@@ -6,7 +6,6 @@
  * from the device.
  */
 using NLog;
-using JaldeMex.Omega.AppPreferences.Containers;
 using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Controls.OmegaProduct;
 using JaldeMex.Omega.Common.Controls.Parameters;

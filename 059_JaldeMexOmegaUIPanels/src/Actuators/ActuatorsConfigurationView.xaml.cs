@@ -30,6 +30,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
     using System.Windows.Documents;
     using System.Windows.Input;
     using System.Windows.Media;
+    using Panel = JaldeMex.Omega.UI.Panels.Domains.Panel;
 
     /// <summary>
     /// The actuator configuration View.
@@ -414,7 +415,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
             sourceElement.Height = senderAsFrameworkElement.ActualHeight;
 
             
-            var dragDropAdorner = new DragDropAdorner(this, sourceElement, panel: true);
+            var dragDropAdorner = new DragDropAdorner(this, sourceElement, true);
             this.SetAdorner(dragDropAdorner);
 
             // DoDragDrop returns only when the drop completes or is cancelled; Drop,
@@ -694,7 +695,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
                     topAsFrameworkElement.Width = sourceElement.Source.Width;
                     topAsFrameworkElement.Height = sourceElement.Source.Height;
 
-                    var dragDropAdorner = new DragDropAdorner(this, topAsFrameworkElement, panel: true);
+                    var dragDropAdorner = new DragDropAdorner(this, topAsFrameworkElement, true);
 
                     this.SetAdorner(dragDropAdorner);
                 }

@@ -2,7 +2,6 @@
  * Code-behind for the controller time-zone view: a labelled combo box with a warning row below. It
  * only loads the layout.
  */
-using JaldeMex.Omega.Services.Session;
 using System.Windows;
 using System.Windows.Controls;
 

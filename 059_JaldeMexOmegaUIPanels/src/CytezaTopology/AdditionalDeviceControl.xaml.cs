@@ -253,7 +253,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
         return 0;      
       }
 
-      return sModeDevice.Ia.GetValueOrDefault();
+      return sModeDevice.Ia;
     }
 
     private void ChangeCoupler_Click(object sender, RoutedEventArgs e)

@@ -58,9 +58,9 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
             set { proc = value; OnPropertyChanged("proc"); }
         }
 
-        public ICommand PresetSelectionChanged => presetSelectionChanged ?? (presetSelectionChanged = new DelegateCommand(new System.Action(PresetSelectionChangedExecute), new Predicate(PresetSelectionChangedCanExecute)));
+        public ICommand PresetSelectionChanged => presetSelectionChanged ?? (presetSelectionChanged = new DelegateCommand(new System.Action(PresetSelectionChangedExecute), new System.Func<bool>(PresetSelectionChangedCanExecute)));
 
-        public ICommand ParamSelectionChanged => paramSelectionChanged ?? (paramSelectionChanged = new DelegateCommand<ProductParameters>(new System.Action<ProductParameters>(ParamSelectionChangedExecute), new System.Predicate<ProductParameters>(ParamSelectionChangedCanExecute)));
+        public ICommand ParamSelectionChanged => paramSelectionChanged ?? (paramSelectionChanged = new DelegateCommand<ProductParameters>(new System.Action<ProductParameters>(ParamSelectionChangedExecute), new System.Func<ProductParameters, bool>(ParamSelectionChangedCanExecute)));
 
         /// <summary>
         /// Order matters: the helper and Proc must exist before FillDeviceParams, which passes Proc

@@ -2,7 +2,6 @@
  * Code-behind for a scrolling help page of five steps, each with wrapped text and images. It only
  * loads that layout.
  */
-using JaldeMex.Omega.Services.Session;
 using System.Windows.Controls;
 
 namespace JaldeMex.Omega.UI.Panels.Help

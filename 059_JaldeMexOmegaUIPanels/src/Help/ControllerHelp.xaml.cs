@@ -2,7 +2,6 @@
  * Code-behind for a scrolling controller help page of seven text steps, three of them with an
  * image. It only loads that layout.
  */
-using JaldeMex.Omega.Services.Session;
 using System.Windows.Controls;
 using JaldeMex.Omega.Common.Toolkit.Extensions;
 

@@ -2,7 +2,6 @@
  * Code-behind for a scrolling topology help page: one step of text with two images, then a note.
  * It only loads the layout.
  */
-using JaldeMex.Omega.Services.Session;
 using System.Windows.Controls;
 
 namespace JaldeMex.Omega.UI.Panels.Help

@@ -105,10 +105,16 @@ namespace JaldeMex.Omega.Common.Controls.Catalog
 
         public int IconDisplaySize { get; set; }
 
+        private IProductImageHelper imageHelper;
+
         /// <summary>
-        /// The application's product picture helper.
+        /// The application's product picture helper (a subclass may set the one it resolved).
         /// </summary>
-        protected IProductImageHelper productImageHelper => DIHelper.GetRequiredService<IProductImageHelper>() as IProductImageHelper;
+        protected IProductImageHelper productImageHelper
+        {
+            get => imageHelper ?? DIHelper.GetRequiredService<IProductImageHelper>() as IProductImageHelper;
+            set => imageHelper = value;
+        }
         public double GhostRectWidth { get; set; }
         public double GhostRectHeight { get; set; }
         public double MarginLeft { get; set; }

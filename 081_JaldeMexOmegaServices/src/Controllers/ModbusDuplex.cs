@@ -9,6 +9,10 @@ namespace JaldeMex.Omega.Services.Controllers
         HalfDuplex,
 
         /// <summary> Full-duplex </summary>
-        FullDuplex
+        FullDuplex,
+
+        // The names the controller screen (059) uses.
+        Half = HalfDuplex,
+        Full = FullDuplex,
     }
 }

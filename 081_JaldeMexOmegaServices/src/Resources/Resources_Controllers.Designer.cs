@@ -1,7 +1,7 @@
 // Strongly typed access to the Resources_Controllers strings (their .resx ships beside this file).
 namespace JaldeMex.Omega.Services.Resources
 {
-    public class Resources_Controllers
+    public partial class Resources_Controllers
     {
         private static global::System.Resources.ResourceManager resourceMan;
         private static global::System.Globalization.CultureInfo resourceCulture;

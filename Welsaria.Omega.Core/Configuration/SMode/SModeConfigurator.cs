@@ -48,6 +48,8 @@ namespace Welsaria.Omega.Core.Configuration.SMode
             Encoding.UTF8.GetBytes(string.Join("\n", device.GetParameters().Concat(device.Functions.SelectMany(f => f.GetParameters()))
                 .Select(p => p.Definition.Id + "=" + p.Value)));
 
+        public Task ConfigureForTestingAsync(CancellationToken cancellationToken) => ConfigureForTestingAsync(cancellationToken, null, true);
+
         public async Task ConfigureForTestingAsync(CancellationToken cancellationToken, IProgress<int> progress, bool restart, bool withParameters = true)
         {
             string ia = Strings.IaToString(device.PhysicalDevice);

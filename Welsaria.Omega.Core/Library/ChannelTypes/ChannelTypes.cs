@@ -60,6 +60,11 @@ namespace Welsaria.Omega.Core.Library.ChannelTypes
         /// Shown even when the product hides channels it does not use.
         /// </summary>
         public bool ForceVisible { get; set; }
+
+        /// <summary>
+        /// Shown among the channels of an actuator in a panel.
+        /// </summary>
+        public bool ShowInPanel { get; set; } = true;
         public List<Datapoint> Datapoints { get; } = new List<Datapoint>();
 
         /// <summary>

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 namespace Welsaria.Omega.Core.Library.Commons
 {
     /// <summary>
+    /// A parameter named on a page, by its identifier.
+    /// </summary>
+    public class Parameter : LibraryItem
+    {
+    }
+
+    /// <summary>
     /// A page of parameters of a product or channel; pages nest.
     /// </summary>
     public class Section : LibraryItem
@@ -10,7 +17,7 @@ namespace Welsaria.Omega.Core.Library.Commons
         /// <summary>
         /// The parameters of the page, by their identifiers.
         /// </summary>
-        public List<LibraryItem> Parameters { get; } = new List<LibraryItem>();
+        public List<Parameter> Parameters { get; } = new List<Parameter>();
         public List<Section> Sections { get; } = new List<Section>();
     }
 }

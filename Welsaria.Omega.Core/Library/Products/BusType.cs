@@ -32,6 +32,22 @@ namespace Welsaria.Omega.Core.Library.Products
         Smi,
         Virtual,
         Wired,
+        // The panel screens (059): a filter for the devices on the installation bus and those
+        // behind them (see BusTypes.Includes), the extension modules of a panel actuator (on
+        // their master's bus), devices wired over RJ45 and the schedulers.
+        BusCyteza,
+        OptimusExtension,
+        Ethernet,
+        Scheduler,
+        BusOptimus = OptimusExtension,
+        Bus = OptimusExtension,
+        BusRj45 = Ethernet,
+        Actuator = TP,
+        Optimus = TP,
+        ServiceModule = Service,
+        ActuatorPower = Power,
+        Link = Power,
+        IpInterface = IP,
         NoBus = None,
         ZigBee = Zigbee,
         KNXip = IP,

@@ -18,6 +18,11 @@ namespace JaldeMex.Omega.Services.CytezaTopology.Exceptions
         /// <summary>
         /// The integrator version.
         /// </summary>
-        IntegratorVersion
+        IntegratorVersion,
+
+        // The names the topology screen (059) uses: a segment full of devices, the integrator
+        // version's limit on devices.
+        Topology = Segment,
+        DeviceLimits = IntegratorVersion,
     }
 }
