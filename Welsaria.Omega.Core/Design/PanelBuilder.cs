@@ -83,7 +83,7 @@ namespace Welsaria.Omega.Core.Design
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 var groupLoads = group.ToList();
-                int spares = preferences.Spares.TryGetValue(group.Key.Id, out var percent) ? percent : 0;
+                int spares = preferences.Spares.TryGetValue(group.Key, out var percent) ? percent : 0;
                 int needed = groupLoads.Count + (groupLoads.Count * spares + 99) / 100;
                 var outputs = new List<BusFunction>();
                 while (outputs.Count < needed)
@@ -91,7 +91,7 @@ namespace Welsaria.Omega.Core.Design
                     var product = ChooseProduct(products, group.Key, needed - outputs.Count);
                     var device = DomainDesigner.CreateCytezaDevice(panel, product, LocalizationManager.ShortLabel(product.Product), UnassignedLine(), 4, 0);
                     createdDevices.Add(device);
-                    outputs.AddRange(device.Functions.Where(f => f.IsVisible && f.Channel?.Type == group.Key));
+                    outputs.AddRange(device.Functions.Where(f => f.IsVisible && f.Channel?.Type?.Id == group.Key));
                 }
                 foreach (var load in groupLoads)
                     Wire(load, outputs);
@@ -128,18 +128,18 @@ namespace Welsaria.Omega.Core.Design
         }
 
         /// <summary>
-        /// The type of the first channel of a candidate product that can drive the load.
+        /// The type (its id) of the first channel of a candidate product that can drive the load.
         /// </summary>
-        private static ChannelType ChannelTypeFor(PowerDevice load, IEnumerable<CatalogProduct> products) =>
-            products.SelectMany(p => Outputs(p)).FirstOrDefault(c => PowerDesigner.CanDrive(c, load))?.Type;
+        private static string ChannelTypeFor(PowerDevice load, IEnumerable<CatalogProduct> products) =>
+            products.SelectMany(p => Outputs(p)).FirstOrDefault(c => PowerDesigner.CanDrive(c, load))?.Type?.Id;
 
         /// <summary>
         /// The product with the fewest outputs of the type that still holds the outputs needed,
         /// else the one with the most.
         /// </summary>
-        private static CatalogProduct ChooseProduct(IEnumerable<CatalogProduct> products, ChannelType type, int needed)
+        private static CatalogProduct ChooseProduct(IEnumerable<CatalogProduct> products, string type, int needed)
         {
-            var offers = products.Select(p => new { Product = p, Count = Outputs(p).Count(c => c.Type == type) }).Where(o => o.Count > 0).ToList();
+            var offers = products.Select(p => new { Product = p, Count = Outputs(p).Count(c => c.Type?.Id == type) }).Where(o => o.Count > 0).ToList();
             return (offers.Where(o => o.Count >= needed).OrderBy(o => o.Count).FirstOrDefault() ?? offers.OrderByDescending(o => o.Count).First()).Product;
         }
 
