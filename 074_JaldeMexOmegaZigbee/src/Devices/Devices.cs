@@ -107,7 +107,11 @@ namespace JaldeMex.Omega.Zigbee.Devices
         /// 0xffff is the largest value a 16-bit cluster identifier can hold.
         /// </summary>
         ManuSpecificCluster = 0xffff,
-        MotionSensorSwitch = 0xff19
+        MotionSensorSwitch = 0xff19,
+        // Names another version of the gateway gives the same clusters (the network monitor uses them).
+        GenIasZone = SsIasZone,
+        GenScenes = Scenes,
+        GenWindowCovering = ClosuresWindowCovering
     }
 
 	/// <summary>

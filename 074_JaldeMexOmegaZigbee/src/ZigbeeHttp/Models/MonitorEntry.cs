@@ -28,7 +28,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp.Models
 
         public string Cluster { get; set; }
 
-        public string Group { get; set; }
+        public int? Group { get; set; }
 
         public string Action { get; set; }
 
