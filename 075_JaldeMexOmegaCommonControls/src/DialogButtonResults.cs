@@ -15,6 +15,7 @@ namespace JaldeMex.Omega.Common.Controls
         /// </summary>
         Ok,
         Cancel,
+        ButtonCancel = Cancel,
         Yes,
         No,
         Next,

@@ -21,6 +21,8 @@ using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Wizard;
 
+using UiState = JaldeMex.Omega.Services.ProjectManagement.UiState;
+
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza
 {
     public class DiagnosticsCytezaViewModel : NotifyPropertyChangedBase, IDisposable

@@ -30,6 +30,7 @@ namespace Welsaria.Omega.Core.Model
         Category,
         Function,
         Line,
+        Static,
     }
 
     public enum CytezaMediumType

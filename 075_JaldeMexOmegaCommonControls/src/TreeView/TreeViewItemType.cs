@@ -9,6 +9,10 @@ namespace JaldeMex.Omega.Common.Controls.TreeView
         Zone,
         SubZone,
         Switchboard,
-        Device
+        Device,
+        // Bus topology nodes (the diagnostics trees group devices by area, line and domain).
+        Area,
+        Line,
+        Domain
     }
 }

@@ -168,7 +168,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
         /// callers get EtsLaunchFailedException for every failure, with TimedOut or
         /// OperationCanceled as the reason where those apply.
         /// </summary>
-        public static async Task LaunchEtsBackgroundApplication(DisplayConnectionInterface connectionInterface, bool individualAddressChanged, CancellationToken token)
+        public static async Task LaunchEtsBackgroundApplication(DisplayConnectionInterface connectionInterface, bool individualAddressChanged, CancellationToken token = default)
         {
             try
             {

@@ -14,7 +14,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers
     /// <summary>
     /// This class contains all operations related to translation between Omega and Module's devices' objects.
     /// </summary>
-    public class DevicesHelper : IDevicesHelper
+    public partial class DevicesHelper : IDevicesHelper
     {
         private readonly IProductImageHelper productImageHelper;
 

@@ -18,7 +18,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers {
 
             var ce = e as ConnectorException;
             if (ce != null) {
-                DIHelper.GetRequiredService<IInterfaceHelper>().SelectedInterface = null;
+                (DIHelper.GetRequiredService<IInterfaceHelper>() as IInterfaceHelper).SelectedInterface = null;
                 cause = e.Message;
                 // The source string must match exactly. Failures from other backends, or with
                 // other causes, keep e.Message.
@@ -33,7 +33,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers {
                 }
             }
             var msg = string.Format(Resources_Diagnostics.errMsgError, cause);
-            DIHelper.GetRequiredService<IDialogService>().ShowDialog(msg, true,
+            (DIHelper.GetRequiredService<IDialogService>() as IDialogService).ShowDialog(msg, true,
                                                                      Resources_Diagnostics.errTitleError, DialogServiceButtons.OK,
                                                                      DialogServiceIcon.Error);
             return msg;

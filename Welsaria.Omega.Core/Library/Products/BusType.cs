@@ -23,6 +23,7 @@ namespace Welsaria.Omega.Core.Library.Products
         Service,
         Cyteza = TP,
         CYTEZA = TP,
+        S_MODE = TP,
         Tp = TP,
         TP1 = TP,
         Fieldbus,

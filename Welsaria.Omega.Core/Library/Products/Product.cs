@@ -24,6 +24,13 @@ namespace Welsaria.Omega.Core.Library.Products
         public Icon Icon { get; set; }
 
         /// <summary>
+        /// The mask (device descriptor type 0) the product's bus devices answer with; the bus
+        /// diagnostics compare it with what a device found on the line reports. 0x07B0 is the
+        /// common mask of twisted-pair devices.
+        /// </summary>
+        public ushort MaskVersion { get; set; } = 0x07B0;
+
+        /// <summary>
         /// The place and size of the product's icon in its drawing (in channel cells, from 1).
         /// </summary>
         public int? IconCol { get; set; }

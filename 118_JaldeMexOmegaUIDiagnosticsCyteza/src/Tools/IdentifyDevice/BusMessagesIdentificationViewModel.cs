@@ -16,28 +16,24 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Cyteza.Falcon;
 using Cyteza.Falcon.Sdk;
-using Welsaria.Omega.Core.Configuration.Ets.Navigation.Converter;
 using Welsaria.Omega.Core.Model;
 using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Common.Toolkit.Extension;
 using JaldeMex.Omega.Configuration;
-using JaldeMex.Omega.Configuration.Helper;
-using JaldeMex.Omega.Exceptions;
 using JaldeMex.Omega.Services;
 using JaldeMex.Omega.Services.Events;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.Standalone;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
-using JaldeMex.Omega.Services.Standalone.Extension;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Event;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Model;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Resources;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice.Model;
-using JaldeMex.Omega.UI.Diagnostics.Cyteza.View;
 using JaldeMex.Omega.UI.Services.Standalone;
 
+using BusDevice = JaldeMex.Omega.UI.Diagnostics.Cyteza.Model.BusDevice;
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice;
 
 public class BusMessagesIdentificationViewModel : NotifyPropertyChangedBase

@@ -35,13 +35,13 @@ using Welsaria.Omega.Core.Model;
 
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Common.Controls;
-using Welsaria.Omega.Core.Extensions;
-using Welsaria.Omega.Core.Client.Ets;
 using System.Diagnostics;
+using Cyteza.Falcon;
 using System.Windows.Controls;
 using NLog;
 
 
+using BusDevice = JaldeMex.Omega.UI.Diagnostics.Cyteza.Model.BusDevice;
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
 {
     public class IndividualAddressCheckViewModel : NotifyPropertyChangedBase, IDataErrorInfo

@@ -12,7 +12,6 @@ using JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers;
 
 
 using JaldeMex.Omega.Services.Standalone;
-using Welsaria.Omega.Core.Host.Ets;
 using Welsaria.Omega.Core.Configuration.Ets;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Resources;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Model;

@@ -21,13 +21,10 @@ using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.Standalone;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
 using JaldeMex.Omega.Services.Standalone.Helper;
-using JaldeMex.Omega.UI.Diagnostics.Cyteza.DesignTime;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Event;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Model;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Resources;
-using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.BusMessages;
-using JaldeMex.Omega.UI.Diagnostics.Cyteza.Views;
 using JaldeMex.Omega.UI.Services.Standalone;
 using System;
 using System.Collections.Generic;
@@ -39,6 +36,7 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
 
+using BusDevice = JaldeMex.Omega.UI.Diagnostics.Cyteza.Model.BusDevice;
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
 {
     public class ProgModeIdentificationViewModel : NotifyPropertyChangedBase, IDataErrorInfo

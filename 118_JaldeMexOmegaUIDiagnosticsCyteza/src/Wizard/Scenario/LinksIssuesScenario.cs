@@ -19,6 +19,8 @@ using JaldeMex.Omega.UI.Diagnostics.Cyteza.Wizard.Model;
 using System.Collections.Generic;
 using System.Linq;
 
+using BusDevice = JaldeMex.Omega.UI.Diagnostics.Cyteza.Model.BusDevice;
+
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Wizard.Scenario
 {
     public class LinksIssuesScenario: WizardScenario

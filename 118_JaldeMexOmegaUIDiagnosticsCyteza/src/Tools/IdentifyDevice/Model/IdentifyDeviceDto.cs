@@ -4,7 +4,6 @@
  */
 using System.Collections.Generic;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Model;
-using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.BusMessages;
 
 namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice.Model
 {
