@@ -23,6 +23,8 @@ using JaldeMex.Omega.UI.Services.Standalone;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.Net;
 using JaldeMex.Omega.Zigbee.ZigbeeHttp;
+using JaldeMex.Omega.Zigbee.ZigbeeWebSockets;
+using JaldeMex.Omega.Zigbee.UI.Controls;
 
 namespace JaldeMex.jalneTix
 {
@@ -58,13 +60,14 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
             DIHelper.AddSingleton<IZigbeeCertificateValidation, ZigbeeCertificateValidation>();
             DIHelper.AddSingleton<IZigbeeHttpClient, ZigbeeHttpClient>();
+            DIHelper.AddSingleton<IZigbeeWebSocketsClient, ZigbeeWebSocketsClient>();
 
             // The design screen's picture import and report.
             DIHelper.AddSingleton<IImport, Import>();
             DIHelper.AddSingleton<IReportCreatorHelper, ReportCreatorHelper>();
 
-            // The Zigbee screens of 056 resolve their services in markup through DISource: its
-            // Resolver is set here once that part is built (DISource.Resolver = DIHelper.GetRequiredService).
+            // The Zigbee screens of 056 resolve their services in markup through DISource.
+            DISource.Resolver = type => DIHelper.GetRequiredService(type);
         }
     }
 }

@@ -11,6 +11,7 @@ using JaldeMex.Omega.Services.AppSettings.PreferencesView;
 using JaldeMex.Omega.Services.ProjectManagement;
 using JaldeMex.Omega.Services.ProjectManagement.ProjectInformation;
 using JaldeMex.Omega.UI.Design;
+using JaldeMex.Omega.UI.Diagnostics;
 using JaldeMex.Omega.UI.Services.Standalone;
 using System.Windows.Controls;
 
@@ -46,6 +47,7 @@ namespace JaldeMex.jalneTix
             {
                 new Screen("Project", false, CreateProjectInformation),
                 new Screen("Design", true, project => new DesignViewFactory().Create(project)),
+                new Screen("Diagnostics", true, project => new DiagnosticsView()),
                 new Screen("Preferences", false, project => new PreferencesView()),
             };
         }

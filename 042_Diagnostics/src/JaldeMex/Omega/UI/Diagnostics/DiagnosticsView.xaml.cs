@@ -8,8 +8,8 @@ using System.Windows.Controls;
 using JaldeMex.Omega.Common.Controls.Themes;
 using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.UI.Diagnostics.Zigbee;
-using JaldeMex.Omega.UI.Zigbee.Controls;
-using JaldeMex.Omega.UI.Zigbee.Controls.Devices;
+using JaldeMex.Omega.Zigbee.UI.Controls;
+using JaldeMex.Omega.Zigbee.UI.Devices;
 
 namespace JaldeMex.Omega.UI.Diagnostics
 {
@@ -38,7 +38,7 @@ namespace JaldeMex.Omega.UI.Diagnostics
             DIHelper.AddSingleton<ZigbeeMonitorControlViewModel>();
             DIHelper.AddSingleton<ZigbeeNetworkControlViewModel>();
             // Zigbee controls look up every type through DIHelper's required-service lookup.
-            JaldeMex.Omega.UI.Zigbee.Controls.DISource.Resolver = (type) => DIHelper.GetRequiredService(type);
+            JaldeMex.Omega.Zigbee.UI.Controls.DISource.Resolver = (type) => DIHelper.GetRequiredService(type);
         }
 
         private void DisposeServices()
