@@ -20,6 +20,7 @@ using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.Services.SutTracking;
 using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Services.Standalone;
+using JaldeMex.Omega.UI.Dali.Cyteza;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.Net;
 using JaldeMex.Omega.Zigbee.ZigbeeHttp;
@@ -43,6 +44,7 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<ITreeHelper, TreeHelper>();
             DIHelper.AddSingleton<IProductParameterHelper, ProductParameterHelper>();
             DIHelper.AddSingleton<IDefaultPathHelper, DefaultPathHelper>();
+            DIHelper.AddSingleton<IUserGuideNavigator, UserGuideNavigator>();
             DIHelper.AddSingleton<IDeviceHelper, DeviceHelper>();
 
             // Services of the project: controllers, topology, firmware, tracking.
@@ -55,6 +57,7 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<ICytezaHelper, CytezaHelper>();
             DIHelper.AddSingleton<IInterfaceHelper, InterfaceHelper>();
             DIHelper.AddSingleton<IInterfaceUIHelper, InterfaceUIHelper>();
+            DIHelper.AddSingleton<IDaliCytezaHelperManager, DaliCytezaHelperManager>();
 
             // The Zigbee gateway: its connection settings and certificate check feed the client.
             DIHelper.AddSingleton<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();

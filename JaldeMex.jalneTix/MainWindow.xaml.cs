@@ -48,6 +48,7 @@ namespace JaldeMex.jalneTix
                 new Screen("Project", false, CreateProjectInformation),
                 new Screen("Design", true, project => new DesignViewFactory().Create(project)),
                 new Screen("Diagnostics", true, project => new DiagnosticsView()),
+                new Screen("DALI", true, CreateDaliGateways),
                 new Screen("Preferences", false, project => new PreferencesView()),
             };
         }

@@ -12,6 +12,7 @@ namespace JaldeMex.Omega.Common.Toolkit
         XS = small,
         Small = small,
         Medium = medium,
+        Regular = medium,
         Item_L = large,
     }
 }

@@ -204,7 +204,7 @@ namespace Welsaria.Omega.Core.Model
         NotConnectable,
     }
 
-    public class PowerDevice : AbstractDevice, IFunction
+    public partial class PowerDevice : AbstractDevice, IFunction
     {
         /// <summary>
         /// The power product (the kind of load) of the library.

@@ -31,6 +31,7 @@ namespace Welsaria.Omega.Core.Model
         Function,
         Line,
         Static,
+        Sector,
     }
 
     public enum CytezaMediumType

@@ -22,6 +22,8 @@ using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Services.Standalone;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.ZigbeeHttp;
+using JaldeMex.Omega.Zigbee.ZigbeeWebSockets;
+using JaldeMex.Omega.UI.Dali.Cyteza;
 using Xunit;
 using DIHelper = JaldeMex.Omega.Infrastructure.DIHelper;
 
@@ -58,6 +60,9 @@ namespace DesignApp.Tests
             AssertImplementation<IInterfaceUIHelper, InterfaceUIHelper>();
             AssertImplementation<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
             AssertImplementation<IZigbeeHttpClient, ZigbeeHttpClient>();
+            AssertImplementation<IZigbeeWebSocketsClient, ZigbeeWebSocketsClient>();
+            AssertImplementation<IDaliCytezaHelperManager, DaliCytezaHelperManager>();
+            AssertImplementation<IUserGuideNavigator, UserGuideNavigator>();
             AssertImplementation<IImport, Import>();
             AssertImplementation<IReportCreatorHelper, ReportCreatorHelper>();
             // The older home of DIHelper, which most parts import, reads the same registrations.

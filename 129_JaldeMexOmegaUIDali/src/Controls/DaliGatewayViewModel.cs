@@ -21,7 +21,6 @@ using System.Windows.Media;
 using Cyteza.Falcon.ApplicationLayer;
 using NLog;
 using JaldeMex.Omega.Common.Toolkit;
-using JaldeMex.Omega.Core.Controls;
 using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.UI.Dali.Resources;
 using Welsaria.Omega.Core.Library.Catalog;
@@ -402,7 +401,7 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                     // Each group gets its channel's object index as groupIndex and its position
                     // within the channel as index. Its power device stays null for functions that
                     // are not bus functions or that have no panel connector.
-                    groups.Add(new DaliGroupViewModel(this, groupIndex: dependedIndex, index: functionCounter[channelIndex], name: function.Name, function.Channel.Id, powerDevice,channelIndex));
+                    groups.Add(new DaliGroupViewModel(this, objectIndex: dependedIndex, groupIndex: functionCounter[channelIndex], groupName: function.Name, function.Channel.Id, powerDevice,channelIndex));
                     functionCounter[channelIndex]++;
                 }
             }

@@ -14,14 +14,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using JaldeMex.Omega.Common.Toolkit;
-using JaldeMex.Omega.Core.Controls;
 using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.UI.Dali.Controls;
 using JaldeMex.Omega.UI.Dali.Cyteza;
 using JaldeMex.Omega.UI.Dali.Resources;
-using JaldeMex.Omega.UI.Dali.ViewModels;
 using Welsaria.Omega.Core.Model;
-using Welsaria.Omega.Core.Settings;
 using System.ComponentModel;
 using System.Windows.Threading;
 using System.Collections.ObjectModel;
@@ -321,7 +318,7 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                 if (powerDev == null)
                     return null;
 
-                return this.productImageHelper.LoadImage(powerDev.Preset.Icon.ImageLarge, false, JaldeMex.Omega.Core.Controls.ImageSize.Regular, false);
+                return this.productImageHelper.LoadImage(powerDev.Preset.Icon.ImageLarge, false, ImageSize.Regular, false);
             }
         }
 
