@@ -44,7 +44,7 @@ namespace Cyteza.Falcon.Sdk
             {
                 value = new[] { device.ProgrammingMode ? (byte)1 : (byte)0 };
             }
-            else if (!device.Properties.TryGetValue((objectIndex, propertyId), out value))
+            else if ((value = device.ReadProperty(objectIndex, propertyId, startIndex, count, elementSize)) == null)
             {
                 throw new CommunicationException($"{Address}: property {objectIndex}/{propertyId} does not exist.");
             }
@@ -62,7 +62,7 @@ namespace Cyteza.Falcon.Sdk
             }
             else
             {
-                device.Properties[(objectIndex, propertyId)] = (byte[])data.Clone();
+                device.WriteProperty(objectIndex, propertyId, startIndex, count, (byte[])data.Clone());
             }
             progress?.Report(100);
             return Task.CompletedTask;

@@ -5,6 +5,7 @@
  * through one connected CytezaBus is received by every connected CytezaBus. Tests and tries may
  * change the lists.
  */
+using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -41,6 +42,35 @@ namespace Cyteza.Falcon.Simulation
         /// Interface object properties by (object index, property id).
         /// </summary>
         public Dictionary<(int, int), byte[]> Properties { get; } = new Dictionary<(int, int), byte[]>();
+
+        /// <summary>
+        /// Reads count elements from startIndex (from 1) of a property; null when the property
+        /// does not exist.
+        /// </summary>
+        public virtual byte[] ReadProperty(int objectIndex, int propertyId, int startIndex, int count, int elementSize)
+        {
+            if (!Properties.TryGetValue((objectIndex, propertyId), out byte[] value))
+                return null;
+            int offset = (startIndex - 1) * elementSize;
+            int length = Math.Max(0, Math.Min(count * elementSize, value.Length - offset));
+            byte[] elements = new byte[length];
+            Array.Copy(value, offset, elements, 0, length);
+            return elements;
+        }
+
+        /// <summary>
+        /// Writes count elements from startIndex (from 1); the property grows as needed.
+        /// </summary>
+        public virtual void WriteProperty(int objectIndex, int propertyId, int startIndex, int count, byte[] data)
+        {
+            int elementSize = count > 0 ? data.Length / count : data.Length;
+            int offset = (startIndex - 1) * elementSize;
+            Properties.TryGetValue((objectIndex, propertyId), out byte[] value);
+            byte[] updated = new byte[Math.Max(value?.Length ?? 0, offset + data.Length)];
+            value?.CopyTo(updated, 0);
+            Array.Copy(data, 0, updated, offset, data.Length);
+            Properties[(objectIndex, propertyId)] = updated;
+        }
     }
 
     public static class SimulatedBus

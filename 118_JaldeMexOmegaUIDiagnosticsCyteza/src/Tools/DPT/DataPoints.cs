@@ -101,13 +101,14 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.DPT
 
         public override byte[] ToDataPoint(object value)
         {
-            double number = Convert.ToDouble(value, CultureInfo.InvariantCulture);
-            long mantissa = (long)Math.Round(number * 100);
+            // The smallest exponent whose mantissa fits, rounded once (the nearest value the type holds).
+            double hundredths = Convert.ToDouble(value, CultureInfo.InvariantCulture) * 100;
             int exponent = 0;
-            while (mantissa < -2048 || mantissa > 2047)
+            long mantissa = (long)Math.Round(hundredths, MidpointRounding.AwayFromZero);
+            while ((mantissa < -2048 || mantissa > 2047) && exponent <= 15)
             {
-                mantissa = (long)Math.Round(mantissa / 2.0, MidpointRounding.AwayFromZero);
                 exponent++;
+                mantissa = (long)Math.Round(hundredths / (1 << exponent), MidpointRounding.AwayFromZero);
             }
             if (exponent > 15)
                 throw new ArgumentOutOfRangeException(nameof(value));
