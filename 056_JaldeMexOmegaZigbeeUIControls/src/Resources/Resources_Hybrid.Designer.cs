@@ -43,21 +43,11 @@ namespace JaldeMex.Omega.Zigbee.UI.Resources
 
         public static string titleDeviceParameters => ResourceManager.GetString("titleDeviceParameters", resourceCulture);
 
-        public static string titleDevices => ResourceManager.GetString("titleDevices", resourceCulture);
-
         public static string titleError => ResourceManager.GetString("titleError", resourceCulture);
-
-        public static string titleLogs => ResourceManager.GetString("titleLogs", resourceCulture);
-
-        public static string titleMonitor => ResourceManager.GetString("titleMonitor", resourceCulture);
-
-        public static string titleNetwork => ResourceManager.GetString("titleNetwork", resourceCulture);
 
         public static string titleRemoveDevice => ResourceManager.GetString("titleRemoveDevice", resourceCulture);
 
         public static string titleSaveAs => ResourceManager.GetString("titleSaveAs", resourceCulture);
-
-        public static string titleZigbee => ResourceManager.GetString("titleZigbee", resourceCulture);
 
         public static string txtApply => ResourceManager.GetString("txtApply", resourceCulture);
 
