@@ -20,9 +20,12 @@ using JaldeMex.Omega.Modules.Import;
 using JaldeMex.Omega.Services.SutTracking;
 using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Services.Standalone;
+using JaldeMex.Omega.UI.Dali.Cyteza;
 using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.Net;
 using JaldeMex.Omega.Zigbee.ZigbeeHttp;
+using JaldeMex.Omega.Zigbee.ZigbeeWebSockets;
+using JaldeMex.Omega.Zigbee.UI.Controls;
 
 namespace JaldeMex.jalneTix
 {
@@ -41,6 +44,7 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<ITreeHelper, TreeHelper>();
             DIHelper.AddSingleton<IProductParameterHelper, ProductParameterHelper>();
             DIHelper.AddSingleton<IDefaultPathHelper, DefaultPathHelper>();
+            DIHelper.AddSingleton<IUserGuideNavigator, UserGuideNavigator>();
             DIHelper.AddSingleton<IDeviceHelper, DeviceHelper>();
 
             // Services of the project: controllers, topology, firmware, tracking.
@@ -53,18 +57,20 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<ICytezaHelper, CytezaHelper>();
             DIHelper.AddSingleton<IInterfaceHelper, InterfaceHelper>();
             DIHelper.AddSingleton<IInterfaceUIHelper, InterfaceUIHelper>();
+            DIHelper.AddSingleton<IDaliCytezaHelperManager, DaliCytezaHelperManager>();
 
             // The Zigbee gateway: its connection settings and certificate check feed the client.
             DIHelper.AddSingleton<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
             DIHelper.AddSingleton<IZigbeeCertificateValidation, ZigbeeCertificateValidation>();
             DIHelper.AddSingleton<IZigbeeHttpClient, ZigbeeHttpClient>();
+            DIHelper.AddSingleton<IZigbeeWebSocketsClient, ZigbeeWebSocketsClient>();
 
             // The design screen's picture import and report.
             DIHelper.AddSingleton<IImport, Import>();
             DIHelper.AddSingleton<IReportCreatorHelper, ReportCreatorHelper>();
 
-            // The Zigbee screens of 056 resolve their services in markup through DISource: its
-            // Resolver is set here once that part is built (DISource.Resolver = DIHelper.GetRequiredService).
+            // The Zigbee screens of 056 resolve their services in markup through DISource.
+            DISource.Resolver = type => DIHelper.GetRequiredService(type);
         }
     }
 }

@@ -13,6 +13,7 @@ using JaldeMex.Omega.Services.ProjectManagement.ProjectInformation;
 using JaldeMex.Omega.UI.Design;
 using JaldeMex.Omega.UI.Panels;
 using JaldeMex.Omega.AppPreferences.AppSettings;
+using JaldeMex.Omega.UI.Diagnostics;
 using JaldeMex.Omega.UI.Services.Standalone;
 using System.Windows.Controls;
 
@@ -49,6 +50,8 @@ namespace JaldeMex.jalneTix
                 new Screen("Project", false, CreateProjectInformation),
                 new Screen("Design", true, project => new DesignViewFactory().Create(project)),
                 new Screen("Panels", true, project => new PanelsConfigurationView(project.Installation, Preferences.Instance.Infos.Spares, project.Project.ProjectType, null)),
+                new Screen("Diagnostics", true, project => new DiagnosticsView()),
+                new Screen("DALI", true, CreateDaliGateways),
                 new Screen("Preferences", false, project => new PreferencesView()),
             };
         }

@@ -30,6 +30,8 @@ namespace Welsaria.Omega.Core.Model
         Category,
         Function,
         Line,
+        Static,
+        Sector,
     }
 
     public enum CytezaMediumType
