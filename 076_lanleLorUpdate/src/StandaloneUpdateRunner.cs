@@ -21,7 +21,6 @@ namespace lanleLor.Update
         public void Run(string unpackedFilesLocation, string newVersionFileDirectory, string targetLocation, string binariesFolder, int pid, string version)
         {
             _logFilePath = Path.Combine(targetLocation, $"UpdateLog{DateTime.Now.Ticks}.txt");
-            WaitUntillanleLorExits(pid);
             var updateFail = LocalizableStrings.Instance.GetString("UpdateFailed");
             var newUpdaterLocation = Path.Combine(unpackedFilesLocation, UpdateConsts.StandaloneUpdaterName);
             var param = $"\"{unpackedFilesLocation}\" \"{targetLocation}\" \"{pid}\" \"{updateFail}\" \"{version}\"";

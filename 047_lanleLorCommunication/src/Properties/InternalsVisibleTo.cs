@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The shell builds the communication controller through CommunicationControllerService.
+[assembly: InternalsVisibleTo("lanleLor.GUI")]

@@ -1,0 +1,10 @@
+namespace lanleLor.Application
+{
+    public partial class MainWindow
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
