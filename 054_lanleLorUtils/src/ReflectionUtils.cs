@@ -8,10 +8,19 @@ namespace lanleLor.Utils
         /// <summary>
         /// The attribute of the given type put on an enum member, or null.
         /// </summary>
-        public static T ExtractAttributeFromEnumValue<T>(Enum value) where T : Attribute
+        public static T ExtractAttributeFromEnumValue<T>(this Enum value) where T : Attribute
         {
             var member = value.GetType().GetField(value.ToString());
             return member?.GetCustomAttributes(typeof(T), false).Cast<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The first attribute of the given type on the enum member that matches the predicate, or null.
+        /// </summary>
+        public static T ExtractAttributeFromEnumValue<T>(this Enum value, Func<T, bool> predicate) where T : Attribute
+        {
+            var member = value.GetType().GetField(value.ToString());
+            return member?.GetCustomAttributes(typeof(T), false).Cast<T>().FirstOrDefault(predicate);
         }
     }
 }

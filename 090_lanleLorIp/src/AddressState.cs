@@ -6,6 +6,8 @@ namespace lanleLor.Ip
     public enum AddressState
     {
         Present,
-        NotPresent
+        NotPresent,
+        IsValid = Present,
+        IsNew = NotPresent
     }
 }

@@ -8,6 +8,7 @@
  */
 using System.ComponentModel;
 using lanleLor.Ip.Branding;
+using lanleLor.Ip.Devices;
 
 namespace lanleLor.Ip
 {

@@ -34,7 +34,7 @@ namespace lanleLor.Ip
         bool CanUpdateFirmware { get; }
         bool IsSelected { get; set; }
         SecureMode SecureMode { get; }
-        RawData RawData { get; }
+        Devices.RawData RawData { get; }
         string FirmwareVersion { get; }
 
         void BlinkLedOnDevice();

@@ -43,6 +43,8 @@ namespace lanleLor.GUI
             builder.RegisterType<RegisteredSimulatedDevices>().As<IRegisteredSimulatedDevices>().SingleInstance();
             builder.RegisterType<UIPresenter>().AsSelf().As<IUIPresenter>().SingleInstance();
             builder.RegisterType<MenuItemsManager>().AsSelf().As<IMenuItemsManager>().SingleInstance();
+            builder.RegisterType<HelpDisplayer>().AsSelf().As<IHelpDisplayer>().SingleInstance();
+            builder.RegisterType<Base.Network.NetworkInterfacesInformationProvider>().As<INetworkInterfacesInformationProvider>().SingleInstance();
 
             // Communication (047): the bus access and the simulation access behind one ICommunication.
             builder.RegisterModule<CommunicationModule>();

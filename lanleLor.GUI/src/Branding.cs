@@ -16,17 +16,24 @@ namespace lanleLor.GUI
         {
             _settingsManager = settingsManager;
             var brand = settingsManager.GetValue<string>(SettingsConsts.BrandingKey);
-            CurrentBranding = Enum.TryParse(brand, true, out BrandingMode mode) ? mode : BrandingMode.Both;
+            CurrentBranding = Enum.TryParse(brand, false, out BrandingMode mode) ? mode : BrandingMode.Both;
         }
 
         public BrandingMode CurrentBranding { get; }
 
+        /// <summary>The update server of the brand ("Update source location &lt;brand&gt;"), or the general one.</summary>
         public string UpdateSource
         {
             get
             {
-                var brandSource = _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationKey + " " + CurrentBranding);
-                return string.IsNullOrEmpty(brandSource) ? _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationKey) : brandSource;
+                switch (CurrentBranding)
+                {
+                    case BrandingMode.DRAVEVIO: return _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationDRAVEVIOKey);
+                    case BrandingMode.MELMENEX: return _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationMELMENEXKey);
+                    case BrandingMode.Zalriza: return _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationZalrizaKey);
+                    case BrandingMode.Quasario: return _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationQuasarioKey);
+                    default: return _settingsManager.GetValue<string>(SettingsConsts.UpdateSourceLocationKey);
+                }
             }
         }
     }

@@ -12,6 +12,15 @@ namespace lanleLor.Base.Interfaces
         DRAVEVIO,
         MELMENEX,
         Zalriza,
-        Quasario
+        Quasario,
+        Free,
+        Melmenex,
+        Dravevio,
+        BelveRix,
+        C4,
+        Bribelia,
+        Anthem,
+        SiemensBranding,
+        SelsatiaBranding
     }
 }

@@ -28,6 +28,9 @@ namespace lanleLor.Base.Logger
 
         public void LogWarning(string message) => Log(LogItemSeverity.Warning, message, null);
 
+        public void LogWarning(string format, params object[] args) =>
+            Log(LogItemSeverity.Warning, string.Format(CultureInfo.InvariantCulture, format, args), null);
+
         public void LogError(string message) => Log(LogItemSeverity.Error, message, null);
 
         public void LogError(Exception exception, string message) => Log(LogItemSeverity.Error, message, exception);
@@ -43,6 +46,9 @@ namespace lanleLor.Base.Logger
             if (IsDebugEnabled)
                 Log(LogItemSeverity.Debug, message, exception);
         }
+
+        public void LogDebug(string format, params object[] args) =>
+            LogDebug(null, args.Length == 0 ? format : string.Format(CultureInfo.InvariantCulture, format, args));
 
         private void Log(LogItemSeverity severity, string message, Exception exception)
         {

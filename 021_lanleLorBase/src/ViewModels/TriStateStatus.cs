@@ -4,6 +4,9 @@ namespace lanleLor.Base.ViewModels
 	{
 		Ok,
 		Warning,
-		Error
+		Error,
+		OK = Ok,
+		Pending = Warning,
+		Failed = Error
 	}
 }

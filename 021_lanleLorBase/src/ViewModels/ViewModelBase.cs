@@ -22,6 +22,14 @@ namespace lanleLor.Base.ViewModels
 
     public class ViewModelBase : NotifyPropertyChanged, IDisposable
     {
+        private bool _isEnabled;
+
+        public bool IsEnabled
+        {
+            get => _isEnabled;
+            set { _isEnabled = value; OnPropertyChanged(); }
+        }
+
         public virtual void Dispose()
         {
         }
@@ -45,6 +53,74 @@ namespace lanleLor.Base.ViewModels
         public virtual void OnTabEnter()
         {
         }
+
+        /// <summary>The state a tab reports in its header (for example an update tab's connection status).</summary>
+        public virtual object Status => null;
+
+        private TabHeaderViewModelBase _tabHeader;
+
+        public TabHeaderViewModelBase TabHeader
+        {
+            get => _tabHeader;
+            set { _tabHeader = value; OnPropertyChanged(); }
+        }
+    }
+
+    /// <summary>The header of a tab: its caption, its selectable items (for example device types) and whether it can be entered.</summary>
+    public class TabHeaderViewModelBase : ViewModelBase
+    {
+        private string _caption;
+        private bool _isTabEnabled = true;
+        private System.Collections.ObjectModel.ObservableCollection<string> _items = new System.Collections.ObjectModel.ObservableCollection<string>();
+        private int _selectedIndex;
+
+        public string Caption
+        {
+            get => _caption;
+            set { _caption = value; OnPropertyChanged(); }
+        }
+
+        public bool IsTabEnabled
+        {
+            get => _isTabEnabled;
+            set { _isTabEnabled = value; OnPropertyChanged(); }
+        }
+
+        public System.Collections.ObjectModel.ObservableCollection<string> Items
+        {
+            get => _items;
+            set { _items = value; OnPropertyChanged(); }
+        }
+
+        public int SelectedIndex
+        {
+            get => _selectedIndex;
+            set { _selectedIndex = value; OnPropertyChanged(); }
+        }
+    }
+
+    /// <summary>A plain tab header with a caption.</summary>
+    public class TabHeader : TabHeaderViewModelBase
+    {
+    }
+
+    /// <summary>Decides whether the dialog showing a cancellable view model offers Cancel.</summary>
+    public interface ICanCancelController
+    {
+        bool CanCancel();
+    }
+
+    /// <summary>
+    /// A view model shown in the busy/progress dialog: its own buttons, and whether and how it can be cancelled.
+    /// </summary>
+    public interface ICancellableViewModel
+    {
+        ICanCancelController CanCancelController { get; set; }
+        ViewModelBase AdditionalButtons { get; }
+        string CancelButtonCaption { get; }
+        System.Windows.Visibility CancelButtonVisibility { get; }
+        void Cancel();
+        bool CanCancel();
     }
 
     public class ExtensionViewModelBase : ViewModelBase

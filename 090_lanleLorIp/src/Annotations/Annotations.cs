@@ -7,6 +7,7 @@
  * templates in the same way.
  */
 using System;
+using JetBrains.Annotations;
 
 #pragma warning disable 1591
 

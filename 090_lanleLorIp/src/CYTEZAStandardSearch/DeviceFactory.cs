@@ -1,5 +1,7 @@
 using Dravevio.DiscoveryLibrary;
 using Dravevio.DiscoveryLibrary.Cyteza.Dibs;
+using DeviceInfo = Dravevio.DiscoveryLibrary.DeviceInfo;
+using BusState = lanleLor.Ip.Devices.BusState;
 using lanleLor.Base;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
@@ -69,7 +71,7 @@ namespace lanleLor.Ip.CYTEZAStandardSearch
 			secureIpDevice.IPAddress = ipCurrentConfig.IPAddress;
 			secureIpDevice.IPAssignmentMethod = Convert(ipCurrentConfig.IpAssignmentMethod);
 			secureIpDevice.MAC = new MACAddress(deviceInformationDib.DeviceMacAddress.GetAddressBytes());
-			secureIpDevice.RawData = new RawData();
+			secureIpDevice.RawData = new Devices.RawData();
 			secureIpDevice.SecureMode = ((!dravevioManufacturerDib.SecurityModeEnabled) ? SecureMode.Disabled : SecureMode.Enabled);
 			secureIpDevice.IPAddressUsedToFindDevice = deviceInfo.LocalInterfaceIPAddress;
 			if (deviceInfo.Dibs.OfType<AdditionalDeviceInfoDib>().Count() == 1)

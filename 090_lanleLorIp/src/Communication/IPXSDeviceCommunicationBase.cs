@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Threading;
 using lanleLor.Ip.Interfaces;
 using lanleLor.Base.Logger;
-using lanleLor.Base.Models;
 using lanleLor.Utils.Pool;
 
 namespace lanleLor.Ip.Communication

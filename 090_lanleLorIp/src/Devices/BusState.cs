@@ -12,6 +12,12 @@ namespace lanleLor.Ip.Devices
         [Description("OK")]
         Ok, 
         [Description("Not OK")]
-        Nok
+        Nok,
+        [Description("-")]
+        Unknown = Na,
+        [Description("OK")]
+        Addressable = Ok,
+        [Description("Not OK")]
+        Inaddressible = Nok
     }
 }

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Diagnostics;
 using lanleLor.Base.Interfaces;
-using lanleLor.Base.Newtonsoft.Ext;
 using lanleLor.Ip.Communication;
-using lanleLor.Ip.Database;
 using lanleLor.Ip.Firmware;
 using lanleLor.Utils;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using lanleLor.Base.Extensions;
 using lanleLor.Base.Interfaces;
 using lanleLor.Ip.Communication;
 using lanleLor.Utils;

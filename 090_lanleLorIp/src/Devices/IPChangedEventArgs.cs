@@ -1,12 +1,9 @@
 using System;
 using System.Net;
-using lanleLor.Base.Extensions;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using lanleLor.Base.Logger;
-using lanleLor.Base.Newtonsoft.Ext;
 using lanleLor.Ip.Communication;
-using lanleLor.Ip.Database;
 using lanleLor.Ip.Exceptions;
 using lanleLor.Ip.Firmware;
 using lanleLor.Ip.Firmware.Firmwares;

@@ -15,7 +15,6 @@ using lanleLor.Ip.Communication;
 using lanleLor.Ip.IPDiscoverers;
 using lanleLor.Ip.Firmware;
 using lanleLor.Ip.Firmware.Firmwares;
-using lanleLor.Ip.Utils;
 using lanleLor.Utils;
 using DeviceTypeCapabilitiesAttribute = lanleLor.Ip.Devices.DeviceTypeCapabilitiesAttribute;
 

@@ -17,9 +17,7 @@ namespace lanleLor.Ip.Devices
     using Base.Logger;
     using Communication;
     using Firmware.Firmwares;
-    using Firmware.Interfaces;
     using IPRS30;
-    using IPRS30.Catalogues;
     using IPRS30.Interfaces;
     using IPRS30.Types;
     using System.Collections.Generic;

@@ -11,7 +11,6 @@ namespace lanleLor.Ip.Devices
     using System.Windows.Threading;
     using Communication;
     using Firmware.Firmwares;
-    using Firmware.Interfaces;
     using IPRS30;
     using FirmwareUpdaters;
     using IPRS30.Interfaces;

@@ -1,10 +1,8 @@
 using System.Net.Sockets;
 using lanleLor.Base;
-using lanleLor.Base.Extensions;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using lanleLor.Ip.Communication;
-using lanleLor.Ip.Database;
 using lanleLor.Ip.Devices.FirmwareUpdaters;
 using lanleLor.Ip.Exceptions;
 using lanleLor.Ip.Firmware.Firmwares;

@@ -8,7 +8,6 @@ using lanleLor.Base.Localization;
 using lanleLor.Ip.Communication;
 using lanleLor.Ip.Devices.FirmwareUpdaters;
 using lanleLor.Ip.Firmware.Firmwares;
-using lanleLor.Ip.Utils;
 using lanleLor.Utils;
 using Microsoft.Win32;
 

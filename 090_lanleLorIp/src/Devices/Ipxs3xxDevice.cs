@@ -12,9 +12,7 @@ namespace lanleLor.Ip.Devices
     using System.IO.IsolatedStorage;
     using System.Net;
     using System.Windows.Threading;
-    using Files;
     using Interfaces;
-    using Manufacturer;
     using lanleLor.Ip.Communication;
     using lanleLor.Ip.Firmware;
     using lanleLor.Ip.Firmware.Firmwares;

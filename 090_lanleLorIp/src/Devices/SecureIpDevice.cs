@@ -1,18 +1,15 @@
+extern alias ToolVersion;
 using System;
 using System.Net;
 using lanleLor.Ip.Communication;
-using lanleLor.Ip.Database;
 using lanleLor.Ip.Exceptions;
 using lanleLor.Ip.IPRS30;
 using lanleLor.Ip.IPRS30.Interfaces;
-using lanleLor.Base.Extensions;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
-using lanleLor.Ip.DatabaseFormatV2.Devices;
 using lanleLor.Ip.Firmware;
 using lanleLor.Ip.Firmware.Firmwares;
 using lanleLor.Utils;
-using lanleLor.Base.Newtonsoft.Ext;
 using lanleLor.Ip.Devices.FirmwareUpdaters;
 using System.Net.NetworkInformation;
 using System.Linq;
@@ -151,7 +148,7 @@ namespace lanleLor.Ip.Devices
 
         private bool IsSimulatedDevice()
         {
-            return Version.Version.IsDevelopmentVersion && DeviceName.Contains("###");
+            return ToolVersion::lanleLor.Version.Version.IsDevelopmentVersion && DeviceName.Contains("###");
         }
 
         public override IFirmwareOperations CreateFirmwareOperations()

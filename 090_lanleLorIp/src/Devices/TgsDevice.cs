@@ -6,7 +6,6 @@ using System.Threading;
 using lanleLor.Base.Interfaces;
 using lanleLor.Ip.Communication;
 using lanleLor.Ip.Firmware.Firmwares;
-using lanleLor.Ip.Utils;
 using lanleLor.Utils;
 
 namespace lanleLor.Ip.Devices

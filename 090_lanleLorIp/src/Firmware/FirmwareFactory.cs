@@ -65,7 +65,7 @@ namespace lanleLor.Ip.Firmware
                         runtimeVersion: firmwareFinder.ParseRuntimeVersion(fileName),
                         string.Empty,
                         firmwareFinder.DeviceType,
-                        size: fileSize,
+                        fileSize: fileSize,
                         branding: _branding)
                     {
                         ExpectedChecksum = md5, Uri = uri

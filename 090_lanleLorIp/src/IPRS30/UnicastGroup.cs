@@ -205,7 +205,7 @@ namespace lanleLor.Ip.IPRS30
                 result.AddRange(Devices.Select(
                     unicastDevice =>
                         new Tuple<IUnicastDevice, SetUnicastAddressesResult>(unicastDevice,
-                            unicastDevice.RemoveAddressesFromUnicastTable(ipAddress)))
+                            unicastDevice.RemoveAddressesFromUnicastTable(new[] { ipAddress })))
                     .ToList());
                 OnUnicastGroupChanged();
             }

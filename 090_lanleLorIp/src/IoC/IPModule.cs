@@ -21,7 +21,6 @@ using lanleLor.Ip.IPRS30.Interfaces;
 using lanleLor.Ip.CYTEZAStandardSearch;
 using lanleLor.Ip.RawData;
 using lanleLor.Ip.ViewModels;
-using lanleLor.Ip.ViewModels.Firewall;
 using lanleLor.Ip.ViewModels.FirmwareUpdate;
 using lanleLor.Ip.ViewModels.Unicast;
 using lanleLor.Base;

@@ -1,6 +1,6 @@
 using System;
 
-using Utils;
+using lanleLor.Utils;
 
 namespace lanleLor.Ip.RawData
 {

@@ -34,7 +34,11 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Dibs
         /// <summary>
         /// Assigned by the dynamic host configuration protocol (DHCP)
         /// </summary>
-        DHCP = 0x04
+        DHCP = 0x04,
+
+        Fixed = Manually,
+
+        AutoIpOrDHCPOption1 = DHCP
     }
 
     public enum CytezaManufacturerId : short

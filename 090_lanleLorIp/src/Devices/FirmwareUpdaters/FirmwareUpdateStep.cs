@@ -132,6 +132,9 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
         [FirmwareUpdateStepLocalizationKey("FirmwareUpdateStep1")]
         StartingNotificationServer = 100,
 
-        [FirmwareUpdateStepLocalizationKey("FirmwareUpdateStep1")] WaitingForDevice = 101
+        [FirmwareUpdateStepLocalizationKey("FirmwareUpdateStep1")] WaitingForDevice = 101,
+        [FirmwareUpdateStepLocalizationKey("FirmwareUpdateStep1")] WaitingForDeviceReady = 102,
+        TransferEtsParameters = 15,
+        DownloadComplete = 24
     }
 }

@@ -10,6 +10,8 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
         CompletedWithSuccess,
         Error,
         Cancelled,
-        Timeout
+        Timeout,
+        Unknown,
+        Success = CompletedWithSuccess
     }
 }

@@ -5,9 +5,6 @@
  */
 using lanleLor.Base.Interfaces;
 using lanleLor.Ip.Devices;
-using lanleLor.Ip.Implementation.Updateable.Steps;
-using lanleLor.Ip.Implementation.Updateable.Steps.Interfaces;
-using lanleLor.Ip.Implementation.Updateable.Steps.IpCpuUpdateSteps;
 using lanleLor.Ip.Interfaces;
 
 namespace lanleLor.Ip.Devices.FirmwareUpdaters

@@ -10,9 +10,7 @@ using lanleLor.Ip.IPRS30.Interfaces;
 using lanleLor.Base;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Logger;
-using lanleLor.Base.Software.Version;
 using lanleLor.Ip.IPRS30.Types;
-using lanleLor.Ip.IPRS30.NotificationReceivers;
 using lanleLor.Ip.Communication;
 using lanleLor.Utils;
 

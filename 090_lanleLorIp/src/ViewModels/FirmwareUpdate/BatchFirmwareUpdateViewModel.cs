@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using lanleLor.Base;
-using lanleLor.Base.DiscoveryLibrary;
 using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Logger;

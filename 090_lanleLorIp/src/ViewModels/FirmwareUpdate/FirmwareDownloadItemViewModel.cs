@@ -7,7 +7,7 @@ using lanleLor.Base;
 using lanleLor.Base.Logger;
 using lanleLor.Base.ViewModels;
 using lanleLor.Ip.Firmware;
-using lanleLor.Utils.Annotations;
+using JetBrains.Annotations;
 
 namespace lanleLor.Ip.ViewModels.FirmwareUpdate
 {
