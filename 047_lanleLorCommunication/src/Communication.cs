@@ -1,3 +1,4 @@
+using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 
 namespace lanleLor.Communication
@@ -13,5 +14,7 @@ namespace lanleLor.Communication
         }
 
         public IDeviceAccess DeviceAccess { get; set; }
+
+        public bool SimulationEnabled => DeviceAccess is SimulatedDeviceAccess;
     }
 }

@@ -29,5 +29,13 @@ namespace lanleLor.Utils
                 shift++;
             return shift;
         }
+
+        /// <summary>The bits from firstBit to lastBit (inclusive, 0 = least significant) of the value, shifted down.</summary>
+        public static byte GetRangeAsByte(byte value, int firstBit, int lastBit)
+        {
+            var length = lastBit - firstBit + 1;
+            return (byte)((value >> firstBit) & ((1 << length) - 1));
+        }
     }
+
 }

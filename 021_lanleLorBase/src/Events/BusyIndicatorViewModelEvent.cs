@@ -7,7 +7,7 @@ namespace lanleLor.Base.Events
     /// Published with the view model the shell shows over its screen while a long action runs (a dialog or a
     /// progress view); published with null when that view closes.
     /// </summary>
-    public class BusyIndicatorViewModelEvent : CompositePresentationEvent<ViewModelBase>
+    public class BusyIndicatorViewModelEvent : CompositePresentationEvent<NotifyPropertyChanged>
     {
     }
 }

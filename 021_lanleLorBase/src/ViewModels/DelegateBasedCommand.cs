@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 
-namespace lanleLor.Base.ViewModels
+namespace lanleLor.Base
 {
     /// <summary>
     /// A command that runs the given action while CanExecuteFlag is set.

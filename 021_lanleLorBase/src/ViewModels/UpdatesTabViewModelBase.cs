@@ -47,6 +47,9 @@ namespace lanleLor.Base.ViewModels
     #endregion
 
 
+    /// <summary>The state the tab reports in its header (for example the connection status of its update source).</summary>
+    public virtual object Status => null;
+
     protected UpdatesTabViewModelBase(IEventAggregator eventAggregator)
     {
       EventAggregator = eventAggregator;

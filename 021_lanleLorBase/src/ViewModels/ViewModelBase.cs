@@ -13,6 +13,13 @@ namespace lanleLor.Base.ViewModels
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        /// <summary>The name of the property the expression reads (for comparing with PropertyChanged names).</summary>
+        protected static string GetPropertyName<T>(System.Linq.Expressions.Expression<Func<T, object>> property)
+        {
+            var body = property.Body is System.Linq.Expressions.UnaryExpression unary ? unary.Operand : property.Body;
+            return ((System.Linq.Expressions.MemberExpression)body).Member.Name;
+        }
+
         /// <summary>Tells the view that every property may have changed.</summary>
         public void RefreshAllProperties()
         {
@@ -23,6 +30,14 @@ namespace lanleLor.Base.ViewModels
     public class ViewModelBase : NotifyPropertyChanged, IDisposable
     {
         private bool _isEnabled;
+        private string _caption;
+
+        /// <summary>The title of the view (a tab's header text, a section's heading).</summary>
+        public string Caption
+        {
+            get => _caption;
+            set { _caption = value; OnPropertyChanged(); }
+        }
 
         public bool IsEnabled
         {
@@ -42,20 +57,10 @@ namespace lanleLor.Base.ViewModels
 
     public class TabViewModelBase : ViewModelBase
     {
-        private string _caption;
-
-        public string Caption
-        {
-            get => _caption;
-            set { _caption = value; OnPropertyChanged(); }
-        }
 
         public virtual void OnTabEnter()
         {
         }
-
-        /// <summary>The state a tab reports in its header (for example an update tab's connection status).</summary>
-        public virtual object Status => null;
 
         private TabHeaderViewModelBase _tabHeader;
 
@@ -63,6 +68,16 @@ namespace lanleLor.Base.ViewModels
         {
             get => _tabHeader;
             set { _tabHeader = value; OnPropertyChanged(); }
+        }
+    }
+
+    /// <summary>
+    /// A tab of an extension's screen: entering it (OnEnter) starts reading what it shows.
+    /// </summary>
+    public abstract class TabItemViewModelBase : TabViewModelBase
+    {
+        public virtual void OnEnter()
+        {
         }
     }
 
@@ -107,7 +122,8 @@ namespace lanleLor.Base.ViewModels
     /// <summary>Decides whether the dialog showing a cancellable view model offers Cancel.</summary>
     public interface ICanCancelController
     {
-        bool CanCancel();
+        /// <summary>Asks the view model again whether it can be cancelled (closed) now.</summary>
+        void UpdateCancelButtonState();
     }
 
     /// <summary>
@@ -123,17 +139,36 @@ namespace lanleLor.Base.ViewModels
         bool CanCancel();
     }
 
+    /// <summary>
+    /// The screen of a connected device's extension: one tab per channel or function. Selecting a
+    /// channel (Channel) shows its tab and enters it, which starts reading what the tab shows.
+    /// </summary>
     public class ExtensionViewModelBase : ViewModelBase
     {
         private int _channel;
+        private TabItemViewModelBase _currentViewModel;
 
-        public System.Collections.Generic.List<TabViewModelBase> ExtensionTabsViewModels { get; } =
-            new System.Collections.Generic.List<TabViewModelBase>();
+        public System.Collections.Generic.List<TabItemViewModelBase> ExtensionTabsViewModels { get; protected set; } =
+            new System.Collections.Generic.List<TabItemViewModelBase>();
+
+        public TabItemViewModelBase CurrentViewModel
+        {
+            get => _currentViewModel;
+            set { _currentViewModel = value; OnPropertyChanged(); }
+        }
 
         public int Channel
         {
             get => _channel;
-            set { _channel = value; OnPropertyChanged(); }
+            set
+            {
+                _channel = value;
+                OnPropertyChanged();
+                if (value < 0 || value >= ExtensionTabsViewModels.Count)
+                    return;
+                CurrentViewModel = ExtensionTabsViewModels[value];
+                CurrentViewModel.OnEnter();
+            }
         }
     }
 

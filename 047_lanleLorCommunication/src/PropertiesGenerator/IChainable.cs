@@ -8,8 +8,8 @@ namespace lanleLor.Communication.PropertiesGenerator
 {
     public interface IChainable
     {
-        IChainable WriteProperty(byte propertyNumber, byte objectId, byte[] value, PropertyDataType type, int startIndex = 1);
-        IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type, int startIndex = 1);
+        IChainable WriteProperty(byte propertyNumber, byte objectId, byte[] value, PropertyDataType type = PropertyDataType.UnsignedChar, int startIndex = 1);
+        IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type = PropertyDataType.UnsignedChar, int startIndex = 1);
         IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type, Action<byte[]> resultHandler, int startIndex = 1);
         IChainable ReadMemory(uint startAddress, int count, Action<byte[]> resultHandler);
         IChainable ReadMemoryExtended(uint startAddress, int count, Action<byte[]> resultHandler);

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
+using lanleLor.Base;
 using lanleLor.Base.ViewModels;
 
 namespace lanleLor.Ip.ViewModels.FirmwareUpdate

@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using lanleLor.Base;
 using lanleLor.Base.ViewModels;
 using lanleLor.Ip.Firmware;
 using lanleLor.Ip.Firmware.Firmwares;

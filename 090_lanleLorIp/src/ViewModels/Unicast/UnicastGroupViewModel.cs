@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Input;
 using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
+using lanleLor.Base;
 using lanleLor.Base.ViewModels;
 using lanleLor.Ip.Helpers;
 using lanleLor.Ip.IPRS30;

@@ -17,6 +17,7 @@ using lanleLor.Calbevio.Firmware;
 using lanleLor.Calbevio.FirmwareUpdate.States;
 using lanleLor.Calbevio.Model;
 using Cyteza.Bus.Common;
+using Priority = lanleLor.Base.Priority;
 
 namespace lanleLor.Calbevio.FirmwareUpdate
 {

@@ -19,6 +19,7 @@ using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using lanleLor.Communication.PropertiesGenerator;
 using lanleLor.Calbevio.FirmwareUpdate;
+using lanleLor.Calbevio.Localization;
 
 namespace lanleLor.Calbevio.Model
 {

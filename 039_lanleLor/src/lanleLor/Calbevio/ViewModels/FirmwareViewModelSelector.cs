@@ -16,7 +16,6 @@ using lanleLor.Calbevio.FirmwareUpdate;
 using lanleLor.Calbevio.Localization;
 using lanleLor.Calbevio.Model;
 using Microsoft.Practices.Prism.Events;
-using lanleLor.Calbevio.Communication.Parsers;
 
 namespace lanleLor.Calbevio.ViewModels
 {
