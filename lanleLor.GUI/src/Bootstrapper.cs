@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -29,6 +30,31 @@ namespace lanleLor.GUI
             return (new AssemblyClassificator().GetPlugins(programPath) ?? Enumerable.Empty<string>()).Select(Assembly.LoadFrom);
         }
 
+        /// <summary>The assembly's types; those that need an assembly this machine lacks (WPF under Mono) are left out.</summary>
+        private static IEnumerable<System.Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
+        }
+
+        private static bool IsExtension(System.Type type)
+        {
+            try
+            {
+                return typeof(IExtension).IsAssignableFrom(type) && !type.IsAbstract && !type.IsGenericTypeDefinition;
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
+        }
+
         public static IContainer BuildContainer(ISettingsManager settingsManager, IEnumerable<Assembly> extensionAssemblies, IEnumerable<Module> featureModules)
         {
             var builder = new ContainerBuilder();
@@ -37,7 +63,8 @@ namespace lanleLor.GUI
             builder.RegisterType<EventAggregator>().As<IEventAggregator>().SingleInstance();
             builder.RegisterType<Branding>().As<IBranding>().SingleInstance();
             builder.RegisterType<DispatcherService>().As<IDispatcherService>().SingleInstance();
-            builder.RegisterType<MessageBoxService>().As<IMessageBoxService>().SingleInstance();
+            // through a factory, so that the WPF message box type is loaded only when a box is shown
+            builder.Register<IMessageBoxService>(c => new MessageBoxService(c.Resolve<IDispatcherService>())).SingleInstance();
             builder.RegisterType<CultureInformationProvider>().As<ICultureInformationProvider>().SingleInstance();
             builder.RegisterType<PathUtils>().As<IPathUtils>().SingleInstance();
             builder.RegisterType<RegisteredSimulatedDevices>().As<IRegisteredSimulatedDevices>().SingleInstance();
@@ -74,12 +101,8 @@ namespace lanleLor.GUI
 
             // Extensions (037 hosts them)
             builder.RegisterType<ExtensionsManager>().As<IExtensionsManager>().SingleInstance();
-            foreach (var assembly in extensionAssemblies)
-            {
-                builder.RegisterAssemblyTypes(assembly)
-                    .Where(t => typeof(IExtension).IsAssignableFrom(t) && !t.IsAbstract)
-                    .As<IExtension>().SingleInstance();
-            }
+            foreach (var type in extensionAssemblies.SelectMany(LoadableTypes).Where(IsExtension))
+                builder.RegisterType(type).As<IExtension>().SingleInstance();
 
             builder.RegisterType<MainViewModel>().SingleInstance();
             return builder.Build();

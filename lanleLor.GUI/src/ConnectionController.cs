@@ -40,15 +40,16 @@ namespace lanleLor.GUI
             IConnectionsManagerService connectionsManagerService, IRegisteredSimulatedDevices registeredSimulatedDevices,
             ConnectionStatistics connectionStatistics, IEventAggregator eventAggregator,
             ITimeDrivenCommandQueue<ICommunicationCommand> timeDrivenCommandQueue, IDispatcherService dispatcherService,
-            IMessageBoxService messageBoxService, IUIPresenter uiPresenter, ICultureInformationProvider cultureInformationProvider)
+            IUIPresenter uiPresenter, ICultureInformationProvider cultureInformationProvider)
         {
             _communication = communication;
             _busAccess = busAccess;
             _simulatedAccess = simulatedAccess;
             _connectionsManagerService = connectionsManagerService;
             _registeredSimulatedDevices = registeredSimulatedDevices;
+            // The communication controller shows no messages and handles no application errors itself.
             _controllerService.CreateCommunicationContoller(communication, connectionStatistics, eventAggregator, null,
-                timeDrivenCommandQueue, dispatcherService, messageBoxService, this, uiPresenter, cultureInformationProvider);
+                timeDrivenCommandQueue, dispatcherService, null, this, uiPresenter, cultureInformationProvider);
         }
 
         public event EventHandler<ConnectionClosedEventArgs> ConnectionClosed;

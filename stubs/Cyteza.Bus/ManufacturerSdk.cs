@@ -232,7 +232,10 @@ namespace Cyteza.Falcon.ManufacturerSdk
         {
             Check();
             lock (_device)
+            {
                 _device.Properties[SimulatedBusDevice.Key(objectIndex, propertyId, startIndex)] = data.ToArray();
+                _device.PropertyWriteHandler?.Invoke(objectIndex, propertyId, data.ToArray());
+            }
         }
 
         public byte[] ReadMemory(uint address, int count)
@@ -331,6 +334,9 @@ namespace Cyteza.Falcon.ManufacturerSdk
 
         /// <summary>The device's own answer to a function property call (object index, property id, data), if set.</summary>
         public Func<byte, byte, byte[], byte[]> FunctionPropertyHandler { get; set; }
+
+        /// <summary>The device's own reaction to a property write (object index, property id, data), if set: it may change its properties.</summary>
+        public Action<byte, byte, byte[]> PropertyWriteHandler { get; set; }
 
         public static string Key(byte objectIndex, byte propertyId, int startIndex) => $"{objectIndex}/{propertyId}/{startIndex}";
     }

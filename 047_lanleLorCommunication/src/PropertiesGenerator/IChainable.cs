@@ -8,7 +8,9 @@ namespace lanleLor.Communication.PropertiesGenerator
 {
     public interface IChainable
     {
-        IChainable WriteProperty(byte propertyNumber, byte objectId, byte[] value, PropertyDataType type = PropertyDataType.UnsignedChar, int startIndex = 1);
+        // 039 writes and reads without a data type: a write counts one element per byte (Byte, which
+        // ValueLengthCalculator knows), a read asks for unsigned chars.
+        IChainable WriteProperty(byte propertyNumber, byte objectId, byte[] value, PropertyDataType type = PropertyDataType.Byte, int startIndex = 1);
         IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type = PropertyDataType.UnsignedChar, int startIndex = 1);
         IChainable ReadProperty(byte propertyNumber, byte objectId, byte numberOfElements, PropertyDataType type, Action<byte[]> resultHandler, int startIndex = 1);
         IChainable ReadMemory(uint startAddress, int count, Action<byte[]> resultHandler);

@@ -27,6 +27,12 @@ namespace lanleLor.Ip.IPDiscoverers
         private readonly int _port;
         public int SearchTimeout { get; set; } = 8000;
 
+        /// <summary>Where the standard search request is sent (the search multicast group); a setting, so that a search can be pointed at this machine.</summary>
+        public static IPAddress SearchAddress { get; set; } = IPAddress.Parse("224.0.23.12");
+
+        /// <summary>The one local address to search from; null searches from every non-loopback address.</summary>
+        public static IPAddress SearchInterfaceAddress { get; set; }
+
         public IEnumerable<IIPDevice> DiscoveredDevices => _discoveredDevices;
         public event EventHandler<IIPDevice> OnDeviceDiscovered;
         public event EventHandler OnDiscoveryFinished;
@@ -58,7 +64,7 @@ namespace lanleLor.Ip.IPDiscoverers
 
         private void Search(Func<IIPDevice, bool> predicate)
         {
-            var c = new DiscoveryClient(new DiscoveryClient.DiscoveryClientSettings(IPAddress.Parse("224.0.23.12"), _port), new DiscoveryLoggerAdapter());
+            var c = new DiscoveryClient(new DiscoveryClient.DiscoveryClientSettings(SearchAddress, _port) { InterfaceAddress = SearchInterfaceAddress }, new DiscoveryLoggerAdapter());
             var taskCompletionSource = new TaskCompletionSource<object>();
             c.Search(TimeSpan.FromMilliseconds(SearchTimeout))
                 .Result

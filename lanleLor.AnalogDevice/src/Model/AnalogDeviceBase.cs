@@ -42,6 +42,8 @@ namespace lanleLor.AnalogDevice.Model
         public IScallingService ScallingService { get; protected set; }
         public IChannelInformation ChannelInformation { get; protected set; }
 
+        public IAnalogDeviceDescriptor GetAnalogDeviceDescriptor() => DeviceDescriptor;
+
         public abstract IEnumerable<IOperation> CreateOperationsToReadInitially();
 
         protected abstract IOperation CreateReadThresholdConfigurationOperation(byte channelIndex, byte thresholdNumber);

@@ -18,7 +18,7 @@ namespace lanleLor.AnalogDevice.Model
     }
 
     /// <summary>The model of an analog sensor device: its configuration as read after connecting, and its analog inputs.</summary>
-    public interface IAnalogDevice : IDeviceWithAnalogInputs, INotifyPropertyChanged
+    public interface IAnalogDevice : IDeviceWithAnalogInputs, IAnalogInputDeviceDescriptorProvider, INotifyPropertyChanged
     {
         IEnumerable<ChannelConfiguration> ChannelsConfigurations { get; }
         IEnumerable<LogicConfiguration> LogicConfigurations { get; }
