@@ -13,7 +13,9 @@ namespace lanleLor.Base
         Medium = 2,
         High = 3,
         Highest = 4,
-        Critical = 5
+        Critical = 5,
+        /// <summary>038's name for the priority of reads whose answers refresh the screen.</summary>
+        NormalReply = Normal
     }
 
     /// <summary>
@@ -31,7 +33,19 @@ namespace lanleLor.Base
         AllChannels = 16,
         AllChannelsRepeated = AllChannels | Cyclic,
         AllwaysOnConnectionInit = 32,
-        AllwaysRefreshOnTimer = 64
+        AllwaysRefreshOnTimer = 64,
+
+        // The names 038 uses for the same modes.
+        OneTime = Once,
+        Immediate = Once,
+        Insert = Once,
+        Exclusive = Once,
+        IgnoreExistingSimilar = Once,
+        Repeated = Cyclic,
+        Repetitive = Cyclic,
+        InParallel = Asynchronous,
+        WaitForCompletion = Synchronous,
+        NoWaitForCompletion = Asynchronous
     }
 
     public enum MediationResult

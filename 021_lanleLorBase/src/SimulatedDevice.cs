@@ -14,6 +14,25 @@ namespace lanleLor.Base
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
+        public SimulatedDevice()
+        {
+        }
+
+        /// <summary>
+        /// The simulated device an extension offers: it is listed under the extension's product line
+        /// (and, after the first, its number) in the group of the extension's product range.
+        /// </summary>
+        public SimulatedDevice(Interfaces.IBranding branding, byte number, ushort deviceType, Interfaces.IExtension extension)
+        {
+            var productLine = extension.GetProductLine(branding.CurrentBranding);
+            Address = number == 0 ? productLine : productLine + " " + number;
+            Group = extension.GetProductRange(branding.CurrentBranding);
+            DeviceType = deviceType;
+        }
+
+        [XmlIgnore]
+        public ushort DeviceType { get; set; }
+
         [XmlAttribute]
         public string Address { get; set; }
 

@@ -18,6 +18,12 @@ namespace lanleLor.Utils
         {
             return string.IsNullOrEmpty(text) ? builder : builder.AppendLine(text);
         }
+
+        /// <summary>The character the offset further on: 'A'.Offset(2) is 'C' (output letters from output indexes).</summary>
+        public static char Offset(this char character, int offset)
+        {
+            return (char)(character + offset);
+        }
     }
 
     public static class NetworkUtils

@@ -5,6 +5,7 @@ using System.Reflection;
 using Autofac;
 using Microsoft.Practices.Prism.Events;
 using lanleLor.Base;
+using lanleLor.Base.Help;
 using lanleLor.Base.Interfaces;
 using lanleLor.Communication;
 using lanleLor.Communication.IoC;
@@ -70,6 +71,7 @@ namespace lanleLor.GUI
             builder.RegisterType<RegisteredSimulatedDevices>().As<IRegisteredSimulatedDevices>().SingleInstance();
             builder.RegisterType<UIPresenter>().AsSelf().As<IUIPresenter>().SingleInstance();
             builder.RegisterType<MenuItemsManager>().AsSelf().As<IMenuItemsManager>().SingleInstance();
+            builder.RegisterType<HelpUtils>().As<IHelpUtils>().SingleInstance();
             builder.RegisterType<HelpDisplayer>().AsSelf().As<IHelpDisplayer>().SingleInstance();
             builder.RegisterType<Base.Network.NetworkInterfacesInformationProvider>().As<INetworkInterfacesInformationProvider>().SingleInstance();
 

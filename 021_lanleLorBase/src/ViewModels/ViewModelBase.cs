@@ -72,11 +72,16 @@ namespace lanleLor.Base.ViewModels
     }
 
     /// <summary>
-    /// A tab of an extension's screen: entering it (OnEnter) starts reading what it shows.
+    /// A tab of an extension's screen: entering it (OnEnter) starts reading what it shows, leaving
+    /// it (OnLeave) stops that.
     /// </summary>
     public abstract class TabItemViewModelBase : TabViewModelBase
     {
         public virtual void OnEnter()
+        {
+        }
+
+        public virtual void OnLeave()
         {
         }
     }
@@ -166,6 +171,7 @@ namespace lanleLor.Base.ViewModels
                 OnPropertyChanged();
                 if (value < 0 || value >= ExtensionTabsViewModels.Count)
                     return;
+                CurrentViewModel?.OnLeave();
                 CurrentViewModel = ExtensionTabsViewModels[value];
                 CurrentViewModel.OnEnter();
             }

@@ -17,5 +17,20 @@ namespace Pellabex.Communication
         WriteChannelInputValue = 0x09,
         ReadStateValue = 0x0A,
         ReadValueOcl = 0x0B,
+
+        // Names 038 gives its operations. Commands only name operations (OperationNameCreator); the
+        // request codes are in the payloads, so these numbers are not sent.
+        Read = 0x40,
+        READ = 0x41,
+        READ_THRESHOLD = 0x42,
+        ReadState = 0x43,
+        Write = 0x44,
+        WRITE = 0x45,
+        WriteChannelInput = 0x46,
+        ChannelInput = 0x47,
+        ExtensionParameter = 0x48,
+        Invoke = 0x49,
+        FunctionRead = 0x4A,
+        FunctionInvoke = 0x4B,
     }
 }

@@ -33,6 +33,11 @@ namespace Pellabex.Models
         /// <summary>
         /// Deskryptor pobierany z zasobów samego urządzenia.
         /// </summary>
-        Device
+        Device,
+
+        /// <summary>
+        /// The description files embedded in the extension (038's name for ProvidedWithTool).
+        /// </summary>
+        File = ProvidedWithTool
     }
 }

@@ -1,6 +1,5 @@
 using Pellabex.Binary.Utils;
 using Pellabex.Communication.Requests;
-using Epos.Extensions;
 using Pellabex.Interfaces;
 using Pellabex.Models;
 using Pellabex.Xml.Processing.Dependencies.Evaluator;

@@ -3,6 +3,7 @@ namespace Extension.NGFC.Model
     public enum AssignedSafetyType
     {
         Unused = 0,
+        None = Unused,
         CentralSafety1 = 1,
         CentralSafety2 = 2,
         CentralSafety3 = 3,

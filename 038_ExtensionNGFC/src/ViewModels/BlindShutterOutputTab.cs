@@ -20,6 +20,7 @@ using Microsoft.Practices.Prism.Events;
 using BlindShutterScene = Extension.NGFC.Communication.Model.BlindShutterScene;
 using ControlViewModel = Extension.NGFC.ViewModels.Shutter.ControlViewModel;
 using Scene = Extension.NGFC.Model.Scene;
+using BitUtils = Pellabex.Utils.BitUtils;
 
 namespace Extension.NGFC.ViewModels
 {

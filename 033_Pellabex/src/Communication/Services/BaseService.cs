@@ -22,6 +22,12 @@ namespace Pellabex.Communication.Services
 {
     public class BaseService
     {
+        /// <summary>No pause after a function property call (its sleepTimeAfterExecution).</summary>
+        protected const int ZeroResendPeriod = 0;
+
+        /// <summary>The first answer batch of a request.</summary>
+        protected const byte ZeroBatch = 0;
+
         private readonly IOperationCreator _operationCreator;
         private readonly IFramesService _framesService;
 

@@ -1,4 +1,3 @@
-using Epos;
 using Pellabex.Communication.Model;
 using Pellabex.Communication.Model.Parameters;
 using Pellabex.Communication.Responses.Parameters;

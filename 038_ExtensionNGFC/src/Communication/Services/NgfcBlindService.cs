@@ -1,17 +1,13 @@
 using Autofac;
-using Epos;
 using Pellabex.Binary.Utils;
 using Pellabex.Communication;
 using Pellabex.Communication.Requests;
-using Pellabex.Communication.Responses.ChannelNames;
 using Pellabex.Communication.Responses.Parameters;
 using Pellabex.Communication.Services;
 using Pellabex.Communication.Services.Events;
 using Pellabex.Communication.Services.Interfaces;
-using Epos.Eep;
 using Pellabex.Interfaces;
 using Pellabex.Models;
-using Epos.Model.Device;
 using Pellabex.Utils;
 using Extension.NGFC.Communication.Model;
 using Extension.NGFC.Communication.Model.Handle;
@@ -20,20 +16,12 @@ using Extension.NGFC.Xml.Interfaces;
 using lanleLor.Base;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
-using lanleLor.Base.Interfaces.Managers;
-using lanleLor.Base.Model.Info;
-using lanleLor.Communication.Managers;
-using lanleLor.Communication.Parser;
-using lanleLor.Communication.Parser.Message.Response;
 using lanleLor.Communication.PropertiesGenerator;
-using PropertyModel.Helpers;
-using Online = Pellabex.Utils.Online;
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Extension.NGFC.Model.Shutter;
-using ProtocolInfo = lanleLor.Base.Model.Info.ProtocolInfo;
 
 namespace Extension.NGFC.Communication.Services {
 	public class NgfcBlindService : BaseService, INgfcBlindService, IService {

@@ -1,5 +1,4 @@
 using Pellabex.Communication.Responses.Parameters;
-using Pellabex.Communication.Services.Responses.Events.Args;
 using Pellabex.Utils;
 using Extension.NGFC.Communication.Model;
 using Extension.NGFC.Communication.Model.Handle;

@@ -3,7 +3,6 @@ using Pellabex.Communication.Requests;
 using Pellabex.Interfaces;
 using Pellabex.Xml.Processing.Dependencies.Evaluator;
 using Extension.NGFC.Communication.Services.Interfaces;
-using Extension.NGFC.Devices.Interfaces;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using Extension.NGFC.Xml.Interfaces;

@@ -4,8 +4,6 @@ using Pellabex.Interfaces;
 using Pellabex.Xml.Processing.Dependencies.Evaluator;
 using Extension.NGFC.Communication.Services.Interfaces;
 using Extension.NGFC.Communication.Model;
-using Extension.NGFC.Devices.Interfaces;
-using Extension.NGFC.Views.LinkChannels;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using Extension.NGFC.Xml.Interfaces;

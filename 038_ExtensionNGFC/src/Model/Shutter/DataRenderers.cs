@@ -29,6 +29,11 @@ namespace Extension.NGFC.Model.Shutter
             return string.Format("{0:0} %", (object)(100 * (int)position / (double)byte.MaxValue));
         }
 
+        public static string RenderHeightPredefinedPositionScaled(this byte position)
+        {
+            return RenderHeightPredefinedPositionScaled((ushort)position);
+        }
+
         public static string RenderHeightPredefinedPositionScaled(ushort position)
         {
             if (position == 253)

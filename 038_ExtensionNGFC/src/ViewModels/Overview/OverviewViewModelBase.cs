@@ -52,5 +52,10 @@ namespace Extension.NGFC.ViewModels.Overview
         {
 
         }
+
+        /// <summary>Called when the tab showing the overview is left: stop following the device's values.</summary>
+        public virtual void OnLeave()
+        {
+        }
     }
 }

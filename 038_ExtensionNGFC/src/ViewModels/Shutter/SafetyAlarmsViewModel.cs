@@ -10,6 +10,7 @@ using lanleLor.Base;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.ViewModels;
 using lanleLor.Utils;
+using BitUtils = Pellabex.Utils.BitUtils;
 
 namespace Extension.NGFC.ViewModels.Shutter
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pellabex.Communication.Parameter;
 using Pellabex.Communication.Responses.Parameters;
 using Pellabex.Communication.Services.Interfaces;
 using Extension.NGFC.Communication.Model;

@@ -2,7 +2,7 @@ using System.Globalization;
 using lanleLor.Base.Interfaces;
 using lanleLor.Configuration;
 
-namespace lanleLor.GUI
+namespace lanleLor.Base.Help
 {
     /// <summary>The culture of the "Presentation language" setting.</summary>
     public class CultureInformationProvider : ICultureInformationProvider
