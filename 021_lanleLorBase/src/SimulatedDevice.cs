@@ -33,6 +33,13 @@ namespace lanleLor.Base
         [XmlIgnore]
         public ushort DeviceType { get; set; }
 
+        /// <summary>
+        /// The device's own answer to a function property call (object index, property id, request),
+        /// for devices whose answers depend on the request; without it calls are answered by name.
+        /// </summary>
+        [XmlIgnore]
+        public System.Func<byte, byte, byte[], byte[]> FunctionPropertyHandler { get; set; }
+
         [XmlAttribute]
         public string Address { get; set; }
 

@@ -183,12 +183,16 @@ namespace lanleLor.Communication
         }
 
         /// <summary>
-        /// Looks the value up by alias only; objectIdx, propertyIdx and data are ignored. A short
+        /// A device with its own function property handler answers itself. Otherwise the value is
+        /// looked up by alias only; objectIdx, propertyIdx and data are ignored. A short
         /// becomes two bytes, an int four bytes, and any other value an empty sequence. Needs an
         /// open connection.
         /// </summary>
         public IEnumerable<byte> InvokeFunctionProperty(string alias, byte objectIdx, byte propertyIdx, IEnumerable<byte> data)
         {
+            if (_simulatedDevice.FunctionPropertyHandler != null)
+                return _simulatedDevice.FunctionPropertyHandler(objectIdx, propertyIdx, data.ToArray());
+
             object output = _simulatedDevice.Read(alias);
 
             var bytes = output as IEnumerable<byte>;

@@ -45,8 +45,11 @@ namespace lanleLor.Base.ViewModels
             IEnumerable<IOperationRequest> operationsToBeExecutedAfterEstablishingConnection, IExtension extension)
         {
             var requests = operationsToBeExecutedAfterEstablishingConnection.ToList();
-            TotalNumberOfOperationsToBeExecuted = requests.Count;
-            var allExecuted = new CountdownEvent(requests.Count);
+            // The executor keeps one of several queued operations with the same name (the later one),
+            // so as many executions are awaited as there are names.
+            var distinctOperations = requests.Select(r => r.Name).Distinct().Count();
+            TotalNumberOfOperationsToBeExecuted = distinctOperations;
+            var allExecuted = new CountdownEvent(distinctOperations);
             var failed = false;
 
             void OnExecuted(ExecutedPropertyArgs args)
@@ -66,7 +69,7 @@ namespace lanleLor.Base.ViewModels
             try
             {
                 communicationController.ScheduleOperationForSingleExecution(requests, false);
-                if (!allExecuted.Wait(TimeoutPerOperationInMs * (requests.Count + 1)))
+                if (!allExecuted.Wait(TimeoutPerOperationInMs * (distinctOperations + 1)))
                     return ExtensionInitializationResult.Failed;
             }
             finally

@@ -25,6 +25,12 @@ using lanleLor.Base.Interfaces;
 
 namespace Extension.NGFC.IoC
 {
+    /// <summary>
+    /// The extension's scope: the device, its view model and the services over 033's protocol. The
+    /// services get their dependency checker through a property, and the checker reaches them again
+    /// (evaluator, parameter resolver, parameter services), so the property is set once the services
+    /// exist (AllowCircularDependencies; current Autofac refuses the cycle otherwise).
+    /// </summary>
     internal class NgfcModule<T> : Module
         where T : NgfcDevice
     {
@@ -136,55 +142,55 @@ namespace Extension.NGFC.IoC
                 .SingleInstance()
                 .As<INgfcBlindService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcBlindTemplateService>()
                 .SingleInstance()
                 .As<INgfcBlindTemplateService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcDeviceService>()
                 .SingleInstance()
                 .As<INgfcDeviceService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcLogicService>()
                 .SingleInstance() 
                 .As<INgfcLogicService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcManualService>()
                 .SingleInstance()
                 .As<INgfcManualService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
  
             builder.RegisterType<NgfcSafetyService>()
                 .SingleInstance()
                 .As<INgfcSafetyService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcShutterService>()
                 .SingleInstance()
                 .As<INgfcShutterService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcShutterTemplateService>()
                 .SingleInstance()
                 .As<INgfcShutterTemplateService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
 
             builder.RegisterType<NgfcSwitchService>()
                 .SingleInstance()
                 .As<INgfcSwitchService>()
                 .PropertiesAutowired(
-                    PropertyWiringOptions.PreserveSetValues);
+                    PropertyWiringOptions.PreserveSetValues | PropertyWiringOptions.AllowCircularDependencies);
  
             builder.RegisterType<NgfcBackgroundParameterReaderService>()
                 .SingleInstance()
