@@ -45,12 +45,14 @@ namespace Cyteza.Falcon.Simulation
 
         /// <summary>
         /// Reads count elements from startIndex (from 1) of a property; null when the property
-        /// does not exist.
+        /// does not exist. An element size of 0 (not known to the caller) reads the whole value.
         /// </summary>
         public virtual byte[] ReadProperty(int objectIndex, int propertyId, int startIndex, int count, int elementSize)
         {
             if (!Properties.TryGetValue((objectIndex, propertyId), out byte[] value))
                 return null;
+            if (elementSize <= 0)
+                return (byte[])value.Clone();
             int offset = (startIndex - 1) * elementSize;
             int length = Math.Max(0, Math.Min(count * elementSize, value.Length - offset));
             byte[] elements = new byte[length];

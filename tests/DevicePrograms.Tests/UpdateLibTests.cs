@@ -68,7 +68,7 @@ namespace DevicePrograms.Tests
                 List<double> progress = new List<double>();
                 await CUpdate.xfnUpdateFirmwareAsync(bus, "1.2.10", update, new SyncProgress(p => progress.Add(p.muProgress)), CancellationToken.None);
                 Assert.Equal(100, progress.Last());
-                Assert.Equal(firmware.Skip(288).ToArray(), SimulatedBus.Devices[Dimmer].Properties[(0, 0xF0)]);
+                Assert.Equal(firmware, SimulatedBus.Devices[Dimmer].Properties[(0, 0xF0)]); // block i written as element i + 1
 
                 SimulatedBus.Devices[Dimmer].Properties[(0, 12)] = new byte[] { 0x00, 0x04 };
                 await Assert.ThrowsAsync<InvalidOperationException>(() => CUpdate.xfnUpdateFirmwareAsync(bus, "1.2.10", update, null, CancellationToken.None));
