@@ -4,7 +4,7 @@ using System.AddIn.Contract;
 
 namespace Cyteza.Ets.Sdk.AddIns.AddInSideAdapters
 {
-    public class AddInActivationAdapter : Cyteza.Ets.Sdk.AddIns.Contracts.IAddInActivation
+    public class AddInActivationAdapter : ContractBase, Cyteza.Ets.Sdk.AddIns.Contracts.IAddInActivation
     {
         private Cyteza.Ets.Sdk.AddIns.Contracts.IAddInActivation contract;
         internal AddInActivationAdapter(Cyteza.Ets.Sdk.AddIns.Contracts.IAddInActivation contractAddInActivation)

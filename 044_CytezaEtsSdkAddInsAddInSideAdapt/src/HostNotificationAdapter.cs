@@ -49,5 +49,16 @@ namespace Cyteza.Ets.Sdk.AddIns.AddInSideAdapters
         {
             _contract.ShowAppHelp();
         }
+
+        public void SuggestContentSelectorWidth(double width)
+        {
+            _contract.SuggestContentSelectorWidth(width);
+        }
+
+        public IAddInToolbarItem GetToolbarItem(string id)
+        {
+            var item = _contract.GetToolbarItem(id);
+            return item == null ? null : new ToolbarItemAdapter(item);
+        }
     }
 }

@@ -101,5 +101,7 @@ namespace Cyteza.Ets.Sdk.AddIns.AddInSideAdapters
         {
             get { return new HostNotificationAdapter(_contract.HostNotification); }
         }
+
+        public IDialogService DialogService { get; } = new DialogService();
     }
 }

@@ -1,8 +1,9 @@
+using System.AddIn.Pipeline;
 using Cyteza.Ets.Sdk.AddIns.Contracts;
 
 namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
 {
-    public class AddInActivationAdapter : IAddInActivation
+    public class AddInActivationAdapter : ContractBase, IAddInActivation
     {
         HostViews.IAddInActivation _view;
 

@@ -4,7 +4,7 @@ using Cyteza.Ets.Sdk.AddIns.Contracts;
 
 namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
 {
-    public class HostNotificationAdapter : IHostNotification
+    public class HostNotificationAdapter : ContractBase, IHostNotification
     {
         HostViews.IInitializationContext _view;
 
@@ -21,5 +21,13 @@ namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
         public void SetStatusbarText(string textLeft, string textRight) => _view.HostNotification.SetStatusbarText(textLeft, textRight);
 
         public void ShowAppHelp() => _view.HostNotification.ShowAppHelp();
+
+        public void SuggestContentSelectorWidth(double width) => _view.HostNotification.SuggestContentSelectorWidth(width);
+
+        public IAddInToolbarItemContract GetToolbarItem(string id)
+        {
+            var item = _view.HostNotification.GetToolbarItem(id);
+            return item == null ? null : new ToolbarItemAdapter(item);
+        }
     }
 }
