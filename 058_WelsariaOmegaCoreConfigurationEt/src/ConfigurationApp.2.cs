@@ -262,7 +262,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App {
                 if(m_host.State != CommunicationState.Faulted) {
                     m_host.Abort();
                 }
-                m_host.Dispose();
+                ((IDisposable)m_host).Dispose();
                 m_host = null;
             }
         }
@@ -292,7 +292,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App {
         protected virtual void Dispose(bool disposing){
             if(disposing) {
                 if(m_host != null) {
-                    m_host.Dispose();
+                    ((IDisposable)m_host).Dispose();
                     m_host = null;
                 }
             }

@@ -25,6 +25,7 @@ using Cyteza.Ets.Sdk.Product;
 using Cyteza.Ets.Sdk.Project;
 using Cyteza.Ets.Sdk.UnifiedCatalog;
 using NLog;
+using Logger = NLog.Logger;
 using DomObject = Cyteza.Ets.Sdk.DomObject;
 using IndexOutOfRangeException = System.IndexOutOfRangeException;
 using InvalidOperationException = System.InvalidOperationException;

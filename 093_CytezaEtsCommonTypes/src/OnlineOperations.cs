@@ -26,6 +26,9 @@ namespace Cyteza.Ets.Common.Types
         Running,
         Finished,
         Failed,
-        Cancelled
+        Cancelled,
+        // The names the remote configuration service (062) reads.
+        Done = Finished,
+        Canceled = Cancelled
     }
 }

@@ -33,5 +33,30 @@ namespace Cyteza.Ets.Sdk
         {
             _log.WarnFormat(format, args);
         }
+
+        public void Debug(object message, System.Exception exception)
+        {
+            _log.Debug(message, exception);
+        }
+
+        public void Info(object message, System.Exception exception)
+        {
+            _log.Info(message, exception);
+        }
+
+        public void Warn(object message, System.Exception exception)
+        {
+            _log.Warn(message, exception);
+        }
+
+        public void Error(object message, System.Exception exception)
+        {
+            _log.Error(message, exception);
+        }
+
+        public void Fatal(object message, System.Exception exception)
+        {
+            _log.Fatal(message, exception);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 
 using Cyteza.Ets.BusConnection;
@@ -91,6 +93,22 @@ namespace Cyteza.Ets.Sdk
         }
         return _cytezaMasterData;
       }
+    }
+
+    /// <summary>
+    /// The manufacturers of the catalog, as callers look products up by id (see UnifiedCatalog).
+    /// </summary>
+    public IEnumerable<UnifiedCatalog.UnifiedManufacturer> UnifiedManufacturers
+    {
+      get { return Manufacturers.Select(manufacturer => new UnifiedCatalog.UnifiedManufacturer(manufacturer)); }
+    }
+
+    /// <summary>
+    /// The number of devices the program's licence allows in a project.
+    /// </summary>
+    public uint LicenseDeviceLimit
+    {
+      get { return (DeagleObject as Cyteza.Ets.ObjectModel.Root).LicenseDeviceLimit; }
     }
 
     /// <summary>

@@ -641,6 +641,11 @@ namespace Cyteza.Ets.ObjectModel.Product
         public string Pattern { get => Get<string>(); set => Set(value); }
     }
 
+    /// <summary>A colour (values are System.Drawing.Color).</summary>
+    public class ParameterTypeColor : ParameterType
+    {
+    }
+
     public class ParameterTypeTime : ParameterType
     {
         public uint SizeInBit { get => Get<uint>(); set => Set(value); }

@@ -92,6 +92,8 @@ namespace Cyteza.Ets.ObjectModel.Project
         public ushort InstallationId { get => Get<ushort>(); set => Set(value); }
         public IPAddress RoutingMulticastAddress { get => Get<IPAddress>(); set => Set(value); }
         public Line DefaultLine { get => Get<Line>(); set => Set(value); }
+        /// <summary>The bus connection the program falls back on for this installation.</summary>
+        public string FallbackConnection { get => Get<string>(); set => Set(value); }
 
         public DeviceCollection AllDevices { get; }
         public AreaCollection Areas { get; }
@@ -243,6 +245,9 @@ namespace Cyteza.Ets.ObjectModel.Project
         public bool MediumConfigLoaded { get => Get<bool>(); set => Set(value); }
         public bool ParametersLoaded { get => Get<bool>(); set => Set(value); }
         public bool LockedForEditing { get => Get<bool>(); set => Set(value); }
+        /// <summary>The device supports secure communication; DeviceSecurityMode says whether it is used.</summary>
+        public bool IsSecureEnabled { get => Get<bool>(); set => Set(value); }
+        public bool DeviceSecurityMode { get => Get<bool>(); set => Set(value); }
         public DateTime LastDownload { get => Get<DateTime>(); set => Set(value); }
         public DateTime LastModified { get => Get<DateTime>(); set => Set(value); }
         public Guid PersistedId { get => Get<Guid>(); set => Set(value); }
@@ -897,6 +902,8 @@ namespace Cyteza.Ets.ObjectModel.Project
     public class OnlineOperationStateChangedEventArgs : OnlineOperationEventArgs
     {
         public OnlineOperationState State { get; set; }
+        /// <summary>Why the operation failed (State Failed).</summary>
+        public string ErrorMessage { get; set; }
     }
 
     public class OnlineOperationProgressChangedEventArgs : OnlineOperationEventArgs

@@ -10,7 +10,7 @@
  *   <Manufacturer Name=".." Number="..">
  *     <ApplicationProgram Id=".." Name=".." Number=".." Version=".." MaskVersion="MV-07B0">
  *       <AbsoluteSegment Id=".." Address="4000" Size="16" Data="hex"/>   (numbers in hex where the name says Address/Version/Data)
- *       <ParameterType Id=".." Name=".." Kind="Number|Restriction|Text|None" SizeInBit=".." Min=".." Max=".."> <Enumeration Value=".." Text=".."/> </ParameterType>
+ *       <ParameterType Id=".." Name=".." Kind="Number|Restriction|Text|Color|None" SizeInBit=".." Min=".." Max=".."> <Enumeration Value=".." Text=".."/> </ParameterType>
  *       <Parameter Id=".." Name=".." Text=".." Type=".." Value=".." Segment=".." Offset=".." BitOffset=".."/>
  *       <ParameterRef Id=".." Parameter=".." Text=".."/>
  *       <ComObject Id=".." Number=".." Name=".." Text=".." FunctionText=".." ObjectSize="Bit1" Flags="CRWTU"/>
@@ -314,6 +314,9 @@ namespace Cyteza.Ets.ObjectModel
                         MaxInclusive = (long?)element.Attribute("Max") ?? 255,
                         NumberType = Enum<NumberTypes>(element, "NumberType", NumberTypes.UnsignedInt)
                     };
+                    break;
+                case "Color":
+                    type = new ParameterTypeColor();
                     break;
                 case "Restriction":
                     var restriction = new ParameterTypeRestriction { SizeInBit = (long?)element.Attribute("SizeInBit") ?? 8, BaseType = BaseTypes.Enumeration };

@@ -32,5 +32,8 @@ namespace Cyteza.Ets.ObjectModel
 
         /// <summary>The database the bus stack reads product and project data from: this root itself.</summary>
         public Root EtsDatabase => this;
+
+        /// <summary>The number of devices the program's licence allows: the stand-in holds no licence, so none.</summary>
+        public uint LicenseDeviceLimit => 0;
     }
 }

@@ -7,6 +7,7 @@ namespace Cyteza.Ets.Common.Types.Enumerations
     {
         UnsignedInt,
         SignedInt,
-        Enumeration
+        Enumeration,
+        Signed = SignedInt
     }
 }

@@ -20,6 +20,8 @@ namespace Cyteza.Ets.Common.Types.Strategies
         /// <summary>No address is given (an unaddressed object).</summary>
         Floating,
         /// <summary>Exactly the given address.</summary>
-        Fixed
+        Fixed,
+        /// <summary>The given address, or the next free one from it on.</summary>
+        Default = StartAt
     }
 }

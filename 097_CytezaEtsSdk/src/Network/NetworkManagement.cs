@@ -220,6 +220,13 @@ namespace Cyteza.Ets.Sdk.Network
             }
             return addressScanObject.ScannedAddresses;
         }
+        /// <summary>Releases the connection (as Dispose) for callers that await it.</summary>
+        public System.Threading.Tasks.Task DisposeAsync()
+        {
+            Dispose();
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
         public void Dispose()
 		{
 			if (this._networkManagement != null)

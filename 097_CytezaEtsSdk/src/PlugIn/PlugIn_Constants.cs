@@ -114,6 +114,16 @@ namespace Cyteza.Ets.Sdk.PlugIn
         /// Partial
         /// </summary>
         Partial = 0xFF000B,
+
+        // Names of the download parts as the remote configuration service (062) chooses them.
+        /// <summary>central assignment of the individual (and tunnelling) address: the network configuration</summary>
+        CentralLoadIAAndTAAssignment = LoadNetworkConfiguration,
+        /// <summary>assignment of the individual address to the device in programming mode</summary>
+        DecentralAssignIA = ExpectDeviceInProgrammingMode,
+        /// <summary>load the IP configuration, the device found by its serial number</summary>
+        IpConfigLoadIp = ProgramNetworkConfigurationBySerialNumber,
+        /// <summary>everything</summary>
+        Complete = All,
     }
 
     /// <summary>

@@ -37,6 +37,8 @@ namespace Cyteza.Ets.Sdk.Product
                 return new ParameterTypeFloat(deagleObject as Ets.ObjectModel.Product.ParameterTypeFloat, this);
             if (deagleObject is Ets.ObjectModel.Product.ParameterTypeText)
                 return new ParameterTypeText(deagleObject as Ets.ObjectModel.Product.ParameterTypeText, this);
+            if (deagleObject is Ets.ObjectModel.Product.ParameterTypeColor)
+                return new ParameterTypeColor(deagleObject as Ets.ObjectModel.Product.ParameterTypeColor, this);
             if (deagleObject is Ets.ObjectModel.Product.ParameterTypeRestriction)
                 return new ParameterTypeRestriction(deagleObject as Ets.ObjectModel.Product.ParameterTypeRestriction, this);
             if (deagleObject is Ets.ObjectModel.Product.ParameterTypeNone)

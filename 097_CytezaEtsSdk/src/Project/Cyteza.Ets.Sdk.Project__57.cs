@@ -5,6 +5,7 @@ namespace Cyteza.Ets.Sdk.Project
     public sealed class OnlineOperationStateChangedEventArgs : OnlineOperationEventArgs
     {
         public OnlineOperationState State;
+        public string ErrorMessage;
 
         public override string ToString()
         {

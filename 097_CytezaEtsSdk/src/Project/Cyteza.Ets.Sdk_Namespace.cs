@@ -89,6 +89,7 @@ namespace Cyteza.Ets.Sdk.Project
       {
         var stateArgs = new OnlineOperationStateChangedEventArgs();
         stateArgs.State = ((Cyteza.Ets.ObjectModel.Project.OnlineOperationStateChangedEventArgs)e).State;
+        stateArgs.ErrorMessage = ((Cyteza.Ets.ObjectModel.Project.OnlineOperationStateChangedEventArgs)e).ErrorMessage;
         args = stateArgs;
       }
       else if (e is Cyteza.Ets.ObjectModel.Project.OnlineOperationProgressChangedEventArgs)

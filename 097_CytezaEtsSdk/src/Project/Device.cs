@@ -510,6 +510,48 @@ namespace Cyteza.Ets.Sdk.Project
 			get { return TypedDeagleObject.LockedForEditing; }
 		}
 
+		/// <summary>The device supports secure communication.</summary>
+		public bool IsSecureEnabled
+		{
+			get { return TypedDeagleObject.IsSecureEnabled; }
+		}
+
+		/// <summary>Whether the device communicates securely (only for a device that supports it).</summary>
+		public bool DeviceSecurityMode
+		{
+			get { return TypedDeagleObject.DeviceSecurityMode; }
+			set
+			{
+				this.Root.ValidateWriteAccess(this);
+				using(PropertyChangeUndoSupport undo = new PropertyChangeUndoSupport("DeviceSecurityMode", this, this.DeviceSecurityMode, value))
+				{
+					TypedDeagleObject.DeviceSecurityMode = value;
+					undo.Commit();
+				}
+			}
+		}
+
+		/// <summary>The communication objects of the device, those of its module instances included.</summary>
+		public IEnumerable<ComObjectInstanceRef> GetAllComObjectInstanceRefs()
+		{
+			foreach (ComObjectInstanceRef comObject in ComObjectInstanceRefs)
+			{
+				yield return comObject;
+			}
+		}
+
+		/// <summary>The parameters of the device's module instances (their ids hold the module definition, _MD-).</summary>
+		public IEnumerable<ParameterInstanceRef> GetAllModuleInstanceParameterInstanceRefs()
+		{
+			foreach (ParameterInstanceRef parameter in ParameterInstanceRefs)
+			{
+				if (parameter.Id.Contains("_MD-"))
+				{
+					yield return parameter;
+				}
+			}
+		}
+
 		public uint MaxAddresses
 		{
 			get { return TypedDeagleObject.MaxAddresses; }

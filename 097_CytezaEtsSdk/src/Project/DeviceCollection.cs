@@ -293,6 +293,15 @@ namespace Cyteza.Ets.Sdk.Project
         }
 
         /// <summary>
+        /// Adds new Devices of a product found in the catalog (see UnifiedCatalog); the product must
+        /// be available locally.
+        /// </summary>
+        public IEnumerable<Device> Add(Line line, UnifiedCatalog.UnifiedCatalogItem catalogItem, ushort count, AddressAllocations addressAllocations, ushort startAddressOrOffset = 0)
+        {
+            return Add(line, catalogItem.CatalogItem, count, addressAllocations, startAddressOrOffset);
+        }
+
+        /// <summary>
         /// Adds new Devices.
         /// </summary>
         /// <param name="line">Line where the devices should be added.</param>

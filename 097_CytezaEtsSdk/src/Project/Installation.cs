@@ -76,6 +76,23 @@ namespace Cyteza.Ets.Sdk.Project
         /// <value>
         /// The name.
         /// </value>
+        /// <summary>
+        /// The bus connection the program falls back on for this installation.
+        /// </summary>
+        public string FallbackConnection
+        {
+            get { return TypedDeagleObject.FallbackConnection; }
+            set
+            {
+                Root.ValidateWriteAccess(this);
+                using (var propertyChangeSupport = new PropertyChangeUndoSupport("FallbackConnection", this, FallbackConnection, value))
+                {
+                    TypedDeagleObject.FallbackConnection = value;
+                    propertyChangeSupport.Commit();
+                }
+            }
+        }
+
         public string Name
         {
             get { return TypedDeagleObject.Name; }
