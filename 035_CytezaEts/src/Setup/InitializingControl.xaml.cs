@@ -1,4 +1,3 @@
-using Cyteza.Ets.Setup.Extensions;
 using System.Windows.Controls;
 
 namespace Cyteza.Ets.Setup

@@ -1,0 +1,4 @@
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+
+// The Burn engine's managed host creates the bootstrapper application this attribute names.
+[assembly: BootstrapperApplication(typeof(Cyteza.Ets5.Setup.Ets5Setup))]
