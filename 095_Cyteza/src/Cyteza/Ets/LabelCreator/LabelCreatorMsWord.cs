@@ -65,11 +65,11 @@ namespace Cyteza.Ets.LabelCreator
                 }
 
                 // all modern version of office require a FinalReleaseComObject
-                if (_wordDocument != null)
+                if (_wordDocument != null && Marshal.IsComObject(_wordDocument))
                 {
                     Marshal.FinalReleaseComObject(_wordDocument);
                 }
-                if (_wordApplication != null)
+                if (_wordApplication != null && Marshal.IsComObject(_wordApplication))
                 {
                     Marshal.FinalReleaseComObject(_wordApplication);
                 }
