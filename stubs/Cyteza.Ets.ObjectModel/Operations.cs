@@ -343,6 +343,8 @@ namespace Cyteza.Ets.ObjectModel.Operations.AreaOperations
             {
                 var area = new Area { Address = TakeAddress(_strategy), Name = NameOf(_name, i, _count) };
                 _installation.Areas.Add(area);
+                // A new area comes with its main line (line 0, twisted pair).
+                area.Lines.Add(new Line { Address = 0, Name = "Main line", MediumType = _installation.Root?.CytezaMasterData.MediumTypes.FirstOrDefault(m => m.Name == "TP") });
                 yield return area;
             }
         }

@@ -48,7 +48,11 @@ namespace Cyteza.Ets.ObjectModel.Operations.Strategies
             _span = span;
             _taken = taken.ToList();
             AddressAllocation = allocation;
-            StartAddress = startAddress;
+            // A start below the space or off its steps counts in steps from the space's start (a
+            // middle group 2 or a group address 5 within its range, a main group 3).
+            bool relative = allocation != AddressAllocations.Offset && allocation != AddressAllocations.AddressAllocationsWithOffset
+                && startAddress > 0 && (startAddress < min || (stepWidth > 1 && (startAddress - min) % stepWidth != 0));
+            StartAddress = relative ? min + startAddress * stepWidth : startAddress;
         }
 
         /// <summary>The element whose children get the addresses (an area's lines, a line's devices, a group range's addresses ...).</summary>

@@ -4,3 +4,6 @@ using System.Runtime.CompilerServices;
 // constructors; the tests start the SDK the same way.
 [assembly: InternalsVisibleTo("Cyteza.Ets.Sdk.AddIns.AddInSideAdapters")]
 [assembly: InternalsVisibleTo("EtsSdk.Tests")]
+[assembly: InternalsVisibleTo("AddIns.Tests")]
+// The example host of the add-ins (stubs/EtsAddInHost) is the program's host context.
+[assembly: InternalsVisibleTo("EtsAddInHost")]
