@@ -11,6 +11,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -36,7 +37,8 @@ namespace Microsoft.Office.Interop.Word
 
         public Document ActiveDocument { get; internal set; }
 
-        public IEnumerable<Document> OpenDocuments => _documents.Open;
+        /// <summary>The text of each open document.</summary>
+        public IEnumerable<string> OpenDocumentTexts => _documents.Open.Select(document => document.Text);
 
         public void Activate()
         {

@@ -18,14 +18,14 @@ namespace AddIns.Tests
     {
         internal const string H2P = "M-00FA_H-SA_HP-0A01-10-0000";
 
-        internal static Project OpenSite()
+        public static Project OpenSite()
         {
             var project = Cyteza.Ets.ObjectModel.ProjectFile.Open(new Cyteza.Ets.ObjectModel.Root(), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "site.xml"));
             var root = new Sdk.Root(project.Root, new Sdk.AddinExecutionContext(project, new EtsAddInHost.HostContext(), "AddIns.Tests"));
             return root.Projects[0];
         }
 
-        internal static IEtsProjectManager LocalManager(Project project)
+        public static IEtsProjectManager LocalManager(Project project)
         {
             EtsServiceFactory.SetEtsProject(project);
             try
