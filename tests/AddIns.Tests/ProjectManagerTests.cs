@@ -14,6 +14,7 @@ namespace AddIns.Tests
     /// (058) creates it inside the engineering program (the example host's host context runs the
     /// downloads on the simulated bus).
     /// </summary>
+    [Collection("EtsServiceFactory")]
     public class ProjectManagerTests
     {
         internal const string H2P = "M-00FA_H-SA_HP-0A01-10-0000";
@@ -103,7 +104,7 @@ namespace AddIns.Tests
         }
 
         [Fact]
-        public async Task ClearInLocalModeEmptiesProjectAndForgetsDevices()
+        public async Task ClearEmptiesTheProjectAndForgetsItsDevices()
         {
             Project project = OpenSite();
             IEtsProjectManager manager = LocalManager(project);
@@ -119,6 +120,20 @@ namespace AddIns.Tests
             Assert.Empty(installation.Buildings);
             Assert.DoesNotContain(installation.Areas, a => a.Address == 2);
             await Assert.ThrowsAsync<DeviceNotFoundException>(() => manager.SetParameterAsync("d1", "P-Delay", "1"));
+        }
+
+        [Fact]
+        public async Task RuntimeNetworkIsAvailableThroughTheProgramsBusConnection()
+        {
+            EtsServiceFactory.SetEtsProject(OpenSite());
+            try
+            {
+                Assert.True(await EtsRuntimeNetworkFactory.Create().IsAvailableAsync());
+            }
+            finally
+            {
+                EtsServiceFactory.SetEtsProject(null);
+            }
         }
     }
 }

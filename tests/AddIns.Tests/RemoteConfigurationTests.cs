@@ -10,6 +10,7 @@ namespace AddIns.Tests
     /// The design application's side reaching the project manager over net.tcp: the add-in's server
     /// (058's RemotingServer) serves the manager on the project, the client comes from the factory.
     /// </summary>
+    [Collection("EtsServiceFactory")]
     public class RemoteConfigurationTests
     {
         /// <summary>
