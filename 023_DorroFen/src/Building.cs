@@ -35,6 +35,14 @@ namespace DorroFen
     [NodeInfo(DisplayName = "Building", Icon = "Building.svg", Info = "Main node of the configuration.", FolderNode = true, SystemNode = true)]
     public class Building : NodeBase, IBuilding
     {
+        /// <summary>The server's log tables.</summary>
+        public enum LogType
+        {
+            Devices,
+            Debug,
+            Monitor,
+        }
+
         private bool mRemoteSupportActivated = false;
         private bool mTechnicalSupport = false;
         private bool mSystemUpdateRunning = false;

@@ -7,13 +7,10 @@ using BOSCommon.Helpers.Hardware;
 using BOSCommon.Log;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Host;
 using BOSCommon.Node.Object;
-using BOSCommon.Object.Driver;
 using BOSCommon.Object.Namespace;
 using DorroFen;
 using DorroFen.Helpers;
-using BOSUnsorted;
 
 namespace DorroFen
 {

@@ -5,12 +5,10 @@ using System.Runtime.Serialization;
 using BOSCommon.Log.Common;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Object.Common;
 using BOSCommon.References;
-using BOSCommon.Web;
 using DorroFen.Drivers;
 using DorroFen.Helpers;
-using BOSUnsorted;
+using BOSCommon;
 
 namespace DorroFen
 {

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSUnsorted;
+using BOSCommon;
 
 namespace DorroFen
 {

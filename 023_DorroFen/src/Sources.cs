@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSUnsorted;
+using BOSCommon;
 
 namespace DorroFen
 {

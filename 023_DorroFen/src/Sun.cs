@@ -12,7 +12,6 @@ using System.Runtime.Serialization;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using System.ComponentModel;
-using BOSCommon.Attributes;
 using System.Collections.Generic;
 using Timer = System.Timers.Timer;
 using BOSCommon.ValueTypes;

@@ -12,7 +12,7 @@ using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
 using BOSCommon;
 using BOSCommon.Helpers;
-using BOSCommon.Helpers.Serialization;
+using static BOSCommon.Helpers.Serialization;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 
@@ -33,6 +33,9 @@ namespace DorroFen
 
         }
         #endregion
+
+        /// <summary>Name of the value template for temperatures (NodeValue Template).</summary>
+        public const string Temperature = "Temperature [°C]";
 
         #region Settings
         [NodeSetting(Hidden=true)]

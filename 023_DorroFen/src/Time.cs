@@ -13,7 +13,7 @@ using DorroFen.Helpers;
 using DorroFen.TimeUtilities;
 using DorroFen.TimeUtilities.Holidays;
 using BOSCommon.Services.Params;
-using BOSCommon.Helpers.Serialization;
+using static BOSCommon.Helpers.Serialization;
 using System.Text.RegularExpressions;
 using System.IO;
 

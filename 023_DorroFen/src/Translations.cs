@@ -7,7 +7,7 @@ using BOSCommon.Node.Common;
 using BOSCommon.Interfaces;
 using System.Runtime.CompilerServices;
 using DorroFen.Helpers;
-using BOSCommon.Helpers.Instance;
+using static BOSCommon.Helpers.Instance;
 
 namespace DorroFen
 {

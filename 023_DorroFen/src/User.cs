@@ -1,5 +1,4 @@
 using BOSCommon;
-using BOSCommon.Attributes;
 using BOSCommon.Client.Actions;
 using BOSCommon.Data;
 using BOSCommon.Helpers;
@@ -10,7 +9,6 @@ using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Node.Object;
 using BOSCommon.References;
-using BOSCommon.Serializers;
 using BOSCommon.Services.Params;
 using BOSCommon.ValueTypes;
 using DorroFen.ClientDevices;

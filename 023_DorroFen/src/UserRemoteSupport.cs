@@ -7,21 +7,13 @@ using BOSCommon.Interfaces;
 using BOSCommon.Node;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Options;
-using BOSCommon.Node.Privileges;
-using BOSCommon.Node.Types;
-using BOSCommon.Node.Types.Common;
-using BOSCommon.Node.Types.Value;
 using BOSCommon.References;
 using BOSCommon.References.Common;
 using BOSCommon.ValueTypes;
-using DorroFen.Hardware;
-using BOSCommon.Network;
 using BOSCommon.Client;
 using BOSCommon.Cloud;
 using BOSCommon.Log.Common;
 using BOSCommon.Node.Object;
-using Message = BOSCommon.Log.Common.Message;
 
 namespace DorroFen
 {

@@ -2,7 +2,7 @@ namespace BOSCommon.Data
 {
     /// <summary>The controller's licence data as the server hands it to the nodes (NodeHost.MainNode's GetLicense).</summary>
     [Serializable]
-    public class License2
+    public partial class License2
     {
         /// <summary>The controller's access ID in the cloud service, which the cloud bridges send along.</summary>
         public string AccessID { get; set; }

@@ -2,7 +2,7 @@ namespace BOSCommon.ValueTypes
 {
     /// <summary>An enumerated value: the current mode and the list of modes it can take.</summary>
     [Serializable]
-    public class BOSEnum
+    public partial class BOSEnum
     {
         public BOSEnum()
         {

@@ -19,7 +19,7 @@ using BOSCommon.Server.Project.Common;
 
 namespace BOSServer
 {
-    public class BOSServerMain : IBOSServer
+    public partial class BOSServerMain : IBOSServer
     {
         private readonly object mLogLock = new object();
         private ServerConfiguration mConfiguration;
@@ -53,6 +53,7 @@ namespace BOSServer
             Directory.CreateDirectory(BuildingFilePath);
             Log($"Server starting with {ConfigurationFile}");
             if (mConfiguration.WebsiteUrl != null) BOSUrls.WebsiteUrl = mConfiguration.WebsiteUrl;
+            StartSystem();
 
             LoadPlugins(FullPath(mConfiguration.PluginFolder ?? "plugins"));
             var stateFile = mConfiguration.StateFile == null ? null : FullPath(mConfiguration.StateFile);
@@ -62,10 +63,11 @@ namespace BOSServer
             MainNode = new NodeHost(tree.Name, CreateNode(tree), this);
             if (tree.Id != null) MainNode.ID = tree.Id;
             AddSubnodes(MainNode, tree);
-            MainNode.ValueChanged += (host, name, value) => Log($"{host.Path}.{name} = {Describe(value)}");
+            MainNode.ValueChanged += (host, name, value) => Monitor(host, name, value);
             MainNode.Init();
             MainNode.Start();
             Log("Node tree:" + Environment.NewLine + TreeText());
+            (MainNode.NodeObject as IBuilding)?.SetStarted();
 
             mMinuteTimer = new Timer(_ => Tick(), null, TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1));
             if (mConfiguration.ClientPort > 0)
@@ -208,10 +210,20 @@ namespace BOSServer
 
         #region IBOSServer
 
-        public void LogDeviceMessage(MessageType type, string source, string device, string message, Exception exception = null) =>
+        public void LogDeviceMessage(MessageType type, string source, string device, string message, Exception exception = null)
+        {
             Log($"[{type}] {device}: {message}");
+            var entry = new DevicesLog(type, source, device, message);
+            AddLogLine(nameof(DevicesLog), entry);
+            (MainNode?.NodeObject as IBuilding)?.OnServerMessageSend(source, entry);
+        }
 
-        public void Debug(DebugLogSourceType sourceType, string path, string text) => Log($"[Debug {sourceType}] {path}: {text}");
+        public void Debug(DebugLogSourceType sourceType, string path, string text)
+        {
+            if (!DebugLog.DebugEnabled) return;
+            Log($"[Debug {sourceType}] {path}: {text}");
+            AddLogLine(nameof(DebugLog), new DebugLog { SourceType = sourceType, Path = path, Value = text });
+        }
 
         public void SaveSettings(NodeHost host)
         {

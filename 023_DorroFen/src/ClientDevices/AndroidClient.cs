@@ -1,15 +1,6 @@
-using ObdaLio.Interfaces;
-using ObdaLio.Utilities;
-using ObdaLio.Objects;
 using BOSCommon.Client.Actions;
-using BOSCommon.Host.Server.Database;
 using BOSCommon.Log.Common;
 using BOSCommon.Node.Attributes;
-using SollaRex.Interfaces;
-using SollaRex.Objects;
-using SollaRex.Utilities;
-using ZalraNor.Interfaces;
-using ZalraNor.Objects;
 using System;
 using System.Net.Http;
 using System.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using ObdaLio.Objects;
 using BOSCommon;
 using BOSCommon.Drivers;
 using BOSCommon.Drivers.Common;

@@ -57,7 +57,7 @@ namespace DorroFen.Drivers
             {
                 while (mWriteQueue?.Count > 0)
                 {
-                    ((MessageQueueObject)(mWriteQueue?.Dequeue())).Send(((HostObject)mMessaging).Host, mMessaging);
+                    ((MessageQueueObject)(mWriteQueue?.Dequeue())).Send(mMessaging.Host, mMessaging);
                 }
             }
             catch (Exception)

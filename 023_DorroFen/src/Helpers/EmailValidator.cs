@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Mail;
-using System.Reflection.Metadata;
 using SIPSorcery.Sys;
 
 namespace DorroFen.Helpers

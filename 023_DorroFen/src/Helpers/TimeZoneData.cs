@@ -8,7 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using BOSCommon.Casters;
 using BOSCommon.Object.Attributes;
 using System.Collections.ObjectModel;
 

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using BOSCommon.Node;
 using BOSCommon.Node.Attributes;
-using BOSCommon.Node.Privileges;
 using BOSCommon.References;
 using BOSCommon.References.Common;
 using BOSCommon.ValueTypes;

@@ -7,5 +7,8 @@ namespace BOSCommon.Log.Common
         Warning,
         Error,
         Exception,
+        /// <summary>A message the user should notice (a failed delivery...).</summary>
+        Alert,
+        Information = Info,
     }
 }

@@ -4,7 +4,7 @@ namespace BOSCommon.Node.Attributes
 {
     /// <summary>Describes a node type: its name and icon in the tree, and under which node types it may be added.</summary>
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public class NodeInfoAttribute : Attribute
+    public partial class NodeInfoAttribute : Attribute
     {
         public string DisplayName { get; set; }
         public string Icon { get; set; }

@@ -37,7 +37,7 @@ namespace BOSCommon.Node.Common
             nodeObject.Host = this;
         }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public NodeBase NodeObject { get; private set; }
         public NodeHost Parent { get; private set; }
         public IBOSServer Server => MainNode.mServer;
@@ -148,6 +148,7 @@ namespace BOSCommon.Node.Common
         public void Remove()
         {
             Stop();
+            foreach (var usage in ToList().SelectMany(host => host.Usages).ToList()) usage.TargetRemoved();
             Parent?.mNodes.Remove(this);
         }
 

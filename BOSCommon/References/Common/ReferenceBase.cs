@@ -10,7 +10,7 @@ namespace BOSCommon.References.Common
     /// host's main node when first needed, and registers itself as a usage of the node it points at.
     /// </summary>
     [Serializable]
-    public class ReferenceBase : HostObject
+    public partial class ReferenceBase : HostObject
     {
         [NonSerialized] private NodeHost mReferencedHost;
 

@@ -16,6 +16,12 @@ namespace DorroFen.TimeUtilities.Holidays
 
         public Holiday(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
+        /// <summary>Gives a new holiday the date its default settings make from today on.</summary>
+        private void Initialize()
+        {
+            Calculate(DateTime.Today, new List<Holiday> { this });
+        }
+
         protected override void OnCreate()
         {
             base.OnCreate();

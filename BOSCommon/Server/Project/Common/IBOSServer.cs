@@ -5,7 +5,7 @@ using BOSCommon.Node.Common;
 namespace BOSCommon.Server.Project.Common
 {
     /// <summary>What the nodes ask of the server that runs their tree (NodeHost.Server).</summary>
-    public interface IBOSServer
+    public partial interface IBOSServer
     {
         /// <summary>The folder of the building's files.</summary>
         string BuildingFilePath { get; }

@@ -1,6 +1,6 @@
 using System;
 
-namespace TelvaZo.Nodes
+namespace BOSCommon.Client.Actions
 {
     public class ActionAndTime
     {

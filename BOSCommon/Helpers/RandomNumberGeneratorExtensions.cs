@@ -1,7 +1,7 @@
 namespace System.Security.Cryptography
 {
     /// <summary>RandomNumberGenerator.GetInt32 of newer frameworks, which net48 lacks.</summary>
-    internal static class RandomNumberGeneratorExtensions
+    public static class RandomNumberGeneratorExtensions
     {
         extension(RandomNumberGenerator)
         {
