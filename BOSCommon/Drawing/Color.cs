@@ -11,7 +11,7 @@ namespace BOSCommon.Drawing
     /// handed over the host). An empty colour has neither.
     /// </summary>
     [Serializable]
-    public class Color : HostObject
+    public partial class Color : HostObject
     {
         public Color()
         {

@@ -20,7 +20,7 @@ namespace BOSCommon.Interfaces
     }
 
     /// <summary>A visualisation panel: collects the references of its controls and passes actions to the clients.</summary>
-    public interface IThemePanel
+    public interface IThemePanel : IThemeControl
     {
         string Text { get; set; }
         ImageReference Image { get; set; }

@@ -5,7 +5,7 @@ namespace BOSCommon.NameSpace
 {
     /// <summary>A node type as the namespace browser lists it: its name "Namespace.Type, Assembly" and its NodeInfo.</summary>
     [Serializable]
-    public class NodeTypeInfo
+    public partial class NodeTypeInfo
     {
         public NodeTypeInfo()
         {
@@ -14,14 +14,20 @@ namespace BOSCommon.NameSpace
         public NodeTypeInfo(Type type)
         {
             var info = type.GetCustomAttribute<NodeInfoAttribute>(false) ?? new NodeInfoAttribute();
+            mType = type;
             Type = type.FullName + ", " + type.Assembly.GetName().Name;
             DisplayName = info.DisplayName ?? type.Name;
             Icon = info.Icon;
             Info = info.Info;
             FileTypeFilter = info.FileTypeFilter;
-            Parents = info.Parents == null ? new List<string>()
-                : info.Parents.Split(';').Select(NamespaceNames.Normalize).Where(p => p.Length > 0).ToList();
+            Parents = NamespaceNames.List(info.Parents);
+            Controls = NamespaceNames.List(info.Controls);
         }
+
+        [NonSerialized] private readonly Type mType;
+
+        /// <summary>The visualisation controls ("Namespace.Type, Assembly") that show a node of this type.</summary>
+        public List<string> Controls { get; set; } = new List<string>();
 
         public string Type { get; set; }
         public string DisplayName { get; set; }
@@ -42,6 +48,21 @@ namespace BOSCommon.NameSpace
     [Serializable]
     public class ControlTypeInfo
     {
+        public ControlTypeInfo()
+        {
+        }
+
+        /// <summary>A copy of another control type's description.</summary>
+        public ControlTypeInfo(ControlTypeInfo control)
+        {
+            Type = control.Type;
+            DisplayName = control.DisplayName;
+            Icon = control.Icon;
+            Info = control.Info;
+            HasTemplates = control.HasTemplates;
+            Parents = control.Parents;
+        }
+
         public string Type { get; set; }
         public string DisplayName { get; set; }
         public string Icon { get; set; }
@@ -58,5 +79,9 @@ namespace BOSCommon.NameSpace
         /// <summary>"Namespace.Type,Assembly" written the one way ("Namespace.Type, Assembly").</summary>
         public static string Normalize(string typeName) =>
             string.Join(", ", (typeName ?? "").Split(',').Select(p => p.Trim()).Where(p => p.Length > 0));
+
+        /// <summary>The type names of a "Type, Assembly; Type, Assembly" list.</summary>
+        public static List<string> List(string typeNames) =>
+            (typeNames ?? "").Split(';').Select(Normalize).Where(p => p.Length > 0).ToList();
     }
 }

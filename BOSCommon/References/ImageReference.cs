@@ -54,11 +54,19 @@ namespace BOSCommon.References
         {
         }
 
-        /// <summary>Follows the referenced node when it was renamed or moved.</summary>
-        public void ObjectRenamed(string newObjectName)
+        [NonSerialized] private Action mObjectRenamed;
+
+        /// <summary>Called after the referenced node was renamed (the reference follows it first).</summary>
+        public Action ObjectRenamed
         {
-            ObjectName = newObjectName;
-            ReferenceChanged();
+            get => mObjectRenamed;
+            set => mObjectRenamed = value;
+        }
+
+        public override void TargetRenamed(string newObjectName)
+        {
+            base.TargetRenamed(newObjectName);
+            ObjectRenamed?.Invoke();
         }
     }
 

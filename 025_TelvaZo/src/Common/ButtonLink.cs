@@ -6,7 +6,6 @@ using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
 using System.Runtime.Serialization;
 using BOSCommon.Drawing;
 using BOSCommon;
-using BOSCommon.UI;
 using BOSCommon.Object.Attributes;
 using BOSCommon.Node.Object;
 using BOSCommon.Node.Common;

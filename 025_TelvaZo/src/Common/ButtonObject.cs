@@ -7,7 +7,6 @@ using JsonIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition;
 using System.Runtime.Serialization;
 using BOSCommon.Drawing;
 using BOSCommon;
-using BOSCommon.UI;
 using BOSCommon.Object.Attributes;
 using TelvaZo.References;
 using BOSCommon.Node.Object;

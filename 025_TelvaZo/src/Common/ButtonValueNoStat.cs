@@ -1,15 +1,12 @@
 using BOSCommon;
 using BOSCommon.Drawing;
 using BOSCommon.Helpers;
-using BOSCommon.Helpers.Collections;
 using BOSCommon.Helpers.Namespace;
-using BOSCommon.Inputs;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Node.Object;
 using BOSCommon.Object.Attributes;
 using BOSCommon.Security;
-using BOSCommon.UI;
 using TelvaZo.References;
 using System;
 using System.Runtime.Serialization;

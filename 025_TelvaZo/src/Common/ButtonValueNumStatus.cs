@@ -1,14 +1,11 @@
 using BOSCommon;
 using BOSCommon.Drawing;
-using BOSCommon.Helpers.Collections;
 using BOSCommon.Helpers.Namespace;
-using BOSCommon.Inputs;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Node.Object;
 using BOSCommon.Object.Attributes;
 using BOSCommon.Security;
-using BOSCommon.UI;
 using TelvaZo.Common.Enums;
 using TelvaZo.References;
 using System;

@@ -1,11 +1,10 @@
 using BOSCommon;
 using BOSCommon.Drawing;
-using BOSCommon.Helpers.Collections;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Object.Attributes;
 using BOSCommon.References;
-using BOSCommon.UI;
+using BOSCommon.Interfaces;
 using TelvaZo.Common.Enums;
 using TelvaZo.Helpers;
 using System.Collections.Generic;

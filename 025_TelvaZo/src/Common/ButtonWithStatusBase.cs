@@ -7,9 +7,7 @@ using BOSCommon.Drawing;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Object;
 using BOSCommon.Node.Attributes;
-using BOSCommon.Node.Namespace;
 using BOSCommon.References;
-using BOSCommon.Widgets;
 using BOSCommon.Node.Common;
 
 namespace TelvaZo.Common

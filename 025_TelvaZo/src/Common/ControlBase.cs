@@ -6,7 +6,6 @@ using BOSCommon.Drawing;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Object;
-using BOSCommon.Node.Namespace;
 using BOSCommon.Object.Attributes;
 using BOSCommon.Object.Namespace;
 

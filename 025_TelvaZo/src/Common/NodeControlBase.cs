@@ -1,7 +1,6 @@
 using System;
 using BOSCommon.Node.Object;
 using BOSCommon.Object.Attributes;
-using BOSCommon.Node.Namespace;
 using System.Runtime.Serialization;
 using BOSCommon;
 using BOSCommon.Drawing;

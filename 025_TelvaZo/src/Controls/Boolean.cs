@@ -2,7 +2,6 @@ using BOSCommon.Interfaces;
 using System;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Helpers.Namespace;
-using BOSCommon.Helpers.Node;
 using BOSCommon.Node.Object;
 using BOSCommon.References;
 using TelvaZo.Common;

@@ -1,7 +1,6 @@
 using BOSCommon.Interfaces;
 using System;
 using BOSCommon.Node.Attributes;
-using BOSCommon.Helpers.Node;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Node.Object;
 using System.ComponentModel;
@@ -12,7 +11,6 @@ using BOSCommon.Node.Common;
 using BOSCommon.Helpers;
 using BOSCommon.Object.Attributes;
 using System.Runtime.Serialization;
-using BOSTheme.Data.ObjectReference;
 
 namespace TelvaZo.Controls
 {

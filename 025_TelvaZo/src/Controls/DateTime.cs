@@ -2,7 +2,6 @@ using BOSCommon.Interfaces;
 using System;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Helpers.Namespace;
-using BOSCommon.Helpers.Node;
 using TelvaZo.Common;
 using BOSCommon.References;
 using BOSCommon.Node.Common;
@@ -11,7 +10,6 @@ using BOSCommon.Drawing;
 using BOSCommon.Helpers;
 using BOSCommon.Object.Attributes;
 using System.Runtime.Serialization;
-using BOSTheme.Data.ObjectReference;
 
 namespace TelvaZo.Controls
 {

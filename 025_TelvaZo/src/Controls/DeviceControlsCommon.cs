@@ -49,6 +49,7 @@ namespace TelvaZo.Controls
         UpDownSetter = 1,
         SliderSetter = 2,
         ModeSetter = 3,
+        EnumSetter = ModeSetter,
         FixedValueSender = 4,
         SliderForm = 5
     }

@@ -1,24 +1,13 @@
 using System;
 using System.Runtime.Serialization;
-using BOSCommon.Attributes;
 using BOSCommon.Drawing;
-using BOSCommon.Engine;
-using BOSCommon.Exceptions;
-using BOSCommon.Graphic;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Interfaces;
-using BOSCommon.Maths;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Object.Attributes;
-using BOSCommon.ObjectBase;
-using BOSCommon.Animation;
 using BOSCommon.References;
-using BOSCommon.Renderer;
 using TelvaZo.Common;
 using TelvaZo.Common.Enums;
-using TelvaZo.Core.Nodes;
-using TelvaZo.Core.Nodes.Base;
-using TelvaZo.Nodes.Base;
 namespace TelvaZo.Controls {
   /// <summary>
   /// Control for displaying and setting double values. Can be configured as Label, UpDownSetter or an AngleArrow.

@@ -1,24 +1,17 @@
 using System;
 using System.Runtime.Serialization;
 using BOSCommon;
-using BOSCommon.Attributes;
-using BOSCommon.Configuration;
 using BOSCommon.Drawing;
 using BOSCommon.Helpers.Namespace;
-using BOSCommon.Helpers.Type;
 using BOSCommon.Interfaces;
-using BOSCommon.Maths;
 using BOSCommon.Node;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Object;
 using BOSCommon.Object.Attributes;
 using BOSCommon.References;
-using BOSCommon.Serializer.Binary;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using TelvaZo.Nodes;
-using TelvaZo.Nodes.Base;
-using TelvaZo.Core.Nodes.Base;
 using TelvaZo.Common;
 
 namespace TelvaZo.Controls {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using BOSCommon.Data;
-using BOSCommon.Exceptions;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Interfaces;
 using BOSCommon.Node.Object;
 using BOSCommon.NameSpace;
 using TelvaZo.Common;

@@ -8,7 +8,7 @@ using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Object;
 using BOSCommon.References.Common;
-using BOSTheme.Data;
+using TelvaZo.Data;
 using System.Runtime.Serialization;
 using BOSCommon.Object.Attributes;
 using BOSCommon.Helpers;

@@ -1,10 +1,9 @@
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Common;
 using TelvaZo.Nodes;
-using BOSTheme.Data;
+using TelvaZo.Data;
 using BOSCommon.Helpers;
 using BOSCommon.Data;
-using BOSCommon.Node.Interfaces;
 using BOSCommon.Node.Object;
 using System.Globalization;
 using BOSCommon.Drawing;
@@ -42,7 +41,7 @@ namespace TelvaZo.Helpers
 				themeData.Text = themeHost.GetTranslation(themeHost.Name, language);
 				themeData.Image = mnntd.Image;
 			}
-			else if (themeHost.NodeObject is StartProgram spntd)
+			else if (themeHost.NodeObject is Nodes.StartProgram spntd)
 			{
 				themeData.Text = themeHost.GetTranslation(themeHost.Name, language);
 				themeData.Image = spntd.Image;

@@ -1,6 +1,5 @@
 using BOSCommon;
 using BOSCommon.Client.Actions;
-using BOSCommon.Controls;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Object;
 using BOSCommon.References;
@@ -10,7 +9,6 @@ using System.Runtime.Serialization;
 using BOSCommon.Drawing;
 using BOSCommon.References.Common;
 using BOSCommon.Data;
-using BOSCommon.Json;
 using BOSCommon.Node.Common;
 using BOSCommon.ValueTypes;
 using BOSCommon.Node;

@@ -1,5 +1,4 @@
 using BOSCommon.Client.Actions;
-using BOSCommon.Json;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Node.Object;

@@ -8,7 +8,6 @@ namespace TelvaZo.Nodes
     using System.Collections.Generic;
     using DorroFen.Helpers;
     using BOSCommon.Interfaces;
-    using BOSCommon.Attributes;
     using Drawing = BOSCommon.Drawing;
     using BOSCommon.Helpers;
     using BOSCommon.Node.Attributes;

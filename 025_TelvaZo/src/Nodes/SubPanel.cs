@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using BOSCommon.Object.Attributes;
-using BOSCommon.Attributes;
 using BOSCommon.Node.Attributes;
 using BOSCommon;
 

@@ -42,7 +42,7 @@ namespace BOSCommon.Helpers.Namespace
                     Icon = info.Icon,
                     Info = info.Info,
                     HasTemplates = info.HasTemplates,
-                    Parents = (info.Parents ?? "").Split(';').Select(NamespaceNames.Normalize).Where(p => p.Length > 0).ToList(),
+                    Parents = NamespaceNames.List(info.Parents),
                 };
             }).ToList();
 

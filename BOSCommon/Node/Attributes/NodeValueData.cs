@@ -5,7 +5,7 @@ using BOSCommon.Node.Common;
 namespace BOSCommon.Node.Attributes
 {
     /// <summary>One value of a node: its description and current value.</summary>
-    public class NodeValueData
+    public partial class NodeValueData
     {
         public NodeValueData(NodeBase node, PropertyInfo property)
         {

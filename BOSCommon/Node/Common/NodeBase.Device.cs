@@ -1,4 +1,5 @@
 using BOSCommon.Log.Common;
+using BOSCommon.NameSpace;
 
 namespace BOSCommon.Node.Common
 {
@@ -28,6 +29,16 @@ namespace BOSCommon.Node.Common
 
         /// <summary>Holds back (true) or resumes the node's data logging, while the server moves its databases.</summary>
         public virtual void SetLoggingLock(bool locked) => mLoggingLocked = locked;
+
+        /// <summary>The description of this node's type (its name and NodeInfo).</summary>
+        public NodeTypeInfo TypeData => new NodeTypeInfo(GetType());
+
+        /// <summary>Sets a setting of this node (converted to its type): through the host, which announces and stores it, when there is one.</summary>
+        public void SetSetting(string name, object value)
+        {
+            if (Host != null) Host.SetSetting(name, value, true);
+            else NodeSettings.First(s => s.Name == name).SetValue(value);
+        }
 
         /// <summary>Closes the pooled database connections a node keeps (nodes with databases override it).</summary>
         public virtual void ClearConnectionPool()

@@ -17,7 +17,7 @@ namespace BOSCommon.Node.Common
         public NodeHost GetNode(int index) => mNodes[index];
 
         /// <summary>The description of this node's type (its NodeInfo).</summary>
-        public NodeTypeInfo NodeTypeInfo => new NodeTypeInfo(NodeObject.GetType());
+        public NodeTypeInfo NodeTypeInfo => NodeObject.TypeData;
 
         /// <summary>Has this node and the nodes below it register their texts with the translator.</summary>
         public void RegisterTranslations()

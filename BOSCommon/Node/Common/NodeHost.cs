@@ -164,7 +164,10 @@ namespace BOSCommon.Node.Common
 
         public void RenameNode(string newName)
         {
+            var oldPaths = ToList().Select(host => new { host, path = host.Path }).ToList();
             Name = newName;
+            foreach (var old in oldPaths)
+                foreach (var usage in old.host.Usages.Where(u => u.ObjectName == old.path).ToList()) usage.TargetRenamed(old.host.Path);
             NodeObject.Rename();
         }
 

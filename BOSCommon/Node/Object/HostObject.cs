@@ -58,8 +58,14 @@ namespace BOSCommon.Node.Object
         {
             Host = host;
             Parent = parent;
-            SettingsStore.InitHostObjects(this, host, this);
+            HostInit();
             OnInit();
+        }
+
+        /// <summary>Called by Init before OnInit: initialises the host objects held in the settings.</summary>
+        public virtual void HostInit()
+        {
+            SettingsStore.InitHostObjects(this, Host, this);
         }
 
         internal void CallStart()

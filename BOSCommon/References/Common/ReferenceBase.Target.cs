@@ -7,5 +7,12 @@ namespace BOSCommon.References.Common
         {
             ClearReference();
         }
+
+        /// <summary>The referenced node was renamed or moved: the reference follows it to its new path.</summary>
+        public virtual void TargetRenamed(string newObjectName)
+        {
+            ObjectName = newObjectName;
+            ReferenceChanged();
+        }
     }
 }

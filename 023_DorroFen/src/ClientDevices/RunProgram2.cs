@@ -1,4 +1,6 @@
-namespace BOSCommon.Client.Actions
+using System;
+
+namespace DorroFen.ClientDevices
 {
     /// <summary>How an Android client carries out a RunProgram2 action.</summary>
     public enum AndroidProgStartEnable
@@ -10,7 +12,7 @@ namespace BOSCommon.Client.Actions
         ReturnUrl = 2,
     }
 
-    /// <summary>Starts a program or opens an address on the clients.</summary>
+    /// <summary>A client action: starts a program or opens an address on an Android client.</summary>
     [Serializable]
     public class RunProgram2
     {
