@@ -31,5 +31,7 @@ namespace BOSCommon.Data
         public string GetiOSApp() => BOSCommon.Helpers.BOSUrls.WebsiteUrl + "apps/ios";
         public string GetAndroidApp() => BOSCommon.Helpers.BOSUrls.WebsiteUrl + "apps/android";
         public string GetWindowsApp(string website) => website + "apps/windows";
+
+        public override string ToString() => ServerName + " (" + AccessID + ")";
     }
 }

@@ -45,6 +45,14 @@ namespace BOSServer
             RemoteSupport.TechnicalSupportChanged += active => Log("Technical support " + (active ? "activated" : "deactivated") + " (no support connection in the stand-in)");
         }
 
+        /// <summary>Brings the system nodes' media folder and templates up to date (their InitMedia and InitTemplates), as the server does after loading the tree.</summary>
+        private void InitSystemNodes()
+        {
+            foreach (var host in MainNode.ToList())
+                foreach (var name in new[] { "InitMedia", "InitTemplates" })
+                    host.NodeObject.GetType().GetMethod(name, Type.EmptyTypes)?.Invoke(host.NodeObject, null);
+        }
+
         private static int LinuxVersion()
         {
             const string release = "/etc/os-release";

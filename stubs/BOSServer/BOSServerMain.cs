@@ -65,6 +65,7 @@ namespace BOSServer
             AddSubnodes(MainNode, tree);
             MainNode.ValueChanged += (host, name, value) => Monitor(host, name, value);
             MainNode.Init();
+            InitSystemNodes();
             MainNode.Start();
             Log("Node tree:" + Environment.NewLine + TreeText());
             (MainNode.NodeObject as IBuilding)?.SetStarted();
@@ -182,7 +183,7 @@ namespace BOSServer
             return text.ToString();
         }
 
-        private static string Describe(object value) =>
+        internal static string Describe(object value) =>
             value == null ? "null" : value is string s ? s : value is System.Collections.IEnumerable e ? "[" + string.Join(", ", e.Cast<object>()) + "]" : value.ToString();
 
         #endregion

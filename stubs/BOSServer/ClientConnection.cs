@@ -53,14 +53,15 @@ namespace BOSServer
                 switch (words[0])
                 {
                     case "get":
-                        return host.GetValue(words[2])?.ToString() ?? "null";
+                        return BOSServerMain.Describe(host.GetValue(words[2]));
                     case "set":
                         if (words.Count < 4) return "error: set needs a value";
                         mServer.Log($"Client sets {host.Path}.{words[2]} = {words[3]}");
                         return host.SetValue(words[2], words[3]) ? "ok" : "error: " + words[2] + " can't be set";
                     case "call":
                         mServer.Log($"Client calls {host.Path}.{words[2]}({string.Join(", ", words.Skip(3))})");
-                        return host.CallFunction(words[2], words.Skip(3).Cast<object>().ToArray())?.ToString() ?? "ok";
+                        var result = host.CallFunction(words[2], words.Skip(3).Cast<object>().ToArray());
+                        return result == null ? "ok" : BOSServerMain.Describe(result);
                     default:
                         return "error: unknown command " + words[0];
                 }

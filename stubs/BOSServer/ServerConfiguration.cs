@@ -73,8 +73,7 @@ namespace BOSServer
             };
         }
 
-        private static object ToSetting(object value) =>
-            value is HostObject ? (object)SettingsOf(value) : JsonSerializer.SerializeToElement(value, value.GetType(), Options);
+        private static object ToSetting(object value) => JsonSerializer.SerializeToElement(value, value.GetType(), Options);
 
         private static bool IsPlainList(object value) =>
             value is System.Collections.IList list && !(value is Array) && list.GetType().IsGenericType &&
@@ -82,8 +81,9 @@ namespace BOSServer
 
         /// <summary>
         /// Sets the settings read from a tree file on a node or host object: an object value goes into the
-        /// host object that the setting holds (one is made when it holds none), an array becomes the setting's
-        /// list, other values are converted by SettingsStore.
+        /// host object that the setting holds (one is made when it holds none, of the type "$type" names when
+        /// given), an array becomes the setting's list (of host objects made the same way, or of plain items),
+        /// other values are converted by SettingsStore.
         /// </summary>
         public static void ApplySettings(object owner, Dictionary<string, object> settings)
         {
@@ -97,16 +97,54 @@ namespace BOSServer
                     plain.Add(new NodeSettingData { Name = setting.Key, Value = setting.Value });
                     continue;
                 }
-                if (element.ValueKind == JsonValueKind.Object && typeof(HostObject).IsAssignableFrom(property.PropertyType))
+                if (element.ValueKind == JsonValueKind.Object && (typeof(HostObject).IsAssignableFrom(property.PropertyType) || property.PropertyType.IsInterface))
+                    property.SetValue(owner, HostObjectOf(property.PropertyType, element, property.GetValue(owner, null)), null);
+                else if (HostObjectList(property.PropertyType) is Type item)
                 {
-                    var hostObject = property.GetValue(owner, null) ?? Activator.CreateInstance(property.PropertyType);
-                    ApplySettings(hostObject, element.Deserialize<Dictionary<string, object>>(Options));
-                    property.SetValue(owner, hostObject, null);
+                    var list = (System.Collections.IList)Activator.CreateInstance(property.PropertyType);
+                    foreach (var entry in element.EnumerateArray()) list.Add(HostObjectOf(item, entry, null));
+                    property.SetValue(owner, list, null);
                 }
                 else
                     property.SetValue(owner, element.Deserialize(property.PropertyType, Options), null);
             }
             SettingsStore.Apply(owner, plain);
+        }
+
+        /// <summary>The item type of a list setting whose items are host objects (or controls named by an interface), else null.</summary>
+        private static Type HostObjectList(Type type) =>
+            type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) &&
+            (typeof(HostObject).IsAssignableFrom(type.GetGenericArguments()[0]) || type.GetGenericArguments()[0].IsInterface) ? type.GetGenericArguments()[0] : null;
+
+        /// <summary>
+        /// A host object from its settings: of the type "$type" names ("Namespace.Type, Assembly"), else of the
+        /// setting's type; an existing object of that type takes the settings.
+        /// </summary>
+        private static object HostObjectOf(Type declared, JsonElement element, object existing)
+        {
+            var settings = element.Deserialize<Dictionary<string, object>>(Options);
+            var type = declared;
+            if (settings.TryGetValue("$type", out var typeName))
+            {
+                type = FindType(typeName.ToString());
+                settings.Remove("$type");
+            }
+            var hostObject = existing != null && (type == declared || existing.GetType() == type) ? existing : Activator.CreateInstance(type);
+            ApplySettings(hostObject, settings);
+            return hostObject;
+        }
+
+        private static Type FindType(string typeName) =>
+            Type.GetType(typeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName.Split(',')[0].Trim())).FirstOrDefault(t => t != null)
+            ?? throw new TypeLoadException($"Type {typeName} is in no loaded assembly.");
+
+        /// <summary>A host object's settings, with "$type" when the object is not of the setting's own type.</summary>
+        private static Dictionary<string, object> HostObjectSettings(object hostObject, Type declared)
+        {
+            var settings = SettingsOf(hostObject);
+            if (hostObject.GetType() != declared)
+                settings["$type"] = hostObject.GetType().FullName + ", " + hostObject.GetType().Assembly.GetName().Name;
+            return settings;
         }
 
         /// <summary>The stored settings of a node or host object that have a value; host objects as their own settings.</summary>
@@ -119,7 +157,10 @@ namespace BOSServer
                 if (value is string || value is bool || value is Enum) settings[setting.Key.Name] = value.ToString();
                 else if (value is IConvertible convertible && !(value is DateTime)) settings[setting.Key.Name] = convertible.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 else if (value is System.Globalization.CultureInfo culture) settings[setting.Key.Name] = culture.Name;
-                else if (value is HostObject || IsPlainList(value)) settings[setting.Key.Name] = ToSetting(value);
+                else if (value is HostObject) settings[setting.Key.Name] = HostObjectSettings(value, setting.Key.PropertyType);
+                else if (value != null && HostObjectList(setting.Key.PropertyType) is Type item)
+                    settings[setting.Key.Name] = ((System.Collections.IEnumerable)value).Cast<object>().Select(v => HostObjectSettings(v, item)).ToList();
+                else if (IsPlainList(value)) settings[setting.Key.Name] = ToSetting(value);
             }
             return settings;
         }

@@ -71,9 +71,10 @@ namespace AutomationServer.Tests
             var folder = Path.Combine(Path.GetTempPath(), "bos-alexa-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             var configuration = Path.Combine(folder, "BOSServer.json");
-            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'Tree': {" +
-                " 'Name': 'Building', 'Type': 'BOSServer.Building, BOSServer', 'Settings': { 'AccessID': 'test-access' }, 'Nodes': [" +
-                " { 'Name': 'Users', 'Type': 'BOSServer.Users, BOSServer', 'Settings': { 'AlexaUser': 'user@example.com', 'AlexaEndpoints': 'Alexa\\\\Home' } }," +
+            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'License': { 'AccessID': 'test-access' }, 'Tree': {" +
+                " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
+                " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
+                "   'Settings': { 'EmailAddress': 'user@example.com', 'AccessAlexa': { 'ObjectName': 'Alexa\\\\Home' } } } ] }," +
                 " { 'Name': 'Lamp', 'Type': 'AutomationServer.Tests.TestLight, AutomationServer.Tests' }," +
                 " { 'Name': 'Alexa', 'Type': 'ObdaLio.Alexa, ObdaLio', 'Nodes': [ { 'Name': 'Home', 'Type': 'ObdaLio.Endpoints, ObdaLio', 'Nodes': [" +
                 "   { 'Name': 'Kitchen Light', 'Id': 'lamp', 'Type': 'ObdaLio.Endpoint, ObdaLio', 'Settings': { 'DisplayCategory': 'LIGHT'," +
@@ -118,7 +119,7 @@ namespace AutomationServer.Tests
 
         private static Alexa Tree(out TestLight light, out TestRoom room, Action<Endpoint> configure)
         {
-            var root = new NodeHost("Building", new BOSServer.Building { AccessID = "a" }, null);
+            var root = new NodeHost("Building", new TestBuilding(), null);
             light = new TestLight();
             root.AddSubnode("Lamp", light);
             room = new TestRoom();

@@ -15,6 +15,16 @@ using Xunit;
 
 namespace AutomationServer.Tests
 {
+    /// <summary>The main node of trees built without a server: answers the bridges' licence question.</summary>
+    [Serializable]
+    public class TestBuilding : NodeBase
+    {
+        public TestBuilding() { }
+        public TestBuilding(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt) { }
+
+        [NodeFunction] public BOSCommon.Data.License2 GetLicense() => new BOSCommon.Data.License2 { AccessID = "a" };
+    }
+
     /// <summary>A light with the values the Google device traits of the tests point at.</summary>
     [Serializable]
     public class TestLight : NodeBase
@@ -62,9 +72,10 @@ namespace AutomationServer.Tests
             var folder = Path.Combine(Path.GetTempPath(), "bos-google-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             var configuration = Path.Combine(folder, "BOSServer.json");
-            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'Tree': {" +
-                " 'Name': 'Building', 'Type': 'BOSServer.Building, BOSServer', 'Settings': { 'AccessID': 'test-access' }, 'Nodes': [" +
-                " { 'Name': 'Users', 'Type': 'BOSServer.Users, BOSServer', 'Settings': { 'GoogleHomeUser': 'user@example.com', 'GoogleHomeDevices': 'Google Smart Home\\\\Home' } }," +
+            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'License': { 'AccessID': 'test-access' }, 'Tree': {" +
+                " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
+                " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
+                "   'Settings': { 'EmailAddress': 'user@example.com', 'AccessGoogleHome': { 'ObjectName': 'Google Smart Home\\\\Home' } } } ] }," +
                 " { 'Name': 'Lamp', 'Type': 'AutomationServer.Tests.TestLight, AutomationServer.Tests' }," +
                 " { 'Name': 'Google Smart Home', 'Type': 'SollaRex.GoogleSmartHome, SollaRex', 'Nodes': [ { 'Name': 'Home', 'Type': 'SollaRex.Devices, SollaRex', 'Nodes': [" +
                 "   { 'Name': 'Kitchen Light', 'Id': 'lamp', 'Type': 'SollaRex.Device, SollaRex', 'Settings': { 'DeviceType3': 'Light'," +
@@ -83,7 +94,7 @@ namespace AutomationServer.Tests
                     Assert.Equal("action.devices.types.LIGHT", (string)device["type"]);
                     Assert.Equal("action.devices.traits.OnOff", (string)device["traits"][0]);
                     Assert.Equal("test-access", (string)device["customData"]["accessId"]);
-                    Assert.True((bool)server.MainNode.GetNode("Users").GetValue("GoogleHomeAPIConnected"));
+                    Assert.True((bool)server.MainNode.GetNode("Users\\Owner").GetValue("GoogleHomeAPIConnected"));
 
                     var query = Post(client, cloudPort, Request("action.devices.QUERY", "{\"devices\":[{\"id\":\"lamp\"}]}"));
                     Assert.False((bool)query["payload"]["devices"]["lamp"]["on"]);
@@ -110,7 +121,7 @@ namespace AutomationServer.Tests
 
         private static Device Tree(out TestLight light, Action<Device> configure)
         {
-            var root = new NodeHost("Building", new BOSServer.Building { AccessID = "a" }, null);
+            var root = new NodeHost("Building", new TestBuilding(), null);
             light = new TestLight();
             root.AddSubnode("Lamp", light);
             var devices = root.AddSubnode("Google Smart Home", new GoogleSmartHome()).AddSubnode("Home", new Devices());

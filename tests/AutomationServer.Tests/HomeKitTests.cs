@@ -42,7 +42,7 @@ namespace AutomationServer.Tests
         {
             Directory.CreateDirectory(mFolder);
             File.WriteAllText(Path.Combine(mFolder, "BOSServer.json"), @"{ ""StateFile"": ""tree.json"", ""Tree"": {
-                ""Name"": ""Project"", ""Type"": ""BOSServer.ProjectNode, BOSServer"", ""Nodes"": [
+                ""Name"": ""Project"", ""Type"": ""DorroFen.EmptyNode, DorroFen"", ""Nodes"": [
                 { ""Name"": ""Lamp"", ""Type"": ""AutomationServer.Tests.Lamp, AutomationServer.Tests"" },
                 { ""Name"": ""HomeKit"", ""Type"": ""ZalraNor.HomeKit, ZalraNor"", ""Nodes"": [
                   { ""Name"": ""Endpoints"", ""Type"": ""ZalraNor.Endpoints, ZalraNor"", ""Settings"": { ""Enabled"": true, ""Port"": " + mPort + @" }, ""Nodes"": [

@@ -21,5 +21,7 @@ namespace DorroFen.Objects
         public string ObjectName { get; set; }
         public string PropertyName { get; set; }
         public object Value { get; set; }
+
+        public override string ToString() => ObjectName + "." + PropertyName + " = " + Value;
     }
 }

@@ -12,5 +12,7 @@ namespace BOSCommon.Client.Actions
             Action = action;
             Time = now;
         }
+
+        public override string ToString() => Time.ToString("G") + " " + Action;
     }
 }

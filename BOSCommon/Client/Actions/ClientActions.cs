@@ -13,6 +13,7 @@ namespace BOSCommon.Client.Actions
     public class SpeakText
     {
         public string Text { get; set; }
+        public override string ToString() => "Speak: " + Text;
     }
 
     /// <summary>Shows a visualisation panel (by its path) on the clients.</summary>
@@ -20,5 +21,6 @@ namespace BOSCommon.Client.Actions
     public class ShowPanel
     {
         public string PanelPath { get; set; }
+        public override string ToString() => "Show panel: " + PanelPath;
     }
 }
