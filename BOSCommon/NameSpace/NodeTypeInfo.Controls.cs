@@ -1,7 +1,6 @@
 using System.Reflection;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Node.Attributes;
-using BOSCommon.ValueTypes;
 
 namespace BOSCommon.NameSpace
 {
@@ -42,8 +41,7 @@ namespace BOSCommon.NameSpace
 
         /// <summary>
         /// A control for each visible value of the node type: the one its NodeValue names in Controls, else the
-        /// first control made for the value's kind (IValueDataBoolean, IValueDataInteger, IValueDataDouble).
-        /// Values of other kinds, with no control named, get none.
+        /// one made for the value's kind (NamespaceBrowser.GetValueControl). Values of other kinds get none.
         /// </summary>
         public List<ValueControlTypeInfo> GetValueControls()
         {
@@ -54,22 +52,10 @@ namespace BOSCommon.NameSpace
                 var value = property.GetCustomAttribute<NodeValueAttribute>(true);
                 if (value == null || value.Hidden) continue;
                 var named = NamespaceNames.List(value.Controls).FirstOrDefault();
-                var control = named != null ? controls.FirstOrDefault(c => c.Type == named) : controls.FirstOrDefault(c => Shows(c, property.PropertyType));
+                var control = named != null ? controls.FirstOrDefault(c => c.Type == named) : NamespaceBrowser.GetValueControl(property.PropertyType);
                 if (control != null) list.Add(new ValueControlTypeInfo(control, property.Name, value.DisplayName ?? property.Name));
             }
             return list;
-        }
-
-        private static bool Shows(ControlTypeInfo control, Type valueType)
-        {
-            var type = System.Type.GetType(control.Type);
-            if (type == null) return false;
-            valueType = Nullable.GetUnderlyingType(valueType) ?? valueType;
-            if (valueType == typeof(bool)) return typeof(IValueDataBoolean).IsAssignableFrom(type);
-            if (valueType == typeof(double) || valueType == typeof(float) || valueType == typeof(decimal)) return typeof(IValueDataDouble).IsAssignableFrom(type);
-            if (valueType == typeof(int) || valueType == typeof(long) || valueType == typeof(short) || valueType == typeof(byte) || valueType.IsEnum || valueType == typeof(BOSEnum))
-                return typeof(IValueDataInteger).IsAssignableFrom(type);
-            return false;
         }
 
         /// <summary>A control for each visible function without parameters: the control type that calls a function (has an ObjectFunction).</summary>

@@ -32,6 +32,7 @@ namespace AutomationServer.Tests
     /// The HomeKit bridge (053) in the server stand-in: a light bulb accessory pointing at a Lamp node, and the
     /// controller stand-in on 127.0.0.1 playing the phone.
     /// </summary>
+    [Collection("BOSUrls")] // one server in the process at a time (Instance.BOSServerInstance)
     public class HomeKitTests : IDisposable
     {
         private readonly string mFolder = Path.Combine(Path.GetTempPath(), "homekit-" + Guid.NewGuid().ToString("N"));

@@ -10,6 +10,7 @@ namespace AutomationServer.Tests
     /// The service starts the server with a configuration holding a Somfy node that points at the gateway
     /// stand-in; a client command reaches the gateway and its state change comes back as node values.
     /// </summary>
+    [Collection("BOSUrls")] // one server in the process at a time (Instance.BOSServerInstance)
     public class ServiceTests
     {
         internal static int FreePort()

@@ -2,6 +2,7 @@ using System.Reflection;
 using BOSCommon.NameSpace;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
+using BOSCommon.ValueTypes;
 
 namespace BOSCommon.Helpers.Namespace
 {
@@ -30,8 +31,44 @@ namespace BOSCommon.Helpers.Namespace
             LoadedTypes().Where(t => !t.IsAbstract && typeof(NodeBase).IsAssignableFrom(t) && t.IsDefined(typeof(NodeInfoAttribute), false))
                 .Select(t => new NodeTypeInfo(t)).ToList();
 
-        /// <summary>Every visualisation control type (marked with ControlInfo).</summary>
-        public static List<ControlTypeInfo> Controls =>
+        private static readonly object CacheLock = new object();
+        private static int mCachedAssemblies;
+        private static List<ControlTypeInfo> mControls;
+
+        /// <summary>Every visualisation control type (marked with ControlInfo), looked up again when assemblies were loaded.</summary>
+        public static List<ControlTypeInfo> Controls
+        {
+            get
+            {
+                lock (CacheLock)
+                {
+                    var count = AppDomain.CurrentDomain.GetAssemblies().Length;
+                    if (mControls == null || count != mCachedAssemblies)
+                    {
+                        mControls = FindControls();
+                        mCachedAssemblies = count;
+                    }
+                    return mControls.ToList();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The control made for values of a kind: the first control type that shows booleans (IValueDataBoolean),
+        /// integers, enumerations and modes (IValueDataInteger) or floating-point numbers (IValueDataDouble); null for other kinds.
+        /// </summary>
+        public static ControlTypeInfo GetValueControl(Type valueType)
+        {
+            if (valueType == null) return null;
+            valueType = Nullable.GetUnderlyingType(valueType) ?? valueType;
+            var kind = valueType == typeof(bool) ? typeof(IValueDataBoolean)
+                : valueType == typeof(double) || valueType == typeof(float) || valueType == typeof(decimal) ? typeof(IValueDataDouble)
+                : valueType == typeof(int) || valueType == typeof(long) || valueType == typeof(short) || valueType == typeof(byte) || valueType.IsEnum || valueType == typeof(BOSEnum) ? typeof(IValueDataInteger)
+                : null;
+            return kind == null ? null : Controls.FirstOrDefault(c => Type.GetType(c.Type) is Type type && kind.IsAssignableFrom(type));
+        }
+
+        private static List<ControlTypeInfo> FindControls() =>
             LoadedTypes().Where(t => !t.IsAbstract && t.IsDefined(typeof(ControlInfoAttribute), false)).Select(t =>
             {
                 var info = t.GetCustomAttribute<ControlInfoAttribute>(false);

@@ -17,7 +17,7 @@ namespace BOSCommon.Node.Attributes
             ReadOnly = attribute.ReadOnly || property.GetSetMethod() == null;
             Hidden = attribute.Hidden;
             Template = attribute.Template;
-            Controls = attribute.Controls;
+            mControls = NameSpace.NamespaceNames.List(attribute.Controls).FirstOrDefault();
             ValueType = property.PropertyType;
             Host = node.Host;
         }
@@ -30,8 +30,10 @@ namespace BOSCommon.Node.Attributes
         public bool ReadOnly { get; }
         public bool Hidden { get; }
         public string Template { get; }
-        /// <summary>"Type, Assembly" of the visualisation control that shows this value by default.</summary>
-        public string Controls { get; }
+        private readonly string mControls;
+
+        /// <summary>"Type, Assembly" of the visualisation control that shows this value by default: the one its NodeValue names, else the one made for its kind.</summary>
+        public string Controls => mControls ?? Helpers.Namespace.NamespaceBrowser.GetValueControl(ValueType)?.Type;
         public Type ValueType { get; set; }
         public object Value => Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
     }
