@@ -50,6 +50,9 @@ namespace AutomationServer.Tests
             var dimmer = root.AddSubnode("Dimmer", new TestDimmer());
             var integer = root.AddSubnode("Templates", new EmptyNode()).AddSubnode("Integer", new ControlType { Type = "TelvaZo.Controls.Integer, TelvaZo" });
             integer.AddSubnode("Percent", new ControlTemplate { TemplateName = "Percent [%]", Control = new Integer { Unit = "%", MaxValue = 100 } });
+            var linked = new NodeControlNode();
+            linked.Controls.Add(new Integer { Unit = "lx" });
+            root.AddSubnode("Dimmer Control", linked);
             root.Init();
 
             var form = ControlBuilder.GetForm(dimmer, null);
@@ -59,12 +62,18 @@ namespace AutomationServer.Tests
             var level = (Integer)form.Controls[1];
             Assert.Equal(("%", 100, "Dimmer"), (level.Unit, level.MaxValue, level.ObjectValue.ObjectName));
             Assert.NotEqual("%", ((TelvaZo.Controls.Double)form.Controls[2]).Unit);
+
+            // a node control shows a copy of the control its node control node holds
+            var nodeControl = new NodeControl { CMObject = new TelvaZo.References.ThemeObjectReference { ObjectName = "Dimmer Control" } };
+            nodeControl.Init(root, null);
+            Assert.Equal("lx", ((Integer)nodeControl.Control).Unit);
+            Assert.NotSame(linked.Controls[0], nodeControl.Control);
         }
 
         [Fact]
         public void TemplatesListTheNodeTypesAndControlTypesOfThePlugIns()
         {
-            _ = typeof(RenriLia.Somfy.Somfy); // the plug-ins are loaded, as in the server
+            Assert.Contains(typeof(RenriLia.Somfy.Somfy).Assembly, AppDomain.CurrentDomain.GetAssemblies()); // the plug-ins are loaded, as in the server
             var root = new NodeHost("Project", new EmptyNode(), null);
             var devices = root.AddSubnode("Nodes", new NodeTemplates()).AddSubnode("Devices", new NodeTemplates());
             var theme = root.AddSubnode("Theme", new ThemeControls());

@@ -58,7 +58,7 @@ namespace TelvaZo.Controls
     private void CreateControl()
     {
       TelvaZo.Nodes.NodeControlNode nodeControlNode;
-      if (this.CMObject?.ReferencedHost == null || this.CMObject.ReferencedHost.NodeObjectType != "BOSTheme.Nodes.NodeControlNode, BOSTheme")
+      if (this.CMObject?.ReferencedHost == null || this.CMObject.ReferencedHost.NodeObjectType != "TelvaZo.Nodes.NodeControlNode, TelvaZo")
         return;
       if (this.Host.Config == null)
       {
