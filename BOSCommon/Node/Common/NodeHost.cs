@@ -37,7 +37,7 @@ namespace BOSCommon.Node.Common
             nodeObject.Host = this;
         }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public NodeBase NodeObject { get; private set; }
         public NodeHost Parent { get; private set; }
         public IBOSServer Server => MainNode.mServer;
@@ -148,6 +148,7 @@ namespace BOSCommon.Node.Common
         public void Remove()
         {
             Stop();
+            foreach (var usage in ToList().SelectMany(host => host.Usages).ToList()) usage.TargetRemoved();
             Parent?.mNodes.Remove(this);
         }
 
@@ -163,7 +164,10 @@ namespace BOSCommon.Node.Common
 
         public void RenameNode(string newName)
         {
+            var oldPaths = ToList().Select(host => new { host, path = host.Path }).ToList();
             Name = newName;
+            foreach (var old in oldPaths)
+                foreach (var usage in old.host.Usages.Where(u => u.ObjectName == old.path).ToList()) usage.TargetRenamed(old.host.Path);
             NodeObject.Rename();
         }
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace TelvaZo.Nodes
+namespace BOSCommon.Client.Actions
 {
     public class ActionAndTime
     {
@@ -12,5 +12,7 @@ namespace TelvaZo.Nodes
             Action = action;
             Time = now;
         }
+
+        public override string ToString() => Time.ToString("G") + " " + Action;
     }
 }
