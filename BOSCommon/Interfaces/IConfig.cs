@@ -31,7 +31,7 @@ public interface IConfig
     /// <summary>The node tree view (a NodeTreeView).</summary>
     object GetConfigNodes();
 
-    string FindExternalUsages(string path);
+    List<string> FindExternalUsages(string path);
 
     void ShowSettings(NodeHost host);
 

@@ -31,4 +31,19 @@ public static class BitmapGet
             return result;
         });
     }
+
+    /// <summary>An icon by its file name ("Building.svg"): the common icon of that name.</summary>
+    public static DrawingBitmap GetIcon(string fileName, int size) =>
+        GetCommonIcon(Path.GetFileNameWithoutExtension(fileName ?? "Blank"), size);
+
+    /// <summary>An image of the building's media (a path below Files\Images) scaled to a size (-1: its own size), or null.</summary>
+    public static DrawingImage GetMedia(Node.Common.NodeHost configuration, string path, int size)
+    {
+        var host = configuration?.FilesHost?.GetNode("Images\\" + path) ?? configuration?.GetNode(path);
+        using var stream = host?.GetMediaFile();
+        if (stream == null)
+            return null;
+        using var image = DrawingImage.FromStream(stream);
+        return size < 1 ? new DrawingBitmap(image) : new DrawingBitmap(image, size, size);
+    }
 }

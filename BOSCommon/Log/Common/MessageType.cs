@@ -7,5 +7,7 @@ namespace BOSCommon.Log.Common
         Warning,
         Error,
         Exception,
+        Event,
+        Information = Info,
     }
 }

@@ -5,7 +5,7 @@ using BOSCommon.Node.Common;
 namespace BOSCommon.Node.Attributes
 {
     /// <summary>One value of a node: its description and current value.</summary>
-    public class NodeValueData
+    public partial class NodeValueData
     {
         public NodeValueData(NodeBase node, PropertyInfo property)
         {
@@ -29,11 +29,19 @@ namespace BOSCommon.Node.Attributes
         public string Description { get; }
         public bool ReadOnly { get; }
         public bool Hidden { get; }
-        public string Template { get; }
+        public string Template { get; set; }
         /// <summary>"Type, Assembly" of the visualisation control that shows this value by default.</summary>
         public string Controls { get; }
         public Type ValueType { get; set; }
-        public object Value => Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
+        public object Value
+        {
+            get => mValueSet ? mValue : Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
+            set
+            {
+                mValue = value;
+                mValueSet = true;
+            }
+        }
     }
 
     /// <summary>One function of a node.</summary>

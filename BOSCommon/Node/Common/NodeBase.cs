@@ -43,7 +43,14 @@ namespace BOSCommon.Node.Common
         public NodeInfoAttribute NodeInfo => GetType().GetCustomAttribute<NodeInfoAttribute>(false) ?? new NodeInfoAttribute();
 
         /// <summary>The node's settings, as the configuration program edits them.</summary>
-        public List<NodeSettingData> NodeSettings => SettingsStore.GetSettings(this);
+        /// <remarks>The configuration program may replace the list by one read again from the server.</remarks>
+        public List<NodeSettingData> NodeSettings
+        {
+            get => mNodeSettings ?? SettingsStore.GetSettings(this);
+            set => mNodeSettings = value;
+        }
+
+        [NonSerialized] private List<NodeSettingData> mNodeSettings;
 
         /// <summary>The node's values ([NodeValue] properties).</summary>
         public List<NodeValueData> NodeValues =>

@@ -37,7 +37,7 @@ namespace BOSCommon.Node.Common
             nodeObject.Host = this;
         }
 
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public NodeBase NodeObject { get; private set; }
         public NodeHost Parent { get; private set; }
         public IBOSServer Server => MainNode.mServer;
@@ -113,6 +113,7 @@ namespace BOSCommon.Node.Common
         {
             var uniqueName = name;
             for (var i = 1; mNodes.Any(n => n.Name == uniqueName); i++) uniqueName = name + " " + i;
+            Send(nameof(AddSubnode), uniqueName, node);
             var host = new NodeHost(uniqueName, node, this);
             mNodes.Add(host);
             if (mInitialised) host.Init();
@@ -120,12 +121,15 @@ namespace BOSCommon.Node.Common
             return host;
         }
 
-        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name.</summary>
-        public NodeHost AddSubnodeCopy(NodeHost source)
+        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name, at a position (-1: last).</summary>
+        public NodeHost AddSubnodeCopy(NodeHost source, int index = -1)
         {
             var copy = CopyOf(source.NodeObject);
             var host = AddSubnode(source.Name, copy);
+            foreach (var entry in source.ValueSettings) host.ValueSettings[entry.Key] = entry.Value;
+            if (source.MediaFile != null) host.SetMediaFile(new MemoryStream(source.MediaFile));
             foreach (var child in source.mNodes) host.AddSubnodeCopy(child);
+            if (index >= 0) host.Move(Path, index);
             return host;
         }
 
@@ -144,21 +148,24 @@ namespace BOSCommon.Node.Common
             foreach (var node in mNodes.ToList()) node.Remove();
         }
 
-        /// <summary>Stops this node and removes it from its parent.</summary>
-        public void Remove()
+        /// <summary>Stops this node and removes it from its parent; false for the main node.</summary>
+        public bool Remove()
         {
+            if (Parent == null) return false;
+            Send(nameof(Remove));
             Stop();
-            Parent?.mNodes.Remove(this);
+            return Parent.mNodes.Remove(this);
         }
 
         /// <summary>Moves this node under the node at a path (from the main node), to a position among its subnodes.</summary>
-        public NodeHost Move(string parentPath, int index)
+        public bool Move(string parentPath, int index)
         {
+            Send(nameof(Move), parentPath, index);
             var target = MainNode.GetNode(parentPath) ?? Parent;
             Parent.mNodes.Remove(this);
             target.mNodes.Insert(Math.Max(0, Math.Min(index, target.mNodes.Count)), this);
             Parent = target;
-            return this;
+            return true;
         }
 
         public void RenameNode(string newName)
@@ -282,14 +289,19 @@ namespace BOSCommon.Node.Common
         /// <summary>The current value of a setting of this node, or null.</summary>
         public object GetSetting(string name) => NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)?.Value;
 
-        /// <summary>Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.</summary>
-        public void SetSetting(string name, object value, bool save)
+        /// <summary>
+        /// Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.
+        /// Returns the value the node now holds (on a configuration copy: the value the server holds).
+        /// </summary>
+        public object SetSetting(string name, object value, bool save)
         {
             var setting = NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)
                           ?? throw new ArgumentException($"{NodeObject.GetType().Name} has no setting {name}.", nameof(name));
+            if (Link != null) value = Send(nameof(SetSetting), name, value, true);
             setting.SetValue(value);
             PropertyChanged(name, setting.Value);
             if (save) SaveSettings();
+            return setting.Value;
         }
 
         public NodeFunctionParameter[] GetFunctionParameters(string functionName) =>

@@ -5,7 +5,7 @@ namespace BOSCommon.Node.Common
 {
     /// <summary>One setting of a node or host object: its description and current value.</summary>
     [Serializable]
-    public class NodeSettingData
+    public partial class NodeSettingData
     {
         [NonSerialized] private PropertyInfo mProperty;
 
@@ -31,6 +31,7 @@ namespace BOSCommon.Node.Common
             Validator = attribute.Validator;
             ConfigControl = attribute.ConfigControl;
             LockConfig = attribute.LockConfig;
+            Editor = attribute.Editor;
             TemplateSettable = attribute.TemplateSettable;
             ObjectReferenceTypes = (attribute.ObjectReferenceTypeFilter ?? "")
                 .Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(t => t.Trim()).ToList();
