@@ -6,5 +6,8 @@ namespace BOSCommon.Data
     {
         /// <summary>The controller's access ID in the cloud service, which the cloud bridges send along.</summary>
         public string AccessID { get; set; }
+
+        /// <summary>The licence includes the cloud tunnel to the controller (remote access to KNX interfaces).</summary>
+        public bool TunnelService { get; set; }
     }
 }

@@ -72,6 +72,19 @@ namespace BOSCommon.Node.Common
 
         #region Client copy
 
+        /// <summary>A host of a node outside any tree (a node being made for an import, the clipboard...).</summary>
+        public NodeHost(string name, NodeBase nodeObject)
+            : this(name, nodeObject, (NodeHost)null)
+        {
+        }
+
+        /// <summary>Calls a node function without blocking (on a configuration copy: on the server).</summary>
+        public Task<object> CallFunctionAsync(string name, CancellationToken token, params object[] parameters) =>
+            Task.Run(() => CallFunction(name, parameters), token);
+
+        /// <summary>All nodes below this one.</summary>
+        public List<NodeHost> GetSubnodes() => ToList().Skip(1).ToList();
+
         /// <summary>Makes this host (a copy from the server, the clipboard or a file) the configuration panel's: its subnodes follow.</summary>
         public void Init(IConfig config)
         {

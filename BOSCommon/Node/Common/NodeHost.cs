@@ -254,6 +254,7 @@ namespace BOSCommon.Node.Common
         /// <summary>The current value of a node value or setting, or null when the node has none of that name.</summary>
         public object GetValue(string name)
         {
+            if (Link != null) return Send(nameof(GetValue), name);
             var property = Property(name);
             return property?.GetGetMethod() == null ? null : property.GetValue(NodeObject, null);
         }
@@ -264,6 +265,7 @@ namespace BOSCommon.Node.Common
         /// </summary>
         public bool SetValue(string name, object value)
         {
+            if (Link != null) return Send(nameof(SetValue), name, value) is true;
             var property = Property(name);
             var attribute = property?.GetCustomAttribute<NodeValueAttribute>(true);
             if (attribute == null || attribute.ReadOnly || property.GetSetMethod() == null) return false;
@@ -275,6 +277,7 @@ namespace BOSCommon.Node.Common
         public object CallFunction(string name, params object[] parameters)
         {
             parameters = parameters ?? new object[0];
+            if (Link != null) return Send(nameof(CallFunction), name, parameters);
             var method = NodeObject.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .Where(m => m.Name == name).OrderByDescending(m => m.IsDefined(typeof(NodeFunctionAttribute), true))
                 .FirstOrDefault(m => m.GetParameters().Length == parameters.Length);
