@@ -51,7 +51,7 @@ public interface IConfig
 
     DrawingImage GetIcon(string icon, int size);
 
-    DrawingImage GetMedia(string path, int size);
+    DrawingImage GetMedia(References.ImageReference image, int size);
 
     DrawingImage GetImageFromArray(byte[] data, string name, int size);
 

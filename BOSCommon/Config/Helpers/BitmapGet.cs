@@ -36,14 +36,21 @@ public static class BitmapGet
     public static DrawingBitmap GetIcon(string fileName, int size) =>
         GetCommonIcon(Path.GetFileNameWithoutExtension(fileName ?? "Blank"), size);
 
-    /// <summary>An image of the building's media (a path below Files\Images) scaled to a size (-1: its own size), or null.</summary>
-    public static DrawingImage GetMedia(Node.Common.NodeHost configuration, string path, int size)
+    /// <summary>
+    /// The picture of an image reference scaled to a size (-1: its own size): an internal image is a common icon, a
+    /// library image the media file below Files\Images; null when there is none.
+    /// </summary>
+    public static DrawingBitmap GetMedia(Node.Common.NodeHost configuration, References.ImageReference image, int size)
     {
-        var host = configuration?.FilesHost?.GetNode("Images\\" + path) ?? configuration?.GetNode(path);
+        if (image == null || string.IsNullOrEmpty(image.HostPath))
+            return null;
+        if (image.IsInternal)
+            return GetIcon(image.InternalImageName, size < 1 ? 32 : size);
+        var host = configuration?.FilesHost?.GetNode("Images\\" + image.ObjectName);
         using var stream = host?.GetMediaFile();
         if (stream == null)
             return null;
-        using var image = DrawingImage.FromStream(stream);
-        return size < 1 ? new DrawingBitmap(image) : new DrawingBitmap(image, size, size);
+        using var picture = DrawingImage.FromStream(stream);
+        return size < 1 ? new DrawingBitmap(picture) : new DrawingBitmap(picture, size, size);
     }
 }

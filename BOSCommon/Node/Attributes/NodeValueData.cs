@@ -45,23 +45,12 @@ namespace BOSCommon.Node.Attributes
     }
 
     /// <summary>One function of a node.</summary>
-    public class NodeFunctionData
+    [Serializable]
+    public class NodeFunctionData : NodeFunctionInfo
     {
-        public NodeFunctionData(MethodInfo method)
+        public NodeFunctionData(MethodInfo method) : base(method)
         {
-            var attribute = method.GetCustomAttribute<NodeFunctionAttribute>(true);
-            Name = method.Name;
-            DisplayName = attribute.DisplayName ?? method.Name;
-            Description = attribute.Description;
-            Hidden = attribute.Hidden;
-            Parameters = method.GetParameters().Select(p => new NodeFunctionParameter(p)).ToArray();
         }
-
-        public string Name { get; }
-        public string DisplayName { get; }
-        public string Description { get; }
-        public bool Hidden { get; }
-        public NodeFunctionParameter[] Parameters { get; }
     }
 
     /// <summary>A parameter of a node function; Type is its assembly-qualified type name.</summary>

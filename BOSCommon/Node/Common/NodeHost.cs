@@ -296,7 +296,7 @@ namespace BOSCommon.Node.Common
         /// Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.
         /// Returns the value the node now holds (on a configuration copy: the value the server holds).
         /// </summary>
-        public object SetSetting(string name, object value, bool save)
+        public object SetSetting(string name, object value, bool save = false)
         {
             var setting = NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)
                           ?? throw new ArgumentException($"{NodeObject.GetType().Name} has no setting {name}.", nameof(name));
