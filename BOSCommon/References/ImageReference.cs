@@ -16,6 +16,13 @@ namespace BOSCommon.References
             InternalImageName = string.Empty;
         }
 
+        /// <summary>A copy of another image reference.</summary>
+        public ImageReference(ImageReference image)
+        {
+            ObjectName = image?.ObjectName;
+            InternalImageName = image?.InternalImageName;
+        }
+
         public ImageReference(string internalImageName)
         {
             InternalImageName = internalImageName ?? string.Empty;

@@ -32,10 +32,14 @@ namespace BOSCommon.Helpers.Translations
             return name;
         }
 
-        /// <summary>Replaces each log entry's message name by its text in the culture's language.</summary>
+        /// <summary>Replaces each log line's message name (the lines that have a Message) by its text in the culture's language.</summary>
         public static List<LogDataCommon> TranslateLogList(List<LogDataCommon> list, CultureInfo culture)
         {
-            foreach (var data in list) data.Message = Translate(data.Message, culture);
+            foreach (var data in list)
+            {
+                var message = data.GetType().GetProperty("Message");
+                if (message?.GetSetMethod() != null) message.SetValue(data, Translate(message.GetValue(data, null) as string, culture), null);
+            }
             return list;
         }
     }

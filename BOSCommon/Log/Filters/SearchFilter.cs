@@ -47,29 +47,4 @@ namespace BOSCommon.Log.Filters
                 columns.Where(c => c.ColumnName == criteria.Key).Any(c => criteria.Any(f => Contains(c, f.ColumnValue))));
         }
     }
-
-    /// <summary>What a log panel asks the server for: a page of entries up to a time, matching a search.</summary>
-    [Serializable]
-    public class LogFilter : SearchFilter
-    {
-        public LogFilter(CultureInfo userCulture)
-            : this(false, DateTime.Now, "", 1, userCulture)
-        {
-        }
-
-        /// <param name="dateChecked">When set, only entries up to the end of the given day.</param>
-        public LogFilter(bool dateChecked, DateTime date, string searchText, int currentPage, CultureInfo userCulture)
-        {
-            EndTime = dateChecked ? date.Date.AddDays(1).AddTicks(-1) : DateTime.MaxValue;
-            SearchText = searchText ?? "";
-            CurrentPage = currentPage;
-            UserCulture = userCulture ?? CultureInfo.CurrentCulture;
-        }
-
-        public DateTime EndTime { get; set; }
-        public string SearchText { get; set; }
-        public int CurrentPage { get; set; }
-        public int PageSize { get; set; } = 100;
-        public CultureInfo UserCulture { get; set; }
-    }
 }

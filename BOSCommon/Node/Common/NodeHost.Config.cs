@@ -82,8 +82,8 @@ namespace BOSCommon.Node.Common
         public Task<object> CallFunctionAsync(string name, CancellationToken token, params object[] parameters) =>
             Task.Run(() => CallFunction(name, parameters), token);
 
-        /// <summary>All nodes below this one.</summary>
-        public List<NodeHost> GetSubnodes() => ToList().Skip(1).ToList();
+        /// <summary>This node and all nodes below it.</summary>
+        public List<NodeHost> GetSubnodes() => ToList();
 
         /// <summary>Makes this host (a copy from the server, the clipboard or a file) the configuration panel's: its subnodes follow.</summary>
         public void Init(IConfig config)
@@ -207,6 +207,19 @@ namespace BOSCommon.Node.Common
                 Config.SetDataFile(Path, new MemoryStream(MediaFile), Name).Wait();
             else
                 MediaNode?.SetDataFile(new MemoryStream(MediaFile));
+        }
+
+        /// <summary>Stores media data sent by a configuration program (on the server: into the node's file).</summary>
+        public void SetMediaData(byte[] data) => SetMediaFile(new MemoryStream(data));
+
+        /// <summary>Keeps media data in this copy only (a configuration being opened from a backup, sent later with it).</summary>
+        public void SetMediaUploadFile(Stream stream)
+        {
+            using (var memory = new MemoryStream())
+            {
+                stream.CopyTo(memory);
+                MediaFile = memory.ToArray();
+            }
         }
 
         /// <summary>The data of a media file node: what this copy holds, else the node's file.</summary>

@@ -1,8 +1,8 @@
 namespace BOSCommon.Node.Settings
 {
     /// <summary>
-    /// A setting shown as a button in the configuration program: pressing it calls a function of the node (after a
-    /// warning, when it has one).
+    /// A setting shown as a button in the configuration program: it calls the node function FunctionName with
+    /// Parameters, after asking the user to confirm Warning when there is one.
     /// </summary>
     [Serializable]
     public class CallFunction
@@ -11,18 +11,18 @@ namespace BOSCommon.Node.Settings
         {
         }
 
-        public CallFunction(string text, string functionName, string warning = null, params object[] parameters)
+        public CallFunction(string text, string functionName, object[] parameters = null, string confirmationMsg = null)
         {
             Text = text;
             FunctionName = functionName;
-            Warning = warning;
-            Parameters = parameters;
+            Parameters = parameters ?? new object[0];
+            Warning = confirmationMsg;
         }
 
         public string Text { get; set; }
         public string FunctionName { get; set; }
-        public string Warning { get; set; }
         public object[] Parameters { get; set; } = new object[0];
+        public string Warning { get; set; }
 
         public override string ToString() => Text;
     }

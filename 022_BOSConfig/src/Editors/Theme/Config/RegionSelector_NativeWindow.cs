@@ -12,9 +12,6 @@ using System.Linq;
 
 using BOSCommon;
 using BOSCommon.Extensions;
-using BOSCommon.BOSConfig.Config;
-using BOSThemeController.Theme.Extensions;
-using TelvaZo.Controls.CommonControls;
 
 #endregion
 
