@@ -28,6 +28,7 @@ namespace BOSServer
         private DateTime mLastTick = DateTime.Now;
         private TcpListener mClientListener;
         private CloudConnection mCloudConnection;
+        private ConfigurationEndpoint mConfigurationEndpoint;
         private readonly List<Assembly> mPlugins = new List<Assembly>();
 
         public NodeHost MainNode { get; private set; }
@@ -80,6 +81,11 @@ namespace BOSServer
                 mCloudConnection = new CloudConnection(this, mConfiguration.CloudPort);
                 Log($"Cloud link: http://127.0.0.1:{mConfiguration.CloudPort}/");
             }
+            if (mConfiguration.ConfigPort > 0)
+            {
+                mConfigurationEndpoint = new ConfigurationEndpoint(this, mConfiguration.ConfigPort);
+                Log($"Configuration: http://127.0.0.1:{mConfiguration.ConfigPort}/config/");
+            }
             Log("Server started.");
         }
 
@@ -87,6 +93,7 @@ namespace BOSServer
         {
             mClientListener?.Stop();
             mCloudConnection?.Stop();
+            mConfigurationEndpoint?.Stop();
             mMinuteTimer?.Dispose();
             if (MainNode == null) return;
             MainNode.Stop();

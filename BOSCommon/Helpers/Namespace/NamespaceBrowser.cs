@@ -18,6 +18,7 @@ namespace BOSCommon.Helpers.Namespace
         private static readonly object Lock = new object();
         private static List<Type> sNodeTypes;
         private static List<Type> sControlTypes;
+        private static bool sResolving;
 
         public static string PluginFolder { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
 
@@ -27,6 +28,13 @@ namespace BOSCommon.Helpers.Namespace
         {
             lock (Lock)
             {
+                if (!sResolving)
+                {
+                    // Configurations name their node types by assembly: find those loaded from the plug-in folder.
+                    AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+                        AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == new AssemblyName(args.Name).Name);
+                    sResolving = true;
+                }
                 var folders = new[] { AppDomain.CurrentDomain.BaseDirectory, PluginFolder };
                 foreach (var file in folders.Where(Directory.Exists).SelectMany(f => Directory.GetFiles(f, "*.dll")))
                 {

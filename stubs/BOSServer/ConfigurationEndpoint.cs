@@ -1,0 +1,167 @@
+/*
+ * The server's configuration interface, which the configuration program (BOSConfig's ConfigPanel) calls:
+ * HTTP with JSON bodies at http://127.0.0.1:<ConfigPort>/config/...
+ *   login   {UserName, Password}              -> {Token, Configuration}   the tree, after the user's password is verified
+ *   call    {Token, Path, Member, Arguments}  -> {Result}                the node at Path runs the NodeHost member
+ *   copy    {Token, Path}                     -> {Configuration}         the node at Path with everything below it
+ *   import  {Token, Configuration}            -> {}                      the tree's settings and nodes are replaced
+ * Trees, arguments and results travel as the program's binary configurations (ConfigurationHelper), base64.
+ * Users are the nodes below the tree's users node with a Username setting; the password is checked by the
+ * user node's VerifyPassword. Errors answer {Error} (401: not logged in or wrong user/password).
+ */
+using System.Net;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using BOSCommon.Helpers;
+using BOSCommon.Node.Common;
+using Newtonsoft.Json.Linq;
+
+namespace BOSServer
+{
+    internal class ConfigurationEndpoint
+    {
+        private readonly BOSServerMain mServer;
+        private readonly HttpListener mListener = new HttpListener();
+        private readonly HashSet<string> mTokens = new HashSet<string>();
+        private readonly object mLock = new object();
+
+        public ConfigurationEndpoint(BOSServerMain server, int port)
+        {
+            mServer = server;
+            mListener.Prefixes.Add($"http://127.0.0.1:{port}/config/");
+            mListener.Start();
+            _ = AcceptAsync();
+        }
+
+        public void Stop() => mListener.Close();
+
+        private async Task AcceptAsync()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await mListener.GetContextAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                _ = Task.Run(() => Answer(context));
+            }
+        }
+
+        private void Answer(HttpListenerContext context)
+        {
+            string body;
+            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
+            var command = context.Request.Url.AbsolutePath.Trim('/').Split('/').Last();
+            int status;
+            JObject answer;
+            try
+            {
+                lock (mLock) answer = Execute(command, JObject.Parse(body));
+                status = 200;
+            }
+            catch (UnauthorizedAccessException exception)
+            {
+                (status, answer) = (401, new JObject { ["Error"] = exception.Message });
+            }
+            catch (Exception exception)
+            {
+                (status, answer) = (500, new JObject { ["Error"] = exception.GetBaseException().Message });
+            }
+            var bytes = Encoding.UTF8.GetBytes(answer.ToString());
+            context.Response.StatusCode = status;
+            context.Response.ContentType = "application/json";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        public JObject Execute(string command, JObject request)
+        {
+            if (command == "login") return Login((string)request["UserName"], (string)request["Password"]);
+            if (!mTokens.Contains((string)request["Token"] ?? "")) throw new UnauthorizedAccessException("Not logged in.");
+            var main = mServer.MainNode;
+            switch (command)
+            {
+                case "call":
+                    var host = main.GetNode((string)request["Path"]) ?? throw new ArgumentException("No node " + request["Path"]);
+                    var member = (string)request["Member"];
+                    var arguments = (object[])Unpack((string)request["Arguments"]) ?? new object[0];
+                    mServer.Log($"Configuration: {host.Path}.{member}({string.Join(", ", arguments.Select(a => a?.ToString() ?? "null"))})");
+                    return new JObject { ["Result"] = Pack(Run(host, member, arguments)) };
+                case "copy":
+                    return new JObject { ["Configuration"] = Pack(main.GetNode((string)request["Path"]) ?? throw new ArgumentException("No node " + request["Path"])) };
+                case "import":
+                    Import((NodeHost)Unpack((string)request["Configuration"]));
+                    return new JObject();
+                default:
+                    throw new ArgumentException("Unknown command " + command);
+            }
+        }
+
+        private JObject Login(string userName, string password)
+        {
+            var users = mServer.MainNode.UsersHost?.ToList().Skip(1)
+                .Where(u => string.Equals(u.GetSetting("Username")?.ToString(), userName, StringComparison.OrdinalIgnoreCase)) ?? Enumerable.Empty<NodeHost>();
+            if (!users.Any(u => Equals(u.CallFunction("VerifyPassword", password), true)))
+            {
+                mServer.Log($"Configuration: login of {userName} refused");
+                throw new UnauthorizedAccessException("Wrong user name or password.");
+            }
+            var token = Guid.NewGuid().ToString("N");
+            mTokens.Add(token);
+            mServer.Log($"Configuration: {userName} logged in");
+            return new JObject { ["Token"] = token, ["Configuration"] = Pack(mServer.MainNode) };
+        }
+
+        /// <summary>Runs the public NodeHost member of that name that takes these arguments; a task's result is waited for.</summary>
+        private static object Run(NodeHost host, string member, object[] arguments)
+        {
+            var method = typeof(NodeHost).GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .Where(m => m.Name == member && m.GetParameters().Length == arguments.Length)
+                .FirstOrDefault(m => m.GetParameters().Select((p, i) => arguments[i] == null || p.ParameterType.IsInstanceOfType(arguments[i])).All(ok => ok))
+                ?? throw new MissingMethodException(nameof(NodeHost), member);
+            var result = method.Invoke(host, arguments);
+            if (result is Task task)
+            {
+                task.Wait();
+                result = task.GetType().GetProperty("Result")?.GetValue(task, null);
+            }
+            return result;
+        }
+
+        /// <summary>Takes over an imported configuration: the main node's settings and, in place of the current ones, its subnodes.</summary>
+        private void Import(NodeHost configuration)
+        {
+            var main = mServer.MainNode;
+            foreach (var setting in configuration.NodeObject.NodeSettings.Where(s => !s.ReadOnly))
+                main.SetSetting(setting.Name, setting.Value, false);
+            main.ClearNodes();
+            foreach (var node in configuration.GetNodes()) main.AddSubnodeCopy(node);
+            main.SaveSettings();
+            mServer.Log($"Configuration imported: {configuration.GetNodeCount()} nodes below the main node");
+        }
+
+        private static string Pack(object value)
+        {
+            if (value == null) return null;
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Serialize(stream, value);
+                return Convert.ToBase64String(stream.ToArray());
+            }
+        }
+
+        private static object Unpack(string data)
+        {
+            if (string.IsNullOrEmpty(data)) return null;
+            using (var stream = new MemoryStream(Convert.FromBase64String(data)))
+                return new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Deserialize(stream);
+        }
+    }
+}
