@@ -41,7 +41,7 @@ namespace BOSConfig
         public ConfigPanel(MainForm mainForm)
         {
             mMainForm = mainForm;
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 320 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             split.Panel1.Controls.Add(mTreePanel);
             split.Panel2.Controls.Add(mEditorPanel);
             mEditorPanel.Controls.Add(mSettingsGrid);
@@ -56,6 +56,7 @@ namespace BOSConfig
             tools.Items.Add(new ToolStripButton("Close", null, (s, e) => mMainForm.CloseConnection()));
             Controls.Add(split);
             Controls.Add(tools);
+            Load += (s, e) => split.SplitterDistance = Math.Min(360, Math.Max(100, split.Width / 2));
             TreeView.EnableEditMode();
             TreeView.AfterSelect += (s, e) =>
             {
@@ -78,9 +79,14 @@ namespace BOSConfig
         private JObject Post(string command, JObject request)
         {
             if (mToken != null) request["Token"] = mToken;
-            var response = mHttp.PostAsync(mAddress + "config/" + command, new StringContent(request.ToString(), Encoding.UTF8, "application/json")).Result;
-            var answer = JObject.Parse(response.Content.ReadAsStringAsync().Result);
-            if (answer["Error"] != null) throw new ConfigurationException((string)answer["Error"], response.StatusCode);
+            // Off the window's thread, so that waiting here can't hold up the answer.
+            var (status, text) = Task.Run(async () =>
+            {
+                var response = await mHttp.PostAsync(mAddress + "config/" + command, new StringContent(request.ToString(), Encoding.UTF8, "application/json"));
+                return (response.StatusCode, await response.Content.ReadAsStringAsync());
+            }).Result;
+            var answer = JObject.Parse(text);
+            if (answer["Error"] != null) throw new ConfigurationException((string)answer["Error"], status);
             return answer;
         }
 
@@ -133,7 +139,7 @@ namespace BOSConfig
                 }
             }
             mMainForm.ErrorMessage(error ?? "The profile has no server address.");
-            BeginInvoke(new Action(() => mMainForm.CloseConnection()));
+            mMainForm.CloseConnection();
         }
 
         private void ShowTree(NodeHost configuration)

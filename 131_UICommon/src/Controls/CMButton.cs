@@ -13,7 +13,7 @@ using System.Windows.Forms;
 namespace UICommon.Controls
 {
     [Serializable()]
-    public class CMButton : Panel
+    public partial class CMButton : Panel
     {
         public event PaintEventHandler Paint;
 
@@ -96,7 +96,8 @@ namespace UICommon.Controls
             set
             {
                 mFont = value;
-                base.Font = mFont;
+                if (!mPainting)
+                    base.Font = mFont;
             }
         }
 

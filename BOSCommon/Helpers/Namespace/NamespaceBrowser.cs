@@ -79,7 +79,7 @@ namespace BOSCommon.Helpers.Namespace
             get
             {
                 lock (Lock)
-                    return sNodeTypes ??= LoadedTypes().Where(t => !t.IsAbstract && typeof(NodeBase).IsAssignableFrom(t)).ToList();
+                    return sNodeTypes ??= LoadedTypes().Where(t => Is(t, typeof(NodeBase))).ToList();
             }
         }
 
@@ -88,7 +88,24 @@ namespace BOSCommon.Helpers.Namespace
             get
             {
                 lock (Lock)
-                    return sControlTypes ??= LoadedTypes().Where(t => !t.IsAbstract && t.IsClass && typeof(IThemeControl).IsAssignableFrom(t)).ToList();
+                    return sControlTypes ??= LoadedTypes().Where(t => Is(t, typeof(IThemeControl))).ToList();
+            }
+        }
+
+        /// <summary>A class that can be made, of the given base type (types whose own dependencies can't be loaded are none).</summary>
+        private static bool Is(Type type, Type baseType)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
+            catch (FileNotFoundException)
+            {
+                return false;
             }
         }
 

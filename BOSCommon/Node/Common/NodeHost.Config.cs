@@ -48,8 +48,11 @@ namespace BOSCommon.Node.Common
             NodeObject = (NodeBase)info.GetValue("NodeObject", typeof(NodeBase));
             ValueSettings = (Dictionary<string, NodeValueSettings>)info.GetValue("ValueSettings", typeof(Dictionary<string, NodeValueSettings>));
             MediaFile = (byte[])info.GetValue("MediaFile", typeof(byte[]));
-            mNodes.AddRange((NodeHost[])info.GetValue("Nodes", typeof(NodeHost[])));
+            mSerializedNodes = (NodeHost[])info.GetValue("Nodes", typeof(NodeHost[]));
         }
+
+        /// <summary>The subnodes read by the deserialization constructor: complete only once the whole tree is read.</summary>
+        [NonSerialized] private NodeHost[] mSerializedNodes;
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -65,6 +68,8 @@ namespace BOSCommon.Node.Common
         private void OnDeserialized(StreamingContext context)
         {
             NodeObject.Host = this;
+            mNodes.AddRange(mSerializedNodes ?? new NodeHost[0]);
+            mSerializedNodes = null;
             foreach (var node in mNodes) node.Parent = this;
         }
 
