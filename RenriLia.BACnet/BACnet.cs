@@ -58,7 +58,8 @@ namespace RenriLia.BACnet.Common
 
         public BacnetObjectId ObjectId { get; }
         public bool Import { get; set; }
-        public string Id => ObjectId.Type + ":" + ObjectId.Instance;
+        /// <summary>The object's instance number.</summary>
+        public int Id => (int)ObjectId.Instance;
         /// <summary>The object type without its OBJECT_ prefix.</summary>
         public string Type => ObjectId.Type.ToString().Replace("OBJECT_", "");
         public bool AlreadyExists { get; set; }

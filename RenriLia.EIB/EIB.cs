@@ -233,3 +233,20 @@ namespace RenriLia.EIB.Config.Import
         public bool Import { get; set; }
     }
 }
+
+namespace RenriLia.EIB.Config
+{
+    /// <summary>A USB KNX interface found on the server's machine (what the interface node's USB setting picks).</summary>
+    [Serializable]
+    public class USBDevice
+    {
+        public string Name { get; set; }
+        /// <summary>The device's path on the server's machine.</summary>
+        public string Path { get; set; }
+        public string SerialNumber { get; set; }
+
+        public override bool Equals(object obj) => obj is USBDevice other && other.Path == Path && other.SerialNumber == SerialNumber;
+        public override int GetHashCode() => (Path ?? "").GetHashCode();
+        public override string ToString() => string.IsNullOrEmpty(SerialNumber) ? Name : Name + " (" + SerialNumber + ")";
+    }
+}

@@ -1,10 +1,7 @@
 using System.Text;
 using System.Runtime.Serialization.Formatters.Binary;
 using BOSCommon.Client.Data;
-using BOSCommon.Client.Helpers;
-using BOSCommon.Generic;
 using BOSCommon.Helpers;
-using BOSCommon.Helpers.Instance;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Interfaces;
 using BOSCommon.Protocol;

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using BOSCommon.Helpers;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Common;

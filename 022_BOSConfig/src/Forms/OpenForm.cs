@@ -19,9 +19,6 @@ using BOSCommon.Node.Attributes;
 using BOSConfig.Properties;
 using TelvaZo.Helpers;
 using UICommon.Editors;
-using BOSCommon.Node.Global;
-using BOSCommon.Node.Trans;
-using BOSConfig.Editors.Common.Config.Base;
 using BOSCommon.Helpers;
 
 public partial class OpenForm : Form {

@@ -1,6 +1,5 @@
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Values;
 using System;
 using System.Collections;
 using System.Collections.Generic;

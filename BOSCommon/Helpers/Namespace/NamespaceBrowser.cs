@@ -1,6 +1,5 @@
 using System.Reflection;
 using BOSCommon.Helpers.Translations;
-using BOSCommon.Interfaces;
 using BOSCommon.NameSpace;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
@@ -8,16 +7,15 @@ using BOSCommon.Node.Common;
 namespace BOSCommon.Helpers.Namespace
 {
     /// <summary>
-    /// The configuration program's catalogue of node and control types: LoadPluginsConfig loads the plug-in
-    /// assemblies (the program's folder and its plugins/ folder) and the translation tables (Translations/*.json,
-    /// each { "Language": "en", "Items": [ { "Name": ..., "Text": ... } ] }); the catalogue tells which node types
-    /// may be added under which (NodeInfo.Parents) and describes each type.
+    /// The node and control types of the assemblies loaded in the process (the server's plug-ins). The configuration
+    /// program first loads them (LoadPluginsConfig: the program's folder and its plugins/ folder) with the translation
+    /// tables (Translations/*.json, each { "Language": "en", "Items": [ { "Name": ..., "Text": ... } ] }); the
+    /// catalogue tells which node types may be added under which (NodeInfo.Parents) and describes each type.
     /// </summary>
     public static class NamespaceBrowser
     {
         private static readonly object Lock = new object();
-        private static List<Type> sNodeTypes;
-        private static List<Type> sControlTypes;
+        private static List<Type> sTypes;
         private static bool sResolving;
 
         public static string PluginFolder { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
@@ -48,8 +46,7 @@ namespace BOSCommon.Helpers.Namespace
                         // not a .NET assembly
                     }
                 }
-                sNodeTypes = null;
-                sControlTypes = null;
+                sTypes = null;
                 var translations = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Translations");
                 if (Directory.Exists(translations))
                     Translations = Directory.GetFiles(translations, "*.json")
@@ -59,7 +56,7 @@ namespace BOSCommon.Helpers.Namespace
 
         private static IEnumerable<Type> LoadedTypes()
         {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
             {
                 Type[] types;
                 try
@@ -74,74 +71,102 @@ namespace BOSCommon.Helpers.Namespace
             }
         }
 
-        private static List<Type> NodeTypes
+        /// <summary>The classes that can be made, of the loaded assemblies (kept until plug-ins are loaded again).</summary>
+        private static List<Type> Types
         {
             get
             {
                 lock (Lock)
-                    return sNodeTypes ??= LoadedTypes().Where(t => Is(t, typeof(NodeBase))).ToList();
+                    return sTypes ??= LoadedTypes().Where(CanBeMade).ToList();
             }
         }
 
-        private static List<Type> ControlTypes
+        /// <summary>A class that can be made (types whose own dependencies can't be loaded are none).</summary>
+        private static bool CanBeMade(Type type)
         {
-            get
+            try
             {
-                lock (Lock)
-                    return sControlTypes ??= LoadedTypes().Where(t => Is(t, typeof(IThemeControl))).ToList();
+                return type.IsClass && !type.IsAbstract && !type.IsGenericTypeDefinition && type.GetCustomAttributes(false) != null;
+            }
+            catch (Exception exception) when (exception is TypeLoadException || exception is FileNotFoundException || exception is FileLoadException)
+            {
+                return false;
             }
         }
 
-        /// <summary>A class that can be made, of the given base type (types whose own dependencies can't be loaded are none).</summary>
         private static bool Is(Type type, Type baseType)
         {
             try
             {
-                return type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type);
+                return baseType.IsAssignableFrom(type);
             }
-            catch (TypeLoadException)
-            {
-                return false;
-            }
-            catch (FileNotFoundException)
+            catch (Exception exception) when (exception is TypeLoadException || exception is FileNotFoundException || exception is FileLoadException)
             {
                 return false;
             }
         }
 
-        public static string TypeName(Type type) => type.FullName + ", " + type.Assembly.GetName().Name;
+        /// <summary>Every node type (a NodeBase with NodeInfo that can be made).</summary>
+        public static List<NodeTypeInfo> NodeTypes =>
+            Types.Where(t => Is(t, typeof(NodeBase)) && t.IsDefined(typeof(NodeInfoAttribute), false)).Select(t => new NodeTypeInfo(t)).ToList();
+
+        /// <summary>Every visualisation control type (marked with ControlInfo).</summary>
+        public static List<ControlTypeInfo> Controls =>
+            Types.Where(t => t.IsDefined(typeof(ControlInfoAttribute), false)).Select(t =>
+            {
+                var info = t.GetCustomAttribute<ControlInfoAttribute>(false);
+                return new ControlTypeInfo
+                {
+                    Type = t.FullName + ", " + t.Assembly.GetName().Name,
+                    DisplayName = info.DisplayName ?? t.Name,
+                    Icon = info.Icon,
+                    Info = info.Info,
+                    HasTemplates = info.HasTemplates,
+                    Parents = NamespaceNames.List(info.Parents),
+                };
+            }).ToList();
 
         /// <summary>Finds a loaded type by "Namespace.Type, Assembly" (or "Namespace.Type").</summary>
         public static Type FindType(string typeName)
         {
             if (string.IsNullOrEmpty(typeName)) return null;
             var name = typeName.Split(',')[0].Trim();
-            return NodeTypes.Concat(ControlTypes).FirstOrDefault(t => t.FullName == name) ?? Type.GetType(typeName, false);
+            return Types.FirstOrDefault(t => t.FullName == name) ?? Type.GetType(typeName, false);
         }
 
-        public static NodeTypeInfo GetNodeTypeInfo(string type) => new NodeTypeInfo(type, FindType(type));
-
-        public static ControlTypeInfo GetControlTypeInfo(string type) => new ControlTypeInfo(type, FindType(type));
-
-        /// <summary>The visualisation control types.</summary>
-        public static List<ControlTypeInfo> Controls => ControlTypes.Select(t => new ControlTypeInfo(TypeName(t), t)).ToList();
-
-        /// <summary>The node types that may be added under a node of the given type.</summary>
-        public static List<NodeTypeInfo> GetAvailableSubObjectsWithFirstType(string type)
+        /// <summary>The description of a node type; a type no loaded assembly holds is described by its name only.</summary>
+        public static NodeTypeInfo GetNodeTypeInfo(string type)
         {
-            var name = type.Split(',')[0].Trim();
-            return NodeTypes.Select(t => new NodeTypeInfo(TypeName(t), t)).Where(i => i.Parents.Contains(name)).OrderBy(i => i.DisplayName).ToList();
+            var found = FindType(type);
+            return found != null ? new NodeTypeInfo(found) : new NodeTypeInfo { Type = NamespaceNames.Normalize(type), DisplayName = type.Split(',')[0].Split('.').Last() };
+        }
+
+        /// <summary>The description of a control type; one no loaded assembly holds is described by its name only.</summary>
+        public static ControlTypeInfo GetControlTypeInfo(string type) =>
+            Controls.FirstOrDefault(c => c.Type == NamespaceNames.Normalize(type)) ?? new ControlTypeInfo { Type = NamespaceNames.Normalize(type), DisplayName = type.Split(',')[0].Split('.').Last() };
+
+        /// <summary>
+        /// The node types whose first parent type is the given one: the types made for a place in the tree (those
+        /// that may also be added under themselves or elsewhere name that place first).
+        /// </summary>
+        public static List<NodeTypeInfo> GetAvailableSubObjectsWithFirstType(string nodeType)
+        {
+            var parent = NamespaceNames.Normalize(nodeType);
+            return NodeTypes.Where(t => t.Parents.Count > 0 && t.Parents[0] == parent).ToList();
+        }
+
+        /// <summary>The node types that may be added under a node of the given type (it is one of their parents).</summary>
+        public static List<NodeTypeInfo> GetAvailableSubObjects(string nodeType)
+        {
+            var parent = NamespaceNames.Normalize(nodeType);
+            return NodeTypes.Where(t => t.Parents.Contains(parent)).OrderBy(t => t.DisplayName).ToList();
         }
 
         /// <summary>True when a node of the source's type may be added under the target.</summary>
-        public static bool CheckObjectCompatibility(NodeHost source, NodeHost target)
-        {
-            if (source == null || target == null) return false;
-            return GetNodeTypeInfo(source.NodeObjectType).Parents.Contains(target.NodeObject.GetType().FullName);
-        }
+        public static bool CheckObjectCompatibility(NodeHost source, NodeHost target) =>
+            source != null && target != null && GetNodeTypeInfo(source.NodeObjectType).Parents.Contains(NamespaceNames.Normalize(target.NodeObjectType));
 
         /// <summary>True when some node type may be added under the node.</summary>
-        public static bool CheckIfObjectCanBeAddedToTree(NodeHost host) =>
-            host != null && GetAvailableSubObjectsWithFirstType(host.NodeObjectType).Count > 0;
+        public static bool CheckIfObjectCanBeAddedToTree(NodeHost host) => host != null && GetAvailableSubObjects(host.NodeObjectType).Count > 0;
     }
 }

@@ -1,6 +1,6 @@
 namespace BOSCommon.Log.Data
 {
-    /// <summary>The debug log of the nodes (NodeBase.WriteDebug): written only while DebugEnabled is set.</summary>
+    /// <summary>A line of the debug log of the nodes (NodeBase.WriteDebug): written only while DebugEnabled is set.</summary>
     [Serializable]
     public class DebugLog : LogDataCommon
     {
@@ -13,5 +13,7 @@ namespace BOSCommon.Log.Data
         public string Path { get; set; }
         public string Name { get; set; }
         public string Value { get; set; }
+
+        public override string ToString() => $"{Time:G} [{SourceType}] {Path}: {Value}";
     }
 }

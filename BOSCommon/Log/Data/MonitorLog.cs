@@ -1,6 +1,6 @@
 namespace BOSCommon.Log.Data
 {
-    /// <summary>The monitor log of value changes: written only while LoggingEnabled is set.</summary>
+    /// <summary>A value change in the monitor log: written only while LoggingEnabled is set.</summary>
     [Serializable]
     public class MonitorLog : LogDataCommon
     {
@@ -13,5 +13,7 @@ namespace BOSCommon.Log.Data
         public string Path { get; set; }
         public string Name { get; set; }
         public string Value { get; set; }
+
+        public override string ToString() => $"{Time:G} {Path}.{Name} = {Value}";
     }
 }

@@ -4,7 +4,7 @@ namespace BOSCommon.Log.Filters
 {
     /// <summary>
     /// Which lines of a log table a client asks for: lines up to EndTime, matching SearchText (a SearchFilter's
-    /// words), newest first, one page (CurrentPage, from 1) of Limit lines.
+    /// words), newest first, one page of Limit lines (CurrentPage, from 1; 0 is the first page too).
     /// </summary>
     [Serializable]
     public class LogFilter : SearchFilter

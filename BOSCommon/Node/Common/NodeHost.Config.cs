@@ -22,8 +22,12 @@ namespace BOSCommon.Node.Common
     {
         [NonSerialized] private IConfig mConfig;
 
-        /// <summary>The configuration panel holding this (client) copy of the tree; null on the server.</summary>
-        public IConfig Config => mConfig ?? Parent?.Config;
+        /// <summary>The configuration panel holding this (client) copy of the tree (set on its top node); null on the server.</summary>
+        public IConfig Config
+        {
+            get => mConfig ?? Parent?.Config;
+            set => mConfig = value;
+        }
 
         /// <summary>Display settings of the node's values (template, image, unit...) by value name.</summary>
         public Dictionary<string, NodeValueSettings> ValueSettings { get; private set; } = new Dictionary<string, NodeValueSettings>();
@@ -34,8 +38,6 @@ namespace BOSCommon.Node.Common
         /// <summary>References of this node's settings whose object can't be found.</summary>
         public List<ReferenceBase> ReferencesInError =>
             SettingsStore.HostObjectsOf(NodeObject).OfType<ReferenceBase>().Where(r => !r.IsEmpty() && MainNode.GetNode(r.ObjectName) == null).ToList();
-
-        public NodeTypeInfo NodeTypeInfo => NamespaceBrowser.GetNodeTypeInfo(NodeObjectType);
 
         private IConfigLink Link => Config as IConfigLink;
 
@@ -76,12 +78,6 @@ namespace BOSCommon.Node.Common
         #endregion
 
         #region Client copy
-
-        /// <summary>A host of a node outside any tree (a node being made for an import, the clipboard...).</summary>
-        public NodeHost(string name, NodeBase nodeObject)
-            : this(name, nodeObject, (NodeHost)null)
-        {
-        }
 
         /// <summary>Calls a node function without blocking (on a configuration copy: on the server).</summary>
         public Task<object> CallFunctionAsync(string name, CancellationToken token, params object[] parameters) =>

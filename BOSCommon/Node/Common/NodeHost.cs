@@ -154,6 +154,7 @@ namespace BOSCommon.Node.Common
             if (Parent == null) return false;
             Send(nameof(Remove));
             Stop();
+            foreach (var usage in ToList().SelectMany(host => host.Usages).ToList()) usage.TargetRemoved();
             return Parent.mNodes.Remove(this);
         }
 
@@ -170,7 +171,10 @@ namespace BOSCommon.Node.Common
 
         public void RenameNode(string newName)
         {
+            var oldPaths = ToList().Select(host => new { host, path = host.Path }).ToList();
             Name = newName;
+            foreach (var old in oldPaths)
+                foreach (var usage in old.host.Usages.Where(u => u.ObjectName == old.path).ToList()) usage.TargetRenamed(old.host.Path);
             NodeObject.Rename();
         }
 

@@ -1,9 +1,12 @@
 namespace BOSCommon.Object.Namespace
 {
-    /// <summary>Creates objects of types found at run time (node types named in configurations and imports).</summary>
+    /// <summary>Makes objects of types named in configurations.</summary>
     public static class Reflector
     {
-        public static object CreateInstance(Type type) =>
-            Activator.CreateInstance(type ?? throw new ArgumentNullException(nameof(type), "The type is not loaded."), true);
+        /// <summary>A new object of the type (through its parameterless constructor); null for no type.</summary>
+        public static object CreateInstance(Type type) => type == null ? null : Activator.CreateInstance(type);
+
+        /// <summary>The type's name as configurations write it: "Namespace.Type, Assembly".</summary>
+        public static string GetTypeString(Type type) => type.FullName + ", " + type.Assembly.GetName().Name;
     }
 }

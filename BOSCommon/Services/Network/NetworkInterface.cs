@@ -1,21 +1,15 @@
 namespace BOSCommon.Services.Network
 {
+    /// <summary>The kind of a network interface, as the configuration program's wireless settings filter them.</summary>
     public enum NetworkInterfaceType
     {
         Other,
         Ethernet,
         Wireless80211,
-        Loopback,
     }
 
-    /// <summary>A network interface of the controller, as the server reports it to the configuration program.</summary>
-    [Serializable]
-    public class NetworkInterface
+    public partial class NetworkInterface
     {
-        public string Name { get; set; }
-        public NetworkInterfaceType Type { get; set; }
-        public string Address { get; set; }
-
-        public override string ToString() => Name;
+        public NetworkInterfaceType Type => Wireless ? NetworkInterfaceType.Wireless80211 : NetworkInterfaceType.Ethernet;
     }
 }

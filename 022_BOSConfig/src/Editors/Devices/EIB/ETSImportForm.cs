@@ -9,9 +9,7 @@
  */
 using System.Data;
 using BOSCommon;
-using BOSCommon.Node.BaseClasses;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.ImportExport;
 using BOSCommon.Object.Namespace;
 using BOSConfig.Editors.Common.Config.Forms;
 using BOSConfig.Editors.Common.Config.Helpers;

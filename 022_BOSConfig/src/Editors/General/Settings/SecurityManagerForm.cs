@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Windows.Forms;
-using BOSCommon.Node.Api2;
 using BOSCommon.Security.Data;
 using BOSConfig.Properties;
 using BOSConfig.UI.Dialogs;

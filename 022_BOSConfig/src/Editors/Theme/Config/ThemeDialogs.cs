@@ -34,6 +34,7 @@ namespace BOSConfig.Editors.Theme.Config
             ClientSize = new Size(640, 440);
             Body.Controls.Add(mTree);
             Body.Controls.Add(mMembers);
+            mMembers.Format += (s, e) => e.Value = (e.ListItem is ValueControlTypeInfo ? "Value " : "Function ") + ((ControlTypeInfo)e.ListItem).DisplayName;
             mTree.AfterSelect += (s, e) => ShowMembers();
             mMembers.DoubleClick += (s, e) => OkButton.PerformClick();
             Shown += (s, e) =>
@@ -64,11 +65,10 @@ namespace BOSConfig.Editors.Theme.Config
             var type = host.NodeObjectType;
             if (mValues)
                 foreach (var value in host.NodeObject.NodeValues.Where(v => !v.Hidden))
-                    mMembers.Items.Add(new ValueControlTypeInfo(type, host.NodeObject.GetType(), value.Name));
+                    mMembers.Items.Add(new ValueControlTypeInfo(new ControlTypeInfo { Type = type }, value.Name, value.DisplayName));
             if (mFunctions)
                 foreach (var function in host.NodeObject.NodeFunctions.Where(f => !f.Hidden))
-                    mMembers.Items.Add(new FunctionControlTypeInfo(type, host.NodeObject.GetType(), function.Name));
-            mMembers.Format += (s, e) => e.Value = e.ListItem is ValueControlTypeInfo v ? "Value " + v.ValueName : "Function " + ((FunctionControlTypeInfo)e.ListItem).FunctionName;
+                    mMembers.Items.Add(new FunctionControlTypeInfo(new ControlTypeInfo { Type = type }, function.Name, function.DisplayName));
             foreach (var item in mMembers.Items.Cast<ControlTypeInfo>())
                 if ((item as ValueControlTypeInfo)?.ValueName == mMember || (item as FunctionControlTypeInfo)?.FunctionName == mMember) mMembers.SelectedItem = item;
         }

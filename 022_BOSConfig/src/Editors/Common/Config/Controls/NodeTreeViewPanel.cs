@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using UICommon.Editors;
-using BOSTheme;
 
 namespace BOSConfig.Editors.Common.Config.Controls
 {

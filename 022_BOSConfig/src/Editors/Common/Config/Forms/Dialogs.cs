@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using BOSCommon.Helpers;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.NameSpace;
 using BOSCommon.Node.Attributes;
@@ -178,7 +179,7 @@ namespace BOSConfig.Editors.Common.Config.Forms
             ClientSize = new Size(420, 360);
             Body.Controls.Add(mTypes);
             AddRow("Name", mName).Parent.Dock = DockStyle.Bottom;
-            foreach (var type in NamespaceBrowser.GetAvailableSubObjectsWithFirstType(parent.NodeObjectType).Where(t => inDevelopment || !t.InDevelopment))
+            foreach (var type in NamespaceBrowser.GetAvailableSubObjects(parent.NodeObjectType).Where(t => inDevelopment || !t.InDevelopment))
                 mTypes.Items.Add(type);
             mTypes.SelectedIndexChanged += (s, e) =>
             {
@@ -203,7 +204,7 @@ namespace BOSConfig.Editors.Common.Config.Forms
             var name = mName.Text.Trim();
             if (name.Length == 0 || ConfigurationValidators.CheckIfObjectContainsIllegalChars(name))
             {
-                MessageBox.Show(this, "Name cannot be empty and cannot contain character '\\' or '~'.", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, "Name cannot be empty and cannot contain characters such as '\\', '/' or ':'.", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
             if (ConfigurationValidators.CheckIfObjectAlreadyExists(mParent, name))

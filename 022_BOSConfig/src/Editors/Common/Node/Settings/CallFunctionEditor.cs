@@ -4,12 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using BOSCommon.Helpers.Dialog;
-using BOSCommon.Helpers.String;
-using BOSConfig.Editors.SubConnections.Managers;
-using BOSConfig.Templates;
 using BOSConfig.UI;
-using BOSConfig.Utils;
 using BOSCommon.Node.Attributes;
 
 namespace BOSConfig.Editors.Common.Node.Settings
