@@ -277,9 +277,17 @@ namespace BOSConfig
         {
             using (var dialog = new SaveFileDialog { Filter = "Configuration|*.bos", FileName = (path.Length == 0 ? Configuration.Name : path.Split('\\').Last()) + ".bos" })
             {
-                if (dialog.ShowDialog(this) != DialogResult.OK) return;
-                var status = new SaveFormStatus(this);
-                status.Export(dialog.FileName, this, path);
+                if (dialog.ShowDialog(this) == DialogResult.OK) ExportConfiguration(dialog.FileName, path);
+            }
+        }
+
+        /// <summary>Writes the server's node at the path (with everything below it) to a configuration file, showing the progress.</summary>
+        public void ExportConfiguration(string fileName, string path)
+        {
+            using (var status = new SaveFormStatus(this))
+            {
+                // Started once the dialog shows: the export's end closes it.
+                status.Shown += (s, e) => status.Export(fileName, this, path);
                 status.ShowDialog(this);
             }
         }

@@ -1,0 +1,195 @@
+using System.ComponentModel;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using BOSCommon.Client.Data;
+using BOSCommon.Helpers;
+using BOSCommon.Node.Common;
+using BOSConfig.Editors.Common.Config.Controls;
+using BOSConfig.Editors.Common.Config.SettingsAdapters;
+using BOSConfig.Forms;
+using BOSConfig.Validators.EIB;
+using BOSConfig.Validators.General;
+using Xunit;
+
+namespace BOSConfig.Tests
+{
+    /// <summary>The server stand-in with the system nodes of 023: an administrator admin/Pass and a user guest/Pass.</summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        public ServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Folder = Path.Combine(Path.GetTempPath(), "bosconfig-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            var configuration = Path.Combine(Folder, "BOSServer.json");
+            File.WriteAllText(configuration, ("{ 'ConfigPort': " + Port + ", 'Tree': { 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
+                " { 'Name': 'General', 'Type': 'DorroFen.General, DorroFen', 'Nodes': [ { 'Name': 'Files', 'Type': 'DorroFen.Media, DorroFen', 'Nodes': [" +
+                "   { 'Name': 'Images', 'Type': 'DorroFen.MediaFile.ImageFolder, DorroFen' }, { 'Name': 'Sounds', 'Type': 'DorroFen.MediaFile.SoundFolder, DorroFen' } ] } ] }," +
+                " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [" +
+                "   { 'Name': 'Admin', 'Type': 'DorroFen.User, DorroFen', 'Settings': { 'Username': 'admin', 'Password': 'Pass', 'Privileges': 'Admin' } }," +
+                "   { 'Name': 'Guest', 'Type': 'DorroFen.User, DorroFen', 'Settings': { 'Username': 'guest', 'Password': 'Pass', 'Privileges': 'Normal' } } ] } ] } }").Replace('\'', '"'));
+            Server = new BOSServer.BOSServerMain(configuration);
+            Server.Start();
+        }
+
+        public BOSServer.BOSServerMain Server { get; }
+        public int Port { get; }
+        public string Folder { get; }
+
+        public ConnectionProfile Profile(string password = "Pass", int? port = null) => new ConnectionProfile
+        {
+            Name = "Test", Manual = true, LocalAddress = $"http://127.0.0.1:{port ?? Port}/", UserName = "admin", Password = password,
+        };
+
+        public void Dispose() => Server.Stop();
+    }
+
+    /// <summary>
+    /// The configuration program against the server stand-in, as its main form joins it: connecting with a profile shows
+    /// the server's tree, a setting changed in the settings grid is the server's, the configuration is exported to a file
+    /// and imported back, a wrong password or address ends in the program's own error; and the validators of settings.
+    /// </summary>
+    [Collection("cloud")]
+    public class ConfigurationTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture mServer;
+
+        public ConfigurationTests(ServerFixture server)
+        {
+            mServer = server;
+        }
+
+        private static MainForm Connect(ConnectionProfile profile, List<string> messages = null)
+        {
+            var form = new MainForm();
+            form.Show();
+            var watch = new System.Windows.Forms.Timer { Interval = 100 };
+            watch.Tick += (s, e) =>
+            {
+                // The program's error message box: its text is kept and it is closed, as a user would.
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages?.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.Close();
+                }
+            };
+            watch.Start();
+            form.ConnectTo(profile);
+            watch.Stop();
+            return form;
+        }
+
+        private static void SetInGrid(NodeHost host, string setting, object value)
+        {
+            var adapter = new SettingsInfoGridAdapter(host, host.NodeObject.NodeSettings, null);
+            ((ICustomTypeDescriptor)adapter).GetProperties().Find(setting, false).SetValue(adapter, value);
+        }
+
+        [Fact]
+        public void AProfileConnectsAndTheServersTreeIsShown()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                Assert.NotNull(form.ConfigPanel);
+                var tree = (NodeTreeView)form.ConfigPanel.GetConfigNodes();
+                var root = tree.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("Building", root.Text);
+                Assert.Equal(new[] { "General", "Users" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Admin", "Guest" }, root.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Same(form.ConfigPanel, ((NodeHost)root.Nodes[1].Nodes[0].Tag).Config);
+            }
+        }
+
+        [Fact]
+        public void ASettingChangedInTheGridIsHeldByTheServer()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                var guest = form.ConfigPanel.Configuration.GetNode("Users\\Guest");
+                SetInGrid(guest, "FirstName", "Ann");
+
+                Assert.Equal("Ann", mServer.Server.MainNode.GetNode("Users\\Guest").GetSetting("FirstName"));
+                Assert.Equal("Ann", guest.GetSetting("FirstName"));
+                Assert.Equal("Ann", form.ConfigPanel.GetNodeCopy("Users\\Guest").GetSetting("FirstName"));
+            }
+        }
+
+        [Fact]
+        public void TheConfigurationIsExportedToAFileAndImportedBack()
+        {
+            var file = Path.Combine(mServer.Folder, "export.bos");
+            using (var form = Connect(mServer.Profile()))
+            {
+                var panel = form.ConfigPanel;
+                SetInGrid(panel.Configuration.GetNode("Users\\Admin"), "LastName", "Before");
+                panel.ExportConfiguration(file, "");
+                SetInGrid(panel.Configuration.GetNode("Users\\Admin"), "LastName", "After");
+                Assert.Equal("After", mServer.Server.MainNode.GetNode("Users\\Admin").GetSetting("LastName"));
+
+                NodeHost exported;
+                using (var stream = File.OpenRead(file)) exported = ConfigurationHelper.LoadFromStream(stream, true);
+                Assert.Equal("Before", exported.GetNode("Users\\Admin").GetSetting("LastName"));
+                exported.Init(panel);
+                using (var import = new SaveFormStatus(panel))
+                {
+                    // As the opened configuration's Upload does, once the dialog shows.
+                    import.Shown += (s, e) => import.Upload(exported);
+                    Assert.Equal(DialogResult.OK, import.ShowDialog());
+                }
+                Assert.Equal("Before", mServer.Server.MainNode.GetNode("Users\\Admin").GetSetting("LastName"));
+                Assert.Equal(new[] { "Admin", "Guest" }, mServer.Server.MainNode.GetNode("Users").GetNodes().Select(n => n.Name));
+            }
+        }
+
+        [Fact]
+        public void AWrongPasswordOrAddressEndsInTheProgramsErrorAndTheProfilesAgain()
+        {
+            var messages = new List<string>();
+            using (var form = Connect(mServer.Profile("wrong"), messages))
+            {
+                Assert.Equal(new[] { "Wrong user name or password." }, messages);
+                Assert.Null(form.ConfigPanel);
+                Assert.Same(form.ConnectionPanel, form.Controls.Cast<Control>().Single());
+            }
+
+            messages.Clear();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (var form = Connect(mServer.Profile(port: closedPort), messages))
+            {
+                Assert.StartsWith($"The server at http://127.0.0.1:{closedPort}/ can't be reached", messages.Single());
+                Assert.Null(form.ConfigPanel);
+            }
+        }
+
+        [Fact]
+        public void ValidatorsCheckAndCorrectWhatIsEntered()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                var admin = form.ConfigPanel.Configuration.GetNode("Users\\Admin");
+                var username = new UsernameValidator();
+                Assert.False(username.Validate(admin, "guest"));
+                Assert.Equal("Username guest already exists.", username.Message);
+                Assert.False(username.Validate(admin, ""));
+                Assert.True(username.Validate(admin, "ann"));
+            }
+
+            var address = new AddressValidator();
+            Assert.Equal("1/2/3", address.GetCorrectedValue("1 2 3"));
+            Assert.Equal("1/2/3", address.GetCorrectedValue("1.2.3"));
+            Assert.True(address.Validate(null, "31/7/255"));
+            Assert.True(address.Validate(null, "4000"));
+            Assert.False(address.Validate(null, "32/0/0"));
+            Assert.False(address.Validate(null, "1/8/0"));
+
+        }
+    }
+}
