@@ -62,6 +62,11 @@ namespace BOSConfig
             {
                 if (e.Node?.Tag is NodeHost host) ShowSettings(host);
             };
+            // The grid shows the node's settings as they are after a change (a filter may show or hide others).
+            mSettingsGrid.PropertyValueChanged += (s, e) =>
+            {
+                if (mSettingsGrid.SelectedObject is SettingsInfoGridAdapter adapter) BeginInvoke(new Action(() => ShowSettings(adapter.Host)));
+            };
         }
 
         public ConnectionProfile CurrentProfile { get; set; }

@@ -133,14 +133,42 @@ namespace BOSCommon.Node.Common
             return host;
         }
 
-        /// <summary>Takes over a node of another tree under this one, replacing nothing.</summary>
-        public NodeHost ImportNode(NodeHost source) => AddSubnodeCopy(source);
+        /// <summary>
+        /// Merges a node of another tree (of this node's kind) into this one: a subnode of the same name and type takes
+        /// the other's subnodes the same way, the others are added as copies. Returns this node.
+        /// </summary>
+        public NodeHost ImportNode(NodeHost source)
+        {
+            foreach (var child in source.mNodes.ToList())
+            {
+                var existing = mNodes.FirstOrDefault(n => n.Name == child.Name);
+                if (existing != null && existing.NodeObject.GetType() == child.NodeObject.GetType())
+                    existing.ImportNode(child);
+                else
+                    AddSubnodeCopy(child);
+            }
+            return this;
+        }
 
-        /// <summary>Replaces the subnode of the same name by a copy of the given node.</summary>
+        /// <summary>
+        /// Puts a copy of a node of another tree in this node's place, under this node's name; returns the copy's host.
+        /// The main node keeps its place and takes the other's subnodes instead.
+        /// </summary>
         public NodeHost ReplaceNode(NodeHost source)
         {
-            GetNode(source.Name)?.Remove();
-            return AddSubnodeCopy(source);
+            if (Parent == null)
+            {
+                ClearNodes();
+                foreach (var child in source.mNodes.ToList()) AddSubnodeCopy(child);
+                return this;
+            }
+            var parent = Parent;
+            var index = parent.mNodes.IndexOf(this);
+            var name = Name;
+            Remove();
+            var copy = parent.AddSubnodeCopy(source, index);
+            if (copy.Name != name) copy.Rename(name);
+            return copy;
         }
 
         public void ClearNodes()
