@@ -147,6 +147,40 @@ namespace BOSConfig.Tests
         }
 
         [Fact]
+        public void AnOpenedConfigurationsNodeIsMergedIntoOrReplacesANodeOfTheServer()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                var panel = form.ConfigPanel;
+                void Run(Action<SaveFormStatus> start)
+                {
+                    using (var status = new SaveFormStatus(panel))
+                    {
+                        status.Shown += (s, e) => start(status);
+                        Assert.Equal(DialogResult.OK, status.ShowDialog());
+                    }
+                }
+
+                // A configuration opened from a file: a copy that is no panel's, changed there.
+                var users = panel.GetNodeCopy("Users");
+                users.AddSubnode("Carol", new DorroFen.User { Username = "carol" });
+                users.GetNode("Guest").SetSetting("FirstName", "Zed");
+
+                Run(status => status.Merge(users, panel.Configuration.GetNode("Users")));
+                var server = mServer.Server.MainNode.GetNode("Users");
+                Assert.Equal(new[] { "Admin", "Guest", "Carol" }, server.GetNodes().Select(n => n.Name));
+                Assert.NotEqual("Zed", server.GetNode("Guest").GetSetting("FirstName"));
+
+                Run(status => status.Replace(users.GetNode("Guest"), panel.Configuration.GetNode("Users\\Guest")));
+                Assert.Equal(new[] { "Admin", "Carol", "Guest" }.OrderBy(n => n), server.GetNodes().Select(n => n.Name).OrderBy(n => n));
+                Assert.Equal("Zed", server.GetNode("Guest").GetSetting("FirstName"));
+                Assert.Equal("guest", server.GetNode("Guest").GetSetting("Username"));
+
+                server.GetNode("Carol").Remove();
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordOrAddressEndsInTheProgramsErrorAndTheProfilesAgain()
         {
             var messages = new List<string>();
