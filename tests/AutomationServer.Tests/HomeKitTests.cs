@@ -32,6 +32,7 @@ namespace AutomationServer.Tests
     /// The HomeKit bridge (053) in the server stand-in: a light bulb accessory pointing at a Lamp node, and the
     /// controller stand-in on 127.0.0.1 playing the phone.
     /// </summary>
+    [Collection("BOSUrls")] // one server in the process at a time (Instance.BOSServerInstance)
     public class HomeKitTests : IDisposable
     {
         private readonly string mFolder = Path.Combine(Path.GetTempPath(), "homekit-" + Guid.NewGuid().ToString("N"));
@@ -42,7 +43,7 @@ namespace AutomationServer.Tests
         {
             Directory.CreateDirectory(mFolder);
             File.WriteAllText(Path.Combine(mFolder, "BOSServer.json"), @"{ ""StateFile"": ""tree.json"", ""Tree"": {
-                ""Name"": ""Project"", ""Type"": ""BOSServer.ProjectNode, BOSServer"", ""Nodes"": [
+                ""Name"": ""Project"", ""Type"": ""DorroFen.EmptyNode, DorroFen"", ""Nodes"": [
                 { ""Name"": ""Lamp"", ""Type"": ""AutomationServer.Tests.Lamp, AutomationServer.Tests"" },
                 { ""Name"": ""HomeKit"", ""Type"": ""ZalraNor.HomeKit, ZalraNor"", ""Nodes"": [
                   { ""Name"": ""Endpoints"", ""Type"": ""ZalraNor.Endpoints, ZalraNor"", ""Settings"": { ""Enabled"": true, ""Port"": " + mPort + @" }, ""Nodes"": [

@@ -3,6 +3,7 @@ using BOSCommon.Helpers.Translations;
 using BOSCommon.NameSpace;
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
+using BOSCommon.ValueTypes;
 
 namespace BOSCommon.Helpers.Namespace
 {
@@ -71,14 +72,39 @@ namespace BOSCommon.Helpers.Namespace
             }
         }
 
-        /// <summary>The classes that can be made, of the loaded assemblies (kept until plug-ins are loaded again).</summary>
+        /// <summary>The classes that can be made, of the loaded assemblies (looked up again when assemblies were loaded).</summary>
         private static List<Type> Types
         {
             get
             {
                 lock (Lock)
-                    return sTypes ??= LoadedTypes().Where(CanBeMade).ToList();
+                {
+                    var count = AppDomain.CurrentDomain.GetAssemblies().Length;
+                    if (sTypes == null || count != sTypesAssemblies)
+                    {
+                        sTypes = LoadedTypes().Where(CanBeMade).ToList();
+                        sTypesAssemblies = count;
+                    }
+                    return sTypes;
+                }
             }
+        }
+
+        private static int sTypesAssemblies;
+
+        /// <summary>
+        /// The control made for values of a kind: the first control type that shows booleans (IValueDataBoolean),
+        /// integers, enumerations and modes (IValueDataInteger) or floating-point numbers (IValueDataDouble); null for other kinds.
+        /// </summary>
+        public static ControlTypeInfo GetValueControl(Type valueType)
+        {
+            if (valueType == null) return null;
+            valueType = Nullable.GetUnderlyingType(valueType) ?? valueType;
+            var kind = valueType == typeof(bool) ? typeof(IValueDataBoolean)
+                : valueType == typeof(double) || valueType == typeof(float) || valueType == typeof(decimal) ? typeof(IValueDataDouble)
+                : valueType == typeof(int) || valueType == typeof(long) || valueType == typeof(short) || valueType == typeof(byte) || valueType.IsEnum || valueType == typeof(BOSEnum) ? typeof(IValueDataInteger)
+                : null;
+            return kind == null ? null : Controls.FirstOrDefault(c => FindType(c.Type) is Type type && kind.IsAssignableFrom(type));
         }
 
         /// <summary>A class that can be made (types whose own dependencies can't be loaded are none).</summary>
