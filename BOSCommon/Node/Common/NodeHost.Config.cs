@@ -96,6 +96,8 @@ namespace BOSCommon.Node.Common
                 node.Parent = this;
                 node.Init(config);
             }
+            // The settings' references find their nodes in this copy (they show the node, or that it is missing).
+            foreach (var reference in SettingsStore.HostObjectsOf(NodeObject).OfType<ReferenceBase>().ToList()) reference.Init(this, NodeObject);
         }
 
         /// <summary>Places a copy below a node of the panel's tree (its path then names its place there), without adding it.</summary>
