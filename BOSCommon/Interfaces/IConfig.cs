@@ -31,7 +31,7 @@ public interface IConfig
     /// <summary>The node tree view (a NodeTreeView).</summary>
     object GetConfigNodes();
 
-    string FindExternalUsages(string path);
+    List<string> FindExternalUsages(string path);
 
     void ShowSettings(NodeHost host);
 
@@ -51,7 +51,7 @@ public interface IConfig
 
     DrawingImage GetIcon(string icon, int size);
 
-    DrawingImage GetMedia(string path, int size);
+    DrawingImage GetMedia(References.ImageReference image, int size);
 
     DrawingImage GetImageFromArray(byte[] data, string name, int size);
 

@@ -46,7 +46,7 @@ namespace BOSCommon.NameSpace
 
     /// <summary>A visualisation control type (one marked with ControlInfo).</summary>
     [Serializable]
-    public class ControlTypeInfo
+    public partial class ControlTypeInfo
     {
         public ControlTypeInfo()
         {

@@ -93,7 +93,7 @@ namespace BOSServer
         }
 
         /// <summary>
-        /// A page of a log table, newest first: lines before the filter's end time whose words all match
+        /// A page of a log table, newest first (pages from 1; 0 is the first page too): lines before the filter's end time whose words all match
         /// ("device:x" the device path, "message:x" the message, other words any of them).
         /// </summary>
         public List<LogDataCommon> GetLogMessages(string table, LogFilter filter)
@@ -113,7 +113,7 @@ namespace BOSServer
             {
                 if (!mLogTables.TryGetValue(TableOf(table), out var lines)) return new List<LogDataCommon>();
                 return lines.Where(l => l.Time < filter.EndTime && words.All(w => Matches(l, w))).Reverse()
-                    .Skip(filter.CurrentPage * filter.Limit).Take(filter.Limit).ToList();
+                    .Skip(Math.Max(0, filter.CurrentPage - 1) * filter.Limit).Take(filter.Limit).ToList();
             }
         }
 

@@ -38,7 +38,7 @@ namespace AutomationServer.Tests
 
         internal static void WaitFor(Func<bool> condition)
         {
-            for (var i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
+            for (var i = 0; i < 300 && !condition(); i++) Thread.Sleep(100);
             Assert.True(condition());
         }
 

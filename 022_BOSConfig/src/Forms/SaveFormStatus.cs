@@ -9,7 +9,6 @@ namespace BOSConfig.Forms;
 
 using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Global;
 using BOSCommon.Interfaces;
 using BOSCommon.Helpers;
 using System.IO;

@@ -31,4 +31,26 @@ public static class BitmapGet
             return result;
         });
     }
+
+    /// <summary>An icon by its file name ("Building.svg"): the common icon of that name.</summary>
+    public static DrawingBitmap GetIcon(string fileName, int size) =>
+        GetCommonIcon(Path.GetFileNameWithoutExtension(fileName ?? "Blank"), size);
+
+    /// <summary>
+    /// The picture of an image reference scaled to a size (-1: its own size): an internal image is a common icon, a
+    /// library image the media file below Files\Images; null when there is none.
+    /// </summary>
+    public static DrawingBitmap GetMedia(Node.Common.NodeHost configuration, References.ImageReference image, int size)
+    {
+        if (image == null || string.IsNullOrEmpty(image.HostPath))
+            return null;
+        if (image.IsInternal)
+            return GetIcon(image.InternalImageName, size < 1 ? 32 : size);
+        var host = configuration?.FilesHost?.GetNode("Images\\" + image.ObjectName);
+        using var stream = host?.GetMediaFile();
+        if (stream == null)
+            return null;
+        using var picture = DrawingImage.FromStream(stream);
+        return size < 1 ? new DrawingBitmap(picture) : new DrawingBitmap(picture, size, size);
+    }
 }

@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.NetworkInformation;
+using NetworkInterfaceType = System.Net.NetworkInformation.NetworkInterfaceType;
 using System.Net.Sockets;
 using BOSCommon.Services.Network;
 using NetInterface = System.Net.NetworkInformation.NetworkInterface;

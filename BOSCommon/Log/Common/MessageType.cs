@@ -9,6 +9,7 @@ namespace BOSCommon.Log.Common
         Exception,
         /// <summary>A message the user should notice (a failed delivery...).</summary>
         Alert,
+        Event,
         Information = Info,
     }
 }

@@ -4,11 +4,14 @@ namespace BOSCommon.Log.Data
     [Serializable]
     public class DebugLog : LogDataCommon
     {
+        public const string TableName = "Debug";
+
         public static bool DebugEnabled { get; set; } = true;
 
         public DebugLogSourceType SourceType { get; set; }
         /// <summary>Path of the node that wrote the line.</summary>
         public string Path { get; set; }
+        public string Name { get; set; }
         public string Value { get; set; }
 
         public override string ToString() => $"{Time:G} [{SourceType}] {Path}: {Value}";

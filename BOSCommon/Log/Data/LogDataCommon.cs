@@ -13,6 +13,8 @@ namespace BOSCommon.Log.Data
     [Serializable]
     public class DevicesLog : LogDataCommon
     {
+        public const string TableName = "Devices";
+
         public DevicesLog()
         {
         }
@@ -33,6 +35,7 @@ namespace BOSCommon.Log.Data
         /// <summary>Path of the node the message is about.</summary>
         public string Device { get; set; }
 
+        /// <summary>The message, stored by its name and translated for the reader.</summary>
         public string Message { get; set; }
 
         /// <summary>Web path of the device's icon, filled in for clients.</summary>

@@ -4,8 +4,11 @@ namespace BOSCommon.Log.Data
     [Serializable]
     public class MonitorLog : LogDataCommon
     {
+        public const string TableName = "Monitor";
+
         public static bool LoggingEnabled { get; set; } = true;
 
+        public DebugLogSourceType SourceType { get; set; }
         /// <summary>Path of the node whose value changed.</summary>
         public string Path { get; set; }
         public string Name { get; set; }

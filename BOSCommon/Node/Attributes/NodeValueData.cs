@@ -29,33 +29,30 @@ namespace BOSCommon.Node.Attributes
         public string Description { get; }
         public bool ReadOnly { get; }
         public bool Hidden { get; }
-        public string Template { get; }
+        public string Template { get; set; }
         private readonly string mControls;
 
         /// <summary>"Type, Assembly" of the visualisation control that shows this value by default: the one its NodeValue names, else the one made for its kind.</summary>
         public string Controls => mControls ?? Helpers.Namespace.NamespaceBrowser.GetValueControl(ValueType)?.Type;
         public Type ValueType { get; set; }
-        public object Value => Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
+        public object Value
+        {
+            get => mValueSet ? mValue : Host != null ? Host.GetValue(Name) : Node.GetType().GetProperty(Name).GetValue(Node, null);
+            set
+            {
+                mValue = value;
+                mValueSet = true;
+            }
+        }
     }
 
     /// <summary>One function of a node.</summary>
-    public class NodeFunctionData
+    [Serializable]
+    public class NodeFunctionData : NodeFunctionInfo
     {
-        public NodeFunctionData(MethodInfo method)
+        public NodeFunctionData(MethodInfo method) : base(method)
         {
-            var attribute = method.GetCustomAttribute<NodeFunctionAttribute>(true);
-            Name = method.Name;
-            DisplayName = attribute.DisplayName ?? method.Name;
-            Description = attribute.Description;
-            Hidden = attribute.Hidden;
-            Parameters = method.GetParameters().Select(p => new NodeFunctionParameter(p)).ToArray();
         }
-
-        public string Name { get; }
-        public string DisplayName { get; }
-        public string Description { get; }
-        public bool Hidden { get; }
-        public NodeFunctionParameter[] Parameters { get; }
     }
 
     /// <summary>A parameter of a node function; Type is its assembly-qualified type name.</summary>

@@ -113,6 +113,7 @@ namespace BOSCommon.Node.Common
         {
             var uniqueName = name;
             for (var i = 1; mNodes.Any(n => n.Name == uniqueName); i++) uniqueName = name + " " + i;
+            Send(nameof(AddSubnode), uniqueName, node);
             var host = new NodeHost(uniqueName, node, this);
             mNodes.Add(host);
             if (mInitialised) host.Init();
@@ -120,23 +121,54 @@ namespace BOSCommon.Node.Common
             return host;
         }
 
-        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name.</summary>
-        public NodeHost AddSubnodeCopy(NodeHost source)
+        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name, at a position (-1: last).</summary>
+        public NodeHost AddSubnodeCopy(NodeHost source, int index = -1)
         {
             var copy = CopyOf(source.NodeObject);
             var host = AddSubnode(source.Name, copy);
+            foreach (var entry in source.ValueSettings) host.ValueSettings[entry.Key] = entry.Value;
+            if (source.MediaFile != null) host.SetMediaFile(new MemoryStream(source.MediaFile));
             foreach (var child in source.mNodes) host.AddSubnodeCopy(child);
+            if (index >= 0) host.Move(Path, index);
             return host;
         }
 
-        /// <summary>Takes over a node of another tree under this one, replacing nothing.</summary>
-        public NodeHost ImportNode(NodeHost source) => AddSubnodeCopy(source);
+        /// <summary>
+        /// Merges a node of another tree (of this node's kind) into this one: a subnode of the same name and type takes
+        /// the other's subnodes the same way, the others are added as copies. Returns this node.
+        /// </summary>
+        public NodeHost ImportNode(NodeHost source)
+        {
+            foreach (var child in source.mNodes.ToList())
+            {
+                var existing = mNodes.FirstOrDefault(n => n.Name == child.Name);
+                if (existing != null && existing.NodeObject.GetType() == child.NodeObject.GetType())
+                    existing.ImportNode(child);
+                else
+                    AddSubnodeCopy(child);
+            }
+            return this;
+        }
 
-        /// <summary>Replaces the subnode of the same name by a copy of the given node.</summary>
+        /// <summary>
+        /// Puts a copy of a node of another tree in this node's place, under this node's name; returns the copy's host.
+        /// The main node keeps its place and takes the other's subnodes instead.
+        /// </summary>
         public NodeHost ReplaceNode(NodeHost source)
         {
-            GetNode(source.Name)?.Remove();
-            return AddSubnodeCopy(source);
+            if (Parent == null)
+            {
+                ClearNodes();
+                foreach (var child in source.mNodes.ToList()) AddSubnodeCopy(child);
+                return this;
+            }
+            var parent = Parent;
+            var index = parent.mNodes.IndexOf(this);
+            var name = Name;
+            Remove();
+            var copy = parent.AddSubnodeCopy(source, index);
+            if (copy.Name != name) copy.Rename(name);
+            return copy;
         }
 
         public void ClearNodes()
@@ -144,22 +176,25 @@ namespace BOSCommon.Node.Common
             foreach (var node in mNodes.ToList()) node.Remove();
         }
 
-        /// <summary>Stops this node and removes it from its parent.</summary>
-        public void Remove()
+        /// <summary>Stops this node and removes it from its parent; false for the main node.</summary>
+        public bool Remove()
         {
+            if (Parent == null) return false;
+            Send(nameof(Remove));
             Stop();
             foreach (var usage in ToList().SelectMany(host => host.Usages).ToList()) usage.TargetRemoved();
-            Parent?.mNodes.Remove(this);
+            return Parent.mNodes.Remove(this);
         }
 
         /// <summary>Moves this node under the node at a path (from the main node), to a position among its subnodes.</summary>
-        public NodeHost Move(string parentPath, int index)
+        public bool Move(string parentPath, int index)
         {
+            Send(nameof(Move), parentPath, index);
             var target = MainNode.GetNode(parentPath) ?? Parent;
             Parent.mNodes.Remove(this);
             target.mNodes.Insert(Math.Max(0, Math.Min(index, target.mNodes.Count)), this);
             Parent = target;
-            return this;
+            return true;
         }
 
         public void RenameNode(string newName)
@@ -251,6 +286,7 @@ namespace BOSCommon.Node.Common
         /// <summary>The current value of a node value or setting, or null when the node has none of that name.</summary>
         public object GetValue(string name)
         {
+            if (Link != null) return Send(nameof(GetValue), name);
             var property = Property(name);
             return property?.GetGetMethod() == null ? null : property.GetValue(NodeObject, null);
         }
@@ -261,6 +297,7 @@ namespace BOSCommon.Node.Common
         /// </summary>
         public bool SetValue(string name, object value)
         {
+            if (Link != null) return Send(nameof(SetValue), name, value) is true;
             var property = Property(name);
             var attribute = property?.GetCustomAttribute<NodeValueAttribute>(true);
             if (attribute == null || attribute.ReadOnly || property.GetSetMethod() == null) return false;
@@ -272,6 +309,7 @@ namespace BOSCommon.Node.Common
         public object CallFunction(string name, params object[] parameters)
         {
             parameters = parameters ?? new object[0];
+            if (Link != null) return Send(nameof(CallFunction), name, parameters);
             var method = NodeObject.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
                 .Where(m => m.Name == name).OrderByDescending(m => m.IsDefined(typeof(NodeFunctionAttribute), true))
                 .FirstOrDefault(m => m.GetParameters().Length == parameters.Length);
@@ -286,14 +324,19 @@ namespace BOSCommon.Node.Common
         /// <summary>The current value of a setting of this node, or null.</summary>
         public object GetSetting(string name) => NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)?.Value;
 
-        /// <summary>Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.</summary>
-        public void SetSetting(string name, object value, bool save)
+        /// <summary>
+        /// Sets a setting of this node (converted to its type), announces it, and stores the settings if asked.
+        /// Returns the value the node now holds (on a configuration copy: the value the server holds).
+        /// </summary>
+        public object SetSetting(string name, object value, bool save = false)
         {
             var setting = NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)
                           ?? throw new ArgumentException($"{NodeObject.GetType().Name} has no setting {name}.", nameof(name));
+            if (Link != null) value = Send(nameof(SetSetting), name, value, true);
             setting.SetValue(value);
             PropertyChanged(name, setting.Value);
             if (save) SaveSettings();
+            return setting.Value;
         }
 
         public NodeFunctionParameter[] GetFunctionParameters(string functionName) =>

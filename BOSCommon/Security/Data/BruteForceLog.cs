@@ -12,14 +12,18 @@ namespace BOSCommon.Security.Data
 
         public BruteForceLog(IPAddress address)
         {
-            Address = address;
+            Address = address.GetAddressBytes();
         }
 
-        public IPAddress Address { get; set; }
+        /// <summary>The address's bytes (new IPAddress(Address) gives it back).</summary>
+        public byte[] Address { get; set; }
         public DateTime DateTime { get; set; } = DateTime.Now;
 
-        public override bool Equals(object obj) => obj is BruteForceLog other && Equals(Address, other.Address) && DateTime == other.DateTime;
-        public override int GetHashCode() => (Address?.GetHashCode() ?? 0) ^ DateTime.GetHashCode();
-        public override string ToString() => $"{DateTime:G} {Address}";
+        public override bool Equals(object obj) =>
+            obj is BruteForceLog other && (Address ?? new byte[0]).SequenceEqual(other.Address ?? new byte[0]) && DateTime == other.DateTime;
+
+        public override int GetHashCode() => (Address == null ? 0 : new IPAddress(Address).GetHashCode()) ^ DateTime.GetHashCode();
+
+        public override string ToString() => $"{DateTime:G} {(Address == null ? "" : new IPAddress(Address).ToString())}";
     }
 }

@@ -2,7 +2,7 @@ namespace BOSCommon.Services.Network
 {
     /// <summary>A network interface of the server's machine, as the configuration program lists it.</summary>
     [Serializable]
-    public class NetworkInterface
+    public partial class NetworkInterface
     {
         public string Name { get; set; }
         public string Description { get; set; }

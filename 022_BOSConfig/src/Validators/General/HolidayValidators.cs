@@ -1,7 +1,6 @@
 using System;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Common;
-using BOSConfig.Editors.Holidays;
 
 namespace BOSConfig.Validators.General;
 

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using BOSCommon.Helpers;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
-using RenriLia.Denon.Common;
 
 namespace BOSConfig.Editors.Devices.Denon
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms.Design;
 using BOSConfig.Editors.Common.Config;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
 using BOSCommon.Data;
-using BOSCommon.Node.Devices.EIB;
 using BOSCommon.Services.WebRTC;
 using BOSCommon.Interfaces;
 

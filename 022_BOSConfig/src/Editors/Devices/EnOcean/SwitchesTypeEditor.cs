@@ -4,7 +4,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using BOSCommon.Helpers;
-using BOSConfig.Editors.Common.Config.Properties;
 using RenriLia.EnOcean.Common;
 using static System.Drawing.Design.UITypeEditorEditStyle;
 

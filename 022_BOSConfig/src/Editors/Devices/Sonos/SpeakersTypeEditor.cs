@@ -6,7 +6,6 @@ using BOSCommon.Helpers;
 using BOSCommon.Node.Common;
 using BOSConfig.Editors.Common.Config.Forms;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
-using RenriLia.Sonos.Common;
 
 namespace BOSConfig.Editors.Devices.Sonos
 {

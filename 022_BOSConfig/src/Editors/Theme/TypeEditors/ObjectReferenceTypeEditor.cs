@@ -3,7 +3,6 @@ using BOSCommon.Node.Common;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
 using BOSConfig.Editors.Theme.Config;
 using BOSCommon;
-using BOSTheme;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;

@@ -18,7 +18,6 @@ using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Services.Params;
 using UICommon.Controls;
-using Log = BOSCommon.Log.Log;
 
 namespace BOSConfig.Editors.Common.Config.Forms;
 

@@ -7,10 +7,8 @@
  * library reference. Loading a file builds an internal reference and uploads the file through the
  * config.
  */
-using BOSCommon.Exceptions;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Objects;
 using BOSCommon.References;
 
 namespace BOSConfig.Editors.Common.Config.Media;

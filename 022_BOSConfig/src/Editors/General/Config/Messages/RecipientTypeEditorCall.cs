@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
-using BOSConfig.ConfigForms.VOIP;
 using DorroFen.Helpers;
 using BOSCommon.Node.Object;
 

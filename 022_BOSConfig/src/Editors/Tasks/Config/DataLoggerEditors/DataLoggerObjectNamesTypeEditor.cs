@@ -1,11 +1,8 @@
 using BOSCommon.Interfaces;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
-using BOSConfig.Editors.Controls.SettingsObjectsEditor;
 using BOSConfig.Editors.Tasks.Config.DataLoggerComponents;
-using BOSConfig.Localisation;
 using TelvaZo.Common;
 using TelvaZo.References;
-using BOSTheme.Themes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,13 +6,10 @@ using System.Runtime;
 using System.Windows.Forms;
 using BOSCommon;
 using BOSCommon.Log.Common;
-using BOSCommon.Milestone.Common;
 using BOSCommon.Node.Common;
-using BOSCommon.Node.Common.Connections.Connections;
 using BOSCommon.Security;
 using RenriLia.Tasks.Common.DataLogger;
 using UICommon.Editors;
-using UICommon.Milestone.Editors;
 
 namespace BOSConfig.Editors.Tasks.Config.DataLoggerEditors
 {

@@ -5,7 +5,6 @@
  */
 using BOSCommon;
 using BOSCommon.Interfaces;
-using BOSCommon.Node.Common.Nodes;
 using BOSCommon.Node.Common;
 using BOSConfig.Editors.Common.Config.Helpers;
 using RenriLia.Tasks.Common;

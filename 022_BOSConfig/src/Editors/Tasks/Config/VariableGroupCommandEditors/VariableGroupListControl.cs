@@ -20,7 +20,6 @@ using BOSCommon.Node.Attributes;
 using BOSCommon.Node.Common;
 using BOSCommon.Node.Object;
 using BOSCommon.Object;
-using BOSCommon.PropertyGrid;
 using RenriLia.Tasks.Common.VariableGroup;
 using UICommon.Common;
 
