@@ -1,7 +1,7 @@
 /*
  * The stand-in server's answers to what the system nodes (023: building, users, messaging, time) ask of
  * it. The log tables (device messages, debug lines, value changes) and the blocked-address list are kept
- * in memory. The licence is the one in the configuration; the licence service is not reached (a refresh is
+ * in memory. The licence service is not reached: the server holds no licence (empty licence data, a refresh is
  * refused). Messages that the real server sends through the maker's cloud (e-mail, push notifications,
  * the users' voice-assistant access) are posted as JSON to the web site setting (WebsiteUrl +
  * "api/bosserver/<what>"), where a local listener plays the cloud. The machine's own network settings,
@@ -40,7 +40,7 @@ namespace BOSServer
         private void StartSystem()
         {
             Instance.BOSServerInstance.Server = this;
-            License = mConfiguration.License ?? new License2();
+            License = new License2();
             HardwareInfo = new HardwareInfo { HardwareType = HardwareInfo.HardwareTypeEnum.PC, LinuxVersion = LinuxVersion() };
             RemoteSupport.TechnicalSupportChanged += active => Log("Technical support " + (active ? "activated" : "deactivated") + " (no support connection in the stand-in)");
         }

@@ -25,8 +25,6 @@ namespace BOSServer
         public int ConfigPort { get; set; }
         /// <summary>Address of the maker's web site (BOSUrls.WebsiteUrl), where the bridges post: a setting pointed at this machine.</summary>
         public string WebsiteUrl { get; set; }
-        /// <summary>The controller's licence data (access ID, server name), as the licence service issued it.</summary>
-        public BOSCommon.Data.License2 License { get; set; }
         public TreeNode Tree { get; set; }
 
         public static ServerConfiguration Load(string file) =>

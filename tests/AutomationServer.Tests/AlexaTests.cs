@@ -71,7 +71,7 @@ namespace AutomationServer.Tests
             var folder = Path.Combine(Path.GetTempPath(), "bos-alexa-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             var configuration = Path.Combine(folder, "BOSServer.json");
-            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'License': { 'AccessID': 'test-access' }, 'Tree': {" +
+            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'Tree': {" +
                 " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
                 " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
                 "   'Settings': { 'EmailAddress': 'user@example.com', 'AccessAlexa': { 'ObjectName': 'Alexa\\\\Home' } } } ] }," +
@@ -92,7 +92,7 @@ namespace AutomationServer.Tests
                     Assert.Equal("Discover.Response", (string)discovery["event"]["header"]["name"]);
                     var endpoint = (JObject)((JArray)discovery["event"]["payload"]["endpoints"]).Single();
                     Assert.Equal(("lamp", "Kitchen Light", "LIGHT"), ((string)endpoint["endpointId"], (string)endpoint["friendlyName"], (string)endpoint["displayCategories"][0]));
-                    Assert.Equal("test-access", (string)endpoint["cookie"]["AccessId"]);
+                    Assert.Null((string)endpoint["cookie"]["AccessId"]);
                     Assert.Equal(new[] { "Alexa.PowerController", "Alexa" }, endpoint["capabilities"].Select(c => (string)c["interface"]));
 
                     var turnOn = Post(Directive("Alexa.PowerController", "TurnOn", "lamp"));
@@ -106,7 +106,7 @@ namespace AutomationServer.Tests
                 }
                 ServiceTests.WaitFor(() => posts.Any(p => p.StartsWith("/api/Alexa/Report ")));
                 var report = JObject.Parse(posts.First(p => p.StartsWith("/api/Alexa/Report ")).Substring("/api/Alexa/Report ".Length));
-                Assert.Equal(("user@example.com", "test-access"), ((string)report["Email"], (string)report["AccessId"]));
+                Assert.Equal(("user@example.com", (string)null), ((string)report["Email"], (string)report["AccessId"]));
                 Assert.Equal("ChangeReport", (string)report["ChangeReport"]["event"]["header"]["name"]);
                 Assert.Equal("ON", (string)report["ChangeReport"]["event"]["payload"]["change"]["properties"][0]["value"]);
             }

@@ -22,7 +22,7 @@ namespace AutomationServer.Tests
         public TestBuilding() { }
         public TestBuilding(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt) { }
 
-        [NodeFunction] public BOSCommon.Data.License2 GetLicense() => new BOSCommon.Data.License2 { AccessID = "a" };
+        [NodeFunction] public BOSCommon.Data.License2 GetLicense() => new BOSCommon.Data.License2();
     }
 
     /// <summary>A light with the values the Google device traits of the tests point at.</summary>
@@ -72,7 +72,7 @@ namespace AutomationServer.Tests
             var folder = Path.Combine(Path.GetTempPath(), "bos-google-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             var configuration = Path.Combine(folder, "BOSServer.json");
-            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'License': { 'AccessID': 'test-access' }, 'Tree': {" +
+            File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'Tree': {" +
                 " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
                 " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
                 "   'Settings': { 'EmailAddress': 'user@example.com', 'AccessGoogleHome': { 'ObjectName': 'Google Smart Home\\\\Home' } } } ] }," +
@@ -93,7 +93,7 @@ namespace AutomationServer.Tests
                     Assert.Equal("lamp", (string)device["id"]);
                     Assert.Equal("action.devices.types.LIGHT", (string)device["type"]);
                     Assert.Equal("action.devices.traits.OnOff", (string)device["traits"][0]);
-                    Assert.Equal("test-access", (string)device["customData"]["accessId"]);
+                    Assert.Null((string)device["customData"]["accessId"]);
                     Assert.True((bool)server.MainNode.GetNode("Users\\Owner").GetValue("GoogleHomeAPIConnected"));
 
                     var query = Post(client, cloudPort, Request("action.devices.QUERY", "{\"devices\":[{\"id\":\"lamp\"}]}"));

@@ -55,8 +55,7 @@ namespace AutomationServer.Tests
             Directory.CreateDirectory(Folder);
             prepare?.Invoke(Folder);
             var smtpPort = ((IPEndPoint)mSmtp.LocalEndpoint).Port;
-            File.WriteAllText(Path.Combine(Folder, "BOSServer.json"), ("{ 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'StateFile': 'tree.json'," +
-                " 'License': { 'AccessID': 'test-access', 'ServerName': 'Test Building' }, 'Tree': {" +
+            File.WriteAllText(Path.Combine(Folder, "BOSServer.json"), ("{ 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'StateFile': 'tree.json', 'Tree': {" +
                 " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
                 " { 'Name': 'General', 'Type': 'DorroFen.General, DorroFen', 'Nodes': [" +
                 "   { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [" +
@@ -213,7 +212,7 @@ namespace AutomationServer.Tests
             using (var system = new SystemServer())
             {
                 var building = system.Node<Building>("");
-                Assert.Equal("test-access", building.GetLicense().AccessID);
+                Assert.Same(system.Server.License, building.GetLicense());
                 Assert.True(building.Started);
                 building.LogMessage(BOSCommon.Log.Common.MessageType.Error, "test", new CMString("Pump failed"));
                 system.Server.LogDeviceMessage(BOSCommon.Log.Common.MessageType.Info, "test", "Dimmer", "Dimmer ready");
