@@ -52,7 +52,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public List<Element> Items { get; } = new List<Element>();
     }
 
-    public class LdCtrlAbsSegment : Element
+    /// <summary>A record on a part of the device's load state machine, named by its index (LsmIdx) or by an object type.</summary>
+    public abstract class LsmElement : Element
     {
         [XmlAttribute]
         public byte LsmIdx { get; set; }
@@ -68,7 +69,32 @@ namespace Cyteza.Ets.Xml.ObjectModel
 
         [XmlAttribute]
         public byte Occurrence { get; set; }
+    }
 
+    /// <summary>A record on an interface-object property, the object named by its index (ObjIdx) or by its type.</summary>
+    public abstract class PropElement : Element
+    {
+        [XmlAttribute]
+        public byte ObjIdx { get; set; }
+
+        [XmlIgnore]
+        public bool ObjIdxSpecified { get; set; }
+
+        [XmlAttribute]
+        public ushort ObjType { get; set; }
+
+        [XmlIgnore]
+        public bool ObjTypeSpecified { get; set; }
+
+        [XmlAttribute]
+        public byte Occurrence { get; set; }
+
+        [XmlAttribute]
+        public byte PropId { get; set; }
+    }
+
+    public class LdCtrlAbsSegment : LsmElement
+    {
         [XmlAttribute]
         public ushort Address { get; set; }
 
@@ -88,23 +114,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte SegFlags { get; set; }
     }
 
-    public class LdCtrlRelSegment : Element
+    public class LdCtrlRelSegment : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public uint Size { get; set; }
 
@@ -115,44 +126,14 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte Fill { get; set; }
     }
 
-    public class LdCtrlTaskSegment : Element
+    public class LdCtrlTaskSegment : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public ushort Address { get; set; }
     }
 
-    public class LdCtrlTaskPtr : Element
+    public class LdCtrlTaskPtr : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public ushort InitPtr { get; set; }
 
@@ -163,23 +144,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public ushort SerialPtr { get; set; }
     }
 
-    public class LdCtrlTaskCtrl1 : Element
+    public class LdCtrlTaskCtrl1 : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public ushort Address { get; set; }
 
@@ -187,23 +153,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte Count { get; set; }
     }
 
-    public class LdCtrlTaskCtrl2 : Element
+    public class LdCtrlTaskCtrl2 : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public ushort Callback { get; set; }
 
@@ -217,77 +168,20 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public ushort Seg1 { get; set; }
     }
 
-    public class LdCtrlLoad : Element
+    public class LdCtrlLoad : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
     }
 
-    public class LdCtrlLoadCompleted : Element
+    public class LdCtrlLoadCompleted : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
     }
 
-    public class LdCtrlUnload : Element
+    public class LdCtrlUnload : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
     }
 
-    public class LdCtrlMaxLength : Element
+    public class LdCtrlMaxLength : LsmElement
     {
-        [XmlAttribute]
-        public byte LsmIdx { get; set; }
-
-        [XmlIgnore]
-        public bool LsmIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
         [XmlAttribute]
         public uint Size { get; set; }
     }
@@ -400,26 +294,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte[] InlineData { get; set; }
     }
 
-    public class LdCtrlCompareProp : Element
+    public class LdCtrlCompareProp : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
-
         [XmlAttribute]
         public ushort StartElement { get; set; }
 
@@ -430,26 +306,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte[] InlineData { get; set; }
     }
 
-    public class LdCtrlLoadImageProp : Element
+    public class LdCtrlLoadImageProp : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
-
         [XmlAttribute]
         public ushort StartElement { get; set; }
 
@@ -457,26 +315,8 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public ushort Count { get; set; }
     }
 
-    public class LdCtrlWriteProp : Element
+    public class LdCtrlWriteProp : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
-
         [XmlAttribute]
         public ushort StartElement { get; set; }
 
@@ -487,71 +327,18 @@ namespace Cyteza.Ets.Xml.ObjectModel
         public byte[] InlineData { get; set; }
     }
 
-    public class LdCtrlInvokeFunctionProp : Element
+    public class LdCtrlInvokeFunctionProp : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
-
         [XmlAttribute(DataType = "hexBinary")]
         public byte[] InlineData { get; set; }
     }
 
-    public class LdCtrlReadFunctionProp : Element
+    public class LdCtrlReadFunctionProp : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
     }
 
-    public class LdCtrlDeclarePropDesc : Element
+    public class LdCtrlDeclarePropDesc : PropElement
     {
-        [XmlAttribute]
-        public byte ObjIdx { get; set; }
-
-        [XmlIgnore]
-        public bool ObjIdxSpecified { get; set; }
-
-        [XmlAttribute]
-        public ushort ObjType { get; set; }
-
-        [XmlIgnore]
-        public bool ObjTypeSpecified { get; set; }
-
-        [XmlAttribute]
-        public byte Occurrence { get; set; }
-
-        [XmlAttribute]
-        public byte PropId { get; set; }
-
         [XmlAttribute]
         public PropType PropType { get; set; }
 
