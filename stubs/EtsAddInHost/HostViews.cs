@@ -36,14 +36,10 @@ namespace EtsAddInHost
     {
         private readonly Dictionary<string, ToolbarItem> _toolbar = new Dictionary<string, ToolbarItem>();
 
-        public IList<object> Selection { get; private set; } = new object[0];
         public string StatusText { get; private set; }
-        public double ContentSelectorWidth { get; private set; }
-        public int Activations { get; private set; }
 
         public void SelectionChanged(IList<object> selectedObjects)
         {
-            Selection = selectedObjects;
             Console.WriteLine("selection: " + selectedObjects.Count + " object(s)");
         }
 
@@ -55,7 +51,7 @@ namespace EtsAddInHost
 
         public void ShowAppHelp() => Console.WriteLine("help requested");
 
-        public void SuggestContentSelectorWidth(double width) => ContentSelectorWidth = width;
+        public void SuggestContentSelectorWidth(double width) => Console.WriteLine("content selector width: " + width);
 
         public IAddInToolbarItem GetToolbarItem(string id)
         {
@@ -66,10 +62,7 @@ namespace EtsAddInHost
             return item;
         }
 
-        public void AddInActivated()
-        {
-            Activations++;
-        }
+        public void AddInActivated() => Console.WriteLine("add-in activated");
 
         public sealed class ToolbarItem : IAddInToolbarItem
         {
