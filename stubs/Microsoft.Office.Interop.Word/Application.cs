@@ -30,9 +30,6 @@ namespace Microsoft.Office.Interop.Word
 
         public bool Visible { get; set; }
 
-        /// <summary>The application was brought to the front.</summary>
-        public bool Active { get; private set; }
-
         public Documents Documents => _documents;
 
         public Document ActiveDocument { get; internal set; }
@@ -40,9 +37,9 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>The text of each open document.</summary>
         public IEnumerable<string> OpenDocumentTexts => _documents.Open.Select(document => document.Text);
 
+        /// <summary>Brings the application to the front: the stand-in has no screen.</summary>
         public void Activate()
         {
-            Active = true;
         }
     }
 
@@ -96,13 +93,8 @@ namespace Microsoft.Office.Interop.Word
 
         public bool Saved { get; set; }
 
-        public bool Closed { get; private set; }
-
-        public bool Selected { get; private set; }
-
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
-            Closed = true;
             ((WordDocuments)_application.Documents).Open.Remove(this);
             if (_application.ActiveDocument == this)
             {
@@ -114,9 +106,9 @@ namespace Microsoft.Office.Interop.Word
             }
         }
 
+        /// <summary>Selects the document's content on the screen: the stand-in has none.</summary>
         public void Select()
         {
-            Selected = true;
         }
 
         /// <summary>A new document, added to the application and made its active one.</summary>
