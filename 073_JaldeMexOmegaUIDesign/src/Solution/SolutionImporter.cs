@@ -96,7 +96,7 @@ namespace JaldeMex.Omega.UI.Design.Solution
                 var link = LinkDesigner.CreateLink(floor, saved.Name);
                 link.LinkType = saved.Type;
                 foreach (var function in members)
-                    LinkDesigner.AddConnectionMember(link, function is PowerDevice load ? (AbstractLinkMember)new PowerLinkMember(load) : new BusLinkMember((BusFunction)function));
+                    link.AddMember(function);
                 LinkDesigner.SetMap(link, floor, x + saved.X - items.MinX, y + saved.Y - items.MinY);
                 LinkDesigner.ModifyLink(link);
                 result.Links.Add(link);
