@@ -163,11 +163,7 @@ namespace Welsaria.Omega.Core.Design
         /// </summary>
         public static bool IsConfigured(BusDevice device) => device.BusState == BusDeviceBusState.Update;
 
-        public static void SetBusState(BusDevice device, BusDeviceBusState state)
-        {
-            device.BusState = state;
-            device.Save();
-        }
+        public static void SetBusState(BusDevice device, BusDeviceBusState state) => device.SetBusState(state);
 
         /// <summary>
         /// Records a change of the device: it needs to be programmed again.
