@@ -8,6 +8,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Media.Imaging;
+using JaldeMex.Omega.Common.Toolkit;
 using Microsoft.Win32;
 
 namespace JaldeMex.Omega.Modules.Import
@@ -41,21 +42,7 @@ namespace JaldeMex.Omega.Modules.Import
             }
         }
 
-        public BitmapImage ByteArrayToBitmapImage(byte[] data)
-        {
-            if (data == null || data.Length == 0)
-                return null;
-            var image = new BitmapImage();
-            using (var stream = new MemoryStream(data))
-            {
-                image.BeginInit();
-                image.CacheOption = BitmapCacheOption.OnLoad;
-                image.StreamSource = stream;
-                image.EndInit();
-            }
-            image.Freeze();
-            return image;
-        }
+        public BitmapImage ByteArrayToBitmapImage(byte[] data) => data.ToBitmapImage();
 
         public BitmapImage StringToImage(string base64) =>
             string.IsNullOrEmpty(base64) ? null : ByteArrayToBitmapImage(Convert.FromBase64String(base64));

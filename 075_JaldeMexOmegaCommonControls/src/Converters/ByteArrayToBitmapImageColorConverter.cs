@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using JaldeMex.Omega.Common.Toolkit;
 
 namespace JaldeMex.Omega.Common.Controls.Converters
 {
@@ -16,7 +17,7 @@ namespace JaldeMex.Omega.Common.Controls.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var image = ByteArrayToBitmapImageConverter.ToImage(value as byte[]);
+            var image = (value as byte[]).ToBitmapImage();
             if (image == null || parameter == null)
                 return image;
             var color = (Color)ColorConverter.ConvertFromString(parameter.ToString());

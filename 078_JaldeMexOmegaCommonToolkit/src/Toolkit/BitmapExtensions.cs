@@ -1,5 +1,5 @@
 /*
- * Turns a GDI+ bitmap (as resource files give them) into a WPF image.
+ * Turns a GDI+ bitmap (as resource files give them) or an encoded picture into a WPF image.
  */
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -19,15 +19,27 @@ namespace JaldeMex.Omega.Common.Toolkit
             using (MemoryStream stream = new MemoryStream())
             {
                 bitmap.Save(stream, ImageFormat.Png);
-                stream.Position = 0;
-                BitmapImage image = new BitmapImage();
+                return stream.ToArray().ToBitmapImage();
+            }
+        }
+
+        /// <summary>
+        /// A frozen WPF image decoded from an encoded picture (PNG, JPEG ...); null for no or empty data.
+        /// </summary>
+        public static BitmapImage ToBitmapImage(this byte[] data)
+        {
+            if (data == null || data.Length == 0)
+                return null;
+            var image = new BitmapImage();
+            using (var stream = new MemoryStream(data))
+            {
                 image.BeginInit();
                 image.CacheOption = BitmapCacheOption.OnLoad;
                 image.StreamSource = stream;
                 image.EndInit();
-                image.Freeze();
-                return image;
             }
+            image.Freeze();
+            return image;
         }
     }
 }
