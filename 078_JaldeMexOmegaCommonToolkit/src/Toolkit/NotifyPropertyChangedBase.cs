@@ -36,15 +36,15 @@ namespace JaldeMex.Omega.Common.Toolkit
         }
 
         /// <summary>
-        /// Stores the value and raises PropertyChanged when it differs from the field; returns
-        /// whether it changed.
-        /// </summary>
-        /// <summary>
         /// The same as RaiseAndSetIfChanged, under the name other view models use.
         /// </summary>
         protected bool SetIfChanged<T>(ref T field, T value, [CallerMemberName] string propertyName = null) =>
             RaiseAndSetIfChanged(ref field, value, propertyName);
 
+        /// <summary>
+        /// Stores the value and raises PropertyChanged when it differs from the field; returns
+        /// whether it changed.
+        /// </summary>
         protected bool RaiseAndSetIfChanged<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
         {
             if (EqualityComparer<T>.Default.Equals(field, value))
