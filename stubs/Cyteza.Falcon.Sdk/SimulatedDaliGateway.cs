@@ -66,7 +66,7 @@ namespace Cyteza.Falcon.Simulation
                     for (int i = 0; i + 1 < table.Length; i += 2)
                     {
                         if (Groups.ContainsKey((objectIndex, table[i])))
-                            Groups[(objectIndex, table[i])] = table[i + 1] == 32 ? NoGroup : table[i + 1];
+                            Groups[(objectIndex, table[i])] = table[i + 1];
                     }
                     Done(objectIndex, 0);
                     break;
