@@ -104,8 +104,8 @@ namespace Welsaria.Omega.Core.Design
 
         /// <summary>
         /// Whether the two functions can be joined: different functions with a datapoint type that
-        /// one sends and the other receives. With presets, a preset of the second function's
-        /// channel type may make them so.
+        /// one sends and the other receives. withPresets changes nothing: a preset sets parameter
+        /// values, not the datapoints.
         /// </summary>
         public static bool IsLinkable(IFunction function, IFunction other, bool withPresets = false)
         {
