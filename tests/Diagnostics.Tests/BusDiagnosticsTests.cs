@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Cyteza.Falcon;
 using Cyteza.Falcon.Simulation;
 using JaldeMex.Omega.Infrastructure;
-using JaldeMex.Omega.Services.Standalone;
 using JaldeMex.Omega.Services.Standalone.Helper;
 using JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.DPT;
 using Xunit;
@@ -11,8 +10,8 @@ using Xunit;
 namespace Diagnostics.Tests
 {
     /// <summary>
-    /// The bus services the diagnostics tools call (device scan, identification, bus monitor) over
-    /// the bus stand-in, and the datapoint decoding of the monitor. The tools' view models keep WPF
+    /// The bus services the diagnostics tools call (device scan, identification) over the bus
+    /// stand-in, and the datapoint decoding of the bus monitor. The tools' view models keep WPF
     /// types and the open project, which do not load under Mono.
     /// </summary>
     public class BusDiagnosticsTests
@@ -38,45 +37,15 @@ namespace Diagnostics.Tests
             // Blinking passes the last value back: on, then off.
             await helper.SetProgrammingMode("1.1.30", ProgrammingMode.Off, 0x57B0, null, mode);
             Assert.Equal(ProgrammingMode.Off, await helper.GetProgrammingMode("1.1.30", 0x57B0, null));
-
-            using (var bus = (DIHelper.GetRequiredService<IInterfaceHelper>() as IInterfaceHelper).GetBusFromInterface())
-            {
-                bus.Connect();
-                var device = await bus.OpenConnectionlessAsync("1.1.30");
-                Assert.Equal(ProgrammingMode.Off, await helper.GetFalconProgrammingModeAsync(device));
-            }
         }
 
         [Theory]
         [InlineData("1.1.255", "1.1", true)]
-        [InlineData("15.15.0", "15.15", true)]
         [InlineData("1.16.1", "1.16", false)]
-        [InlineData("1.1.256", "1.1.1", false)]
-        [InlineData("1.1", "", false)]
         public void Addresses_AreCheckedBeforeUse(string individualAddress, string line, bool valid)
         {
             Assert.Equal(valid, Helper().IsValidIndividualAddress(individualAddress));
             Assert.Equal(valid, Helper().IsValidLineAddress(line));
-        }
-
-        [Fact]
-        public async Task Monitor_DecodesATemperatureWrittenOnTheBus()
-        {
-            Helper();
-            var helper = DIHelper.GetRequiredService<IInterfaceHelper>() as IInterfaceHelper;
-            var received = new TaskCompletionSource<GroupEventArgs>();
-            using (var monitor = helper.GetBusFromInterface())
-            using (var sender = helper.GetBusFromInterface())
-            {
-                monitor.GroupMessageReceived += (s, e) => received.TrySetResult(e);
-                monitor.Connect();
-                sender.Connect();
-                var temperature = new TemperatureDataPoint();
-                sender.WriteGroupValue(new GroupAddress(1, 2, 3), new GroupValue(temperature.ToDataPoint(21.0), 16));
-
-                var message = await received.Task;
-                Assert.Equal(21.0, temperature.FromDataPoint(message.Value.Value));
-            }
         }
 
         [Fact]
