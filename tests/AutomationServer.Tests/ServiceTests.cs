@@ -49,6 +49,11 @@ namespace AutomationServer.Tests
             var clientPort = FreePort();
             var gateway = new Thread(() => SomfyGateway.Program.Main(new[] { gatewayPort.ToString(), "test-token" })) { IsBackground = true };
             gateway.Start();
+            WaitFor(() => // the driver reads the gateway's devices once, at its start
+            {
+                try { new TcpClient("127.0.0.1", gatewayPort).Dispose(); return true; }
+                catch (SocketException) { return false; }
+            });
 
             var folder = Path.Combine(Path.GetTempPath(), "bos-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
