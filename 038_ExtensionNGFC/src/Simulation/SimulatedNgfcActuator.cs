@@ -37,7 +37,6 @@ namespace Extension.NGFC.Simulation
         private readonly Dictionary<Tuple<ushort, byte>, string> _strings = new Dictionary<Tuple<ushort, byte>, string>();
         private readonly Dictionary<Tuple<ushort, byte>, byte[]> _inputs = new Dictionary<Tuple<ushort, byte>, byte[]>();
         private readonly Dictionary<Tuple<ushort, byte>, byte[]> _states = new Dictionary<Tuple<ushort, byte>, byte[]>();
-        private readonly List<byte[]> _writes = new List<byte[]>();
 
         /// <summary>The actuator of the device type, its outputs configured as given (the rest as switches).</summary>
         public SimulatedNgfcActuator(ushort deviceType, params OutputConfiguration[] outputs)
@@ -63,12 +62,6 @@ namespace Extension.NGFC.Simulation
         public DeviceDescription Description { get; }
 
         public SessionState SessionState { get; private set; }
-
-        /// <summary>The input writes received, each as its request.</summary>
-        public IReadOnlyList<byte[]> Writes
-        {
-            get { lock (_lock) return _writes.ToList(); }
-        }
 
         /// <summary>The one-based channel index of the output (its position among the output channels).</summary>
         public ushort OutputChannel(int output)
@@ -96,11 +89,6 @@ namespace Extension.NGFC.Simulation
         {
             var input = Function(SelectedFunction(channel)).Inputs.First(i => i.PairingInfo.Handle == handle);
             lock (_lock) return _inputs.TryGetValue(Key(channel, Convert.ToByte(input.Index, 16)), out var v) ? v : null;
-        }
-
-        public void SetState(ushort channel, byte stateIndex, params byte[] value)
-        {
-            lock (_lock) _states[Key(channel, stateIndex)] = value;
         }
 
         public byte[] Answer(byte objectIndex, byte propertyId, byte[] request)
@@ -235,7 +223,6 @@ namespace Extension.NGFC.Simulation
                 var length = request[6];
                 var value = request.Skip(7).Take(length).ToArray();
                 _inputs[Key(channel, input)] = value;
-                _writes.Add(request.ToArray());
                 React(channel, input, value);
             }
             return Reply(service, channel, 0);
