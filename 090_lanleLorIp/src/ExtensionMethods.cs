@@ -19,7 +19,7 @@ namespace lanleLor.Ip
         public static string GetDesrciption(this DeviceType deviceType, BrandingMode brandingMode)
         {
             DeviceTypeNameAttribueBase brandedName = null;
-            if (brandingMode == BrandingMode.Melmenex || brandingMode == BrandingMode.MELMENEX)
+            if (brandingMode == BrandingMode.MELMENEX)
                 brandedName = deviceType.ExtractAttributeFromEnumValue<MelmenexDeviceTypeNameAttribute>();
             else if (brandingMode == BrandingMode.Zalriza)
                 brandedName = deviceType.ExtractAttributeFromEnumValue<ZalrizaDeviceTypeNameAttribute>();
@@ -43,12 +43,10 @@ namespace lanleLor.Ip
             switch (branding.CurrentBranding)
             {
                 case BrandingMode.DRAVEVIO:
-                case BrandingMode.Dravevio:
                 case BrandingMode.MELMENEX:
-                case BrandingMode.Melmenex:
                 case BrandingMode.Zalriza:
                 case BrandingMode.Quasario:
-                    return ToBranding(manufacturer) == Normalize(branding.CurrentBranding);
+                    return ToBranding(manufacturer) == branding.CurrentBranding;
                 default:
                     return true;
             }
@@ -64,11 +62,6 @@ namespace lanleLor.Ip
                 case Manufacturer.DRAVEVIO: return BrandingMode.DRAVEVIO;
                 default: return BrandingMode.Default;
             }
-        }
-
-        private static BrandingMode Normalize(BrandingMode brandingMode)
-        {
-            return brandingMode == BrandingMode.Dravevio ? BrandingMode.DRAVEVIO : brandingMode == BrandingMode.Melmenex ? BrandingMode.MELMENEX : brandingMode;
         }
     }
 }

@@ -14,13 +14,14 @@ namespace lanleLor.Base.Interfaces
         Zalriza,
         Quasario,
         Free,
-        Melmenex,
-        Dravevio,
         BelveRix,
         C4,
         Bribelia,
         Anthem,
         SiemensBranding,
-        SelsatiaBranding
+        SelsatiaBranding,
+        // the spelling 090 reads: the same brands as the configurator's DRAVEVIO and MELMENEX
+        Melmenex = MELMENEX,
+        Dravevio = DRAVEVIO
     }
 }
