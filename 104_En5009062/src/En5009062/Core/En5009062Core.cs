@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
 using VDS.RDF;
+using IOld = En5009062.Common;
 
 namespace En5009062.Core
 {

@@ -12,6 +12,7 @@ using Vcard.Ns;
 using Cyteza.Kim.Kim.AttributeAnnotations;
 using Cyteza.Kim.Kim.Predefined;
 using VDS.RDF;
+using IOld = En5009062.Common;
 
 namespace En5009062.Loc
 {

@@ -14,6 +14,7 @@ using Vcard.Ns;
 using En5009062.Tag;
 using Cyteza.Kim.Kim.Predefined;
 using Cyteza.Kim.Kim.AttributeAnnotations;
+using static Cyteza.Kim.Kim.Constants;
 
 namespace En5009062.Loc
 {

@@ -65,7 +65,7 @@ public class Outside : UniqueKimInstance, IOutside
     /// </summary>
     [Order(77)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public ICollection<(string, INode)> _additionalProperties { get; set; }
+    public ICollection<(string,INode)> _additionalProperties { get; set; }
 
     [Order(88)]
     [Iri("http://iot.cyteza.org/_iri")]

@@ -65,7 +65,7 @@ public class Room : UniqueKimInstance, IRoom
     }
     [Order(89)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public ICollection<(string, INode)> _additionalProperties { get; set; }
+    public ICollection<(string,INode)> _additionalProperties { get; set; }
 
     [Order(100)]
     [Iri("http://iot.cyteza.org/_iri")]

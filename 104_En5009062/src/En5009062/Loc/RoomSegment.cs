@@ -69,7 +69,7 @@ public class RoomSegment : UniqueKimInstance, IRoomSegment
     /// </summary>
     [Order(89)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public ICollection<(string, INode)> _additionalProperties { get; set; }
+    public ICollection<(string,INode)> _additionalProperties { get; set; }
 
     [Order(100)]
     [Iri("http://iot.cyteza.org/_iri")]

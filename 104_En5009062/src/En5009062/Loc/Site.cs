@@ -65,7 +65,7 @@ public class Site : UniqueKimInstance, ISite
     /// </summary>
     [Order(83)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public ICollection<(string, INode)> _additionalProperties { get; set; }
+    public ICollection<(string,INode)> _additionalProperties { get; set; }
 
     [Order(94)]
     [Iri("http://iot.cyteza.org/_iri")]

@@ -10,6 +10,7 @@ using VDS.RDF;
 using En5009062.Core;
 using Cyteza.Kim.Kim.Predefined;
 using Cyteza.Kim.Kim.AttributeAnnotations;
+using static Cyteza.Kim.Kim.Constants;
 
 namespace En5009062.Tag
 {

@@ -41,7 +41,7 @@ namespace En5009062.Tag
         /// merges or rejects them.
         /// </summary>
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         /// <summary>
         /// Identifier of this instance as a string; the constructor accepts null or empty without
         /// complaint.
@@ -86,7 +86,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -140,7 +140,7 @@ namespace En5009062.Tag
         /// eleven, so the four common members sit below all six links, which run from 105 to 145.
         /// </summary>
         [Order(65), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(76), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(87), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -198,7 +198,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -233,7 +233,7 @@ namespace En5009062.Tag
         /// 9 up to HasTag at 91.
         /// </summary>
         [Order(51), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(62), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(73), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -267,7 +267,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -295,7 +295,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -322,7 +322,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -350,7 +350,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -378,7 +378,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -408,7 +408,7 @@ namespace En5009062.Tag
             this.HasTag = hasTag;
         }
         [Order(51), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(62), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(73), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -437,7 +437,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]
@@ -467,7 +467,7 @@ namespace En5009062.Tag
             this.Title = title;
         }
         [Order(46), Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string Key, VDS.RDF.INode Value)> _additionalProperties { get; set; }
         [Order(57), Iri("http://iot.cyteza.org/_iri")]
         public string _iri { get; set; }
         [Order(68), Iri("http://purl.org/dc/terms/description"), LiteralType("http://www.w3.org/2000/01/rdf-schema#Literal")]

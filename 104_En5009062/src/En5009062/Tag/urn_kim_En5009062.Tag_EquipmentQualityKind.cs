@@ -47,7 +47,7 @@ namespace En5009062.Tag
         /// </summary>
         [Order(51)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string DataProperty, global::VDS.RDF.INode Value)> _additionalProperties { get; set; }
 
         [Order(62)]
         [Iri("http://iot.cyteza.org/_iri")]

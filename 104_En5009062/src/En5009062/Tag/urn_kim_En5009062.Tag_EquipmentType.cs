@@ -42,7 +42,7 @@ namespace En5009062.Tag
         /// </summary>
         [Order(46)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string DataProperty, global::VDS.RDF.INode Value)> _additionalProperties { get; set; }
 
         /// <summary>
         /// The IRI is the tag's identity; the constructor stores it unchanged, and nothing here

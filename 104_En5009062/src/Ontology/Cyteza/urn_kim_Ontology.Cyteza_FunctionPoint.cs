@@ -78,7 +78,7 @@ namespace Ontology.Cyteza
         /// </summary>
         [Order(87)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string DataProperty, global::VDS.RDF.INode Value)> _additionalProperties { get; set; }
 
         [Order(98)]
         [Iri("http://iot.cyteza.org/_iri")]

@@ -28,7 +28,7 @@ namespace Schema.Qudt
         /// </summary>
         [Order(40)]
         [Iri("http://iot.cyteza.org/_additionalProperties")]
-        public ICollection<(string, global::VDS.RDF.INode)> _additionalProperties { get; set; }
+        public ICollection<(string DataProperty, global::VDS.RDF.INode Value)> _additionalProperties { get; set; }
 
         [Order(51)]
         [Iri("http://iot.cyteza.org/_iri")]

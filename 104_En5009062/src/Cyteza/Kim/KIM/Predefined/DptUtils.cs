@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using Cyteza.Kim.Runtime.Dpt;
 using Ontology.Cyteza;
 
 namespace Cyteza.Kim.Kim.Predefined;
