@@ -20,7 +20,7 @@ namespace DeviceToolExtensions.Tests
     {
         private static readonly Assembly[] Extensions = { typeof(CalbevioExtension).Assembly };
 
-        private static IExtensionsManager LoadExtensions(IContainer container)
+        internal static IExtensionsManager LoadExtensions(IContainer container)
         {
             var extensionsManager = container.Resolve<IExtensionsManager>();
             var loaded = new ManualResetEventSlim();

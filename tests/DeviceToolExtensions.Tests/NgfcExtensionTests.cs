@@ -56,12 +56,7 @@ namespace DeviceToolExtensions.Tests
             lanleLor.CommunicationModel.TimeDrivenCommandQueue.Instance.ExecutionsPerSecond = 50;
             using (var container = Bootstrapper.BuildContainer(TestSettings.Create(), new[] { typeof(Ngfc223022Extension).Assembly }, new Autofac.Module[] { new NoMessageBoxes() }))
             {
-                var extensionsManager = container.Resolve<IExtensionsManager>();
-                var loaded = new ManualResetEventSlim();
-                extensionsManager.LoadExtensions();
-                if (extensionsManager.CheckIfAllExtensionsAreLoaded(loaded.Set))
-                    loaded.Set();
-                Assert.True(loaded.Wait(TimeSpan.FromSeconds(10)));
+                var extensionsManager = DeviceToolStartTests.LoadExtensions(container);
 
                 var connection = container.Resolve<ConnectionController>();
                 connection.SelectedConnectionInterface = new ConnectionInterface { Name = "USB0", Index = 0, Type = ConnectionType.Usb };
