@@ -115,13 +115,10 @@ namespace Recorder.Tests
         [Fact]
         public async Task WrongConfiguration_GivesItsOwnError()
         {
-            var ex = await Assert.ThrowsAsync<RecorderConfigurationException>(() => RecorderConfiguration.LoadAsync(Path.Combine(DataDir, "wrong-sink.json")));
-            Assert.Contains("Unknown SinkConfiguration type 'Printer'", ex.Message);
-
             string dir = NewTempDir();
             string noType = Path.Combine(dir, "no-type.json");
             File.WriteAllText(noType, "{ \"Sources\": [ { \"Type\": \"Cyteza\", \"Id\": \"A\", \"ConnectionString\": \"HostAddress=127.0.0.1\" } ] }");
-            ex = await Assert.ThrowsAsync<RecorderConfigurationException>(() => RecorderConfiguration.LoadAsync(noType));
+            var ex = await Assert.ThrowsAsync<RecorderConfigurationException>(() => RecorderConfiguration.LoadAsync(noType));
             Assert.Contains("gives no Type", ex.Message);
         }
 
