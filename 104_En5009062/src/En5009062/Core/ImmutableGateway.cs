@@ -42,7 +42,7 @@ namespace En5009062.Core
 		
 		[Order(154)]
 		[Iri(@"http://iot.cyteza.org/_additionalProperties")]
-		public IReadOnlyCollection<(string, INode)> _additionalProperties { get => Required(this.additionalproperties); private set => this.additionalproperties = value; }
+		public IReadOnlyCollection<(string , INode )> _additionalProperties { get => Required(this.additionalproperties); private set => this.additionalproperties = value; }
         
 		[Order(163)]
 		[Iri(@"http://iot.cyteza.org/_iri")]

@@ -37,7 +37,7 @@ namespace En5009062.Core
 
 		[Order(58)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public IList<(string, INode)> _additionalProperties
+		public IList<(string,INode)> _additionalProperties
 		{
 			get
 			{
@@ -50,7 +50,7 @@ namespace En5009062.Core
 			}
 		}
 
-		IReadOnlyCollection<(string, INode)> IThing._additionalProperties => new List<(string ,INode)>(_additionalProperties);
+		IReadOnlyCollection<(string ,INode)> IThing._additionalProperties => new List<(string ,INode)>(_additionalProperties);
 
 		[Order(70)]
 		[Iri("http://iot.cyteza.org/_iri")]

@@ -40,7 +40,7 @@ namespace En5009062.Tag
 
     [Order(54)]
     [Iri("http://iot.cyteza.org/_additionalProperties")]
-    public IList<(string, INode)> _additionalProperties
+    public IList<(string,INode)> _additionalProperties
     {
         get // non-functional zero-or-many
         {

@@ -18,7 +18,7 @@ namespace Ontology.Cyteza
 		/// properties against data propagation loss.</summary>
 		[Order(130)]
 		[Iri("http://iot.cyteza.org/_additionalProperties")]
-		public System.Collections.Generic.IList<(string, VDS.RDF.INode)> _additionalProperties
+		public System.Collections.Generic.IList<(string,VDS.RDF.INode)> _additionalProperties
 		{
 			get { return KimBakeableHelper.MaybeNullForPrototypeOrWhenBaked(__additionalProperties); }
 			set {__additionalProperties = value; }
@@ -260,7 +260,7 @@ namespace Ontology.Cyteza
 
 		/// <summary> Contains additional properties not captured by current state of KIM ontology. Can be used for protecting
 		/// properties against data propagation loss.</summary>
-		private System.Collections.Generic.IList<(string, VDS.RDF.INode)> __additionalProperties;
+		private System.Collections.Generic.IList<(string,VDS.RDF.INode)> __additionalProperties;
 
 		/// <summary> IRI to identify this instance.</summary>
 		private System.String __iri;
