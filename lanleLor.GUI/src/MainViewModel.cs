@@ -108,7 +108,9 @@ namespace lanleLor.GUI
             foreach (var connectionType in ConnectionTypes)
                 connectionType.Initialize(_extensionsManager);
             _extensionsManager.LoadExtensions();
-            _extensionsManager.CheckIfAllExtensionsAreLoaded(OnExtensionsLoaded);
+            // true when the extensions were all created before the call: then nothing notifies later
+            if (_extensionsManager.CheckIfAllExtensionsAreLoaded(OnExtensionsLoaded))
+                OnExtensionsLoaded();
         }
 
         private void OnExtensionsLoaded()
@@ -117,10 +119,7 @@ namespace lanleLor.GUI
             SimulatedDevices.Clear();
             foreach (var device in _registeredSimulatedDevices.AvailableDevices)
                 SimulatedDevices.Add(device.Address);
-            ExtensionsLoaded?.Invoke(this, EventArgs.Empty);
         }
-
-        public event EventHandler ExtensionsLoaded;
 
         public async Task RefreshInterfacesAsync()
         {
