@@ -112,9 +112,20 @@ namespace Lorvinor.Recorder.Core.Serialization
         {
         }
 
-        public abstract void Flush();
+        /// <summary>Hands what the format's writer holds on to the stream.</summary>
+        protected abstract void FlushWriter();
 
-        public virtual void Dispose() => Stream.Dispose();
+        public void Flush()
+        {
+            FlushWriter();
+            Stream.Flush();
+        }
+
+        public void Dispose()
+        {
+            FlushWriter();
+            Stream.Dispose();
+        }
     }
 
     public sealed class BinaryRecorderWriter : RecorderStreamWriter
@@ -130,17 +141,7 @@ namespace Lorvinor.Recorder.Core.Serialization
 
         public override void Write(LoggerEvent ev) => EventCodec.Write(_writer, ev);
 
-        public override void Flush()
-        {
-            _writer.Flush();
-            Stream.Flush();
-        }
-
-        public override void Dispose()
-        {
-            _writer.Flush();
-            base.Dispose();
-        }
+        protected override void FlushWriter() => _writer.Flush();
     }
 
     public class TextRecorderWriter : RecorderStreamWriter
@@ -174,17 +175,7 @@ namespace Lorvinor.Recorder.Core.Serialization
             _writer.WriteLine(ev.Format(layout, null, ServiceProvider));
         }
 
-        public override void Flush()
-        {
-            _writer.Flush();
-            Stream.Flush();
-        }
-
-        public override void Dispose()
-        {
-            _writer.Flush();
-            base.Dispose();
-        }
+        protected override void FlushWriter() => _writer.Flush();
     }
 
     public sealed class XmlRecorderWriter : RecorderStreamWriter
@@ -220,16 +211,6 @@ namespace Lorvinor.Recorder.Core.Serialization
             _writer.WriteEndDocument();
         }
 
-        public override void Flush()
-        {
-            _writer.Flush();
-            Stream.Flush();
-        }
-
-        public override void Dispose()
-        {
-            _writer.Flush();
-            base.Dispose();
-        }
+        protected override void FlushWriter() => _writer.Flush();
     }
 }
