@@ -105,8 +105,6 @@ namespace Cyteza.Kim.Common.LogicalCombinationOf
 
 		protected abstract NaryLogicalCombinationOf<TResult> Create<TResult>(IEnumerable<LogicalCombinationOf<TResult>> operands);
 
-		protected abstract NaryLogicalCombinationOf<T> Create(IEnumerable<LogicalCombinationOf<T>> operands);
-
 		public override LogicalCombinationOf<T> Filter(Func<T, bool> keep, T replacement)
 		{
 			var operands = Operands.Select(o => o.Filter(keep, replacement)).Where(o => o != null).ToList();
@@ -140,8 +138,6 @@ namespace Cyteza.Kim.Common.LogicalCombinationOf
 		}
 
 		protected override NaryLogicalCombinationOf<TResult> Create<TResult>(IEnumerable<LogicalCombinationOf<TResult>> operands) => new AndLogicalCombinationOf<TResult>(operands);
-
-		protected override NaryLogicalCombinationOf<T> Create(IEnumerable<LogicalCombinationOf<T>> operands) => new AndLogicalCombinationOf<T>(operands);
 	}
 
 	public sealed class OrLogicalCombinationOf<T> : NaryLogicalCombinationOf<T>
@@ -159,8 +155,6 @@ namespace Cyteza.Kim.Common.LogicalCombinationOf
 		}
 
 		protected override NaryLogicalCombinationOf<TResult> Create<TResult>(IEnumerable<LogicalCombinationOf<TResult>> operands) => new OrLogicalCombinationOf<TResult>(operands);
-
-		protected override NaryLogicalCombinationOf<T> Create(IEnumerable<LogicalCombinationOf<T>> operands) => new OrLogicalCombinationOf<T>(operands);
 	}
 
 	/// <summary>No constraint: every element satisfies it.</summary>
