@@ -1,5 +1,4 @@
 using System.Net;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using BOSCommon.Client.Data;
 using BOSCommon.Config.Helpers;
@@ -95,25 +94,9 @@ namespace BOSConfig
             return answer;
         }
 
-        private static string Pack(object value)
-        {
-            using (var stream = new MemoryStream())
-            {
-                new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Serialize(stream, value);
-                return Convert.ToBase64String(stream.ToArray());
-            }
-        }
-
-        private static object Unpack(string data)
-        {
-            if (string.IsNullOrEmpty(data)) return null;
-            using (var stream = new MemoryStream(Convert.FromBase64String(data)))
-                return new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Deserialize(stream);
-        }
-
         /// <summary>Has the server's node at the path run a NodeHost member with the arguments; returns what it returned.</summary>
         public object Call(string path, string member, params object[] arguments) =>
-            Unpack((string)Post("call", new JObject { ["Path"] = path, ["Member"] = member, ["Arguments"] = Pack(arguments ?? new object[0]) })["Result"]);
+            ConfigurationHelper.FromBase64((string)Post("call", new JObject { ["Path"] = path, ["Member"] = member, ["Arguments"] = ConfigurationHelper.ToBase64(arguments ?? new object[0]) })["Result"]);
 
         /// <summary>
         /// Logs in with the profile's user and fetches the server's tree; on failure tells why (wrong user or password,
@@ -130,7 +113,7 @@ namespace BOSConfig
                 {
                     var answer = Post("login", new JObject { ["UserName"] = CurrentProfile.UserName, ["Password"] = CurrentProfile.Password });
                     mToken = (string)answer["Token"];
-                    ShowTree((NodeHost)Unpack((string)answer["Configuration"]));
+                    ShowTree((NodeHost)ConfigurationHelper.FromBase64((string)answer["Configuration"]));
                     return;
                 }
                 catch (ConfigurationException exception)
@@ -183,7 +166,7 @@ namespace BOSConfig
         #region IConfig
 
         /// <summary>A copy of the server's node at a path (with everything below it), as a tree of its own.</summary>
-        public NodeHost GetNodeCopy(string path) => (NodeHost)Unpack((string)Post("copy", new JObject { ["Path"] = path })["Configuration"]);
+        public NodeHost GetNodeCopy(string path) => (NodeHost)ConfigurationHelper.FromBase64((string)Post("copy", new JObject { ["Path"] = path })["Configuration"]);
 
         public NodeHost ExportConfiguration(string path) => GetNodeCopy(path);
 

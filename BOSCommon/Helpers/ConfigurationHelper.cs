@@ -27,6 +27,23 @@ public static class ConfigurationHelper
         }
     }
 
+    /// <summary>A value as a binary configuration in base64 (null stays null), as trees and arguments travel between the configuration program and the server.</summary>
+    public static string ToBase64(object value)
+    {
+        if (value == null) return null;
+        using var stream = new MemoryStream();
+        new BinaryFormatter { SurrogateSelector = SurrogateSelector }.Serialize(stream, value);
+        return Convert.ToBase64String(stream.ToArray());
+    }
+
+    /// <summary>The value that ToBase64 wrote; null for no data.</summary>
+    public static object FromBase64(string data)
+    {
+        if (string.IsNullOrEmpty(data)) return null;
+        using var stream = new MemoryStream(Convert.FromBase64String(data));
+        return new BinaryFormatter { SurrogateSelector = SurrogateSelector }.Deserialize(stream);
+    }
+
     class PropertySurrogateSelector : SurrogateSelector
     {
         readonly PropertySurrogate mSurrogate = new();

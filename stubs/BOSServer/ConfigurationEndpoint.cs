@@ -11,7 +11,6 @@
  */
 using System.Net;
 using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using BOSCommon.Helpers;
 using BOSCommon.Node.Common;
@@ -91,13 +90,13 @@ namespace BOSServer
                 case "call":
                     var host = main.GetNode((string)request["Path"]) ?? throw new ArgumentException("No node " + request["Path"]);
                     var member = (string)request["Member"];
-                    var arguments = (object[])Unpack((string)request["Arguments"]) ?? new object[0];
+                    var arguments = (object[])ConfigurationHelper.FromBase64((string)request["Arguments"]) ?? new object[0];
                     mServer.Log($"Configuration: {host.Path}.{member}({string.Join(", ", arguments.Select(a => a?.ToString() ?? "null"))})");
-                    return new JObject { ["Result"] = Pack(Run(host, member, arguments)) };
+                    return new JObject { ["Result"] = ConfigurationHelper.ToBase64(Run(host, member, arguments)) };
                 case "copy":
-                    return new JObject { ["Configuration"] = Pack(main.GetNode((string)request["Path"]) ?? throw new ArgumentException("No node " + request["Path"])) };
+                    return new JObject { ["Configuration"] = ConfigurationHelper.ToBase64(main.GetNode((string)request["Path"]) ?? throw new ArgumentException("No node " + request["Path"])) };
                 case "import":
-                    Import((NodeHost)Unpack((string)request["Configuration"]));
+                    Import((NodeHost)ConfigurationHelper.FromBase64((string)request["Configuration"]));
                     return new JObject();
                 default:
                     throw new ArgumentException("Unknown command " + command);
@@ -116,7 +115,7 @@ namespace BOSServer
             var token = Guid.NewGuid().ToString("N");
             mTokens.Add(token);
             mServer.Log($"Configuration: {userName} logged in");
-            return new JObject { ["Token"] = token, ["Configuration"] = Pack(mServer.MainNode) };
+            return new JObject { ["Token"] = token, ["Configuration"] = ConfigurationHelper.ToBase64(mServer.MainNode) };
         }
 
         /// <summary>Runs the public NodeHost member of that name that takes these arguments; a task's result is waited for.</summary>
@@ -145,23 +144,6 @@ namespace BOSServer
             foreach (var node in configuration.GetNodes()) main.AddSubnodeCopy(node);
             main.SaveSettings();
             mServer.Log($"Configuration imported: {configuration.GetNodeCount()} nodes below the main node");
-        }
-
-        private static string Pack(object value)
-        {
-            if (value == null) return null;
-            using (var stream = new MemoryStream())
-            {
-                new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Serialize(stream, value);
-                return Convert.ToBase64String(stream.ToArray());
-            }
-        }
-
-        private static object Unpack(string data)
-        {
-            if (string.IsNullOrEmpty(data)) return null;
-            using (var stream = new MemoryStream(Convert.FromBase64String(data)))
-                return new BinaryFormatter { SurrogateSelector = ConfigurationHelper.SurrogateSelector }.Deserialize(stream);
         }
     }
 }
