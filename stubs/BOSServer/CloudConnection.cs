@@ -6,59 +6,18 @@
  * names the bridge's classes give), and answers the function's result as JSON.
  * 404: no such node or function; 500: the function failed (the message is the answer).
  */
-using System.Net;
 using System.Reflection;
-using System.Text;
 using Newtonsoft.Json;
 
 namespace BOSServer
 {
-    internal class CloudConnection
+    internal class CloudConnection : JsonListener
     {
-        private readonly BOSServerMain mServer;
-        private readonly HttpListener mListener = new HttpListener();
-
-        public CloudConnection(BOSServerMain server, int port)
+        public CloudConnection(BOSServerMain server, int port) : base(server, $"http://127.0.0.1:{port}/")
         {
-            mServer = server;
-            mListener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            mListener.Start();
-            _ = AcceptAsync();
         }
 
-        public void Stop() => mListener.Close();
-
-        private async Task AcceptAsync()
-        {
-            while (true)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = await mListener.GetContextAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                _ = Task.Run(() => Answer(context));
-            }
-        }
-
-        private void Answer(HttpListenerContext context)
-        {
-            string body;
-            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-            var (status, answer) = Call(Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Trim('/'), body);
-            var bytes = Encoding.UTF8.GetBytes(answer);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
-        }
-
-        public (int, string) Call(string path, string body)
+        protected override (int, string) Respond(string path, string body)
         {
             var slash = path.LastIndexOf('/');
             var host = slash < 0 ? null : mServer.MainNode.GetNode(path.Substring(0, slash));

@@ -9,75 +9,36 @@
  * Users are the nodes below the tree's users node with a Username setting; the password is checked by the
  * user node's VerifyPassword. Errors answer {Error} (401: not logged in or wrong user/password).
  */
-using System.Net;
 using System.Reflection;
-using System.Text;
 using BOSCommon.Helpers;
 using BOSCommon.Node.Common;
 using Newtonsoft.Json.Linq;
 
 namespace BOSServer
 {
-    internal class ConfigurationEndpoint
+    internal class ConfigurationEndpoint : JsonListener
     {
-        private readonly BOSServerMain mServer;
-        private readonly HttpListener mListener = new HttpListener();
         private readonly HashSet<string> mTokens = new HashSet<string>();
         private readonly object mLock = new object();
 
-        public ConfigurationEndpoint(BOSServerMain server, int port)
+        public ConfigurationEndpoint(BOSServerMain server, int port) : base(server, $"http://127.0.0.1:{port}/config/")
         {
-            mServer = server;
-            mListener.Prefixes.Add($"http://127.0.0.1:{port}/config/");
-            mListener.Start();
-            _ = AcceptAsync();
         }
 
-        public void Stop() => mListener.Close();
-
-        private async Task AcceptAsync()
+        protected override (int, string) Respond(string path, string body)
         {
-            while (true)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = await mListener.GetContextAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                _ = Task.Run(() => Answer(context));
-            }
-        }
-
-        private void Answer(HttpListenerContext context)
-        {
-            string body;
-            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-            var command = context.Request.Url.AbsolutePath.Trim('/').Split('/').Last();
-            int status;
-            JObject answer;
             try
             {
-                lock (mLock) answer = Execute(command, JObject.Parse(body));
-                status = 200;
+                lock (mLock) return (200, Execute(path.Split('/').Last(), JObject.Parse(body)).ToString());
             }
             catch (UnauthorizedAccessException exception)
             {
-                (status, answer) = (401, new JObject { ["Error"] = exception.Message });
+                return (401, new JObject { ["Error"] = exception.Message }.ToString());
             }
             catch (Exception exception)
             {
-                (status, answer) = (500, new JObject { ["Error"] = exception.GetBaseException().Message });
+                return (500, new JObject { ["Error"] = exception.GetBaseException().Message }.ToString());
             }
-            var bytes = Encoding.UTF8.GetBytes(answer.ToString());
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
         }
 
         public JObject Execute(string command, JObject request)
