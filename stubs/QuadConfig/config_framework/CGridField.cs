@@ -136,10 +136,7 @@ namespace de.cyteza.config_framework
         public CGridFieldGroup(int id, string caption, bool expanded)
             : base(id, caption, null, null, null)
         {
-            Expanded = expanded;
         }
-
-        public bool Expanded { get; set; }
 
         public List<CGridField> Fields
         {

@@ -36,14 +36,8 @@ namespace de.cyteza.config_framework.Core
     {
         private string file = string.Empty;
 
-        public CPluginImageManager Manager { get; private set; }
-
-        public string Group { get; private set; }
-
         public void Init(CPluginImageManager manager, string group, string defaultFile)
         {
-            Manager = manager;
-            Group = group;
             file = defaultFile;
         }
 
