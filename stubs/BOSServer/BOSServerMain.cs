@@ -29,6 +29,7 @@ namespace BOSServer
         private TcpListener mClientListener;
         private CloudConnection mCloudConnection;
         private ConfigurationEndpoint mConfigurationEndpoint;
+        private CancellationTokenSource mDiscovery;
         private readonly List<Assembly> mPlugins = new List<Assembly>();
 
         public NodeHost MainNode { get; private set; }
@@ -89,6 +90,12 @@ namespace BOSServer
                 mConfigurationEndpoint = new ConfigurationEndpoint(this, mConfiguration.ConfigPort);
                 Log($"Configuration: http://127.0.0.1:{mConfiguration.ConfigPort}/config/");
             }
+            if (mConfiguration.DiscoveryPort > 0)
+            {
+                mDiscovery = new CancellationTokenSource();
+                _ = BOSCommon.Protocol.ServerDiscovery.AnswerAsync(Environment.MachineName, mDiscovery.Token, mConfiguration.DiscoveryPort);
+                Log($"LAN search answered on UDP port {mConfiguration.DiscoveryPort}");
+            }
             Log("Server started.");
         }
 
@@ -97,6 +104,7 @@ namespace BOSServer
             mClientListener?.Stop();
             mCloudConnection?.Stop();
             mConfigurationEndpoint?.Stop();
+            mDiscovery?.Cancel();
             mMinuteTimer?.Dispose();
             if (MainNode == null) return;
             MainNode.Stop();

@@ -23,6 +23,8 @@ namespace BOSServer
         public int CloudPort { get; set; }
         /// <summary>Port of the configuration interface on 127.0.0.1 (see ConfigurationEndpoint); 0: none.</summary>
         public int ConfigPort { get; set; }
+        /// <summary>UDP port on which the server answers the programs' LAN search (BOSCommon.Protocol.ServerDiscovery); 0: none.</summary>
+        public int DiscoveryPort { get; set; }
         /// <summary>Address of the maker's web site (BOSUrls.WebsiteUrl), where the bridges post: a setting pointed at this machine.</summary>
         public string WebsiteUrl { get; set; }
         public TreeNode Tree { get; set; }
