@@ -18,19 +18,16 @@ namespace CefSharp
     public interface IFrame
     {
         bool IsMain { get; }
-        string Url { get; }
     }
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(IFrame frame, int httpStatusCode)
+        public FrameLoadEndEventArgs(IFrame frame)
         {
             Frame = frame;
-            HttpStatusCode = httpStatusCode;
         }
 
         public IFrame Frame { get; private set; }
-        public int HttpStatusCode { get; private set; }
     }
 }
 
@@ -47,7 +44,7 @@ namespace CefSharp.Wpf
             Content = new TextBlock { TextWrapping = TextWrapping.Wrap, Margin = new Thickness(4) };
         }
 
-        public bool IsDisposed { get; private set; }
+        private bool IsDisposed { get; set; }
 
         public string Address
         {
@@ -74,19 +71,17 @@ namespace CefSharp.Wpf
         private void Load()
         {
             if (IsDisposed || string.IsNullOrEmpty(address)) return;
-            var frame = new MainFrame(address);
+            var frame = new MainFrame();
             Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
             {
                 var handler = FrameLoadEnd;
-                if (handler != null) handler(this, new FrameLoadEndEventArgs(frame, 200));
+                if (handler != null) handler(this, new FrameLoadEndEventArgs(frame));
             }));
         }
 
         private sealed class MainFrame : IFrame
         {
-            public MainFrame(string url) { Url = url; }
             public bool IsMain { get { return true; } }
-            public string Url { get; private set; }
         }
     }
 }
