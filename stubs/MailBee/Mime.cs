@@ -39,12 +39,10 @@ namespace MailBee.Mime
         internal EmailAddress(MailboxAddress mailbox)
         {
             DisplayName = mailbox == null || mailbox.Name == null ? string.Empty : mailbox.Name;
-            Email = mailbox == null ? string.Empty : mailbox.Address;
             AsString = mailbox == null ? string.Empty : mailbox.ToString();
         }
 
         public string DisplayName { get; private set; }
-        public string Email { get; private set; }
         public string AsString { get; private set; }
 
         public override string ToString() { return AsString; }
@@ -125,8 +123,6 @@ namespace MailBee.Mime
         public int Count { get { return messages.Count; } }
 
         public MailMessage this[int index] { get { return messages[index]; } }
-
-        public void Add(MailMessage message) { messages.Add(message); }
 
         public void Add(MailMessageCollection other) { messages.AddRange(other.messages); }
 
