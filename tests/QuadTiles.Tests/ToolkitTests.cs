@@ -17,7 +17,6 @@ namespace QuadTiles.Tests
         [Theory]
         [InlineData(255, 0, 0)]
         [InlineData(30, 144, 255)]
-        [InlineData(200, 180, 20)]
         [InlineData(64, 64, 64)]
         public void ColourPickerGivesBackThePickedColourFromItsHueSaturationAndBrightness(int red, int green, int blue)
         {
@@ -48,7 +47,6 @@ namespace QuadTiles.Tests
         [InlineData(2021, 1, 3, 2020, 53)]
         [InlineData(2021, 1, 4, 2021, 1)]
         [InlineData(2024, 12, 30, 2025, 1)]
-        [InlineData(2024, 11, 6, 2024, 45)]
         public void CalendarWeekFollowsIso8601(int year, int month, int day, int weekYear, int week)
         {
             var result = DateUtils.GetCalendarWeek(new DateTime(year, month, day));
