@@ -26,12 +26,13 @@ namespace UICommon.Panels
         private readonly Label mTitle = new() { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Font = new Font("Arial", 12F, FontStyle.Bold) };
         private IConnectionPanelHost mHost;
         private Control mShownPanel;
+        private readonly CMButton mSettingsButton;
 
         public ProfilePanel()
         {
             mTop.Controls.Add(mTitle);
             AddButton(mTop, "About", "LogoC", (_, _) => ShowForm(mHost?.GetAboutPanel()), DockStyle.Right);
-            AddButton(mTop, "Settings", "Settings", (_, _) => ShowForm(mHost?.GetSettingsPanel()), DockStyle.Right);
+            mSettingsButton = AddButton(mTop, "Settings", "Settings", (_, _) => ShowForm(mHost?.GetSettingsPanel()), DockStyle.Right);
             AddButton(mTop, "Import", "Import", (_, _) => ShowForm(new ImportPanel()), DockStyle.Right);
             AddButton(mButtons, "Connect", "Connect", (_, _) => ConnectSelected(), DockStyle.Right);
             AddButton(mButtons, "Delete", "Delete", (_, _) => DeleteSelected(), DockStyle.Left);
@@ -58,6 +59,7 @@ namespace UICommon.Panels
         public void LoadPanel(IConnectionPanelHost host)
         {
             mHost = host;
+            mSettingsButton.Visible = !HideSettings;
             Settings ??= ConnectionSettings.Load(SettingsPath);
             mTitle.Text = mResourceManager.GetString("Servers");
             RefreshList();
@@ -157,7 +159,7 @@ namespace UICommon.Panels
             ShowControl(login);
         }
 
-        private void AddButton(Control parent, string textKey, string icon, EventHandler click, DockStyle dock)
+        private CMButton AddButton(Control parent, string textKey, string icon, EventHandler click, DockStyle dock)
         {
             var button = new CMButton
             {
@@ -171,6 +173,7 @@ namespace UICommon.Panels
             };
             button.Click += click;
             parent.Controls.Add(button);
+            return button;
         }
     }
 }
