@@ -11,6 +11,9 @@ using dalnetix.Net.Util;
 using hs_client_camera.Decoder;
 using Xunit;
 
+// one test at a time: Mono's test host has crashed under load when several tests loaded types at once
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace QuadTiles.Tests
 {
     /// <summary>
