@@ -7,16 +7,19 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace NCytezaUpdateV4Gui
 {
     /// <summary>
-    /// Lists the interfaces, connects to the first IP interface and lists the devices of line 1.1.
+    /// Lists the interfaces, connects to the first IP interface and lists the devices of line 1.1 with their product info.
     /// </summary>
     public partial class App : Application
     {
         public List<InterfaceViewModel> Interfaces { get; } = new List<InterfaceViewModel>();
+
+        public InterfaceViewModel CurrentInterface { get; private set; }
 
         public ObservableCollection<DeviceViewModel> Devices { get; } = new ObservableCollection<DeviceViewModel>();
 
@@ -26,6 +29,7 @@ namespace NCytezaUpdateV4Gui
             List<IpDeviceDiscoveryResult> ipInterfaces = CytezaBus.DiscoverIpDevices().ToList();
             Interfaces.AddRange(ipInterfaces.Select(r => new InterfaceViewModel(new CIpInterface(r))));
             Interfaces.AddRange(CytezaBus.GetAttachedUsbDevices().Select(r => new InterfaceViewModel(new CUsbInterface(r))));
+            CurrentInterface = Interfaces.FirstOrDefault(i => i.mbIsIpInterface);
             new MainWindow { DataContext = this }.Show();
             if (ipInterfaces.Count == 0) return;
 
@@ -36,6 +40,7 @@ namespace NCytezaUpdateV4Gui
             {
                 DeviceViewModel device = new DeviceViewModel(address);
                 device.vfnAddDevice(await CDevice.xfnReadAsync(bus, address, CancellationToken.None));
+                await Task.Run(device.vfnReadProductInfo);
                 Devices.Add(device);
             }
         }

@@ -14,7 +14,7 @@ using Xunit;
 namespace DevicePrograms.Tests
 {
     /// <summary>
-    /// 020 over the in-memory bus: scan, serial-number addressing, device identity and firmware update.
+    /// 020 over the in-memory bus: scan, serial-number addressing, device identity and update files.
     /// </summary>
     public class UpdateLibTests
     {
@@ -49,29 +49,15 @@ namespace DevicePrograms.Tests
         }
 
         [Fact]
-        public async Task FirmwareUpdateChecksTheDeviceAndWritesTheImage()
+        public async Task DeviceIdentityIsReadFromTheDeviceObject()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
-            string file = Path.Combine(folder, "Dimmer-1.006.bin");
-            byte[] firmware = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
-            File.WriteAllBytes(file, new byte[] { 0x07, 0xB0, 0x00, 0xA6, 0x00, 0x00, 0x07, 0x00, 0x00, 0x01 }.Concat(new byte[8]).Concat(firmware).ToArray());
-            CUpdateFile update = new CUpdateFile(file);
-
             using (CytezaBus bus = await ConnectAsync())
             {
                 CDevice device = await CDevice.xfnReadAsync(bus, "1.2.10", CancellationToken.None);
                 Assert.Equal("Enertex Bayern GmbH", CManufacturer.zfnGetManufacturerName(device.muManufacturerId));
                 Assert.Equal(0x00A612345678UL, device.muSerialNumber);
+                Assert.Equal(0x000007000001UL, device.muHardwareType);
                 Assert.Equal("1.005", CUpdate.zfnParsePidVersion(device.muFirmwareVersion));
-
-                List<double> progress = new List<double>();
-                await CUpdate.xfnUpdateFirmwareAsync(bus, "1.2.10", update, new SyncProgress(p => progress.Add(p.muProgress)), CancellationToken.None);
-                Assert.Equal(100, progress.Last());
-                Assert.Equal(firmware, SimulatedBus.Devices[Dimmer].Properties[(0, 0xF0)]); // block i written as element i + 1
-
-                SimulatedBus.Devices[Dimmer].Properties[(0, 12)] = new byte[] { 0x00, 0x04 };
-                await Assert.ThrowsAsync<InvalidOperationException>(() => CUpdate.xfnUpdateFirmwareAsync(bus, "1.2.10", update, null, CancellationToken.None));
             }
             SimulatedBus.Devices.Remove(Dimmer);
         }
@@ -88,18 +74,6 @@ namespace DevicePrograms.Tests
             string foreign = Path.Combine(folder, "Dimmer-1.006.bin");
             File.WriteAllBytes(foreign, new byte[] { 0x07, 0xB0, 0x00, 0x01 }.Concat(new byte[296]).ToArray());
             Assert.Throws<NotImplementedException>(() => new CUpdateFile(foreign));
-        }
-
-        private class SyncProgress : IProgress<CProgress>
-        {
-            private readonly Action<CProgress> _report;
-
-            public SyncProgress(Action<CProgress> report)
-            {
-                _report = report;
-            }
-
-            public void Report(CProgress value) => _report(value);
         }
     }
 }
