@@ -18,6 +18,7 @@ namespace ToolLauncher
 			Logger.Log($"Working directory {Path.GetDirectoryName(app)}");
 
 			Process.Start(new ProcessStartInfo(app) { WorkingDirectory = Path.GetDirectoryName(app) });
+			Startup += (sender, args) => Shutdown();
 		}
 	}
 }
