@@ -85,4 +85,8 @@ public static class Program
 
 public class App : Application
 {
+    public App()
+    {
+        Resources.MergedDictionaries.Add(new Panels());
+    }
 }

@@ -1,12 +1,14 @@
 /*
  * The small controls of the analysis panel (toolbar toggle, filter box, search box), the password
- * dialog of database exports, the target of the column chooser and visual-tree helpers.
+ * dialog of database exports, the dialog that shows a view model through the part's templates, the
+ * record panel's property grid, the target of the column chooser and visual-tree helpers.
  */
 using System.Security;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
+using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Media;
 using Lorvinor.Recorder.RecorderUI.ViewModel;
@@ -89,6 +91,51 @@ namespace Lorvinor.Recorder.RecorderUI.UI
             panel.Children.Add(box);
             panel.Children.Add(ok);
             Content = panel;
+        }
+    }
+
+    /// <summary>Shows its DataContext through the part's templates (View/Panels.xaml), with OK and Cancel.</summary>
+    public class ViewModelDialog : Window
+    {
+        public ViewModelDialog()
+        {
+            Title = Properties.Resources.MainWindow_Title;
+            Width = 480;
+            Height = 420;
+            var ok = new Button { Content = "OK", IsDefault = true, Margin = new Thickness(8), MinWidth = 80 };
+            ok.Click += (_, _) => DialogResult = true;
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            buttons.Children.Add(ok);
+            buttons.Children.Add(new Button { Content = "Cancel", IsCancel = true, Margin = new Thickness(8), MinWidth = 80 });
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            var content = new ContentPresenter { Margin = new Thickness(8) };
+            content.SetBinding(ContentPresenter.ContentProperty, new Binding());
+            var panel = new DockPanel();
+            panel.Children.Add(buttons);
+            panel.Children.Add(content);
+            Content = panel;
+        }
+    }
+
+    /// <summary>
+    /// The property grid of the record panel's sources and sinks: Windows Forms' grid, which reads the
+    /// view models' display name, description, category, browsable and type converter attributes.
+    /// </summary>
+    public class PropertyGridHost : WindowsFormsHost
+    {
+        public static readonly DependencyProperty SelectedObjectProperty = DependencyProperty.Register(
+            nameof(SelectedObject), typeof(object), typeof(PropertyGridHost),
+            new PropertyMetadata(null, (d, e) => ((System.Windows.Forms.PropertyGrid)((PropertyGridHost)d).Child).SelectedObject = e.NewValue));
+
+        public PropertyGridHost()
+        {
+            Child = new System.Windows.Forms.PropertyGrid();
+        }
+
+        public object SelectedObject
+        {
+            get => GetValue(SelectedObjectProperty);
+            set => SetValue(SelectedObjectProperty, value);
         }
     }
 
