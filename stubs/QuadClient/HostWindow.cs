@@ -5,11 +5,13 @@
  *   QuadClient.exe <tile.dll> <tile class> <design.xml> <project.xml> [<data folder>]
  *
  * It fills CQuadEnvironment (main window and canvas, layout, user) and sets the callbacks the tiles
- * call: tags live in the host's memory (a written value reaches every handler registered for the
- * tag), broadcasts go to the tile, the tile's user data is kept in <data folder>/userdef-<id>.xml
- * and handed back at the next start, the camera archive <key> is the JPEG files in
- * <data folder>/camarchive/<key>/, zooming resizes the tile's canvas. There is no home server
- * behind it: value archives and message archives answer with no entries. Then it creates the
+ * call: tags live in the host's memory (a registered tag gets its value from
+ * <data folder>/tags.txt, lines "<tag id>;<value>"; a written value reaches every handler registered
+ * for the tag), broadcasts go to the tile, the tile's user data is kept in
+ * <data folder>/userdef-<id>.xml and handed back at the next start, the camera archive <key> is the
+ * JPEG files in <data folder>/camarchive/<key>/, the value archive <key> is the lines
+ * "<key>;<yyyyMMddHHmmss>;<value>" of <data folder>/archive.txt, zooming resizes the tile's canvas.
+ * There is no home server behind it: message archives answer with no entries. Then it creates the
  * tile, as the client does, and calls init, onDesignData, onProjectData, onUserDefData, run and
  * show.
  */
@@ -32,8 +34,10 @@ namespace QuadClient
         private const int TileId = 1;
         private const double TileWidth = 507;
         private const double TileHeight = 313;
+        private const string ArchiveTimeFormat = "yyyyMMddHHmmss";
 
         private readonly Dictionary<int, List<CQuadEnvironment.DelegateOnTagChanged>> tagHandlers = new Dictionary<int, List<CQuadEnvironment.DelegateOnTagChanged>>();
+        private readonly Dictionary<int, string> tagValues = new Dictionary<int, string>();
         private readonly Canvas mainCanvas = new Canvas { Background = Brushes.Black };
         private readonly Canvas tileCanvas = new Canvas { Width = TileWidth, Height = TileHeight };
         private readonly string dataFolder;
@@ -48,6 +52,7 @@ namespace QuadClient
             mainCanvas.Children.Add(tileCanvas);
             dataFolder = args.Length > 4 ? args[4] : Path.Combine(Path.GetTempPath(), "quadclient");
             Directory.CreateDirectory(dataFolder);
+            foreach (var fields in DataLines("tags.txt")) tagValues[int.Parse(fields[0], CultureInfo.InvariantCulture)] = fields[1];
 
             SetUpEnvironment();
             Loaded += (sender, e) => StartTile(args[0], args[1], File.ReadAllBytes(args[2]), File.ReadAllBytes(args[3]));
@@ -65,14 +70,14 @@ namespace QuadClient
             environment.currentUser = Environment.UserName;
             environment.hsIPAddress = "127.0.0.1";
 
-            environment.cbRegisterTag = (id, handler) => Handlers(id).Add(handler);
+            environment.cbRegisterTag = RegisterTag;
             environment.cbReleaseTag = (id, handler) => Handlers(id).Remove(handler);
             environment.cbWriteTagNum = (id, value) => TagChanged(id, value, null);
             environment.cbToggleTagNum = (id, value) => TagChanged(id, value, null);
             environment.cbWriteTagText = (id, text) => TagChanged(id, 0, text);
             environment.cbSendBroadcast = (key, value) => { if (tile != null) tile.onBroadcast(key, value); };
             environment.cbUploadUserDef = (id, data) => File.WriteAllBytes(UserDataFile(id), data);
-            environment.cbGetArchiv = (start, blockSize, blockCount, keys, prec, onItem, onComplete) => onComplete();
+            environment.cbGetArchiv = GetArchiv;
             environment.cbGetMsgArchiv = (key, count, onComplete) => onComplete(key, new string[0], new string[0]);
             environment.cbGetCamArchiv = GetCamArchiv;
             environment.cbBuildCamArchivPicUrl = (key, picture) => new Uri(CamArchivPictures(key).ElementAtOrDefault(picture) ?? Path.Combine(CamArchivFolder(key), "missing.jpg"));
@@ -112,6 +117,19 @@ namespace QuadClient
             return handlers;
         }
 
+        /// <summary>
+        /// Registers the handler and hands it the tag's value from tags.txt, if the file gives one.
+        /// </summary>
+        private void RegisterTag(int id, CQuadEnvironment.DelegateOnTagChanged handler)
+        {
+            Handlers(id).Add(handler);
+            string value;
+            if (!tagValues.TryGetValue(id, out value)) return;
+            double number;
+            double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+            handler(id, number, value);
+        }
+
         private void TagChanged(int id, double value, string text)
         {
             foreach (var handler in Handlers(id).ToArray()) handler(id, value, text);
@@ -140,8 +158,45 @@ namespace QuadClient
         {
             var pictures = CamArchivPictures(key);
             onComplete(key,
-                pictures.Select(f => File.GetLastWriteTime(f).ToString("dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture)).ToArray(),
+                pictures.Select(f => File.GetLastWriteTime(f).ToString(ArchiveTimeFormat, CultureInfo.InvariantCulture)).ToArray(),
                 pictures.Select((f, i) => i.ToString(CultureInfo.InvariantCulture)).ToArray());
+        }
+
+        /// <summary>
+        /// The value archive: for each key, the entries of archive.txt counted, summed and bounded per
+        /// block of blockSize seconds from start (blocks without entries count 0).
+        /// </summary>
+        private void GetArchiv(DateTime start, int blockSize, int blockCount, int[] keys, int[] prec, CQuadEnvironment.DelegateArchivItemComplete onItemComplete, CQuadEnvironment.DelegateArchivComplete onComplete)
+        {
+            var entries = DataLines("archive.txt").ToList();
+            foreach (int key in keys)
+            {
+                var count = new int[blockCount];
+                double[] sum = new double[blockCount], min = new double[blockCount], max = new double[blockCount];
+                foreach (var fields in entries.Where(f => int.Parse(f[0], CultureInfo.InvariantCulture) == key))
+                {
+                    double seconds = (DateTime.ParseExact(fields[1], ArchiveTimeFormat, CultureInfo.InvariantCulture) - start).TotalSeconds;
+                    int block = (int)Math.Floor(seconds / blockSize);
+                    if (block < 0 || block >= blockCount) continue;
+                    double value = double.Parse(fields[2], CultureInfo.InvariantCulture);
+                    min[block] = count[block] == 0 ? value : Math.Min(min[block], value);
+                    max[block] = count[block] == 0 ? value : Math.Max(max[block], value);
+                    sum[block] += value;
+                    count[block]++;
+                }
+                onItemComplete(key, count, sum, min, max);
+            }
+            onComplete();
+        }
+
+        /// <summary>
+        /// The fields (split at ';') of each line of a file in the data folder; none when there is no file.
+        /// </summary>
+        private IEnumerable<string[]> DataLines(string name)
+        {
+            string file = Path.Combine(dataFolder, name);
+            if (!File.Exists(file)) return Enumerable.Empty<string[]>();
+            return File.ReadAllLines(file).Where(line => line.Trim().Length > 0).Select(line => line.Split(';'));
         }
 
         private static void Zoom(FrameworkElement control, double width, double height)
