@@ -745,7 +745,7 @@ namespace DorroFen
         [NodeFunction(DisplayName = "Google Home Request Sync", Description = "Request Sync will tell Google to make a SYNC call.")]
         public void RequestSync()
         {
-            if (SollaRex.Common.Helpers.RequestSync.Request(EmailAddress.ToLower()))
+            if (SollaRex.Common.Helpers.RequestSync.Request(EmailAddress?.ToLower()))
             {
                 WriteDebug(DebugLogSourceType.API, "Sync request successful.");
             }

@@ -157,7 +157,7 @@ namespace DorroFen
         [NodeFunction(Hidden = true)]
         public void GoogleHomeAPISetConnectedStatus(string email, bool connected)
         {
-            User user = Host.GetObjects<User>().FirstOrDefault(x=>x.EmailAddress.ToLower() == email.ToLower());
+            User user = Host.GetObjects<User>().FirstOrDefault(x=>x.EmailAddress?.ToLower() == email.ToLower());
             if (user == null) return;
 
             user.GoogleHomeAPIConnected = connected;
@@ -167,7 +167,7 @@ namespace DorroFen
         public List<string> GetUserEmailsByGoogleHomeDevicesPath(string devicesPath)
         {
              return Host.GetObjects<User>().Where(x => x.AccessGoogleHome.ReferencedHost != null
-            && x.AccessGoogleHome.ReferencedHost.Path == devicesPath && x.GoogleHomeAPIConnected).Select(x => x.EmailAddress.ToLower()).ToList();
+            && x.AccessGoogleHome.ReferencedHost.Path == devicesPath && x.GoogleHomeAPIConnected).Select(x => x.EmailAddress?.ToLower()).ToList();
         }
         #endregion
 

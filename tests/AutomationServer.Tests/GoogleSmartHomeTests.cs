@@ -74,7 +74,8 @@ namespace AutomationServer.Tests
             var configuration = Path.Combine(folder, "BOSServer.json");
             File.WriteAllText(configuration, ("{ 'CloudPort': " + cloudPort + ", 'WebsiteUrl': 'http://127.0.0.1:" + websitePort + "/', 'Tree': {" +
                 " 'Name': 'Building', 'Type': 'DorroFen.Building, DorroFen', 'Nodes': [" +
-                " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
+                " { 'Name': 'Users', 'Type': 'DorroFen.Users, DorroFen', 'Nodes': [ { 'Name': 'Guest', 'Type': 'DorroFen.User, DorroFen' }," +
+                "   { 'Name': 'Owner', 'Type': 'DorroFen.User, DorroFen'," +
                 "   'Settings': { 'EmailAddress': 'user@example.com', 'AccessGoogleHome': { 'ObjectName': 'Google Smart Home\\\\Home' } } } ] }," +
                 " { 'Name': 'Lamp', 'Type': 'AutomationServer.Tests.TestLight, AutomationServer.Tests' }," +
                 " { 'Name': 'Google Smart Home', 'Type': 'SollaRex.GoogleSmartHome, SollaRex', 'Nodes': [ { 'Name': 'Home', 'Type': 'SollaRex.Devices, SollaRex', 'Nodes': [" +
