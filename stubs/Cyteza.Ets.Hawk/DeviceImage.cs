@@ -21,10 +21,7 @@ namespace Cyteza.Ets.Hawk.DeagleImpl
     {
         public DataProviderDeagle(Root database)
         {
-            Database = database;
         }
-
-        public Root Database { get; }
     }
 }
 

@@ -73,15 +73,9 @@ namespace Cyteza.Ets.Hawk
         public DeviceManagement(Connection connection, DeviceAccessType accessType, ushort individualAddress, uint accessKey, bool connectionless)
         {
             _connection = connection;
-            AccessType = accessType;
             _individualAddress = individualAddress;
             _accessKey = accessKey;
-            Connectionless = connectionless;
         }
-
-        public DeviceAccessType AccessType { get; }
-
-        public bool Connectionless { get; }
 
         public DeviceDescriptor DeviceDescriptor => new DeviceDescriptor("MV-" + Device.MaskVersion.ToString("X4"));
 

@@ -175,7 +175,6 @@ namespace Cyteza.Ets.Hawk.TypeDefinitions
     /// <summary>What a compare of a device found.</summary>
     public class CompareDeviceHelper
     {
-        public List<string> Differences { get; } = new List<string>();
     }
 
     /// <summary>The reconstruction services a plug-in uses.</summary>

@@ -3,7 +3,7 @@
  * bus stand-in's simulated bus) and runs the online operations the SDK asks for. A download or
  * unload reports its start, its progress and its end on the project's online-operation events: it
  * ends Done when a device answers at the device's individual address on the simulated bus, Failed
- * otherwise. Navigation requests are remembered (the host has no views to show them in).
+ * otherwise. Navigation requests are ignored (the host has no views to show them in).
  */
 using System;
 using System.IO;
@@ -20,8 +20,6 @@ namespace EtsAddInHost
     public sealed class HostContext : IHostContext
     {
         private readonly Connection _connection = new Connection(DriverConnection.FromConnectionString("driver:{9C1E1F0C-6A5D-4C55-9B64-5E6F2A1D7C11},simulated"));
-
-        public object NavigatedTo { get; private set; }
 
         public object QueryFalconConnection(Device device) => _connection;
         public object QueryFalconConnection(Line line) => _connection;
@@ -62,14 +60,14 @@ namespace EtsAddInHost
         public bool BackupDatabase(FileInfo filename) => false;
         public bool BackupDatabase() => false;
 
-        public void NavigateToDevice(Device device) => NavigatedTo = device;
-        public void NavigateToComObjectInstanceRef(CommunicationObjectInstanceReference reference) => NavigatedTo = reference;
-        public void NavigateToGroupRange(GroupRange groupRange) => NavigatedTo = groupRange;
-        public void NavigateToGroupAddress(GroupAddress groupAddress) => NavigatedTo = groupAddress;
-        public void NavigateToBuildingPart(BuildingPart buildingPart) => NavigatedTo = buildingPart;
-        public void NavigateToTrade(Trade trade) => NavigatedTo = trade;
-        public void NavigateToLine(Line line) => NavigatedTo = line;
-        public void NavigateToArea(Area area) => NavigatedTo = area;
-        public void NavigateToParameterDialog(Device device) => NavigatedTo = device;
+        public void NavigateToDevice(Device device) { }
+        public void NavigateToComObjectInstanceRef(CommunicationObjectInstanceReference reference) { }
+        public void NavigateToGroupRange(GroupRange groupRange) { }
+        public void NavigateToGroupAddress(GroupAddress groupAddress) { }
+        public void NavigateToBuildingPart(BuildingPart buildingPart) { }
+        public void NavigateToTrade(Trade trade) { }
+        public void NavigateToLine(Line line) { }
+        public void NavigateToArea(Area area) { }
+        public void NavigateToParameterDialog(Device device) { }
     }
 }

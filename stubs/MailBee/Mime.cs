@@ -36,12 +36,6 @@ namespace MailBee.Mime
 
     public sealed class EmailAddress
     {
-        internal EmailAddress(MailboxAddress mailbox)
-        {
-            DisplayName = mailbox == null || mailbox.Name == null ? string.Empty : mailbox.Name;
-            AsString = mailbox == null ? string.Empty : mailbox.ToString();
-        }
-
         public string DisplayName { get; private set; }
         public string AsString { get; private set; }
 
@@ -55,14 +49,6 @@ namespace MailBee.Mime
     {
         private readonly MimeMessage message;
         private string plainText;
-
-        public MailMessage(MimeMessage message, object uidOnServer)
-        {
-            this.message = message;
-            UidOnServer = uidOnServer;
-            Parser = new MessageParserConfig();
-            From = new EmailAddress(message.From.Mailboxes.FirstOrDefault());
-        }
 
         public object UidOnServer { get; private set; }
         public MessageParserConfig Parser { get; private set; }
