@@ -18,7 +18,7 @@ namespace QuadConfig.Host
     public static class PluginHost
     {
         public const string Usage = "usage: config.exe /plugin <plugin.dll> <project.hs3> <instance id> <lang> [step ...]\n"
-            + "steps: add | child:<n> | node | delete:<n> | up:<n> | down:<n> | <Property>=<value> | drop:<field id>=<object id>\n"
+            + "steps: add | child:<n> | node | delete:<n> | up:<n> | down:<n> | <Property>[#<n>]=<value> | drop:<field id>=<object id>\n"
             + "       | list:<object id> | removed:<object id> | call:<Property>";
 
         /// <summary>Runs the plug-in's cycle; 0 when it is valid, 2 when its validation fails, 3 when a call failed, 1 on wrong arguments.</summary>
@@ -33,6 +33,10 @@ namespace QuadConfig.Host
             string instance = args[3];
             CHsProject project = Open(args[2], args[4], dll);
             IPlugin plugin = Create<IPlugin>(dll);
+            if (plugin == null)
+            {
+                return 1;
+            }
             string pluginClass = ClassOf(project, instance) ?? new DirectoryInfo(Path.GetDirectoryName(dll)).Name;
             string dataFile = Path.Combine(project.ProjectPath, "quadconfig", "plugins", pluginClass + "_" + instance + ".xml");
             Console.WriteLine("plug-in " + plugin.GetType().FullName + ", instance " + pluginClass + "_" + instance);
@@ -138,10 +142,15 @@ namespace QuadConfig.Host
             return CHsProject.Project;
         }
 
-        /// <summary>Creates the plug-in class of the assembly that implements T.</summary>
-        internal static T Create<T>(string dll)
+        /// <summary>Creates the plug-in class of the assembly that implements T; null (and says so) when it has none.</summary>
+        internal static T Create<T>(string dll) where T : class
         {
-            Type type = Assembly.LoadFrom(dll).GetExportedTypes().First(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface);
+            Type type = Assembly.LoadFrom(dll).GetExportedTypes().FirstOrDefault(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface);
+            if (type == null)
+            {
+                Console.Error.WriteLine(dll + " holds no plug-in class (" + typeof(T).Name + ")");
+                return null;
+            }
             return (T)Activator.CreateInstance(type);
         }
 
@@ -188,10 +197,16 @@ namespace QuadConfig.Host
                     string[] target = argument.Split('=');
                     CHsBase dropped = Find(project, target[1]);
                     int fieldID = int.Parse(target[0]);
-                    bool accepted = plugin.CanDrop(DragDropDestination.Grid, dropped, fieldID);
+                    CGridField row = All(grid.Fields).FirstOrDefault(f => f.ID == fieldID && f.Visible && !(f is CGridFieldGroup));
+                    if (row == null)
+                    {
+                        throw new ArgumentException("the grid shows no row " + target[0]);
+                    }
+                    // The object comes from the explorer (the object picker) onto a grid row: plug-ins ask for the one (005) or the other (016, 018).
+                    bool accepted = plugin.CanDrop(DragDropDestination.Explorer, dropped, row.ID) || plugin.CanDrop(DragDropDestination.Grid, dropped, row.ID);
                     if (accepted)
                     {
-                        plugin.DropOverGrid(dropped, fieldID);
+                        plugin.DropOverGrid(dropped, row.ID);
                     }
                     Console.WriteLine(accepted ? "  dropped " + dropped : "  refused");
                     return grid;
@@ -251,9 +266,17 @@ namespace QuadConfig.Host
             return item;
         }
 
+        /// <summary>The row bound to this property; "Property#n" is the n-th such row (the objects of a grid may share property names).</summary>
         private static CGridField Field(CGridFields grid, string property)
         {
-            return All(grid.Fields).FirstOrDefault(f => f.PropertyName == property);
+            int hash = property.LastIndexOf('#');
+            int position;
+            if (hash < 0 || !int.TryParse(property.Substring(hash + 1), out position))
+            {
+                position = 1;
+                hash = property.Length;
+            }
+            return All(grid.Fields).Where(f => f.PropertyName == property.Substring(0, hash)).ElementAtOrDefault(position - 1);
         }
 
         private static IEnumerable<CGridField> All(IEnumerable<CGridField> fields)

@@ -32,7 +32,6 @@ namespace de.cyteza.config_framework
         {
             ID = id;
             Caption = caption;
-            Comment = comment;
             Owner = owner;
             PropertyName = propertyName;
             Visible = true;
@@ -43,8 +42,6 @@ namespace de.cyteza.config_framework
 
         public string Caption { get; set; }
 
-        public string Comment { get; set; }
-
         public bool Visible { get; set; }
 
         public bool Enabled { get; set; }
@@ -53,11 +50,10 @@ namespace de.cyteza.config_framework
 
         public string PropertyName { get; private set; }
 
-        /// <summary>Sets caption and comment from text keys; a link that must be set (Validation.Level.Mandatory on the property holding it) is marked "*".</summary>
+        /// <summary>Sets the caption from its text key; a link that must be set (Validation.Level.Mandatory on the property holding it) is marked "*".</summary>
         public void Label(string key, string infoKey, object owner, CPluginLink link)
         {
             Caption = CQConfig.FW.Translate(key);
-            Comment = CQConfig.FW.Translate(infoKey);
             PropertyInfo property = owner == null ? null : owner.GetType().GetProperties().FirstOrDefault(p => p.GetIndexParameters().Length == 0 && ReferenceEquals(p.GetValue(owner, null), link));
             if (property == null)
             {
@@ -77,13 +73,18 @@ namespace de.cyteza.config_framework
             return property == null ? null : property.GetValue(Owner, null);
         }
 
-        /// <summary>Takes what the user entered: a link takes an object ID, other properties a value of their type.</summary>
+        /// <summary>Takes what the user entered: a link takes the ID of an object it would take as a drop (0 clears it), other properties a value of their type.</summary>
         public virtual void SetText(string text)
         {
             CPluginLink link = GetValue() as CPluginLink;
             if (link != null)
             {
-                link.SetID(int.Parse(text, CultureInfo.InvariantCulture));
+                int id = int.Parse(text, CultureInfo.InvariantCulture);
+                if (id > 0 && !link.CanDrop(link.Find(id) as CHsBase))
+                {
+                    throw new ArgumentException("the link does not take object " + text);
+                }
+                link.SetID(id);
                 return;
             }
             PropertyInfo property = FindProperty();

@@ -178,19 +178,17 @@ namespace de.cyteza.config_net
         }
     }
 
-    /// <summary>The configurator's main window, as far as plug-ins ask it: whether the project has unsaved changes.</summary>
+    /// <summary>The configurator's main window, as far as plug-ins ask it: whether the project has unsaved changes.
+    /// The stand-in host changes project.xml only through a plug-in, which saves it, so nothing waits to be saved.</summary>
     public static class FDock
     {
-        public static bool Modified { get; set; }
-
         public static bool needsSave()
         {
-            return Modified;
+            return false;
         }
 
         public static void wasSaved()
         {
-            Modified = false;
         }
     }
 }

@@ -16,16 +16,13 @@ namespace de.cyteza.config_net.data.type
         ONInt8
     }
 
-    /// <summary>The format a linked communication object must have.</summary>
+    /// <summary>The format a linked communication object must have (the stand-in's objects have no format, so nothing checks it).</summary>
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class COTypeAttribute : Attribute
     {
         public COTypeAttribute(COFormatType format)
         {
-            Format = format;
         }
-
-        public COFormatType Format { get; private set; }
     }
 
     /// <summary>Whether a link must be set for the plug-in to be valid.</summary>
