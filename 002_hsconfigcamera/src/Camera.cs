@@ -361,6 +361,10 @@ namespace hs_config_camera
         {
             xml.MoveToContent();
             ID = ItemUtils.GetCommonID(xml.GetAttribute("id"), ref Sequence);
+            for (var i = 0; i < Buttons.Length; i++)
+            {
+                Buttons[i] = new CKamButton(ID*100 + i*10);
+            }
             Caption = xml.GetAttribute("titel");
             UrlJpeg = xml.GetAttribute("url-jpg");
             if (string.IsNullOrWhiteSpace(UrlJpeg))

@@ -425,10 +425,12 @@ namespace plugin_Weatherstation
 		}
 
 		/// <summary>
-		/// A new item starts with one value and becomes the selected item at once.
+		/// A new item starts with one value and becomes the selected item at once; its grid comes
+		/// with OnSelectChild, so the count callbacks leave the previous item's values alone.
 		/// </summary>
 		public CPluginListItem CreateChild()
 		{
+			this.fields = null;
 			CStationItem item = new CStationItem(CQConfig.FW.Translate("#NEW"), imageManager, this.OnChangeStationItem, true)
 			{
 				ValueCount = new CComboValueCount(1)

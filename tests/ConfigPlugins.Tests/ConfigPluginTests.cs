@@ -22,9 +22,11 @@ namespace ConfigPlugins.Tests
             Assert.Contains("<entry node=\"datapoint\" id=\"button1Tag\" type=\"Float\">101</entry>", c.Output);
             Assert.True(HasLink(c, "1", "101", "11001"));
 
-            Assert.Equal(0, c.Plugin("hs_config_camera.dll", "1", "child:1"));
+            // Loaded back, the camera's button rows carry its ID: a drop on the second button's row is taken.
+            Assert.Equal(0, c.Plugin("hs_config_camera.dll", "1", "child:1", "drop:114=102", "caption#2=Close", "cmd#2=#0-2_cmd_set"));
             Assert.Contains("(User) = admin", c.Output);
             Assert.Contains("1.0.button = Open", c.Output);
+            Assert.True(HasLink(c, "1", "102", "11002"));
         }
 
         [Theory]
@@ -151,6 +153,16 @@ namespace ConfigPlugins.Tests
             Assert.Contains("(Room) = Kitchen", c.Output);
             Assert.True(HasLink(c, "8", "20", "999006"));
             Assert.True(HasLink(c, "8", "102", "11002"));
+        }
+
+        [Fact]
+        public void Weather_station_keeps_its_second_value_when_a_station_is_added()
+        {
+            var c = new Configurator();
+            Assert.Equal(2, c.Plugin("plugin_Weatherstation.dll", "9", "add", "Name=Outdoor", "ValueCount=1", "drop:11001001=101", "drop:11002001=102", "add"));
+            var outdoor = XElement.Load(Path.Combine(c.Plugins, "0-18_9.xml")).Elements("station_item").First();
+            Assert.Equal(new[] { "101", "102" }, outdoor.Elements("value").Select(v => (string)v.Attribute("dpt")));
+            Assert.True(HasLink(c, "9", "102", "11002"));
         }
 
         [Fact]
