@@ -20,10 +20,10 @@ namespace ConfigPlugins.Tests
             var source = new Configurator();
             source.Plugin("plugin_ajax.dll", "5", "StartURL=http://example.org/page");
             var bundle = Path.Combine(source.Dir, "lib.qclib");
-            Assert.Equal(0, source.Bundle("export", bundle, "20,5"));
+            Assert.Equal(0, source.Bundle("add:20,5", "export:" + bundle));
 
             var target = new Configurator();
-            Assert.Equal(0, target.Bundle("import", bundle, "/yes"));
+            Assert.Equal(0, target.Bundle("import:" + bundle, "/yes"));
             var project = XElement.Load(Path.Combine(target.Dir, "proj", "quadconfig", "project.xml"));
             var room = project.Element("rooms").Elements("room").Last();
             Assert.Equal("Kitchen", (string)room.Attribute("caption"));

@@ -35,9 +35,10 @@ namespace ConfigPlugins.Tests
             return Run("/plugin \"" + Path.Combine(Bin, dll) + "\" \"" + Hs3 + "\" " + instance + " en " + Quote(steps));
         }
 
-        public int Bundle(string mode, string file, params string[] rest)
+        /// <summary>config.exe /bundle &lt;dll&gt; &lt;project&gt; en steps...; returns the exit code.</summary>
+        public int Bundle(params string[] steps)
         {
-            return Run("/bundle \"" + Path.Combine(Bin, "de.cyteza.bundle_plugin.dll") + "\" \"" + Hs3 + "\" en " + mode + " \"" + file + "\" " + Quote(rest));
+            return Run("/bundle \"" + Path.Combine(Bin, "de.cyteza.bundle_plugin.dll") + "\" \"" + Hs3 + "\" en " + Quote(steps));
         }
 
         public XElement Links()

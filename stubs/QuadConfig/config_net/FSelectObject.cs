@@ -9,7 +9,7 @@ namespace de.cyteza.config_net
 {
     public class FSelectObject : Form
     {
-        private readonly ListBox list = new ListBox { Dock = DockStyle.Fill };
+        private readonly ListBox list = new ListBox { Dock = DockStyle.Fill, Name = "list" };
         private string filter;
 
         public FSelectObject()
