@@ -1,6 +1,8 @@
 /*
  * ICommand over delegates: Execute runs the action, CanExecute asks the predicate (always true
- * without one), and RaiseCanExecuteChanged tells bound controls to ask again.
+ * without one). Bound controls ask again when RaiseCanExecuteChanged is called and whenever WPF
+ * suggests it (CommandManager.RequerySuggested, after input), so a predicate that reads the view
+ * model's state, such as its validation messages, follows it.
  */
 using System;
 using System.Windows.Input;
@@ -18,7 +20,21 @@ namespace JaldeMex.Omega.Common.Toolkit
             this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        private EventHandler canExecuteChanged;
+
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                canExecuteChanged += value;
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                canExecuteChanged -= value;
+                CommandManager.RequerySuggested -= value;
+            }
+        }
 
         public bool CanExecute(object parameter)
         {
@@ -32,7 +48,7 @@ namespace JaldeMex.Omega.Common.Toolkit
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 
