@@ -201,6 +201,12 @@ namespace JaldeMex.Omega.UI.Design.Parameters
         }
 
         /// <summary>
+        /// The parameters of every widget, as the widgets control lists them (filled with the
+        /// widgets, in the constructor).
+        /// </summary>
+        public IEnumerable<ProductWidgetParameter> WidgetParameters => allProductWidgets.SelectMany(w => w.Parameters);
+
+        /// <summary>
         /// True for exactly one device model string, compared exactly; it needs SelectedProduct to
         /// be set.
         /// </summary>

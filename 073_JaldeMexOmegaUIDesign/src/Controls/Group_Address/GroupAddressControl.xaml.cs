@@ -1,5 +1,5 @@
 /*
- * Code-behind that only loads its XAML, which declares an empty user control.
+ * Code-behind that only loads its XAML: one datapoint row of the group address manager.
  */
 using System.Windows.Controls;
 
