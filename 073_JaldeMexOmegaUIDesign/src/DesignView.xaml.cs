@@ -8,7 +8,8 @@
  * ProductLoadException, shows an error and raises WorkspaceLoadFailed. The show-names flag is
  * stored as a project blob, and every scroll writes the offset back into the selected
  * FloorViewModel. PerformScreenshots refreshes the view, captures every floor and then hides
- * physical addresses on all products.
+ * physical addresses on all products. The bill-of-materials button opens the bill of materials
+ * and, from it, the report package.
  */
 namespace JaldeMex.Omega.UI.Design
 {
@@ -56,6 +57,7 @@ namespace JaldeMex.Omega.UI.Design
         /// Taken once from the OmegaProject in the constructor and never reassigned afterwards.
         /// </summary>
         private readonly ProjectMetadata projectMetadata;
+        private readonly OmegaProject omegaProject;
         private readonly Project project;
         private readonly Installation omegaProjectInstallation;
         private readonly ProjectTypeEnum projectType;
@@ -203,6 +205,7 @@ namespace JaldeMex.Omega.UI.Design
         }
         internal DesignView(OmegaProject omegaProject, IDesignZoneHelper designZoneHelper, ILinkHelper linkHelper, Scene.ISceneHelper sceneHelper,  IChannelHelper channelHelper)
         {
+            this.omegaProject = omegaProject;
             this.projectMetadata = omegaProject.ProjectMetadata;
             this.omegaProjectInstallation = omegaProject.Installation;
             this.project = omegaProject.Project;
@@ -563,6 +566,26 @@ namespace JaldeMex.Omega.UI.Design
             toasterWindow.Close();
             toasterWindow = null;
             designViewModel.Dispose();
+        }
+
+        /// <summary>
+        /// Shows the bill of materials (its own buttons export the group addresses); when it was
+        /// closed by its Reports button, writes the report package in a new temporary folder,
+        /// which the helper zips where the user chooses.
+        /// </summary>
+        private void BomButton_Click(object sender, RoutedEventArgs e)
+        {
+            var bomView = new Bom.DesignBomView(this.omegaProject, false);
+            this.dialogService.ShowDialog(bomView, true, Resources_Design.btnBom, DialogServiceButtons.Close);
+            if (bomView.BomReportFlagPlan)
+            {
+                string tempFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Report_" + Guid.NewGuid().ToString("N"));
+                System.IO.Directory.CreateDirectory(tempFolder);
+                using (new WaitCursor())
+                {
+                    (DIHelper.GetRequiredService<Bom.Report.IReportCreatorHelper>() as Bom.Report.IReportCreatorHelper).CreateReportZip(this.omegaProject, tempFolder);
+                }
+            }
         }
 
         // For screenshot campaign
