@@ -28,6 +28,7 @@ namespace lanleLor.Application
             MainWindow.Show();
             mainViewModel.Start();
             _ = mainViewModel.RefreshInterfacesAsync();
+            _ = mainViewModel.UpdateManager.Initialize();
         }
 
         protected override void OnExit(ExitEventArgs e)

@@ -92,6 +92,7 @@ namespace lanleLor.GUI
             builder.RegisterType<UpdateUtils>().SingleInstance();
             builder.RegisterType<ProcessRunner>().As<IProcessRunner>().SingleInstance();
             builder.RegisterType<StandaloneUpdateRunner>().SingleInstance();
+            builder.RegisterType<lanleLor.Utils.Files.FileSystem>().As<lanleLor.Utils.IFileSystem>().SingleInstance();
             builder.RegisterType<UpdateValidator>().SingleInstance();
             builder.RegisterType<UpdateManager>().As<IUpdateManager>().SingleInstance();
 

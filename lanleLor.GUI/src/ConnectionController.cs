@@ -34,7 +34,7 @@ namespace lanleLor.GUI
         private readonly IRegisteredSimulatedDevices _registeredSimulatedDevices;
         private readonly CommunicationControllerService _controllerService = new CommunicationControllerService();
         private bool _isConnected;
-        private ConnectionMode _connectionMode = ConnectionMode.ReadWrite;
+        private ConnectionMode _connectionMode = ConnectionMode.ReadOnly;
 
         public ConnectionController(ICommunication communication, Falcon5DeviceAccess busAccess, SimulatedDeviceAccess simulatedAccess,
             IConnectionsManagerService connectionsManagerService, IRegisteredSimulatedDevices registeredSimulatedDevices,

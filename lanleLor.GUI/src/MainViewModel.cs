@@ -6,19 +6,22 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using lanleLor.Base;
 using lanleLor.Base.EventHandlers;
+using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.ViewModels;
 using lanleLor.Communication.Interfaces;
 using lanleLor.SBus;
 using lanleLor.SBus.ViewModels;
+using Microsoft.Practices.Prism.Events;
 
 namespace lanleLor.GUI
 {
     /// <summary>
     /// The main window: the connection bar (interface, device address, connect/disconnect or
-    /// simulation), the menu, the feature tabs and the panel of the connected device's extension.
+    /// simulation, read/write mode), the menu, the feature tabs and the panel of the connected
+    /// device's extension; a dialog or progress view published as busy indicator is shown over it.
     /// </summary>
-    public class MainViewModel : ViewModelBase
+    public class MainViewModel : ViewModelBase, ICanCancelController
     {
         private readonly IExtensionsManager _extensionsManager;
         private readonly ConnectionController _connectionController;
@@ -29,12 +32,13 @@ namespace lanleLor.GUI
         private string _message;
         private IExtension _connectedExtension;
         private IConnectionInterface _selectedConnectionInterface;
+        private NotifyPropertyChanged _busyIndicatorViewModel;
 
         public MainViewModel(IExtensionsManager extensionsManager, ConnectionController connectionController,
             IRegisteredSimulatedDevices registeredSimulatedDevices, IConnectionsManagerService connectionsManagerService,
             UIPresenter presenter, MenuItemsManager menuItemsManager, IUpdateManager updateManager,
             Func<SBusType, SBusViewModel> sBusViewModelFactory, IEnumerable<IConnectionTypeViewModel> connectionTypes,
-            IEnumerable<IUpdatesTab> updatesTabs)
+            IEnumerable<IUpdatesTab> updatesTabs, IEventAggregator eventAggregator)
         {
             _extensionsManager = extensionsManager;
             _connectionController = connectionController;
@@ -47,6 +51,12 @@ namespace lanleLor.GUI
             ConnectionTypes = connectionTypes.ToList();
             UpdatesTabs = updatesTabs.ToList();
             _connectionController.ConnectionClosed += OnConnectionClosed;
+            _connectionController.WriteModeEnabled += (sender, enabled) =>
+            {
+                OnPropertyChanged(nameof(WriteModeEnabled));
+                eventAggregator.GetEvent<SwitchToReadWriteEvent>().Publish(!enabled);
+            };
+            eventAggregator.GetEvent<BusyIndicatorViewModelEvent>().Subscribe(ShowBusyIndicator);
 
             RefreshInterfacesCommand = new DelegateBasedCommand(async () => await RefreshInterfacesAsync());
             ConnectCommand = new DelegateBasedCommand(() => Connect(null));
@@ -55,6 +65,7 @@ namespace lanleLor.GUI
             ShowSBusCommand = new DelegateBasedCommand(() => Presenter.ActivePanelViewModel = _sBusViewModelFactory(SBusType.SBus1));
             ShowSBus3Command = new DelegateBasedCommand(() => Presenter.ActivePanelViewModel = _sBusViewModelFactory(SBusType.SBus3));
             BackCommand = new DelegateBasedCommand(() => Presenter.Back(null));
+            CancelBusyIndicatorCommand = new DelegateBasedCommand(() => (BusyIndicatorViewModel as ICancellableViewModel)?.Cancel());
         }
 
         public UIPresenter Presenter { get; }
@@ -72,6 +83,7 @@ namespace lanleLor.GUI
         public ICommand ShowSBusCommand { get; }
         public ICommand ShowSBus3Command { get; }
         public ICommand BackCommand { get; }
+        public ICommand CancelBusyIndicatorCommand { get; }
 
         public IConnectionInterface SelectedConnectionInterface
         {
@@ -98,6 +110,34 @@ namespace lanleLor.GUI
         }
 
         public ChannelsListViewModel ChannelsList => _connectedExtension?.ChannelsListViewModel;
+
+        /// <summary>Read/write (configuration) mode; off, the extensions only show the device's values.</summary>
+        public bool WriteModeEnabled
+        {
+            get => _connectionController.ConnectionMode == ConnectionMode.ReadWrite;
+            set => _connectionController.ReadOnlyMode(!value);
+        }
+
+        /// <summary>The dialog or progress view shown over the screen; null when none is.</summary>
+        public NotifyPropertyChanged BusyIndicatorViewModel
+        {
+            get => _busyIndicatorViewModel;
+            private set { _busyIndicatorViewModel = value; OnPropertyChanged(); UpdateCancelButtonState(); }
+        }
+
+        public bool CanCancelBusyIndicator => (BusyIndicatorViewModel as ICancellableViewModel)?.CanCancel() == true;
+
+        public void UpdateCancelButtonState()
+        {
+            OnPropertyChanged(nameof(CanCancelBusyIndicator));
+        }
+
+        private void ShowBusyIndicator(NotifyPropertyChanged viewModel)
+        {
+            if (viewModel is ICancellableViewModel cancellable)
+                cancellable.CanCancelController = this;
+            BusyIndicatorViewModel = viewModel;
+        }
 
         /// <summary>
         /// Loads the extensions (branding filter, scopes, OnCreate); once all are created their
@@ -171,6 +211,8 @@ namespace lanleLor.GUI
             if (_connectionController.InitializeExtension(extension) == ExtensionInitializationResult.Failed)
                 Message = $"Not all values of {extension.DeviceInfo.DeviceName} could be read.";
             extension.Load();
+            // the new extension's screens start read-only: they hear the mode the tool is in
+            _connectionController.ReadOnlyMode(!WriteModeEnabled);
             ConnectedExtension = extension;
             Presenter.ActivePanelViewModel = extension.ViewModel;
             return true;

@@ -26,9 +26,9 @@ namespace DeviceToolExtensions.Tests
     [Collection("Bus")]
     public class NgfcExtensionTests
     {
-        private const string Address = "1.1.30";
+        internal const string Address = "1.1.30";
 
-        private static SimulatedNgfcActuator PutActuatorOnTheBus()
+        internal static SimulatedNgfcActuator PutActuatorOnTheBus()
         {
             SimulatedBus.Clear();
             SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
