@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.ViewModels;
 using Microsoft.Practices.Prism.Events;
@@ -7,11 +8,14 @@ using Microsoft.Practices.Prism.Events;
 namespace lanleLor.SBus.ViewModels
 {
     /// <summary>
-    /// The S-bus editor screen: the strands of one bus type, its overview, and CSV export and import.
+    /// The S-bus editor screen: the strands of one bus type, its overview, the button that adds a
+    /// component (through the new-component dialog), and CSV export and import.
     /// </summary>
     public class SBusViewModel : ViewModelBase
     {
         private readonly IMessageBoxService _messageBoxService;
+        private readonly IEventAggregator _eventAggregator;
+        private SBusAdditionalButtonsViewModel _additionalButtons;
 
         public SBusViewModel(IMessageBoxService messageBoxService, IEventAggregator eventAggregator, SBusType type)
         {
@@ -20,6 +24,7 @@ namespace lanleLor.SBus.ViewModels
             Manager.CurrentSBusViewModel = this;
             Strands = new SBusStrandsViewModel(messageBoxService, Manager, eventAggregator, type);
             Overview = new SBusOverviewViewModel(Manager, eventAggregator, type);
+            _eventAggregator = eventAggregator;
         }
 
         public ISBusManager Manager { get; }
@@ -27,6 +32,10 @@ namespace lanleLor.SBus.ViewModels
         public SBusStrandsViewModel Strands { get; }
 
         public SBusOverviewViewModel Overview { get; }
+
+        /// <summary>The Add button (made when the view first shows it): a new component, chosen in the new-component dialog.</summary>
+        public SBusAdditionalButtonsViewModel AdditionalButtons => _additionalButtons ?? (_additionalButtons =
+            new SBusAdditionalButtonsViewModel(() => _eventAggregator.GetEvent<BusyIndicatorViewModelEvent>().Publish(new SBusNewComponentViewModel(_eventAggregator, Manager, null, null))));
 
         public void ExportToCsv(string path)
         {

@@ -9,6 +9,7 @@ using lanleLor.Calbevio.IoC;
 using lanleLor.Calbevio.Model;
 using lanleLor.Calbevio.ViewModels;
 using lanleLor.Extensibility;
+using lanleLor.GUI.Utils;
 using Microsoft.Practices.Prism.Events;
 
 namespace lanleLor.Calbevio
@@ -23,7 +24,12 @@ namespace lanleLor.Calbevio
         public const ushort CalbevioDeviceType = 41114;
         public const string ProductLine = "WZ/S";
 
-        public CalbevioExtension(IBranding branding) : base(branding, new Version("1.0"))
+        static CalbevioExtension()
+        {
+            ResourceTools.AddResourceDictionary("pack://application:,,,/Extension.Calbevio;component/Views/Extension.xaml");
+        }
+
+        public CalbevioExtension(IBranding branding) : base(branding, new System.Version("1.0"))
         {
             var deviceInfo = new CalbevioDeviceInfoProvider(CalbevioDeviceType, ProductLine).ProvideDeviceInfo();
             DeviceInfo.Append(deviceInfo);
