@@ -102,6 +102,8 @@ namespace lanleLor.Log
 
         private bool _isDisposed;
 
+        private ExceptionDetailsWindow _exceptionDetailsWindow;
+
         public LogViewer()
         {
             Items = new ObservableCollection<LogItem>();
@@ -244,6 +246,22 @@ namespace lanleLor.Log
             {
                 FilterWatermark.Visibility = Visibility.Hidden;
             }
+        }
+
+        /// <summary>
+        /// Shows the exception of the double-clicked entry in the details window; the one window
+        /// is hidden when closed and shown again for the next entry.
+        /// </summary>
+        private void ListViewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var exception = (((ListView)sender).SelectedItem as LogItem)?.Exception;
+            if (exception == null)
+            {
+                return;
+            }
+            _exceptionDetailsWindow = _exceptionDetailsWindow ?? new ExceptionDetailsWindow();
+            _exceptionDetailsWindow.Exception = exception;
+            _exceptionDetailsWindow.Show();
         }
 
         private void ButtonClearClick(object sender, RoutedEventArgs e)
