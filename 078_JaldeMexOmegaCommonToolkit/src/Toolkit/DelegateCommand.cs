@@ -1,6 +1,7 @@
 /*
  * ICommand over delegates: Execute runs the action, CanExecute asks the predicate (always true
- * without one), and RaiseCanExecuteChanged tells bound controls to ask again.
+ * without one), and RaiseCanExecuteChanged or a requery of the command manager tells bound
+ * controls to ask again.
  */
 using System;
 using System.Windows.Input;
@@ -18,7 +19,17 @@ namespace JaldeMex.Omega.Common.Toolkit
             this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        private EventHandler canExecuteChanged;
+
+        /// <summary>
+        /// Raised by RaiseCanExecuteChanged and, as WPF's own commands are, whenever the command
+        /// manager suggests a new query (CommandManager.InvalidateRequerySuggested, input).
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { canExecuteChanged += value; CommandManager.RequerySuggested += value; }
+            remove { canExecuteChanged -= value; CommandManager.RequerySuggested -= value; }
+        }
 
         public bool CanExecute(object parameter)
         {
@@ -32,7 +43,7 @@ namespace JaldeMex.Omega.Common.Toolkit
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -47,7 +58,17 @@ namespace JaldeMex.Omega.Common.Toolkit
             this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
+        private EventHandler canExecuteChanged;
+
+        /// <summary>
+        /// Raised by RaiseCanExecuteChanged and, as WPF's own commands are, whenever the command
+        /// manager suggests a new query (CommandManager.InvalidateRequerySuggested, input).
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add { canExecuteChanged += value; CommandManager.RequerySuggested += value; }
+            remove { canExecuteChanged -= value; CommandManager.RequerySuggested -= value; }
+        }
 
         public bool CanExecute(object parameter)
         {
@@ -61,7 +82,7 @@ namespace JaldeMex.Omega.Common.Toolkit
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
