@@ -3,7 +3,7 @@
  * saved. Scroll changes are tracked all the time. When a text parameter saves, the offset at that
  * moment is copied and the view model's ParamSelectionChanged command runs on the dispatcher.
  * Focus and scroll are then restored at ApplicationIdle priority, after that work and the layout
- * it triggers.
+ * it triggers. A value chosen in a list parameter runs the same command at once.
  */
 using System;
 using System.Windows;
@@ -126,6 +126,12 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
       {
         // Closes the drop-down as soon as a value is picked.
         comboBox.IsDropDownOpen = false;
+        // A value chosen in place of another is applied like a saved text value; a combo that is
+        // built or torn down (nothing removed or nothing chosen) changes nothing.
+        if (e.RemovedItems.Count > 0 && e.AddedItems.Count > 0 && comboBox.DataContext is ProductParameters parameters)
+        {
+          this.deviceParamsViewModel.ParamSelectionChanged.Execute(parameters);
+        }
       }
     }
     #endregion Private Methods
