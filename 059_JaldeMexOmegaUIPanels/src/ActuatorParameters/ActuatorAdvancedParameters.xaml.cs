@@ -2,7 +2,8 @@
  * Keeps the user's place in a parameters panel while edits are applied. ScrollChanged records the
  * vertical offset as it changes. On a text box save, that offset is snapshotted and the view
  * model's command runs under a wait cursor. Once the dispatcher is idle, focus and the snapshotted
- * scroll position are restored. Combo box selection changes reapply the same snapshot.
+ * scroll position are restored. A value or preset chosen in a combo box is applied at once, and
+ * combo box selection changes reapply the same snapshot.
  */
 using NLog;
 using System.Windows;
@@ -45,6 +46,15 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorParameters
 		private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
 			(sender as ComboBox).IsDropDownOpen = false;
+			// A value or preset chosen in place of another is applied; a combo that is built or
+			// torn down (nothing removed or nothing chosen) changes nothing.
+			if (e.RemovedItems.Count > 0 && e.AddedItems.Count > 0)
+			{
+				if ((sender as ComboBox).DataContext is ProductParameters parameters)
+					_viewModel.ParamSelectionChanged.Execute(parameters);
+				else if (_viewModel.PresetSelectionChanged.CanExecute(null))
+					_viewModel.PresetSelectionChanged.Execute(null);
+			}
 			RestoreScroll();
 		}
 
