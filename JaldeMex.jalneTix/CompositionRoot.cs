@@ -59,8 +59,10 @@ namespace JaldeMex.jalneTix
             DIHelper.AddSingleton<IInterfaceUIHelper, InterfaceUIHelper>();
             DIHelper.AddSingleton<IDaliCytezaHelperManager, DaliCytezaHelperManager>();
 
-            // The Zigbee gateway: its connection settings and certificate check feed the client.
-            DIHelper.AddSingleton<IZigbeeConnectionInfo, ZigbeeConnectionInfo>();
+            // The Zigbee gateway: its connection settings and certificate check feed the client. The
+            // settings are one instance, which outlives the rebuilds a tab's own registrations cause
+            // (DiagnosticsView), so the gateway set under Panels > Controllers reaches Diagnostics.
+            DIHelper.AddSingleton<IZigbeeConnectionInfo>(new ZigbeeConnectionInfo());
             DIHelper.AddSingleton<IZigbeeCertificateValidation, ZigbeeCertificateValidation>();
             DIHelper.AddSingleton<IZigbeeHttpClient, ZigbeeHttpClient>();
             DIHelper.AddSingleton<IZigbeeWebSocketsClient, ZigbeeWebSocketsClient>();

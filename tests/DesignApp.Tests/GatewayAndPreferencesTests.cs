@@ -31,20 +31,18 @@ namespace DesignApp.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            // The main window makes the diagnostics tab, which registers its view model (as
-            // DiagnosticsView does); no gateway is known yet.
-            DIHelper.AddSingleton<DiagnosticsZigbeeViewModel>();
-            var diagnostics = (DiagnosticsZigbeeViewModel)DIHelper.GetRequiredService<DiagnosticsZigbeeViewModel>();
-            Assert.False(diagnostics.ConnectCommand.CanExecute(null));
-
-            // Then the controller tab writes the gateway into the application's connection
-            // settings, as ControllerViewModel.UpdateZigbeeConnectionInfo does (here a local
-            // gateway without TLS).
+            // The controller tab writes the gateway into the application's connection settings, as
+            // ControllerViewModel.UpdateZigbeeConnectionInfo does (here a local gateway without TLS).
             var gateway = (IZigbeeConnectionInfo)DIHelper.GetRequiredService<IZigbeeConnectionInfo>();
             gateway.Secure = false;
             gateway.UserName = "admin";
             gateway.UserPassword = "admin";
             gateway.Host = $"127.0.0.1:{port}";
+
+            // Then the main window makes the diagnostics tab, which registers its view model (as
+            // DiagnosticsView does, rebuilding the service provider).
+            DIHelper.AddSingleton<DiagnosticsZigbeeViewModel>();
+            var diagnostics = (DiagnosticsZigbeeViewModel)DIHelper.GetRequiredService<DiagnosticsZigbeeViewModel>();
             Assert.Equal($"127.0.0.1:{port}", diagnostics.Host);
             Assert.True(diagnostics.ConnectCommand.CanExecute(null));
 
