@@ -15,7 +15,7 @@ namespace DiagnosticLibrary.AssemblyInfo
             {
                 Path = new Uri(assembly.EscapedCodeBase).LocalPath;
             }
-            catch (NotSupportedException)
+            catch (Exception e) when (e is NotSupportedException || e is ArgumentNullException)   // a dynamic assembly: Mono gives it no code base
             {
                 IsAnonymous = true;
             }
