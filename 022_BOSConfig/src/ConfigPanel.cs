@@ -40,6 +40,7 @@ namespace BOSConfig
         public ConfigPanel(MainForm mainForm)
         {
             mMainForm = mainForm;
+            Size = mainForm.ClientSize;
             var split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             split.Panel1.Controls.Add(mTreePanel);
             split.Panel2.Controls.Add(mEditorPanel);

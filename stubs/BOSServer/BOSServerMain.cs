@@ -88,7 +88,7 @@ namespace BOSServer
             if (mConfiguration.ConfigPort > 0)
             {
                 mConfigurationEndpoint = new ConfigurationEndpoint(this, mConfiguration.ConfigPort);
-                Log($"Configuration: http://127.0.0.1:{mConfiguration.ConfigPort}/config/");
+                Log($"Configuration: http://<this machine>:{mConfiguration.ConfigPort}/config/");
             }
             if (mConfiguration.DiscoveryPort > 0)
             {
@@ -174,6 +174,7 @@ namespace BOSServer
 
         private void AddSubnodes(NodeHost host, TreeNode node)
         {
+            foreach (var entry in node.ValueSettings ?? new Dictionary<string, NodeValueSettings>()) host.ValueSettings[entry.Key] = entry.Value;
             foreach (var child in node.Nodes ?? new List<TreeNode>())
             {
                 var childHost = host.AddSubnode(child.Name, CreateNode(child));

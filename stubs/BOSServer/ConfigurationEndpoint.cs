@@ -1,17 +1,20 @@
 /*
  * The server's configuration interface, which the configuration program (BOSConfig's ConfigPanel) calls:
- * HTTP with JSON bodies at http://127.0.0.1:<ConfigPort>/config/...
+ * HTTP with JSON bodies at http://<any address of this machine>:<ConfigPort>/config/...
  *   login   {UserName, Password}              -> {Token, Configuration}   the tree, after the user's password is verified
  *   call    {Token, Path, Member, Arguments}  -> {Result}                the node at Path runs the NodeHost member
  *   copy    {Token, Path}                     -> {Configuration}         the node at Path with everything below it
  *   import  {Token, Configuration}            -> {}                      the tree's settings and nodes are replaced
  * Trees, arguments and results travel as the program's binary configurations (ConfigurationHelper), base64.
- * Users are the nodes below the tree's users node with a Username setting; the password is checked by the
- * user node's VerifyPassword. Errors answer {Error} (401: not logged in or wrong user/password).
+ * Users are the nodes below the tree's users node with a Username setting; the user node's own CheckLogin checks
+ * the password and that the account is enabled, and the user's Privileges must give access to the configuration
+ * (Administrator or above). Errors answer {Error} (401: not logged in or wrong user/password).
  */
 using System.Reflection;
+using BOSCommon.Data;
 using BOSCommon.Helpers;
 using BOSCommon.Node.Common;
+using BOSCommon.Services.Params;
 using Newtonsoft.Json.Linq;
 
 namespace BOSServer
@@ -21,7 +24,7 @@ namespace BOSServer
         private readonly HashSet<string> mTokens = new HashSet<string>();
         private readonly object mLock = new object();
 
-        public ConfigurationEndpoint(BOSServerMain server, int port) : base(server, $"http://127.0.0.1:{port}/config/")
+        public ConfigurationEndpoint(BOSServerMain server, int port) : base(server, $"http://+:{port}/config/")
         {
         }
 
@@ -68,10 +71,12 @@ namespace BOSServer
         {
             var users = mServer.MainNode.UsersHost?.ToList().Skip(1)
                 .Where(u => string.Equals(u.GetSetting("Username")?.ToString(), userName, StringComparison.OrdinalIgnoreCase)) ?? Enumerable.Empty<NodeHost>();
-            if (!users.Any(u => Equals(u.CallFunction("VerifyPassword", password), true)))
+            var login = new LoginParams { UserName = userName, Password = password };
+            var user = users.FirstOrDefault(u => Equals(u.CallFunction("CheckLogin", login, false), true));
+            if (user == null || (UserType)user.GetSetting("Privileges") > UserType.Administrator)
             {
                 mServer.Log($"Configuration: login of {userName} refused");
-                throw new UnauthorizedAccessException("Wrong user name or password.");
+                throw new UnauthorizedAccessException(user == null ? "Wrong user name or password." : "The user has no access to the configuration.");
             }
             var token = Guid.NewGuid().ToString("N");
             mTokens.Add(token);

@@ -1,6 +1,6 @@
 /*
  * The stand-in server's configuration file (JSON) and its node tree: each node has a name, a type
- * ("Namespace.Type, Assembly"), its settings by name, and its subnodes. The same tree format is
+ * ("Namespace.Type, Assembly"), its settings by name, how its values are shown, and its subnodes. The same tree format is
  * written to StateFile when the nodes store their settings. A node may give its ID (Id). A setting
  * holding a host object (a trait, a reference...) is written as an object of its own settings; a list
  * of plain serializable items (not host objects) as a JSON array.
@@ -21,7 +21,7 @@ namespace BOSServer
         public int ClientPort { get; set; }
         /// <summary>Port of the cloud link stand-in on 127.0.0.1 (see CloudConnection); 0: none.</summary>
         public int CloudPort { get; set; }
-        /// <summary>Port of the configuration interface on 127.0.0.1 (see ConfigurationEndpoint); 0: none.</summary>
+        /// <summary>Port of the configuration interface on this machine's addresses (see ConfigurationEndpoint); 0: none.</summary>
         public int ConfigPort { get; set; }
         /// <summary>UDP port on which the server answers the programs' LAN search (BOSCommon.Protocol.ServerDiscovery); 0: none.</summary>
         public int DiscoveryPort { get; set; }
@@ -39,6 +39,8 @@ namespace BOSServer
         public string Id { get; set; }
         public string Type { get; set; }
         public Dictionary<string, object> Settings { get; set; }
+        /// <summary>How the clients show the node's values (unit, texts, template...), by value name (NodeHost.ValueSettings).</summary>
+        public Dictionary<string, NodeValueSettings> ValueSettings { get; set; }
         public List<TreeNode> Nodes { get; set; }
     }
 
@@ -71,6 +73,7 @@ namespace BOSServer
                 Id = host.ID,
                 Type = type.FullName + ", " + type.Assembly.GetName().Name,
                 Settings = settings.Count > 0 ? settings : null,
+                ValueSettings = host.ValueSettings.Count > 0 ? host.ValueSettings : null,
                 Nodes = host.Nodes.Count > 0 ? host.Nodes.Select(ToTreeNode).ToList() : null,
             };
         }

@@ -6,7 +6,10 @@ using System.Windows.Forms;
 using BOSCommon.Client.Data;
 using BOSCommon.Helpers;
 using BOSCommon.Node.Common;
+using BOSCommon.ValueTypes;
 using BOSConfig.Editors.Common.Config.Controls;
+using BOSConfig.Editors.Common.Config.Forms;
+using BOSConfig.PropertyEditor;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
 using BOSConfig.Forms;
 using BOSConfig.Validators.EIB;
@@ -41,9 +44,9 @@ namespace BOSConfig.Tests
         public int Port { get; }
         public string Folder { get; }
 
-        public ConnectionProfile Profile(string password = "Pass", int? port = null) => new ConnectionProfile
+        public ConnectionProfile Profile(string password = "Pass", int? port = null, string user = "admin") => new ConnectionProfile
         {
-            Name = "Test", Manual = true, LocalAddress = $"http://127.0.0.1:{port ?? Port}/", UserName = "admin", Password = password,
+            Name = "Test", Manual = true, LocalAddress = $"http://127.0.0.1:{port ?? Port}/", UserName = user, Password = password,
         };
 
         public void Dispose() => Server.Stop();
@@ -134,6 +137,7 @@ namespace BOSConfig.Tests
                 NodeHost exported;
                 using (var stream = File.OpenRead(file)) exported = ConfigurationHelper.LoadFromStream(stream, true);
                 Assert.Equal("Before", exported.GetNode("Users\\Admin").GetSetting("LastName"));
+                var exportedTree = exported.ToList().Select(h => h.Path).ToList();
                 exported.Init(panel);
                 using (var import = new SaveFormStatus(panel))
                 {
@@ -142,7 +146,48 @@ namespace BOSConfig.Tests
                     Assert.Equal(DialogResult.OK, import.ShowDialog());
                 }
                 Assert.Equal("Before", mServer.Server.MainNode.GetNode("Users\\Admin").GetSetting("LastName"));
-                Assert.Equal(new[] { "Admin", "Guest" }, mServer.Server.MainNode.GetNode("Users").GetNodes().Select(n => n.Name));
+                // Exactly the exported tree: the nodes that a node makes when it starts (General's API) are not made twice.
+                Assert.Contains("General\\API", exportedTree);
+                Assert.Equal(exportedTree, mServer.Server.MainNode.ToList().Select(h => h.Path));
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        private static IEnumerable<GridItem> Descendants(GridItem item) => new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Descendants));
+
+        [Fact]
+        public void AFunctionRunFromTheFunctionsGridIsCalledOnTheServer()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                var guest = mServer.Server.MainNode.GetNode("Users\\Guest");
+                var alerts = (int)guest.GetValue("NewAlerts");
+                using (var functions = new FunctionsForm(form.ConfigPanel.Configuration.GetNode("Users\\Guest")))
+                {
+                    functions.ShowNodeFunctions();
+                    functions.Show();
+                    var grid = Descendants(functions).OfType<PropertyGrid>().Single();
+                    var root = grid.SelectedGridItem;
+                    while (root.Parent != null) root = root.Parent;
+                    var sendAlert = Descendants(root).Single(i => i.Label == "Send Alert");
+                    // The parameters' dialog: the message is entered and OK pressed, as a user would.
+                    var user = new System.Windows.Forms.Timer { Interval = 100 };
+                    user.Tick += (s, e) =>
+                    {
+                        foreach (var run in Application.OpenForms.OfType<FunctionRunForm>().ToList())
+                        {
+                            Descendants(run).OfType<GenericValueEditor>().Single().Value = new CMString("Window open");
+                            Descendants(run).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                        }
+                    };
+                    user.Start();
+                    // The row's "..." button (the grid's view opens the row's editor).
+                    var view = Descendants(grid).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().Single();
+                    sendAlert.GetType().GetMethod("EditValue").Invoke(sendAlert, new object[] { view });
+                    user.Stop();
+                }
+                Assert.Equal(alerts + 1, guest.GetValue("NewAlerts"));
             }
         }
 
@@ -189,6 +234,14 @@ namespace BOSConfig.Tests
                 Assert.Equal(new[] { "Wrong user name or password." }, messages);
                 Assert.Null(form.ConfigPanel);
                 Assert.Same(form.ConnectionPanel, form.Controls.Cast<Control>().Single());
+            }
+
+            // A user who is no administrator knows the password but may not configure.
+            messages.Clear();
+            using (var form = Connect(mServer.Profile(user: "guest"), messages))
+            {
+                Assert.Equal(new[] { "The user has no access to the configuration." }, messages);
+                Assert.Null(form.ConfigPanel);
             }
 
             messages.Clear();

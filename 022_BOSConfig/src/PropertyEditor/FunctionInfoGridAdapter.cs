@@ -74,7 +74,7 @@ public class FunctionInfoGridAdapter : ICustomTypeDescriptor
 
     public Object GetPropertyOwner(PropertyDescriptor pd)
     {
-        return _dictionary;
+        return this;
     }
 
     public AttributeCollection GetAttributes()
@@ -133,7 +133,7 @@ public class FunctionInfoGridAdapter : ICustomTypeDescriptor
         #region Public properties
 
         public override Type PropertyType
-        { get { return (function!=null ? function.GetType() : null); } }
+        { get { return typeof(object); } }
 
         public override object GetEditor(Type editorBaseType)
         {

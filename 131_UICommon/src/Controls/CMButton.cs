@@ -77,7 +77,7 @@ namespace UICommon.Controls
         [Bindable(true)]
         public override string Text
         {
-            get { return mText; }
+            get { return mText ?? ""; }
             set
             {
                 mText = value;

@@ -107,29 +107,43 @@ namespace BOSCommon.Node.Common
 
         /// <summary>
         /// Adds a node under this one. A name already used here gets a number appended. Under a tree that is
-        /// initialised or running, the new node is initialised and started at once.
+        /// initialised or running, the new node is initialised and started at once (unless start is false).
         /// </summary>
-        public NodeHost AddSubnode(string name, NodeBase node)
+        public NodeHost AddSubnode(string name, NodeBase node) => AddSubnode(name, node, true);
+
+        private NodeHost AddSubnode(string name, NodeBase node, bool start)
         {
             var uniqueName = name;
             for (var i = 1; mNodes.Any(n => n.Name == uniqueName); i++) uniqueName = name + " " + i;
             Send(nameof(AddSubnode), uniqueName, node);
             var host = new NodeHost(uniqueName, node, this);
             mNodes.Add(host);
-            if (mInitialised) host.Init();
-            if (mStarted) host.Start();
+            if (start && mInitialised) host.Init();
+            if (start && mStarted) host.Start();
             return host;
         }
 
-        /// <summary>Adds a copy of a node (its stored settings) under this one, under the same name, at a position (-1: last).</summary>
+        /// <summary>
+        /// Adds a copy of a node (its stored settings) under this one, under the same name, at a position (-1: last).
+        /// The copy is initialised once its subnodes are copied (so that it finds them), then takes their media files.
+        /// </summary>
         public NodeHost AddSubnodeCopy(NodeHost source, int index = -1)
         {
-            var copy = CopyOf(source.NodeObject);
-            var host = AddSubnode(source.Name, copy);
-            foreach (var entry in source.ValueSettings) host.ValueSettings[entry.Key] = entry.Value;
-            if (source.MediaFile != null) host.SetMediaFile(new MemoryStream(source.MediaFile));
-            foreach (var child in source.mNodes) host.AddSubnodeCopy(child);
+            var host = AddCopy(source);
+            if (mInitialised) host.Init();
+            foreach (var media in source.ToList().Where(h => h.MediaFile != null))
+                host.GetNode(media.Path.Substring(source.Path.Length).TrimStart('\\'))?.SetMediaFile(new MemoryStream(media.MediaFile));
+            if (mStarted) host.Start();
             if (index >= 0) host.Move(Path, index);
+            return host;
+        }
+
+        /// <summary>Adds a copy of a node and its subnodes under this one, neither initialised nor started.</summary>
+        private NodeHost AddCopy(NodeHost source)
+        {
+            var host = AddSubnode(source.Name, CopyOf(source.NodeObject), false);
+            foreach (var entry in source.ValueSettings) host.ValueSettings[entry.Key] = entry.Value;
+            foreach (var child in source.mNodes) host.AddCopy(child);
             return host;
         }
 
@@ -319,7 +333,8 @@ namespace BOSCommon.Node.Common
             return method.Invoke(NodeObject, arguments);
         }
 
-        public NodeValueData GetValueData(string valueName) => NodeObject.GetValueData(valueName);
+        /// <summary>A value of this node with its display settings (unit, texts, image...).</summary>
+        public NodeValueData GetValueData(string valueName) => new NodeValueList(this).Values.FirstOrDefault(v => v.Name == valueName);
 
         /// <summary>The current value of a setting of this node, or null.</summary>
         public object GetSetting(string name) => NodeObject.NodeSettings.FirstOrDefault(s => s.Name == name)?.Value;

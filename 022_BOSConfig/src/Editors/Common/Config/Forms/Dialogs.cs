@@ -110,7 +110,7 @@ namespace BOSConfig.Editors.Common.Config.Forms
         public void ShowNodeValues(NodeHost node) => mPanel.ShowNodeValues(node ?? mHost, false);
     }
 
-    /// <summary>Edits how a value is shown: unit, texts of a flag, decimals, range (kept in the value's data).</summary>
+    /// <summary>Edits how a value is shown: unit, texts of a flag, decimals, range (kept in the value's data and its node's).</summary>
     public class ValueDataEditor : DialogForm
     {
         private NodeValueData mData;
@@ -159,6 +159,8 @@ namespace BOSConfig.Editors.Common.Config.Forms
             mData.DecimalPlaces = (int)mDecimals.Value;
             mData.MinValue = Number(mMin);
             mData.MaxValue = Number(mMax);
+            mData.Host.SetValueUnits(mData.Name, new BOSCommon.Services.Params.SetValueUnitsParams { objectName = mData.Host.Path, valueName = mData.Name, Unit = mData.Unit,
+                TextTrue = mData.TextTrue, TextFalse = mData.TextFalse, DecimalPlaces = mData.DecimalPlaces, Descriptions = mData.Descriptions, MaxValue = mData.MaxValue, MinValue = mData.MinValue });
             return true;
         }
     }

@@ -536,7 +536,7 @@ public partial class ValueSettingPanel : UserControl
 
             var cell0 = (DataGridViewImageCell)row.Cells[dgvObjects.Columns.IndexOf(Image)];
             var nI = Host.MainNode.GetNode(p.GetImage());
-            var icon = nI.GetIcon(20);
+            var icon = nI == null || nI == Host.MainNode ? new Bitmap(1, 1) : nI.GetIcon(20);
             cell0.Value = icon;
 
             var cell1 = (DataGridViewTextBoxCell)row.Cells[dgvObjects.Columns.IndexOf(Unit)];
