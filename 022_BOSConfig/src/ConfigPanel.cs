@@ -140,7 +140,7 @@ namespace BOSConfig
         }
 
         /// <summary>Fetches the server's tree again.</summary>
-        private void Reload()
+        internal void Reload()
         {
             var path = TreeView.GetSelectedObject()?.Path;
             ShowTree(GetNodeCopy(""));

@@ -192,6 +192,28 @@ namespace BOSConfig.Tests
         }
 
         [Fact]
+        public void ThePanelsAndEditorsTheNodesNameAreTheProgramsAndOpenForTheirNodes()
+        {
+            var program = typeof(MainForm).Assembly;
+            var types = typeof(DorroFen.Building).Assembly.GetTypes().Concat(typeof(TelvaZo.Nodes.MainNode).Assembly.GetTypes()).ToList();
+            foreach (var panel in types.Select(t => t.GetCustomAttribute<BOSCommon.Node.Attributes.NodeInfoAttribute>(false)?.ConfigPanel).Where(n => n != null))
+                Assert.True(typeof(BOSConfig.Editors.IConfigPanel).IsAssignableFrom(program.GetType("BOSConfig.Editors." + panel)), panel);
+            var editors = types.SelectMany(t => t.GetProperties().Select(p => p.GetCustomAttribute<BOSCommon.Object.Attributes.SettingInfoAttribute>(true)?.Editor))
+                .Concat(types.Select(t => t.GetCustomAttribute<BOSCommon.Object.Attributes.EditorAttribute>(false)?.Editor));
+            foreach (var editor in editors.Where(n => n != null))
+                Assert.True(typeof(System.Drawing.Design.UITypeEditor).IsAssignableFrom(program.GetType("BOSConfig.Editors." + editor)), editor);
+
+            using (var form = Connect(mServer.Profile()))
+            {
+                foreach (var (path, panel) in new[] { ("General\\Files", typeof(BOSConfig.Editors.General.Config.MediaPanel)), ("General\\Files\\Images", typeof(BOSConfig.Editors.General.Config.ImagesPanel)) })
+                {
+                    form.ConfigPanel.SelectNode(path);
+                    Assert.Single(Descendants(form.ConfigPanel), c => c.GetType() == panel);
+                }
+            }
+        }
+
+        [Fact]
         public void AnOpenedConfigurationsNodeIsMergedIntoOrReplacesANodeOfTheServer()
         {
             using (var form = Connect(mServer.Profile()))

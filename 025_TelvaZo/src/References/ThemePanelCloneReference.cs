@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace TelvaZo.References
 {
     [Serializable()]
-    [Editor("General.TypeEditors.ObjectReferenceTypeEditor")]
+    [Editor("Theme.TypeEditors.ObjectReferenceTypeEditor")]
     public class ThemePanelCloneReference : ReferenceBase
     {
         public void Initialize()

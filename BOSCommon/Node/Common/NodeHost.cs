@@ -190,13 +190,14 @@ namespace BOSCommon.Node.Common
             foreach (var node in mNodes.ToList()) node.Remove();
         }
 
-        /// <summary>Stops this node and removes it from its parent; false for the main node.</summary>
+        /// <summary>Stops this node and removes it from its parent (on the server with its media files); false for the main node.</summary>
         public bool Remove()
         {
             if (Parent == null) return false;
             Send(nameof(Remove));
             Stop();
             foreach (var usage in ToList().SelectMany(host => host.Usages).ToList()) usage.TargetRemoved();
+            if (Config == null) foreach (var media in ToList().Select(host => host.NodeObject).OfType<IMediaFile>()) media.DeleteDataFile();
             return Parent.mNodes.Remove(this);
         }
 

@@ -85,7 +85,7 @@ namespace BOSConfig.Editors.Common.Config.SettingsAdapters
         }
         public object GetPropertyOwner(PropertyDescriptor pd)
         {
-            return SettingList;
+            return this;
         }
         public AttributeCollection GetAttributes()
         {

@@ -82,7 +82,7 @@ namespace BOSConfig.Editors.Common.Config.SettingsAdapters {
             return TypeDescriptor.GetConverter(this, true);
         }
         public object GetPropertyOwner(PropertyDescriptor pd) {
-            return SettingList;
+            return this;
         }
         public AttributeCollection GetAttributes() {
             return TypeDescriptor.GetAttributes(this, true);
