@@ -40,6 +40,7 @@ namespace BOSConfig
         public ConfigPanel(MainForm mainForm)
         {
             mMainForm = mainForm;
+            // Laid out at the window's size from the start: Mono keeps tool strip items where a narrower first layout put them.
             Size = mainForm.ClientSize;
             var split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             split.Panel1.Controls.Add(mTreePanel);

@@ -192,6 +192,26 @@ namespace BOSConfig.Tests
         }
 
         [Fact]
+        public void AValuesUnitEnteredInTheValuesDialogIsHeldByTheServer()
+        {
+            using (var form = Connect(mServer.Profile()))
+            {
+                using (var units = new ValueDataEditor())
+                {
+                    units.ShowData(form.ConfigPanel.Configuration.GetNode("Users\\Guest").GetValueData("NewAlerts"));
+                    units.Shown += (s, e) =>
+                    {
+                        Descendants(units).OfType<Label>().Single(l => l.Text == "Unit").Parent.Controls.OfType<TextBox>().Single().Text = "alerts";
+                        Descendants(units).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    };
+                    Assert.Equal(DialogResult.OK, units.ShowDialog());
+                }
+                Assert.Equal("alerts", mServer.Server.MainNode.GetNode("Users\\Guest").GetValueData("NewAlerts").Unit);
+                Assert.Equal("alerts", form.ConfigPanel.GetNodeCopy("Users\\Guest").GetValueData("NewAlerts").Unit);
+            }
+        }
+
+        [Fact]
         public void ThePanelsAndEditorsTheNodesNameAreTheProgramsAndOpenForTheirNodes()
         {
             var program = typeof(MainForm).Assembly;
