@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.CommonProtocol;
 using JaldeMex.Omega.UI.Design.Bom;
 using JaldeMex.Omega.UI.Design.Bom.Report;
+using JaldeMex.Omega.UI.Design.Controls.GroupAddressesEditor;
+using JaldeMex.Omega.UI.Design.Scene;
 using JaldeMex.Omega.UI.Design.Solution;
 using Newtonsoft.Json;
 using Welsaria.Omega.Core.Design;
@@ -19,7 +22,10 @@ namespace DesignApp.Tests
     /// <summary>
     /// The design screen's jobs through the design model, as the screen's view models call it:
     /// products placed on a floor, functions linked, scenes, the group address export of the bill
-    /// of materials, and a solution saved and put on a floor again.
+    /// of materials, and a solution saved and put on a floor again; and through the first commit's
+    /// view models that Mono loads: the project's group address editor that a link opens, and the
+    /// scene form behind New scene. (The project form, the design screen's, parameter panels' and
+    /// bill of materials' view models reach WPF types or ProjectManagerService, which Mono cannot load.)
     /// </summary>
     public class DesignJobsTests
     {
@@ -141,6 +147,54 @@ namespace DesignApp.Tests
             Assert.Equal(new[] { 530.0, 320.0 }, new[] { copy.GetMap(floor).X, copy.GetMap(floor).Y });
             Assert.Equal(imported.Devices.Cast<BusDevice>().Select(d => d.Functions.Single()), copy.GetFunctions());
             Assert.Equal("1/0/2", Strings.GaToString(installation.GetGroupAddresses(false).First(a => a.LinkId == copy.Id).Address));
+        }
+
+        [Fact]
+        public void TheGroupAddressEditorOfALinkListsItsAddressesByNameAndForcesATickedOne()
+        {
+            var sensor = Place("PB", floor, 0, 0).Functions.Single();
+            var actuator = Place("ACT", floor, 0, 0).Functions.Single();
+            var link = LinkDesigner.CreateLink(floor, "Lights");
+            LinkDesigner.AddConnectionMember(link, new BusLinkMember(sensor));
+            LinkDesigner.AddConnectionMember(link, new BusLinkMember(actuator), true);
+
+            var editor = new GroupAddressesEditorViewModel();
+
+            Assert.Equal(new[] { "1/0/1", "1/0/1" }, editor.GroupAddresses.Select(a => a.Address));
+            Assert.All(editor.GroupAddresses, a => Assert.Equal("Lights - SW (Switch)", a.AddressName));
+            Assert.Contains(editor.GroupAddresses, a => a.DatapointName.EndsWith("sw-in (sw-in)"));
+            // A row's tick reaches the project only when the grid ends the edit.
+            var row = editor.GroupAddresses.Single(a => a.GroupAddress.FunctionId == actuator.Id);
+            row.BeginEdit();
+            row.IsForced = true;
+            Assert.DoesNotContain(installation.GetGroupAddresses(false), a => a.IsForced);
+            row.EndEdit();
+            Assert.Equal(actuator.Id, installation.GetGroupAddresses(false).Single(a => a.IsForced).FunctionId);
+        }
+
+        [Fact]
+        public void TheSceneFormNeedsANameAndHandsItsCategoriesOnOk()
+        {
+            var form = new SceneInformationViewModel();
+            bool closed = false;
+            form.CloseDialog = () => closed = true;
+
+            Assert.NotNull(form["Name"]);
+            Assert.False(form.IsValid);
+            form.Name = "Evening";
+            form.IsLighting = true;
+            form.IsHeating = true;
+            Assert.Null(form["Name"]);
+            Assert.True(form.IsValid);
+            form.Ok.Execute(null);
+
+            Assert.True(closed);
+            Assert.Equal(DialogButtonResult.OK, form.ButtonResult);
+            Assert.Equal(new[] { "Heating", "Lighting" }, form.Categories);
+            // A group of functions offers fewer templates than a scene.
+            int sceneTemplates = form.Templates.Count;
+            form.LinkType = LinkType.Group;
+            Assert.True(form.Templates.Count < sceneTemplates);
         }
 
         private BusDevice Place(string productId, Domain domain, double x, double y)
