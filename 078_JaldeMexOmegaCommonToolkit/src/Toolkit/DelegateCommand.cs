@@ -9,12 +9,22 @@ using System.Windows.Input;
 
 namespace JaldeMex.Omega.Common.Toolkit
 {
-    public class DelegateCommand : ICommand
+    /// <summary>A command without a parameter: the parameter-taking command with the parameter left aside.</summary>
+    public class DelegateCommand : DelegateCommand<object>
     {
-        private readonly Action execute;
-        private readonly Func<bool> canExecute;
-
         public DelegateCommand(Action execute, Func<bool> canExecute = null)
+            : base(execute == null ? null : new Action<object>(parameter => execute()),
+                   canExecute == null ? null : new Func<object, bool>(parameter => canExecute()))
+        {
+        }
+    }
+
+    public class DelegateCommand<T> : ICommand
+    {
+        private readonly Action<T> execute;
+        private readonly Func<T, bool> canExecute;
+
+        public DelegateCommand(Action<T> execute, Func<T, bool> canExecute = null)
         {
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
             this.canExecute = canExecute;
@@ -38,35 +48,6 @@ namespace JaldeMex.Omega.Common.Toolkit
 
         public bool CanExecute(object parameter)
         {
-            return canExecute == null || canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            execute();
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            canExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
-    }
-
-    public class DelegateCommand<T> : ICommand
-    {
-        private readonly Action<T> execute;
-        private readonly Func<T, bool> canExecute;
-
-        public DelegateCommand(Action<T> execute, Func<T, bool> canExecute = null)
-        {
-            this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            this.canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public bool CanExecute(object parameter)
-        {
             return canExecute == null || canExecute(Cast(parameter));
         }
 
@@ -77,7 +58,7 @@ namespace JaldeMex.Omega.Common.Toolkit
 
         public void RaiseCanExecuteChanged()
         {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
