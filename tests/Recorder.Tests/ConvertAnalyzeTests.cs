@@ -2,12 +2,15 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Lorvinor.Recorder.Core.Events;
 using Lorvinor.Recorder.Core.Serialization;
 using Lorvinor.Recorder.Core.Utilities;
 using Lorvinor.Recorder.Evaluation.Expressions;
 using Lorvinor.Recorder.Evaluation.Serialization;
+using Lorvinor.Recorder.RecorderUI.ViewModel;
 using Microsoft.Data.Sqlite;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Recorder.Tests
@@ -64,6 +67,25 @@ namespace Recorder.Tests
             }
 
             Assert.Equal(new[] { "Time;Group;Data", "08:00:01;1/1/1;$01", "08:00:02;1/1/1;$00", "08:00:03;1/1/2;$01" }, File.ReadAllLines(output));
+        }
+
+        [Fact]
+        public async Task ConvertPanel_ConvertEachFile_KeepsTheSubfoldersUnderANewTargetFolder()
+        {
+            string dir = RecordingTests.NewTempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "in", "a"));
+            Directory.CreateDirectory(Path.Combine(dir, "in", "b"));
+            WriteRecording(dir, Path.Combine("in", "a", "x.bin"), FileFormat.Binary, Frame(1, 0x0901, 0x00, 0x81));
+            WriteRecording(dir, Path.Combine("in", "b", "y.bin"), FileFormat.Binary, Frame(2, 0x0902, 0x00, 0x80));
+            var panel = new ConvertPanelViewModel(new ServiceCollection().AddLogging().BuildServiceProvider());
+            panel.AddInputFolder(Path.Combine(dir, "in"));
+            panel.TargetDir = Path.Combine(dir, "out");
+
+            await panel.ConvertCommand.ExecuteAsync(null);
+
+            // Each output: the column captions and its one event.
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(dir, "out", "a", "x.txt")).Length);
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(dir, "out", "b", "y.txt")).Length);
         }
 
         [Fact]

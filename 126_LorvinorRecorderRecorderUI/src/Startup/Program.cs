@@ -51,6 +51,12 @@ public static class Program
 
             var services = ConfigureServices(options);
             var app = new App();
+            // A command's error that reaches the UI thread is shown, and the program goes on.
+            app.DispatcherUnhandledException += (_, e) =>
+            {
+                services.GetRequiredService<IDialogService>().ShowMessageBox(e.Exception.Message, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+                e.Handled = true;
+            };
             var viewModel = new MainWindowViewModel(services);
             var window = new MainWindow(viewModel);
             var logger = services.GetRequiredService<ILogger<MainWindow>>();

@@ -1157,6 +1157,7 @@ public class ConvertPanelViewModel : PageViewModel
         if (inputFile.StartsWith(baseInputDir + Path.DirectorySeparatorChar))
             outputFile = Path.Combine(targetDir, inputFile[(baseInputDir + Path.DirectorySeparatorChar).Length..]);
         outputFile = Path.ChangeExtension(outputFile, ext);
+        Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
         return outputFile;
     }
 
