@@ -4,7 +4,7 @@ namespace Cyteza
 {
     /// <summary>
     /// Base of the setup view models: raises PropertyChanged for a property name.
-    /// (Built into both setup programs, 035's and 034's.)
+    /// (Built by 034's setup; 035's references it.)
     /// </summary>
     public abstract class PropertyNotifyBase : INotifyPropertyChanged
     {

@@ -6,7 +6,7 @@ namespace Cyteza
     /// <summary>
     /// A command that runs a delegate, enabled while its predicate holds (always without one);
     /// WPF asks CanExecute again whenever its command manager requery runs.
-    /// (Built into both setup programs, 035's and 034's.)
+    /// (Built by 034's setup; 035's references it.)
     /// </summary>
     public class RelayCommand : ICommand
     {
