@@ -46,8 +46,8 @@ namespace QuadConfig
         }
 
         /// <summary>The lists Velvalin translates the project's object IDs with: a line "external|internal" an object,
-        /// an archive adds its column count (a column's ID is the archive's ID * 100 + its number). The home server
-        /// numbers each list from 1 in project order.</summary>
+        /// an archive adds its column count (a column's ID is the archive's ID * 100 + its number). Each list is numbered
+        /// from 1 type by type (co.lst: all bus objects, then all internal ones), each type's objects in .hs3 order.</summary>
         private static void WriteLists(CHsProject project, string transfer)
         {
             WriteList(project, Path.Combine(transfer, "co.lst"), CHsCobjectEIB.DataType, CHsCobjectInternal.DataType);
