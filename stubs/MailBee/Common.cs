@@ -3,11 +3,12 @@
  * that the e-mail tile (012) calls, in MailBee's namespaces. MailBee's POP3 and IMAP clients need a
  * licence key, which this stand-in cannot validate: it always refuses the licence, so creating a
  * Pop3 or Imap client throws a MailBeeLicenseException whatever LicenseKey holds, and their other
- * members refuse the same way. What the tile uses besides them (MIME messages on MimeKit, the HTML
- * processor, the session log, the enums) works.
+ * members refuse the same way. What only a client hands out (its session log, messages, envelopes,
+ * addresses) is therefore never made and keeps just its shape: properties nothing sets, methods that
+ * refuse the licence too. What the tile makes itself works: the HTML processor and its rule set
+ * (applied only to a message's HTML), the message list, the parser options and the enums.
  */
 using System;
-using System.IO;
 
 namespace MailBee
 {
@@ -31,25 +32,16 @@ namespace MailBee
     }
 
     /// <summary>
-    /// The session log of a client: while Enabled, each line is appended to Filename.
+    /// The session log of a client: only a client hands one out, so none is ever made.
     /// </summary>
     public sealed class Logger
     {
         public bool Enabled { get; set; }
         public string Filename { get; set; }
 
-        public void Clear()
-        {
-            if (!string.IsNullOrEmpty(Filename) && File.Exists(Filename)) File.Delete(Filename);
-        }
+        public void Clear() => throw new MailBeeLicenseException();
 
-        public void WriteLine(string text)
-        {
-            if (!Enabled || string.IsNullOrEmpty(Filename)) return;
-            string folder = Path.GetDirectoryName(Filename);
-            if (!string.IsNullOrEmpty(folder)) Directory.CreateDirectory(folder);
-            File.AppendAllText(Filename, DateTime.Now.ToString("HH:mm:ss.fff") + " " + text + Environment.NewLine);
-        }
+        public void WriteLine(string text) => throw new MailBeeLicenseException();
     }
 }
 

@@ -19,7 +19,7 @@ namespace MailBee.ImapMail
 
     public sealed class Envelope
     {
-        public long Uid { get; private set; }
+        public long Uid { get; }
     }
 
     public sealed class EnvelopeCollection : IEnumerable<Envelope>

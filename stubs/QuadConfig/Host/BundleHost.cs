@@ -114,6 +114,7 @@ namespace QuadConfig.Host
                     return true;
                 case "export":
                     Console.WriteLine(bundle.Translate("#bundle_export"));
+                    File.Delete(argument);
                     bundle.WriteBundle(Path.GetFileNameWithoutExtension(argument), Path.GetFullPath(argument));
                     return File.Exists(argument);
                 default:
