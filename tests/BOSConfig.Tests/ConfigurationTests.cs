@@ -230,6 +230,9 @@ namespace BOSConfig.Tests
                     form.ConfigPanel.SelectNode(path);
                     Assert.Single(Descendants(form.ConfigPanel), c => c.GetType() == panel);
                 }
+                // A double click beside the media folder's files (none selected) leaves all as it is.
+                var files = Descendants(form.ConfigPanel).OfType<ListView>().Single();
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(files, new object[] { EventArgs.Empty });
             }
         }
 

@@ -10,7 +10,6 @@ using BOSCommon.Data;
 using BOSCommon.Helpers.Namespace;
 using BOSCommon.Node.Common;
 using BOSCommon.Object.Namespace;
-using BOSConfig.Editors.Common.Config.Controls;
 using BOSConfig.Editors.Common.Config.SettingsAdapters;
 using BOSConfig.Helpers;
 using DorroFen;
@@ -247,7 +246,7 @@ namespace BOSConfig.Editors.General.Config
             Controls.Remove(Grid);
             Controls.Add(mFiles);
             mFiles.BringToFront();
-            mFiles.DoubleClick += (s, e) => Host.Config.SelectNode(((NodeHost)mFiles.SelectedItems[0].Tag).Path);
+            mFiles.DoubleClick += (s, e) => { if (mFiles.SelectedItems.Count > 0) Host.Config.SelectNode(((NodeHost)mFiles.SelectedItems[0].Tag).Path); };
             AddButton("Add files", AddFiles);
             AddButton("Remove", () =>
             {
@@ -334,7 +333,8 @@ namespace BOSConfig.Editors.General.Config
                 };
                 buttons.Controls.Add(button);
             }
-            Add("Refresh", () => ShowLicense((License2)building.CallFunction(nameof(Building.RefreshLicense))));
+            Add("Refresh", () => ShowLicense((License2)building.CallFunction(nameof(Building.RefreshLicense)) ??
+                                             throw new InvalidOperationException("The license service could not be reached or refused the refresh.")));
             Add("Request license", () => Process.Start(Building.GetLicenseRequestLink(mLicense)));
             Add("Register controller", () => Process.Start(Building.GetRegisterControllerLink(mLicense)));
             Add("Report license error", () => Process.Start(Building.GetLicenseErrorReportLink(mLicense)));
