@@ -16,7 +16,6 @@ namespace MailBee.Mime
     [Flags]
     public enum HtmlToPlainConvertOptions
     {
-        None = 0,
         BreakOnFlowingTags = 1
     }
 

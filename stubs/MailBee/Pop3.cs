@@ -9,7 +9,6 @@ namespace MailBee.Pop3Mail
 {
     public enum Pop3InboxPreloadOptions
     {
-        None = 0,
         Uidl = 1
     }
 
