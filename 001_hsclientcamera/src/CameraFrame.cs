@@ -378,9 +378,15 @@ namespace hs_client_camera
         {
             if (IsEnabled && camera != null)
             {
+                Unsubscribe();
+
                 if (camera.SwitchDecoder(Mode, isMultiView))
                 {
                     Resubscribe();
+                }
+                else
+                {
+                    Subscribe();
                 }
 
                 camera.Decoder.Start(camera.Uri, camera.Refresh);
