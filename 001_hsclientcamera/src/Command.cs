@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Xml;
 using dalnetix;
 
@@ -74,7 +75,10 @@ namespace hs_client_camera
         tmp = xml.GetAttribute("value");
         if (tmp != null)
         {
-          myValue = double.Parse(tmp);
+          if (!double.TryParse(tmp, NumberStyles.Float, CultureInfo.InvariantCulture, out myValue))
+          {
+            myValue = double.Parse(tmp);
+          }
         }
       }
     }
