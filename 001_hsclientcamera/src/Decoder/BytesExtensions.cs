@@ -4,7 +4,7 @@ namespace hs_client_camera.Decoder
     {
         public static int Find(this byte[] buffer, byte[] search)
         {
-            for (int i = 0, slimit = buffer.Length - search.Length; i < slimit; i++)
+            for (int i = 0, slimit = buffer.Length - search.Length; i <= slimit; i++)
             {
                 if (buffer[i] == search[0])
                 {
