@@ -60,7 +60,7 @@ namespace hs_client_camera.Decoder
 
                                             this.ProcessFrame(memoryStream.ToArray());
 
-                                            memoryStream.Position = 0;
+                                            memoryStream.SetLength(0);
 
                                             Array.Copy(buffer, split, buffer, 0, buffer.Length - split);
 
@@ -72,6 +72,15 @@ namespace hs_client_camera.Decoder
                                         }
 
                                         memoryStream.Write(buffer, 0, buffer.Length);
+                                    }
+                                }
+                                else
+                                {
+                                    buffer = reader.ReadBytes(BufferSize);
+
+                                    if (buffer.Length == 0)
+                                    {
+                                        return;
                                     }
                                 }
                             }
