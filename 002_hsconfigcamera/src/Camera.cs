@@ -5,6 +5,7 @@ using de.cyteza.config_net.data.type;
 using System.Xml;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace hs_config_camera
 {
@@ -404,7 +405,10 @@ namespace hs_config_camera
             var refresh = 0;
             if (!int.TryParse(xml.GetAttribute("refreshrate-fullscreen"), out refresh))
             {
-                int.TryParse(xml.GetAttribute("refresh"), out refresh);
+                if (!int.TryParse(xml.GetAttribute("refresh"), out refresh))
+                {
+                    refresh = DefaultRefreshRateFullScreen;
+                }
             }
             RefreshRateFullScreen = refresh;
             
@@ -443,7 +447,10 @@ namespace hs_config_camera
                                     int.TryParse(xml.GetAttribute("tag"), out tag);
                                     button.ko.SetID(tag);
                                     var value = 0.0;
-                                    double.TryParse(xml.GetAttribute("value"), out value);
+                                    if (!double.TryParse(xml.GetAttribute("value"), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                                    {
+                                        double.TryParse(xml.GetAttribute("value"), out value);
+                                    }
                                     button.value = value;
                                     button.cmd = (xml.GetAttribute("op") == "set")
                                         ? ConfigCamera.Commands[1]
@@ -499,7 +506,7 @@ namespace hs_config_camera
                 xml.WriteAttributeString("text", button.caption);
                 xml.WriteAttributeString("tag", button.ko.ID.ToString());
                 xml.WriteAttributeString("op", (button.cmd.id == 1) ? "set" : "toggle");
-                xml.WriteAttributeString("value", button.value.ToString());
+                xml.WriteAttributeString("value", button.value.ToString(CultureInfo.InvariantCulture));
                 xml.WriteEndElement();
             }
             xml.WriteEndElement();
