@@ -10,6 +10,9 @@ namespace hs_config_camera
       public Interval(string value)
       {
          interval = value;
+         int seconds;
+         if (value != null && int.TryParse(value.Trim().Split(' ')[0], out seconds))
+            milliseconds = seconds * 1000;
       }
       public int Milliseconds
       {
