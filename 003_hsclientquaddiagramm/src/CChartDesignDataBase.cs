@@ -448,9 +448,9 @@ namespace hs_client_quad_diagramm
 			//-----------------------------
 			for (int i2 = 0; i2 < 2; i2++)
 			{
-				if (unitTextData[i2] != null)
+				if (unitTextData[axisKey][i2] != null)
 					unitText[i2] = dalnetix.CText.create(unitTextData[axisKey][i2], baseCanvas);
-				if (factorTextData[i2] != null)
+				if (factorTextData[axisKey][i2] != null)
 					factorText[i2] = dalnetix.CText.create(factorTextData[axisKey][i2], baseCanvas);
 			}
 
