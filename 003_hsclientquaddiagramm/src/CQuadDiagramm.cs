@@ -313,8 +313,8 @@ namespace hs_client_quad_diagramm
                     }
                 }
 
-                if (counter == -1)
-                    aktChart = findValidChartDown(_pos);
+                if (counter < _pos)
+                    aktChart = findValidChartDown(5);
 
                 for (int i = 0; i < myChartDataArray.Length; i++)
                 {
@@ -356,7 +356,9 @@ namespace hs_client_quad_diagramm
             }
             finally
             {
-                reloadTimer.Start();
+                Timer timer = reloadTimer;
+                if (timer != null)
+                    timer.Start();
             }
         }
 
