@@ -559,10 +559,14 @@ namespace hs_client_quad_camarchiv
                         myHint._text = (aktArchPic + 1).ToString() + @" / " + camList[aktCamImage].myPicList.Length.ToString();
                     }
 
-                    cmdBtnList[0]._active = (aktArchPic != 0);
-                    cmdBtnList[1]._active = (aktArchPic != 0);
-                    cmdBtnList[3]._active = (aktArchPic != camList[aktCamImage].myDateList.Length - 1);
-                    cmdBtnList[4]._active = (aktArchPic != camList[aktCamImage].myDateList.Length - 1);
+                    if (cmdBtnList[0] != null)
+                        cmdBtnList[0]._active = (aktArchPic != 0);
+                    if (cmdBtnList[1] != null)
+                        cmdBtnList[1]._active = (aktArchPic != 0);
+                    if (cmdBtnList[3] != null)
+                        cmdBtnList[3]._active = (aktArchPic != camList[aktCamImage].myDateList.Length - 1);
+                    if (cmdBtnList[4] != null)
+                        cmdBtnList[4]._active = (aktArchPic != camList[aktCamImage].myDateList.Length - 1);
                 }
 
                 JpegBitmapDecoder jpgLoader = new JpegBitmapDecoder(CQuadEnvironment._item.buildCamArchivPicUrl(
@@ -580,12 +584,14 @@ namespace hs_client_quad_camarchiv
 
         private void SetTimestamp()
         {
-            if (cmdBtnDataList[2] != null && camList[aktCamImage].myDateList != null)
+            if (cmdBtnList[2] != null && aktCamImage < camList.Count && camList[aktCamImage].myDateList != null)
             {
                 string timestamp = camList[aktCamImage].myDateList[aktArchPic];
                 DateTime datetime = DateTime.Now;
 
-                DateTime.TryParseExact(timestamp, TimestampFormat, null, DateTimeStyles.None, out datetime);
+                DateTime parsed;
+                if (DateTime.TryParseExact(timestamp, TimestampFormat, null, DateTimeStyles.None, out parsed))
+                    datetime = parsed;
                 cmdBtnList[2]._text = datetime.ToString(myDateString) + " " + datetime.ToString(myTimeString);
             }
         }
