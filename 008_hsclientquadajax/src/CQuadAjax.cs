@@ -115,7 +115,7 @@ namespace hs_client_quad_ajax
       {
         try
         {
-          if (webBrowser != null)
+          if (webBrowser != null || chromiumBrowser != null)
             Refresh(false);
 
           CQuadEnvironment._item.sendBroadcast("1-100", "0-9: refreshed");
@@ -176,14 +176,14 @@ namespace hs_client_quad_ajax
                   if (nodeName == "display")
                   {
                     int value = 0;
-                    int.TryParse(reader.GetAttribute("left"), out value);
-                    displayLeft = value;
-                    int.TryParse(reader.GetAttribute("top"), out value);
-                    displayTop = value;
-                    int.TryParse(reader.GetAttribute("width"), out value);
-                    displayWidth = value;
-                    int.TryParse(reader.GetAttribute("height"), out value);
-                    displayHeight = value;
+                    if (int.TryParse(reader.GetAttribute("left"), out value))
+                      displayLeft = value;
+                    if (int.TryParse(reader.GetAttribute("top"), out value))
+                      displayTop = value;
+                    if (int.TryParse(reader.GetAttribute("width"), out value))
+                      displayWidth = value;
+                    if (int.TryParse(reader.GetAttribute("height"), out value))
+                      displayHeight = value;
                   }
                 }
                 break;
