@@ -122,8 +122,10 @@ namespace hs_client_feedReader
                         {
                             CLog.logError(GetType().FullName, ex);
                         }
-                        finally { nextFetch = DateTime.Now + new TimeSpan(0, interval, 0); }
+                        finally { nextFetch = NextFetchTime(); }
                     }
+                    else
+                        nextFetch = NextFetchTime();
                 }
             }
             catch (Exception ex)
@@ -151,7 +153,7 @@ namespace hs_client_feedReader
                 if (feed == null)
                     feed = new SyndicationFeed(url, null, null);
 
-                nextFetch = DateTime.Now + new TimeSpan(0, interval, 0);
+                nextFetch = NextFetchTime();
                 return false;
             }
 
@@ -162,8 +164,9 @@ namespace hs_client_feedReader
         {
             var list = new List<CListeDataItem>(itemsCapacity);
 
-            if (feed.Items != null)
-                foreach (var item in feed.Items)
+            var currentFeed = feed;
+            if (currentFeed?.Items != null)
+                foreach (var item in currentFeed.Items)
                 {
                     var feedItem = new CListeDataItem();
 
@@ -199,6 +202,9 @@ namespace hs_client_feedReader
             return null;
         }
 
+        private DateTime NextFetchTime() =>
+            interval > 0 ? DateTime.Now + new TimeSpan(0, interval, 0) : DateTime.MaxValue;
+
         private void OnDataChanged()
         {
             if (plugin != null)
@@ -218,9 +224,9 @@ namespace hs_client_feedReader
         {
             id = id,
             interval = interval,
-            url = string.Copy(url),
-            title = string.Copy(title),
-            icon = string.Copy(icon)
+            url = url == null ? null : string.Copy(url),
+            title = title == null ? null : string.Copy(title),
+            icon = icon == null ? null : string.Copy(icon)
         };
 
         object IDeepCloneable.Copy() => Copy();
