@@ -43,6 +43,10 @@ namespace hs_config_feedReader
                 case 60:
                     _interval = "1 h";
                     break;
+
+                default:
+                    _interval = _val + " min";
+                    break;
             }
         }
 
