@@ -204,6 +204,7 @@ namespace hs_client_quad_email
         private bool POP3_ReceiveMail(CEmailAccount account, DelegateOnMailChanged onMailChanged)
         {
             bool changed = false;
+            bool reversed = false;
             CEmailItem item = null;
             bool result = false;
 
@@ -234,6 +235,7 @@ namespace hs_client_quad_email
                         // last entry is the newest known message and new items can be appended at
                         // the end.
                         if (account.myItemList.Count > 0) account.myItemList.Reverse();
+                        reversed = true;
 
                         // Liste der UIDS laden
                         popClient.Log.WriteLine("Liste der UIDS laden");
@@ -256,8 +258,7 @@ namespace hs_client_quad_email
                         for (int i = account.myItemList.Count - 1; i >= 0; i--)
                         {
                             if (account.myItemList[i].RemovedFromServer)
-                            { account.myItemList.RemoveAt(i); }
-                            changed = true;
+                            { account.myItemList.RemoveAt(i); changed = true; }
                         }
                         #endregion
 
@@ -265,19 +266,20 @@ namespace hs_client_quad_email
                         // DeleteFlag == true sind alle die jetzt entfernt werden sollen
                         if (account.RemoveFromServer)
                         {
-                            // The message number comes from the item's position in the
-                            // oldest-first list: the item at index 0 is deleted as message 1 and
+                            // The message number comes from the position of the item's UID in
+                            // the server UID list: the UID at index 0 is deleted as message 1 and
                             // the one at index 4 as message 5.
                             for (int j = 0; j <= account.myItemList.Count - 1; j++)
                             {
-                                if (account.myItemList[j].DeleteFlag)
+                                int pos = Array.IndexOf(uids, account.myItemList[j].UID) + 1;
+                                if (account.myItemList[j].DeleteFlag && pos > 0)
                                 {
                                     popClient.Log.WriteLine("...ich möchte folgende mail löschen: " +
-                                        account.myItemList[j].UID + " Pos=" + (j + 1).ToString());
+                                        account.myItemList[j].UID + " Pos=" + pos.ToString());
                                     // POP3 only marks the message here; the server removes it when
                                     // the session ends at Disconnect, and message numbers stay the
                                     // same until then.
-                                    popClient.DeleteMessage(j + 1);
+                                    popClient.DeleteMessage(pos);
                                 }
                             }
 
@@ -439,6 +441,7 @@ namespace hs_client_quad_email
                         // Back to newest-first. The 200-item trim below relies on this, because it
                         // cuts from the end and so keeps the newest.
                         account.myItemList.Reverse();
+                        reversed = false;
                         // Ending the session makes the server apply the deletions marked with
                         // DeleteMessage.
                         popClient.Disconnect();
@@ -477,6 +480,7 @@ namespace hs_client_quad_email
                     // onMailChanged fire once per run of failures rather than on every failing
                     // poll.
                     account.Lock = false;
+                    if (reversed) account.myItemList.Reverse();
                     popClient.Log.WriteLine(ex.Message);
                     // Disconnect errors are logged and swallowed so the failure handling below
                     // still runs.
@@ -505,6 +509,7 @@ namespace hs_client_quad_email
         {
             CEmailItem item = null;
             bool changed = false;
+            bool reversed = false;
             bool result = false;
 
             if (imapClient != null)
@@ -569,6 +574,7 @@ namespace hs_client_quad_email
                             && (imapClient.MessageCount > 0))
                         {
                             if (account.myItemList.Count > 0) account.myItemList.Reverse();
+                            reversed = true;
 
                             // Headers holen!
                             imapClient.Log.WriteLine("IMAP: Liste der UIDS laden");
@@ -717,7 +723,7 @@ namespace hs_client_quad_email
                         }
                         #endregion NEW ITEMS
                         // Back to newest-first before the 200-item trim.
-                        account.myItemList.Reverse();
+                        if (reversed) account.myItemList.Reverse();
                         imapClient.Disconnect();
 
                         // jetzt sind uns bis zu 200 Email-Items bekannt
@@ -788,6 +794,7 @@ namespace hs_client_quad_email
             processor.Dom.OuterHtml = message.BodyHtmlText;
             // Applies the rule set to the DOM just loaded from the message's HTML body.
             processor.Dom.Process(rules, null);
+            message.BodyHtmlText = processor.Dom.OuterHtml;
             // Replaces BodyPlainText with text built from the HTML body, using the parser options
             // set by ConfigureParser.
             message.MakePlainBodyFromHtmlBody();

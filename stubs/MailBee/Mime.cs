@@ -45,7 +45,7 @@ namespace MailBee.Mime
         public DateTime Date { get; }
         public bool HasAttachments { get; }
         public string ContentType { get; }
-        public string BodyHtmlText { get; }
+        public string BodyHtmlText { get; set; }
         public string BodyPlainText { get; }
 
         public bool IsBodyAvail(string contentType, bool includeAttachments) => throw new MailBeeLicenseException();
