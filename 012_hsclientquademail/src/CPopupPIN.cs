@@ -69,6 +69,10 @@ namespace hs_client_quad_email
                     }
                     displayValue();
 
+                    if (!CQuadEnvironment._item.mainCanvas.Children.Contains(this))
+                    {
+                        CQuadEnvironment._item.mainCanvas.Children.Add(this);
+                    }
                     Visibility = Visibility.Visible;
                 }
             }
@@ -85,9 +89,9 @@ namespace hs_client_quad_email
                 Visibility = Visibility.Hidden;
                 if (displayCanvas != null)
                 {
-                    if (displayCanvas.Children.Contains(this))
+                    if (CQuadEnvironment._item.mainCanvas.Children.Contains(this))
                     {
-                        displayCanvas.Children.Remove(this);
+                        CQuadEnvironment._item.mainCanvas.Children.Remove(this);
                     }
                 }
             }
