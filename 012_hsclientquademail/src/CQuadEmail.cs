@@ -102,6 +102,12 @@ namespace hs_client_quad_email
             {
                 myAccountList.ScanThread.Abort();
             }
+            if (scanAccountTimer != null)
+            {
+                scanAccountTimer.Stop();
+                scanAccountTimer.Dispose();
+                scanAccountTimer = null;
+            }
         }
 
         public void onDesignData(byte[] _data)
@@ -373,6 +379,12 @@ namespace hs_client_quad_email
             }
 
             myAccountList.ScanAll(200);
+            if (scanAccountTimer != null)
+            {
+                scanAccountTimer.Stop();
+                scanAccountTimer.Dispose();
+                scanAccountTimer = null;
+            }
             if (scanInterval > 0)
             {
                 scanAccountTimer = new System.Timers.Timer(scanInterval * 60000);
@@ -388,7 +400,7 @@ namespace hs_client_quad_email
         public void onSetConfigState(bool _state)
         {
             if ((_state == true) && (frameEmail != null)) ClearFrame();
-            popupPIN.hide();
+            popupPIN?.hide();
             myPinVisible = false;
             myConfigState = _state;
             myAccountVisible = false;
@@ -569,7 +581,8 @@ namespace hs_client_quad_email
             }
             finally
             {
-                scanAccountTimer.Start();
+                System.Timers.Timer timer = scanAccountTimer;
+                if (timer != null && timer == source) timer.Start();
             }
         }
 
