@@ -321,7 +321,8 @@ namespace hs_client_visu
                                                 this.settings.ButtonConfiguration[buttonId].Caption = reader.GetAttribute("caption");
 
                                                 Settings.ButtonFunction function = Settings.ButtonFunction.Floor_1;
-                                                Enum.TryParse(reader.GetAttribute("function"), out function);
+                                                if (!Enum.TryParse(reader.GetAttribute("function"), out function))
+                                                    function = Settings.ButtonFunction.Floor_1;
                                                 this.settings.ButtonConfiguration[buttonId].Function = function;
                                                 int floorIndex = 0;
                                                 int.TryParse(reader.GetAttribute("floor1"), out floorIndex);
@@ -667,6 +668,7 @@ namespace hs_client_visu
 
             if (buttonCanvas != null)
             {
+                display.Children.Remove(buttonCanvas);
                 buttonCanvas = null;
             }
         }
@@ -885,6 +887,7 @@ namespace hs_client_visu
             this.display_fp.Left(0);
             this.display_fp.Background = Brushes.AliceBlue;
             display.Children.Add(this.display_fp);
+            this.display_floorplan = this.display_fp;
 
             if(this.display_Left == null)
             {
@@ -1287,8 +1290,8 @@ namespace hs_client_visu
             widthanimation.Duration = new Duration(new TimeSpan(0, 0, 0, 0, 500));
             widthanimation.AutoReverse = false;
 
-            scale.BeginAnimation(ScaleTransform.ScaleYProperty, scalingQAnimationX);
-            scale.BeginAnimation(ScaleTransform.ScaleXProperty, scalingQAnimationY);
+            scale.BeginAnimation(ScaleTransform.ScaleXProperty, scalingQAnimationX);
+            scale.BeginAnimation(ScaleTransform.ScaleYProperty, scalingQAnimationY);
             scale.BeginAnimation(ScaleTransform.CenterXProperty, widthanimation);
 
             isZoomed = true;
@@ -1297,6 +1300,8 @@ namespace hs_client_visu
 
         private void onbtnScaleDownClick()
         {
+            if (fpc == null)
+                return;
             this.zoomOut(500);
         }
 
@@ -1331,8 +1336,8 @@ namespace hs_client_visu
             widthanimation.Duration = new Duration(new TimeSpan(0, 0, 0, 0, ms));
             widthanimation.AutoReverse = false;
 
-            scale.BeginAnimation(ScaleTransform.ScaleYProperty, scalingQAnimationX);
-            scale.BeginAnimation(ScaleTransform.ScaleXProperty, scalingQAnimationY);
+            scale.BeginAnimation(ScaleTransform.ScaleXProperty, scalingQAnimationX);
+            scale.BeginAnimation(ScaleTransform.ScaleYProperty, scalingQAnimationY);
             scale.BeginAnimation(ScaleTransform.CenterXProperty, widthanimation);
      
         }
@@ -1348,6 +1353,7 @@ namespace hs_client_visu
             {
                 fpc.Children.Remove(this.display_floorplan);
                 display.Children.Add(this.display_floorplan);
+                CQuadEnvironment._item.mainCanvas.Children.Remove(fpc);
 
                 isZoomed = false;
 
