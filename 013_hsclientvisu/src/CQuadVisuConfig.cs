@@ -350,7 +350,7 @@ namespace hs_client_visu
             settings.ButtonConfiguration[selectedButton].Caption = Button.CaptionField._value;
 
             selectedButton++;
-            clickDown._secState = selectedButton >= settings.ButtonConfiguration.Length;
+            clickDown._secState = selectedButton >= settings.ButtonConfiguration.Length - 1;
             if (clickDown._secState)
             {
                 selectedButton = settings.ButtonConfiguration.Length - 1;
@@ -418,6 +418,9 @@ namespace hs_client_visu
                     floorIndex[1] = -1;
                     floorIndex[2] = -1;
                     floorIndex[3] = -1;
+                    UpdateFloorField(1, -1);
+                    UpdateFloorField(2, -1);
+                    UpdateFloorField(3, -1);
                     break;
                 case CQuadVisu.Settings.ButtonFunction.Floor_2:
                     Button.Floor[0].Visible = true;
