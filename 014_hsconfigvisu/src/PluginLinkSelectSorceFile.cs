@@ -73,7 +73,9 @@ namespace hs_config_visu
             string exe = "FloorplanEditor.exe";
             string arguments = "\"" + this.SourceFile + "\" \"" + HS3File + "\" \"" + ProjectFile + "\" \"" + this.LanguageID +"\" " ;
 
-            System.Diagnostics.Process.Start(exe, arguments);
+            using (System.Diagnostics.Process.Start(exe, arguments))
+            {
+            }
 
             return true;
         }
@@ -182,7 +184,7 @@ namespace hs_config_visu
 
         private XmlReader ReadFloorPlan(String fName)
         {
-            XmlReader reader = XmlReader.Create(fName);
+            XmlReader reader = XmlReader.Create(new MemoryStream(File.ReadAllBytes(fName)));
 
             reader.MoveToContent();
 
@@ -246,7 +248,7 @@ namespace hs_config_visu
                 wSettings.OmitXmlDeclaration = false;
                 wSettings.Indent = true;
 
-                using (XmlWriter xmlWriterfileXml = XmlWriter.Create(FileName))
+                using (XmlWriter xmlWriterfileXml = XmlWriter.Create(FileName, wSettings))
                 {
                     xmlWriterfileXml.WriteNode(node, true);
                 }
