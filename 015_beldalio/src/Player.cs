@@ -743,7 +743,10 @@ namespace beldalio
         internal void Mute(bool mute)
         {
             if (mute)
+            {
+                this.lastMuteState = this.isMuted;
                 WriteTag(this.coMute, 1);
+            }
             else
                 WriteTag(this.coMute, this.lastMuteState ? 1 : 0);
         }
