@@ -56,10 +56,12 @@ namespace beldalio
                 HttpWebRequest httpWReq = (HttpWebRequest)WebRequest.Create(url);
                 httpWReq.Method = "GET";
 
-                HttpWebResponse response = (HttpWebResponse)httpWReq.GetResponse();
-                StreamReader sr = new StreamReader(response.GetResponseStream());
-                string results = sr.ReadToEnd();
-                return results;
+                using (HttpWebResponse response = (HttpWebResponse)httpWReq.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                {
+                    string results = sr.ReadToEnd();
+                    return results;
+                }
             }
             catch (Exception)
             {
@@ -103,6 +105,8 @@ namespace beldalio
         {
             // request a list of groups from the controller
             string lst = GetGroupList();
+            if (String.IsNullOrEmpty(lst))
+                return;
             Sonos_Groups groups = fastJSON.JSON.ToObject<Sonos_Groups>(lst);
             if (onSonosGroupsLoaded!=null)
                 onSonosGroupsLoaded(this, groups);
