@@ -725,9 +725,10 @@ namespace hs_config_universalplayer
             base.LoadData(xml);
             
 
-            if (bool.TryParse(xml.GetAttribute("sonosPlayer"), out this.sonosPlayer))
+            bool sonos;
+            if (bool.TryParse(xml.GetAttribute("sonosPlayer"), out sonos))
             {
-                this.SonosPlayer = this.sonosPlayer;
+                this.SonosPlayer = sonos;
             }
             if (bool.TryParse(xml.GetAttribute("useConnection"), out this.useConnection))
             {
@@ -745,6 +746,7 @@ namespace hs_config_universalplayer
             if (this.UseConnection)
             {
                 this.Connection = xml.GetAttribute("connection");
+                CBaseItem.LoadLink(this.Room, xml, "roomid", true);
             }
             else
             {
