@@ -168,7 +168,10 @@ namespace hs_client_quad_weather
                                     CStationItemContent itemContent = new CStationItemContent(reader, l10nPrefix);
                                     myStationItemContentList.Add(itemContent);
                                 }
-                                catch { }
+                                catch (Exception e)
+                                {
+                                    dalnetix.CLog.logError(e.ToString());
+                                }
                                 break;
 
                             default: break;
@@ -404,7 +407,7 @@ namespace hs_client_quad_weather
             if (myDisplay == null)
                 return 0;
 
-            return myPanel_width / 2 * (1 - pos % 2);
+            return myPanel_left + myPanel_width / 2 * (1 - pos % 2);
         }
 
         private double GetTop(int pos)
