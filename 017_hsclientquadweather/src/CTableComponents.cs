@@ -200,11 +200,11 @@ namespace hs_client_quad_weather {
         }
 
         private void EnableButtons() {
-            this.btnBlank._active = false;
-            this.btnLinePrev._active = ((this.itemCount > this.frames) && (this.myPosition >= this.stepWidth));
-            this.btnPagePrev._active = ((this.itemCount > this.frames) && (this.myPosition >= this.stepWidth));
-            this.btnLineNext._active = ((this.itemCount > this.frames) && (this.myPosition < this.itemCount - this.frames + this.itemCount % this.stepWidth));
-            this.btnPageNext._active = ((this.itemCount > this.frames) && (this.myPosition < this.itemCount - this.frames + this.itemCount % this.stepWidth));
+            if (this.btnBlank != null) this.btnBlank._active = false;
+            if (this.btnLinePrev != null) this.btnLinePrev._active = ((this.itemCount > this.frames) && (this.myPosition >= this.stepWidth));
+            if (this.btnPagePrev != null) this.btnPagePrev._active = ((this.itemCount > this.frames) && (this.myPosition >= this.stepWidth));
+            if (this.btnLineNext != null) this.btnLineNext._active = ((this.itemCount > this.frames) && (this.myPosition < this.itemCount - this.frames + this.itemCount % this.stepWidth));
+            if (this.btnPageNext != null) this.btnPageNext._active = ((this.itemCount > this.frames) && (this.myPosition < this.itemCount - this.frames + this.itemCount % this.stepWidth));
         }
 
         private void onLinePrev() {
@@ -254,7 +254,7 @@ namespace hs_client_quad_weather {
         private void onPageNext() {
             int curPos = this.myPosition;
 
-            if (this.myPosition + this.frames <= this.itemCount - this.frames + 1 + this.itemCount % this.stepWidth)
+            if (this.myPosition + this.frames <= this.itemCount - this.frames + this.itemCount % this.stepWidth)
                 this.myPosition+= this.frames;
             else this.myPosition = this.itemCount - this.frames + this.itemCount % this.stepWidth;
 
