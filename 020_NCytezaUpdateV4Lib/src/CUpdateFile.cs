@@ -163,7 +163,7 @@ namespace NCytezaUpdateV4Lib
 
                     if (mbIsTm4cUpdate == true)
                     {
-                        _ = cUpdateFileReader.ReadChars(30); // Hardware Info: Ignored
+                        _ = cUpdateFileReader.ReadBytes(30); // Hardware Info: Ignored
                         UPDATE_DEVICE_RESTART = cUpdateFileReader.ReadByte(); // Update Mode
                         _ = cUpdateFileReader.ReadBytes(213); // Image Info: Ignored
                     }
