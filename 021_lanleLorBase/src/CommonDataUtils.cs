@@ -12,7 +12,7 @@ namespace lanleLor.Base
             {
                 dynamic val = commonData.ReadAsDictionary[key];
                 result = result + "key:" + key + "\n";
-                if (val is System.Collections.IEnumerable)
+                if (val is System.Collections.IEnumerable && !(val is string))
                 {
                     result += "value:\n";
                     foreach (var part in val)
@@ -27,7 +27,7 @@ namespace lanleLor.Base
                 }
                 else
                 {
-                    result += val.ToString();
+                    result += val.ToString() + "\n";
                 }
             }
             return result;
