@@ -15,7 +15,7 @@ namespace lanleLor.Base
                 deviceInfo.Properties = new DeviceInfoProperty[0];
             }
 
-            var propertiesToBeAppended = mergedDeviceInfo.Properties
+            var propertiesToBeAppended = (mergedDeviceInfo.Properties ?? new DeviceInfoProperty[0])
                 .Where(d => deviceInfo.Properties
                     .All(p => p.Name != d.Name));
             deviceInfo.Properties = deviceInfo.Properties.Concat(propertiesToBeAppended).ToArray();
