@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 
 namespace lanleLor.Base
@@ -17,7 +18,7 @@ namespace lanleLor.Base
                 Source = new Uri((theme == Theme.Dark) ? @"pack://application:,,,/GUI;component/Themes/DravevioDarkThemeColors.xaml" : @"pack://application:,,,/GUI;component/Themes/DravevioLightThemeColors.xaml", UriKind.Absolute)
             };
 
-            Application.Current.Resources.MergedDictionaries.Remove(resourceDictionaryToBeUnloaded);
+            Application.Current.Resources.MergedDictionaries.Remove(Application.Current.Resources.MergedDictionaries.FirstOrDefault(d => d.Source == resourceDictionaryToBeUnloaded.Source));
             Application.Current.Resources.MergedDictionaries.Add(resourceDictionaryToBeLoaded);
         }
     }
