@@ -220,6 +220,8 @@ public class NamespaceTreeView : TreeView
 
             // Each root's subtree is searched after the root itself has been checked.
             SelectSubNodeWithObject(node, type);
+            if (SelectedNode != null)
+                return;
         }
     }
 
@@ -244,6 +246,8 @@ public class NamespaceTreeView : TreeView
             }
 
             SelectSubNodeWithObject(subNode, type);
+            if (SelectedNode != null && (SelectedNode.Tag is NodeTypeInfo sInfo && sInfo.Type == type || SelectedNode.Tag is ControlTypeInfo sCInfo && sCInfo.Type == type))
+                return;
         }
     }
 }
