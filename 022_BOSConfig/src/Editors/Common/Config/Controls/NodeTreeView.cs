@@ -122,7 +122,7 @@ namespace BOSConfig.Editors.Common.Config.Controls
             {
                 SendMessage (Handle, 277, 1, 0);
             }
-            else if (point.Y < (Top + 20))
+            else if (point.Y < 20)
             {
                 SendMessage (Handle, 277, 0, 0);
             }
@@ -156,7 +156,8 @@ namespace BOSConfig.Editors.Common.Config.Controls
                     else
                     {
                         if (e.Node.BackColor == Color.FromArgb (255, 250, 197, 28))
-                            e.Graphics.FillRectangle (new SolidBrush (Color.FromArgb (255, 250, 197, 28)), e.Bounds);
+                            using (var backBrush = new SolidBrush (Color.FromArgb (255, 250, 197, 28)))
+                                e.Graphics.FillRectangle (backBrush, e.Bounds);
                         else
                             e.Graphics.FillRectangle (SystemBrushes.Window, e.Bounds);
 
@@ -174,7 +175,8 @@ namespace BOSConfig.Editors.Common.Config.Controls
                             if (nodeColour != null)
                             {
                                 Color colour = nodeColour.ToWindowsColor ();
-                                e.Graphics.FillRectangle (new SolidBrush (colour), e.Bounds.Left - e.Bounds.Height - 1, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
+                                using var colourBrush = new SolidBrush (colour);
+                                e.Graphics.FillRectangle (colourBrush, e.Bounds.Left - e.Bounds.Height - 1, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
                             }
                         }
                         else if (configNode.MediaFile != null)
@@ -209,13 +211,15 @@ namespace BOSConfig.Editors.Common.Config.Controls
                                 if (e.Node.IsExpanded == false || configNode.ReferencesInError.Count > 0)
                                 {
                                     Rectangle ErrorRectangle = new Rectangle (e.Bounds.Left - e.Bounds.Height - 3, e.Bounds.Top + 6, e.Bounds.Height - 6, e.Bounds.Height - 6);
-                                    e.Graphics.FillEllipse (new SolidBrush (Color.Red), ErrorRectangle);
+                                    using var errorBrush = new SolidBrush (Color.Red);
+                                    using var errorFont = new Font ("Arial", 8);
+                                    e.Graphics.FillEllipse (errorBrush, ErrorRectangle);
                                     TextFormatFlags format = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter;
-                                    StringFormat stringFormat = new StringFormat ();
+                                    using StringFormat stringFormat = new StringFormat ();
                                     stringFormat.Alignment = StringAlignment.Center;
 
                                     ErrorRectangle.X = ErrorRectangle.Left + 2;
-                                    TextRenderer.DrawText (e.Graphics, "!", new Font ("Arial", 8), ErrorRectangle, Color.White, format);
+                                    TextRenderer.DrawText (e.Graphics, "!", errorFont, ErrorRectangle, Color.White, format);
                                 }
                             }
                         }
@@ -229,13 +233,15 @@ namespace BOSConfig.Editors.Common.Config.Controls
         private void DrawNotificationCircle (DrawTreeNodeEventArgs e)
         {
             Rectangle ErrorRectangle = new Rectangle (e.Bounds.Left - e.Bounds.Height - 3, e.Bounds.Top + 6, e.Bounds.Height - 6, e.Bounds.Height - 6);
-            e.Graphics.FillEllipse (new SolidBrush (Color.Yellow), ErrorRectangle);
+            using var notificationBrush = new SolidBrush (Color.Yellow);
+            using var notificationFont = new Font ("Arial", 8);
+            e.Graphics.FillEllipse (notificationBrush, ErrorRectangle);
             TextFormatFlags format = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter;
-            StringFormat stringFormat = new StringFormat ();
+            using StringFormat stringFormat = new StringFormat ();
             stringFormat.Alignment = StringAlignment.Center;
 
             ErrorRectangle.X = ErrorRectangle.Left + 2;
-            TextRenderer.DrawText (e.Graphics, "!", new Font ("Arial", 8), ErrorRectangle, Color.Black, format);
+            TextRenderer.DrawText (e.Graphics, "!", notificationFont, ErrorRectangle, Color.Black, format);
         }
 
         #endregion Properties
@@ -904,6 +910,10 @@ namespace BOSConfig.Editors.Common.Config.Controls
         {
             foreach (TreeNode node in Nodes)
             {
+                if (((NodeHost) node.Tag).Path == path)
+                {
+                    return node;
+                }
                 return SearchNodeWithObjectPath (node, path);
             }
             return null;
@@ -1278,6 +1288,7 @@ namespace BOSConfig.Editors.Common.Config.Controls
             BeginUpdate ();
 
             AddEnabled = NamespaceBrowser.CheckIfObjectCanBeAddedToTree (((NodeHost) SelectedNode.Tag));
+            PasteEnabled = false;
 
             try
             {
@@ -1298,6 +1309,7 @@ namespace BOSConfig.Editors.Common.Config.Controls
 
                 EditEnabled = !dh.NodeTypeInfo.PreventRename && isNotSystemNode;
                 DeleteEnabled = !dh.NodeTypeInfo.PreventDelete && isNotSystemNode;
+                MoveEnabled = false;
 
                 if (dh.Parent != null)
                 {
