@@ -113,14 +113,17 @@ namespace BOSConfig.Editors.Common.Config.Controls
 		private void ExpandAllNodes(object sender, EventArgs e)
 		{
 			TreeView.ExpandAll();
-			// Needs at least one root node; selecting the first root brings the top of the tree
-			// into view.
+			if (TreeView.Nodes.Count == 0)
+				return;
+			// Selecting the first root brings the top of the tree into view.
 			TreeView.SelectedNode = TreeView.Nodes[0];
 		}
 
 		private void CollapseAllNodes(object sender, EventArgs e)
 		{
 			TreeView.CollapseAll();
+			if (TreeView.Nodes.Count == 0)
+				return;
 			TreeView.SelectedNode = TreeView.Nodes[0];
 			// After collapsing everything, the first root is opened again so its children stay
 			// visible.
