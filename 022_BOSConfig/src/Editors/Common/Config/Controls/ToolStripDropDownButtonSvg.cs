@@ -16,7 +16,7 @@ namespace BOSConfig.Editors.Common.Config.Controls
 		private string mImageSvg;
 		private Image mImage;
 
-		public ToolStripDropDownButtonSvg() { }
+		public ToolStripDropDownButtonSvg() { base.ImageScaling = ToolStripItemImageScaling.None; }
 
 		protected override void OnBoundsChanged()
 		{
