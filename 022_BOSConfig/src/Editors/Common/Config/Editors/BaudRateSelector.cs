@@ -44,6 +44,7 @@ namespace BOSConfig.Editors.Common.Config.Editors
 
         private void SetupListBox(List<int> baudRates, object currentValue)
         {
+            mListBox?.Dispose();
             mListBox = new ListBox
             {
                 SelectionMode = SelectionMode.One,
