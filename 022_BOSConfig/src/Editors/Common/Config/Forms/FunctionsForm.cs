@@ -83,7 +83,11 @@ namespace BOSConfig.Editors.Common.Config.Forms
                     }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
-            catch { /* Ignore cancellation exceptions */ }
+            catch (OperationCanceledException) { /* Ignore cancellation exceptions */ }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Search", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void toolStripButtonHelp_Click(object sender, EventArgs e)
