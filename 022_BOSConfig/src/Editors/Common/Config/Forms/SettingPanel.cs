@@ -124,7 +124,7 @@ namespace BOSConfig.Editors.Common.Config.Forms
                     if (nodeSetting.FilterPropertyName != null && nodeSetting.FilterPropertyValue != null)
                     {
                         var filterProperty = nodeHost.NodeObject.NodeSettings.FirstOrDefault(x => x.Name == nodeSetting.FilterPropertyName);
-                        if (filterProperty != null && filterProperty.Value.ToString() != nodeSetting.FilterPropertyValue.ToString())
+                        if (filterProperty != null && filterProperty.Value?.ToString() != nodeSetting.FilterPropertyValue.ToString())
                             continue;
                     }
 
@@ -316,6 +316,8 @@ namespace BOSConfig.Editors.Common.Config.Forms
                 }
 
             }
+
+            setValueForm.Dispose();
         }
 
         private void dgvObjects_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
