@@ -30,7 +30,7 @@ namespace BOSConfig.Editors.Common.Config.Helpers
             if (ctl is not null)
             {
                 //Update styling depending on the values type
-                ctl.EditedType = Value.GetType();
+                ctl.EditedType = ValueType;
                 
                 if (DataGridView.Rows[rowIndex].Tag is NodeValueData nvd)
                 {
@@ -44,6 +44,7 @@ namespace BOSConfig.Editors.Common.Config.Helpers
                 }
               
                 ctl.Value = Value;               
+                ctl.ValueChanged -= Ctl_ValueChanged;
                 ctl.ValueChanged += Ctl_ValueChanged;
             }
         }
