@@ -23,7 +23,7 @@ namespace BOSConfig.Editors.Common.Config.Helpers
             }
             set
             {
-                if (value != null && !value.GetType().IsAssignableFrom(typeof(GenericCell)))
+                if (value != null && !typeof(GenericCell).IsAssignableFrom(value.GetType()))
                 {
                     throw new InvalidCastException("Must be a CalendarCell");
                 }
