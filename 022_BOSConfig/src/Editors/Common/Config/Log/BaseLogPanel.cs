@@ -126,6 +126,8 @@ namespace BOSConfig.Editors.Common.Config.Log
             }
             catch (Exception)
             {
+                MessageBox.Show(this, "Error loading log.", "bOS Config",
+                    MessageBoxButtons.OK);
             }
         }
 
