@@ -105,7 +105,7 @@ namespace BOSConfig.Editors.Common.Config.SettingsAdapters {
                 else if (!d.Hidden && string.IsNullOrEmpty(d.ConfigControl)) {
                     properties.Add(pointerdescriptor);
                 }
-                if (!categories.Contains(d.Category)) {
+                if (properties.Count > 0 && properties[properties.Count - 1] == pointerdescriptor && !categories.Contains(d.Category)) {
                     categories.Add(d.Category);
                 }
             }
