@@ -29,7 +29,7 @@ namespace BOSConfig.Editors.Common.Discovery
 
         public void LoadForm(BOSCommon.Node.Common.NodeHost selectedObject)
         {
-            DiscoverySettingEditorForm _form = new DiscoverySettingEditorForm(selectedObject);
+            using DiscoverySettingEditorForm _form = new DiscoverySettingEditorForm(selectedObject);
             _form.ShowDialog();
         }
     }
