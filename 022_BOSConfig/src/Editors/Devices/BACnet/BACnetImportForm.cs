@@ -414,7 +414,11 @@ namespace BOSConfig.Editors.Devices.BACnet
                 // Leaves the loop without adding anything to the server and without closing the
                 // form.
                 if (mCancellationTokenSource.IsCancellationRequested)
+                {
+                    SetLoadingUI(false);
+                    mCancellationTokenSource = new CancellationTokenSource();
                     return;
+                }
 
                 // Objects are fetched one at a time, in selection order, before a single add call.
                 var objectPropertiesTask = await mBACnetDevice.Host.CallFunctionAsync("GetBACnetObjectProperties", mCancellationTokenSource.Token, selectedObjectsForImport[i].ObjectId.Type, selectedObjectsForImport[i].ObjectId.Instance);
