@@ -42,8 +42,13 @@ namespace BOSConfig.Editors.Devices.DSC
 
                     mComboBoxDescriptions.Dock = DockStyle.Fill;
 
+                    mComboBoxDescriptions.SelectedIndexChanged -= this.comboBoxLanguage_SelectedIndexChanged;
                     mComboBoxDescriptions.SelectedIndexChanged += this.comboBoxLanguage_SelectedIndexChanged;
                     mComboBoxDescriptions.SelectedItem = value;
+                    if (value != null)
+                    {
+                        this.mValue = (int)value;
+                    }
 
                     this.mWfes.DropDownControl(this.mComboBoxDescriptions);
 
@@ -57,7 +62,7 @@ namespace BOSConfig.Editors.Devices.DSC
                         }
                         else
                         {
-                            if (newVal != (int)mComboBoxDescriptions.SelectedItem) //NOW we know someone has changed the selection
+                            if (newVal != this.mValue) //NOW we know someone has changed the selection
                             {//Change Baud rate immediately, to avoid parameter changed in gui
                                 if (MessageBox.Show("This will change the baud rate of the device to " + this.mValue + ". Do you wish to continue?", "Baud rate change", MessageBoxButtons.OKCancel) == DialogResult.OK)
                                 {
