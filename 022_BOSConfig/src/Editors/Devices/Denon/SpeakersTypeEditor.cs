@@ -20,7 +20,7 @@ namespace BOSConfig.Editors.Devices.Denon
 
             var adapter = (SettingsInfoGridAdapter)context.Instance;
 
-            var dialog = new SpeakersForm();
+            using var dialog = new SpeakersForm();
 
             var denonHosts = adapter.Host.Parent.Parent.GetSubnodes("RenriLia.Denon.Denon, RenriLia.Denon");
             var denon = new System.Collections.Generic.List<string>();
