@@ -42,11 +42,11 @@ namespace BOSConfig.Editors.Devices.EIB
 			List<ImportObject> objects = new List<ImportObject>();
 			try
 			{
-				if (openFileDialog.FileName.EndsWith(".xml"))
+				if (openFileDialog.FileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
 				{
 					objects = ParseXml(openFileDialog.FileName);
 				}
-				else if (openFileDialog.FileName.EndsWith(".knxproj"))
+				else if (openFileDialog.FileName.EndsWith(".knxproj", StringComparison.OrdinalIgnoreCase))
 				{
 					objects = ParseCYTEZAProj(openFileDialog.FileName);
 				}
@@ -96,6 +96,7 @@ namespace BOSConfig.Editors.Devices.EIB
 				while ((line = sr.ReadLine()) != null)
 				{
 					string[] lineElements = line.Split('\t');
+					if (lineElements.Length < 3) continue;
 					string[] address = lineElements[0].Split('.');
 					string dataType = lineElements[2];
 					ImportObject device = new ImportObject
@@ -215,13 +216,13 @@ namespace BOSConfig.Editors.Devices.EIB
 						}
 					}
 
-					if (groupAddressesStyle == GroupAddressesType.ThreeLevel)
+					if (groupAddressesStyle == GroupAddressesType.ThreeLevel || groupAddressesStyle == GroupAddressesType.TwoLevel)
 					{
 						foreach (var importedNode in results)
 						{
 							if (ushort.TryParse(importedNode.EIBAddress, out var rawAddress))
 							{
-								importedNode.EIBAddress = AddressHelper.GroupToString(GroupAddressesType.ThreeLevel, rawAddress);
+								importedNode.EIBAddress = AddressHelper.GroupToString(groupAddressesStyle, rawAddress);
 							}
 						}
 					}
