@@ -155,7 +155,7 @@ namespace BOSConfig.Editors.Devices.EIB
 
         DataGridViewTextBoxCell statusaddresscell = new DataGridViewTextBoxCell() { Value = eibobject.EIBStatusAddress };
         row.Cells.Add(statusaddresscell);
-        eibAddressCell.ReadOnly = false;
+        statusaddresscell.ReadOnly = false;
 
         DataGridViewTextBoxCell statuscell = new DataGridViewTextBoxCell() { Value = "NEW" };
 
@@ -548,6 +548,7 @@ namespace BOSConfig.Editors.Devices.EIB
           // Parsed as CytezaDataPointTypes; writing cell 4 then triggers the type-column logic that
           // unlocks or locks Import.
           var deviceType = (CytezaDataPointTypes)Enum.Parse(typeof(CytezaDataPointTypes), clickedItem.Text.ToString());
+          if (data.EIBDeviceType == CytezaDataPointTypes.Undefined) data.UndefinedDeviceType = true;
           data.EIBDeviceType = deviceType;
           dataRow.Cells[4].Value = deviceType.ToString();
         }
