@@ -17,7 +17,7 @@ namespace BOSConfig.Editors.Devices.EIB
         {
             var host = ((SettingsInfoGridAdapter)context.Instance).Host;
 
-            StatusAddressForm dialog = new StatusAddressForm();
+            using StatusAddressForm dialog = new StatusAddressForm();
 
             var cyteza = host.GetParentNode(typeof(CYTEZA));
             dialog.Init(cyteza, host);
