@@ -42,6 +42,7 @@ namespace BOSConfig.Editors.Devices.EIB
 
                 mComboBoxDescriptions.Dock = DockStyle.Fill;
 
+                mComboBoxDescriptions.SelectedIndexChanged -= this.comboBoxLanguage_SelectedIndexChanged;
                 mComboBoxDescriptions.SelectedIndexChanged += this.comboBoxLanguage_SelectedIndexChanged;
                 mComboBoxDescriptions.SelectedItem = value;
 
