@@ -22,7 +22,7 @@ namespace BOSConfig.Editors.Devices.EnOcean
 		public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			SwitchesEditorForm form;
-			object Switches;
+			object Switches = null;
 
 			if (provider != null)
 			{
@@ -41,10 +41,10 @@ namespace BOSConfig.Editors.Devices.EnOcean
 					if (value != null)
 					{
 						formatter.Serialize(stream, value);
-					}
 
-					stream.Position = 0;
-					Switches = formatter.Deserialize(stream);
+						stream.Position = 0;
+						Switches = formatter.Deserialize(stream);
+					}
 				}
 
 				form = new SwitchesEditorForm((EnOceanSwitch[])Switches);
@@ -54,6 +54,8 @@ namespace BOSConfig.Editors.Devices.EnOcean
 				{
 					value = form.Switches;
 				}
+
+				form.Dispose();
 			}
 
 			return value;
