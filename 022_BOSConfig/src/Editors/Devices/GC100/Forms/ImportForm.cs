@@ -72,8 +72,9 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                         : null;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.WriteLine(ex);
                 return null;
             }
         }
@@ -167,7 +168,10 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
             }
             catch (Exception)
             {
-                MessageBox.Show(this, "Error getting brand list.");
+                if (IsHandleCreated)
+                    BeginInvoke(new Action(() => MessageBox.Show(this, "Error getting brand list.")));
+                else
+                    MessageBox.Show("Error getting brand list.");
                 mBrandList = null;
                 mGetBrandsInProcess = false;
             }
@@ -385,6 +389,11 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
 
                         AddCommand(function, code);
                     }
+                }
+                else
+                {
+                    MessageBox.Show(this, "Error getting codes.");
+                    return;
                 }
 
                 mHost.Config.RefreshTreeNode(mHost);
