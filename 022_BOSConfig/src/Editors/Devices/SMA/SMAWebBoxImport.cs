@@ -48,7 +48,7 @@ namespace BOSConfig.Editors.Devices.SMA
             {
                 foreach (SMASubdevice device in devices)
                 {
-                    RenriLia.SMA.Common.SMASubdevice nodeBase = (RenriLia.SMA.Common.SMASubdevice)Reflector.CreateInstance(Type.GetType("RenriLia.SMA.Subdevices." + device.DeviceType));
+                    RenriLia.SMA.Common.SMASubdevice nodeBase = (RenriLia.SMA.Common.SMASubdevice)Reflector.CreateInstance(Type.GetType("RenriLia.SMA.Subdevices." + device.DeviceType + ", RenriLia.SMA"));
                     nodeBase.DeviceKey = device.DeviceKey;
 
                     NodeHost icon = new NodeHost(device.DeviceName, nodeBase);
