@@ -62,7 +62,7 @@ namespace BOSConfig.Editors.Devices.Zwave
             {
                 // The picker is filled with the parent's nodes and is given this device's own
                 // NodeId.
-                var SelectNodeForm = new SelectNodeForm(false);
+                using var SelectNodeForm = new SelectNodeForm(false);
                 SelectNodeForm.FillListBox(mNode!.Parent!, (byte)mNode!.GetSetting("NodeId")!);
                 SelectNodeForm.ShowDialog();
 
@@ -117,7 +117,7 @@ namespace BOSConfig.Editors.Devices.Zwave
                 }
                 if (found == false)
                 {
-                    nodeIdDictionary.Add(item.NodeId, "Unknown");
+                    nodeIdDictionary[item.NodeId] = "Unknown";
                 }
             }
 
