@@ -26,7 +26,7 @@ namespace BOSConfig.Editors.Devices.Zwave
 
             var associationInfo = (AssociationInfo)value!;
 
-            var associationForm = new AssociationForm(Host, associationInfo);
+            using var associationForm = new AssociationForm(Host, associationInfo);
             associationForm.ShowDialog();
 
             // This can be a newer object than the value passed in, if notifications arrived while
