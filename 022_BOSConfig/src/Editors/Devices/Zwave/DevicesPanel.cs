@@ -103,7 +103,7 @@ namespace BOSConfig.Editors.Devices.Zwave
 
             // Nodes are matched by Path. Host-level properties not handled above also reach this
             // point, and an unknown path is dropped silently.
-            var Item = mNodes.FirstOrDefault(x => x.Path == objectName);
+            var Item = mNodes?.FirstOrDefault(x => x.Path == objectName);
             if (Item == null) return;
 
             switch (propertyName)
