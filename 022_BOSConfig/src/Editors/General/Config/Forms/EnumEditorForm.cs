@@ -45,7 +45,7 @@ public class EnumEditorForm : Form
         {
             Items.Add(new(frm.Value, frm.Name));
             RefereshListBox();
-            listBox1.SelectedItem = frm.Name;
+            listBox1.SelectedIndex = Items.Count - 1;
         }
     }
 
