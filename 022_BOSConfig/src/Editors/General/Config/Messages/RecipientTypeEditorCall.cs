@@ -18,9 +18,10 @@ namespace BOSConfig.Editors.General.Config.Messages {
 
             SettingsInfoGridAdapter infoGridAdapter = (SettingsInfoGridAdapter)context.Instance;
 
-            RecipientsForm form = new RecipientsForm();
-            form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, SearchController.ResourceType.Call);
-            _ = form.ShowDialog(infoGridAdapter.Config);
+            using (RecipientsForm form = new RecipientsForm()) {
+                form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, SearchController.ResourceType.Call);
+                _ = form.ShowDialog(infoGridAdapter.Config);
+            }
             ((HostObject)addresses).Init(infoGridAdapter.Host, null);
             return addresses;
         }
