@@ -13,9 +13,10 @@ namespace BOSConfig.Editors.General.Config.Messages {
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
             DorroFen.Helpers.Addresses addresses = (DorroFen.Helpers.Addresses)ByteArrayUtil.GetObjectClone(value);
             BOSConfig.Editors.Common.Config.SettingsAdapters.SettingsInfoGridAdapter infoGridAdapter = (BOSConfig.Editors.Common.Config.SettingsAdapters.SettingsInfoGridAdapter)context.Instance;
-            RecipientsForm form = new RecipientsForm();
-            form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, 0);
-            _ = form.ShowDialog(infoGridAdapter.Config);
+            using (RecipientsForm form = new RecipientsForm()) {
+                form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, 0);
+                _ = form.ShowDialog(infoGridAdapter.Config);
+            }
             ((BOSCommon.Node.Object.HostObject)addresses).Init(infoGridAdapter.Host, null);
             return addresses;
         }
