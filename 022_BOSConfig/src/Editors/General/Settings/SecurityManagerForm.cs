@@ -155,12 +155,14 @@ public partial class SecurityManagerForm : Form
 
     private void toolStripButtonSvgAdd_Click(object sender, EventArgs e)
     {
-        AddSecurityLog form = new AddSecurityLog();
-        if (form.ShowDialog() == DialogResult.OK)
+        using (AddSecurityLog form = new AddSecurityLog())
         {
-            var blackListLog = new BruteForceLog(IPAddress.Parse(form.BlacklistIPAddress));
-            mDataSourceList = (List<BruteForceLog>)mBuildingHost.CallFunction("AddSecurityLog", blackListLog);
-            RefreshView();
+            if (form.ShowDialog() == DialogResult.OK)
+            {
+                var blackListLog = new BruteForceLog(IPAddress.Parse(form.BlacklistIPAddress));
+                mDataSourceList = (List<BruteForceLog>)mBuildingHost.CallFunction("AddSecurityLog", blackListLog);
+                RefreshView();
+            }
         }
     }
 
