@@ -46,6 +46,7 @@ namespace BOSConfig.Editors.Tasks.Config.DataLoggerEditors
                     context.PropertyDescriptor.SetValue(context.Instance, p);
                     value = p;
                 }
+                ItemSelectionEditor.Dispose();
             }
             return value;
         }
