@@ -104,11 +104,17 @@ namespace BOSConfig.Editors.Tasks.Config.ScheduleCommandEditors
 
             // Enter handlers are removed before clearing so old rows no longer change the
             // selection.
-            foreach (Control control in panel1.Controls)
+            var oldControls = new Control[panel1.Controls.Count];
+            panel1.Controls.CopyTo(oldControls, 0);
+            foreach (Control control in oldControls)
             {
                 control.Enter -= soce_Enter;
             }
             panel1.Controls.Clear();
+            foreach (Control control in oldControls)
+            {
+                control.Dispose();
+            }
 
             for (int i = 0; i < mInputCommandList.Count; i++)
             {
