@@ -155,14 +155,19 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
 
             foreach (VariableGroupValue vd in mGroupParameters.Values)
             {
-                // A value whose row cannot be built is skipped and gets no row; the others are
-                // still listed.
+                // A value whose row cannot be built still gets a row holding it, so rows keep
+                // matching list positions; the others are still listed.
+                int rowCount = dgvObjects.Rows.Count;
                 try
                 {
                     AddRows(vd);
                 }
                 catch (Exception)
                 {
+                    if (dgvObjects.Rows.Count == rowCount)
+                    {
+                        dgvObjects.Rows[dgvObjects.Rows.Add()].Tag = vd;
+                    }
                 }
             }
             EnableButtonsAndContextMenuStripItems();
@@ -338,6 +343,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 OnBeforeNodeEdited();
                 AddCommand(mCommand);
             }
+            editor.Dispose();
         }
 
         private void OnEdit(object sender, EventArgs e)
@@ -355,6 +361,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 RefreshList();
                 SelectItem(command);
             }
+            editor.Dispose();
         }
 
         /// <summary>
@@ -371,9 +378,9 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                     mGroupParameters.Values.Remove(cmd);
                 }
                 // Computed after the removals but before RefreshList, while the grid still shows
-                // the old selection. Example: rows 3 to 5 selected gives 5 - 3 + 1 = 3, the row
-                // that followed the deleted block.
-                int selectedIndex = SelectedIndex - SelectedObjects.Count + 1;
+                // the old selection. Example: rows 3 to 5 selected gives 3, the row that followed
+                // the deleted block.
+                int selectedIndex = dgvObjects.SelectedCells.Cast<DataGridViewCell>().Min(c => c.RowIndex);
                 OnAfterNodeEdited();
                 RefreshList();
                 if (dgvObjects.Rows.Count > 0)
@@ -467,6 +474,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                     OnBeforeNodeEdited();
                     AddCommand(mCommand);
                 }
+                editor.Dispose();
             }
         }
         private void dgvObjects_CellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -494,7 +502,8 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
 
         private void dgvObjects_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            OnEdit(null, null);
+            if (SelectedObject != null)
+                OnEdit(null, null);
         }
 
         private void enableToolStripMenuItemSvg_Click(object sender, EventArgs e)
@@ -563,7 +572,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
             OnBeforeNodeEdited();
             // Descending order, so the lowest value never passes another selected one. Example: in
             // four items, selected 1 and 2 become 2 and 3. When the last selected value is already
-            // at the end, the handler returns without moving anything.
+            // at the end, the loop stops before moving anything.
             foreach (var selectedIndex in SelectedList.Reverse())
             {
                 if (selectedIndex < mGroupParameters.Values.Count - 1)
@@ -574,7 +583,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 }
                 else
                 {
-                    return;
+                    break;
                 }
             }
             OnAfterNodeEdited();
@@ -621,6 +630,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 OnBeforeNodeEdited();
                 AddCommands(commandEditor.SelectedValues);
             }
+            commandEditor.Dispose();
         }
 
         private void toolStripButtonTop_Click(object sender, EventArgs e)
@@ -660,7 +670,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
             OnBeforeNodeEdited();
             // Works from the highest index down, filling slots from the end. Example: in five
             // items, selected 1 and 3 end up at 3 and 4 in their original order. When the last
-            // selected value is already last, the handler returns before moving anything.
+            // selected value is already last, the loop stops before moving anything.
             foreach (var selectedIndex in SelectedList.Reverse())
             {
                 if (selectedIndex < mGroupParameters.Values.Count - 1)
@@ -671,7 +681,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 }
                 else
                 {
-                    return;
+                    break;
                 }
             }
             OnAfterNodeEdited();
