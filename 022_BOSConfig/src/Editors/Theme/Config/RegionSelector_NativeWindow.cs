@@ -186,7 +186,7 @@ namespace BOSConfig.Editors.Theme.Config
         // AND THIS IS FOR OBJECTS IN THE GARBAGE COLLECTING WHEN DISPOSE HASNT BEEN CALLED ...
         ~RegionSelector_NativeWindow()
         {
-            this._CommonDispose();
+            this._thisDisposing = true;
         }
 
         private void _CommonDispose()
@@ -605,6 +605,10 @@ namespace BOSConfig.Editors.Theme.Config
             leftMarchTimer_OneTick = -1;
             leftMarchStep = 0;
             leftMarchDirection = 2;
+            if (leftPath != null)
+            {
+                leftPath.Dispose();
+            }
             leftPath = null;
         }
 
@@ -830,6 +834,7 @@ namespace BOSConfig.Editors.Theme.Config
         {
             // set off a parent control repaint per normalized rectangle, so our ants will disapper ...
             this._parentControl.Invalidate(new Rectangle(this.SelectedRect.X, this.SelectedRect.Y, this.SelectedRect.Width + 1, this.SelectedRect.Height + 1));
+            this._parentControl.Invalidate(new Rectangle(this.Right_SelectedRect.X, this.Right_SelectedRect.Y, this.Right_SelectedRect.Width + 1, this.Right_SelectedRect.Height + 1));
 
             // if we HAVE an ant path, fire off a single tick of the ant march timer ...
             if (!this.leftMarchTimer.Enabled)
@@ -854,18 +859,18 @@ namespace BOSConfig.Editors.Theme.Config
         {
             // erase, and then start anew ...
 
+            this.EraseAntPath();
+
             this.leftPathPoint1Return = RegionSelector.ReallyEmptyPoint();
             this.leftPathPoint2Return = RegionSelector.ReallyEmptyPoint();
-
-            this.EraseAntPath();
         }
 
         public void Right_ForgetAntPath()
         {
+            this.Right_EraseAntPath();
+
             this.rightPathPoint1Return = RegionSelector.ReallyEmptyPoint();
             this.rightPathPoint2Return = RegionSelector.ReallyEmptyPoint();
-
-            this.Right_EraseAntPath();
         }
 
         public void ExterminateAnts()
@@ -1019,6 +1024,10 @@ namespace BOSConfig.Editors.Theme.Config
                 this.leftColor2 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (this.leftPen2 != null)
+                    {
+                        this.leftPen2.Dispose();
+                    }
                     this.leftPen2 = new Pen(this.leftColor2, 1.0F);
                 }
 
@@ -1047,6 +1056,10 @@ namespace BOSConfig.Editors.Theme.Config
                 this.leftColor1 = value;
                 if (!gblRunModeIs_DesignMode)
                 {
+                    if (this.leftPen1 != null)
+                    {
+                        this.leftPen1.Dispose();
+                    }
                     this.leftPen1 = new Pen(this.leftColor1, 1.0F);
                     this.leftPen1.DashStyle = DashStyle.Dash;
                     this.leftPen1.DashPattern = new Single[] { 6, 4 };
