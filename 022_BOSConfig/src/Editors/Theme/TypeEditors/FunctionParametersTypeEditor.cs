@@ -57,7 +57,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
                     var pi = runFunction.ObjectFunction?.ReferencedHost?.GetFunctionParameters(runFunction.ObjectFunction.FunctionName);
                     if (pi != null)
                     {
-                        var ctl = new FunctionParametersEditor(pi, tempParameters);
+                        using var ctl = new FunctionParametersEditor(pi, tempParameters);
                         ctl.ShowDialog();
 
                         if (ctl.DialogResult == DialogResult.OK && context != null)
