@@ -37,7 +37,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
             if (LEditor.DialogResult == DialogResult.OK)
                 context.PropertyDescriptor.SetValue(context.Instance, list);
 
-            return list;
+            return LEditor.DialogResult == DialogResult.OK ? list : value;
         }
     }
 }
