@@ -40,7 +40,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
             var config = SettingsInfoGridAdapterHelpers.GetIConfigFromContext(context);
             var host = config.Configuration;
             if (host == null)
-                return null;
+                return value;
 
             wfes = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
 
@@ -51,16 +51,17 @@ namespace BOSConfig.Editors.Theme.TypeEditors
                 form.ShowDialog();
                 if (form.DialogResult == DialogResult.OK)
                 {
-                    if (value is not null)
+                    var valueType = value?.GetType() ?? context?.PropertyDescriptor?.PropertyType;
+                    if (valueType is not null)
                     {
-                        if (value is ThemePanelReference)
+                        if (typeof(ThemePanelReference).IsAssignableFrom(valueType))
                         {
                             var t = new ThemePanelReference();
                             t.ObjectName = form.SelectedDeviceName;
                             context?.PropertyDescriptor.SetValue(context.Instance, t);
                             value = t;
                         }
-                        else if (value is ThemePanelCloneReference)
+                        else if (typeof(ThemePanelCloneReference).IsAssignableFrom(valueType))
                         {
                             var t = new ThemePanelCloneReference();
                             t.ObjectName = form.SelectedDeviceName;
