@@ -40,7 +40,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
 
             if (wfes is not null)
             {
-                var addfunction = new AddUI(config);
+                using var addfunction = new AddUI(config);
                 if (value != null)
                     addfunction.EditObject(host, (IThemeControl)objects[0], (ReferenceBase)value);
 
