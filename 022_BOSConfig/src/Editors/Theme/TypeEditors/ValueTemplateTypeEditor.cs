@@ -50,7 +50,8 @@ namespace BOSConfig.Editors.Theme.TypeEditors
             {
                 nvi = (NodeValueData)context.Instance;
                 var panel = new Panel();
-                mTemplate = new ValueTemplateReference();
+                mTemplate = null;
+                fistSelect = true;
             
                 var t = mConfig.Configuration.GetNode(ValueTemplateReference.GetDefaultTemplatePath(nvi.Controls));
 
@@ -58,6 +59,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
                 treeView.Dock = DockStyle.Fill;
                 treeView.HideControlStyles(treeView.Nodes[0]);
                 treeView.SelectPath(t.Path + @"\" + nvi.Template);
+                treeView.AfterSelect -= new TreeViewEventHandler(treeView_AfterSelect);
                 treeView.AfterSelect += new TreeViewEventHandler(treeView_AfterSelect);
 
                 panel.Controls.Add(treeView);
@@ -66,7 +68,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
                     panel.Height = 400;
 
                 wfes.DropDownControl(panel);
-                return mTemplate;
+                return mTemplate ?? value;
             }
             return mTemplate;
         }
