@@ -36,12 +36,12 @@ namespace BOSConfig.Editors.Theme.TypeEditors
 
             List<ValueTextClass> list = new List<ValueTextClass>();
             list.AddRange((List<ValueTextClass>)value);
-            var LEditor = new ValueTextClassEditor(list) {ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen,Host = host};
+            using var LEditor = new ValueTextClassEditor(list) {ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen,Host = host};
             LEditor.ShowDialog();
             if (LEditor.DialogResult == DialogResult.OK)
                 context.PropertyDescriptor.SetValue(context.Instance, list);
 
-            return list;
+            return LEditor.DialogResult == DialogResult.OK ? list : value;
         }
     }
 }
