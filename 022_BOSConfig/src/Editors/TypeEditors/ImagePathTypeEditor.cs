@@ -38,6 +38,7 @@ namespace BOSConfig.Editors.TypeEditors {
 
             mConfig = SettingsInfoGridAdapterHelpers.GetIConfigFromContext(context)!;
 
+            object? original = value;
             if (value == null)
                 value = new ImageReference();
 
@@ -46,7 +47,7 @@ namespace BOSConfig.Editors.TypeEditors {
                 isString = true;
             }
 
-            ImagesEditor myEditor = new ImagesEditor();
+            using ImagesEditor myEditor = new ImagesEditor();
             var item = (ImageReference)value;
 
             if (context != null && context.Instance is SettingsInfoGridAdapter)
@@ -63,7 +64,7 @@ namespace BOSConfig.Editors.TypeEditors {
                     return myEditor.SelectedItem;
             }
 
-            return value;
+            return original;
         }
 
         /// <summary>
