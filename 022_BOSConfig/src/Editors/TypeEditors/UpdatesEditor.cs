@@ -5,7 +5,7 @@ namespace BOSConfig.Editors.TypeEditors {
     public class UpdatesEditor : EditorBaseForm {
         public override object LoadForm(object value) {
             
-            var myForm = new UpdatesForm();
+            using var myForm = new UpdatesForm();
             myForm.LoadPanel(Host!.Config);
             myForm.ShowDialog();
             return value;
