@@ -50,7 +50,7 @@ public partial class OpenForm : Form {
 			NewConfiguration = null;
 			if (Path.GetExtension(fileName) == ".bosBackup") {
 				using (ZipArchive archive = ZipFile.OpenRead(fileName)) {
-					var item = archive.Entries.Single(entry => entry.FullName == "Building/Configuration.bin");
+					var item = archive.Entries.SingleOrDefault(entry => entry.FullName == "Building/Configuration.bin");
 					if (item != null) {
 						using (var stream = item.Open()) {
 							NewConfiguration = ConfigurationHelper.LoadFromStream(stream, false);
@@ -129,19 +129,19 @@ public partial class OpenForm : Form {
 	}
 
 	private void toolStripButtonAdd_Click(object sender, EventArgs e) {
-		ImportForm dialog = new();
+		using ImportForm dialog = new();
 		dialog.InitAdd((NodeHost)nodeTreeViewSource.SelectedNode.Tag, mConfiguration, mCurrentNode);
 		dialog.ShowDialog();
 	}
 
 	private void buttonMerge_Click(object sender, EventArgs e) {
-		ImportForm dialog = new();
+		using ImportForm dialog = new();
 		dialog.InitMerge((NodeHost)nodeTreeViewSource.SelectedNode.Tag, mConfiguration, mCurrentNode);
 		dialog.ShowDialog();
 	}
 
 	private void toolStripButtonReplace_Click(object sender, EventArgs e) {
-		ImportForm dialog = new();
+		using ImportForm dialog = new();
 		dialog.InitReplace((NodeHost)nodeTreeViewSource.SelectedNode.Tag, mConfiguration, mCurrentNode);
 		dialog.ShowDialog();
 	}
@@ -180,7 +180,7 @@ public partial class OpenForm : Form {
 				return;
 			}
 		}
-		SaveFormStatus statusForm = new(mConfigForm);
+		using SaveFormStatus statusForm = new(mConfigForm);
 		statusForm.Upload(NewConfiguration);
 		statusForm.ShowDialog();
 		Close();
