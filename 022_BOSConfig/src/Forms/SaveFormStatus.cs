@@ -35,10 +35,10 @@ public partial class SaveFormStatus : Form {
 		InitializeComponent();
 	}
 
-	private void buttonCancel_Click(object sender, EventArgs e) {
+	private async void buttonCancel_Click(object sender, EventArgs e) {
 		if (mWorkerTask != null) {
 			mCancellationTokenSource.Cancel();
-			mWorkerTask.Wait();
+			await mWorkerTask;
 		}
 		Close();
 	}
@@ -88,7 +88,7 @@ public partial class SaveFormStatus : Form {
 		mWorkerTask.Start();
 	}
 
-	public async void UploadThread() {
+	public void UploadThread() {
 		if (NewConfiguration.FilesHost.GetNodeCount() > 0) {
 			ShowStatusText("Importing files.");
 			mConfigForm.Configuration.FilesHost.ReplaceNode(NewConfiguration.FilesHost);
@@ -102,10 +102,13 @@ public partial class SaveFormStatus : Form {
 		try {
 			formatter.Serialize(stream, NewConfiguration);
 			stream.Position = 0;
-			await mConfigForm.ImportConfiguration(stream);
+			mConfigForm.ImportConfiguration(stream).GetAwaiter().GetResult();
+		} catch (Exception) {
+			ShowStatusText("Error importing configuration.");
+			return;
 		} finally {
 			if (stream != null) {
-				await stream.DisposeAsync();
+				stream.Dispose();
 			}
 		}
 		CloseConnection();
@@ -170,7 +173,7 @@ public partial class SaveFormStatus : Form {
 
 	public void ImportNodeMerge() {
 		mTarget = mTarget.ImportNode(mSource);
-		CloseConnection();
 		mTarget.Config.RefreshSubnodes(mTarget);
+		CloseConnection();
 	}
 }
