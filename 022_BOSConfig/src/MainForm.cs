@@ -41,7 +41,7 @@ namespace BOSConfig {
                 Development.LocalCloud = true;
             if(args.Contains("-reconnect"))
                 Reconnect = true;
-            var profileArg = args.FirstOrDefault(x => x.StartsWith("-profile"));
+            var profileArg = args.FirstOrDefault(x => x.StartsWith("-profile:"));
             if(!string.IsNullOrEmpty(profileArg)) {
                 var value = profileArg["-profile:".Length..];
                 try {
