@@ -221,7 +221,7 @@ public class FunctionRunTypeEditor : UITypeEditor
         if (lParameters.Length == 0)
             return new object[] { };
 
-        var lForm = new FunctionRunForm();
+        using var lForm = new FunctionRunForm();
         List<object> val=new List<object>();
         foreach (var lParameter in lParameters)
         {
