@@ -44,7 +44,7 @@ public class PasswordValidator : Attribute, IValidationAttribute
             return false;
         }
 
-        var form = new PasswordValidatorForm();
+        using var form = new PasswordValidatorForm();
         if (form.ShowDialog() == DialogResult.OK)
         {
             if (form.Password != (string)value)
