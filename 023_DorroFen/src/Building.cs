@@ -350,10 +350,19 @@ namespace DorroFen
                 SystemUpdateMessage = "";
                 SystemUpdateProgress = 0;
 
-                await Task.Run(LinuxUpdate.Start);
-
-                SystemUpdateMessage = "";
-                SystemUpdateRunning = false;
+                try
+                {
+                    await Task.Run(LinuxUpdate.Start);
+                }
+                catch (Exception ex)
+                {
+                    Host.Server.LogDeviceMessage(MessageType.Warning, nameof(BOSCommon), "Server", $"System update failed: {ex.Message}", null);
+                }
+                finally
+                {
+                    SystemUpdateMessage = "";
+                    SystemUpdateRunning = false;
+                }
             }
             else
             {
@@ -594,16 +603,16 @@ namespace DorroFen
         {
             lock (mTransferringDbList)
             {
-                return mTransferringDbList;
+                return new List<string>(mTransferringDbList);
             }
         }
 
         [NodeFunction(Hidden = true)]
         public List<string> GetCurrentlyTransferringDbList()
         {
-            lock (mTransferringDbList)
+            lock (mCurrentlyTransferringDbList)
             {
-                return mCurrentlyTransferringDbList;
+                return new List<string>(mCurrentlyTransferringDbList);
             }
         }
 
@@ -662,9 +671,8 @@ namespace DorroFen
             {
                 Debug.WriteLine($"AddTransferringDbItem({hostPath})");
                 mTransferringDbList.Add(hostPath);
+                mTotalDbTransfers++;
             }
-
-            mTotalDbTransfers++;
 
             if (!TransferringDb)
             {
