@@ -47,7 +47,11 @@ namespace DorroFen.Drivers.Common
                     m.Subject = Subject;
                     m.Body = message;
 
-                    client.SendMailAsync(m).Wait(10000);
+                    if (!client.SendMailAsync(m).Wait(10000))
+                    {
+                        client.SendAsyncCancel();
+                        throw new TimeoutException("SMTP send timed out.");
+                    }
 
                     if (messaging.LogSentMessages)
                         host.Message(MessageType.Information, "[EmailMessage]: " + Address + " - " + Subject + " - " + Message);
