@@ -109,6 +109,15 @@ namespace DorroFen.Drivers
             mPingTimer.Start();
         }
 
+        private void DisposeCallingTimer()
+        {
+            if (mCallingTimer == null)
+                return;
+            mCallingTimer.Elapsed -= OnCallingTimerElapsed;
+            mCallingTimer.Stop();
+            mCallingTimer.Dispose();
+        }
+
         private void OnCallingTimerElapsed(Object sender, ElapsedEventArgs e)
         {
             EnqueueCommand(new GSMQueueObject("EndCall", "ATH"));
@@ -148,7 +157,8 @@ namespace DorroFen.Drivers
             foreach (var sms in mSmsQueue)
             {
                 EnqueueCommand(new GSMQueueObject("SendSMS", "AT+CMGS=\"" + sms.Number + "\"", sms));
-                EnqueueCommand(new GSMQueueObject("Ctrl+Z", sms.Text + (char)26));
+                EnqueueCommand(new GSMQueueObject("Ctrl+Z", sms.Text + (char)26, sms));
+                AddMessageToLog(new SMSMessageLog(false, sms));
             }
             mSmsQueue.Clear();
 
@@ -193,7 +203,8 @@ namespace DorroFen.Drivers
         private void CallFirstNumberFromQueue()
         {
             mCallingInProgress = true;
-            mPingTimer.Stop();
+            mPingTimer?.Stop();
+            DisposeCallingTimer();
             mCallingTimer = new Timer(30000) { AutoReset = false };
             mCallingTimer.Elapsed += OnCallingTimerElapsed;
             var num = (mCallingQueue.First()).First().Value;
@@ -233,7 +244,7 @@ namespace DorroFen.Drivers
                     {
                         SMSMessage sms = new SMSMessage { Number = recipient, Text = msg };
                         EnqueueCommand(new GSMQueueObject("SendSMS", "AT+CMGS=\"" + recipient + "\"", sms));
-                        EnqueueCommand(new GSMQueueObject("Ctrl+Z", msg + (char)26));
+                        EnqueueCommand(new GSMQueueObject("Ctrl+Z", msg + (char)26, sms));
                         AddMessageToLog(new SMSMessageLog(false, sms));
                     }
                     else
