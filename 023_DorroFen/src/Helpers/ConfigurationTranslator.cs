@@ -99,11 +99,14 @@ namespace DorroFen.Helpers
 
             try
             {
-                if (TranslationData != null && TranslationData.Columns.Count >= 2)
+                if (TranslationData != null && TranslationData.Columns.Count > 2)
                 {
                     foreach (DataRow dr in TranslationData.Rows)
                     {
-                        string currentKey = (string)dr[2];
+                        if (dr[2] is not string currentKey)
+                        {
+                            continue;
+                        }
                         string? currentValue = currentKey;
 
                         if (TranslationData.Columns.Contains(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName))
