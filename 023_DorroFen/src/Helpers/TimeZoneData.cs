@@ -1,6 +1,6 @@
 /*
- * Lists the time zones the machine offers and sets the system time zone. Init records the current
- * zone, applies and then clears any pending WantedTimeZone, and fills SupportedTimeZones, ordered
+ * Lists the time zones the machine offers and sets the system time zone. Init applies and then
+ * clears any pending WantedTimeZone, records the current zone, and fills SupportedTimeZones, ordered
  * from the most negative offset to the most positive. Each TimeZone parses its offset and
  * description from its display text. SetTimeZoneFromTimeZoneInfo applies one through kernel32 or
  * the tzutil tool.
@@ -63,12 +63,13 @@ namespace DorroFen.Helpers
 
         public void Init()
         {
-            this.CurrentTimeZone = TimeZoneInfo.Local.ToString();
             if (WantedTimeZone != null)
             {
                 this.SetTimeZoneFromTimeZoneInfo(WantedTimeZone.TimeZoneInfo);
                 WantedTimeZone = null;
+                TimeZoneInfo.ClearCachedData();
             }
+            this.CurrentTimeZone = TimeZoneInfo.Local.ToString();
 
             // Above major version 6, entries hold only the zone Id, which the tzutil path takes.
             // Lower versions read full records from the registry for the kernel32 path.
@@ -96,12 +97,12 @@ namespace DorroFen.Helpers
         {
             // Each subkey describes one zone, and subkeys that lack TZI, Std, Dlt or Display are
             // skipped.
-            Microsoft.Win32.RegistryKey rkTimeZones = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows NT\\CurrentVersion\\Time Zones");
             List<TimeZone> timeZoneList = new List<TimeZone>();
+            using (Microsoft.Win32.RegistryKey rkTimeZones = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows NT\\CurrentVersion\\Time Zones"))
 
             foreach (string subKeyName in rkTimeZones.GetSubKeyNames())
             {
-                Microsoft.Win32.RegistryKey rkSubKey = rkTimeZones.OpenSubKey(subKeyName);
+                using (Microsoft.Win32.RegistryKey rkSubKey = rkTimeZones.OpenSubKey(subKeyName))
                 if (rkSubKey != null)
                     if (rkSubKey.GetValue("TZI") != null && rkSubKey.GetValue("Std") != null && rkSubKey.GetValue("Dlt") != null && rkSubKey.GetValue("Display") != null)
                     {
@@ -155,11 +156,14 @@ namespace DorroFen.Helpers
                     // Quotes are removed so the name stays one quoted argument, as in /s "W.
                     // Europe Standard Time". The call waits for tzutil to end, and exit code 0
                     // means success.
-                    var proc = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = "tzutil.exe", Arguments = "/s \"" + stdName?.Replace("\"", string.Empty) + "\"",RedirectStandardOutput = true, UseShellExecute = false, CreateNoWindow = true });
-                    if (proc == null)
-                        return false;
-                    proc.WaitForExit();
-                    return proc.ExitCode == 0;
+                    using (var proc = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = "tzutil.exe", Arguments = "/s \"" + stdName?.Replace("\"", string.Empty) + "\"",RedirectStandardOutput = true, UseShellExecute = false, CreateNoWindow = true }))
+                    {
+                        if (proc == null)
+                            return false;
+                        proc.StandardOutput.ReadToEnd();
+                        proc.WaitForExit();
+                        return proc.ExitCode == 0;
+                    }
                 }
                 TokenPrivilegesAccess.EnablePrivilege("SeTimeZonePrivilege");
                 bool success = TimeZoneData.SetTimeZoneInformation(ref tzi);//Set the time zone, it is done here in case the RTC fails to set static/dynamic TZ correctly
