@@ -74,7 +74,7 @@ namespace DorroFen.MediaFile
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
     }
