@@ -66,6 +66,8 @@ namespace DorroFen.MediaFile
             {
                 Directory.Move(Path!, newObjectPath);
             }
+
+            Path = newObjectPath;
         }
 
         public static void BuildImagesFromSubDir(NodeHost host, string imagesDir)
@@ -140,7 +142,7 @@ namespace DorroFen.MediaFile
                     bool approved = false;
                     foreach (string fileType in FileTypes)
                     {
-                        if (file.Contains(fileType))
+                        if (System.IO.Path.GetExtension(file).Equals(fileType, StringComparison.OrdinalIgnoreCase))
                         {
                             approved = true;
                         }
