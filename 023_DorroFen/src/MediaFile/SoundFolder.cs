@@ -56,7 +56,7 @@ namespace DorroFen.MediaFile
 
                 foreach (NodeHost n in host.GetNodes<SoundFile>())
                 {
-                    if (file.Contains(n.Name))
+                    if (System.IO.Path.GetFileName(file) == n.Name)
                     {
                         foundNode = true;
                     }
@@ -88,7 +88,7 @@ namespace DorroFen.MediaFile
 
                 foreach (string file in files)
                 {
-                    if (file.Contains(node.Name))
+                    if (System.IO.Path.GetFileName(file) == node.Name)
                     {
                         nodeStillExists = true;
                     }
@@ -113,7 +113,7 @@ namespace DorroFen.MediaFile
 
                 foreach (NodeHost n in host.GetNodes<SoundFolder>())
                 {
-                    if (directory.Contains(n.Name))
+                    if (System.IO.Path.GetFileName(directory) == n.Name)
                     {
                         foundNode = true;
                     }
@@ -133,7 +133,7 @@ namespace DorroFen.MediaFile
 
                 foreach (string file in directories)
                 {
-                    if (file.Contains(node.Name))
+                    if (System.IO.Path.GetFileName(file) == node.Name)
                     {
                         nodeStillExists = true;
                     }
