@@ -378,6 +378,10 @@ namespace DorroFen
                 }
                 Host.PropertyChanged("SignalStrength", SignalStrength);
             }
+            else
+            {
+                Host.PropertyChanged("SignalStrength", SignalStrength);
+            }
         }
 
         public void ConnectionEstablished()
