@@ -46,7 +46,15 @@ namespace DorroFen
 
             if (auth!=null && auth.StartsWith("Basic "))
             {
-                var loginData = Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring("Basic ".Length))).Split(new[] { ':' }, 2);
+                string[] loginData;
+                try
+                {
+                    loginData = Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring("Basic ".Length))).Split(new[] { ':' }, 2);
+                }
+                catch (FormatException)
+                {
+                    return false;
+                }
                 if (loginData.Length < 2)
                     return false;
                 var name = loginData[0];
