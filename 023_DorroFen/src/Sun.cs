@@ -166,7 +166,14 @@ namespace DorroFen
         private void timer1_Tick(object sender, EventArgs e)
         {
             Calculate();
-            mTimer.Start();
+            try
+            {
+                mTimer?.Start();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The node was stopped while Calculate was running.
+            }
         }
 
         /// <summary>
