@@ -41,7 +41,7 @@ namespace DorroFen
 
         }
 
-        public TasksFolder(SerializationInfo info, StreamingContext ctxt)
+        public TasksFolder(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt)
         {
 
         }
