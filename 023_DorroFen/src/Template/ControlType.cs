@@ -20,7 +20,7 @@ namespace DorroFen.Template
         {
             if (templateName == "Default") return Control;
 
-            return Host.GetObjects<ControlType>().Select(set => set.GetControl(templateName)).FirstOrDefault();
+            return Host.GetObjects<ControlTemplate>().FirstOrDefault(t => t.TemplateName == templateName)?.Control;
         }
     }
 }
