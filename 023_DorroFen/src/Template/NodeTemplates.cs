@@ -64,6 +64,7 @@ namespace DorroFen.Template
                         foundNode = true;
 
                         node.Name = nodeTypeInfo.DisplayName;
+                        ConstructTreeFromDeviceHolder(node, nodeTypeInfo.Type);
                     }
                 }
 
