@@ -90,7 +90,7 @@ namespace DorroFen
 
         #region UnixTime
         [NodeValue(DisplayName = "Unix Time", Description = "Seconds passed since 1970", Template = "Second", ReadOnly = true)]
-        public int UnixTime => (int)(Value - new DateTime(1970, 1, 1)).TotalSeconds;
+        public int UnixTime => (int)(Value.ToUniversalTime() - new DateTime(1970, 1, 1)).TotalSeconds;
         #endregion
 
         #region TimeOfDay
@@ -407,7 +407,7 @@ namespace DorroFen
             try
             {
 
-                var regex = "/Date\\((.*?)\\)/";
+                var regex = "/Date\\((-?\\d+)[^)]*\\)/";
                 var match = Regex.Match(jsondate, regex);
                 if (match.Success)
                 {
