@@ -170,7 +170,9 @@ namespace DorroFen.TimeUtilities.Holidays
             int m = Month2;
             int d = Day2;
 
-            if (!DateTime.TryParse($"{startingDate.Year}-{m}-{d}", out DateTime hStart)) return;
+            int y = startingDate.Year;
+            if (m == 2 && d == 29) while (!DateTime.IsLeapYear(y) || new DateTime(y, m, d) < startingDate) y++;
+            if (!DateTime.TryParse($"{y}-{m}-{d}", out DateTime hStart)) return;
 
             if (hStart < startingDate) hStart = hStart.AddYears(1);
 
@@ -204,6 +206,7 @@ namespace DorroFen.TimeUtilities.Holidays
             int dow = (int)DayOfWeek3;
             DateTime d = GetDateByMonthWeekWeekday(m, 5, dow, startingDate);
             Date = d.AddDays(6 - dow).Month == m ? d : d.AddDays(-7);
+            if (Date < startingDate) HolidayLastFullWeekOfMonthCalculate(GetFirstDayOfMonth(startingDate).AddYears(1));
         }
 
         /////////////////////////////////////////////////////////MODEL 9\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\\
@@ -218,7 +221,9 @@ namespace DorroFen.TimeUtilities.Holidays
         {
             int m = Month4;
             int d = Day4;
-            var hStart = new DateTime(startingDate.Year, m, d);
+            int y = startingDate.Year;
+            if (m == 2 && d == 29) while (!DateTime.IsLeapYear(y) || new DateTime(y, m, d) < startingDate) y++;
+            var hStart = new DateTime(y, m, d);
 
             //move one year up
             if (hStart < startingDate) hStart = hStart.AddYears(1);
