@@ -148,7 +148,10 @@ namespace DorroFen
                             && user.AccessAlexa.ReferencedHost.Path == report.Endpoint.Host.Parent.Path)
                         report.SendReport(user.EmailAddress);
             }
-            catch {}
+            catch (Exception ex)
+            {
+                Host.Server.LogDeviceMessage(MessageType.Error, "", "General\\Users", "Alexa report exception: " + ex.Message, null);
+            }
         }
         #endregion
         
