@@ -60,7 +60,7 @@ namespace SollaRex.Common.References
       // order of StatusValues decides between several matches.
       string newMode = ((string)value).ToLower();
 
-      BOSEnum re = (BOSEnum)this.Value;
+      BOSEnum re = (BOSEnum)this.GetValue();
 
       foreach (var item in re.StatusValues)
       {
