@@ -77,6 +77,13 @@ namespace SollaRex.Common
                     }
                     else
                     {
+                        if (TwoFactorAuth == TwoFactorAuthEnum.PinNeeded)
+                        {
+                            // A PIN is required but none was given, ask for it
+                            response.ErrorCode = "challengeNeeded";
+                            response.AuthRequired(BOSCommon.Helpers.EnumHelper.GetEnumDescription(TwoFactorAuth));
+                            return ExecuteStateEnum.ERROR;
+                        }
                         // Challenge with ack, check if challenge is correct
                         if (command.Challenge.Ack == null)
                         {
