@@ -124,7 +124,7 @@ namespace SollaRex.Common.Traits
             {
                 // A deactivate request with no deactivation function returns ERROR and runs
                 // nothing, even when SceneReversible is true.
-                if ((bool)command.Params["deactivate"]! == true)
+                if ((bool?)command.Params["deactivate"] == true)
                 {
                     //If no deactivation reference, return error.
                     if (SceneDeactivationReference.Empty)
