@@ -163,11 +163,12 @@ namespace SollaRex.Common.Traits
       }
       else if (command.Command == "action.devices.commands.volumeRelative")
       {
-        // Relative steps are added to the current level and the sum is written back. A level of 40
-        // with relativeSteps of -5 writes 35, and with +5 writes 45.
+        // Relative steps are added to the current level and the sum, kept within 0..VolumeMaxLevel,
+        // is written back. A level of 40 with relativeSteps of -5 writes 35, and with +5 writes 45.
         Int32 relativeSteps = command.Params["relativeSteps"].ToObject<Int32>();
         Int32 currentLevel = (Int32)this.VolumeReference.GetValue();
         currentLevel += relativeSteps;
+        currentLevel = Math.Min(Math.Max(currentLevel, 0), this.VolumeMaxLevel);
         this.VolumeReference.SetReferenceValue(currentLevel);
       }
 
