@@ -232,6 +232,7 @@ namespace TelvaZo.Common
             StatusLightColorOff = myButton.StatusLightColorOff;
             TextColorTrue = myButton.TextColorTrue;
             ImageTrue = myButton.ImageTrue;
+            BackgroundImageTrue = myButton.BackgroundImageTrue;
             ShowFilledOnImage = myButton.ShowFilledOnImage;
             TextTrue = myButton.TextTrue;
             TextFalse = myButton.TextFalse;
