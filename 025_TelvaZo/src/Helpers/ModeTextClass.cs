@@ -27,6 +27,7 @@ namespace TelvaZo.Helpers
             this.Value = info.Value;
             this.Text = info.Text;
             this.Icon = info.Icon;
+            this.BackgroundImage = info.BackgroundImage;
             this.BackColor = info.BackColor;
             this.TextColor = info.TextColor;
             this.ShowFilledOnImage = info.ShowFilledOnImage;
