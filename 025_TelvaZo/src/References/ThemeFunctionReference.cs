@@ -64,6 +64,9 @@ namespace TelvaZo.References
                 if (info == null)
                     return new List<object>();
 
+                if (parameters == null)
+                    parameters = new List<object>();
+
                for (var i = 0; i < info.Length; i++)
                 {
                     var type = Type.GetType(info[i].Type);
@@ -85,7 +88,16 @@ namespace TelvaZo.References
                             var converter = TypeDescriptor.GetConverter(type);
 
                             if (converter.CanConvertFrom(setType))
-                                parameters[i] = converter.ConvertFrom(parameters[i]);
+                            {
+                                try
+                                {
+                                    parameters[i] = converter.ConvertFrom(parameters[i]);
+                                }
+                                catch (Exception)
+                                {
+                                    parameters[i] = type == typeof(string) ? "" : System.Activator.CreateInstance(type);
+                                }
+                            }
                             else
                             {
                                 var p = type == typeof(string) ? "" : System.Activator.CreateInstance(type);
