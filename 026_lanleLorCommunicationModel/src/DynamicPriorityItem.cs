@@ -87,6 +87,7 @@ namespace lanleLor.CommunicationModel
                     }
 
                     this._periodHistory.Enqueue(this._lastChangeTime);
+                    this._lastChangeTime = 0;
                 }
             }
         }
