@@ -75,9 +75,12 @@ namespace lanleLor.CommunicationModel
         {
             // An unknown key is ignored, so samples for values never enqueued or already removed
             // have no effect.
-            if (this._elements.TryGetValue(key, out var element))
+            lock (this._elements)
             {
-                element.Sample(isChanged);
+                if (this._elements.TryGetValue(key, out var element))
+                {
+                    element.Sample(isChanged);
+                }
             }
         }
 
@@ -107,13 +110,13 @@ namespace lanleLor.CommunicationModel
         /// <exception cref="InvalidOperationException">When queue empty.</exception>
         public T Peek()
         {
-            if (this._elements.Count == 0)
-            {
-                throw new InvalidOperationException("Queue is empty");
-            }
-
             lock (this._elements)
             {
+                if (this._elements.Count == 0)
+                {
+                    throw new InvalidOperationException("Queue is empty");
+                }
+
                 // Max uses DynamicPriorityItem's CompareTo, so this returns the value whose
                 // computed priority is largest right now; an item at 40 wins over one at 25.
                 return this._elements.Values.Max().Value;
