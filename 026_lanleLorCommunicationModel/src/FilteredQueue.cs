@@ -16,7 +16,16 @@ namespace lanleLor.CommunicationModel
             eventAggregator.GetEvent<FilterWriteQueueEvent<TK>>().Subscribe(OnFilterEvent);
         }
         
-        public IEnumerable<T> Values => _items.Select(t => t.Item2);
+        public IEnumerable<T> Values
+        {
+            get
+            {
+                lock (_items)
+                {
+                    return _items.Select(t => t.Item2).ToList();
+                }
+            }
+        }
 
         public int Count
         {
