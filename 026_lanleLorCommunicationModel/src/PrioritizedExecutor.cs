@@ -35,7 +35,7 @@ namespace lanleLor.CommunicationModel
         private bool _disposed = false;
         /// <summary>
         /// Elements added by the ScheduleAndWait methods. Stop disposes their events, and each
-        /// waiting call clears the list when it returns.
+        /// waiting call removes its own elements when it returns. Access is locked on the list.
         /// </summary>
         private readonly List<PrioritizedExecutorElementWithWaitingForExecution<T>> _blockingElements 
             = new List<PrioritizedExecutorElementWithWaitingForExecution<T>>();
@@ -102,6 +102,10 @@ namespace lanleLor.CommunicationModel
                         Console.WriteLine($"Executed {((dynamic)retrievedElement.Element).Name}, elements in queue: {this._priorityQueue.Count}, {this._priorityQueue}");
                     }
                 }
+                catch (Exception exception)
+                {
+                    Logger.GetLogger().LogError($"Error when executing priority queue item. Reason {exception.Message}");
+                }
                 finally
                 {
                     // Set in finally, so the element is marked executed even when ExecuteAsync
@@ -159,12 +163,15 @@ namespace lanleLor.CommunicationModel
         // Waits at most five seconds for the worker to signal, and shutdown continues either way.
         if (this._stopEvent != null)
             result = this._stopEvent.WaitOne(5000);
-        foreach (var element in this._blockingElements)
-            element.ExecutionEvent.Dispose();
-        // The asynchronous wait observes this token, and an OperationCanceledException there is
-        // reported as TimeoutForSingleElement.
-        this._cancellationTokenSource?.Cancel(true);
-        this._blockingElements.Clear();
+        lock (this._blockingElements)
+        {
+            foreach (var element in this._blockingElements)
+                element.ExecutionEvent.Dispose();
+            // The asynchronous wait observes this token, and an OperationCanceledException there is
+            // reported as TimeoutForSingleElement.
+            this._cancellationTokenSource?.Cancel(true);
+            this._blockingElements.Clear();
+        }
         this._stopEvent?.Dispose();
         this._stopEvent = null;
     }
@@ -259,11 +266,13 @@ namespace lanleLor.CommunicationModel
             if (!_working)
 
                 throw new InvalidOperationException("Executor is not started. You have to start it before it is operational.");
-                      // Elements are appended to the shared list. Every entry in that list is then
+                      // Elements are appended to the shared list. Every entry of this batch is then
                       // enqueued with its live priority and announced, without the duplicate check
                       // that Schedule uses.
-                      this._blockingElements.AddRange(items.Select(i => new PrioritizedExecutorElementWithWaitingForExecution<T>(i, priority, executionMode)));
-            foreach (var ex in this._blockingElements)
+                      var added = items.Select(i => new PrioritizedExecutorElementWithWaitingForExecution<T>(i, priority, executionMode)).ToList();
+                      lock (this._blockingElements)
+                          this._blockingElements.AddRange(added);
+            foreach (var ex in added)
             {
                 this._priorityQueue.Enqueue(ex, ex.LivePriority);
                 ElementScheduled?.Invoke(this, new PrioritizedExecutorEventArgs<T>(ex.Element,
@@ -274,11 +283,12 @@ namespace lanleLor.CommunicationModel
             try
             {
                 // Waits on each element in turn for up to 25 seconds, so a batch of four can block
-                // the caller for up to 100 seconds. Iterating over an array copy keeps the loop
-                // independent of Stop clearing the list.
-                foreach (var ex in this._blockingElements.ToArray())
+                // the caller for up to 100 seconds. Iterating over this call's own list keeps the
+                // loop independent of Stop clearing the shared list.
+                foreach (var ex in added)
                 {
-                    ex.ExecutionEvent.Wait(25000);
+                    if (!ex.ExecutionEvent.Wait(25000))
+                        return WaitForAllResult.TimeoutForSingleElement;
                    
                 }
                 return WaitForAllResult.OK;
@@ -289,8 +299,9 @@ namespace lanleLor.CommunicationModel
             }
             finally
             {
-                // The list is cleared on every exit path, so the next batch starts empty.
-                this._blockingElements.Clear();
+                // This batch's elements are removed on every exit path, so the next batch starts without them.
+                lock (this._blockingElements)
+                    this._blockingElements.RemoveAll(e => added.Any(a => ReferenceEquals(a, e)));
             }
 
         }
@@ -302,8 +313,10 @@ namespace lanleLor.CommunicationModel
             // A fresh token source for each call lets Stop cancel the wait in progress.
             this._cancellationTokenSource = new CancellationTokenSource();
 
-            this._blockingElements.AddRange(items.Select(i => new PrioritizedExecutorElementWithWaitingForExecution<T>(i, priority, ExecutionMode.Once)));
-            foreach (var ex in this._blockingElements)
+            var added = items.Select(i => new PrioritizedExecutorElementWithWaitingForExecution<T>(i, priority, ExecutionMode.Once)).ToList();
+            lock (this._blockingElements)
+                this._blockingElements.AddRange(added);
+            foreach (var ex in added)
             {
                 this._priorityQueue.Enqueue(ex, ex.LivePriority);
                 ElementScheduled?.Invoke(this, new PrioritizedExecutorEventArgs<T>(ex.Element,
@@ -317,7 +330,7 @@ namespace lanleLor.CommunicationModel
                 // TimeoutForSingleElement, and later elements stay queued without being waited
                 // for. With a 500 ms timeout and three elements, the call returns within about 1.5
                 // seconds.
-                foreach (var ex in this._blockingElements.ToArray())
+                foreach (var ex in added)
                 {
                     if (!await ex.ExecutionEvent.WaitAsync(elementExecutionTimeoutInMs, this._cancellationTokenSource.Token))
                         return WaitForAllResult.TimeoutForSingleElement;
@@ -334,7 +347,8 @@ namespace lanleLor.CommunicationModel
             }
             finally
             {
-                this._blockingElements.Clear();
+                lock (this._blockingElements)
+                    this._blockingElements.RemoveAll(e => added.Any(a => ReferenceEquals(a, e)));
             }
         }
 
