@@ -95,9 +95,9 @@ namespace lanleLor.CommunicationModel
                 {
                     // An exception counts as a failed attempt; unless the handler declines to
                     // continue, control falls through with isExecuted false into the retry path.
-                    _progressMonitor?.ExecutionFailed(communicationCommand);
                     if (CommunicationSituationHandler?.ShouldContinueAfterFirstFailure(communicationCommand) == false)
                     {
+                        _progressMonitor?.ExecutionFailed(communicationCommand);
                         Log.LogDebug(e, $"{CommunicationSituationHandler} decided to not continue after first failure of {communicationCommand}");
                         return;
                     }
@@ -221,7 +221,7 @@ namespace lanleLor.CommunicationModel
                     }
                 }
                 foreach (var communicationCommand in _queue)
-                    communicationCommand.Cancel();
+                    communicationCommand?.Cancel();
                 _queue.Clear();
                 _currentCommand?.Cancel();
                 _currentCommand = null;
