@@ -510,11 +510,11 @@ namespace de.cyteza.config_lib
                 {
                     case ".hsm":
                         addon = symbols.ImportPackage(file, out result);
-                        items.Add(addon, result);
+                        if (addon != null) items.Add(addon, result);
                         break;
                     case ".hsp":
                         addon = plugins.ImportPackage(file, out result);
-                        items.Add(addon, result);
+                        if (addon != null) items.Add(addon, result);
                         break;
                     case ".hst":
                         foreach (KeyValuePair<Addon, bool[]> add in templates.ImportTemplate(file, out result))
@@ -525,6 +525,10 @@ namespace de.cyteza.config_lib
                 }
             }
 
+            if (Directory.Exists(tempPath))
+            {
+                Directory.Delete(tempPath, true);
+            }
             return items;
         }
 
@@ -561,17 +565,19 @@ namespace de.cyteza.config_lib
                     String widget = Directory.GetFiles(tempPath, $"*{WIDGET_EXTENSION}", SearchOption.TopDirectoryOnly)?.FirstOrDefault();
                     if (string.IsNullOrWhiteSpace(widget))
                     {
+                        Directory.Delete(tempPath, true);
                         unknown = true;
                         state = new bool[] { found, replace, unknown };
-                        return new AddonProxy(widget);
+                        return new AddonProxy(package);
                     }
                     addon = CreateWidget(widget);
                     if (addon == null)
                     {
                         // Plugin im Temp Folder lässt sich nicht anlegen
+                        Directory.Delete(tempPath, true);
                         unknown = true;
                         state = new bool[] { found, replace, unknown };
-                        return new AddonProxy(widget);
+                        return new AddonProxy(package);
                     }
                     // Überprüfen, ob es ein Update gibt und dieses importieren, die alte Version löschen.
                     UpdatePluginDialog(addon, out found, out replace);
@@ -580,7 +586,7 @@ namespace de.cyteza.config_lib
                         // Create backup
                         FileInfo fileInfo = new FileInfo(package);
                         string backupFile = Path.Combine(srcPath, fileInfo.Name);
-                        if (IsFileLocked(new FileInfo(backupFile)))
+                        if (!File.Exists(backupFile) || !IsFileLocked(new FileInfo(backupFile)))
                         {
                             File.Copy(package, backupFile, true);
                         }
@@ -594,6 +600,10 @@ namespace de.cyteza.config_lib
                             items.Add(addon);
                         }
                         LogImport(addon);
+                    }
+                    if (Directory.Exists(tempPath))
+                    {
+                        Directory.Delete(tempPath, true);
                     }
                 }
                 else
@@ -610,6 +620,7 @@ namespace de.cyteza.config_lib
                             if (addon != null)
                             {
                                 // Überprüfen, ob es ein Update gibt und dieses importieren, die alte Version löschen.
+                                Addon previous = items.Find(x => addon.InternalID.Equals(x.InternalID));
                                 UpdatePluginDialog(addon, out found, out replace);
                                 if ((!found || replace) && addon.Install(package, tempPath, dataPath, srcPath))
                                 {
@@ -618,6 +629,10 @@ namespace de.cyteza.config_lib
                                         items.Add(addon);
                                     }
                                     LogImport(addon);
+                                }
+                                else if (replace)
+                                {
+                                    items[items.IndexOf(addon)] = previous;
                                 }
                             }
                             else
@@ -765,7 +780,7 @@ namespace de.cyteza.config_lib
             var items = ImportContainedPackages(package, ".hsm");
 
             Addon addon = ImportPackage(package, out state);
-            items.Add(addon, state);
+            if (addon != null) items.Add(addon, state);
 
 
             return items;
@@ -907,6 +922,7 @@ namespace de.cyteza.config_lib
             catch (IOException e)
             {
                 CLog.Error.Log(e);
+                return false;
             }
             return true;
         }
