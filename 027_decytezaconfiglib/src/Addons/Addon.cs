@@ -415,7 +415,7 @@ namespace de.cyteza.config_lib.Addons
 
     public static bool operator <=(Addon @this, Addon other)
     {
-      if (object.ReferenceEquals(@this, other)) return false;
+      if (object.ReferenceEquals(@this, other)) return true;
       else if ((object)@this == null || (object)other == null) return false;
 
       return @this.CompareTo(other) <= 0;
@@ -423,7 +423,7 @@ namespace de.cyteza.config_lib.Addons
 
     public static bool operator >=(Addon @this, Addon other)
     {
-      if (object.ReferenceEquals(@this, other)) return false;
+      if (object.ReferenceEquals(@this, other)) return true;
       else if ((object)@this == null || (object)other == null) return false;
 
       return @this.CompareTo(other) >= 0;
@@ -469,9 +469,9 @@ namespace de.cyteza.config_lib.Addons
 
     public override int GetHashCode()
     {
-      // internalID and versionInfo start as empty strings, so hashing works before they are
+      // Version stays null until VersionInfo is assigned, so hashing works before it is
       // assigned.
-      return (byte)this.addonType ^ (this.internalID.GetHashCode() ^ this.versionInfo.GetHashCode());
+      return (byte)this.addonType ^ this.manufacturerID.GetHashCode() ^ (this.packageID.GetHashCode() * 31) ^ (this.version == null ? 0 : this.version.GetHashCode());
     }
 
     public override string ToString()
