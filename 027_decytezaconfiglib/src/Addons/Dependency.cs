@@ -63,9 +63,7 @@ namespace de.cyteza.config_lib.Addons
         {
             return this.Name.GetHashCode()
                 ^ this.Version.GetHashCode()
-                ^ this.Timestamp.GetHashCode()
-                ^ this.PluginID.GetHashCode()
-                ^ this.Deployment.GetHashCode();
+                ^ this.Timestamp.GetHashCode();
         }
 
         public override string ToString()
