@@ -96,7 +96,11 @@ namespace de.cyteza.config_lib.Addons
                 File.Delete(installedAssembly);
             }
             Directory.Delete(FilePath, true);
-            Directory.Delete(Path.Combine(BasePath, "..", "scripts", "widgets", InternalID), true);
+            string widgetsPath = Path.Combine(BasePath, "..", "scripts", "widgets", InternalID);
+            if (Directory.Exists(widgetsPath))
+            {
+                Directory.Delete(widgetsPath, true);
+            }
             RemoveDependencies();
         }
 
@@ -116,9 +120,9 @@ namespace de.cyteza.config_lib.Addons
             Loader.LoadAssembly(assemblyPath, 4);
         }
 
-        private async void InstallDependencies()
+        private void InstallDependencies()
         {
-            await Task.Run(() =>
+            Task.Run(() =>
             {
                 if (dependencies.IsNotNullOrEmpty())
                 {
@@ -142,7 +146,7 @@ namespace de.cyteza.config_lib.Addons
                         }
                     }
                 }
-            });
+            }).GetAwaiter().GetResult();
         }
 
         private async void RemoveDependencies()
@@ -186,7 +190,8 @@ namespace de.cyteza.config_lib.Addons
             {
                 try
                 {
-                    var process = new Process();
+                    using (var process = new Process())
+                    {
                     process.StartInfo.FileName = fileName;
                     process.StartInfo.Arguments = args;
                     process.StartInfo.WorkingDirectory = Path.GetDirectoryName(fileName);
@@ -197,6 +202,7 @@ namespace de.cyteza.config_lib.Addons
                     {
                         CLog.Error.Log(string.Format("Process [{0}] error [{1}] occured.", PrivilegedFileProcessor,
                                                      process.ExitCode));
+                    }
                     }
                 }
                 catch (IOException exp)
