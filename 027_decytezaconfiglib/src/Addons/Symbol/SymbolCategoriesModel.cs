@@ -118,7 +118,7 @@ namespace de.cyteza.config_lib.Addons.Symbol
 
         private static void ValidateCategories(string cats)
         {
-            var valid = Regex.IsMatch(cats, CategoriesPattern, RegexOptions.Compiled);
+            var valid = Regex.IsMatch(cats ?? string.Empty, CategoriesPattern, RegexOptions.Compiled);
 
             if (!valid)
             {
@@ -136,7 +136,7 @@ namespace de.cyteza.config_lib.Addons.Symbol
             {
                 CLog.Error.Log("Can't add Symbol (maybe duplicated) " + id + " / " + categories);
             }
-            foreach (var entity in categories)
+            foreach (var entity in categories ?? new SymbolCategoryEntity[0])
             {
                 if (!this.categories[scope].ContainsKey(entity.Master))
                 {
