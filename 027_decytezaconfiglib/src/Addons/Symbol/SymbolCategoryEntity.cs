@@ -60,7 +60,7 @@ namespace de.cyteza.config_lib.Addons.Symbol
 				{
 					retVal = -1;
 				}
-				else
+				else if (SubCategories != null)
 				{
 					retVal = SubCategories.Length.CompareTo(other.SubCategories.Length);
 					if (retVal == 0)
