@@ -159,6 +159,7 @@ namespace de.cyteza.config_lib.Addons
                 if (eventConversionFinised != null)
                 {
                     eventConversionFinised.WaitOne();
+                    eventConversionFinised.Close();
                 }
 
                 if (designZeroSourceDirectory != null)
@@ -205,7 +206,7 @@ namespace de.cyteza.config_lib.Addons
                 }
 
                 UpdateIconArchives(archives);
-                UpdateSymbolCategories(srcPath, files);
+                UpdateSymbolCategories(srcPath, archives.Values.SelectMany(l => l).GroupBy(f => Path.GetFileName(f)).Select(g => g.First()).ToArray());
                 CopyPreviews(srcPath);
                 CopyMetadata(srcPath, destData, id, "version.xml");
                 CopyMetadata(srcPath, destData, id, "config_lang.xml");
