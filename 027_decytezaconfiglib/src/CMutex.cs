@@ -20,7 +20,7 @@ namespace de.cyteza.config_lib
         {
             try
             {
-                Mutex.OpenExisting(_key);
+                Mutex.OpenExisting(_key).Close();
                 return true;
             }
             catch (WaitHandleCannotBeOpenedException)
@@ -40,13 +40,16 @@ namespace de.cyteza.config_lib
 
             try
             {
-                _mutex = new Mutex(true, _key, out createdNew);
+                _mutex = new Mutex(false, _key, out createdNew);
 
                 if (createdNew)
                 {
                     _mutex.WaitOne();
                     return true;
                 }
+
+                _mutex.Close();
+                _mutex = null;
             }
             catch (Exception e)
             {
