@@ -465,7 +465,10 @@ namespace de.cyteza.config_lib
                                 {
                                     bool visualize = true;
 
-                                    bool.TryParse(visualize_on, out visualize);
+                                    if (!bool.TryParse(visualize_on, out visualize))
+                                    {
+                                        visualize = true;
+                                    }
 
                                     string id = xml.GetAttribute("id");
 
