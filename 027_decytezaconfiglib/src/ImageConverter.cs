@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -47,14 +48,27 @@ namespace de.cyteza.config_lib
         {
             try
             {
-                var process = new Process();
-                process.StartInfo.FileName = Application;
-                process.StartInfo.Arguments = Quote(configuration) + " " + Quote(sourceDirectory) + " " + Quote(targetDirectory);
-                process.Start();
-                process.PriorityClass = ProcessPriorityClass.AboveNormal;
-                process.WaitForExit();
+                using (var process = new Process())
+                {
+                    process.StartInfo.FileName = Application;
+                    process.StartInfo.Arguments = Quote(configuration) + " " + Quote(sourceDirectory) + " " + Quote(targetDirectory);
+                    process.Start();
+                    try
+                    {
+                        process.PriorityClass = ProcessPriorityClass.AboveNormal;
+                    }
+                    catch (InvalidOperationException e)
+                    {
+                        CLog.Error.Log(GetType().FullName, e);
+                    }
+                    process.WaitForExit();
+                }
             }
             catch (IOException e)
+            {
+                CLog.Error.Log(GetType().FullName, e);
+            }
+            catch (Win32Exception e)
             {
                 CLog.Error.Log(GetType().FullName, e);
             }
