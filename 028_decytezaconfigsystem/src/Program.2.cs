@@ -48,7 +48,7 @@ namespace de.cyteza.config_system
             else
             {
                 //Auslesen über Verzeichnis
-                string[] splittedValues = dataPath.Substring(Environment.GetEnvironmentVariable("PUBLIC").Length).Split(Path.DirectorySeparatorChar);
+                string[] splittedValues = dataPath.Length > 0 ? dataPath.Substring(Environment.GetEnvironmentVariable("PUBLIC").Length).Split(Path.DirectorySeparatorChar) : new string[0];
                 if (splittedValues.Length > 3)
                 {
                     dataLocalAppDataPath = splittedValues[2];
