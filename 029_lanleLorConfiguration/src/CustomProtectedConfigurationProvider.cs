@@ -16,7 +16,7 @@ namespace lanleLor.Configuration
     {
         #region Constants
 
-        private const string KeyFilePath = "data.dat";
+        private static readonly string KeyFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.dat");
 
         #endregion
 
