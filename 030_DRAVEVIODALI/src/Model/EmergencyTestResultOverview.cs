@@ -129,6 +129,10 @@ namespace DRAVEVIO.DALI.Model
             {
                 ActualBatteryCharge = payload[3];
             }
+            else
+            {
+                ActualBatteryCharge = 255;
+            }
         }
     }
 }
