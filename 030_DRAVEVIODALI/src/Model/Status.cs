@@ -107,6 +107,7 @@ namespace DRAVEVIO.DALI.Model
                 Channel = channelNumber,
                 AdditionalFunctionStatus = af,
                 StaircaseLightingStatus = stairStatus,
+                BlockStatus = ((statusByte >> 4) & 0x1) == 0x1,
                 ForcedOperationStatus = ((statusByte >> 5) & 0x1) == 0x1,
                 BurnIn = ((statusByte >> 6) & 0x1) == 0x1
             };
