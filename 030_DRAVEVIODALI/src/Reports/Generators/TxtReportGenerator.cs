@@ -112,8 +112,8 @@ namespace DRAVEVIO.DALI.Reports.Generators
                 var evgName = $"EVG{bytes + 1}";
                 sw.Write(evgName.PadRight(PaddingForEmergencyItems));
                 sw.Write(RenderBatteryCapacity(test).PadRight(PaddingForEmergencyItems));
-                sw.Write(test?.TestType.ToString().PadRight(PaddingForEmergencyItems));
-                sw.Write(test?.TestResult.ToString().PadRight(PaddingForEmergencyItems));
+                sw.Write((test?.TestType.ToString() ?? string.Empty).PadRight(PaddingForEmergencyItems));
+                sw.Write((test?.TestResult.ToString() ?? string.Empty).PadRight(PaddingForEmergencyItems));
                 sw.Write(RenderToYesNo(test?.LampFault, lsp).PadRight(PaddingForEmergencyItems));
                 sw.Write(RenderToYesNo(test?.ConverterFault, lsp).PadRight(PaddingForEmergencyItems));
                 sw.Write(RenderToYesNo(test?.InhibitMode, lsp).PadRight(PaddingForEmergencyItems));
@@ -212,7 +212,7 @@ namespace DRAVEVIO.DALI.Reports.Generators
                 }
             }
 
-            return string.Join(string.Empty, returnStrings);
+            return string.Join(string.Empty, returnStrings).TrimEnd(' ', ',', '\r', '\n');
         }
     }
 }
