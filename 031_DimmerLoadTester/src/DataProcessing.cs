@@ -452,7 +452,7 @@ namespace DimmerLoadTester
                             {
                                 if (CurrentT >= 40)
                                 {
-                                    Warnings = "THE LOAD IS SMALL, THE TEST MAY BE INCONSISTENT. INCREASE THE LOAD FOR A MORE ACCURATE TEST\r\n";
+                                    Warnings += "THE LOAD IS SMALL, THE TEST MAY BE INCONSISTENT. INCREASE THE LOAD FOR A MORE ACCURATE TEST\r\n";
                                 }
                                 
                                 small_load_wrng_string = "The result is CAPACITIVE LEADING but a more accurate analysis of the data suggest that the load may be RESISTIVE. Do you want to proceed as RESISTIVE?";
@@ -511,7 +511,7 @@ namespace DimmerLoadTester
                         {
                             if (CurrentT >= 40)
                             {
-                                Warnings = "THE LOAD IS SMALL, THE TEST MAY BE INCONSISTENT. INCREASE THE LOAD FOR A MORE ACCURATE TEST\r\n";
+                                Warnings += "THE LOAD IS SMALL, THE TEST MAY BE INCONSISTENT. INCREASE THE LOAD FOR A MORE ACCURATE TEST\r\n";
                             }
                             
                             small_load_wrng_string = "The result is RESISTIVE but a more accurate analysis of the data suggest that the load may be CAPACITIVE. Do you want to proceed as CAPACITIVE(LED)?";
