@@ -1018,6 +1018,8 @@ namespace DimmerLoadTester
                                     catch
                                     {
                                         MessageBox.Show("Error connecting to device");
+                                        _bus.Disconnect();
+                                        _bus.Dispose();
                                         return;
                                     }
 
@@ -1029,6 +1031,8 @@ namespace DimmerLoadTester
                                         {
                                             MessageBox.Show("Device is not a dimmer");
                                             _dev.Dispose();
+                                            _bus.Disconnect();
+                                            _bus.Dispose();
                                             return;
                                         }
                                     }
@@ -1036,6 +1040,8 @@ namespace DimmerLoadTester
                                     {
                                         MessageBox.Show("Cannot read device property");
                                         _dev.Dispose();
+                                        _bus.Disconnect();
+                                        _bus.Dispose();
                                         return;
                                     }
                                     _dev.Dispose();
@@ -1578,6 +1584,7 @@ namespace DimmerLoadTester
                 comboBoxIface.SelectedIndex = 0;
             }
 
+            listBoxNumberOfDevices.Items.Clear();
             for (int i = 0; i < 20; i++)
                 listBoxNumberOfDevices.Items.Add((i + 1).ToString());
 
@@ -1593,6 +1600,10 @@ namespace DimmerLoadTester
         /// </summary>
         private void buttonAutoTest_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker_RealTime.IsBusy)
+            {
+                return;
+            }
             if (!setup_device())
             {
                 return;
@@ -1638,6 +1649,10 @@ namespace DimmerLoadTester
         /// </summary>
         private void buttonTestTrailing_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker_RealTime.IsBusy)
+            {
+                return;
+            }
             chartWaveform.Series.Clear();
 
             if (!setup_device())
@@ -1661,6 +1676,10 @@ namespace DimmerLoadTester
         /// </summary>
         private void buttonTestLeading_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker_RealTime.IsBusy)
+            {
+                return;
+            }
             chartWaveform.Series.Clear();
 
             if (!setup_device())
@@ -1707,6 +1726,10 @@ namespace DimmerLoadTester
         /// </summary>
         private void buttonDriveTrailing_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker_RealTime.IsBusy)
+            {
+                return;
+            }
             if (!setup_device())
             {
                 return;
@@ -1740,6 +1763,10 @@ namespace DimmerLoadTester
         /// </summary>
         private void buttonDriveLeading_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker_RealTime.IsBusy)
+            {
+                return;
+            }
             if (!setup_device())
             {
                 return;
