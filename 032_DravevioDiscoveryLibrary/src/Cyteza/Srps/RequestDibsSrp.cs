@@ -22,7 +22,11 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Srps
         {
             get
             {
-                for (var i = 2; i < StructureLength; i++) yield return (DibType)Bytes[i];
+                for (var i = 2; i < StructureLength; i++)
+                {
+                    if (i == StructureLength - 1 && Bytes[i] == 0) break;
+                    yield return (DibType)Bytes[i];
+                }
             }
         }
     }
