@@ -6,7 +6,7 @@ namespace Dravevio.DiscoveryLibrary.Cyteza.Srps
         {
         }
 
-        public SelectByProgrammingModeSrp() : base(8, TypeCode.SelectByProgrammingMode, true)
+        public SelectByProgrammingModeSrp() : base(2, TypeCode.SelectByProgrammingMode, true)
         {
         }
     }
