@@ -61,7 +61,15 @@ namespace Dravevio.DiscoveryLibrary
                 })
                 .ToArray();
 
-            await Task.WhenAll(sendTasks);
+            try
+            {
+                await Task.WhenAll(sendTasks);
+            }
+            catch
+            {
+                udpClients.ForEach(udpClient => udpClient.Close());
+                throw;
+            }
 
             var waitTask = Task.Delay(waitTime, cancellationToken);
 
@@ -117,8 +125,17 @@ namespace Dravevio.DiscoveryLibrary
                 }
 
                 observer.OnCompleted();
-                await receiveTask;
                 udpClient.Close();
+                try
+                {
+                    await receiveTask;
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (SocketException)
+                {
+                }
             }));
 
             return deviceStreams.Merge();
@@ -164,7 +181,8 @@ namespace Dravevio.DiscoveryLibrary
                                 caterpillarDib.DeviceName,
                                 new PhysicalAddress(caterpillarDib.MACAddress),
                                 Enumerable.Empty<Property>().ToArray(),
-                                new DibBlock[] { caterpillarDib }));
+                                new DibBlock[] { caterpillarDib })
+            { LocalInterfaceIPAddress = ((IPEndPoint)client.Client.LocalEndPoint).Address });
         }
 
         public class DiscoveryClientSettings
