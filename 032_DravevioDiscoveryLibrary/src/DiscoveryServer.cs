@@ -49,7 +49,7 @@ namespace Dravevio.DiscoveryLibrary
                 }
 
                 _logger?.Log($"Joining multicast group using IP address {ipAddress}");
-                _server.JoinMulticastGroup(IPAddress.Parse("224.0.23.12"), ipAddress);
+                _server.JoinMulticastGroup(_settings.MulticastAddress, ipAddress);
                 _joinedMulticastGroups.Add(ipAddress);
             }
         }
@@ -153,7 +153,7 @@ namespace Dravevio.DiscoveryLibrary
                     {
                         try
                         {
-                            _server.DropMulticastGroup(ipAddress);
+                            _server.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.DropMembership, new MulticastOption(_settings.MulticastAddress, ipAddress));
                             _logger.Log($"Dropped multicast group ({_settings.MulticastAddress} on interface {ipAddress})");
                         }
                         catch (Exception exception)
