@@ -26,6 +26,10 @@ namespace Pellabex.Binary.Values
                 var bytes = _binaryReader.ReadBytes(_nextTokenBytesCount);
                 _currentBinaryToken = new ValueToken(_nextTokenBytesCount,bytes);
             }
+            else
+            {
+                throw new Exception("Not enough bytes left for the requested value");
+            }
         }
 
         public void SetRequestedBytesCount(int count)
