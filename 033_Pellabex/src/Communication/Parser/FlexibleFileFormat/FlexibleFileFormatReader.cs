@@ -62,7 +62,7 @@ namespace Pellabex.Communication.Parser.FlexibleFileFormat
 
         private bool CanReadDataLength(BinaryReader binaryReader)
         {
-            return binaryReader.BaseStream.Position < binaryReader.BaseStream.Length - dataLengthBytesLength;
+            return binaryReader.BaseStream.Position <= binaryReader.BaseStream.Length - dataLengthBytesLength;
         }
 
         private int CalculateDataLength(byte[] dataLengthBytes)
