@@ -183,7 +183,7 @@ namespace Pellabex.Communication.Requests
             while (remainingBytes > 0)
             {
                 var nextChunkSize = Math.Min(chunkSize, remainingBytes);
-                memory.AddRange(ExecuteReadMemoryExtended(currentOffset, nextChunkSize, binaryBlockDescriptionResponse));
+                memory.AddRange(ExecuteReadMemoryExtended(currentOffset, nextChunkSize, binaryBlockDescriptionResponse, onMemoryReadOperationExecuted));
 
                 currentOffset += nextChunkSize;
                 remainingBytes -= nextChunkSize;
@@ -193,7 +193,7 @@ namespace Pellabex.Communication.Requests
         }
 
         private List<byte> ExecuteReadMemoryExtended(uint offset, uint nextChunkSize,
-            BinaryBlockDescriptionResponse binaryBlockDescriptionResponse)
+            BinaryBlockDescriptionResponse binaryBlockDescriptionResponse, Action<IOperation> onMemoryReadOperationExecuted)
         {
             var memory = new List<byte>();
 
@@ -203,6 +203,7 @@ namespace Pellabex.Communication.Requests
             }).BuildOperation(OperationNameCreator.CreateOperationName(Command.ReadMemoryChunk, (int) binaryBlockDescriptionResponse.BinaryBlockId, (int) offset));
 
             _communicationController.ScheduleAndWaitUntilExecuted(operation, Priority.Low);
+            onMemoryReadOperationExecuted?.Invoke(operation);
 
             return memory;
         }
