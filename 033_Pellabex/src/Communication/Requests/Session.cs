@@ -64,10 +64,10 @@ namespace Pellabex.Communication.Requests
         private void StartSession(bool writeSession)
         {
             var response = CreateRequestClientSession(ClientSessionControl.StartClientSession);
-            if (writeSession && !response.CanWrite)
+            if (writeSession && (response == null || !response.CanWrite))
                 throw new SessionException("Can't start write client session.");
 
-            if (!writeSession && !response.CanRead)
+            if (!writeSession && (response == null || !response.CanRead))
                 throw new SessionException("Can't start read client session.");
 
             _sessionStartTime = DateTime.Now;
