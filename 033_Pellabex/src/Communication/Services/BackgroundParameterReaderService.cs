@@ -4,6 +4,7 @@ using System.Timers;
 using lanleLor.Base.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Pellabex.Communication.Services.Interfaces;
 
 namespace Pellabex.Communication.Services
@@ -32,12 +33,17 @@ namespace Pellabex.Communication.Services
 
             _addOperationTimer = new Timer(500);
             _executeOperationTimer = new Timer(400);
+            _addOperationTimer.Elapsed += AddOperationTimer_Elapsed;
+            _executeOperationTimer.Elapsed += ExecuteOperationTimer_Elapsed;
 
             ExecuteOperations(parameterServices);
+            _addOperationTimer.Start();
+            _executeOperationTimer.Start();
         }
 
         public virtual void ExecuteOperations(IParameterServices parameterServices) {}
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void AddOperationTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (_isForceOperation)
@@ -50,7 +56,7 @@ namespace Pellabex.Communication.Services
                 return;
             }
 
-            if (!_operationsToAdd.Any())
+            if (!_operationsToAdd.Any() && AllOperationsToExecute.Any())
             {
                 KeyValuePair<ushort, List<IOperationRequest>> parameters = AllOperationsToExecute.First();
                 AllOperationsToExecute.Remove(parameters.Key);
@@ -75,6 +81,7 @@ namespace Pellabex.Communication.Services
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void ExecuteOperationTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             if (!_operationsToExecute.Any())
@@ -93,6 +100,7 @@ namespace Pellabex.Communication.Services
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void ForceBackgroundReadingForChannel(ushort channelIndex)
         {
             _isForceOperation = true;
