@@ -94,6 +94,7 @@ namespace Pellabex.Communication.Services
             int responseLength = 2;
             int batch = 0;
             var maxFrameLengthInBytes = _framesService.GetMaxFramesLengthForFpc();
+            var lastParameter = parameters.LastOrDefault(x => !(x is ParameterArray));
 
             foreach (var parameter in parameters)
             {
@@ -111,9 +112,9 @@ namespace Pellabex.Communication.Services
                     batch++;
                 }
 
-                if (parameters.Last() == parameter)
+                if (lastParameter == parameter)
                 {
-                    int lastParameterLength = parameters.Last() == parameter ? parameterLength : 0;
+                    int lastParameterLength = lastParameter == parameter ? parameterLength : 0;
                     if (responseLength + lastParameterLength > maxFrameLengthInBytes)
                     {
                         var firstOperation = RequestParameters(channelIndex, (byte)parameterIndexStart, (byte)responseLength, batch);
@@ -155,6 +156,7 @@ namespace Pellabex.Communication.Services
                 int batch = 0;
                 var maxFrameLengthInBytes = _framesService.GetMaxFramesLengthForFpc();
                 var neddedParameters = GetNeddedParameters();
+                var lastParameter = parameters.LastOrDefault(x => !(x is ParameterArray));
                 List<byte> parameterIndexes = new List<byte>();
 
                 foreach (var parameter in parameters)
@@ -164,7 +166,7 @@ namespace Pellabex.Communication.Services
 
                     var parameterLength = parameter.ParameterInfo.DatapointTypeInfo.Length / 8;
 
-                    if (parameters.Last() == parameter)
+                    if (lastParameter == parameter)
                     {
                         if (responseLength + (neddedParameters.Contains(parameter.ParameterInfo.Handle)? parameterLength: 0) > maxFrameLengthInBytes)
                         {
@@ -262,7 +264,7 @@ namespace Pellabex.Communication.Services
             {
                 var step = maxFrameLengthInBytes - responseLength;
 
-                for (var i = 0; i <= charactersToRead; i += step)
+                for (var i = 0; i < charactersToRead; i += step)
                 {
                     if (i + step > charactersToRead)
                     {
