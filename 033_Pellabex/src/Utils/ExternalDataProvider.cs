@@ -27,7 +27,7 @@ namespace Pellabex.Utils
 
         private XmlReader ProvideXmlReader(XmlCommonInfoFile xmlCommonInfoFile)
         {
-            var xmlReader = XmlReader.Create(_xmlInfoProvider.ProvideCommonFileStream(xmlCommonInfoFile));
+            var xmlReader = XmlReader.Create(_xmlInfoProvider.ProvideCommonFileStream(xmlCommonInfoFile), new XmlReaderSettings { CloseInput = true });
             xmlReader.MoveToContent();
 
             return xmlReader;
@@ -35,57 +35,49 @@ namespace Pellabex.Utils
 
         private IEnumerable<FunctionInfo> LoadFunctionInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Functions);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Functions))
             return _externalDataSerilaizer.SerializeFunctionInfo(xmlReader);
         }
 
         private IEnumerable<ChannelInfo> LoadChannelInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Channnels);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Channnels))
             return _externalDataSerilaizer.SerializeChannelInfo(xmlReader);
         }
 
         private IEnumerable<DatapointTypeInfo> LoadDatapointTypeInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.DatapointTypes);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.DatapointTypes))
             return _externalDataSerilaizer.SerializeDatapointTypeInfo(xmlReader);
         }
 
         private IEnumerable<DeviceInfo> LoadDeviceInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Devices);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Devices))
             return _externalDataSerilaizer.SerializeDeviceInfo(xmlReader);
         }
 
         private IEnumerable<PairingInfo> LoadPairingInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Pairings);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Pairings))
             return _externalDataSerilaizer.SerializePairingInfo(xmlReader);
         }
 
         private IEnumerable<ParameterInfo> LoadParameterInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Parameters);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.Parameters))
             return _externalDataSerilaizer.SerializeParameterInfo(xmlReader);
         }
 
         private IEnumerable<StateInfo> LoadStateInfos()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.States);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.States))
             return _externalDataSerilaizer.SerializeStateInfo(xmlReader);
         }
 
         private BinaryTagsInfo LoadBinaryTagInfo()
         {
-            var xmlReader = ProvideXmlReader(XmlCommonInfoFile.BinaryTags);
-
+            using (var xmlReader = ProvideXmlReader(XmlCommonInfoFile.BinaryTags))
             return _externalDataSerilaizer.SerializeBinaryTagsInfo(xmlReader);
         }
 
