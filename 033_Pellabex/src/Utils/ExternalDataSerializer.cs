@@ -29,7 +29,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeFunctionInfo. XmlReader cannot be null");
             var retVal = new List<FunctionInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "function" || xmlReader.Read())
             {
                 if (xmlReader.Name == "function")
                 {
