@@ -81,9 +81,10 @@ namespace Pellabex.Utils
             for (var i = 0; i < channelsAndIndexesPayload.Count; i += 3)
             {
                 chunk.AddRange(channelsAndIndexesPayload.Skip(i).Take(3));
+                actualResponseLength += 1; // Channel length
                 actualResponseLength += valueLength;
 
-                if (chunk.Count + 4 > maxFrameResponseLength || actualResponseLength + valueLength > maxFrameResponseLength)
+                if (chunk.Count + 4 > maxFrameResponseLength || actualResponseLength + 1 + valueLength > maxFrameResponseLength)
                 {
                     chunk.Add(actualResponseLength);
                     splittedPayloads.Add(chunk.ToArray());
