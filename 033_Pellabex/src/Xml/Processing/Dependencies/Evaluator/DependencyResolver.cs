@@ -12,7 +12,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Evaluator
         {
             foreach (Channel channel in deviceDescription.Channels)
             {
-                if (channel.FunctionReferences.Count <= 1)
+                if (channel.FunctionReferences.Count == 1)
                 {
                     Function function = deviceDescription.Functions.First(x =>
                         x.Id == channel.FunctionReferences.First().Id);
