@@ -33,7 +33,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
 
         public IOperand Evaluate(params IOperand[] operands)
         {
-            OperandsUtil.CheckOperands(operands, ((IOperator)this).OperandsCount, typeof(OperatorBinaryOr));
+            OperandsUtil.CheckOperands(operands, ((IOperator)this).OperandsCount, typeof(OperatorBinaryNot));
             OperandType type = operands[0].Type;
             return this.CalculateResult(type, operands[0]);
         }
