@@ -87,5 +87,13 @@ namespace Pellabex.Xml.Processing.Dependencies.Utils
 
 			return false;
 		}
+
+		public static bool IsFloat(OperandType operandType)
+		{
+			return operandType == OperandType.OperandParameterValueFloat16 ||
+			       operandType == OperandType.OperandDeviceParameterValueFloat16 ||
+			       operandType == OperandType.OperandChannelParameterValueFloat16 ||
+			       operandType == OperandType.OperandFloat16;
+		}
 	}
 }
