@@ -36,7 +36,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Utils
 			var function = GetFunction(deviceDescription, channelIndex);
 
 			var output = function.Outputs.First(x => x.PairingInfo.Handle == outputHandle);
-			return function.Dependencies.First(x => x.Index == output.DependencyIndex);
+			return output.DependencyIndex == "0xFFFF" ? null : function.Dependencies.First(x => x.Index == output.DependencyIndex);
 		}
 	}
 }
