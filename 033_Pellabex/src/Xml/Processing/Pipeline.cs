@@ -91,6 +91,8 @@ namespace Pellabex.Xml.Processing
         private DeviceDescription GetDeviceDescription()
         {
             var description = new DeviceDescription();
+            _pipelineStepExceptions.Clear();
+            Configure();
             foreach (var step in _steps)
             {
                 description = step.Process(description);
