@@ -98,7 +98,7 @@ namespace Pellabex.Xml.Processing.Steps
             pairingInfos.AddRange(deviceDescription.Functions.SelectMany(x => x.Outputs).Select(x => x.PairingInfo));
             pairingInfos.AddRange(deviceDescription.Functions.SelectMany(x => x.Scenes).Select(x => x.StoredDatapoint.PairingInfo));
 
-            foreach (var pairingInfo in pairingInfos)
+            foreach (var pairingInfo in pairingInfos.Where(x => x != null))
             {
                 var datapointTypeInfo = dataPointTypeInfos.FirstOrDefault(x => x.Id == pairingInfo!.DatapointTypeId);
                 if (datapointTypeInfo != null)
