@@ -20,9 +20,10 @@ namespace Pellabex.Xml.Processing.Steps
 		public override DeviceDescription Process(DeviceDescription deviceDescription)
 		{
 			CanContinue = true;
-			var xmlReader = XmlReader.Create(_xmlInfoProvider.ProvideDeviceFileStream());
-
-			return ReadDependencies(deviceDescription, xmlReader);
+			using (var xmlReader = XmlReader.Create(_xmlInfoProvider.ProvideDeviceFileStream(), new XmlReaderSettings { CloseInput = true }))
+			{
+				return ReadDependencies(deviceDescription, xmlReader);
+			}
 			
 		}
 
@@ -113,6 +114,7 @@ namespace Pellabex.Xml.Processing.Steps
 			}
 			catch (Exception e)
 			{
+				CanContinue = false;
 				_exceptions.Add(new PipelineStepException(PipelineStepExceptionType.ParseDependencyObjectException, e));
 				return null;
 			}
