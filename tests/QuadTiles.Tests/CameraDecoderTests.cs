@@ -30,6 +30,7 @@ namespace QuadTiles.Tests
             public readonly List<byte[]> Frames = new List<byte[]>();
             public readonly ManualResetEventSlim Received = new ManualResetEventSlim();
             public int Wanted = 2;
+            public const int ReadSize = BufferSize;
 
             public CapturingMjpegDecoder(Uri uri, ICredentials credentials) : base(1, uri, credentials) { }
 
@@ -166,6 +167,42 @@ namespace QuadTiles.Tests
                 for (int i = 0; i < pictures.Length; i++)
                 {
                     Assert.Equal(pictures[i], decoder.Frames[i].Take(pictures[i].Length));
+                }
+            }
+        }
+
+        [Fact]
+        public void MjpegDecoderFindsABoundaryThatEndsARead()
+        {
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            var head = Encoding.ASCII.GetBytes("--frame\r\nContent-Type: image/jpeg\r\n\r\n");
+            // the boundary after the first picture ends the decoder's second read; the second picture is smaller
+            var pictures = new[] { Picture(0x11, 2 * CapturingMjpegDecoder.ReadSize - head.Length - 2 - 7), Picture(0x22) };
+            string prefix;
+            using (var listener = Camera(context =>
+            {
+                context.Response.ContentType = "multipart/x-mixed-replace; boundary=frame";
+                var output = context.Response.OutputStream;
+                foreach (var picture in pictures)
+                {
+                    output.Write(head, 0, head.Length);
+                    output.Write(picture, 0, picture.Length);
+                    output.Write(new byte[] { 13, 10 }, 0, 2);
+                }
+                output.Write(head, 0, 9);
+                context.Response.Close();
+            }, out prefix))
+            {
+                var decoder = new CapturingMjpegDecoder(new Uri(prefix + "video.mjpg"), null);
+                decoder.Start();
+                bool received = decoder.Received.Wait(10000);
+                decoder.Stop();
+                listener.Stop();
+
+                Assert.True(received, "the decoder delivered " + decoder.Frames.Count + " pictures");
+                for (int i = 0; i < pictures.Length; i++)
+                {
+                    Assert.Equal(pictures[i].Concat(new byte[] { 13, 10 }), decoder.Frames[i]);
                 }
             }
         }

@@ -56,5 +56,15 @@ namespace QuadTiles.Tests
             Assert.Equal(missing, channel.Title);
             Assert.Empty(channel.GetItems());
         }
+
+        [Fact]
+        public void ChannelOnAnotherXmlFormatWithoutTitleOrIconListsNothingAndOpensInTheEditor()
+        {
+            var channel = new Channel(null) { Url = DataFile("news.rdf") };
+
+            Assert.False(channel.Load());
+            Assert.Empty(channel.GetItems());
+            Assert.Equal(channel.Url, channel.Copy().Url);
+        }
     }
 }
