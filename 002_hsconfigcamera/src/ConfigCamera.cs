@@ -2,6 +2,7 @@ using de.cyteza.config_framework;
 using de.cyteza.config_framework.Extension;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -195,7 +196,7 @@ namespace hs_config_camera
                                  default: cmd = "none"; break;
                               }
                               WriteNodeEntry(xml, "select", "button" + btnId + "Operation", "", cmd);
-                              WriteNodeEntry(xml, "config", "button" + btnId + "Value", "string", btn.value.ToString());
+                              WriteNodeEntry(xml, "config", "button" + btnId + "Value", "string", btn.value.ToString(CultureInfo.InvariantCulture));
                            }
                            ++btnId;
                         }
