@@ -724,6 +724,7 @@ namespace hs_client_quad_email
                         #endregion NEW ITEMS
                         // Back to newest-first before the 200-item trim.
                         if (reversed) account.myItemList.Reverse();
+                        reversed = false;
                         imapClient.Disconnect();
 
                         // jetzt sind uns bis zu 200 Email-Items bekannt
@@ -753,6 +754,7 @@ namespace hs_client_quad_email
                 {
                     // Same once-per-failure notification as the POP3 path.
                     account.Lock = false;
+                    if (reversed) account.myItemList.Reverse();
                     imapClient.Log.WriteLine(ex.Message);
                     if (imapClient.IsConnected)
                     {
