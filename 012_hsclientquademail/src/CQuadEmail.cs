@@ -865,7 +865,7 @@ namespace hs_client_quad_email
         {
             popupConfig.hide();
             CTastatur._item.hide();
-            popupPIN.hide();
+            popupPIN?.hide();
             myPinVisible = false;
             mySetupMode = false;
             RefreshDisplay();
