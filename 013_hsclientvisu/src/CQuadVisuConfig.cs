@@ -432,6 +432,8 @@ namespace hs_client_visu
                     //reset floors (only 1 and 2 allowed)
                     floorIndex[2] = -1;
                     floorIndex[3] = -1;
+                    UpdateFloorField(2, -1);
+                    UpdateFloorField(3, -1);
                     break;
                 case CQuadVisu.Settings.ButtonFunction.Floor_4:
                     Button.Floor[0].Visible = true;
