@@ -75,5 +75,20 @@ namespace DevicePrograms.Tests
             File.WriteAllBytes(foreign, new byte[] { 0x07, 0xB0, 0x00, 0x01 }.Concat(new byte[296]).ToArray());
             Assert.Throws<NotImplementedException>(() => new CUpdateFile(foreign));
         }
+
+        [Fact]
+        public void Tm4cUpdateFileSkipsBinaryHardwareInfo()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Dimmer-1.006.b03");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            byte[] firmware = Enumerable.Range(0, 40).Select(i => (byte)i).ToArray();
+            byte[] hardwareInfo = Enumerable.Repeat(new byte[] { 0xC3, 0xA4 }, 15).SelectMany(b => b).ToArray();
+            File.WriteAllBytes(file, new byte[] { 0, 0, 0x07, 0xB0, 0x00, 0xA6, 0, 0, 7, 0, 0, 1 }.Concat(hardwareInfo)
+                .Concat(new byte[] { 1 }).Concat(new byte[213]).Concat(firmware).ToArray());
+
+            CUpdateFile update = new CUpdateFile(file);
+            Assert.True(update.bfnUpdateRequiresRestart());
+            Assert.Equal(firmware, update.maFirmware);
+        }
     }
 }
