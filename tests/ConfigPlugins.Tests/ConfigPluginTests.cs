@@ -156,6 +156,19 @@ namespace ConfigPlugins.Tests
         }
 
         [Fact]
+        public void Player_in_connection_mode_keeps_its_room_and_sonos_default_when_loaded()
+        {
+            var c = new Configurator();
+            var data = Path.Combine(c.Plugins, "1-25_8.xml");
+            Directory.CreateDirectory(c.Plugins);
+            File.WriteAllText(data, "<project coConfigChanged=\"102\"><items><item name=\"Living\" useConnection=\"True\" connection=\"1\" roomid=\"20\"/></items></project>");
+
+            Assert.Equal(0, c.Plugin("hs_config_universalplayer.dll", "8", "child:1"));
+            Assert.Contains("(Room) = Kitchen", c.Output);
+            Assert.Contains("sonosPlayer=\"True\"", File.ReadAllText(data));
+        }
+
+        [Fact]
         public void Weather_station_keeps_its_second_value_when_a_station_is_added()
         {
             var c = new Configurator();
