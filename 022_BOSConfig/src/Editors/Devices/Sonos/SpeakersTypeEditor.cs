@@ -22,7 +22,7 @@ namespace BOSConfig.Editors.Devices.Sonos
 
             SettingsInfoGridAdapter gridAdapter = (SettingsInfoGridAdapter) context.Instance;
 
-            SpeakersForm form = new();
+            using SpeakersForm form = new();
 
             List<NodeHost> sonos = gridAdapter.Host.Parent.Parent.GetSubnodes("RenriLia.Sonos.Sonos, RenriLia.Sonos");
             List<string> devicesNames = new();
