@@ -620,6 +620,10 @@ namespace BOSConfig.Editors.Theme.Config
             rightMarchTimer_OneTick = -1;
             rightMarchStep = 0;
             rightMarchDirection = 2;
+            if (rightPath != null)
+            {
+                rightPath.Dispose();
+            }
             rightPath = null;
         }
 
@@ -1042,6 +1046,10 @@ namespace BOSConfig.Editors.Theme.Config
                 this.rightColor2 = value;
                 if (!this.gblRunModeIs_DesignMode)
                 {
+                    if (this.rightPen2 != null)
+                    {
+                        this.rightPen2.Dispose();
+                    }
                     this.rightPen2 = new Pen(this.rightColor2, 1.0F);
                 }
 
@@ -1074,6 +1082,10 @@ namespace BOSConfig.Editors.Theme.Config
                 this.rightColor1 = value;
                 if (!this.gblRunModeIs_DesignMode)
                 {
+                    if (this.rightPen1 != null)
+                    {
+                        this.rightPen1.Dispose();
+                    }
                     this.rightPen1 = new Pen(this.rightColor1, 1.0F);
                     this.rightPen1.DashStyle = DashStyle.Dash;
                     this.rightPen1.DashPattern = new Single[] { 6, 4 };
