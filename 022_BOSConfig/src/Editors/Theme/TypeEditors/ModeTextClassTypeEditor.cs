@@ -32,7 +32,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
 
             List<ModeTextClass> list = new List<ModeTextClass>();
             list.AddRange((List<ModeTextClass>)value);
-            var LEditor = new ModeTextClassEditor(list) {ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, Host = host};
+            using var LEditor = new ModeTextClassEditor(list) {ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, Host = host};
             LEditor.ShowDialog();
             if (LEditor.DialogResult == DialogResult.OK)
                 context.PropertyDescriptor.SetValue(context.Instance, list);
