@@ -47,7 +47,7 @@ namespace BOSConfig.Editors.Theme.TypeEditors
             if (wfes is not null)
             {
                 var root = host.ThemesHost;
-                var form = new ThemePathSelectorForm(config, host, value);
+                using var form = new ThemePathSelectorForm(config, host, value);
                 form.ShowDialog();
                 if (form.DialogResult == DialogResult.OK)
                 {
