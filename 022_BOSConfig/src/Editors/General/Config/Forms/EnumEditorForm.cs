@@ -39,7 +39,7 @@ public class EnumEditorForm : Form
 
     private void buttonAdd_Click(object sender, EventArgs e)
     {
-        var frm = new ModeNameForm();
+        using var frm = new ModeNameForm();
         frm.Add(Items);
         if (frm.ShowDialog() == DialogResult.OK)
         {
@@ -56,7 +56,7 @@ public class EnumEditorForm : Form
             // The cast holds because the list box is bound to Items, so its entries are EnumItem
             // objects.
             var item = (EnumItem)listBox1.SelectedItem;
-            var frm = new ModeNameForm();
+            using var frm = new ModeNameForm();
             frm.Edit(Items, item);
             if (frm.ShowDialog(this) == DialogResult.OK)
             {
