@@ -28,7 +28,7 @@ namespace BOSConfig.Editors.Tasks.Config.DataLoggerEditors
             IConfig config = ((ControlSettingsInfoGridAdapter)context.Instance).Config;
             if (config.Configuration == null)
             {
-                return null;
+                return value;
             }
             wfes = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
             if (wfes != null && ((ControlSettingsInfoGridAdapter)context.Instance).Object is MultipleObjectControl)
