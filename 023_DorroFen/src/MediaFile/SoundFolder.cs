@@ -67,7 +67,7 @@ namespace DorroFen.MediaFile
                     bool approved = false;
                     foreach (string fileType in FileTypes)
                     {
-                        if (file.Contains(fileType))
+                        if (System.IO.Path.GetExtension(file).Equals(fileType, StringComparison.OrdinalIgnoreCase))
                         {
                             approved = true;
                         }
@@ -176,6 +176,8 @@ namespace DorroFen.MediaFile
             {
                 Directory.Move(Path!, newObjectPath);
             }
+
+            Path = newObjectPath;
         }
     }
 }
