@@ -65,6 +65,8 @@ namespace DorroFen.MediaFile
             {
                 System.IO.File.Move(Path!, newPath);
             }
+
+            Path = newPath;
         }
     }
 }
