@@ -208,7 +208,14 @@ namespace DorroFen
             }
            
            
-            mRefreshTimer.Start();
+            try
+            {
+                mRefreshTimer?.Start();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The node was stopped while Update was running.
+            }
         }
 
         /// <summary>
@@ -366,7 +373,7 @@ namespace DorroFen
         #region GetTicks
         public static double GetTicks()
         {
-            return (DateTime.Now.Subtract(new DateTime(1970, 1, 1))).TotalMilliseconds;
+            return (DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1))).TotalMilliseconds;
         }
         #endregion
 
