@@ -237,6 +237,8 @@ namespace AutomationServer.Tests
                 time.Holidays.Add(new Holiday { Name = "Test Day", Type = HolidayType.FixedDay, Month2 = DateTime.Today.Month, Day2 = DateTime.Today.Day });
                 time.Update();
                 Assert.Equal((true, "Test Day", false), (time.IsHoliday, time.HolidayName, time.IsWorkingDay));
+                var stamp = Time.JavaTimeStampToDateTime(1700000000000);
+                Assert.Equal(stamp.ToShortTimeString() + " " + stamp.ToShortDateString(), time.GetDateString("/Date(1700000000000+0100)/"));
 
                 var translations = system.Node<Translations>("General\\Translations");
                 translations.RegisterTranslationString("", "Alert");
@@ -256,10 +258,15 @@ namespace AutomationServer.Tests
                        Directory.CreateDirectory(Path.Combine(folder, "data", "Media", "Images", "Rooms"));
                        File.WriteAllText(Path.Combine(folder, "data", "Media", "Images", "Rooms", "kitchen.png"), "png");
                        File.WriteAllText(Path.Combine(folder, "data", "Media", "Images", "notes.txt"), "text");
+                       File.WriteAllText(Path.Combine(folder, "data", "Media", "Images", "Door.PNG"), "png");
+                       Directory.CreateDirectory(Path.Combine(folder, "data", "Media", "Sounds"));
+                       File.WriteAllText(Path.Combine(folder, "data", "Media", "Sounds", "Bell.MP3"), "mp3");
                    }))
             {
                 var kitchen = system.Host("General\\Files\\Images\\Rooms\\kitchen.png");
                 Assert.IsType<DorroFen.MediaFile.ImageFile>(kitchen.NodeObject);
+                Assert.IsType<DorroFen.MediaFile.ImageFile>(system.Host("General\\Files\\Images\\Door.PNG")?.NodeObject);
+                Assert.IsType<DorroFen.MediaFile.SoundFile>(system.Host("General\\Files\\Sounds\\Bell.MP3")?.NodeObject);
                 Assert.Null(system.Host("General\\Files\\Images\\notes.txt"));
                 var images = system.Node<Media>("General\\Files").GetImages("General\\Files\\Images\\Rooms");
                 Assert.Equal("General\\Files\\Images\\Rooms\\kitchen.png", images.Images.Single().ObjectName);
@@ -297,8 +304,14 @@ namespace AutomationServer.Tests
             var monday = Make(h => { h.Name = "Easter Monday"; h.Type = HolidayType.DaysAfterHoliday; h.HolidayName = "Easter"; h.DaysAfterHoliday = 1; });
             var mothersDay = Make(h => { h.Type = HolidayType.WeekOfMonth; h.Month5 = 5; h.WeekOfMonth = 2; h.DayOfWeek5 = DayOfWeek.Sunday; });
             var christmas = Make(h => { h.Type = HolidayType.FixedDay; h.Month2 = 12; h.Day2 = 25; });
-            var list = new List<Holiday> { easter, monday, mothersDay, christmas };
+            var leapDay = Make(h => { h.Type = HolidayType.FixedDay; h.Month2 = 2; h.Day2 = 29; });
+            var leapWeekday = Make(h => { h.Type = HolidayType.WeekdayOnOrAfter; h.Month4 = 2; h.Day4 = 29; });
+            var list = new List<Holiday> { easter, monday, mothersDay, christmas, leapDay, leapWeekday };
             foreach (var holiday in list) holiday.Calculate(from, list);
+            Assert.Equal((new DateTime(2028, 2, 29), new DateTime(2028, 2, 29)), (leapDay.Date, leapWeekday.Date));
+            var lastFullWeek = Make(h => { h.Type = HolidayType.LastFullWeekOfMonth; h.Month3 = 3; h.DayOfWeek3 = DayOfWeek.Sunday; });
+            lastFullWeek.Calculate(new DateTime(2024, 3, 28), list);
+            Assert.Equal(new DateTime(2025, 3, 23), lastFullWeek.Date);
             Assert.Equal(new DateTime(2024, 3, 31), easter.Date);
             Assert.Equal(new DateTime(2024, 4, 1), monday.Date);
             Assert.Equal(new DateTime(2024, 5, 12), mothersDay.Date);
