@@ -142,6 +142,8 @@ namespace SollaRex.Common.Traits
             {
                 BOSEnum input = (BOSEnum)InputsReference.GetValue();
                 BOSEnum list = (BOSEnum)InputsReference.Value;
+                if (list == null)
+                    return ExecuteStateEnum.SUCCESS;
 
                 // The current item is located by comparing each item's Value with the current
                 // Mode; if none matches, index is -1, so NextInput selects the first item and
