@@ -151,6 +151,8 @@ namespace SollaRex.Common.Traits
                 // value to find its position in the list.
                 var currentChannel = (BOSEnum)ChannelsReference.GetValue();
                 var allChannels = (BOSEnum)ChannelsReference.Value;
+                if (allChannels == null)
+                    return ExecuteStateEnum.SUCCESS;
                 // When the current mode is not in the list FindIndex gives -1, so a change of +1
                 // lands on the first channel.
                 int iChannel = allChannels.StatusValues.FindIndex(x => x.Value == currentChannel.Mode);
