@@ -259,6 +259,7 @@ namespace TelvaZo.Common
             RoundSliderDivisions = buttonBase.RoundSliderDivisions;
             StatusBarGradientStartColor = buttonBase.StatusBarGradientStartColor;
             StatusBarGradientMiddleColor = buttonBase.StatusBarGradientMiddleColor;
+            LabelColor = buttonBase.LabelColor;
         }
     }
 }
