@@ -37,6 +37,7 @@ namespace AutomationServer.Tests
         [NodeValue] public bool On { get => mOn; set { mOn = value; OnPropertyChanged(); } }
         [NodeValue] public Color Color { get; set; } = Color.Empty;
         [NodeValue] public BOSEnum Mode { get; set; } = new BOSEnum(0, new List<EnumItem> { new EnumItem(0, "Off"), new EnumItem(1, "Heat"), new EnumItem(2, "Eco Mode") });
+        [NodeFunction] public void AllOn() => On = true;
     }
 
     /// <summary>
@@ -153,6 +154,8 @@ namespace AutomationServer.Tests
             Assert.Equal(("ERROR", "challengeNeeded", "pinNeeded"), (asked.Status, asked.ErrorCode, asked.ChallengeNeeded.Type));
             var wrong = device.Execute(Command(OnOff, "{\"on\":true}", new Challenge { PIN = "0000" }));
             Assert.Equal(("challengeNeeded", "challengeFailedPinNeeded"), (wrong.ErrorCode, wrong.ChallengeNeeded.Type));
+            var ackOnly = device.Execute(Command(OnOff, "{\"on\":true}", new Challenge { Ack = true }));
+            Assert.Equal(("challengeNeeded", "pinNeeded"), (ackOnly.ErrorCode, ackOnly.ChallengeNeeded.Type));
             Assert.False(light.On);
             var right = device.Execute(Command(OnOff, "{\"on\":true}", new Challenge { PIN = "1234" }));
             Assert.Equal("SUCCESS", right.Status);
@@ -194,6 +197,19 @@ namespace AutomationServer.Tests
             device.Execute(Command("action.devices.commands.ThermostatSetMode", "{\"thermostatMode\":\"eco\"}"));
             Assert.Equal(2, light.Mode.Mode);
             Assert.Equal("Eco Mode", (string)device.GetStates(false).State["thermostatMode"]);
+        }
+
+        [Fact]
+        public void SceneActivatesWithoutTheOptionalDeactivateParameter()
+        {
+            var device = Tree(out var light, d =>
+            {
+                d.SceneTrait.SceneActivationReference.ObjectName = "Lamp";
+                d.SceneTrait.SceneActivationReference.FunctionName = "AllOn";
+            });
+
+            Assert.Equal("SUCCESS", device.Execute(Command("action.devices.commands.ActivateScene", "{}")).Status);
+            ServiceTests.WaitFor(() => light.On);
         }
 
         [Fact]
