@@ -18,6 +18,8 @@ namespace DeviceTool.Tests
             {
                 lock (Executed)
                     Executed.Add(item);
+                if (item == "fail")
+                    throw new System.InvalidOperationException(item);
                 return Task.CompletedTask;
             }
         }
@@ -39,6 +41,21 @@ namespace DeviceTool.Tests
             }
 
             Assert.Equal(new[] { "high", "normal-1", "normal-2", "low" }, recorder.Executed);
+        }
+
+        [Fact]
+        public void A_failing_item_does_not_stop_the_worker()
+        {
+            var recorder = new RecordingExecutor();
+            using (var executor = new PrioritizedExecutor<string>(recorder))
+            {
+                executor.Schedule("fail", Priority.High, ExecutionMode.Once);
+                executor.Schedule("next", Priority.Normal, ExecutionMode.Once);
+                executor.Start();
+                SpinWait.SpinUntil(() => { lock (recorder.Executed) return recorder.Executed.Count == 2; }, 5000);
+            }
+
+            Assert.Equal(new[] { "fail", "next" }, recorder.Executed);
         }
 
         [Fact]
