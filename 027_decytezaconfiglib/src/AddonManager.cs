@@ -650,6 +650,10 @@ namespace de.cyteza.config_lib
                             }
                         }
                     }
+                    else
+                    {
+                        Directory.Delete(tempPath, true);
+                    }
                 }
             }
             else
@@ -817,10 +821,11 @@ namespace de.cyteza.config_lib
                             }
 
                             Addon addon = Symbols.ImportPackage(Path.Combine(tempPath, entry.Name), out state);
-                            items.Add(addon, state);
+                            if (addon != null) items.Add(addon, state);
                         }
                     }
                 }
+                Directory.Delete(tempPath, true);
             }
             return items;
         }
