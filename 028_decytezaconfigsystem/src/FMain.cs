@@ -643,7 +643,7 @@ namespace de.cyteza.config_system
 							// error] through the out parameter, which go straight to UpdateList
 							// for the menu-image list.
 							Addon addon = AddonManager.Symbols.ImportPackage(s, out infos);
-							this.UpdateList(lvImages, addon, infos);
+							if (addon != null) this.UpdateList(lvImages, addon, infos);
 						}
 					}
 					finally
@@ -691,7 +691,7 @@ namespace de.cyteza.config_system
 							s = fnames[i];
 							bool[] infos = null;
 							Addon addon = AddonManager.PlugIns.ImportPackage(s, out infos);
-							this.UpdateList(lvPlugins, addon, infos);
+							if (addon != null) this.UpdateList(lvPlugins, addon, infos);
 						}
 					}
 					finally
