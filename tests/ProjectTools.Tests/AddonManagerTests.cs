@@ -100,6 +100,43 @@ namespace ProjectTools.Tests
             Assert.True(Directory.Exists(Path.Combine(root, "data", "0-6")));
         }
         [Fact]
+        public void Import_container_skips_packages_without_version_file()
+        {
+            var dir = NewDir();
+            AddonManager.PlugIns.Init(Path.Combine(dir, "plugins"), AddonType.PlugIn);
+            var inner = Path.Combine(dir, "inner");
+            var bad = Path.Combine(dir, "bad");
+            var tpl = Path.Combine(dir, "tpl");
+            foreach (var folder in new[] { inner, bad, tpl }) Directory.CreateDirectory(folder);
+            File.Move(MakePluginPackage(dir, "0-6"), Path.Combine(inner, "0-6.hsp"));
+            File.WriteAllText(Path.Combine(bad, "readme.txt"), "no version file");
+            new FastZip().CreateZip(Path.Combine(inner, "bad.hsp"), bad, false, null);
+            new FastZip().CreateZip(Path.Combine(tpl, "bad.hsm"), bad, false, null);
+            new FastZip().CreateZip(Path.Combine(inner, "bad.hst"), tpl, false, null);
+            var container = Path.Combine(dir, "bundle.hsc");
+            new FastZip().CreateZip(container, inner, false, null);
+
+            var result = AddonManager.Containers.ImportContainer(container);
+
+            Assert.Equal("0-6", Assert.Single(result.Keys).InternalID);
+        }
+
+        [Fact]
+        public void Remove_deletes_a_plugin_that_has_no_widgets_folder()
+        {
+            var dir = NewDir();
+            var data = Path.Combine(dir, "data", "12-34");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "version.xml"), "<plugin><header><id>12-34</id><version>1.2</version><name>Demo</name></header></plugin>");
+            File.WriteAllText(Path.Combine(data, "interface.xml"), "<interface/>");
+            AddonManager.PlugIns.Init(dir, AddonType.PlugIn);
+
+            Assert.Single(AddonManager.PlugIns.Items).Remove();
+
+            Assert.False(Directory.Exists(data));
+        }
+
+        [Fact]
         public void Import_template_with_its_symbol_package_then_list_and_remove_the_symbols()
         {
             var dir = NewDir();
