@@ -70,6 +70,15 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void AutoTestKeepsTheOvervoltageWarningBesideTheSmallLoadWarning()
+        {
+            Call(Program.GetType("DimmerLoadTester.DataManager"), "AutotestProcessResult", Result(8 | 1, 20), false);
+            string warnings = (string)DataManager("Warnings");
+            Assert.Contains("OVERVOLTAGE DETECTED", warnings);
+            Assert.Contains("THE LOAD IS SMALL", warnings);
+        }
+
+        [Fact]
         public void AutoTestResultWithoutWaveformIsTooSmallALoad()
         {
             Call(Program.GetType("DimmerLoadTester.DataManager"), "AutotestProcessResult", Result(8, 0), false);
