@@ -51,7 +51,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeChannelInfo. XmlReader cannot be null");
             var retVal = new List<ChannelInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "channel" || xmlReader.Read())
             {
                 if (xmlReader.Name == "channel")
                 {
@@ -73,7 +73,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeDataPointTypeInfo. XmlReader cannot be null");
             var retVal = new List<DatapointTypeInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "datapointType" || xmlReader.Read())
             {
                 if (xmlReader.Name == "datapointType")
                 {
@@ -96,7 +96,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeDeviceInfo. XmlReader cannot be null");
             var retVal = new List<DeviceInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "device" || xmlReader.Read())
             {
                 if (xmlReader.Name == "device")
                 {
@@ -118,7 +118,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializePairingInfo. XmlReader cannot be null");
             var retVal = new List<PairingInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "pairing" || xmlReader.Read())
             {
                 if (xmlReader.Name == "pairing")
                 {
@@ -140,7 +140,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeParameterInfo. XmlReader cannot be null");
             var retVal = new List<ParameterInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "parameter" || xmlReader.Read())
             {
                 if (xmlReader.Name == "parameter")
                 {
@@ -162,7 +162,7 @@ namespace Pellabex.Utils
         {
             CheckXmlReader(xmlReader, "Cannot serialize SerializeStateInfo. XmlReader cannot be null");
             var retVal = new List<StateInfo>();
-            while (xmlReader.Read())
+            while (xmlReader.Name == "state" || xmlReader.Read())
             {
                 if (xmlReader.Name == "state")
                 {
