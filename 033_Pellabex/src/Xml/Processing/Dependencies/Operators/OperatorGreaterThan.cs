@@ -79,6 +79,8 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
                         return false;
                 }
             }
+            else if (OperandsUtil.IsFloat(operandFirst) && OperandsUtil.IsFloat(operandSecond))
+                return (double)Convert.ToSingle(first.Value) > (double)Convert.ToSingle(second.Value);
             else
                 return Convert.ToInt64(first.Value) > Convert.ToInt64(second.Value);
         }

@@ -69,6 +69,10 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
                     default: return false;
                 }
             }
+            else if (OperandsUtil.IsFloat(operandFirst) && OperandsUtil.IsFloat(operandSecond))
+            {
+                return Convert.ToSingle(first.Value) >= Convert.ToSingle(second.Value);
+            }
             else
             {
                 return Convert.ToInt64(first.Value) >= Convert.ToInt64(second.Value);
