@@ -80,7 +80,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
                 }
             }
             else
-                return (IOperand)new Operand(OperandType.Boolean, (object)(Convert.ToInt64(first.Value) & Convert.ToInt64(second.Value)));
+                return (IOperand)new Operand(OperandType.OperandSignedLong, (object)(Convert.ToInt64(first.Value) & Convert.ToInt64(second.Value)));
         }
     }
 }
