@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Xml;
 using System.Xml.Linq;
 using Pellabex.Binary.Layout;
 using Pellabex.Communication;
@@ -69,6 +70,33 @@ namespace DeviceTool.Tests
         {
             Assert.Throws<ArgumentException>(() => Parser().Parse(Block(BinaryBlockId.GenericDescriptionOfTheDevice, false)));
             Assert.Throws<NotImplementedException>(() => Parser().Parse(Block(BinaryBlockId.ErrorMemory, true)));
+        }
+
+        [Fact]
+        public void LastTripletWithoutDataIsRead()
+        {
+            var file = new byte[] { 1, 2, 3, 4, 0, 1 }.Concat(Triplet(PropertyType.DescriptionString)).ToArray();
+            Assert.Equal(0, new FlexibleFileFormatReader().Read(new MemoryStream(file)).DataTriplets.Single().DataLength);
+        }
+
+        [Fact]
+        public void InfoFileWithoutWhitespaceBetweenEntriesKeepsEveryEntry()
+        {
+            XmlReader Reader(string xml) { var reader = XmlReader.Create(new StringReader(xml)); reader.MoveToContent(); return reader; }
+            var serializer = new ExternalDataSerializer();
+            Assert.Equal(new[] { "A", "B", "C" }, serializer.SerializeFunctionInfo(Reader(
+                "<functions><function id=\"1\" handle=\"A\"/><function id=\"2\" handle=\"B\"/><function id=\"3\" handle=\"C\"/></functions>")).Select(f => f.Handle));
+            Assert.Equal(new[] { "A", "B" }, serializer.SerializeChannelInfo(Reader(
+                "<channels><channel id=\"1\" handle=\"A\"/><channel id=\"2\" handle=\"B\"/></channels>")).Select(c => c.Handle));
+        }
+
+        [Fact]
+        public void StateRequestSplitOverFramesCountsEachChannelsLengthByte()
+        {
+            // three channels (address, value index) and the frame length byte, two-byte values, at most 10 bytes an answer
+            var chunks = RequestUtils.SplitChannelAndIndexesPayload(new byte[] { 0, 1, 5, 0, 2, 5, 0, 3, 5, 11 }.ToList(), 2, 10);
+            Assert.Equal(new[] { 8, 5 }, chunks.Select(c => (int)c.Last()));
+            Assert.Equal(new[] { 7, 4 }, chunks.Select(c => c.Length));
         }
 
         [Fact]
