@@ -102,6 +102,11 @@ namespace hs_client_quad_email
             {
                 myAccountList.ScanThread.Abort();
             }
+            StopScanAccountTimer();
+        }
+
+        private void StopScanAccountTimer()
+        {
             if (scanAccountTimer != null)
             {
                 scanAccountTimer.Stop();
@@ -379,12 +384,7 @@ namespace hs_client_quad_email
             }
 
             myAccountList.ScanAll(200);
-            if (scanAccountTimer != null)
-            {
-                scanAccountTimer.Stop();
-                scanAccountTimer.Dispose();
-                scanAccountTimer = null;
-            }
+            StopScanAccountTimer();
             if (scanInterval > 0)
             {
                 scanAccountTimer = new System.Timers.Timer(scanInterval * 60000);
