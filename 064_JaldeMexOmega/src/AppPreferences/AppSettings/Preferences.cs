@@ -20,6 +20,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
     public sealed class Preferences
     {
         private static Preferences instance;
+        private static readonly object instanceLock = new object();
         private readonly IConfigSettings configSettings;
 
         #region Instance and Properties
@@ -32,11 +33,12 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
 
         /// <summary>
         /// Created on first access; after Dispose, the next access builds a new object and reads
-        /// the file again.
+        /// the file again. Built under a lock: InterfaceHelper's live-check loop reads it from a
+        /// pool thread at start.
         /// </summary>
         public static Preferences Instance
         {
-            get { return instance ?? (instance = new Preferences()); }
+            get { lock (instanceLock) { return instance ?? (instance = new Preferences()); } }
         }
 
         public static void Dispose()
