@@ -1003,7 +1003,10 @@ namespace Cyteza.Ets5.Setup
                         this.Message = Marshal.GetExceptionForHR(hr).Message;
                     }
 
-                    Ets5Setup.Dispatcher.Invoke((Action)(() => System.Windows.MessageBox.Show(Ets5Setup.View, this.Message, Setup.Properties.Resources.MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error)));
+                    if (Display.Full == this.Model.Display)
+                    {
+                        Ets5Setup.Dispatcher.Invoke((Action)(() => System.Windows.MessageBox.Show(Ets5Setup.View, this.Message, Setup.Properties.Resources.MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error)));
+                    }
                 }
             }
 
