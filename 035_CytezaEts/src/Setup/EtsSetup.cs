@@ -53,6 +53,9 @@ namespace Cyteza.Ets.Setup
         [DllImport("user32.dll", ExactSpelling = true, SetLastError = true)]
         private static extern bool ExitWindowsEx(int flg, uint rea);
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr hObject);
+
         [DllImport("advapi32.dll", SetLastError = true)]
         private static extern bool InitiateSystemShutdownEx(
             string lpMachineName,
@@ -223,6 +226,8 @@ namespace Cyteza.Ets.Setup
                     // Enable the shutdown privilege in the access token of this process.
                     AdjustTokenPrivileges(hToken, false, ref tokp, 0, IntPtr.Zero, IntPtr.Zero);
                 }
+
+                CloseHandle(hToken);
             }
 
             // Second: Trigger the restart
