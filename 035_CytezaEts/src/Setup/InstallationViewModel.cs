@@ -1569,7 +1569,10 @@ namespace Cyteza.Ets.Setup
                     }
 
                     // Display the message to the user
-                    EtsSetup.Dispatcher.Invoke((System.Action)(() => MessageBox.Show(EtsSetup.View, this.Message, Cyteza.Ets.Setup.Properties.Resources.MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error)));
+                    if (Display.Full == this.Model.Display)
+                    {
+                        EtsSetup.Dispatcher.Invoke((System.Action)(() => MessageBox.Show(EtsSetup.View, this.Message, Cyteza.Ets.Setup.Properties.Resources.MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error)));
+                    }
                 }
             }
 
