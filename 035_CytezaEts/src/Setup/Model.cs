@@ -143,7 +143,7 @@ namespace Cyteza.Ets.Setup
                 }
                 if (!File.Exists(Path.Combine(updaterFolder, "RestartETS6.tmp")))
                 {
-                    File.Create(Path.Combine(updaterFolder, "RestartETS6.tmp"));
+                    File.Create(Path.Combine(updaterFolder, "RestartETS6.tmp")).Dispose();
                 }
             }
             else
