@@ -270,6 +270,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                                     }
                                 }
                             }
+                            XmlTextReader reader = null;
                             try
                             {
                                 string parent = xel.GetAttribute("parent") ?? string.Empty;
@@ -279,7 +280,6 @@ public int AddObject(object obj,bool up=false,bool down=true)
                                 string pluginPath = Path.Combine(CHsProject.Project.ProjectPath, pluginFile);
                                 string linksPath = Path.Combine(CHsProject.Project.ProjectPath, linksFile);
                                 List<string> linksIds = new List<string>();
-                                XmlTextReader reader = null;
 
                                 if (File.Exists(linksPath))
                                 {
@@ -356,6 +356,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                             }
                             catch (Exception e)
                             {
+                                if (reader != null) { reader.Close(); }
                                 MessageBox.Show(e.Message,CTranslate.Instance.Translate("#bundle_load_plugin_error"));
                             }
                         }
@@ -399,7 +400,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                     }
                 }
             }
-            if ((mobj != null & up) || mobj.ItemType == 999010)
+            if (mobj != null && (up || mobj.ItemType == 999010))
             {
                 this.resolveUp(mobj);
             }
@@ -411,7 +412,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                     this.resolveDown(nmobj);
                 }
             }
-            CLog.Msg.Log(((CMetaObject)obj).ToString()+" "+CTranslate.Instance.Translate("#bundle_added"));
+            CLog.Msg.Log(Convert.ToString(obj)+" "+CTranslate.Instance.Translate("#bundle_added"));
 
             return retVal;
         }
@@ -667,6 +668,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                 string xmlFile = Path.Combine(cbz.BibPath, "bundle.xml");
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
+                bool written = true;
                 using (XmlWriter writer = XmlWriter.Create(xmlFile, settings))
                 {
 
@@ -693,6 +695,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                     }
                     catch (Exception e)
                     {
+                        written = false;
                         MessageBox.Show(e.Message, CTranslate.Instance.Translate("#bundle_save_bundle_error"));
                     }
                     finally
@@ -700,7 +703,10 @@ public int AddObject(object obj,bool up=false,bool down=true)
                         writer.Close();
                     }
                 }
-                cbz.CreateBibZip();
+                if (written)
+                {
+                    cbz.CreateBibZip();
+                }
                 cbz.RemoveBib();
             }
         }
