@@ -101,7 +101,7 @@ namespace de.cyteza.bundle_plugin
 
                     //find all objects in a bundle and look for edit refs
 
-                    List<XmlElement> objects = new List<XmlElement>(oc.Value.SelectNodes("//*").Cast<XmlElement>());
+                    List<XmlElement> objects = new List<XmlElement>(oc.Value.SelectNodes(".//*").Cast<XmlElement>());
                     if (objects != null)
                         objects.Add(oc.Value); //with nodes list also root is added.
 
