@@ -142,8 +142,9 @@ namespace lanleLor.Extensibility
 				var assembly = Assembly.LoadFrom(pathToassembly); // .LoadFile load without resolving dependencies!
 				return CheckIfAssemblyContainsImplementation<T>(assembly);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				Logger.GetLogger().LogDebug(null, $"Assembly {pathToassembly} could not be loaded or inspected: {ex}");
 				return false;
 			}
 		}
