@@ -255,7 +255,8 @@ namespace lanleLor.Extensibility
 			ViewModel?.Dispose();
 			ViewModel = null;
 			_extensionViewModel = null;
-			LifetimeScope?.Dispose();
+			_extensionScope?.Dispose();
+			_extensionScope = null;
 		}
         public void Unload(IEventAggregator eventAggregator)
         {
@@ -339,7 +340,7 @@ namespace lanleLor.Extensibility
 
         public void Dispose()
         {
-            // This uses the field directly, so unlike OnDisconnect and Unload it never triggers
+            // This uses the field directly, so unlike Unload it never triggers
             // lazy scope creation. Clearing the field lets the next LifetimeScope access build a
             // new scope.
             _extensionScope?.Dispose();
