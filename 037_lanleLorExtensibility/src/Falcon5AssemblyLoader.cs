@@ -50,7 +50,7 @@ namespace lanleLor.Extensibility
 		private static string QueryFileLocation(string filename)
 		{
 			string current = AppDomain.CurrentDomain.BaseDirectory;
-			IEnumerable<FileInfo> fileinfos = new List<string> { current, "Falcon" }.Select(path => new FileInfo(Path.Combine(path, filename)));
+			IEnumerable<FileInfo> fileinfos = new List<string> { current, Path.Combine(current, "Falcon") }.Select(path => new FileInfo(Path.Combine(path, filename)));
 			FileInfo fileInfo = fileinfos.FirstOrDefault(info => info.Exists);
 
 			return fileInfo != null ? fileInfo.FullName : filename;
