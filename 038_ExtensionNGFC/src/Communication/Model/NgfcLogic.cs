@@ -134,6 +134,7 @@ namespace Extension.NGFC.Communication.Model
                 byte parameterIndex = data[i];
                 Pellabex.Models.IParameter parameter = list.First((Pellabex.Models.IParameter x) => Convert.ToByte(x.Index, 16) == parameterIndex);
                 NgfcLogicParameterHandle handle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), parameter.ParameterInfo.Handle);
+                _parameters.RemoveAll((NgfcLogicParameter x) => x.Handle == handle);
                 int num = parameter.ParameterInfo.DatapointTypeInfo.Length / 8;
                 if (num == 1 && list2.Count >= 1)
                 {
