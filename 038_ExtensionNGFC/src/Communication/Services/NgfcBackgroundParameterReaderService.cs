@@ -37,6 +37,10 @@ namespace Extension.NGFC.Communication.Services
                 .Where(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)0xE004)))
             {
                 ushort channelIndex = Convert.ToUInt16(channel.Index, 16);
+                if (!necessaryParameters.Any(x => x.ChannelIndex == channelIndex))
+                {
+                    continue;
+                }
                 var entry =
                     necessaryParameters
                         .First(x => x.ChannelIndex == channelIndex);
