@@ -511,6 +511,7 @@ namespace Extension.NGFC.Communication.Services {
 			if (!isInputEnabled)
 				return isInputEnabled;
 
+			Session.BeginWrite(BlindServiceId);
 			var command = ValueInputCommand;
 			var forced2Bit = (byte)0;
 			if (bit1 && bit2)
