@@ -429,7 +429,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, slatPosition });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
@@ -582,6 +582,7 @@ namespace Extension.NGFC.Communication.Services
                 return isShutterForcedOperationEnabled;
 
 
+            Session.BeginWrite(20);
             const byte InputValueLenght = 0x01;
             byte forcedOperation = 0;
             if (bit1 && bit2)
