@@ -179,10 +179,21 @@ namespace Extension.NGFC.Devices
             {
                 var channel = deviceDescription.Channels[index];
                 var selectedFunctionsResult = _operationCreator.CreateReadSelectedFunction(Convert.ToUInt16(channel.Index, 16));
+                var startIndex = index;
                 foreach (var selectedFunction in selectedFunctionsResult.SelectedFunctions)
                 {
+                    if (index >= deviceDescription.Channels.Count)
+                    {
+                        break;
+                    }
+
                     var channelToBeResolved = deviceDescription.Channels[index];
                     DependencyResolver.ResolveChannel(deviceDescription, channelToBeResolved, $"0x{selectedFunction.Id:X4}");
+                    index++;
+                }
+
+                if (index == startIndex)
+                {
                     index++;
                 }
             }
