@@ -1451,8 +1451,16 @@ namespace Extension.NGFC.ViewModels
 
 		private void WriteObjectValueHeight()
 		{
-			var success = _blindService.SetHeightForSun(_channelIndex, (byte) CurrentHeightPosition);
-			ShowMessageBox(success);
+			if (_isShutter)
+			{
+				var success = _shutterService.SetHeightForSun(_channelIndex, (byte) CurrentHeightPosition);
+				ShowMessageBox(success);
+			}
+			else
+			{
+				var success = _blindService.SetHeightForSun(_channelIndex, (byte) CurrentHeightPosition);
+				ShowMessageBox(success);
+			}
 		}
 
 		private void WriteObjectValueSlat()
