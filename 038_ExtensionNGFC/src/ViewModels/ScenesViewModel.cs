@@ -146,7 +146,7 @@ namespace Extension.NGFC.ViewModels
                 var ngfcBlind = _ngfcBlindService.GetNgfcBlindParameters(_channelIndex);
 
                 ScenesVisible = ngfcBlind.IsFunctionScenesEnabled ? Visibility.Visible : Visibility.Collapsed;
-                IsWithoutSlatAdjustment = ngfcBlind.OperatingMode == OperatingMode.BlindShutterWithSlatAdjustment;
+                IsWithoutSlatAdjustment = ngfcBlind.OperatingMode == OperatingMode.BlindShutterWithoutSlatAdjustment;
             }
         }
         public void UpdateScenePositions()
