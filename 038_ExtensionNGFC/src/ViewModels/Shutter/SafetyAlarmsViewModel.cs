@@ -84,8 +84,10 @@ namespace Extension.NGFC.ViewModels.Shutter
             ((DelegateBasedCommand)ActivateOff2BitForceOperationCommand).CanExecuteFlag = IsEnabled;
             ((DelegateBasedCommand)Deactivate2BitForceOperationCommand).CanExecuteFlag = IsEnabled;
 
-            ((DelegateBasedCommand)ActivateBlockCommand).CanExecuteFlag = IsEnabled;
-            ((DelegateBasedCommand)DeactivateBlockCommand).CanExecuteFlag = IsEnabled;
+            if (ActivateBlockCommand != null)
+                ((DelegateBasedCommand)ActivateBlockCommand).CanExecuteFlag = IsEnabled;
+            if (DeactivateBlockCommand != null)
+                ((DelegateBasedCommand)DeactivateBlockCommand).CanExecuteFlag = IsEnabled;
 
             if (ForcedOperation == Status.On)
             {
@@ -103,6 +105,9 @@ namespace Extension.NGFC.ViewModels.Shutter
                 ((DelegateBasedCommand)ActivateOff2BitForceOperationCommand).CanExecuteFlag = IsEnabled;
                 ((DelegateBasedCommand)Deactivate2BitForceOperationCommand).CanExecuteFlag = IsEnabled;
             }
+
+            if (ActivateBlockCommand == null || DeactivateBlockCommand == null)
+                return;
 
             if (Lock == Status.On)
             {
