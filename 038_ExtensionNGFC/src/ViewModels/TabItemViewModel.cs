@@ -9,7 +9,7 @@ namespace Extension.NGFC.ViewModels
 
         public string Header { get; }
 
-        public ViewModelBase Content { get; }
+        public ViewModelBase Content { get; protected set; }
 
         protected TabItemViewModel(string header, NgfcDevice device)
         {
