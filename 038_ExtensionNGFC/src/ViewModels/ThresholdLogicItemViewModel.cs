@@ -60,6 +60,7 @@ namespace Extension.NGFC.ViewModels
             : base(device, LogicType.Threshold, logicItemNumber)
         {
             this._ngfcLogicService = parameterServices.GetService<INgfcLogicService>();
+            this._channelIndex = (ushort)ngfcLogic.ChannelIndex;
 
             eventAggregator.GetEvent<SwitchToReadWriteEvent>().Subscribe(this.OnSwitchToReadWriteEvent);
 
@@ -147,7 +148,7 @@ namespace Extension.NGFC.ViewModels
                     if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001
                         && data1[0] == 255 && data1[1] == 255)
                     {
-                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3]));
+                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3])) + 1;
                     }
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.ADpt14019 ||
@@ -192,7 +193,7 @@ namespace Extension.NGFC.ViewModels
                     if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001
                         && data1[0] == 255 && data1[1] == 255)
                     {
-                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3]));
+                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3])) + 1;
                     }
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.ADpt14019 ||
