@@ -53,9 +53,9 @@ namespace Extension.Calbevio.Firmware
         {
             get
             {
-                // Only Normal or Unknown records can be short: a Normal record with Length 10 is
+                // Only Data or Unknown records can be short: a Data record with Length 10 is
                 // short, and a record of any other type never is.
-                return (this.BlockType == FirmwareBlockType.Normal || this.BlockType == FirmwareBlockType.Unknown)
+                return (this.BlockType == FirmwareBlockType.Data || this.BlockType == FirmwareBlockType.Unknown)
                        && this.Length < NumberOfBytesInNormalBlock;
             }
         }
