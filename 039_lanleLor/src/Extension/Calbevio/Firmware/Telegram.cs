@@ -49,7 +49,7 @@ namespace Extension.Calbevio.Firmware
             {
                 // The three members are folded together with the multiplier 397, unchecked so that
                 // overflow wraps around instead of throwing.
-                return ((((this.Data != null ? this.Data.GetHashCode() : 0) * 397) ^ (int)this.FirmwareBlockPart) * 397) ^
+                return ((((this.Data != null ? this.Data.Aggregate(0, (h, b) => h * 31 + b) : 0) * 397) ^ (int)this.FirmwareBlockPart) * 397) ^
                        (int)this.TelegramType;
             }
         }
