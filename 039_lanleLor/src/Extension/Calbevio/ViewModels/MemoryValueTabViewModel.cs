@@ -46,6 +46,7 @@ namespace Extension.Calbevio.ViewModels
 
         public override void Dispose()
         {
+            Device.LoggerDataEvent -= CalbevioDeviceLoggerDataEvent;
         }
 
         public override void OnEnter()
