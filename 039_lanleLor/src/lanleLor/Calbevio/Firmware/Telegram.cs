@@ -40,7 +40,7 @@ namespace lanleLor.Calbevio.Firmware
         {
             unchecked
             {
-                return (((Data != null ? Data.GetHashCode() : 0) * 397) ^ (int)FirmwareBlockPart) * 397 ^ (int)TelegramType;
+                return (((Data != null ? Data.Aggregate(17, (h, b) => unchecked(h * 31 + b)) : 0) * 397) ^ (int)FirmwareBlockPart) * 397 ^ (int)TelegramType;
             }
         }
 
