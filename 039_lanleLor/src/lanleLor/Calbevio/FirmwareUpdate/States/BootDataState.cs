@@ -2,7 +2,7 @@
  * Streams the remaining firmware telegrams one per PerformAction call and keeps its queue and
  * counters between calls by returning itself. The telegram list is generated on the first call and
  * its first entry is skipped, since BootBaseState already sent the base. After each send the boot
- * state decides the next step: resend, fail, finish once the queue is empty, or move to the next
+ * state decides the next step: resend, fail, finish once the last one is confirmed, or move to the next
  * telegram. Progress is reported after every send and once more at the end.
  */
 using System;
@@ -86,7 +86,7 @@ namespace lanleLor.Calbevio.FirmwareUpdate.States
                 logger.Log($"WZ/S: Error: boot state: {currentState}");
                 return new ErrorState(BootLoaderCommunication, FirmwareUpdateProgressLogger);
             }
-            else if (_telegrams.Count == 0)
+            else if (currentState == BootState.WaitingForNextTelegram && _telegrams.Count == 0)
             {
                 // Forces 100 % at the end, because the last line is not counted in the
                 // WaitingForNextTelegram branch.
