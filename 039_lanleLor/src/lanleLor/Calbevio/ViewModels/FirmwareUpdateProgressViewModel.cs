@@ -4,6 +4,7 @@
  * handler on the updater's PropertyChanged asks the cancel controller to re-check the button when
  * that happens. Pressing the button publishes a null busy-indicator event.
  */
+using System.ComponentModel;
 using System.Windows;
 using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
@@ -18,6 +19,7 @@ namespace lanleLor.Calbevio.ViewModels
     {
         private readonly ICalbevioDevice _calbevioDevice;
         private readonly IEventAggregator _eventAggregator;
+        private readonly PropertyChangedEventHandler _firmwareUpdaterPropertyChanged;
 
         public ICanCancelController CanCancelController { get; set; }
 
@@ -25,6 +27,7 @@ namespace lanleLor.Calbevio.ViewModels
         {
             // Publishing null rather than a view model is what the busy indicator receives when
             // this dialog's button is pressed.
+            _calbevioDevice.FirmwareUpdater.PropertyChanged -= _firmwareUpdaterPropertyChanged;
             _eventAggregator.GetEvent<BusyIndicatorViewModelEvent>().Publish(null);
         }
 
@@ -49,7 +52,7 @@ namespace lanleLor.Calbevio.ViewModels
             _calbevioDevice = model;
             _eventAggregator = eventAggregator;
             FirmwareUpdateProgressLogger = firmwareUpdateProgressLogger;
-            _calbevioDevice.FirmwareUpdater.PropertyChanged += (sender, args) =>
+            _firmwareUpdaterPropertyChanged = (sender, args) =>
             {
                 if (args.PropertyName == GetPropertyName<IFirmwareUpdater>(fu => fu.FirmwareUpdaterState) && _calbevioDevice.FirmwareUpdater.FirmwareUpdaterState != null && _calbevioDevice.FirmwareUpdater.FirmwareUpdaterState.IsFinalState)
                 {
@@ -58,6 +61,7 @@ namespace lanleLor.Calbevio.ViewModels
                     CanCancelController.UpdateCancelButtonState();
                 }
             };
+            _calbevioDevice.FirmwareUpdater.PropertyChanged += _firmwareUpdaterPropertyChanged;
         }
     }
 }
