@@ -226,12 +226,13 @@ namespace lanleLor.Calbevio.ViewModels
 
             Task.Factory.StartNew(() =>
             {
+                FirmwareUpdateProgressViewModel firmwareUpdateProgressViewModel = null;
                 try
                 {
                     // Each run starts with a reset logger and a new progress view model, published
                     // as the busy indicator before the firmware file is loaded.
                     FirmwareUpdateProgressLogger.Reset();
-                    FirmwareUpdateProgressViewModel firmwareUpdateProgressViewModel =
+                    firmwareUpdateProgressViewModel =
                         new FirmwareUpdateProgressViewModel(Device, FirmwareUpdateProgressLogger, this._eventAggregator);
                     _eventAggregator.GetEvent<BusyIndicatorViewModelEvent>().Publish(firmwareUpdateProgressViewModel);
                     Firmware.Firmware newFirmware = this._firmwareProvider.LoadFirmware(SelectedFirmwareFile.FullName);
@@ -263,6 +264,15 @@ namespace lanleLor.Calbevio.ViewModels
                     // Other CalbevioException failures re-enable starting and are logged, but put no
                     // message in the progress logger.
                     CanStartUpdate = true;
+                    _logger.LogError(e, e.Message);
+                }
+                catch (Exception e)
+                {
+                    sc.Post(d =>
+                    {
+                        CanStartUpdate = true;
+                        firmwareUpdateProgressViewModel?.Cancel();
+                    }, null);
                     _logger.LogError(e, e.Message);
                 }
                 
