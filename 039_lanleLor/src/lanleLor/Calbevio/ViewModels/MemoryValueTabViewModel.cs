@@ -69,6 +69,7 @@ namespace lanleLor.Calbevio.ViewModels
 
         public override void Dispose()
         {
+            Device.LoggerDataEvent -= CalbevioDeviceLoggerDataEvent;
         }
 
         #endregion
