@@ -59,7 +59,7 @@ namespace lanleLor.Calbevio.ViewModels
             base.OnEnter();
             Device.ClearCommunication();
             Device.ScheduleAnalogInputDataRefresh(ChannelNumber);
-            HelpDisplayer.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("lanleLor.Calbevio.Help.CalbevioHelpTemperature_{0}.html"));
+            HelpDisplayer?.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("lanleLor.Calbevio.Help.CalbevioHelpTemperature_{0}.html"));
         }
     }
 }
