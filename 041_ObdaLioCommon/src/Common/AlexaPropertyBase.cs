@@ -34,7 +34,7 @@ namespace ObdaLio.Common.Common
                 }
                 this.Host.MainNode.GetNode(this.ObjectName).SetValue(this.PropertyName, value);
             }
-            catch { }
+            catch { throw; }
         }
     }
 }
