@@ -66,10 +66,9 @@ namespace ObdaLio.Common.Interfaces
                 case "ChangeChannel":
                     if (directive.Payload.Channel != null)
                     {
-                        if (!string.IsNullOrEmpty(directive.Payload.Channel.Number))
+                        if (!string.IsNullOrEmpty(directive.Payload.Channel.Number) && int.TryParse(directive.Payload.Channel.Number, out var channelNumber))
                         {
-                            var callSign = directive.Payload.Channel.Number;
-                            ChannelNumberReference.SetValue(int.Parse(callSign));
+                            ChannelNumberReference.SetValue(channelNumber);
                         }
                         else if (!string.IsNullOrEmpty(directive.Payload.Channel.CallSign))
                         {
