@@ -286,7 +286,7 @@ namespace ObdaLio.Common.Interfaces
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)BassReference.GetValue();
-                            currentVal = currentVal + val;
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
                             BassReference.SetValue(currentVal);
                         }
                         //Alexa, adjust the treble [up/down] *.
@@ -309,7 +309,7 @@ namespace ObdaLio.Common.Interfaces
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)TrebleReference.GetValue();
-                            currentVal = currentVal + val;
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
                             TrebleReference.SetValue(currentVal);
                         }
                         //Alexa, adjust the midrange [up/down] *.
@@ -332,7 +332,7 @@ namespace ObdaLio.Common.Interfaces
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)MidRangeReference.GetValue();
-                            currentVal = currentVal + val;
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
                             MidRangeReference.SetValue(currentVal);
                         }
                     }
