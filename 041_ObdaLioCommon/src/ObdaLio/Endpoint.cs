@@ -322,14 +322,17 @@ namespace ObdaLio
 			{
 				return;
 			}
-			var newProp = mChangedProperties.SingleOrDefault(x => x.Namespace == property.Namespace && x.Name == property.Name);
-			if (newProp != null)
+			lock (mChangedProperties)
 			{
-				newProp.UpdateValue(property.Value);
-			}
-			else
-			{
-				mChangedProperties.Add(property);
+				var newProp = mChangedProperties.SingleOrDefault(x => x.Namespace == property.Namespace && x.Name == property.Name);
+				if (newProp != null)
+				{
+					newProp.UpdateValue(property.Value);
+				}
+				else
+				{
+					mChangedProperties.Add(property);
+				}
 			}
 			mChangeReportDelayTimer.Stop();
 			mChangeReportDelayTimer.Start();
@@ -370,12 +373,16 @@ namespace ObdaLio
 
 		private void OnChangeReportDelay(object sender, ElapsedEventArgs e)
 		{
-			var report = new ChangeReport(this, mChangedProperties);
+			ChangeReport report;
+			lock (mChangedProperties)
+			{
+				report = new ChangeReport(this, new List<AlexaProperty>(mChangedProperties));
+				mChangedProperties.Clear();
+			}
 			this.Host.UsersHost.CallFunction("SendAlexaReport", new object[]
 			{
 				report
 			});
-			mChangedProperties.Clear();
 		}
 
 		private string GetName()
