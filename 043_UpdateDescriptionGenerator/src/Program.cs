@@ -35,6 +35,7 @@ namespace UpdateDescriptionGenerator
             {
                 Console.ForegroundColor = ConsoleColor.Red;
                 Console.WriteLine("Error: " + exception.Message);
+                return 1;
             }
 
             return 0;
