@@ -25,7 +25,10 @@ namespace lanleLor.Communication.Commands
 
         public void WaitForExecution(int timeout = 5000)
         {
-            Result = AutoResetEvent.WaitOne(timeout) ? ExecutionResult.Success : ExecutionResult.Timeout;
+            var signalled = AutoResetEvent.WaitOne(timeout);
+            if (Result == ExecutionResult.Cancelled)
+                return;
+            Result = signalled ? ExecutionResult.Success : ExecutionResult.Timeout;
         }
 
         public object Value { get; protected set; }
