@@ -213,15 +213,18 @@ namespace lanleLor.Communication
 
         public void Restart()
         {
-            if (_device != null)
+            lock (ConnectionLock)
             {
-                _logger.LogInfo("Restarting device");
-                _device?.Restart();
-                System.Threading.Thread.Sleep(500);
-                _device?.Dispose();
-                System.Threading.Thread.Sleep(500);
-                _device = _bus.OpenDevice(_address, ConnectionModes.BusMonitor);
-                _logger.LogInfo("Device has been restarted");
+                if (_device != null)
+                {
+                    _logger.LogInfo("Restarting device");
+                    _device?.Restart();
+                    System.Threading.Thread.Sleep(500);
+                    _device?.Dispose();
+                    System.Threading.Thread.Sleep(500);
+                    _device = _bus.OpenDevice(_address, ConnectionModes.BusMonitor);
+                    _logger.LogInfo("Device has been restarted");
+                }
             }
         }
 
@@ -240,8 +243,15 @@ namespace lanleLor.Communication
                 {
                     var managementDevice =
                         bus.OpenDevice(new IndividualAddress(individualAddress), ConnectionModes.BusMonitor);
-                    RestartResult result = managementDevice.ConfirmedRestart(ConfirmedRestartEraseCodes.MasterReset);
-                    return result;
+                    try
+                    {
+                        RestartResult result = managementDevice.ConfirmedRestart(ConfirmedRestartEraseCodes.MasterReset);
+                        return result;
+                    }
+                    finally
+                    {
+                        managementDevice.Dispose();
+                    }
                 }
             });
         }
@@ -498,14 +508,15 @@ namespace lanleLor.Communication
         public void WriteProperty(DeviceInfoProperty deviceInfoProperty, byte channel, int elements, object value)
         {
             var propertyDataType = PropertyDataType.GenericByte;
+            byte eibValueLength = 0;
+            byte[] eibValue = null;
 
             try
             {
                 
                 propertyDataType =
                     (PropertyDataType) Enum.Parse(typeof(PropertyDataType), deviceInfoProperty.EibPropertyDataType);
-                byte eibValueLength;
-                var eibValue = ConvertToBytes(value);
+                eibValue = ConvertToBytes(value);
                 try
                 {
                     eibValueLength = _valueLengthCalculator.CalculateLength(propertyDataType, eibValue);
@@ -547,6 +558,7 @@ namespace lanleLor.Communication
                 if (cex.ErrorReason == Cyteza.Bus.Common.Exceptions.CommunicationException.Reason.LostConnection)
                 {
                     ResetConnectionToDevice(cex);
+                    ResendProperty(deviceInfoProperty, propertyDataType, channel, eibValueLength, eibValue);
                     OnPropertyWriteEvent(deviceInfoProperty, value);
                     _statistics.SentWriteRequests++;
                     return;   
@@ -557,7 +569,13 @@ namespace lanleLor.Communication
             {
                 if (nrrEx.ErrorReason == NoResponseReceivedException.Reason.AckTimeout)
                 {
+                    Log(deviceInfoProperty, propertyDataType, DeviceAccessActionType.Write, LoggerItemType.Error,
+                        nrrEx.ErrorReason,
+                        nrrEx);
                     ResetConnectionToDevice(nrrEx);
+                    ResendProperty(deviceInfoProperty, propertyDataType, channel, eibValueLength, eibValue);
+                    OnPropertyWriteEvent(deviceInfoProperty, value);
+                    _statistics.SentWriteRequests++;
                     return; 
                 }
 
@@ -584,6 +602,26 @@ namespace lanleLor.Communication
             }
         }
         
+        private void ResendProperty(DeviceInfoProperty deviceInfoProperty, PropertyDataType propertyDataType,
+            byte channel, byte eibValueLength, byte[] eibValue)
+        {
+            try
+            {
+                lock (ConnectionLock)
+                {
+                    _device.WriteProperty(deviceInfoProperty.ObjectId, deviceInfoProperty.PropertyId,
+                        propertyDataType, deviceInfoProperty.Index + channel, eibValueLength, eibValue);
+                    _lastWrittenData = eibValue;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log(deviceInfoProperty, propertyDataType, DeviceAccessActionType.Write, LoggerItemType.Error, null,
+                    ex);
+                throw new CommunicationException(string.Empty, ex);
+            }
+        }
+
         public byte[] ReadMemory(uint address, int count)
         {
             lock (ConnectionLock)
