@@ -82,7 +82,20 @@ namespace lanleLor.Communication.Impl
         {
             Task.Factory.StartNew(() =>
             {
-                var res = ExecuteOperation(operation);
+                IEnumerable<IOperationResult> res;
+                try
+                {
+                    res = ExecuteOperation(operation);
+                }
+                catch (Exception ex)
+                {
+                    if (sc != null)
+                    {
+                        sc.Post(o => { throw new AggregateException(ex); }, null);
+                        return;
+                    }
+                    throw;
+                }
                 if (sc != null)
                 {
                     sc.Post(o => postAction(res), null);
