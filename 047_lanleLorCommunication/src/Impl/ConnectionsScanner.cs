@@ -26,7 +26,14 @@ namespace lanleLor.Communication.Impl
                     discoveryClient.BeginDiscover(TimeSpan.FromSeconds(3)),
                     result => discoveryClient.EndDiscover(result));
 
-                return discoveryTask.ContinueWith<IEnumerable<ConnectionInterface>>(task => task.Result
+                return discoveryTask.ContinueWith<IEnumerable<ConnectionInterface>>(task =>
+                {
+                    if (task.IsFaulted)
+                    {
+                        Logger.GetLogger().LogError("Failed to execute available IP devices search. Details " + task.Exception?.GetBaseException().Message);
+                        return Enumerable.Empty<ConnectionInterface>();
+                    }
+                    return task.Result
                     .Where(discoveryResult => CheckIfHasTunnelingSlots(discoveryResult))
                     .Select(discoveryResult => new ConnectionInterface
                     {
@@ -37,7 +44,8 @@ namespace lanleLor.Communication.Impl
                         SecureModeEnabled = CheckIfDeviceHasSecureModeEnabled(discoveryResult)
                     })
                     .Distinct(new ConnectionInterfaceComparer())
-                    .ToArray());
+                    .ToArray();
+                });
             }
             catch (Exception e)
             {
