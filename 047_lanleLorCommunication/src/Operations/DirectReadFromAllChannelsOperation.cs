@@ -61,12 +61,12 @@ namespace lanleLor.Communication.Operations
                         ? Math.Min(_numberOfChannels, DeviceInfoProperty.MaxNumberOfChannels)
                         : _numberOfChannels;
 
-            for (int channelCount = 0; channelCount < iterator; channelCount += dataItemsPerChannel)
+            for (int channelCount = 0; channelCount < iterator; channelCount++)
             {
                 var partialResponse = new object[dataItemsPerChannel];
                 for (int it = 0; it < dataItemsPerChannel; it++)
                 {
-                    partialResponse[it] = response[channelCount + it];
+                    partialResponse[it] = response[channelCount * dataItemsPerChannel + it];
                 }
 
                 results.Add(dataItemsPerChannel == 1
