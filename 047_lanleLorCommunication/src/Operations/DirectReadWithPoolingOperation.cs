@@ -64,7 +64,7 @@ namespace lanleLor.Communication.Operations {
 	        }
 	        catch (Exception)
 	        {
-	            return results;
+	            throw;
 	        }
 	    }
 	}
