@@ -34,7 +34,7 @@ namespace lanleLor.Communication.Operations
             if (Value != null && DeviceInfoProperty.ByteIndex != null)
             {
 
-                if (DeviceInfoProperty.ByteIndex.Length == 1)
+                if (DeviceInfoProperty.ByteIndex.IndexOf(',') < 0)
                 {
                     //// System.Byte - one byte size
                     var valueAsByte = Convert.ToByte(Value);
@@ -52,7 +52,7 @@ namespace lanleLor.Communication.Operations
                     {
                         temp = BitConverter.GetBytes(Convert.ToUInt16(Value));
                     }
-                    else if (indexes.Length == 4)
+                    else if (indexes.Length > 2)
                     {
                         temp = BitConverter.GetBytes(Convert.ToInt32(Value));
                     }
