@@ -79,15 +79,14 @@ namespace lanleLor.Communication.Operations
         }
 
         /// <summary>
-        /// Combines the property and value hashes. Requests built from an operation have neither,
-        /// so they all hash to 0.
+        /// Uses only the property name hash, since equality may ignore values. Requests built from
+        /// an operation have no property, so they all hash to 0.
         /// </summary>
         public override int GetHashCode()
         {
             unchecked
             {
-                return ((DeviceInfoProperty != null ? DeviceInfoProperty.GetHashCode() : 0) * 397) ^
-                       (Value != null ? Value.GetHashCode() : 0);
+                return DeviceInfoProperty?.Name != null ? DeviceInfoProperty.Name.GetHashCode() : 0;
             }
         }
 
