@@ -34,6 +34,7 @@ namespace lanleLor.Communication.PropertiesGenerator
         {
             ChainState = ChainState.NextState(ChainState.Write);
             Initialize(PropertyInProcess, propertyNumber, objectId, type);
+            PropertyInProcess.Index = startIndex;
 
             PropertyInProcess.Elements = (byte) value.Length;
             PropertyInProcess.WriteOnlySpecified = true;
@@ -68,6 +69,7 @@ namespace lanleLor.Communication.PropertiesGenerator
             if (ChainState == ChainState.Read)
             {
                 Initialize(PropertyInProcess, propertyNumber, objectId, type);
+                PropertyInProcess.Index = startIndex;
                 PropertyInProcess.ChannelsAware = "NoChannels";
                 PropertyInProcess.Elements = numberOfElements;
                 PropertyInProcess.Priority = DefaultPriority;
