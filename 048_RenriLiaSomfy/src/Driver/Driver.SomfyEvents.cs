@@ -9,7 +9,7 @@ public class SomfyEvents
     private const int mDelayInSecondsAfterRegistrationFailed = 300;
 
     private string? mListenerId;
-    private readonly CancellationTokenSource mCancellationTokenSource;
+    private CancellationTokenSource mCancellationTokenSource;
     private readonly SomfyDriver mDriver;
 
     public SomfyEvents(SomfyDriver driver)
@@ -21,7 +21,29 @@ public class SomfyEvents
     public void Start(int fetchPeriodInSeconds)
     {
         if (fetchPeriodInSeconds < 1) fetchPeriodInSeconds = 1;
-        _ = EventsAsync(fetchPeriodInSeconds, mCancellationTokenSource.Token);
+        if (mCancellationTokenSource.IsCancellationRequested)
+            mCancellationTokenSource = new CancellationTokenSource();
+        _ = RunEventsAsync(fetchPeriodInSeconds, mCancellationTokenSource.Token);
+    }
+
+    private async Task RunEventsAsync(int intervalInSeconds, CancellationToken cancellationToken)
+    {
+        while (!cancellationToken.IsCancellationRequested)
+        {
+            try
+            {
+                await EventsAsync(intervalInSeconds, cancellationToken);
+            }
+            catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+            {
+            }
+            catch (Exception ex)
+            {
+                mDriver.Device.WriteDebug(BOSCommon.Log.Data.DebugLogSourceType.Error,
+                    $"Event handling failed: {ex.Message}");
+                await Task.Delay(TimeSpan.FromSeconds(intervalInSeconds), cancellationToken);
+            }
+        }
     }
 
     public async Task StopAsync()
@@ -49,11 +71,14 @@ public class SomfyEvents
             var response = await mDriver.PostJsonAsync($"events/{mListenerId}/fetch");
             if (!string.IsNullOrEmpty(response))
             {
-                if (response.Contains(@"error"))
+                if (response.Contains(@"error") && !response.TrimStart().StartsWith("["))
                 {
                     var jsonElement = JsonDocument.Parse(response).RootElement;
-                    jsonElement.TryGetProperty("error", out var error);
-                    var text = error.GetString();
+                    var text = jsonElement.ValueKind == JsonValueKind.Object &&
+                               jsonElement.TryGetProperty("error", out var error) &&
+                               error.ValueKind == JsonValueKind.String
+                        ? error.GetString()
+                        : null;
                     if (text != null)
                     {
                         mDriver.Device.WriteDebug(BOSCommon.Log.Data.DebugLogSourceType.Error,
