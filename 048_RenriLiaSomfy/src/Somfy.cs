@@ -149,9 +149,10 @@ namespace RenriLia.Somfy
             DiscoveryDataKizbox? discoveryDataKizbox = data as DiscoveryDataKizbox;
             if (discoveryDataKizbox == null) return;
 
-            // The PIN is copied unconditionally, so a null PIN in the result overwrites any PIN
-            // typed in by hand.
-            GatewayPIN = discoveryDataKizbox.GatewayPIN;
+            // The PIN is copied only when the result carries one, so a PIN typed in by hand is
+            // kept otherwise.
+            if (discoveryDataKizbox.GatewayPIN != null)
+                GatewayPIN = discoveryDataKizbox.GatewayPIN;
             // A port of 0 means none was found. For example, a result with Port 0 leaves the
             // default 8443 in place, while a result with 443 replaces it.
             if (discoveryDataKizbox.Port != 0)
