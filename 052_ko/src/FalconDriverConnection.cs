@@ -43,6 +43,11 @@ internal partial class FalconDriverConnection : DriverConnection
 			{
 				FalconDriverConnection.falconLog.Warn("CheckGatewayThread did not terminate within 1000 ms");
 			}
+			else
+			{
+				this.stopCheckGateway.Dispose();
+				this.stopCheckGateway = null;
+			}
 			this.checkGatewayThread = null;
 		}
 	}
