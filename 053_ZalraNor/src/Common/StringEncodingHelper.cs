@@ -21,6 +21,10 @@ namespace ZalraNor.Common
             while (utf8Bytes.Length > maxByteLengthInUTF8)
             {
                 resultString = resultString.Remove(resultString.Length - 1, 1);
+                if (resultString.Length > 0 && char.IsHighSurrogate(resultString[resultString.Length - 1]))
+                {
+                    resultString = resultString.Remove(resultString.Length - 1, 1);
+                }
                 utf8Bytes = utf8.GetBytes(resultString);
             }
 
