@@ -71,7 +71,7 @@ namespace ZalraNor.Driver.Common
 
         // A dummy host lets Uri split the request target into path and query.
         Uri uri = new Uri("http://localhost" + hp[1]);
-        string[] parts = uri.AbsolutePath.Substring(1).Split('/');
+        string[] parts = uri.AbsolutePath.Substring(1).Split('/').Select(Uri.UnescapeDataString).ToArray();
 
         int partsStart = 1;
         Url = "";
@@ -101,7 +101,8 @@ namespace ZalraNor.Driver.Common
             if (key != "_")
             {
               Parameters.Add(coll[key]);
-              ParametersWithNames.Add(key, coll[key]);
+              if (key != null)
+                ParametersWithNames.Add(key, coll[key]);
             }
           }
         }
