@@ -532,7 +532,7 @@ namespace ZalraNor.Driver
                                                 responseTlv.AddRange(Tlv.Encode(TlvType.State, new List<byte> { 0x02 }));
                                                 foreach (User item in mEndpoints.Users)
                                                 {
-                                                    if (responseTlv.Count > 1)
+                                                    if (responseTlv.Count > 3)
                                                     {
                                                         responseTlv.AddRange(Tlv.Encode(TlvType.Separator, new List<byte>()));
                                                     }

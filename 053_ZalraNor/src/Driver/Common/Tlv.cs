@@ -16,7 +16,7 @@ namespace ZalraNor.Driver.Common
       List<byte> remainingList = value;
 
       //If length of item is >255, split into chunks.
-      while (remainingList.Count > 0)
+      do
       {
         encodedList.Add((byte)type);
         byte remainingLength;
@@ -32,7 +32,7 @@ namespace ZalraNor.Driver.Common
         encodedList.Add(remainingLength);
         encodedList.AddRange(remainingList.Take(remainingLength));
         remainingList = remainingList.Skip(remainingLength).ToList();
-      }
+      } while (remainingList.Count > 0);
 
 
       return encodedList;
