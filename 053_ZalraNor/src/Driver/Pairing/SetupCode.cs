@@ -19,11 +19,11 @@ internal class SetupCode
     
     public static string GenerateSetupCode()
     {
-        var main = RandomNumberGenerator.GetInt32(100, 999);
-        var middle = RandomNumberGenerator.GetInt32(10, 99);
-        var ending = RandomNumberGenerator.GetInt32(100, 999);
+        var main = RandomNumberGenerator.GetInt32(0, 1000);
+        var middle = RandomNumberGenerator.GetInt32(0, 100);
+        var ending = RandomNumberGenerator.GetInt32(0, 1000);
 
-        var setupCode = $"{main}-{middle}-{ending}";
+        var setupCode = $"{main:D3}-{middle:D2}-{ending:D3}";
         if (InvalidSetupCodes.Contains(setupCode))
         {
             // Draws again when a code is refused. Each draw is independent, so the recursion ends
