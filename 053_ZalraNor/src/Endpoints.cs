@@ -140,6 +140,11 @@ namespace ZalraNor
         {
             // The new number is advertised so that controllers refetch the accessory JSON.
             // ConfigurationNumber is logged after the call, so the increase must happen first.
+            if (mBonjour == null)
+            {
+                return;
+            }
+
             mBonjour.IncreaseConfigurationNumber();
             WriteDebug(DebugLogSourceType.Endpoint, $"Bonjour restarted with configuration number {ConfigurationNumber}");
         }
