@@ -28,7 +28,7 @@ namespace ZalraNor.References
         #region Public overrides
 
         public override string Format => "float";
-        public override string Type => "90";
+        public override string Type => "93";
         /// <summary>
         /// IsDouble is false even though the format is "float", so the value goes through the
         /// integer path.
