@@ -66,7 +66,12 @@ namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
                 new AddInActivationAdapter(addinActivation));
         }
 
-        public void Dispose() => ((IDisposable)_contract).Dispose();
+        public void Dispose()
+        {
+            (_contract as IDisposable)?.Dispose();
+            _handle?.Dispose();
+            _handle = null;
+        }
 
         public FrameworkElement GetSidebarControl(IList<object> selectedObjects)
         {
