@@ -398,13 +398,13 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
         /// </summary>
         private void WebSocketsClient_DeviceAdding(object sender, DeviceEventArgs e)
         {
-            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(async () =>
             {
                 try
                 {
-                    // Runs on the UI thread and blocks it while the permit is held, for example
-                    // during an ongoing reload.
-                    _semaphoreDevices.Wait();
+                    // Runs on the UI thread and waits asynchronously while the permit is held, for
+                    // example during an ongoing reload.
+                    await _semaphoreDevices.WaitAsync();
 
                     _logger.Info("### WebSocketsClient_DeviceAdding+");
 
@@ -886,6 +886,8 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
             if (disposing)
             {
                 Unload();
+                _timer.Stop();
+                _timer.Dispose();
             }
 
             _isDisposed = true;
