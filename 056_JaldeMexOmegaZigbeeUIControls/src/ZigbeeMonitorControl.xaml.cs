@@ -43,7 +43,9 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
             if (_viewModel != null)
             {
                 await _viewModel.Load();
+                if (!IsLoaded) return;
                 // The handler is attached to the Entries instance present once Load has completed.
+                _viewModel.Entries.CollectionChanged -= Entries_CollectionChanged;
                 _viewModel.Entries.CollectionChanged += Entries_CollectionChanged;
                 // Looked up after Load, once the grid's template has produced its visual tree.
                 // Until this runs, ScrollToTop returns without scrolling.
