@@ -232,13 +232,13 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
                                 data = command.Data.SsIasZoneClusterFrame.StatusChange.ToString();
                         }
                     }
-                    if (command.Cluster == DeviceCluster.GenWindowCovering)
+                    if (command.Cluster == DeviceCluster.GenWindowCovering && command.Data.ClosuresWindowCoveringClusterFrame != null)
                     {
                         action = command.Data.ClosuresWindowCoveringClusterFrame.CommandIdentifier;
                         if (command.Data.ClosuresWindowCoveringClusterFrame.StopOrStepLiftPercentage != null)
                             data = command.Data.ClosuresWindowCoveringClusterFrame.StopOrStepLiftPercentage.ToString();
                     }
-                    if (command.Cluster == DeviceCluster.GenScenes)
+                    if (command.Cluster == DeviceCluster.GenScenes && command.Data.ScenesClusterFrame != null)
                     {
                         action = command.Data.ScenesClusterFrame.CommandIdentifier;
                         if (command.Data.ScenesClusterFrame.RecallScene != null)
@@ -412,7 +412,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
                     foreach (var entry in _entries)
                     {
                         sb.Append($"\"{entry.Id}\",\"{entry.DateTime:yyyy-MM-dd HH:mm:ss.fff}\",\"{entry.Type}\",\"{entry.LinkQualityStr}\"," +
-                            $"\"{entry.Address}\",\"{entry.Name}\",\"{entry.Model}\",\"{entry.Cluster}\",\"{entry.Group}\",\"{entry.Action}\",\"{entry.Data}\"\n");
+                            $"\"{entry.Address}\",\"{EscapeCsv(entry.Name)}\",\"{EscapeCsv(entry.Model)}\",\"{entry.Cluster}\",\"{entry.Group}\",\"{entry.Action}\",\"{EscapeCsv(entry.Data)}\"\n");
                     }
                 }
                 File.WriteAllText(destinationFile, sb.ToString());
@@ -458,6 +458,14 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
             if (result.HasValue && result.Value)
                 return dlg.FileName;
             return string.Empty;
+        }
+
+        /// <summary>
+        /// Doubles every double quote so the text can sit inside a quoted CSV field.
+        /// </summary>
+        private static string EscapeCsv(string text)
+        {
+            return text?.Replace("\"", "\"\"");
         }
 
         /// <summary>
