@@ -90,6 +90,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App
       {
         m_runtimeServer.Stop();
         m_runtimeServer.Dispose();
+        _serversStarted = false;
       }
       if (m_projectManagerServer != null)
       {
