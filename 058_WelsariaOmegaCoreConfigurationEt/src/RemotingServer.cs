@@ -38,7 +38,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App
     {
       if (m_host != null)
       {
-        if (m_host.State != CommunicationState.Faulted)
+        if (m_host.State == CommunicationState.Faulted)
         {
           m_host.Abort();
         }
