@@ -446,7 +446,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
 
         public string Master
         {
-            get => "";
+            get => masterDescription;
             set
             {
                 masterDescription = value;
