@@ -390,7 +390,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorParameters
                 // The channel is found again by function Id, because the rebuild creates new entry
                 // objects.
                 SelectedAdvancedParameter = AllProductParams.FirstOrDefault(p => p is ActuatorChannelAdvancedParams c && c.Channel.Function.Id == selectedChannel.Function.Id);
-                if (selectedSection != null)
+                if (selectedSection != null && SelectedAdvancedParameter != null)
                 {
                     // The section is matched by Id for the same reason; if the new entry no longer
                     // has it, the section selection becomes null.
@@ -399,7 +399,7 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorParameters
             }
             else
             {
-                SelectedAdvancedParameter = AllProductParams.First();
+                SelectedAdvancedParameter = AllProductParams.FirstOrDefault();
             }
         }
 
