@@ -511,7 +511,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
 
             set
             {
-                this.actuatorsExpanded = !value;
+                this.actuatorsExpanded = value;
                 this.OnPropertyChanged("ActuatorsExpanded");
             }
         }
@@ -804,12 +804,12 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
                 //* This function uses the core to init the panel
                 panel.UpdatePanelFromCore(false);
                 //********************************************************
-                foreach (LoadsProductViewModel p in this.SelectedPanel.LoadsToConnect)
+                foreach (LoadsProductViewModel p in panel.LoadsToConnect)
                 {
                     PowerDesigner.SetPanel(p.Load, null);
                 }
 
-                this.SelectedPanel.LoadsToConnect.Clear();
+                panel.LoadsToConnect.Clear();
             }
 
             // The catalog is refreshed once, after all panels are rebuilt, so every released load
@@ -1052,7 +1052,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
 
                     this.DeletePanelDevices(panel.DomainPanel);
                 }
-                SelectedFloor = Floors.First();
+                SelectedFloor = Floors.FirstOrDefault();
                 // Clearing raises a single collection change, which collapses the catalog. Unlike
                 // DeletePanelExecute, this method does not return loads from channels or drop
                 // zones to the catalog.
