@@ -67,8 +67,15 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
                 domain,
                 LibraryManager.PowerProducts.FirstOrDefault(l => l.Id == PowerLighting10A),
                 name: "dummy");
-            var presetId = PowerDesigner.AdaptFunctionToPowerDevice(originChannelFunction, dummyLoad).Id;
-            DomainDesigner.DeleteDevice(domain, dummyLoad, deleteChildren: true);
+            int presetId;
+            try
+            {
+                presetId = PowerDesigner.AdaptFunctionToPowerDevice(originChannelFunction, dummyLoad).Id;
+            }
+            finally
+            {
+                DomainDesigner.DeleteDevice(domain, dummyLoad, deleteChildren: true);
+            }
 
             return presetId;
         }
