@@ -201,7 +201,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
     /// </summary>
     private bool ChangeSelectedItem(CatalogProduct catalogProduct)
     {
-      if (this.Product == null)
+      if (this.Product == null || this.SelectedPanel == null)
       {
         return false;
       }
@@ -329,6 +329,11 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
       // Runs for every selection change, including one made by SelectPanel. The device moves only
       // when the chosen panel belongs to another domain, so selecting its own panel does nothing,
       // while the first-panel fallback moves the device to that panel.
+      if (this.SelectedPanel == null || this.Product == null)
+      {
+        return;
+      }
+
       if (this.SelectedPanel.DomainPanel.Id != this.Product.BusDevice.DomainId)
       {
         DomainDesigner.MoveDevice(this.SelectedPanel.DomainPanel, this.Product.BusDevice);
