@@ -197,7 +197,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
         {
             // Compares ids so that a selection equal to the device's current domain, such as the
             // one SelectPanel sets for a matching panel, does not move it again.
-            if (SelectedPanel.DomainPanel.Id != Product.BusDevice.DomainId)
+            if (SelectedPanel != null && Product != null && SelectedPanel.DomainPanel.Id != Product.BusDevice.DomainId)
             {
                 DomainDesigner.MoveDevice(SelectedPanel.DomainPanel, Product.BusDevice);
             }
