@@ -39,7 +39,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
             InitializeComponent();
 
             CytezaTopologyModel = new CytezaTopologyViewModel(installation, floors, panels);
-            // Toasts raised before Loaded or after Unloaded find toasterWindow null.
+            // Toasts raised before Loaded or after Unloaded are not shown.
             CytezaTopologyModel.NotifyToast += CytezaTopologyModel_NotifyToast;
 
             DataContext = CytezaTopologyModel;
@@ -136,6 +136,10 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
 
         private void TopologyView_DragOver(object sender, DragEventArgs e)
         {
+            if (adorner == null)
+            {
+                return;
+            }
             Point position = e.GetPosition(DockPanelContainer);
             // Positions are relative to DockPanelContainer. The ghost is hidden within 20 units of
             // its left or top edge and shown elsewhere.
@@ -214,7 +218,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
         private void CytezaTopologyModel_NotifyToast(object sender, NotificationToasterEventArgs e)
         {
             // Forwards the severity, message and title unchanged.
-            toasterWindow.NewToast(e.Criticity, e.Message, e.Title);
+            toasterWindow?.NewToast(e.Criticity, e.Message, e.Title);
         }
     }
 }
