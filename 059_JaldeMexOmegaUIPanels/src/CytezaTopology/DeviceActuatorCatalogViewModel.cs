@@ -112,12 +112,12 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
 
             if (this.SelectedFloorPanel is Panel)
             {
-                if (((Panel)this.SelectedFloorPanel).DomainPanel.Id == domain.Id)
+                if (device.Type == CytezaDeviceType.Actuator && ((Panel)this.SelectedFloorPanel).DomainPanel.Id == domain.Id)
                 {
                     deviceAdded = true;
                 }
             }
-            else if (this.SelectedFloorPanel is OmegaFloor && ((OmegaFloor)this.SelectedFloorPanel).Floor.Id == domain.Id)
+            else if (this.SelectedFloorPanel is OmegaFloor && device.Type == CytezaDeviceType.Device && ((OmegaFloor)this.SelectedFloorPanel).Floor.Id == domain.Id)
             {
                 deviceAdded = true;
             }
