@@ -79,7 +79,15 @@ namespace JaldeMex.Omega.UI.Panels.Domains
             get => actuators;
             set
             {
+                if (actuators != null)
+                {
+                    actuators.CollectionChanged -= Actuators_CollectionChanged;
+                }
                 actuators = value;
+                if (actuators != null)
+                {
+                    actuators.CollectionChanged += Actuators_CollectionChanged;
+                }
                 OnPropertyChanged("Actuators");
             }
         }
@@ -132,7 +140,7 @@ namespace JaldeMex.Omega.UI.Panels.Domains
             Number = panelNumber;
             Floor = domFloor;
             // DomainPanel is still null here, so changing any other property before a core domain
-            // is assigned makes the handler dereference null.
+            // is assigned writes nothing back.
             this.PropertyChanged += SelectedPanel_PropertyChanged;
         }
 
@@ -214,6 +222,10 @@ namespace JaldeMex.Omega.UI.Panels.Domains
         /// </summary>
         private void SelectedPanel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
+            if (DomainPanel == null)
+            {
+                return;
+            }
             DomainPanel.Name = PanelName;
             DomainDesigner.ModifyDomain(DomainPanel);
         }
