@@ -335,7 +335,7 @@ namespace JaldeMex.Omega.UI.Panels
             floors = new List<OmegaFloor>();
 
 
-            if (defaultBuilding.GetChildren().Count != 0)
+            if (defaultBuilding != null && defaultBuilding.GetChildren().Count != 0)
             {
                 foreach (var domain in Welsaria.Omega.Core.Design.DomainDesigner.GetAllChildren(defaultBuilding))
                 {
@@ -354,6 +354,8 @@ namespace JaldeMex.Omega.UI.Panels
         private void InitPanelList()
         {
             panels = new ObservableCollection<Domains.Panel>();
+            if (installation == null)
+                return;
 
             // Panels are numbered from 1 in the order GetPanels(0) returns them, so the third
             // panel gets Number 3. Each panel is created with a null second argument.
