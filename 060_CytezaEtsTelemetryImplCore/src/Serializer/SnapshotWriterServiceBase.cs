@@ -42,10 +42,15 @@ namespace Cyteza.Ets.Telemetry.Impl.Core.Serializer
 
         public virtual void ForceDeleteFiles()
         {
-            // Only the top directory is searched. If the directory does not exist, EnumerateFiles
-            // throws DirectoryNotFoundException, which propagates because only Delete is inside
-            // the try.
-            foreach (FileInfo file in StreamProvider.TargetDirectory.EnumerateFiles(FilePattern, SearchOption.TopDirectoryOnly))
+            // Only the top directory is searched. If the directory does not exist, there is
+            // nothing to delete.
+            DirectoryInfo directory = StreamProvider.TargetDirectory;
+            directory.Refresh();
+            if (!directory.Exists)
+            {
+                return;
+            }
+            foreach (FileInfo file in directory.EnumerateFiles(FilePattern, SearchOption.TopDirectoryOnly))
             {
                 try
                 {
