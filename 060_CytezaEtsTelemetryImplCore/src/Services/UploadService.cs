@@ -48,13 +48,16 @@ namespace Cyteza.Ets.Telemetry.Impl.Core.Services
             try
             {
                 EnsureProcessRunning();
+                var taskCompletionSource = _taskCompletionSource;
 
                 // If the token is already cancelled, Register runs OnCancel at once on this
                 // thread.
-                _ = cancellationToken.Register(
+                var registration = cancellationToken.Register(
                     () => OnCancel(cancellationToken));
+                _ = taskCompletionSource.Task.ContinueWith(
+                    _ => registration.Dispose(), TaskScheduler.Default);
 
-                return _taskCompletionSource.Task;
+                return taskCompletionSource.Task;
             }
             catch (Exception exception)
             {
@@ -108,59 +111,67 @@ namespace Cyteza.Ets.Telemetry.Impl.Core.Services
 
         private void OnCancel(CancellationToken cancellationToken)
         {
-            if (_process is null)
+            lock (_startLock)
             {
-                return;
-            }
+                if (_process is null)
+                {
+                    return;
+                }
 
-            _log.Info("Canceling upload process");
-            // If the exit event arrives after this, OnProcessExited finds _process null, logs, and
-            // does not dispose it.
-            _process.Kill();
-            _process = null;
-            _exitCode = null;
+                _log.Info("Canceling upload process");
+                // The exit handler is detached before the kill, so a late exit event of this
+                // process does not reach OnProcessExited; the process is disposed here.
+                _process.ProcessExited -= OnProcessExited;
+                _process.Kill();
+                _process.Dispose();
+                _process = null;
+                _exitCode = null;
 
-            // TrySetCanceled returns false if the task has already completed; the source is
-            // dropped only when the cancel succeeded.
-            if (_taskCompletionSource.TrySetCanceled(cancellationToken))
-            {
-                _taskCompletionSource = null;
+                // TrySetCanceled returns false if the task has already completed; the source is
+                // dropped only when the cancel succeeded.
+                if (_taskCompletionSource.TrySetCanceled(cancellationToken))
+                {
+                    _taskCompletionSource = null;
+                }
             }
         }
 
         private void OnProcessExited(object sender, UploaderProcessExitedEventArgs args)
         {
-            // Null args leave _exitCode null, which counts as failure: null == 0 is false, so the
-            // task gets false.
-            _exitCode = args?.ExitCode;
+            lock (_startLock)
+            {
+                // Null args leave _exitCode null, which counts as failure: null == 0 is false, so
+                // the task gets false.
+                _exitCode = args?.ExitCode;
 
-            if (_exitCode == 0)
-            {
-                _log.Debug("Upload process finished successful");
-            }
-            else
-            {
-                _log.WarnFormat("Upload process finished with non zero exit code {0}", _exitCode);
-            }
-
-            try
-            {
-                if (_process is null)
+                if (_exitCode == 0)
                 {
-                    _log.Info("OnProcessExited called without a running process");
-
-                    return;
+                    _log.Debug("Upload process finished successful");
+                }
+                else
+                {
+                    _log.WarnFormat("Upload process finished with non zero exit code {0}", _exitCode);
                 }
 
-                _process.Dispose();
-                _process = null;
-            }
-            finally
-            {
-                // The result is set in finally so waiting Run callers complete even when the
-                // process was already cleared; exit code 0 gives true, any other or missing code
-                // gives false.
-                _taskCompletionSource?.SetResult(_exitCode == 0);
+                try
+                {
+                    if (_process is null)
+                    {
+                        _log.Info("OnProcessExited called without a running process");
+
+                        return;
+                    }
+
+                    _process.Dispose();
+                    _process = null;
+                }
+                finally
+                {
+                    // The result is set in finally so waiting Run callers complete even when the
+                    // process was already cleared; exit code 0 gives true, any other or missing
+                    // code gives false.
+                    _taskCompletionSource?.TrySetResult(_exitCode == 0);
+                }
             }
         }
 
