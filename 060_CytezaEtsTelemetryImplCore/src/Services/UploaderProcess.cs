@@ -53,12 +53,13 @@ namespace Cyteza.Ets.Telemetry.Impl.Core.Services
         private void HandleExited(object sender, EventArgs args)
         {
             // With no subscriber the exit is ignored and ExitCode is not read.
-            if (ProcessExited is null)
+            var handler = ProcessExited;
+            if (handler is null)
             {
                 return;
             }
 
-            ProcessExited.Invoke(
+            handler.Invoke(
                 this,
                 new UploaderProcessExitedEventArgs(_process.ExitCode));
         }
