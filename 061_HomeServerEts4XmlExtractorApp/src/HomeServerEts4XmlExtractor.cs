@@ -132,7 +132,7 @@ namespace HomeServerEts4XmlExtractorApp
                             extendedLogShallBeApplied = true;
                         }
 
-                        if (args.Length < 5 || args.Length > 6)
+                        if (args.Length < (extendedLogShallBeApplied ? 6 : 5) || args.Length > 6)
                         {
                             Error.LastEncounteredError = ErrorCode.ArgumentCountInvalid;
                             Console.WriteLine("Invalid count of arguments.");
