@@ -223,6 +223,8 @@ namespace Welsaria.Omega.Core.Configuration.Ets
                 m_inst.Buildings.Delete(buildings);
             }
 
+            m_buildingParts.Clear();
+
             if (!IsLocalMode)
             {
                 // ... and ensure that at least the backbone exists (i.e. actually connected to CYTEZA)
@@ -605,6 +607,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets
                 if (!m_inst.Root.StartDownload(dev, options))
                 {
                     // Not started
+                    Project.OnOnlineOperationsEvent -= m_onlineOperationHandler;
                     throw new EtsDownloadFailedException(deviceId);
                 }
             }
@@ -672,6 +675,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets
                 if (!m_inst.Root.StartUnload(dev, withIndividualAddress))
                 {
                     // Not started
+                    Project.OnOnlineOperationsEvent -= m_onlineOperationHandler;
                     throw new EtsDownloadFailedException(deviceId);
                 }
             }
