@@ -380,10 +380,13 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
             }
             else if (code is string)
             {
-                // Enum.Parse matches member names case-sensitively and throws ArgumentException
-                // for an unknown name. So "FR" gives France, while "fr" throws instead of falling
-                // back to All.
-                cnCode = (CountryCode)System.Enum.Parse(typeof(CountryCode), (string)code);
+                // Enum.TryParse matches member names case-sensitively and fails for an unknown
+                // name, leaving ALL in place. So "FR" gives France, while "fr" falls back to All.
+                CountryCode parsedCode;
+                if (System.Enum.TryParse((string)code, out parsedCode))
+                {
+                    cnCode = parsedCode;
+                }
             }
 
             // A numeric string that parses to an undefined code reaches the default branch and
