@@ -22,7 +22,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         /// <summary>
         /// Position in _konami of the last matched key, set back to -1 after a full match.
         /// </summary>
-        private int _myIndex { get; set; }
+        private int _myIndex { get; set; } = -1;
 
         private bool _showDatapoints;
         private bool _showProductGroupAddressManagement;
