@@ -263,6 +263,9 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings.PreferencesSettings
             this.CompanyName = string.IsNullOrEmpty(preferenceUser.CompanyName) ? Resources_Preferences.txtDefaultCompanyName : preferenceUser.CompanyName;
             this.advancedParametersEnabled = preferenceUser.advancedParametersEnabled;
             this.daliFeatureEnabled = preferenceUser.daliFeatureEnabled;
+            this.showAdminMode = preferenceUser.showAdminMode;
+            this.showTeacherMode = preferenceUser.showTeacherMode;
+            this.selectedGrpAddressScheme = preferenceUser.selectedGrpAddressScheme;
         }
     }
 }
