@@ -145,9 +145,8 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings.PreferencesSettings
     /// <param name="preferenceUser"></param>
     public PreferencesUser(PreferencesUser preferenceUser)
     {
-      // Fields not assigned here, such as the mode flags, debug switches, SelectedGrpAddressScheme
-      // and both remote-maintenance flags, start at false or null instead of taking the source's
-      // values.
+      // The mode flags, debug switches, SelectedGrpAddressScheme and both remote-maintenance flags
+      // take the source's values.
       this.userId = preferenceUser.userId;
       this.userName = preferenceUser.userName;
       this.lastConnexion = preferenceUser.lastConnexion;
@@ -164,6 +163,14 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings.PreferencesSettings
       this.companyName = string.IsNullOrEmpty(preferenceUser.CompanyName) ? Resources_Preferences.txtDefaultCompanyName : preferenceUser.CompanyName;
       this.advancedParametersEnabled = preferenceUser.advancedParametersEnabled;
       this.refreshToken = preferenceUser.refreshToken;
+      this.showAdminMode = preferenceUser.showAdminMode;
+      this.showTeacherMode = preferenceUser.showTeacherMode;
+      this.hybridSimulatorEnabled = preferenceUser.hybridSimulatorEnabled;
+      this.garbageCollectorEnabled = preferenceUser.garbageCollectorEnabled;
+      this.designDebugPanelEnabled = preferenceUser.designDebugPanelEnabled;
+      this.selectedGrpAddressScheme = preferenceUser.selectedGrpAddressScheme;
+      this._remoteMaintenanceInterfaceEnabledMessageBox = preferenceUser._remoteMaintenanceInterfaceEnabledMessageBox;
+      this._remoteMaintenanceQuickStartGuide = preferenceUser._remoteMaintenanceQuickStartGuide;
     }
   }
 }
