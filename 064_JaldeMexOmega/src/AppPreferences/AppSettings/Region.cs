@@ -301,15 +301,16 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         case ("nb-NO"): return Norway;
         case ("tr-TR"): return Turkey;
         case ("pl-PL"): return Poland;
+        case ("fi-FI"):
         case ("sv-FI"): return Finland;
         case ("ru-RU"): return Russia;
         case ("pt-PT"): return Portugal;
         case ("es-ES"): return Spain;
-        case ("au-AU"): return Australia;
+        case ("en-AU"): return Australia;
         case ("es-CL"): return Chile;
-        case ("mx-MX"): return Mexico;
-        case ("co-CO"): return Colombia;
-        case ("br-BR"): return Brazil;
+        case ("es-MX"): return Mexico;
+        case ("es-CO"): return Colombia;
+        case ("pt-BR"): return Brazil;
         case ("nl-BE"): return Belgium;
         case ("fr-BE"): return Belgium;
         case ("es-AR"): return Argentina;
