@@ -17,7 +17,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         private readonly List<Key> Konami = new List<Key>() { Key.T, Key.E, Key.S, Key.T };
         private bool isTeacher = false;
 
-        public TeacherMode() { }
+        public TeacherMode() { this.myIndex = -1; }
 
         public static TeacherMode Instance
         {
