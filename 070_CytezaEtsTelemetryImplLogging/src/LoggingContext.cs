@@ -11,6 +11,7 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
   /// <inheritdoc cref="ILoggingContext"/>
   public class LoggingContext : ILoggingContext
   {
+    private readonly object _sync = new object();
     private ConcurrentBag<LogEntry> _entries;
 
     /// <summary>
@@ -24,7 +25,10 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
     /// <inheritdoc/>
     public void AddEntry(in LogEntry entry)
     {
-      _entries.Add(entry);
+      lock (_sync)
+      {
+        _entries.Add(entry);
+      }
     }
 
     /// <inheritdoc/>
@@ -40,14 +44,17 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
     {
       // Copying to an array first means the returned result is unaffected by entries added
       // afterwards.
-      var loggingiesAsArray = _entries.ToArray();
-
-      if (!retain)
+      lock (_sync)
       {
-        _entries = new ConcurrentBag<LogEntry>();
-      }
+        var loggingiesAsArray = _entries.ToArray();
 
-      return loggingiesAsArray;
+        if (!retain)
+        {
+          _entries = new ConcurrentBag<LogEntry>();
+        }
+
+        return loggingiesAsArray;
+      }
     }
   }
 }
