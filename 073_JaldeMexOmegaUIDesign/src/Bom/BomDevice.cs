@@ -323,6 +323,11 @@ namespace JaldeMex.Omega.UI.Design.Bom
 
             string firstRef = string.Empty;
             var selectedReference = CoreBusObject.Reference;
+            var sortedRanges = new List<string>();
+            foreach (var range in CoreBusObject.CatalogProduct.References.Select(r => r.Range).Distinct())
+            {
+                sortedRanges.AddSorted(range);
+            }
             // References are grouped by range, and only the group matching SelectedRange is
             // expanded into designs, colours and finitions.
             foreach (var rangeGroup in CoreBusObject.CatalogProduct.References.GroupBy(r => r.Range, r => r))
@@ -332,7 +337,8 @@ namespace JaldeMex.Omega.UI.Design.Bom
                 {
                     SelectedRange = selectedReference != null
                         ? selectedReference.Range
-                        : refRanges.FirstOrDefault();
+                        : sortedRanges.FirstOrDefault();
+                    firstRef = SelectedRange;
                 }
 
                 if (rangeGroup.Key == SelectedRange)
