@@ -322,7 +322,7 @@ namespace JaldeMex.Omega.UI.Design.Bom.Report
                     }
                 }
                 var firstPc=allPanelConnector.FirstOrDefault();
-                if (firstPc != null) pd = firstPc.GetPowerDevices(true).FirstOrDefault();
+                if (firstPc != null) pd = firstPc.GetPowerDevices(true).FirstOrDefault() ?? pd;
             }
           
             return pd.Name;
@@ -455,8 +455,10 @@ namespace JaldeMex.Omega.UI.Design.Bom.Report
                 double pageHeight = 1122.432;  
 
                 // The result can be null when the template file is missing or document creation
-                // fails; this method does not check for that before serializing.
+                // fails; in that case no report file is written.
                 DocumentPaginator documentPaginator = CreateReportDocument(pageWidth, pageHeight, project, usertemplate);
+                if (documentPaginator == null)
+                    return;
                 
                 var oxpsFilePath = Path.Combine(tempFolderPath, fileName + ".oxps");
 
@@ -687,7 +689,7 @@ namespace JaldeMex.Omega.UI.Design.Bom.Report
                 Microsoft.Win32.SaveFileDialog saveDialog =
                     new Microsoft.Win32.SaveFileDialog()
                     {
-                        InitialDirectory = Convert.ToString((Environment.SpecialFolder.Personal)),
+                        InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal),
                         FileName = project.Project.ProjectName + "_Report",
                         Filter = @"Zip Files (*.zip)|*.zip|All Files (*.*)|*.*",
                         FilterIndex = 1
