@@ -233,6 +233,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.Group_Address
 
             // The previous address is deleted only when one is stored and the entered text differs
             // from it.
+            if (this.lastForcedAddress == this.ForcedAddress)
+            {
+                return string.Empty;
+            }
+
             if (this.lastForcedAddress != string.Empty && this.lastForcedAddress != this.ForcedAddress)
             {
                 DeleteForcedAddress(busDevice, function);
@@ -259,7 +264,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.Group_Address
 
             if (this.lastForcedAddress != string.Empty)
             {
-                LinkDesigner.DeleteForcedGroupAddress(this.SelectedLink, busDevice.GetFunction(function.Channel.Id), this.datapoint.Id, Welsaria.Omega.Core.Design.Strings.StringToGa(this.lastForcedAddress));
+                DeleteForcedAddress(busDevice, function);
                 this.lastForcedAddress = string.Empty;
             }
 
@@ -319,7 +324,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.Group_Address
         {
             var lastForcedGa = Welsaria.Omega.Core.Design.Strings.StringToGa(this.lastForcedAddress);
             LinkDesigner.DeleteForcedGroupAddress(this.SelectedLink, busDevice.GetFunction(function.Channel.Id), this.datapoint.Id, lastForcedGa);
-            this.ForcedGroupAddresses.Remove(this.ForcedGroupAddresses.FirstOrDefault(ga => ga.Address == lastForcedGa));
+            this.ForcedGroupAddresses.Remove(this.ForcedGroupAddresses.FirstOrDefault(ga => ga.Address == lastForcedGa && ga.FunctionId == function.Id && ga.DatapointId == this.datapoint.Id));
         }
 
         /// <summary>
