@@ -54,6 +54,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.Group_Address
 				}
 			}
 			ChannelsViewModels = channelsToDisplay;
+			ValidatedInfo = ChannelsViewModels.All(m => m.ValidatedInfo);
 		}
 
 		private ChannelItemViewModel CreateChannelItemViewModel(IFunction function)
