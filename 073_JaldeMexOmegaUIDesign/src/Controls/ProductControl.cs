@@ -127,6 +127,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
 
                 renderedState = NewRenderedState;
             }
+            else if (Content is FrameworkElement keptView)
+            {
+                keptView.ClearValue(FrameworkElement.DataContextProperty);
+            }
         }
 
         public ProductControl()
