@@ -128,12 +128,20 @@ namespace JaldeMex.Omega.UI.Design.Controls
         /// </summary>
         private void ProductDeviceControl_Loaded(object sender, RoutedEventArgs e)
         {
+            var context = Product;
+            if (context != null)
+            {
+                context.PropertyChanged -= OnContextPropertyChanged;
+                context.PropertyChanged += OnContextPropertyChanged;
+                context.Channels.CollectionChanged -= OnRenderedObjectChanged;
+                context.Channels.CollectionChanged += OnRenderedObjectChanged;
+            }
             Product.DisplayWidth = ActualWidth;
             Product.DisplayHeight = ActualHeight;
         }
 
         /// <summary>
-        /// Only detaches from the view model. Subscriptions are added again solely through a
+        /// Only detaches from the view model. Subscriptions are added again on Loaded or through a
         /// DataContext change.
         /// </summary>
         private void ProductDeviceControl_Unloaded(object sender, RoutedEventArgs e)
