@@ -96,12 +96,13 @@ namespace JaldeMex.Omega.UI.Design.Controls
         }
 
         /// <summary>
-        /// Release ends the sequence whatever IsSelectable is, detaching the move and up handlers
-        /// before raising ProductMouseUp.
+        /// Release ends the sequence whatever IsSelectable is, detaching the move, leave and up
+        /// handlers before raising ProductMouseUp.
         /// </summary>
         private void OnProductMouseUp(object sender, MouseButtonEventArgs e)
         {
             product.MouseMove -= OnProductMouseMove;
+            product.MouseLeave -= OnProductMouseLeave;
             product.MouseUp -= OnProductMouseUp;
 
             RaiseEvent(new RoutedEventArgs(ProductMouseUpEvent, this));
@@ -148,7 +149,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
     public partial class ProductIconControl : ProductInteractiveControl
     {
         /// <summary>
-        /// May be null; every handler except the preview press checks for that.
+        /// May be null; every handler checks for that.
         /// </summary>
         private readonly ProductIconRepresentation _icon;
 
@@ -222,6 +223,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         /// </summary>
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
         {
+            if (_icon == null) return;
             if (!ProductControl.GetIsLinkable(this))
             {
                 Product.Channels.ToList().ForEach(c => c.IsSelected = false);
