@@ -169,7 +169,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
             }
 
             // For any other indication type, Text stays null from the reset above.
-            if (IndicationType == DynamicLabeling.IndicationType.NotUsed || IndicationType == DynamicLabeling.IndicationType.IconAndText)
+            if (IndicationType == DynamicLabeling.IndicationType.TextOnly || IndicationType == DynamicLabeling.IndicationType.IconAndText)
             {
                 Text = description;
             }
