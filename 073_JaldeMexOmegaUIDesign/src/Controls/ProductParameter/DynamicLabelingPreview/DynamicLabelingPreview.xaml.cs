@@ -17,7 +17,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
     {
         private readonly ProductViewModel _selectedProduct;
 
-        private readonly DynamicLabelingPreviewViewModel _dataContext;
+        private DynamicLabelingPreviewViewModel _dataContext;
+
+        private bool _dataContextDisposed;
 
         public DynamicLabelingPreview(ProductViewModel selectedProduct)
         {
@@ -38,6 +40,13 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
 
         private void FourInchTouchPreviewPreview_Loaded(object sender, RoutedEventArgs e)
         {
+            if (_dataContextDisposed)
+            {
+                _dataContext = new DynamicLabelingPreviewViewModel(_selectedProduct, new DynamicLabelingHelpers());
+                DataContext = _dataContext;
+                _dataContextDisposed = false;
+            }
+
             _selectedProduct.ProductChanged += SelectedProduct_ProductChanged;
         }
 
@@ -48,6 +57,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
         {
             _selectedProduct.ProductChanged -= SelectedProduct_ProductChanged;
             _dataContext.Dispose();
+            _dataContextDisposed = true;
         }
 
         private void SelectedProduct_ProductChanged(object sender, ProductChangedEventArgs e)
