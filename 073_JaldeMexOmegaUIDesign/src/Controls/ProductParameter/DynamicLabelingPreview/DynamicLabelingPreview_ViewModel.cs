@@ -331,6 +331,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
 
             LeftChannels = leftChannels;
             RightChannels = rightChannels;
+            OnPropertyChanged("LeftButtons");
+            OnPropertyChanged("RightButtons");
 
             // middle is 0 for unknown device models, and InitScreen then publishes an empty
             // collection.
@@ -368,7 +370,15 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.DynamicLabelingPrev
                     break;
             }
 
+            ObservableCollection<DynamicLabelingChannelIndicator> previousIndicators = _middleChannels;
             MiddleChannels = listIndicator;
+            if (previousIndicators != null && !ReferenceEquals(previousIndicators, listIndicator))
+            {
+                foreach (DynamicLabelingChannelIndicator channelIndicator in previousIndicators)
+                {
+                    channelIndicator.Dispose();
+                }
+            }
         }
     }
 
