@@ -103,6 +103,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
                     _isOn = value;
                     OnPropertyChanged("IsOn");
                     OnPropertyChanged("IconImageSource");
+                    OnPropertyChanged("StateText");
                 }
             }
         }
@@ -317,7 +318,10 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
                 bitmap = new System.Drawing.Bitmap(58, 58, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             }
 
-            return bitmap.ToBitmapImage();
+            using (bitmap)
+            {
+                return bitmap.ToBitmapImage();
+            }
         }
 
         /// <summary>
