@@ -241,9 +241,10 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
             // screenRows = 1 --> One function icon
             if (screenRows == 1)
             {
-                // The single-icon layout takes the screen's first channel, so the screen must have
-                // at least one visible channel.
-                screen.Items.Add(new FourInchTouchChannelOneFunction(channels[0], 1, screenRows));
+                // The single-icon layout takes the screen's first channel. A screen with no
+                // visible channel gets no item.
+                if (channels.Count > 0)
+                    screen.Items.Add(new FourInchTouchChannelOneFunction(channels[0], 1, screenRows));
                 return screen;
             }
 
