@@ -87,6 +87,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
             // change screens several times.
             MouseMove += ProductPreview_MouseMove;
             MouseUp += ProductPreview_MouseUp;
+            CaptureMouse();
         }
 
         private void ProductPreview_MouseMove(object sender, MouseEventArgs e)
@@ -117,6 +118,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
             currentlySwipping = false;
             MouseMove -= ProductPreview_MouseMove;
             MouseUp -= ProductPreview_MouseUp;
+            ReleaseMouseCapture();
         }
 
 
