@@ -438,7 +438,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
         }
 
         /// <summary>
-        /// Maps a one-function code to a preset: "2" or "Switching" gives "switch-off", "3" and
+        /// Maps a one-function code to a preset: "2" or "Switching" gives "toggle-switch", "3" and
         /// "12" both give "dimming", "5" and "6" both give "shutter", "11" gives "shutter-secure",
         /// and "7" gives "scene".
         /// </summary>
@@ -454,7 +454,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
             switch (function)
             {
                 case FunctionValue1Function.Switching:
-                    preset = Multitouch.OneFunctionPresetSwitchingOff;
+                    preset = Multitouch.OneFunctionPresetToggleOnOff;
                     break;
                 case FunctionValue1Function.Diming:
                 case FunctionValue1Function.DimingRgb:
