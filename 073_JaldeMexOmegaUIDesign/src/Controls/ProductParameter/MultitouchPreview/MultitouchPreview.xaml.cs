@@ -106,12 +106,22 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
 
             mouseStartPoint = e.GetPosition(this);
 
+            MouseMove -= ProductPreview_MouseMove;
+            MouseUp -= ProductPreview_MouseUp;
             MouseMove += ProductPreview_MouseMove;
             MouseUp += ProductPreview_MouseUp;
         }
 
         private void ProductPreview_MouseMove(object sender, MouseEventArgs e)
         {
+            if (e.LeftButton == MouseButtonState.Released && e.RightButton == MouseButtonState.Released && e.MiddleButton == MouseButtonState.Released)
+            {
+                currentlySwipping = false;
+                MouseMove -= ProductPreview_MouseMove;
+                MouseUp -= ProductPreview_MouseUp;
+                return;
+            }
+
             if (!currentlySwipping)
             {
                 Point mouseCurrentPoint = e.GetPosition(this);
