@@ -40,9 +40,14 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductWidgets
                 {
                     return;
                 }
-                // SelectedItem.Value is text. int.Parse throws FormatException for text that is
-                // not an integer, and in that case nothing is saved or marked.
-                var paramValue = int.Parse(productWidgetParameter.InputParam.SelectedItem.Value);
+                // SelectedItem.Value is text. When no item is selected or the text is not an
+                // integer, nothing is saved or marked.
+                int paramValue;
+                if (productWidgetParameter.InputParam.SelectedItem == null ||
+                    !int.TryParse(productWidgetParameter.InputParam.SelectedItem.Value, out paramValue))
+                {
+                    return;
+                }
                 var paramAdditionalValue = productWidgetParameter.InputParam.SelectedItem.AdditionalValue;
 
                 var deviceHelper = new DeviceCustomParameterHelper();
