@@ -246,7 +246,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         /// </summary>
         private void OnItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "X" || e.PropertyName == "Y" || e.PropertyName == string.Empty)
+            if (e.PropertyName == "X" || e.PropertyName == "Y" || string.IsNullOrEmpty(e.PropertyName))
                 UpdatePositionRelativeToCanvas((TViewModel)sender);
         }
 
