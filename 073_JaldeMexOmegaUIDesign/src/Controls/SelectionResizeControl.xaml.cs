@@ -426,13 +426,13 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 Equals(_dragSource, TopLeftHandle) ||
                 Equals(_dragSource, BottomLeftHandle))
             {
-                x = Math.Max(point.X, 0);
+                x = Math.Min(Math.Max(point.X, 0), _zoom * (ViewModel.X + ViewModel.Width));
             }
             if (Equals(_dragSource, TopHandle)
                 || Equals(_dragSource, TopLeftHandle)
                 || Equals(_dragSource, TopRightHandle))
             {
-                y = Math.Max(point.Y, 0);
+                y = Math.Min(Math.Max(point.Y, 0), _zoom * (ViewModel.Y + ViewModel.Height));
             }
         }
         #endregion
