@@ -1,9 +1,10 @@
 /*
  * Keeps the bounding box of a group of selected items in design units and applies the control's
  * drags to those items. UpdateRectangle derives the box from item centres and half display sizes
- * and caches its edges. UpdateResize uses that cache to pin edge items to the new edges and scale
- * the rest, while UpdatePosition shifts everything by the same offset. ApplyResize then saves each
- * item's coordinates and places products in the zone or sub-zone under their centre.
+ * and caches its edges. UpdateResize takes the edges from the items again to pin edge items to the
+ * new edges and scale the rest, while UpdatePosition shifts everything by the same offset.
+ * ApplyResize then saves each item's coordinates and places products in the zone or sub-zone under
+ * their centre.
  */
 using System;
 using System.Collections.Generic;
@@ -29,8 +30,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         private double width;
         private double height;
         /// <summary>
-        /// Edges from the last UpdateRectangle, in design units. UpdateResize compares item extents
-        /// to them exactly to find items touching an edge, and UpdatePosition shifts them so they
+        /// Edges from the last UpdateRectangle, in design units. UpdatePosition shifts them so they
         /// stay valid after a move.
         /// </summary>
         private double minX;
@@ -173,6 +173,24 @@ namespace JaldeMex.Omega.UI.Design.Controls
             newX = newX / DesignOptions.Zoom;
             newY = newY / DesignOptions.Zoom;
 
+            // Edges are taken from the items with the same arithmetic as the tests below, so that
+            // every item on an edge matches it exactly.
+            double edgeMinX = double.MaxValue;
+            double edgeMinY = double.MaxValue;
+            double edgeMaxX = double.MinValue;
+            double edgeMaxY = double.MinValue;
+            foreach (SelectableItem edgeItem in this.Items)
+            {
+                if (edgeItem != null)
+                {
+                    var edgeHalfWidth = edgeItem.DisplayWidth / DesignOptions.Zoom / 2;
+                    var edgeHalfHeight = edgeItem.DisplayHeight / DesignOptions.Zoom / 2;
+                    edgeMinX = Math.Min(edgeMinX, edgeItem.X - edgeHalfWidth);
+                    edgeMinY = Math.Min(edgeMinY, edgeItem.Y - edgeHalfHeight);
+                    edgeMaxX = Math.Max(edgeMaxX, edgeItem.X + edgeHalfWidth);
+                    edgeMaxY = Math.Max(edgeMaxY, edgeItem.Y + edgeHalfHeight);
+                }
+            }
 
             foreach (SelectableItem item in this.Items)
             {
@@ -182,16 +200,16 @@ namespace JaldeMex.Omega.UI.Design.Controls
                     var halfWidth = cur.DisplayWidth / DesignOptions.Zoom / 2;
                     var halfHeight = cur.DisplayHeight / DesignOptions.Zoom / 2;
 
-                    // An item whose left side matched the cached left edge is pinned to the new
+                    // An item whose left side matches the left edge is pinned to the new
                     // left, and one on the right edge is pinned to the new right. Other items keep
                     // their relative position: with X 0 and Width 100, a centre at 50 under a new
                     // width of 200 at newX 10 moves to 200 * 50 / 100 + 10 = 110.
-                    if (minX.Equals(cur.X - halfWidth))
+                    if (edgeMinX.Equals(cur.X - halfWidth))
                     {
                         cur.X = newX + halfWidth;
                         minX = newX;
                     }
-                    else if (maxX.Equals(cur.X + halfWidth))
+                    else if (edgeMaxX.Equals(cur.X + halfWidth))
                     {
                         cur.X = newX +newWidth - halfWidth;
                         maxX = newX + newWidth;
@@ -202,13 +220,13 @@ namespace JaldeMex.Omega.UI.Design.Controls
                         // after the loop.
                         cur.X = (newWidth * (cur.X - X) / Width) + newX;
                     }
-                    // The vertical axis is handled the same way against minY, maxY, Y and Height.
-                    if (minY.Equals(cur.Y - halfHeight))
+                    // The vertical axis is handled the same way against edgeMinY, edgeMaxY, Y and Height.
+                    if (edgeMinY.Equals(cur.Y - halfHeight))
                     {
                         cur.Y = newY + halfHeight;
                         minY = newY;
                     }
-                    else if (maxY.Equals(cur.Y + halfHeight))
+                    else if (edgeMaxY.Equals(cur.Y + halfHeight))
                     {
                         cur.Y = newY + newHeight - halfHeight;
                         maxY = newY + newHeight;
@@ -250,8 +268,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 }
             }
 
-            // The cached edges move with the items so that a later UpdateResize still finds its
-            // edge items.
+            // The cached edges move with the items so that they stay valid after a move.
             minX += mvtX;
             maxX += mvtX;
             minY += mvtY;
@@ -301,6 +318,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 item.SaveCoordinates(null);
                 if (item is ProductViewModel)
                 {
+                    isZoneSaved = false;
                     var point = new Point(item.X, item.Y);
                     // The first zone whose polygon holds the product's centre is used; a product
                     // outside every zone is not placed in any.
