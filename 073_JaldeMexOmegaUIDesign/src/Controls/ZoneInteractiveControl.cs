@@ -99,7 +99,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
 
             if (penButton != null)
             {
-                penButton.MouseDown -= OnPenClicked;
+                penButton.Click -= OnPenClicked;
             }
 
             if (textBlock != null)
