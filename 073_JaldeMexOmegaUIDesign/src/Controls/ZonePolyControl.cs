@@ -59,11 +59,20 @@ namespace JaldeMex.Omega.UI.Design.Controls
         {
             _designOptions = DesignView.GetDesignOptions(this);
             _designOptions.ZoomChanged += OnZoomChanged;
+
+            DataContextChanged -= OnDataContextChanged;
+            DataContextChanged += OnDataContextChanged;
+            if (DataContext is INotifyPropertyChanged notifying)
+            {
+                notifying.PropertyChanged -= OnDataContextPropertyChanged;
+                notifying.PropertyChanged += OnDataContextPropertyChanged;
+            }
+
             RepositionComponents();
         }
         /// <summary>
-        /// Sets DataContext to null before removing DataContextChanged, so OnDataContextChanged
-        /// still runs once and detaches from the old view model's PropertyChanged.
+        /// Detaches from the current view model's PropertyChanged and removes DataContextChanged;
+        /// OnLoaded attaches both again.
         /// </summary>
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
@@ -73,10 +82,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 _designOptions = null;
             }
 
-            Loaded -= OnLoaded;
-            Unloaded -= OnUnloaded;
-
-            DataContext = null;
+            if (DataContext is INotifyPropertyChanged notifying)
+            {
+                notifying.PropertyChanged -= OnDataContextPropertyChanged;
+            }
             DataContextChanged -= OnDataContextChanged;
         }
         /// <summary>
