@@ -48,7 +48,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         {
             InitializeComponent();
 
-            // All three subscriptions made here are removed again in OnUnloaded.
+            // All three subscriptions made here stay attached across unload and reload.
             DataContextChanged += OnDataContextChanged;
             Loaded += OnLoaded;
             Unloaded += OnUnloaded;
@@ -57,6 +57,13 @@ namespace JaldeMex.Omega.UI.Design.Controls
         {
             _designOptions = DesignView.GetDesignOptions(this);
             _designOptions.ZoomChanged += OnZoomChanged;
+
+            var zone = DataContext as INotifyPropertyChanged;
+            if (zone != null)
+            {
+                zone.PropertyChanged -= OnDataContextPropertyChanged;
+                zone.PropertyChanged += OnDataContextPropertyChanged;
+            }
 
             // A DataContext set before loading laid nothing out, because RepositionComponents
             // waits for IsLoaded, so the layout is done here.
@@ -70,14 +77,12 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 _designOptions.ZoomChanged -= OnZoomChanged;
                 _designOptions = null;
             }
-            Loaded -= OnLoaded;
-            Unloaded -= OnUnloaded;
-
-            // DataContext is cleared while OnDataContextChanged is still attached, so that handler
-            // runs once more and detaches from the zone's PropertyChanged before it is removed
-            // itself.
-            DataContext = null;
-            DataContextChanged -= OnDataContextChanged;
+            // The zone's PropertyChanged is detached here and attached again in OnLoaded.
+            var zone = DataContext as INotifyPropertyChanged;
+            if (zone != null)
+            {
+                zone.PropertyChanged -= OnDataContextPropertyChanged;
+            }
         }
 
         /// <summary>
