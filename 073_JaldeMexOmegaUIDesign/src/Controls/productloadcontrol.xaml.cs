@@ -87,6 +87,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
         {
             Product.DisplayWidth = ActualWidth;
             Product.DisplayHeight = ActualHeight;
+            Product.PropertyChanged -= OnContextPropertyChanged;
+            Product.PropertyChanged += OnContextPropertyChanged;
+            UpdateBorder();
+            _productNameAdapter.UpdateNameDisplay(Product, ActualWidth);
         }
 
         private void ProductLoadControl_Unloaded(object sender, RoutedEventArgs e)
@@ -114,6 +118,19 @@ namespace JaldeMex.Omega.UI.Design.Controls
             if (e.OldValue is JaldeMex.Omega.UI.Design.OmegaProduct.ProductViewModel oldProduct)
             {
                 oldProduct.PropertyChanged -= OnContextPropertyChanged;
+                for (int i = PART_Grid.Children.Count - 1; i >= 0; i--)
+                {
+                    var child = PART_Grid.Children[i];
+                    if (child is ProductChannelControl oldChannelControl)
+                    {
+                        oldChannelControl.Dispose();
+                        PART_Grid.Children.RemoveAt(i);
+                    }
+                    else if (child is ProductChannelDescriptionControl || child is ProductIconControl)
+                    {
+                        PART_Grid.Children.RemoveAt(i);
+                    }
+                }
             }
 
             if (Product != null)
