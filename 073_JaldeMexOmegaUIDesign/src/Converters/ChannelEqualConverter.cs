@@ -25,9 +25,13 @@ namespace JaldeMex.Omega.UI.Design.Converters
             return false;
          }
 
-         // A value that is not a ChannelViewModel throws on this cast.
-         var v0 = (ChannelViewModel)value[0];
-         var v1 = (ChannelViewModel)value[1];
+         // A value that is not a ChannelViewModel gives false.
+         var v0 = value[0] as ChannelViewModel;
+         var v1 = value[1] as ChannelViewModel;
+         if (v0 == null || v1 == null)
+         {
+            return false;
+         }
 
          // For class instances, == compares references unless ChannelViewModel overloads it.
          return v0 == v1;
