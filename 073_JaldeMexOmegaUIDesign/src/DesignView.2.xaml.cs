@@ -413,7 +413,8 @@ namespace JaldeMex.Omega.UI.Design
             if (selectedRectangle == null)
             {
                 var mapPoint = new Point(currentPoint.X / DesignOptions.Zoom, currentPoint.Y / DesignOptions.Zoom);
-                if (designViewModel.GetTheDomainOfTheItem(mapPoint).DomainType == DomainType.ZONE)
+                var d = designViewModel.GetTheDomainOfTheItem(mapPoint);
+                if (d != null && d.DomainType == DomainType.ZONE)
                 {
                     Mouse.OverrideCursor = Cursors.No;
                 }
@@ -507,7 +508,8 @@ namespace JaldeMex.Omega.UI.Design
             if (newLineZones == null)
             {
                 // If rect is null draws the mouse cursor normally and check if zone can be drawn
-                if (designViewModel.GetTheDomainOfTheItem(currentPointMap).DomainType == DomainType.ZONE)
+                var d = designViewModel.GetTheDomainOfTheItem(currentPointMap);
+                if (d != null && d.DomainType == DomainType.ZONE)
                 {
                     Mouse.OverrideCursor = Cursors.No;
                 }
@@ -735,6 +737,9 @@ namespace JaldeMex.Omega.UI.Design
                 {
                     toasterWindow.NewToast(Criticity.Warning, Resources_Design.msgInvalidLevelOfRoom, Resources_Design.titleAddingImpossible);
                     newPolygonPoints = null;
+                    newLineZones = null;
+                    NewZonePolyline.Points.Clear();
+                    straightLinePolygonPreviousPoint = null;
 
                     return;
                 }
