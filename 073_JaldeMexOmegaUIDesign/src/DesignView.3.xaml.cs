@@ -463,10 +463,10 @@ namespace JaldeMex.Omega.UI.Design
             {
                 // Without the wheel, the anchor is the middle of the viewport.
                 fromPoint = new Point(this.Workspace.ActualWidth / 2, this.Workspace.ActualHeight / 2);
-                // This starts from the current scroll offset minus half the canvas margin.
+                // This is the canvas point under the viewport middle: scroll offset plus the anchor, minus the canvas margin.
                 toPoint = new Point(
-                               this.Workspace.HorizontalOffset - (this.designViewModel.DesignCanvasMargin.Left / 2),
-                               this.Workspace.VerticalOffset - (this.designViewModel.DesignCanvasMargin.Top / 2));
+                               this.Workspace.HorizontalOffset + fromPoint.X - this.designViewModel.DesignCanvasMargin.Left,
+                               this.Workspace.VerticalOffset + fromPoint.Y - this.designViewModel.DesignCanvasMargin.Top);
             }
 
             // start is the scroll that would place canvas point zero at fromPoint; adding the
