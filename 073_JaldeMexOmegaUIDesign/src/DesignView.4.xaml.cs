@@ -437,13 +437,13 @@ namespace JaldeMex.Omega.UI.Design
                         }
                         else
                         {
-                            // For the resize frame, X and Y are multiplied by the zoom, dx or dy
-                            // is added, and the result is passed to UpdatePosition.
+                            // For the resize frame, dx or dy is added to X and Y, the sum is
+                            // multiplied by the zoom, and the result is passed to UpdatePosition.
                             var selection = selItem as SelectionResizeViewModel;
                             if(selection != null)
                             {
-                                var x = selection.X * DesignOptions.Zoom + dx;
-                                var y = selection.Y * DesignOptions.Zoom + dy;
+                                var x = (selection.X + dx) * DesignOptions.Zoom;
+                                var y = (selection.Y + dy) * DesignOptions.Zoom;
                                 selection.UpdatePosition(x, y);
                             }
                         }
@@ -599,8 +599,11 @@ namespace JaldeMex.Omega.UI.Design
                 else
                 {
                     var previewProduct = item as ProductViewModel;
-                    GetProductCopiedIcon(previewProduct);
-                    productImageFilled = true;
+                    if (previewProduct != null)
+                    {
+                        GetProductCopiedIcon(previewProduct);
+                        productImageFilled = true;
+                    }
                 }
             }
 
