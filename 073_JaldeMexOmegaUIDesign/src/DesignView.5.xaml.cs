@@ -221,7 +221,7 @@ namespace JaldeMex.Omega.UI.Design
                 double previewImageWidth = ProductImage.Width;
                 double previewImageHeight = ProductImage.Height;
 
-                if (canvasPosition.X < 0 || canvasPosition.Y < 0 || canvasPosition.X + previewImageWidth > DesignCanvas.ActualWidth || canvasPosition.Y + previewImageHeight > DesignCanvas.ActualHeight)
+                if (canvasPosition.X - (previewImageWidth / 2) < 0 || canvasPosition.Y - (previewImageHeight / 2) < 0 || canvasPosition.X + (previewImageWidth / 2) > DesignCanvas.ActualWidth || canvasPosition.Y + (previewImageHeight / 2) > DesignCanvas.ActualHeight)
                 {
                     Mouse.OverrideCursor = Cursors.No;
                 }
