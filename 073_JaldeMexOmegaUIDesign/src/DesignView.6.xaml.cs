@@ -498,6 +498,7 @@ namespace JaldeMex.Omega.UI.Design
                     {
                         DesignCanvas.Children.Remove(newLine);
                         newLine = null;
+                        firstMember = null;
                         return;
                     }
 
