@@ -439,8 +439,8 @@ namespace JaldeMex.Omega.UI.Design
                 mouseDownPos = e.GetPosition(DesignCanvas);
                 DesignCanvas.CaptureMouse();
 
-                Canvas.SetLeft(DesignCanvas, mouseDownPos.X);
-                Canvas.SetTop(DesignCanvas, mouseDownPos.Y);
+                Canvas.SetLeft(SelectionBox, mouseDownPos.X);
+                Canvas.SetTop(SelectionBox, mouseDownPos.Y);
 
                 // The box starts at zero size and grows in Grid_MouseMove.
                 SelectionBox.Width = 0;
@@ -713,7 +713,7 @@ namespace JaldeMex.Omega.UI.Design
                     encoder.Save(memoryStream);
                     using (System.Drawing.Image image = System.Drawing.Image.FromStream(memoryStream))
                     {
-                        using (var fileStream = new FileStream(saveToPath, FileMode.OpenOrCreate))
+                        using (var fileStream = new FileStream(saveToPath, FileMode.Create))
                         {
                             image.Save(fileStream, ImageFormat.Jpeg);
                         }
