@@ -86,8 +86,8 @@ namespace JaldeMex.Omega.UI.Design
         private ITreeHelper treeHelper;
         private IDialogService dialogService;
         /// <summary>
-        /// Set only at the end of a successful Workspace_Loaded, so later Loaded events return at
-        /// once; after a ProductLoadException it stays false and the next Loaded tries the full
+        /// Set only at the end of a successful Workspace_Loaded, so later Loaded events only
+        /// re-register offset saving; after a ProductLoadException it stays false and the next Loaded tries the full
         /// load again.
         /// </summary>
         private bool workspaceLoaded;
@@ -409,6 +409,8 @@ namespace JaldeMex.Omega.UI.Design
             // the visual tree.
             if (workspaceLoaded)
             {
+                Workspace.ScrollChanged -= SetFloorOffset;
+                Workspace.ScrollChanged += SetFloorOffset;
                 return;
             }
             logger.Info("DesignView.Workspace_Loaded()");
