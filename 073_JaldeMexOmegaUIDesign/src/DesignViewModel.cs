@@ -1237,11 +1237,11 @@ namespace JaldeMex.Omega.UI.Design
         public void UpdateFloor(FloorViewModel floorToEdit, FloorInformationViewModel floorInformationViewModel)
         {
             floorToEdit.Name = floorInformationViewModel.Name.Trim();
-            floorToEdit.Description = floorInformationViewModel.Description.Trim();
+            floorToEdit.Description = floorInformationViewModel.Description?.Trim();
             floorToEdit.Plan = this.import.ByteArrayToBitmapImage(floorInformationViewModel.Plan);
 
             floorToEdit.Floor.Name = floorInformationViewModel.Name.Trim();
-            floorToEdit.Floor.Description = floorInformationViewModel.Description.Trim();
+            floorToEdit.Floor.Description = floorInformationViewModel.Description?.Trim();
             floorToEdit.Floor.SetImage(floorInformationViewModel.Plan);
 
             DomainDesigner.ModifyDomain(floorToEdit.Floor);
