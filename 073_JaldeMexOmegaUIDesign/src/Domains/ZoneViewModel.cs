@@ -605,6 +605,7 @@ namespace JaldeMex.Omega.UI.Design.Domains
          {
             StringBuilder coords = new StringBuilder();
             string prefix;
+            var index = 0;
             foreach (var pt in this.Points)
             {
                // ';' separates points in the stored shape, so any ';' inside a point's text
@@ -613,7 +614,7 @@ namespace JaldeMex.Omega.UI.Design.Domains
                coords.Append(pointStr.Contains(';') ? pointStr.Replace(';', ',') : pointStr);
 
                // The separator goes between points but not after the last one.
-               if (pt != this.Points[this.Points.Count - 1])
+               if (++index < this.Points.Count)
                {
                   coords.Append(';');
                }
