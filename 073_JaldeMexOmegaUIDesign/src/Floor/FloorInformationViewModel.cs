@@ -360,9 +360,11 @@ namespace JaldeMex.Omega.UI.Design.Floor
                 drawing.Size defaultPlanSize;
                 if (defaultFloorFile != null)
                 {
-                    Image image = Image.FromFile(defaultFloorFile);
-                    defaultPlan = import.ImageToByteArray(image);
-                    defaultPlanSize = image.Size;
+                    using (Image image = Image.FromFile(defaultFloorFile))
+                    {
+                        defaultPlan = import.ImageToByteArray(image);
+                        defaultPlanSize = image.Size;
+                    }
                 }
                 else
                 {
@@ -466,6 +468,8 @@ namespace JaldeMex.Omega.UI.Design.Floor
                             dialogService.ShowDialog(Resources_Design.msgErrorImportFloorPlanPdf, true, Resources_Design.errorModalTitle, DialogServiceButtons.Default, DialogServiceIcon.Information);
                             return;
                         }
+
+                        FloorSize = image.Size;
                     }
                     else
                     {
@@ -476,6 +480,7 @@ namespace JaldeMex.Omega.UI.Design.Floor
                     }
 
                     Plan = import.ImageToByteArray(image);
+                    image.Dispose();
                     PlanPreview = import.ByteArrayToBitmapImage(Plan);
 
                     // The thumbnail is written right away, without waiting for OK or Cancel.
@@ -509,6 +514,7 @@ namespace JaldeMex.Omega.UI.Design.Floor
 
             FloorSize = background.Size;
             Plan = import.ImageToByteArray(background);
+            background.Dispose();
             PlanPreview = import.ByteArrayToBitmapImage(Plan);
             SavePlanForThumbnail(Plan);
         }
@@ -522,12 +528,14 @@ namespace JaldeMex.Omega.UI.Design.Floor
             // Swaps the project file's extension for jpg, so house.prj becomes house.jpg beside
             // it. Every plan change overwrites that file.
             string thumbnailPath = Path.ChangeExtension(currentProjectPath, "jpg");
-            image.Save(thumbnailPath);
 
-            // The second save happens only when IsFileLocked reports the file free, and it writes
+            // The save happens only when IsFileLocked reports the file free, and it writes
             // the image explicitly as JPEG.
             if (!import.IsFileLocked(thumbnailPath))
                 image.Save(thumbnailPath, ImageFormat.Jpeg);
+
+            image.Dispose();
+            floorPlanImg.Dispose();
         }
 
         private void OkExecute()
