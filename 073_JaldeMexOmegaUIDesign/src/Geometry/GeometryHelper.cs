@@ -30,7 +30,7 @@ namespace JaldeMex.Omega.UI.Design.Geometry
                 // Up-left is horizontal only at -145 or below. With origin (0,0), mouse (-10,-2)
                 // gives about -168.7, so the result is (-10,0). Mouse (-2,-10) gives about -101.3,
                 // so the result is (0,-10).
-                if (angle < -90 && angle <= -145)
+                if ((angle < -90 && angle <= -145) || angle == 180)
                 {
                     endPoint.X = mousePosition.X;
                     endPoint.Y = origin.Y;
@@ -59,7 +59,7 @@ namespace JaldeMex.Omega.UI.Design.Geometry
             {
                 // On the right half the split is at 45 degrees from the horizontal; on the left
                 // half it sits at 145, which is 35 degrees from it.
-                if (angle > 0 && angle <= 45)
+                if (angle >= 0 && angle <= 45)
                 {
                     endPoint.X = mousePosition.X;
                     endPoint.Y = origin.Y;
