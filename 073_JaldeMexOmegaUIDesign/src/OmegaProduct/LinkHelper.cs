@@ -809,12 +809,12 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
                     if (destChannel.Function.IsInLink())
                     {
                         // Check if the destChannel belongs to an include link or a scene link
-                        if(sourceChannel.Function.GetLinks().FirstOrDefault(l => l.LinkType == LinkType.Include) != null)
+                        if(destChannel.Function.GetLinks().FirstOrDefault(l => l.LinkType == LinkType.Include) != null)
                         {
-                            // When the source function has an Include link, presets are matched
-                            // against the view-model link that holds destChannel. links has to
+                            // When the destination function has an Include link, presets are matched
+                            // against the view-model link that holds destChannel's function. links has to
                             // contain such a link, because First throws otherwise.
-                            var destinationLink = links.First(l => l.Members.Contains(destChannel));
+                            var destinationLink = links.First(l => l.Members.Any(m => m.Function == destChannel.Function));
                             compatiblePresets = LinkDesigner.FindCompatiblePresets(destinationLink.CoreLink, functionToModify).ToList();
                         }
                         else
@@ -1066,7 +1066,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
                 return;
             }
 
-            LinkDesigner.SetMap(link.CoreLink, destinationFloor.Floor, secondFloorPoint.X, secondFloorPoint.Y);
+            LinkDesigner.SetMap(link.CoreLink, destinationFloor.Floor, destinationFloorPoint.X, destinationFloorPoint.Y);
 
             // The count is taken before the new member is added. A single floor here means the
             // link is about to span two floors, so it is listed on the destination floor, given
