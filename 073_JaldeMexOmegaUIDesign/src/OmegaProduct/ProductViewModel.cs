@@ -632,10 +632,9 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
 
                         var gf = Load.GetFunctions().FirstOrDefault();
                         //create channel view model for this load
-                        Channels.Add(new ChannelViewModel(gf, this));
-                        // Channels.First() is the channel added just above only when Channels was
-                        // empty before this call.
-                        ChannelsDescription.Add(new ChannelDescriptionViewModel(Channels.First()));
+                        // UpdateChannel replaces any channel already held for the same function,
+                        // so the description always points at the channel created here.
+                        UpdateChannel(new ChannelViewModel(gf, this), gf);
                     }
                 }
             }
@@ -661,6 +660,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
             if (existingChannel != null)
             {
                 Channels.Remove(existingChannel);
+                existingChannel.Dispose();
             }
 
             //Update the list and notify UI
@@ -892,7 +892,14 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
                 {
                     Task.Run(() =>
                                 {
-                                    handler(this, new ProductChangedEventArgs(product));
+                                    try
+                                    {
+                                        handler(this, new ProductChangedEventArgs(product));
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        _logger.Fatal(ex);
+                                    }
                                 });
                 }
             }
