@@ -1118,7 +1118,7 @@ namespace JaldeMex.Omega.UI.Design.Parameters
 
                 SelectedBasicParameter =
                     AllProductParams.FirstOrDefault(
-                        p => p is ChannelBasicParams && ((ChannelBasicParams)p).Channel.Function.Id == SelectedChannel.Function.Id);
+                        p => SelectedChannel?.Function != null && p is ChannelBasicParams && ((ChannelBasicParams)p).Channel.Function.Id == SelectedChannel.Function.Id);
             }
         }
 
