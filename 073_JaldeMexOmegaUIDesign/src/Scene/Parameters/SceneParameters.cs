@@ -48,7 +48,7 @@ namespace JaldeMex.Omega.UI.Design.Scene.Parameters
 			set
 			{
 				_member = value;
-				OnPropertyChanged("Channel");
+				OnPropertyChanged("Member");
 			}
 		}
 
@@ -454,10 +454,13 @@ namespace JaldeMex.Omega.UI.Design.Scene.Parameters
 		private void ParamSelectionChangedExecute(SceneParameters obj)
 		{
 			IFunction function = ((obj.Member.ParentDevice.Load != null) ? obj.Member.ParentDevice.Load : obj.Member.Function);
-			SceneDesigner.SetActuatorValue(SelectedScene.Scene, function, 1, System.Linq.Enumerable.First(obj.Parameters).SelectedItem.Value);
+			if (obj.Type != SceneValueType.BlindIndex1 || obj.Parameters.Count > 1)
+			{
+				SceneDesigner.SetActuatorValue(SelectedScene.Scene, function, 1, System.Linq.Enumerable.First(obj.Parameters).SelectedItem.Value);
+			}
 			if (obj.Type == SceneValueType.BlindIndex1)
 			{
-				SceneDesigner.SetActuatorValue(SelectedScene.Scene, function, 2, obj.Parameters[1].SelectedItem.Value);
+				SceneDesigner.SetActuatorValue(SelectedScene.Scene, function, 2, obj.Parameters[obj.Parameters.Count - 1].SelectedItem.Value);
 			}
 			IsUserInteraction = false;
 		}
