@@ -63,7 +63,7 @@ namespace JaldeMex.Omega.UI.Design.Scene
 			if (selectedScene is not null)
 			{
 				// The call toggles membership, so calling it on a channel already in the selected
-				// scene removes it, and the templates below rely on this same toggle.
+				// scene removes it, and the leave, light and blind templates below rely on this same toggle.
 				if (channel.IsInSelectedScene)
 				{
 					LinkDesigner.DeleteMember(selectedScene.Link, selectedScene.Link.GetMember(channel.Function), false);
@@ -377,20 +377,21 @@ namespace JaldeMex.Omega.UI.Design.Scene
 				foreach (ChannelViewModel channel in floor.GetAllProducts().SelectMany(c => c.Channels)
 					.Where(channel =>
 					{
-						// The filter runs lazily while the loop walks the channels, so each
-						// channel's compatibility is read just before it is processed.
+						// The filter runs once before the loop walks the channels, so each
+						// channel's compatibility is read before any channel is processed.
 						if (channel.IsSceneCompatible)
 						{
 							var sceneValueType = SceneDesigner.GetSceneValueType(channel.Function);
 							return sceneValueType == SceneValueType.PercentValue || sceneValueType == SceneValueType.OpenCloseValue || sceneValueType == SceneValueType.WindowValue || sceneValueType == SceneValueType.OnOffAlertValue;
 						}
 						return false;
-					}))
+					}).ToList())
 				{
-					CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, floor, false);
+					if (!channel.IsInSelectedScene)
+						CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, floor, false);
 					// Values are written only for CYTEZA scenes, because central commands have no
 					// Scene object to hold them.
-					if (selectedScene.Scene is not null)
+					if (selectedScene?.Scene is not null)
 					{
 						var sceneValueType = SceneDesigner.GetSceneValueType(channel.Function);
 						if (sceneValueType == SceneValueType.OnOffAlertValue)
@@ -421,13 +422,15 @@ namespace JaldeMex.Omega.UI.Design.Scene
 			foreach (UI.Design.Domains.FloorViewModel floor in floors)
 			{
 				foreach (ChannelViewModel channel in floor.GetAllProducts().SelectMany(c => c.Channels)
-					.Where(c => c.IsSceneCompatible))
+					.Where(c => c.IsSceneCompatible).ToList())
 				{
 					var sceneValueType = SceneDesigner.GetSceneValueType(channel.Function);
 					if (sceneValueType != SceneValueType.None)
 					{
 
 						CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, floor, false);
+						if (selectedScene?.Scene is null)
+							continue;
 						if (sceneValueType == SceneValueType.OnOffAlertValue)
 						{
 							SceneDesigner.SetActuatorValue(selectedScene.Scene, channel.Function, 1, "3");
@@ -476,10 +479,10 @@ namespace JaldeMex.Omega.UI.Design.Scene
 		/// </summary>
 		private void SetLightsValue(UI.Design.Domains.FloorViewModel selectedFloor, SceneViewModel? selectedScene, IEnumerable<SceneViewModel> scenes, bool isLightOff, IEnumerable<ChannelViewModel> channelsToAdd)
 		{
-			foreach (ChannelViewModel channel in channelsToAdd)
+			foreach (ChannelViewModel channel in channelsToAdd.ToList())
 			{
 				CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
-				if (selectedScene.Scene is not null)
+				if (selectedScene?.Scene is not null)
 				{
 					var sceneValueType = SceneDesigner.GetSceneValueType(channel.Function);
 					if (sceneValueType == SceneValueType.OnOffValue)
@@ -520,10 +523,10 @@ namespace JaldeMex.Omega.UI.Design.Scene
 		/// </summary>
 		private void SetBlindsValue(UI.Design.Domains.FloorViewModel selectedFloor, SceneViewModel? selectedScene, IEnumerable<SceneViewModel> scenes, bool isBlindDown, IEnumerable<ChannelViewModel> channelsToAdd)
 		{
-			foreach (ChannelViewModel channel in channelsToAdd)
+			foreach (ChannelViewModel channel in channelsToAdd.ToList())
 			{
 				CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
-				if (selectedScene.Scene is not null)
+				if (selectedScene?.Scene is not null)
 				{
 					SceneDesigner.SetActuatorValue(selectedScene.Scene, channel.Function, 1, isBlindDown ? "1" : "0");
 					if (SceneDesigner.GetSceneValueType(channel.Function) == SceneValueType.PercentValue)
