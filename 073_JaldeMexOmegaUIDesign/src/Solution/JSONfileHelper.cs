@@ -3,7 +3,7 @@
  * folder, each named from the user name, a save timestamp and the solution Id. Loading reads
  * either every file or one chosen file, and a single loaded file is also copied into the folder
  * through SaveOnFile. Lookup and deletion by Id scan the file names and take the text between the
- * first underscore and the next dot. Before saving, CreateFile also resets the in-memory user
+ * last underscore and the next dot. Before saving, CreateFile also resets the in-memory user
  * preferences: the current user list moves into JsonUserSettings and a new list holding a "none"
  * user replaces it.
  */
@@ -136,7 +136,7 @@ namespace JaldeMex.Omega.UI.Design.Solution
                         // Example: x1_abc.json splits into "x1" and "abc.json", and the part
                         // before the first dot gives the Id abc. Names without an underscore are
                         // ignored.
-                        var tmpguid = tmpArray[1].Split('.')[0];
+                        var tmpguid = tmpArray[tmpArray.Length - 1].Split('.')[0];
 
                         if (tmpguid != null && tmpguid == solutionToEditId)
                         {
@@ -189,7 +189,7 @@ namespace JaldeMex.Omega.UI.Design.Solution
                     if (tmpArray.Length > 1)
                     {
                         // user_test-3.json
-                        var tmpguid = tmpArray[1].Split('.')[0];
+                        var tmpguid = tmpArray[tmpArray.Length - 1].Split('.')[0];
 
                         if (tmpguid != null && tmpguid == solutionToDeleteId)
                         {
@@ -345,7 +345,7 @@ namespace JaldeMex.Omega.UI.Design.Solution
                         // Users whose UserId is "none" are never removed. Example: LastConnexion
                         // values 5, 3 and 8 set min to 5 and then 3, so the user with 3 is
                         // removed.
-                        if (min == 0 || user.LastConnexion < min)
+                        if (remove == null || user.LastConnexion < min)
                         {
                             min = user.LastConnexion;
                             remove = user;
