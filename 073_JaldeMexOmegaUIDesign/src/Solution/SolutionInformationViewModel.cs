@@ -225,13 +225,15 @@ namespace JaldeMex.Omega.UI.Design.Solution
                     return;
                 }
 
-                Image image = Image.FromFile(imageFilePath);
-                // The thumbnail is kept at its source size; the same byte array feeds both the
-                // base64 string and the preview, so what is shown matches what is saved.
-                byte[] imageByteArray = import.ImageToByteArray(image);
-                StringThumbnailForSerialization = Convert.ToBase64String(imageByteArray);
+                using (Image image = Image.FromFile(imageFilePath))
+                {
+                    // The thumbnail is kept at its source size; the same byte array feeds both the
+                    // base64 string and the preview, so what is shown matches what is saved.
+                    byte[] imageByteArray = import.ImageToByteArray(image);
+                    StringThumbnailForSerialization = Convert.ToBase64String(imageByteArray);
 
-                this.ThumbnailPreview = import.ByteArrayToBitmapImage(imageByteArray);
+                    this.ThumbnailPreview = import.ByteArrayToBitmapImage(imageByteArray);
+                }
             }
             catch (Exception ex)
             {
@@ -253,17 +255,19 @@ namespace JaldeMex.Omega.UI.Design.Solution
                 {
                     return;
                 }
-                Image image = Image.FromFile(imageFilePath);
+                using (Image image = Image.FromFile(imageFilePath))
+                {
+                    // scale image to 21x21 pixels
+                    using (Bitmap resizedImage = productImageHelper.ScaleBitmap(image, 21, 21))
+                    {
+                        // Bytes come from the 21x21 bitmap, so both the saved string and the preview hold
+                        // the scaled icon, not the source file.
+                        byte[] imageByteArray = import.ImageToByteArray(resizedImage);
+                        StringIconForSerialization = Convert.ToBase64String(imageByteArray);
 
-                // scale image to 21x21 pixels
-                Bitmap resizedImage = productImageHelper.ScaleBitmap(image, 21, 21);
-
-                // Bytes come from the 21x21 bitmap, so both the saved string and the preview hold
-                // the scaled icon, not the source file.
-                byte[] imageByteArray = import.ImageToByteArray(resizedImage);
-                StringIconForSerialization = Convert.ToBase64String(imageByteArray);
-
-                this.IconPreview = import.ByteArrayToBitmapImage(imageByteArray);
+                        this.IconPreview = import.ByteArrayToBitmapImage(imageByteArray);
+                    }
+                }
             }
             catch (Exception ex)
             {
