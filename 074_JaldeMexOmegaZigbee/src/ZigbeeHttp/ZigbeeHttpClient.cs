@@ -143,25 +143,27 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
                 // ResponseHeadersRead lets SendAsync return once headers arrive, so the status is
                 // checked before the body is read; the token only cancels the send, since
                 // ReadAsStringAsync below takes none.
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
-                if (response.StatusCode == HttpStatusCode.OK)
+                using (var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false))
                 {
-                    var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    var data = JsonConvert.DeserializeObject<GetDevicesRoot>(result);
-                    // A 200 reply can still report failure; Success comes from the JSON, and a
-                    // false value throws with the whole body in the message so the controller's
-                    // own error text is kept.
-                    if (!data.Success)
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        throw new HttpRequestException("The controller returned invalid response: " + result);
+                        var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                        var data = JsonConvert.DeserializeObject<GetDevicesRoot>(result);
+                        // A 200 reply can still report failure; Success comes from the JSON, and a
+                        // false value throws with the whole body in the message so the controller's
+                        // own error text is kept.
+                        if (!data.Success)
+                        {
+                            throw new HttpRequestException("The controller returned invalid response: " + result);
+                        }
+
+                        return data.Data;
                     }
 
-                    return data.Data;
+                    // Any status other than 200, for example 401 or 500, ends here without the body
+                    // being read.
+                    throw new HttpRequestException(String.Format("The controller returned invalid status code: {0}", response.StatusCode));
                 }
-
-                // Any status other than 200, for example 401 or 500, ends here without the body
-                // being read.
-                throw new HttpRequestException(String.Format("The controller returned invalid status code: {0}", response.StatusCode));
             }
         }
 
@@ -384,7 +386,11 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
                     {
                         throw new HttpRequestException("The controller returned invalid response: " + result);
                     }
+
+                    return;
                 }
+
+                throw new HttpRequestException($"The controller returned invalid status code: {response.StatusCode}");
             }
         }
 
