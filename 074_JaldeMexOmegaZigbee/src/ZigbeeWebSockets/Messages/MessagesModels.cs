@@ -216,7 +216,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages
         /// <summary>
         /// This is the message associated data.
         /// </summary>
-        [JsonProperty("data", Order = 1)]
+        [JsonProperty("data", Order = 2)]
         public CommandGwDataData Data { get; set; }
     }
 
