@@ -541,7 +541,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages
         /// The requestor’s software version is an unsigned 32-bit field.
         /// </summary>
         [JsonProperty("FileVersion")]
-        public int FileVersion { get; set; }
+        public uint FileVersion { get; set; }
 
         /// <summary>
         /// This is the specific image type that is being requested.
