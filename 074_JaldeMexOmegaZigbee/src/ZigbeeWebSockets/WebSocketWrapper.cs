@@ -131,9 +131,9 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
                     _headers = headers;
                     CallOnConnected();
                 }
-                catch (WebSocketException)
+                catch (Exception)
                 {
-                    // On a handshake failure the partly built socket is dropped so a later Connect
+                    // On any connect failure the partly built socket is dropped so a later Connect
                     // starts fresh; the exception still reaches the caller, and the finally
                     // releases the semaphore.
                     _ws.Dispose();
@@ -187,13 +187,14 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
             {
                 await _semaphoreSlim.WaitAsync();
                 _logger.Info("WebSocketWrapper.SendMessage(message = " + message + ")");
-                if (_ws == null)
+                var ws = _ws;
+                if (ws == null)
                 {
                     _logger.Info("WebSocketWrapper.SendMessage(message = " + message + ") Connection is not open.");
                     CallOnError(new WebSocketException("SendMessage(): Connection is not open."));
                     return;
                 }
-                var state = _ws.State;
+                var state = ws.State;
                 if (state != WebSocketState.Open)
                 {
                     _logger.Info($"WebSocketWrapper.SendMessage(message = {message}) Connection is not open. {state}");
@@ -206,7 +207,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
                     var bytes = Encoding.UTF8.GetBytes(message);
                     // The whole message goes out as a single text frame with the end-of-message
                     // flag set; failures go to Error and are not thrown.
-                    await _ws.SendAsync(new ArraySegment<byte>(bytes, 0, bytes.Length), WebSocketMessageType.Text, true, token);
+                    await ws.SendAsync(new ArraySegment<byte>(bytes, 0, bytes.Length), WebSocketMessageType.Text, true, token);
                     _logger.Info("WebSocketWrapper.SendMessage(message = " + message + ") sent");
                 }
                 catch (Exception ex)
@@ -234,9 +235,9 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
         /// </summary>
         private async Task Reconnect(CancellationToken token)
         {
+            await _semaphoreSlim.WaitAsync(token);
             try
             {
-                await _semaphoreSlim.WaitAsync();
                 _logger.Info("WebSocketWrapper.Reconnect()");
 
                 if (_ws != null)
@@ -299,6 +300,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
                     // The frames of one message are appended until EndOfMessage, and then the
                     // complete text is raised once through MessageReceived.
                     var stringResult = new StringBuilder();
+                    var decoder = Encoding.UTF8.GetDecoder();
                     WebSocketReceiveResult result;
                     do
                     {
@@ -321,10 +323,16 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
                                 return;
                             }
                         }
-                        var msg = Encoding.UTF8.GetString(buffer, 0, result.Count);
-                        stringResult.Append(msg);
+                        var msg = new char[decoder.GetCharCount(buffer, 0, result.Count, result.EndOfMessage)];
+                        var charCount = decoder.GetChars(buffer, 0, result.Count, msg, 0, result.EndOfMessage);
+                        stringResult.Append(msg, 0, charCount);
 
                     } while (!result.EndOfMessage);
+
+                    if (result.MessageType == WebSocketMessageType.Close)
+                    {
+                        continue;
+                    }
 
                     // Handlers run on the loop thread, so a slow handler delays reading the next
                     // message.
@@ -334,9 +342,16 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
             }
             catch (OperationCanceledException)
             {
-                // Cancellation comes from Disconnect or Dispose; a normal close is sent before the
-                // finally disposes the socket.
-                await _ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None);
+                // Cancellation comes from Disconnect or Dispose and may already have aborted the
+                // socket, so a normal close is only attempted before the finally disposes the socket.
+                try
+                {
+                    await _ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None);
+                }
+                catch (Exception ex)
+                {
+                    _logger.Info("WebSocketListener - unable to send close " + ex.Message);
+                }
             }
             catch (WebSocketException ex)
             {
