@@ -79,7 +79,6 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
 
                 if (hex.InnerException != null)
                 {
-                    lines.Add($"{hex.InnerException.GetType().Name}: {hex.Message}\n");
 
                     if (hex.InnerException != null)
                     {
@@ -94,7 +93,6 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
 
                 if (ioex.InnerException != null)
                 {
-                    lines.Add($"{ioex.InnerException.GetType().Name}: {ioex.Message}\n");
 
                     if (ioex.InnerException != null)
                     {
