@@ -90,9 +90,11 @@ namespace JaldeMex.Omega.Common.Controls.Catalog
                     imageLogo.Source = _bitmapImageZigBee;
                     imageLogo.ToolTip = Resources_Controls.txtProductZigbeeDeviceTooltip;
                     break;
-                // Any other value, None included, changes nothing, so a logo switched back to None
-                // keeps its previous image, tooltip and visibility.
+                // Any other value, None included, hides the logo and clears its image and tooltip.
                 default:
+                    deviceLogo.Visibility = Visibility.Collapsed;
+                    imageLogo.Source = null;
+                    imageLogo.ToolTip = null;
                     break;
             }
         }
