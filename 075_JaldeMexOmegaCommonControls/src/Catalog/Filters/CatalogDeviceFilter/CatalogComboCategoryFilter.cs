@@ -56,9 +56,9 @@ namespace JaldeMex.Omega.Common.Controls.Catalog.Filters.CatalogDeviceFilter
         {
             if (SelectedItem.Tag != "All")
             {
-                // This is a substring test on the whole joined Categories string, evaluated lazily
+                // This is an exact test on each " / "-separated name of Categories, evaluated lazily
                 // against whatever SelectedItem holds at enumeration time.
-                catalog = catalog.Where(p => p.Categories.Contains(SelectedItem.Tag));
+                catalog = catalog.Where(p => p.Categories.Split(new string[] { " / " }, System.StringSplitOptions.None).Contains(SelectedItem.Tag));
 
                 activatedFiltersList.Add(new FilterActivated<CatalogProductViewModel>() { Filter = this, Label = SelectedItem.Label });
             }
