@@ -189,8 +189,6 @@ namespace JaldeMex.Omega.Common.Controls.Catalog
                 colorLabel += reference.Model;
                 if (LocalizationManager.Color(reference) != null)
                     colorLabel += " (" + LocalizationManager.Color(reference).Trim() + ")";
-                else
-                    colorLabel = "";
 
                 if (reference.Range != null)
                 {
