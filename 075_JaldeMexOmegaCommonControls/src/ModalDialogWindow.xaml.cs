@@ -151,9 +151,14 @@ namespace JaldeMex.Omega.Common.Controls
 
                     // base is required here: an unqualified ShowDialog() would bind to this
                     // class's overload and call itself.
-                    base.ShowDialog();
-
-                    adornerLayer.Remove(dialogAdorner);
+                    try
+                    {
+                        base.ShowDialog();
+                    }
+                    finally
+                    {
+                        adornerLayer.Remove(dialogAdorner);
+                    }
                 }
                 else
                 {
