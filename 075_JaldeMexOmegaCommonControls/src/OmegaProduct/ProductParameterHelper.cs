@@ -476,12 +476,24 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
             }
          }
          // When the check refuses the change and the previous preset was not "None", the previous
-         // product preset is applied again with apply true and false is returned. oldPresetValue
-         // must then name one of the product's presets.
+         // preset of the load or product is applied again with apply true and false is returned.
+         // An old value that names no preset restores no preset; without an old value nothing is
+         // restored.
          if (!CheckThenCommit(proc, busDevice, powerDevice, isLoad) && oldPresetValue != "None")
          {
-            var oldPreset = busDevice.Product.Presets.First(p => p.Id == oldPresetValue);
-            BusDeviceDesigner.ApplyPreset(busDevice, oldPreset, proc, apply: true);
+            if (oldPresetValue != null)
+            {
+               if (isLoad)
+               {
+                  var oldPreset = powerDevice.Presets.FirstOrDefault(p => p.Id == oldPresetValue);
+                  BusFunctionDesigner.ApplyPreset(powerDevice, oldPreset, oldPreset == null ? null : proc, apply: true);
+               }
+               else
+               {
+                  var oldPreset = busDevice.Product.Presets.FirstOrDefault(p => p.Id == oldPresetValue);
+                  BusDeviceDesigner.ApplyPreset(busDevice, oldPreset, oldPreset == null ? null : proc, apply: true);
+               }
+            }
             return false;
          }
 
@@ -533,8 +545,8 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
 
       /// <summary>
       /// Turns a row's input into the string stored on the processing parameter. A combo yields its
-      /// selected value, so SelectedItem must not be null. A check box yields the text of
-      /// IsChecked. Empty text yields an empty string without any limit check.
+      /// selected value, so SelectedItem must not be null. A check box yields "1" when checked and
+      /// "0" otherwise. Empty text yields an empty string without any limit check.
       /// </summary>
       public string valueToCoreFromParam(ProductParameters selectedParam)
       {
@@ -584,7 +596,7 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
             return selectedParam.ProcParamDevice.Value;
          }
          else if (selectedParam.InputParam is CheckInput)
-            return (selectedParam.InputParam as CheckInput).IsChecked.ToString();
+            return (selectedParam.InputParam as CheckInput).IsChecked == true ? "1" : "0";
 
          // Any other input kind, or a row with no input, yields an empty string.
          return string.Empty;
