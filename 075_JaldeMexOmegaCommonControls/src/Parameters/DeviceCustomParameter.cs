@@ -153,10 +153,10 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 		private void Save (DeviceCustomParameters parameters)
 		{
             // Indentation affects only the size and readability of the stored bytes, because Load
-            // accepts any JSON layout. Unlike Load, this line dereferences installation directly.
+            // accepts any JSON layout. Like Load, this tolerates a null installation.
             string jsonResult = JsonConvert.SerializeObject(parameters, Formatting.Indented);
 			byte[] jsonSerialize = Encoding.UTF8.GetBytes(jsonResult);
-            installation.SaveBlob(DeviceBlobName, jsonSerialize);
+            installation?.SaveBlob(DeviceBlobName, jsonSerialize);
 		}
 	}
 }
