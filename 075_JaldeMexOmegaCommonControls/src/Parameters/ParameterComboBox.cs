@@ -28,8 +28,6 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 
 		private void ParameterCheckBox_Unloaded(object sender, RoutedEventArgs e)
 		{
-			Loaded -= ParameterCheckBox_Loaded;
-			Unloaded -= ParameterCheckBox_Unloaded;
 			ParametersFocusHelper.RemoveControl(this);
 		}
 	}
