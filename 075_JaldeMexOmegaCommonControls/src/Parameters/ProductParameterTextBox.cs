@@ -37,6 +37,13 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 		{
 			Loaded += ParameterTextBox_Loaded;
 			Unloaded += ParameterTextBox_Unloaded;
+			DataContextChanged += ParameterTextBox_DataContextChanged;
+		}
+
+		private void ParameterTextBox_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+		{
+			_text = Text;
+			_parameters = e.NewValue as ProductParameters;
 		}
 
 		/// <summary>
@@ -66,8 +73,6 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 
 		private void ParameterTextBox_Unloaded(object sender, RoutedEventArgs e)
 		{
-			Loaded -= ParameterTextBox_Loaded;
-			Unloaded -= ParameterTextBox_Unloaded;
 			ParametersFocusHelper.RemoveControl(this);
 		}
 
