@@ -19,20 +19,28 @@ namespace JaldeMex.Omega.Common.Controls.Products
     /// </summary>
     public partial class ConnectionCodesView : UserControl
     {
+        private readonly ConnectionCodesViewModel viewModel;
+
         public ConnectionCodesView(IFunction function)
         {
             InitializeComponent();
 
-            DataContext = new ConnectionCodesViewModel(function);
+            viewModel = new ConnectionCodesViewModel(function);
+            DataContext = viewModel;
 
+            Loaded += ConnectionCodesView_Loaded;
             Unloaded += ConnectionCodesView_Unloaded;
+        }
+
+        private void ConnectionCodesView_Loaded (object sender, RoutedEventArgs e)
+        {
+            DataContext = viewModel;
         }
 
         private void ConnectionCodesView_Unloaded (object sender, RoutedEventArgs e)
         {
             // Clearing the DataContext detaches the bindings from the view model. If the same
-            // control is loaded again it shows nothing, because only the constructor creates a
-            // view model.
+            // control is loaded again, the Loaded handler restores the view model.
             DataContext = null;
         }
     }
