@@ -100,6 +100,10 @@ namespace JaldeMex.Omega.Common.Controls
         /// </summary>
         public void AdoptWindow(SingleInstanceDialogProvider provider, Action<object> updateContext)
         {
+            if (_window != null)
+            {
+                DetachWindow();
+            }
             _window = provider?.Window;
             if (_window == null)
             {
