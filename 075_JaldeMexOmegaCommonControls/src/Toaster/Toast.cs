@@ -20,8 +20,7 @@ namespace JaldeMex.Omega.Common.Controls.Toaster
             get => isVisible;
             set
             {
-                // PropertyChanged is raised only when the value actually changes, so timer ticks
-                // after the first notify nothing.
+                // PropertyChanged is raised only when the value actually changes.
                 if (isVisible != value)
                 {
                     isVisible = value;
@@ -55,6 +54,7 @@ namespace JaldeMex.Omega.Common.Controls.Toaster
 
         private void timer_Tick(object sender, EventArgs e)
         {
+            timer.Stop();
             IsVisible = false;
         }
         
