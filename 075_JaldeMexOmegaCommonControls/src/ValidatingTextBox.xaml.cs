@@ -54,6 +54,7 @@ namespace JaldeMex.Omega.Common.Controls
                 textBox.PART_TextBox.Text = textBox.TextSource;
                 // Marking bring-into-view requests as handled keeps focusing the box from
                 // scrolling the ancestor scroll viewers.
+                textBox.PART_TextBox.RequestBringIntoView -= PART_TextBox_RequestBringIntoView;
                 textBox.PART_TextBox.RequestBringIntoView += PART_TextBox_RequestBringIntoView;
                 Keyboard.Focus(textBox.PART_TextBox);
                 textBox.PART_TextBox.SelectAll();
