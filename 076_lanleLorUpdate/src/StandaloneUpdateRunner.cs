@@ -34,12 +34,13 @@ namespace lanleLor.Update
             {
                 Log($"Pooling for i-bus Tool process states. PID: {pid}");
 
-                var proc = Process.GetProcessById(pid);
-
-                while (!proc.HasExited)
+                using (var proc = Process.GetProcessById(pid))
                 {
-                    Log($"Pooling for i-bus Tool process states. PID: {pid}");
-                    Thread.Sleep(1000);
+                    while (!proc.HasExited)
+                    {
+                        Log($"Pooling for i-bus Tool process states. PID: {pid}");
+                        Thread.Sleep(1000);
+                    }
                 }
             }
             catch (Exception ex)
