@@ -64,7 +64,7 @@ namespace lanleLor.Update
 
             if (comparison > 0)
             {
-                BinariesCurrentAbsolutePath = Path.Combine("UpdateTemp", "binaries");
+                BinariesCurrentAbsolutePath = Path.Combine(BinariesCurrentAbsolutePath, "UpdateTemp", "binaries");
             }
         }
 
