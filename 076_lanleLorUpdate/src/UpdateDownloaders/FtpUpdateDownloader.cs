@@ -31,14 +31,18 @@ namespace lanleLor.Update.UpdateDownloaders
         /// <returns>UpdateDescription with information about current version</returns>
         public async Task<IUpdateDescription> GetUpdateDescriptionAsync(IWebProxy webProxy = null)
         {
-            var stream = await GetStreamWithFileAsync(GetUpdatePath(), "UpdateDescription.xml", webProxy);
-            return UpdateDescriptionParser.ParseUpdateDescription(stream);
+            using (var stream = await GetStreamWithFileAsync(GetUpdatePath(), "UpdateDescription.xml", webProxy))
+            {
+                return UpdateDescriptionParser.ParseUpdateDescription(stream);
+            }
         }
 
         public async Task<IUpdateDescription> GetUpdateDescriptionAsync(string uri, IWebProxy webProxy = null)
         {
-            var stream = await GetStreamWithFileAsync(uri, "UpdateDescription.xml", webProxy);
-            return UpdateDescriptionParser.ParseUpdateDescription(stream);
+            using (var stream = await GetStreamWithFileAsync(uri, "UpdateDescription.xml", webProxy))
+            {
+                return UpdateDescriptionParser.ParseUpdateDescription(stream);
+            }
         }
         public async Task<ZipFile> DownloadZipUpdateFileAsync(IWebProxy webProxy = null)
         {
