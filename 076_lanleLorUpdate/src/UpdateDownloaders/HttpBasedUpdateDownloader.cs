@@ -3,7 +3,7 @@
  * disk and opened as a ZipFile, and the archive's checksum as text. Each call creates and disposes
  * its own WebClient, bypasses the HTTP cache and uses the proxy passed in, if any. Archive
  * progress from the WebClient is turned into whole percentages and re-raised through
- * DownloadProgressChanged, with a final 100 once the download task ends.
+ * DownloadProgressChanged, with a final 100 once the download task succeeds.
  */
 using System;
 using System.IO;
@@ -102,13 +102,21 @@ namespace lanleLor.Update.UpdateDownloaders
                 webClient.DownloadProgressChanged += WebClientDownloadProgressChanged;
                 
                 // The returned task produces a ZipFile opened from the saved path once the
-                // download task has ended.
-                var downloadTask = webClient.DownloadFileTaskAsync(from, to).ContinueWith(t => new ZipFile(to));
+                // download task has succeeded, and carries its failure otherwise.
+                var downloadTask = webClient.DownloadFileTaskAsync(from, to).ContinueWith(t =>
+                {
+                    t.GetAwaiter().GetResult();
+                    return new ZipFile(to);
+                });
                 // This continuation runs separately from the returned task: it unhooks the
-                // progress handler, logs the download and reports 100.
+                // progress handler and, on success, logs the download and reports 100.
                 downloadTask.ContinueWith(t =>
                 {
                     webClient.DownloadProgressChanged -= WebClientDownloadProgressChanged;
+                    if (t.IsFaulted || t.IsCanceled)
+                    {
+                        return;
+                    }
                     Log.LogInfo($"{from} file has been downloaded to {to}");
                     DownloadProgressChanged?.Invoke(this, 100);
                 });
