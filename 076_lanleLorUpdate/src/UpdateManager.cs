@@ -180,6 +180,7 @@ namespace lanleLor.Update
                         {
                             RemoteUpdateFilesDirectory();
                             RemoveUpdateTempDirectory();
+                            State = UpdateManagerState.Initial;
                             await GoToNextState();
                         }
                         catch (Exception ex)
@@ -305,6 +306,7 @@ namespace lanleLor.Update
                 else if (applicationAssemblyDescription.Version > new System.Version("1.9.56.0"))
                 {
                     NewVersion = applicationAssemblyDescription.Version;
+                    AssembliesToBeUpdated = ServerAssembliesDescription;
                     State = UpdateManagerState.FoundUpdatesToDownload;
                 }
                 else
@@ -320,13 +322,11 @@ namespace lanleLor.Update
             {
                 _log.LogError(ex, "Incorrect server path ({0})", ex.Message);
                 State = UpdateManagerState.ConnectionFailed;
-                throw;
             }
             catch (Exception ex)
             {
                 _log.LogError(ex, "Failed to initialize update manager ({0})", ex.Message);
                 State = UpdateManagerState.Error;
-                throw;
             }
         }
 
@@ -375,6 +375,7 @@ namespace lanleLor.Update
                 if (File.Exists(potentialUpdate))
                 {
                     _log.LogWarning("Deleting update file - it's corrupted.");
+                    _updateZipFile?.Dispose();
                     File.Delete(potentialUpdate);
                 }
             }
