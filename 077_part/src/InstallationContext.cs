@@ -39,7 +39,7 @@ internal partial class InstallationContext : ICommObjConfig
             ascExtenstion.SupportedModel = supportedModel0;
 
             ascExtenstion.SupportedVersion = new AscSupportModel();
-            ascExtenstion.SupportedModel.Mode = 0;
+            ascExtenstion.SupportedVersion.Mode = 0;
 
 
         }
