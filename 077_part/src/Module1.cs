@@ -341,7 +341,9 @@ internal partial class Module1
 		case 10:
 			cox.Kind = DeviceId.Kind11;
 			cox.First = *(ushort*)((byte*)header + 4);
+			cox.FirstSpecified = true;
 			cox.Second = *(ushort*)((byte*)header + 6);
+			cox.SecondSpecified = true;
 			cox.Value = (uint)(*(int*)((byte*)header + 8));
 			cox.ValueSpecified = true;
 			break;
