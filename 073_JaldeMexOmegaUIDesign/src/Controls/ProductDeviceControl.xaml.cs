@@ -205,6 +205,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 // An empty property name signals that every property changed, so both the outline
                 // and the grid are refreshed.
                 case "":
+                case null:
                     UpdateBorder();
                     UpdateChildren();
                     break;

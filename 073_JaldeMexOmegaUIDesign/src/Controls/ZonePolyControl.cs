@@ -132,7 +132,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         private void OnDataContextPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // An empty property name is treated as all properties having changed.
-            if (e.PropertyName == nameof(ZoneViewModel.Points) || e.PropertyName == String.Empty)
+            if (e.PropertyName == nameof(ZoneViewModel.Points) || String.IsNullOrEmpty(e.PropertyName))
             {
                 RepositionComponents();
             }

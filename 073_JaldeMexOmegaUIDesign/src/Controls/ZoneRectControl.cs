@@ -129,7 +129,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
             // INotifyPropertyChanged convention, so it also triggers a full layout. Other property
             // names are ignored.
             if (e.PropertyName == "X" || e.PropertyName == "Y" 
-                || e.PropertyName == "Width" || e.PropertyName == "Height" || e.PropertyName == string.Empty)
+                || e.PropertyName == "Width" || e.PropertyName == "Height" || string.IsNullOrEmpty(e.PropertyName))
             {
                 RepositionComponents();
             }

@@ -184,6 +184,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 // An empty property name means, by the INotifyPropertyChanged convention, that all
                 // properties may have changed, so the border is refreshed as for IsSelected.
                 case "":
+                case null:
                 case "IsSelected":
                     UpdateBorder();
                     break;
