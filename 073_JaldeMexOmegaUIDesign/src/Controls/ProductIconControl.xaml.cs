@@ -198,9 +198,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
             InitializeComponent();
 
             Unloaded += ProductIconControl_Unloaded;
+            Loaded += ProductIconControl_Loaded;
 
-            // The PropertyChanged subscription is removed again in Unloaded. A null icon leaves
-            // _icon null, so the guards below return early.
+            // The PropertyChanged subscription is removed again in Unloaded and added again in
+            // Loaded. A null icon leaves _icon null, so the guards below return early.
             if (icon != null)
             {
                 _icon = icon;
@@ -229,6 +230,15 @@ namespace JaldeMex.Omega.UI.Design.Controls
                 Product.Channels.ToList().ForEach(c => c.IsSelected = false);
                 _icon.IsSelected = true;
                 UpdateBorder();
+            }
+        }
+
+        private void ProductIconControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (_icon != null)
+            {
+                _icon.PropertyChanged -= Icon_PropertyChanged;
+                _icon.PropertyChanged += Icon_PropertyChanged;
             }
         }
 
