@@ -70,6 +70,9 @@ namespace JaldeMex.Omega.UI.Design.Controls
         {
             if (ProductControl.GetIsSelectable(this))
             {
+                // A press released outside the element leaves the up handler attached, so it is
+                // taken off first to be added once.
+                product.MouseUp -= OnProductMouseUp;
                 product.MouseLeave += OnProductMouseLeave;
                 product.MouseUp += OnProductMouseUp;
                 product.MouseMove += OnProductMouseMove;
