@@ -455,8 +455,13 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                         return null;
                     }
 
-                    // First() throws on an empty list, so this branch needs at least one matching
-                    // channel.
+                    // A screen whose channel is hidden has no visible channel and no preview.
+                    if (channels.Count == 0)
+                    {
+                        screen.NoPreviewAvailable = true;
+                        return screen;
+                    }
+
                     var oneFunctionChannel = channels.First();
                     // This channel's own function parameters, as opposed to the device parameters
                     // InitScreens searched, again limited to those with a Definition.
