@@ -259,7 +259,10 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.FourInchTouchPrevie
             }
 
             // The null-conditional operator skips the conversion when no bitmap was chosen.
-            return bitmap?.ToBitmapImage();
+            using (bitmap)
+            {
+                return bitmap?.ToBitmapImage();
+            }
         }
 
         /// <summary>
