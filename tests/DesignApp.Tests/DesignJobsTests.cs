@@ -7,6 +7,7 @@ using JaldeMex.Omega.CommonProtocol;
 using JaldeMex.Omega.UI.Design.Bom;
 using JaldeMex.Omega.UI.Design.Bom.Report;
 using JaldeMex.Omega.UI.Design.Controls.GroupAddressesEditor;
+using JaldeMex.Omega.UI.Design.Geometry;
 using JaldeMex.Omega.UI.Design.Scene;
 using JaldeMex.Omega.UI.Design.Solution;
 using Newtonsoft.Json;
@@ -16,6 +17,9 @@ using Welsaria.Omega.Core.Library.ChannelTypes;
 using Welsaria.Omega.Core.Library.Products;
 using Welsaria.Omega.Core.Model;
 using Xunit;
+using Point = System.Windows.Point;
+using DIHelper = JaldeMex.Omega.Infrastructure.DIHelper;
+using IConfigSettings = JaldeMex.Omega.Configuration.IConfigSettings;
 
 namespace DesignApp.Tests
 {
@@ -195,6 +199,27 @@ namespace DesignApp.Tests
             int sceneTemplates = form.Templates.Count;
             form.LinkType = LinkType.Group;
             Assert.True(form.Templates.Count < sceneTemplates);
+        }
+
+        [Fact]
+        public void AShiftSnappedZoneEdgeDrawnExactlyLeftOrRightStaysHorizontal()
+        {
+            var origin = new Point(100, 50);
+            Assert.Equal(new Point(160, 50), GeometryHelper.StraigthLineForPolygon(origin, new Point(160, 50)));
+            Assert.Equal(new Point(40, 50), GeometryHelper.StraigthLineForPolygon(origin, new Point(40, 50)));
+        }
+
+        [Fact]
+        public void ASolutionSavedUnderAUserNameWithAnUnderscoreIsFoundByItsIdAndDeleted()
+        {
+            var folder = Path.Combine(((IConfigSettings)DIHelper.GetRequiredService<IConfigSettings>()).SoftwareDocumentFolderPath, "Solutions");
+            Directory.CreateDirectory(folder);
+            var id = Guid.NewGuid().ToString("N");
+            var file = Path.Combine(folder, "john_doe20260101120000_" + id + ".json");
+            File.WriteAllText(file, "{}");
+
+            Assert.True(new JSONfileHelper().DeleteFile(id));
+            Assert.False(File.Exists(file));
         }
 
         private BusDevice Place(string productId, Domain domain, double x, double y)
