@@ -43,8 +43,8 @@ namespace JaldeMex.Omega.UI.Design.Geometry
             }
             else if (mousePosition.X <= origin.X && mousePosition.Y >= origin.Y)
             {
-                // Down-left: an angle above 90 and up to 145 is a steep edge and becomes vertical.
-                if (angle > 90 && angle <= 145)
+                // Down-left: an angle from 90 up to 145 is a steep edge and becomes vertical.
+                if (angle >= 90 && angle <= 145)
                 {
                     endPoint.X = origin.X;
                     endPoint.Y = mousePosition.Y;
