@@ -480,8 +480,11 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorParameters
                     FillActuatorParams();
                     TryUpdateChannels(SelectedActuator);
                     FillActuatorChannelParams();
-                    SelectedAdvancedParameter = AllProductParams.First();
-                    SelectedAdvancedParameter.SelectedSection = SelectedAdvancedParameter.Sections.FirstOrDefault(s => s.Id == selectedSection.Id);
+                    SelectedAdvancedParameter = AllProductParams.FirstOrDefault();
+                    if (SelectedAdvancedParameter != null)
+                    {
+                        SelectedAdvancedParameter.SelectedSection = SelectedAdvancedParameter.Sections.FirstOrDefault(s => s.Id == selectedSection.Id);
+                    }
                 }
             }
         }
