@@ -116,7 +116,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
 
         private bool ChangeSelectedItem(CatalogProduct catalogProduct)
         {
-            if (Product == null)
+            if (Product == null || SelectedPanel == null)
             {
                 return false;
             }
