@@ -1,6 +1,5 @@
 /*
- * A check box that registers with ParametersFocusHelper when loaded and unregisters when unloaded;
- * because both handlers are detached on unload, a reloaded instance is not registered again.
+ * A check box that registers with ParametersFocusHelper when loaded and unregisters when unloaded.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -23,8 +22,6 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 
 		private void ParameterCheckBox_Unloaded(object sender, RoutedEventArgs e)
 		{
-			Loaded -= ParameterCheckBox_Loaded;
-			Unloaded -= ParameterCheckBox_Unloaded;
 			ParametersFocusHelper.RemoveControl(this);
 		}
 	}
