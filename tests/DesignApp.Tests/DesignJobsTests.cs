@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using JaldeMex.Omega.Common.Controls;
+using JaldeMex.Omega.Common.Controls.OmegaProduct;
+using JaldeMex.Omega.Common.Controls.Parameters;
 using JaldeMex.Omega.CommonProtocol;
 using JaldeMex.Omega.UI.Design.Bom;
 using JaldeMex.Omega.UI.Design.Bom.Report;
@@ -14,6 +17,7 @@ using Newtonsoft.Json;
 using Welsaria.Omega.Core.Design;
 using Welsaria.Omega.Core.Library.Catalog;
 using Welsaria.Omega.Core.Library.ChannelTypes;
+using Welsaria.Omega.Core.Library.ParameterTypes;
 using Welsaria.Omega.Core.Library.Products;
 using Welsaria.Omega.Core.Model;
 using Xunit;
@@ -220,6 +224,28 @@ namespace DesignApp.Tests
 
             Assert.True(new JSONfileHelper().DeleteFile(id));
             Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void ATickedCheckBoxParameterIsStillTickedWhenItsRowsAreBuiltAgain()
+        {
+            var type = new ParameterType { Type = ParameterTypeType.List, ListParameter = new ListParameter() };
+            type.ListParameter.Items.Add(new ListItem { Value = "0" });
+            type.ListParameter.Items.Add(new ListItem { Value = "1" });
+            var device = Place("ACT", room, 0, 0);
+            device.Parameters.Add(new BusParameter(new ParameterDefinition { Id = "led", Type = type, DefaultValue = "0" }, device));
+            var helper = new ProductParameterHelper();
+            var processor = new ActivationProcessor(device);
+            var rows = new ObservableCollection<ProductParameters>();
+            helper.FillParams(device.GetParameters(), rows, processor, false, false);
+            var row = rows.First(r => r.InputParam is CheckInput);
+
+            ((CheckInput)row.InputParam).IsChecked = true;
+            Assert.True(helper.SelectedParamUpdated(row, false, processor, device));
+
+            var again = new ObservableCollection<ProductParameters>();
+            helper.FillParams(device.GetParameters(), again, new ActivationProcessor(device), false, false);
+            Assert.True(((CheckInput)again.First(r => r.InputParam is CheckInput).InputParam).IsChecked);
         }
 
         private BusDevice Place(string productId, Domain domain, double x, double y)
