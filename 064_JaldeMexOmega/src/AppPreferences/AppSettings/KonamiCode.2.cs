@@ -19,7 +19,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
         private bool isAdmin;
         private bool showDatapoints;
 
-        public KonamiCode() { }
+        public KonamiCode() { this.myIndex = -1; }
 
         public static KonamiCode Instance
         {
