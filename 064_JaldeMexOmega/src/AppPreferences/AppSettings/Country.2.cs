@@ -483,6 +483,7 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
                     return Turkey;
                 case "pl-PL":
                     return Poland;
+                case "fi-FI":
                 case "sv-FI":
                     return Finland;
                 case "ru-RU":
@@ -491,15 +492,15 @@ namespace JaldeMex.Omega.AppPreferences.AppSettings
                     return Portugal;
                 case "es-ES":
                     return Spain;
-                case "au-AU":
+                case "en-AU":
                     return Australia;
                 case "es-CL":
                     return Chile;
-                case "mx-MX":
+                case "es-MX":
                     return Mexico;
-                case "co-CO":
+                case "es-CO":
                     return Colombia;
-                case "br-BR":
+                case "pt-BR":
                     return Brazil;
                 case "nl-BE":
                 case "fr-BE":
