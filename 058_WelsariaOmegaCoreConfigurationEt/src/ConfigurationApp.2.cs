@@ -96,6 +96,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App {
             if (m_runtimeServer != null) {
                 m_runtimeServer.Stop();
                 m_runtimeServer.Dispose();
+                _serversStarted = false;
             }
             if (m_projectManagerServer != null) {
                 m_projectManagerServer.Stop();
