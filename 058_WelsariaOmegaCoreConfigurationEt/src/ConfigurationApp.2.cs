@@ -260,7 +260,7 @@ namespace Welsaria.Omega.Core.Configuration.Ets.App {
 
         public void Stop(){
             if(m_host != null) {
-                if(m_host.State != CommunicationState.Faulted) {
+                if(m_host.State == CommunicationState.Faulted) {
                     m_host.Abort();
                 }
                 ((IDisposable)m_host).Dispose();
