@@ -185,7 +185,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -225,7 +225,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -257,7 +257,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -290,7 +290,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -319,7 +319,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -373,7 +373,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeHttp
 
             using (var request = CreateRequest(content))
             {
-                var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
+                using var response = await _httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, token).ConfigureAwait(false);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     var result = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
