@@ -56,5 +56,21 @@ namespace Omega.Tests
             Assert.False(mode.IsCompletedBy(Key.T) || mode.IsCompletedBy(Key.T) || mode.IsCompletedBy(Key.E) || mode.IsCompletedBy(Key.S));
             Assert.True(mode.IsCompletedBy(Key.T));
         }
+
+        [Fact]
+        public void AdminCode_NeedsItsFirstKey()
+        {
+            var code = new KonamiCode();
+            Assert.False(code.IsCompletedBy(Key.U) || code.IsCompletedBy(Key.G));
+            Assert.False(code.IsCompletedBy(Key.P) || code.IsCompletedBy(Key.U));
+            Assert.True(code.IsCompletedBy(Key.G));
+        }
+
+        [Fact]
+        public void NewUsersCatalog_FollowsTheirCulture()
+        {
+            Assert.Equal(RegionCode.FI, Region.GetRegionFromCulture("fi-FI").AsRegionCode);
+            Assert.Equal(RegionCode.BR, Region.GetRegionFromCulture("pt-BR").AsRegionCode);
+        }
     }
 }
