@@ -51,7 +51,10 @@ namespace Omega.Tests
                     form[WebUtility.UrlDecode(kv[0])] = WebUtility.UrlDecode(kv[1]);
                 }
                 lock (Requests) Requests.Add($"{context.Request.HttpMethod} {context.Request.Url.AbsolutePath} {context.Request.Headers["Authorization"]} {form["action"]}");
-                byte[] bytes = Encoding.UTF8.GetBytes(reply(form));
+                string text = reply(form);
+                // A null reply answers with status 500 and no body.
+                if (text == null) context.Response.StatusCode = 500;
+                byte[] bytes = Encoding.UTF8.GetBytes(text ?? "");
                 context.Response.ContentType = "application/json";
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -111,6 +114,16 @@ namespace Omega.Tests
             {
                 var ex = await Assert.ThrowsAsync<HttpRequestException>(() => Client(gateway).GetLogsAsync(CancellationToken.None));
                 Assert.Contains("invalid response", ex.Message);
+            }
+        }
+
+        [Fact]
+        public async Task ConfigurationRefusedWithAnErrorStatus_Throws()
+        {
+            using (var gateway = new FakeGateway(form => null))
+            {
+                var ex = await Assert.ThrowsAsync<HttpRequestException>(() => Client(gateway).SetConfigurationAsync(new ZigbeeConfigurationData { Channel = 15, PanId = "ABCD" }, CancellationToken.None));
+                Assert.Contains("InternalServerError", ex.Message);
             }
         }
     }

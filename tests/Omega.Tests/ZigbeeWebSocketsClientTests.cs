@@ -11,6 +11,7 @@ using JaldeMex.Omega.Zigbee.ConnectionInfo;
 using JaldeMex.Omega.Zigbee.Net;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Events;
+using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages;
 using Xunit;
 
 namespace Omega.Tests
@@ -67,6 +68,33 @@ namespace Omega.Tests
             var device = await announced.Task.TimeoutAfter(5000);
             Assert.Equal(6793, device.NetworkAddress);
             Assert.Equal("84ba20fffec7dd6d", device.IeeeAddress);
+            await server;
+            listener.Stop();
+        }
+
+        [Fact]
+        public async Task ReceivedMessages_ArriveWhole()
+        {
+            // The name is longer than one read of the client, and a read ends inside an "ä"; the
+            // firmware version has its high bit set.
+            string name = new string('ä', 5000);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Task server = ServeAsync(listener, "RX{\"from\":\"" + name + "\"}",
+                "RX{\"from\":\"ota\",\"data\":{\"OtaClusterFrame\":{\"QueryNextImageRequest\":{\"FileVersion\":4294967295}}}}");
+
+            var received = new System.Collections.Concurrent.BlockingCollection<XMessage>();
+            var client = new ZigbeeWebSocketsClient(
+                new ZigbeeConnectionInfo { Secure = false, Host = $"127.0.0.1:{port}", UserName = "a", UserPassword = "b" },
+                new ZigbeeCertificateValidation());
+            client.MessageReceived += (s, e) => { if (e.Message is XMessage x) received.Add(x); };
+
+            await client.ConnectAsync(CancellationToken.None);
+            var messages = new XMessage[2];
+            Assert.True(received.TryTake(out messages[0], 5000) && received.TryTake(out messages[1], 5000));
+            Assert.Contains(messages, m => m.From == name);
+            Assert.Contains(messages, m => m.From == "ota" && m.Data.OtaClusterFrame.QueryNextImageRequest.FileVersion == uint.MaxValue);
             await server;
             listener.Stop();
         }
