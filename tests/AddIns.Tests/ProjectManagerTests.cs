@@ -120,6 +120,9 @@ namespace AddIns.Tests
             Assert.Empty(installation.Buildings);
             Assert.DoesNotContain(installation.Areas, a => a.Address == 2);
             await Assert.ThrowsAsync<DeviceNotFoundException>(() => manager.SetParameterAsync("d1", "P-Delay", "1"));
+            // A part whose parent is gone with the clear goes to the building root.
+            await manager.AddBuildingPartAsync("r1", "Kitchen", BuildingPartType.Room, "b1");
+            Assert.Equal("Kitchen", installation.Buildings.Single().Name);
         }
 
         [Fact]
