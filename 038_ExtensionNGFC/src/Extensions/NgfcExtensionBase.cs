@@ -78,7 +78,6 @@ namespace Extension.NGFC.Extensions
             (this.ViewModel as NgfcExtensionViewModel<T>)?.OnDisconnect(this._failure);
             base.OnDisconnect();
             this.ViewModel = (ViewModelBase)null;
-            this.LifetimeScope.Dispose();
         }
 
         public override System.Collections.Generic.IEnumerable<IOperationRequest> GetOperationRequestsToBeExecutedAfterConnecting()
