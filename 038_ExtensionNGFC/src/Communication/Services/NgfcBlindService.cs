@@ -388,7 +388,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { heightPositionIndex, command, slatPosition });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, heightPositionIndex));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}
@@ -405,7 +405,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { limitTravelIndex, command, value });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, limitTravelIndex));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}
@@ -540,7 +540,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { enableAutomaticControl, command, (byte)activeDependCom });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, enableAutomaticControl));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}
@@ -557,7 +557,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { directModeDisable, command, (byte)activeDependCom });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, directModeDisable));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}
@@ -574,7 +574,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { automaticModeDisable, command, (byte)activeDependCom });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, automaticModeDisable));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}
@@ -608,7 +608,7 @@ namespace Extension.NGFC.Communication.Services {
 			var writePayload = RequestUtils.BuildRequestPayload(WriteRequest, WriteObjectValueControl, channelIndex, new byte[] { presenceIndex, command, (byte)activeDependCom });
 			var operatin = Builder
 				.InvokeFunctionProperty(WritePropertyPartOne, 0x00, writePayload)
-				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, command));
+				.BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Write, channelIndex, presenceIndex));
 			CommunicationController.Schedule(operatin, Priority.High, ExecutionMode.Insert | ExecutionMode.Exclusive);
 			return isInputEnabled;
 		}

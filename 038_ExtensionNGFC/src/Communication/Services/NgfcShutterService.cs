@@ -449,7 +449,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, limitTravel ? (byte)1 : (byte)0 });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
@@ -619,7 +619,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, (byte)(automaticControl ? 1 : 0) });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
@@ -639,7 +639,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, (byte)(directControl ? 1 : 0) });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
@@ -659,7 +659,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, (byte)(directControl ? 1 : 0) });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
@@ -699,7 +699,7 @@ namespace Extension.NGFC.Communication.Services
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { inputIndex, InputValueLenght, (byte)(presence ? 1 : 0) });
             var operation = Builder
                 .InvokeFunctionProperty(0xDA, 0x00, payload, null, ZeroResendPeriod)
-                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, InputValueLenght));
+                .BuildOperation(OperationNameCreator.CreateChannelOperationName(Pellabex.Communication.Command.ChannelInput, channelIndex, inputIndex));
 
             CommunicationController.Schedule(operation, Priority.High, ExecutionMode.OneTime);
 
