@@ -172,6 +172,7 @@ public class NgfcSwitchService(ICommunicationController communicationController,
             return isInputEnabled;
         }
 
+        Session.BeginWrite(20);
         byte count = 1;
         byte value = 0x00;
         if (bit1 && bit2)
