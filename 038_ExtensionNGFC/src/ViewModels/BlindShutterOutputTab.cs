@@ -1465,8 +1465,16 @@ namespace Extension.NGFC.ViewModels
 
 		private void WriteObjectValueSlat()
 		{
-			var success = _blindService.SetSlatForSun(_channelIndex, (byte) CurrentSlatPosition);
-			ShowMessageBox(success);
+			if (_isShutter)
+			{
+				var success = _shutterService.SetSlatForSun(_channelIndex, (byte) CurrentSlatPosition);
+				ShowMessageBox(success);
+			}
+			else
+			{
+				var success = _blindService.SetSlatForSun(_channelIndex, (byte) CurrentSlatPosition);
+				ShowMessageBox(success);
+			}
 		}
 
 		private void ShowMessageBox(bool isEnabled)
