@@ -58,7 +58,7 @@ namespace Extension.Calbevio.ViewModels
             // pages.
             Device.ClearCommunication();
             Device.ScheduleAnalogInputDataRefresh(ChannelNumber);
-            HelpDisplayer.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("Extension.Calbevio.Help.CalbevioHelpTemperature_{0}.html"));
+            HelpDisplayer?.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("Extension.Calbevio.Help.CalbevioHelpTemperature_{0}.html"));
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Extension.Calbevio.ViewModels
             base.OnEnter();
             Device.ClearCommunication();
             Device.ScheduleAnalogInputDataRefresh(ChannelNumber);
-            HelpDisplayer.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("Extension.Calbevio.Help.CalbevioHelpWindSpeed_{0}.html"));
+            HelpDisplayer?.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("Extension.Calbevio.Help.CalbevioHelpWindSpeed_{0}.html"));
         }
     }
 }

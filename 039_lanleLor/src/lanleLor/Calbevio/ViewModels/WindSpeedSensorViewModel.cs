@@ -49,7 +49,7 @@ namespace lanleLor.Calbevio.ViewModels
             base.OnEnter();
             Device.ClearCommunication();
             Device.ScheduleAnalogInputDataRefresh(ChannelNumber);
-            HelpDisplayer.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("lanleLor.Calbevio.Help.CalbevioHelpWindSpeed_{0}.html"));
+            HelpDisplayer?.DisplayHelp(HelpDisplayer.HelpUtils.GetHelpSource("lanleLor.Calbevio.Help.CalbevioHelpWindSpeed_{0}.html"));
         }
     }
 }
