@@ -69,9 +69,8 @@ namespace Extension.Calbevio.FirmwareUpdate.States
                 return new ErrorState(BootLoaderCommunication, FirmwareUpdateProgressLogger);
             }
 
-            // Checked before the OK case, so once the queue is empty any reply other than a repeat
-            // request or a write error finishes the transfer. Progress is then set to 100%.
-            if (_telegrams.Count == 0)
+            // The last line confirmed: progress is set to 100%.
+            if (bootState == BootState.BootCommandOK && _telegrams.Count == 0)
             {
                 _numberOfSentTelegrams = _totalNumberOfTelegrams;
                 ReportProgress();
