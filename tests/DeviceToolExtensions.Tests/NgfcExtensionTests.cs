@@ -9,6 +9,7 @@ using Extension.NGFC.Communication.Services.Interfaces;
 using Extension.NGFC.Devices.Ngfc;
 using Extension.NGFC.Extensions.Ngfc;
 using Extension.NGFC.Model;
+using Extension.NGFC.Model.Shutter;
 using Extension.NGFC.Simulation;
 using lanleLor.Base;
 using lanleLor.Base.Interfaces;
@@ -28,13 +29,13 @@ namespace DeviceToolExtensions.Tests
     {
         internal const string Address = "1.1.30";
 
-        internal static SimulatedNgfcActuator PutActuatorOnTheBus()
+        internal static SimulatedNgfcActuator PutActuatorOnTheBus(OutputConfiguration outputA = OutputConfiguration.Switch)
         {
             SimulatedBus.Clear();
             SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
             var device = SimulatedBus.AddDevice(Address, 0x07B0);
             device.Properties["0/13/1"] = new byte[] { 0x00, 0x02, 0xB1, 0x00, 0x10 };
-            var actuator = new SimulatedNgfcActuator(Ngfc223022.NgfcDeviceType, OutputConfiguration.Switch, OutputConfiguration.Blind);
+            var actuator = new SimulatedNgfcActuator(Ngfc223022.NgfcDeviceType, outputA, OutputConfiguration.Blind);
             device.FunctionPropertyHandler = actuator.Answer;
             return actuator;
         }
@@ -102,6 +103,64 @@ namespace DeviceToolExtensions.Tests
                 Assert.True(SpinWait.SpinUntil(() => actuator.GetInput(blindChannel, nameof(NgfcBlindInputHandle.AL_JASBLIND_UP_DOWN)) != null, TimeSpan.FromSeconds(10)));
                 Assert.Equal(new byte[] { 1 }, actuator.GetInput(blindChannel, nameof(NgfcBlindInputHandle.AL_JASBLIND_UP_DOWN)));
 
+                connection.CloseConnection();
+            }
+        }
+
+        private static ConnectionController Connect(IContainer container, out Ngfc223022Extension extension)
+        {
+            var extensionsManager = DeviceToolStartTests.LoadExtensions(container);
+            var connection = container.Resolve<ConnectionController>();
+            connection.SelectedConnectionInterface = new ConnectionInterface { Name = "USB0", Index = 0, Type = ConnectionType.Usb };
+            Assert.True(connection.OpenConnection(Address).IsConnected);
+            extension = (Ngfc223022Extension)extensionsManager.SetMatchingExtension(connection.DeviceType);
+            return connection;
+        }
+
+        [Fact]
+        public void A_two_bit_forced_operation_after_the_write_session_ended_begins_a_new_one()
+        {
+            var actuator = PutActuatorOnTheBus(OutputConfiguration.Shutter);
+            lanleLor.CommunicationModel.TimeDrivenCommandQueue.Instance.ExecutionsPerSecond = 50;
+            using (var container = Bootstrapper.BuildContainer(TestSettings.Create(), new[] { typeof(Ngfc223022Extension).Assembly }, new Autofac.Module[] { new NoMessageBoxes() }))
+            {
+                var connection = Connect(container, out var extension);
+                Assert.NotEqual(ExtensionInitializationResult.Failed, connection.InitializeExtension(extension));
+                var services = extension.LifetimeScope.Resolve<INgfcParameterServices>();
+                foreach (var write in new Func<bool>[]
+                {
+                    () => services.GetService<INgfcShutterService>().Set2BitForcedOperation(actuator.OutputChannel(0), true, true, ForcedOperationMode.Activated2Bit),
+                    () => services.GetService<INgfcBlindService>().Set2BitForcedOperation(actuator.OutputChannel(1), true, true, ForcedOperationMode.Activated2Bit),
+                })
+                {
+                    services.RevokeSession();
+                    Assert.True(SpinWait.SpinUntil(() => actuator.SessionState == SessionState.NoAccessAndSessionIsStopped, TimeSpan.FromSeconds(10)));
+                    Assert.True(write());
+                    Assert.Equal(SessionState.ReadWriteAccessAndSessionIsRunning, actuator.SessionState);
+                }
+                connection.CloseConnection();
+            }
+        }
+
+        [Fact]
+        public void A_channel_without_a_function_that_reports_none_does_not_stop_the_initialization()
+        {
+            var actuator = PutActuatorOnTheBus();
+            // channel 4 has no function: its read of selected functions answers an empty list
+            SimulatedBus.Devices.Single().FunctionPropertyHandler = (objectIndex, propertyId, request) =>
+            {
+                var answer = actuator.Answer(objectIndex, propertyId, request);
+                return propertyId == 208 && request[1] == 9 && request[4] == 4 ? answer.Take(4).ToArray() : answer;
+            };
+            lanleLor.CommunicationModel.TimeDrivenCommandQueue.Instance.ExecutionsPerSecond = 50;
+            using (var container = Bootstrapper.BuildContainer(TestSettings.Create(), new[] { typeof(Ngfc223022Extension).Assembly }, new Autofac.Module[] { new NoMessageBoxes() }))
+            {
+                var connection = Connect(container, out var extension);
+                var initialization = System.Threading.Tasks.Task.Run(() => connection.InitializeExtension(extension));
+                Assert.True(initialization.Wait(TimeSpan.FromSeconds(30)));
+                var device = extension.LifetimeScope.Resolve<Ngfc223022>();
+                Assert.Equal(OutputConfiguration.Switch, device.GetOutputConfiguration(0));
+                Assert.Equal(OutputConfiguration.Blind, device.GetOutputConfiguration(1));
                 connection.CloseConnection();
             }
         }
