@@ -58,7 +58,7 @@ public class CurrentFanState : IntReference
     #region Public Properties
 
     /// <inheritdoc />
-    [SettingInfo(DisplayName = "Charging State",
+    [SettingInfo(DisplayName = "Current Fan State",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
     public override BOSCommon.References.ValueReference ValueReference { get; set; }
 

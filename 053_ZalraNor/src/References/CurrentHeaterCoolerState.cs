@@ -58,7 +58,7 @@ public class CurrentHeaterCoolerState : IntReference
     #region Public Properties
 
     /// <inheritdoc />
-    [SettingInfo(DisplayName = "Current Heating Cooling State",
+    [SettingInfo(DisplayName = "Current Heater Cooler State",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
     public override BOSCommon.References.ValueReference ValueReference { get; set; }
 

@@ -58,7 +58,7 @@ public class FilterChangeIndication : IntReference
     #region Public Properties
 
     /// <inheritdoc />
-    [SettingInfo(DisplayName = "Carbon Dioxide Detected",
+    [SettingInfo(DisplayName = "Filter Change Indication",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
     public override BOSCommon.References.ValueReference ValueReference { get; set; }
 

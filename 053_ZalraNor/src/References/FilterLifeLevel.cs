@@ -59,7 +59,7 @@ public class FilterLifeLevel : IntReference
     #region Public Properties
 
     /// <inheritdoc />
-    [SettingInfo(DisplayName = "Carbon Dioxide Detected",
+    [SettingInfo(DisplayName = "Filter Life Level",
         ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
     public override BOSCommon.References.ValueReference ValueReference { get; set; }
 

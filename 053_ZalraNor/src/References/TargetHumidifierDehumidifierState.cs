@@ -24,7 +24,7 @@ namespace ZalraNor.References
         protected override bool SupportsMaxValue => true;
         protected override bool SupportsStepValue => true;
 
-        [SettingInfo(DisplayName = "Current Heating Cooling State",
+        [SettingInfo(DisplayName = "Target Humidifier Dehumidifier State",
            ObjectReferenceTypeFilter = "System.Int32, System.Private.CoreLib;")]
         public override ValueReference ValueReference { get; set; }
 
