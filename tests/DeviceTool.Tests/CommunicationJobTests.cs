@@ -77,6 +77,45 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void Reading_all_channels_gives_each_channel_its_own_bytes_and_a_read_cancelled_by_stop_is_not_a_success()
+        {
+            SimulatedBus.Clear();
+            SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
+            var device = SimulatedBus.AddDevice("1.1.6", 0x07B0);
+            for (byte channel = 0; channel < 3; channel++)
+                device.Properties[SimulatedBusDevice.Key(1, 61, 1 + channel)] = new byte[] { (byte)(10 * channel), (byte)(10 * channel + 1) };
+            var manager = CreateConnectionsManager();
+            var deviceAccess = new Falcon5DeviceAccess(new ConnectionStatistics(), new ValueLengthCalculator(), new EventAggregator(), manager);
+            Assert.True(deviceAccess.OpenConnection(manager.GetConnectionConfiguration("USB0"), "1.1.6").IsConnected);
+            var levels = new DeviceInfoProperty { Name = "Levels", ObjectId = 1, PropertyId = 61, Index = 1, Elements = 2, EibPropertyDataType = "Byte", ChannelsAware = "SingleChannel" };
+            var queue = TimeDrivenCommandQueue.Instance;
+            try
+            {
+                queue.ExecutionsPerSecond = 50;
+                queue.Start(null);
+                var results = new DirectReadFromAllChannelsOperation(new OperationRequest(levels), new DeviceInfo { NumberOfInputChannels = 3 })
+                    .Execute(deviceAccess, 0, 0).ToArray();
+                Assert.Equal(new int?[] { 0, 1, 2 }, results.Select(r => r.Channel));
+                Assert.Equal(new object[] { (byte)20, (byte)21 }, (object[])results[2].Value);
+
+                queue.Stop();
+                queue.ExecutionsPerSecond = 0.1;
+                queue.Start(null);
+                var read = new lanleLor.Communication.Commands.ReadPropertyCommand(deviceAccess, levels, 0);
+                queue.Enqueue(read);
+                queue.Stop();                                  // cancels the queued read
+                read.WaitForExecution(1000);
+                Assert.Equal(ExecutionResult.Cancelled, read.Result);
+            }
+            finally
+            {
+                queue.Stop();
+                queue.ExecutionsPerSecond = 50;
+                deviceAccess.CloseConnection();
+            }
+        }
+
+        [Fact]
         public void Opening_an_address_without_a_device_reports_it_unavailable()
         {
             SimulatedBus.Clear();
