@@ -153,6 +153,22 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void ListPairingsPutsASeparatorBetweenTwoPairings()
+        {
+            const byte Permissions = 0x0B, Separator = 0xFF;
+            using var controller = PairedController();
+            var add = HapController.Tlv(HapController.State, 1, HapController.Method, 3, HapController.Identifier, Encoding.ASCII.GetBytes("second-controller"),
+                HapController.PublicKey, new byte[32], Permissions, 0);
+            Assert.Equal(200, controller.Request("POST", "/pairings", add, "application/pairing+tlv8").Status);
+
+            var list = controller.Request("POST", "/pairings", HapController.Tlv(HapController.State, 1, HapController.Method, 5), "application/pairing+tlv8").Body;
+            var types = new List<byte>();
+            for (var i = 0; i + 1 < list.Length; i += 2 + list[i + 1]) types.Add(list[i]);
+            Assert.Equal(new[] { HapController.State, HapController.Identifier, HapController.PublicKey, Permissions,
+                Separator, HapController.Identifier, HapController.PublicKey, Permissions }, types);
+        }
+
+        [Fact]
         public void CryptoStandInsRoundTripWithBouncyCastle()
         {
             var random = new SecureRandom();
