@@ -27,6 +27,8 @@ namespace AutomationServer.Tests
         [NodeValue] public string ThermostatMode { get; set; } = "HEAT";
         [NodeValue] public int Volume { get; set; } = 50;
         [NodeValue] public bool Muted { get; set; }
+        [NodeValue] public int Bass { get; set; }
+        [NodeValue] public int Channel { get; set; } = 5;
     }
 
     /// <summary>
@@ -194,6 +196,26 @@ namespace AutomationServer.Tests
             Send(alexa, "Alexa.Speaker", "AdjustVolume", "{\"volume\":-80}");
             Send(alexa, "Alexa.Speaker", "SetMute", "{\"mute\":true}");
             Assert.Equal((0, true), (room.Volume, room.Muted));
+        }
+
+        [Fact]
+        public void BandAdjustStopsAtTheLimitAndAChannelNumberThatIsNoIntegerIsAnswered()
+        {
+            var alexa = Tree(out var light, out var room, e =>
+            {
+                Reference(e.EqualizerController.BassReference, "Room", "Bass");
+                Reference(e.ChannelController.ChannelNumberReference, "Room", "Channel");
+            });
+
+            room.Bass = 9;
+            Send(alexa, "Alexa.EqualizerController", "AdjustBands", "{\"bands\":[{\"name\":\"BASS\",\"levelDelta\":3,\"levelDirection\":\"UP\"}]}");
+            Assert.Equal(10, room.Bass);
+            room.Bass = -9;
+            Send(alexa, "Alexa.EqualizerController", "AdjustBands", "{\"bands\":[{\"name\":\"BASS\",\"levelDelta\":3,\"levelDirection\":\"DOWN\"}]}");
+            Assert.Equal(-10, room.Bass);
+
+            var channel = Send(alexa, "Alexa.ChannelController", "ChangeChannel", "{\"channel\":{\"number\":\"7.1\"}}");
+            Assert.Equal(("Response", 5), (channel?.Event.Header.Name, room.Channel));
         }
 
         [Fact]
