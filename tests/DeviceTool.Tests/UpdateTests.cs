@@ -137,6 +137,44 @@ namespace DeviceTool.Tests
             }
         }
 
+        [Fact]
+        public void Update_manager_does_not_extract_a_package_whose_checksum_fails()
+        {
+            var server = NewDirectory();
+            CreateZip(Path.Combine(server, "lanleLor.zip"));
+            File.WriteAllText(Path.Combine(server, "lanleLor.md5"), "00-11");
+            using (var output = File.Create(Path.Combine(server, "UpdateDescription.xml")))
+                UpdateDescriptionParser.DumpUpdateDescription(new IAssemblyDescription[]
+                {
+                    new AssemblyDescription { File = "Application.exe", Version = new Version(1, 9, 57, 0), Metadata = new Metadata() }
+                }, null, null, output);
+
+            var port = FreePort();
+            using (Serve(server, port))
+            {
+                var configuration = new UpdateConfiguration(null, NewDirectory())
+                {
+                    SourceLocation = $"http://127.0.0.1:{port}/upd",
+                    UpdateDescriptionFileName = "UpdateDescription.xml",
+                    UpdateTempDirectoryName = "UpdateTemp",
+                    UpdaterFolderName = "Updater"
+                };
+                var manager = new UpdateManager(configuration, c => new HttpBasedUpdateDownloader(c),
+                    new LocalAssemblyProvider(new AssemblyFilter(), new PathUtils()), new UpdateUtils(null, configuration, null),
+                    new StandaloneUpdateRunner(new ProcessRunner()), null, new UpdateValidator(null, new FileSystem()));
+                manager.Initialize().Wait();
+                Assert.True(SpinWait.SpinUntil(() => manager.State == UpdateManagerState.FoundUpdatesToDownload, 10000), manager.State.ToString());
+                Assert.False(manager.IsUpToDate);
+
+                var states = new System.Collections.Concurrent.ConcurrentQueue<UpdateManagerState>();
+                manager.PropertyChanged += (s, e) => { if (e.PropertyName == "State") states.Enqueue(manager.State); };
+                manager.GoToNextStateCommand.Execute(null);
+                Assert.True(SpinWait.SpinUntil(() => states.Contains(UpdateManagerState.Initial) && manager.State == UpdateManagerState.FoundUpdatesToDownload, 10000), string.Join(",", states));
+                Assert.DoesNotContain(UpdateManagerState.Extracting, states);
+                Assert.False(File.Exists(Path.Combine(configuration.UpdateTempDirectoryAbsolutePath, "Tool.Version.txt")));
+            }
+        }
+
         private static void CreateZip(string path)
         {
             using (var zip = new ZipFile())
