@@ -124,6 +124,7 @@ namespace Floorplan.Tests
         [InlineData(new[] { "L", "{dir}/missing.knxproj", "{result}" }, 1)]                 // no such archive
         [InlineData(new[] { "L", "{archive}" }, 10)]                                        // result file left out
         [InlineData(new[] { "L", "{dir}/bad.knxproj", "{result}" }, 15)] // not an archive: unknown error
+        [InlineData(new[] { "G", "{archive}", "{result}", "P-0001", "/log" }, 10)]         // password left out: the log switch is none
         public void Mistakes_EndWithTheirErrorCode(string[] args, int code)
         {
             for (int i = 0; i < args.Length; i++)
