@@ -444,7 +444,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
                 AddObject(dev, false, true);
 
                 int type_func = 999010;
-                if (this._items.ContainsKey(type_func))
+                if (dev != null && this._items.ContainsKey(type_func))
                 {
                     foreach (CMetaObject obj in _items[type_func])
                     {
