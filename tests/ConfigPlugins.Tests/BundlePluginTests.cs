@@ -36,6 +36,18 @@ namespace ConfigPlugins.Tests
         }
 
         [Fact]
+        public void Room_with_a_device_link_without_destination_is_exported()
+        {
+            var c = new Configurator();
+            var file = Path.Combine(c.Dir, "proj", "quadconfig", "project.xml");
+            var project = XElement.Load(file);
+            project.Element("rooms").Element("room").Add(new XElement("roomdevice", new XAttribute("id", "22"), new XAttribute("caption", "Lost light"), new XAttribute("deviceid", "99")));
+            project.Add(new XElement("functions", new XElement("functiondevice", new XAttribute("id", "60"), new XAttribute("deviceid", "40"))));
+            project.Save(file);
+            Assert.Equal(0, c.Bundle("add:20", "export:" + Path.Combine(c.Dir, "lib.qclib")));
+        }
+
+        [Fact]
         public void Import_dialog_links_references_by_object_path()
         {
             var c = new Configurator();
