@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -125,6 +126,64 @@ namespace Telemetry.Tests
                 Assert.Equal(new[] { "keep.txt" }, Directory.GetFiles(folder).Select(Path.GetFileName));
                 Assert.True(await container.Resolve<IUploadService>().Run(CancellationToken.None));
             }
+        }
+
+        [Fact]
+        public async Task Disabled_StartsWithoutMetricsFolder()
+        {
+            using (var container = Compose("http://127.0.0.1:1/api/", enabled: false))
+            {
+                var writers = new Microsoft.Extensions.Hosting.BackgroundService[]
+                {
+                    container.Resolve<MetricsWriterBackgroundService>(), container.Resolve<LogWriterBackgroundService>()
+                };
+                foreach (var writer in writers) { await writer.StartAsync(CancellationToken.None); }
+                foreach (var writer in writers) { await writer.StopAsync(CancellationToken.None); }
+            }
+        }
+
+        // An uploader process whose exit the test decides.
+        private sealed class FakeProcess : IUploaderProcess
+        {
+            public event EventHandler<UploaderProcessExitedEventArgs> ProcessExited;
+
+            public void Exit(int code) => ProcessExited?.Invoke(this, new UploaderProcessExitedEventArgs(code));
+
+            public void Kill() { }
+
+            public void Start() { }
+
+            public void Dispose() { }
+        }
+
+        private sealed class FakeStarter : IUploaderProcessStarter
+        {
+            public List<FakeProcess> Started { get; } = new List<FakeProcess>();
+
+            public IUploaderProcess Start(string metricsDirectory, string serviceUrl, bool dryRun, bool startProcess)
+            {
+                Started.Add(new FakeProcess());
+                return Started[Started.Count - 1];
+            }
+        }
+
+        [Fact]
+        public async Task UploadService_LateExitOfACancelledUpload_DoesNotEndTheNextOne()
+        {
+            var starter = new FakeStarter();
+            var service = new UploadService(starter, new HostConfiguration(_root, "http://localhost/api/", true), LogManager.GetLogger(typeof(TelemetryStackTests)));
+            using (var cancel = new CancellationTokenSource())
+            {
+                var first = service.Run(cancel.Token);
+                cancel.Cancel();
+                await Assert.ThrowsAnyAsync<OperationCanceledException>(() => first);
+            }
+
+            var second = service.Run(CancellationToken.None);
+            starter.Started[0].Exit(1);
+            Assert.False(second.IsCompleted);
+            starter.Started[1].Exit(0);
+            Assert.True(await second);
         }
     }
 }
