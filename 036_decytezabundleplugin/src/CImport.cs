@@ -696,9 +696,10 @@ namespace de.cyteza.bundle_plugin
         /// <returns>true if succeed</returns>
         private bool loadProject(string pfad)
         {
+            XmlTextReader xtr = null;
             try
             {
-                XmlTextReader xtr = new XmlTextReader(pfad);
+                xtr = new XmlTextReader(pfad);
                 if (xtr != null)
                 {
                     xtr.XmlResolver = null;
@@ -714,6 +715,7 @@ namespace de.cyteza.bundle_plugin
             }
             catch (Exception e)
             {
+                if (xtr != null) { xtr.Close(); }
                 MessageBox.Show(e.Message, CTranslate.Instance.Translate("#bundle_load_project_error"));
                 return false;
             }
@@ -748,9 +750,10 @@ namespace de.cyteza.bundle_plugin
         /// <returns>true if succeed</returns>
         private bool loadBundle(string pfad)
         {
+            XmlTextReader xtr = null;
             try
             {
-                XmlTextReader xtr = new XmlTextReader(pfad);
+                xtr = new XmlTextReader(pfad);
                 if (xtr != null)
                 {
                     xtr.XmlResolver = null;
@@ -791,6 +794,7 @@ namespace de.cyteza.bundle_plugin
             }
             catch (Exception e)
             {
+                if (xtr != null) { xtr.Close(); }
                 MessageBox.Show(e.Message, CTranslate.Instance.Translate("#bundle_load_bundle_error"));
                 return false;
             }
