@@ -22,19 +22,15 @@ namespace ObdaLio.Common.Common
 
         public void SetReferenceValue(object value)
         {
-            try
+            if (this.PropertyType == typeof(int) && value is double)
             {
-                if (this.PropertyType == typeof(int) && value is double)
-                {
-                    value = Convert.ToInt32(value);
-                }
-                else if (this.PropertyType == typeof(double) && value is int)
-                {
-                    value = Convert.ToDouble(value);
-                }
-                this.Host.MainNode.GetNode(this.ObjectName).SetValue(this.PropertyName, value);
+                value = Convert.ToInt32(value);
             }
-            catch { throw; }
+            else if (this.PropertyType == typeof(double) && value is int)
+            {
+                value = Convert.ToDouble(value);
+            }
+            this.Host.MainNode.GetNode(this.ObjectName).SetValue(this.PropertyName, value);
         }
     }
 }

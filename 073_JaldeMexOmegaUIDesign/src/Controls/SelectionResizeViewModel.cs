@@ -1,7 +1,7 @@
 /*
  * Keeps the bounding box of a group of selected items in design units and applies the control's
  * drags to those items. UpdateRectangle derives the box from item centres and half display sizes
- * and caches its edges. UpdateResize takes the edges from the items again to pin edge items to the
+ * and its edges. UpdateResize takes the edges from the items again to pin edge items to the
  * new edges and scale the rest, while UpdatePosition shifts everything by the same offset.
  * ApplyResize then saves each item's coordinates and places products in the zone or sub-zone under
  * their centre.
@@ -30,8 +30,7 @@ namespace JaldeMex.Omega.UI.Design.Controls
         private double width;
         private double height;
         /// <summary>
-        /// Edges from the last UpdateRectangle, in design units. UpdatePosition shifts them so they
-        /// stay valid after a move.
+        /// Edges gathered by UpdateRectangle, in design units.
         /// </summary>
         private double minX;
         private double minY;
@@ -207,12 +206,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
                     if (edgeMinX.Equals(cur.X - halfWidth))
                     {
                         cur.X = newX + halfWidth;
-                        minX = newX;
                     }
                     else if (edgeMaxX.Equals(cur.X + halfWidth))
                     {
                         cur.X = newX +newWidth - halfWidth;
-                        maxX = newX + newWidth;
                     }
                     else
                     {
@@ -224,12 +221,10 @@ namespace JaldeMex.Omega.UI.Design.Controls
                     if (edgeMinY.Equals(cur.Y - halfHeight))
                     {
                         cur.Y = newY + halfHeight;
-                        minY = newY;
                     }
                     else if (edgeMaxY.Equals(cur.Y + halfHeight))
                     {
                         cur.Y = newY + newHeight - halfHeight;
-                        maxY = newY + newHeight;
                     }
                     else
                     {
@@ -267,12 +262,6 @@ namespace JaldeMex.Omega.UI.Design.Controls
                     cur.Y += mvtY;
                 }
             }
-
-            // The cached edges move with the items so that they stay valid after a move.
-            minX += mvtX;
-            maxX += mvtX;
-            minY += mvtY;
-            maxY += mvtY;
 
             X = newX;
             Y = newY;
