@@ -69,7 +69,7 @@ namespace JaldeMex.Omega.Common.Toolkit
                     // 1764 bytes.
                     var stride = width * 4; // byte per pixel
                     var dataBuffer = new byte[stride * height];
-                    imageSource.CopyPixels(dataBuffer, stride, 0);
+                    new FormatConvertedBitmap(imageSource, PixelFormats.Bgra32, null, 0).CopyPixels(dataBuffer, stride, 0);
 
                     // Create a BitmapSource from the extracted pixel data
                     return BitmapSource.Create(width, height, dpi, dpi, PixelFormats.Bgra32, null, dataBuffer, stride);
@@ -297,7 +297,7 @@ namespace JaldeMex.Omega.Common.Toolkit
             Bitmap bitmap;
             using (var stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                Image img = Image.FromStream(stream);
+                using Image img = Image.FromStream(stream);
                 bitmap = new Bitmap(img);
             }
             return bitmap;
