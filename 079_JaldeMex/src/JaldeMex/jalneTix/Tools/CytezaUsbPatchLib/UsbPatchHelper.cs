@@ -84,21 +84,23 @@ namespace JaldeMex.jalneTix.Tools.CytezaUsbPatchLib
                     }
                     isFound = true;
 
-                    var subKey1 = usbKey.OpenSubKey(subKeyName1);
+                    using (var subKey1 = usbKey.OpenSubKey(subKeyName1))
+                    {
                     if (subKey1 == null)
                     {
                         throw new InvalidOperationException(
                             $"Unable to open device registry key {subKeyName1}!");
                     }
 
-                    var isFound2 = true;
+                    var isFound2 = false;
                     foreach (var subKeyName2 in subKey1.GetSubKeyNames())
                     {
                         // The key is opened writable, so without write access the call throws
                         // instead of returning null. A missing Device Parameters key under any
                         // instance aborts with an exception, after earlier instances have already
                         // been written.
-                        var subKey2 = subKey1.OpenSubKey(subKeyName2 + @"\Device Parameters", true);
+                        using (var subKey2 = subKey1.OpenSubKey(subKeyName2 + @"\Device Parameters", true))
+                        {
                         if (subKey2 == null)
                         {
                             throw new InvalidOperationException(
@@ -116,11 +118,13 @@ namespace JaldeMex.jalneTix.Tools.CytezaUsbPatchLib
                         // the low byte of value is kept: 0 writes {0x00}, 1 writes {0x01}, and 256
                         // would also write {0x00}.
                         subKey2.SetValue("SelectiveSuspendEnabled", new[] { (byte)value }, RegistryValueKind.Binary);
+                        }
                     }
 
                     if (!isFound2)
                     {
                         throw new InvalidOperationException("Unable to find device parameters registry key!");
+                    }
                     }
                 }
 
