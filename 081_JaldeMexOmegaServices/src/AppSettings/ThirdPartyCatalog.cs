@@ -2,8 +2,8 @@
  * Manages user-defined device packages, stored as archive files with the configured extension.
  * Initialize loads every such file into LibraryManager, and also the draft folder when the
  * application runs in Designer mode; files that fail are logged and skipped. The other methods
- * find or delete a package by checking whether its full file path contains a device id, and remove
- * the whole draft folder.
+ * find a package by checking whether its full file path contains a device id, delete a package whose
+ * file name is the device id plus the extension, and remove the whole draft folder.
  */
 using Welsaria.Omega.Core.Library.Catalog;
 using System;
@@ -63,7 +63,7 @@ namespace JaldeMex.Omega.Services.AppSettings
         }
 
         /// <summary>
-        /// Deletes the first package whose full path contains deviceId and returns true. If that
+        /// Deletes the package whose file name is deviceId plus the extension and returns true. If that
         /// delete fails, the error is logged and the search moves on to the next matching file.
         /// Returns false when the folder is missing, nothing matches, or every delete fails.
         /// </summary>
@@ -78,7 +78,7 @@ namespace JaldeMex.Omega.Services.AppSettings
             }
             foreach (var zipFile in System.IO.Directory.GetFiles(folderPath, "*" + ConfigSettings.ZipFileExtension))
             {
-                if (zipFile.Contains(deviceId))
+                if (string.Equals(Path.GetFileName(zipFile), deviceId + ConfigSettings.ZipFileExtension, StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {
@@ -95,8 +95,8 @@ namespace JaldeMex.Omega.Services.AppSettings
         }
 
         /// <summary>
-        /// Returns the first matching path in GetFiles order, using the same substring test as
-        /// DeleteThirdPartyDevice. Returns null when the folder is missing or no file matches.
+        /// Returns the first path in GetFiles order whose full path contains deviceId.
+        /// Returns null when the folder is missing or no file matches.
         /// </summary>
         public static string GetThirdPartyDeviceZipFile(string deviceId)
         {
