@@ -184,6 +184,10 @@ namespace JaldeMex.Omega.Services.Commissioning
         public IList<ZigbeeErrorDetails> CheckZigbeeDevices(Installation installation)
         {
             var errorDetails = new List<ZigbeeErrorDetails>();
+            if (installation == null)
+            {
+                return errorDetails;
+            }
 
             var devices = installation.GetDevices(DeviceType.BusDevice).Cast<BusDevice>();
 
