@@ -94,9 +94,9 @@ namespace JaldeMex.Omega.Services.Controllers
 
         public void SetRemotePortToDefault()
         {
-            // Writes the field directly, so no change notification is raised, and bound views keep
-            // showing the old text until they refresh.
-            remotePort = Convert.ToString(DefaultRemotePort);
+            // Writes through the property, so a change notification is raised and bound views
+            // show the new text.
+            RemotePort = Convert.ToString(DefaultRemotePort);
         }
 
         public bool IsRemotePortValid()
