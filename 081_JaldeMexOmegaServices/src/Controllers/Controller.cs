@@ -5,7 +5,7 @@
  * change from the controller, its sub-configurations or its accounts goes through one handler.
  * That handler compares the value with the manager's ConfiguredController, marks the bus device
  * Discovered when it differs, and then saves unless the property is JsonIgnore. Changing the type
- * rebuilds the bus device but keeps its bus state, and admin-password edits live in static fields.
+ * rebuilds the bus device but keeps its bus state, and admin-password edits live in instance fields.
  */
 using JaldeMex.Omega.AppPreferences;
 using JaldeMex.Omega.Common.Toolkit;
@@ -39,13 +39,13 @@ namespace JaldeMex.Omega.Services.Controllers
     {
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
         /// <summary>
-        /// These three fields are static, so every Controller instance shares the password-change
-        /// flag and both new-password entries. The instance properties below read and write them,
-        /// but only the instance whose setter ran raises a change notification.
+        /// These three fields belong to each Controller instance: the password-change flag and both
+        /// new-password entries. The instance properties below read and write them and raise a
+        /// change notification.
         /// </summary>
-        private static bool _passwordIsChanging = false;
-        private static string _passwordNew = string.Empty;
-        private static string _passwordNewRepeat = string.Empty;
+        private bool _passwordIsChanging = false;
+        private string _passwordNew = string.Empty;
+        private string _passwordNewRepeat = string.Empty;
         #region Internal Properties
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace JaldeMex.Omega.Services.Controllers
         public string PasswordToolTip => Resources_Preferences.toolTipAdminPasswordTitle + "\n• " + Resources_Preferences.toolTipAdminPasswordLine1 + "\n• " + Resources_Preferences.toolTipAdminPasswordLine2 + "\n• " + Resources_Preferences.toolTipAdminPasswordLine3;
 
         /// <summary>
-        /// Reads and writes the shared static flag. While the flag is false, edits to the
+        /// Reads and writes this instance's flag. While the flag is false, edits to the
         /// new-password fields never mark the device Discovered.
         /// </summary>
         [JsonIgnore]
