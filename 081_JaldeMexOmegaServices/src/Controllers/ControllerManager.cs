@@ -35,7 +35,7 @@ namespace JaldeMex.Omega.Services.Controllers
                     // string token, so Load has to read a string before parsing the controller.
                     serializer.Serialize(writer, JsonConvert.SerializeObject(controller));
                     writer.Flush();
-                    InstallationDesigner.GetInstallation().SaveBlob(ControllerBlobName, stream.GetBuffer());
+                    InstallationDesigner.GetInstallation().SaveBlob(ControllerBlobName, stream.ToArray());
                 }
             }
         }
@@ -49,11 +49,11 @@ namespace JaldeMex.Omega.Services.Controllers
             if (blob != null)
                 using (var reader = new JsonTextReader(new StreamReader(new MemoryStream(blob))))
                 {
-                    // Each Deserialize<string> call advances the shared reader: the first string
-                    // token becomes the working controller and the next one becomes the configured
-                    // copy.
-                    controller = JsonConvert.DeserializeObject<Controller>(serializer.Deserialize<string>(reader));
-                    configuredController = JsonConvert.DeserializeObject<Controller>(serializer.Deserialize<string>(reader));
+                    // The single string token is read once: it is parsed into the working controller
+                    // and parsed again into a separate configured copy.
+                    var controllerJson = serializer.Deserialize<string>(reader);
+                    controller = JsonConvert.DeserializeObject<Controller>(controllerJson);
+                    configuredController = JsonConvert.DeserializeObject<Controller>(controllerJson);
                     // ConfiguredController changes only when a controller was read; with no
                     // installation or no blob, null is returned and ConfiguredController keeps its
                     // old value.
