@@ -122,7 +122,7 @@ namespace JaldeMex.Omega.Services.Controllers
             // cd" fails the pattern because of the space, and "Admin" passes both but fails the
             // admin rule. The old entry is removed first, so the stored message always matches the
             // current name.
-            if (UserName?.Length < 2 || UserName?.Length > 20)
+            if ((UserName?.Length ?? 0) < 2 || UserName?.Length > 20)
             {
                 msg = Resources_Preferences.txtLoginLength;
                 AddErrorMessage("UserName", msg);
@@ -143,7 +143,7 @@ namespace JaldeMex.Omega.Services.Controllers
         private string ValidatePassword()
         {
             string msg = string.Empty;
-            if (Password?.Length < 6 || Password?.Length > 20)
+            if ((Password?.Length ?? 0) < 6 || Password?.Length > 20)
             {
                 // The limits 6 and 20 are filled into the resource text, so a 5-character password
                 // fails.
