@@ -421,7 +421,9 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                     && (CytezaAreas[0].PowerSupply.BusDevice.Id == originalDevice.BusDevice.Id && newDevice.BusDevice.BusType == BusType.IP))
                     {
                         MoveToPanelDomainIfNeeded(newDevice.BusDevice);
+                        originalDevice.BusDevice.Delete();
                         CytezaAreas[0].PowerSupply = newDevice;
+                        found = true;
                     }
                     found |= ChangeSpecialSegmentDevice(area, 0, 1, originalDevice, newDevice);
                     continue;
@@ -1857,10 +1859,24 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                         idsToExcept.Add(cytezaLine.LineCoupler.BusDevice.Id);
                     }
 
+                    if (line == 0 && this.CytezaAreas[area].LineCoupler != null)
+                    {
+                        idsToExcept.Add(this.CytezaAreas[area].LineCoupler.BusDevice.Id);
+                    }
+
                     // Check if there's a repeater in this line and register its id to the parking
                     // list
                     if (cytezaLine.LineModel != null)
                     {
+                        foreach (var segment in cytezaLine.Segments)
+                        {
+                            var segmentRepeater = segment.Repeater?.BusDevice.PhysicalDevice as SModeDevice;
+                            if (segmentRepeater != null && segmentRepeater.Ia != 0)
+                            {
+                                idsToExcept.Add(segment.Repeater.BusDevice.Id);
+                            }
+                        }
+
                         for (int seg = 1; seg < MaxSegments; seg++)
                         {
                             var cytezaSegment = cytezaLine.Segments[seg - 1];
@@ -1910,7 +1926,8 @@ namespace JaldeMex.Omega.Services.CytezaTopology
 
         /// <summary>
         /// Deletes IP-bus devices listed on a line's segments unless they are the line's own supply
-        /// or that segment's supply. Lines without a core line are skipped, and -1 stands in when
+        /// (or the area's supply when the line has none) or that segment's supply. Lines without a
+        /// core line are skipped, and -1 stands in when
         /// no supply is set.
         /// </summary>
         public void UnassignedPowerSupplyCleanup()
@@ -1922,7 +1939,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                     var cytezaLine = this.CytezaAreas[area].Lines[line];
                     if (cytezaLine.LineModel != null)
                     {
-                        int areaOneId = cytezaLine.PowerSupply?.BusDevice.Id ?? -1;
+                        int areaOneId = cytezaLine.PowerSupply?.BusDevice.Id ?? this.CytezaAreas[area].PowerSupply?.BusDevice.Id ?? -1;
                         for (int seg = 1; seg < MaxSegments; seg++)
                         {
                             int lineSegmentId = cytezaLine.Segments[seg - 1].PowerSupply?.BusDevice.Id ?? -1;
