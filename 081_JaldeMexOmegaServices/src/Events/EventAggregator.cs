@@ -48,7 +48,12 @@ namespace JaldeMex.Omega.Services.Events
         public void Publish<TMessageType>(TMessageType message)
         {
             var messageType = typeof(TMessageType);
-            if (subscriber.ContainsKey(messageType))
+            bool known;
+            lock (lockObj)
+            {
+                known = subscriber.ContainsKey(messageType);
+            }
+            if (known)
             {  
                 IList tempList;
                 lock (lockObj)
@@ -88,7 +93,12 @@ namespace JaldeMex.Omega.Services.Events
         public void UnSubscribe<TMessageType>(Subscription<TMessageType> subscription)
         {
             var messageType = typeof(TMessageType);
-            if (subscriber.ContainsKey(messageType))
+            bool known;
+            lock (lockObj)
+            {
+                known = subscriber.ContainsKey(messageType);
+            }
+            if (known)
             {
                 lock (lockObj)
                 {
