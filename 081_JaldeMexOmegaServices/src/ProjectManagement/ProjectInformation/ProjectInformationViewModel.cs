@@ -88,6 +88,10 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
         /// </summary>
         private readonly string oldEditedProjectName;
         /// <summary>
+        /// Surface of the project as loaded, put back on the project when editing is cancelled.
+        /// </summary>
+        private readonly double initialSurface;
+        /// <summary>
         /// True when the group-address scheme may be changed: always for a new project, otherwise
         /// only when the installation has no group address that is not forced.
         /// </summary>
@@ -411,6 +415,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
             ProjectCustomerName = Project.CustomerName ?? string.Empty;
             ProjectCustomerAddress = Project.CustomerAddress ?? string.Empty;
             ProjectCustomerTown = Project.CustomerTown ?? string.Empty;
+            initialSurface = Project.Surface;
             ProjectSurface = Project.Surface.ToString(System.Globalization.CultureInfo.CurrentCulture);
             // A CountryEnum of 0 counts as unset, so the country is then looked up from the older
             // CustomerCountryIndex.
@@ -438,6 +443,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
 
         private void CancelEditionExecute()
         {
+            Project.Surface = initialSurface;
             CloseEditingProjectViewExecute(false);
         }
 
@@ -512,7 +518,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
                 // The whole OmegaProject is saved, not just Project, and it is saved under the old
                 // file names; the renaming follows.
                 ProjectManagerService.SaveProject(omegaProject, false);
-                if (projectNameChanged)
+                if (projectNameChanged && projectTrimName != oldEditedProjectName)
                 {
                     // The project is closed first so its files are released before File.Move
                     // renames them.
@@ -650,8 +656,8 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
                         // The checks run in order and only the first failure is recorded: first a
                         // name another project already uses (ignoring case, e.g. "Villa" against
                         // "villa"), then a blank name, then a character that is not allowed in a
-                        // file name. The name is checked untrimmed.
-                        if (projects != null && (projects.Any(p => p.Name.Equals(ProjectName, StringComparison.InvariantCultureIgnoreCase) && p.Id != initialProjectParameterGuid)))
+                        // file name. The duplicate check uses the trimmed name.
+                        if (projects != null && (projects.Any(p => p.Name.Equals(ProjectName?.Trim(), StringComparison.InvariantCultureIgnoreCase) && p.Id != initialProjectParameterGuid)))
                         {
                             error = Resources_ProjectManagement.projectInformationModalExistingProjectNameError;
                             AddErrorMessage("ProjectName", error);
