@@ -150,13 +150,19 @@ namespace JaldeMex.Omega.Services.ProjectManagement
         /// <param name="projectMetadata">The metadata of the project to delete.</param>
         public static void DeleteProject(ProjectMetadata projectMetadata)
         {
+            // The open project's database holds its file, so it is closed before deleting.
+            if (null != CurrentProject && CurrentProject.ProjectMetadata.Id == projectMetadata.Id)
+            {
+                DatabaseFactory.CloseCurrentDatabase();
+            }
+
             // Delete the project file
             if (File.Exists(projectMetadata.Path))
             {
                 // File.Delete throws while another handle still holds the file, so up to 10
                 // attempts are made, one second apart; setting nbTry to 0 after a success ends the
-                // loop. If all attempts fail the error is swallowed, and the metadata and
-                // thumbnail below are still deleted.
+                // loop. If all attempts fail the last error is rethrown, and the metadata and
+                // thumbnail below are kept.
                 var nbTry = 10;
                 do
                 {
@@ -169,8 +175,13 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                     }
                     catch (Exception)
                     {
-                        // ignore
+                        // retry
                         nbTry--;
+                        if (nbTry == 0)
+                        {
+                            throw;
+                        }
+
                         System.Threading.Thread.Sleep(1000);
                     }
                 }
@@ -193,8 +204,8 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                 File.Delete(Path.ChangeExtension(projectMetadata.Path, ProjectThumbnailExtension));
             }
 
-            // If the deleted project is the open one, CurrentProject is cleared; the database
-            // itself is not closed by this method.
+            // If the deleted project is the open one, CurrentProject is cleared; its database
+            // was closed above.
             if (null != CurrentProject)
             {
                 if (CurrentProject.ProjectMetadata.Id == projectMetadata.Id)
