@@ -1400,7 +1400,6 @@ internal unsafe partial class Module1
         case 1:
         case 2:
         case 17:
-        case 49:
         case 50:
         case 51:
         case 53:
@@ -1452,6 +1451,7 @@ internal unsafe partial class Module1
                 break;
             }
         case 22:
+        case 49:
             {
                 return 6;
             }
@@ -1861,7 +1861,7 @@ internal unsafe partial class Module1
             }
         case EibPropertyDataType.PDT_INT:
             {
-                *(int*)pArrayData = *pPropertyData << 8 | *(byte*)((nint)pPropertyData + 1);
+                *(int*)pArrayData = (short)(*pPropertyData << 8 | *(byte*)((nint)pPropertyData + 1));
                 break;
             }
         case EibPropertyDataType.PDT_UNSIGNED_INT:
@@ -2971,7 +2971,7 @@ internal unsafe partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            IntPtr block = Marshal.ReAllocHGlobal(new IntPtr((void*)begin), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
+                            IntPtr block = Marshal.ReAllocHGlobal(new IntPtr((void*)begin), new IntPtr((int)(*__pexit_list_size * 4 + 16)));
                             end = (delegate*<void>*)((nint)block.ToPointer() - (nint)begin + (nint)end);
                             begin = (delegate*<void>*)block.ToPointer();
                             *__pexit_list_size = *__pexit_list_size + 4;
