@@ -101,6 +101,8 @@ namespace Cyteza.Ets.Telemetry.Impl.Windows
             var scope = new ManagementScope(@"\\.\root\microsoft\windows\storage");
             using (var mos = new ManagementObjectSearcher("SELECT FriendlyName,Size,BusType,MediaType FROM MSFT_PhysicalDisk"))
             {
+                try
+                {
                 scope.Connect();
                 mos.Scope = scope;
                 foreach (ManagementObject hd in mos.Get())
@@ -118,6 +120,10 @@ namespace Cyteza.Ets.Telemetry.Impl.Windows
                     catch (Exception)
                     {
                     }
+                }
+                }
+                catch (ManagementException)
+                {
                 }
             }
 
@@ -197,7 +203,7 @@ namespace Cyteza.Ets.Telemetry.Impl.Windows
                 foreach (ManagementObject videoController in mos.Get())
                 {
                     count++;
-                    var info = new Dictionary<string, object> { { "controllerDescription", videoController["Description"].ToString() } };
+                    var info = new Dictionary<string, object> { { "controllerDescription", videoController["Description"]?.ToString() } };
 
                     if (videoController["AdapterRAM"] is uint ram)
                     {
