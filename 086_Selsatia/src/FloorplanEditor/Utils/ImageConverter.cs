@@ -25,8 +25,8 @@ namespace FloorplanEditor.Utils
         {
             string result;
             MemoryStream ms = new MemoryStream();
-            Bitmap b = new Bitmap(fileName);
-            b.Save(ms, ImageFormat.Png);
+            using (Bitmap b = new Bitmap(fileName))
+                b.Save(ms, ImageFormat.Png);
             result=Convert.ToBase64String(ms.ToArray());
             return result;
         }
@@ -53,8 +53,8 @@ namespace FloorplanEditor.Utils
             try
             {
                 MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64));
-                result = new Bitmap(ms);
-                result.Save(fileName);
+                using (result = new Bitmap(ms))
+                    result.Save(fileName);
             }
             catch (Exception)
             {
