@@ -61,7 +61,7 @@ namespace Selsatia.QC.Floorplan
             }
             foreach (GroupFolder f in startFolder.SubList)
             {
-                if (f.Name == name)
+                if (left != null && f.Name == name)
                 {
                     target = f;
                     break;
@@ -146,6 +146,7 @@ namespace Selsatia.QC.Floorplan
             }
             catch (Exception)
             {
+                throw;
             }
 
             return hs_content;
@@ -219,6 +220,7 @@ namespace Selsatia.QC.Floorplan
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }
