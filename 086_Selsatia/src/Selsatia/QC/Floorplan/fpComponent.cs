@@ -212,8 +212,8 @@ namespace Selsatia.QC.Floorplan
             // highlight.
             this.ChangeColorState(value, fpSettings.instance.ColorScheme.Component.Selected);
 
-            // The floor's selected room is set to this room on both select and deselect.
-            if (this.Room != null && this.Room.Floor != null)
+            // The floor's selected room is set to this room only on select.
+            if (value && this.Room != null && this.Room.Floor != null)
             {
                 this.Room.Floor.SelectedRoom = this.Room;
             }
@@ -606,9 +606,10 @@ namespace Selsatia.QC.Floorplan
 
             if (fpSettings.FloorPlanEditorMode)
             {
-                // The Selected setter already applies the colour and may raise OnSelectComponent,
-                // and the lines below do both again.
-                this.Selected = true;
+                // SetSelected already applies the colour, and the lines below apply it again and
+                // may raise OnSelectComponent once.
+                this.selected = true;
+                this.SetSelected(true);
                 this.ChangeColorState(true, fpSettings.instance.ColorScheme.Component.Selected);
 
                 if (this.OnSelectComponent != null)
