@@ -234,7 +234,7 @@ namespace Selsatia.QC.Floorplan
         protected override void SetActive(bool value)
 		{
 			base.SetActive(value);
-			ChangeColorState(value, fpSettings.instance.ColorScheme.Window.Active);
+			ChangeColorState(value, fpSettings.instance.ColorScheme.Door.Active);
 			if (value){
 				// The inner line is thinned to a third of the outer thickness only on activation;
 				// deactivating leaves the thickness as it is.
