@@ -190,6 +190,9 @@ namespace Selsatia.QC.Floorplan
 
             Line line = shape as Line;
 
+            if (line == null)
+                return;
+
             Point p1 = new Point(line.X1, line.Y1);
 
             Vector p2 = new Vector(Math.Sin(ConvertDegreesToRadians(Angle)) * Length / 2 * fpDisplay.Scale, Math.Cos(ConvertDegreesToRadians(Angle)) * Length / 2 * fpDisplay.Scale);
