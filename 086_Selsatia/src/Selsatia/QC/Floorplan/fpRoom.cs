@@ -541,7 +541,7 @@ namespace Selsatia.QC.Floorplan
             {
                 if (w.Selected)
                 {
-                    wall.Line.Stroke = fpSettings.instance.ColorScheme.Wall.Selected;
+                    w.Line.Stroke = fpSettings.instance.ColorScheme.Wall.Selected;
                     continue;
                 }
                 w.Line.Stroke = Brushes.Transparent;
@@ -675,8 +675,8 @@ namespace Selsatia.QC.Floorplan
             Rect bounds = GetBounds();
             bounds.X += (bounds.Width - dimX) / 2;
             bounds.Y += (bounds.Height - dimY) / 2;
-            bounds.Width = 20;
-            bounds.Height = 20;
+            bounds.Width = dimX;
+            bounds.Height = dimY;
             return bounds;
         }
 
