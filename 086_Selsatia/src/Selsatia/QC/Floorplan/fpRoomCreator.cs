@@ -365,6 +365,7 @@ namespace Selsatia.QC.Floorplan
                 }
             }
 
+            if (min == Double.MaxValue) return 0;
             return (max - min) / fpDisplay.Scale;
         }
 
@@ -381,6 +382,7 @@ namespace Selsatia.QC.Floorplan
                 }
             }
 
+            if (min == Double.MaxValue) return 0;
             return (max - min) / fpDisplay.Scale;
         }
 
@@ -397,6 +399,7 @@ namespace Selsatia.QC.Floorplan
                     if (p.Y < minY) minY = p.Y;
                 }
             }
+            if (minX == Double.MaxValue) return new Point(0, 0);
             return new Point(minX, minY);
         }
 
