@@ -90,7 +90,7 @@ namespace Selsatia.QC.Floorplan
             if (result < 0)
                 result = 360 + result;
             if (result >= 360)
-                result = 360 - result;
+                result = result - 360;
             return result;
         }
 
@@ -549,7 +549,7 @@ namespace Selsatia.QC.Floorplan
 
         public double ThicknessWindowInner
         {
-            get { return this.thicknessWall; }
+            get { return this.thicknessWindowInner; }
         }
 
         public double LightDimension
