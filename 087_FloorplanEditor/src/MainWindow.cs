@@ -240,6 +240,12 @@ namespace FloorplanEditor
         {
             string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "floorplan.xml");
 
+            if (File.Exists(file))
+            {
+                LoadFloorPlanViewer(file, 0);
+                return file;
+            }
+
             myBuilding = new fpBuilding();
             myBuilding.DimX = 10;
             myBuilding.DimY = 10;
@@ -253,6 +259,7 @@ namespace FloorplanEditor
         private void Init()
         {
             FileChanged = UpdateFloorPlan;
+            if (fileWatcher != null) fileWatcher.Dispose();
             fileWatcher = new FileSystemWatcher();
             fileWatcher.Changed += (onFileChanged);
 
@@ -339,7 +346,10 @@ namespace FloorplanEditor
             double dx = myBuilding.Draw(floorCanvas, myMargin, index).Value.X;
 
             myBuilding.SelectFloor(index);
-            vm.SelectedFloor = myBuilding.FloorList[index];
+            if (myBuilding.FloorList.Count > 0)
+            {
+                vm.SelectedFloor = index >= 0 && index < myBuilding.FloorList.Count ? myBuilding.FloorList[index] : myBuilding.FloorList[0];
+            }
 
             FillTree();
 
@@ -500,10 +510,6 @@ namespace FloorplanEditor
             if (result == true)
             {
                 vm.HS3Project = dlg.FileName;
-            }
-            else
-            {
-                vm.HS3Project = @"c:\test\SampleProject.hs3";
             }
         }
 
@@ -1221,9 +1227,9 @@ namespace FloorplanEditor
         private void TreeSelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
 
-            if (e.OldValue is TreeViewItem && e.NewValue is TreeViewItem)
+            if (e.NewValue is TreeViewItem)
             {
-                SetSelection((TreeViewItem)e.OldValue, false);
+                SetSelection(e.OldValue as TreeViewItem, false);
                 SetSelection((TreeViewItem)e.NewValue, true);
             }
 
