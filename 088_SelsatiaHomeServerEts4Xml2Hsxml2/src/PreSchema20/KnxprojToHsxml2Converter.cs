@@ -46,33 +46,43 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
       if (ValidateResultFileCanBeWritten())
       {
         ResultDoc = PrepareResultFile();
-        CreateTempFolder();
-        ExtractProjectContainer();
-        ExtractPasswordProtectedProject();
-        if (_lastEncounteredError == ErrorCode.Ok)
+        try
         {
-          var inputFilePath = Path.Combine(Path.Combine(TempFolder, ProjectId), "0.xml");
-          var doc = CreateGroupAddressDocument();
-          CreateMapOfManufacturerNames();
-          Logger.WriteLog("Starting to parse the installation file.");
-          ParseInstallationFileAndAddDeviceInfoToOutputDocument(inputFilePath, doc);
-          Logger.WriteLog("Starting to collect information from manufacturer folder.");
-          ParseManufacturerFiles();
-          WriteGroupAddressesToOutput(doc);
-          PatchDevices(doc);
-          UpdateObjectLengthInGroupAddresses(doc);
-          Logger.WriteLog("Conversion finished, persisting the output file.");
-          PersistOutputDocument(doc);
+          CreateTempFolder();
+          ExtractProjectContainer();
+          ExtractPasswordProtectedProject();
+          if (_lastEncounteredError == ErrorCode.Ok)
+          {
+            var inputFilePath = Path.Combine(Path.Combine(TempFolder, ProjectId), "0.xml");
+            var doc = CreateGroupAddressDocument();
+            CreateMapOfManufacturerNames();
+            Logger.WriteLog("Starting to parse the installation file.");
+            ParseInstallationFileAndAddDeviceInfoToOutputDocument(inputFilePath, doc);
+            Logger.WriteLog("Starting to collect information from manufacturer folder.");
+            ParseManufacturerFiles();
+            WriteGroupAddressesToOutput(doc);
+            PatchDevices(doc);
+            UpdateObjectLengthInGroupAddresses(doc);
+            Logger.WriteLog("Conversion finished, persisting the output file.");
+            PersistOutputDocument(doc);
+          }
         }
-
-        if (_lastEncounteredError != ErrorCode.Ok)
+        catch (Exception)
         {
-          Logger.WriteLog("An error has occurred, for more information, see the result file.");
-          WriteReturnCodeToNode(ResultDoc.SelectSingleNode("result/returnCode"), _lastEncounteredError, ResultDoc);
+          _lastEncounteredError = ErrorCode.Unexpected;
+          throw;
         }
+        finally
+        {
+          if (_lastEncounteredError != ErrorCode.Ok)
+          {
+            Logger.WriteLog("An error has occurred, for more information, see the result file.");
+            WriteReturnCodeToNode(ResultDoc.SelectSingleNode("result/returnCode"), _lastEncounteredError, ResultDoc);
+          }
 
-        SaveResultFile();
-        RemoveTempFolder();
+          SaveResultFile();
+          RemoveTempFolder();
+        }
 
         Logger.WriteLog("Operation finished.");
       }
@@ -729,10 +739,10 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
       var progPath = Path.Combine(Path.Combine(TempFolder, directory), programFileName);
       var applProgDoc = new XmlDocument();
 
-      if (File.Exists(progPath))
-      {
-        applProgDoc.Load(progPath);
-      }
+      if (!File.Exists(progPath))
+        return null;
+
+      applProgDoc.Load(progPath);
       return applProgDoc;
     }
 
@@ -1080,7 +1090,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
       foreach (GroupAddress otherGroupAddress in groupAddresses.Keys)
         if (otherGroupAddress != groupAddress && 
           !groupAddress.LinkedGroupAddresses.Contains(otherGroupAddress.Address) && 
-          !otherGroupAddress.Sending)
+          !groupAddresses[otherGroupAddress])
           groupAddress.LinkedGroupAddresses.Add(otherGroupAddress.Address);
     }
 
@@ -1110,9 +1120,11 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
 
           if (groupAddress != null)
           {
-            groupAddress.Sending = connectorNode.Name == "Send";
+            var isSending = connectorNode.Name == "Send";
+            if (isSending)
+              groupAddress.Sending = true;
             groupAddress.Unused = false;
-            resultDict.Add(groupAddress, groupAddress.Sending);
+            resultDict.Add(groupAddress, isSending);
           }
           else
           {
