@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.HomeServerObjectModel
 {
@@ -80,7 +81,10 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.HomeServerObjectModel
 
                 if (ReferenceEquals(this, other)) return true;
 
-                return Equals(LinkedGroupAddresses, other.LinkedGroupAddresses) && Address == other.Address;
+                return (Equals(LinkedGroupAddresses, other.LinkedGroupAddresses)
+                        || (LinkedGroupAddresses != null && other.LinkedGroupAddresses != null
+                            && LinkedGroupAddresses.SequenceEqual(other.LinkedGroupAddresses)))
+                       && Address == other.Address;
             }
 
             public override bool Equals(object obj)
