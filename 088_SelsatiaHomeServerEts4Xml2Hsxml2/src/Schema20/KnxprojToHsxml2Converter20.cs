@@ -171,7 +171,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20
             string applicationProgramIdPrefix, ManufacturerApplicationData manufacturerApplicationData)
         {
             IEnumerable<string> encounteredComObjectRefIdsSoFar =
-                device.ComObjectInstanceRefs.Select(coir => coir.RefId.GetComObjectReferenceId());
+                device.ComObjectInstanceRefs.Select(coir => coir.RefId.GetId());
             IEnumerable<string> unencounteredShortGroupAddressKeys
                 = device
                     .GroupAddressTree
