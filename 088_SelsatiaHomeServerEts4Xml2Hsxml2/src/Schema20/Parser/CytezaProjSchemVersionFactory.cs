@@ -12,6 +12,8 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
         public ICytezaProjSchemaVersion Create(string xmlFilePath, string projectId)
         {
             CheckInstallationFile(xmlFilePath);
+            if (!InstallationCanBeFound(xmlFilePath))
+                return new CytezaProjSchemaVersion { Namespace = null, Version = -1 };
             if (!Error.NoError)
                 return null;
 
@@ -23,8 +25,9 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
         private int GetVersion(string cytezaSchemaAttribute)
         {
             int version = -1;
-            if (!int.TryParse(cytezaSchemaAttribute.Split('/').LastOrDefault(), out version))
+            if (!int.TryParse(cytezaSchemaAttribute?.Split('/').LastOrDefault(), out version))
             {
+                version = -1;
                 Logger.WriteLog($"Unable to parse schema version from installation file (0.xml)");
                 Error.LastEncounteredError = ErrorCode.SchemaVersionNotFound;
             }
@@ -51,7 +54,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
 
         private string GetNamespaceFromCyteza(string xmlFilePath)
         {
-            using (Stream stream = new FileStream(xmlFilePath, FileMode.Open))
+            using (Stream stream = new FileStream(xmlFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 stream.Position = 0;
                 using (XmlReader xmlreader = XmlReader.Create(stream))
