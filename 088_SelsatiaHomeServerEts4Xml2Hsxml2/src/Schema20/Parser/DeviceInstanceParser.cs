@@ -33,7 +33,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
                                          {
                                              Name = deviceInstanceNode.Attributes["Name"]?.Value,
                                              Address = deviceInstanceNode.Attributes["Address"]?.Value,
-                                             Description = deviceInstanceNode.Attributes["description"]?.Value,
+                                             Description = deviceInstanceNode.Attributes["Description"]?.Value,
                                              LineAddress = GetParentLineAddress(deviceInstanceNode, namespaceManager),
                                              AreaAddress = GetParentAreaAddress(deviceInstanceNode, namespaceManager),
                                              Hardware2ProgramRefId = deviceInstanceNode.Attributes["Hardware2ProgramRefId"]?.Value,
