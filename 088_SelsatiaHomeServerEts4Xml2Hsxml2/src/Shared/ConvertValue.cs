@@ -38,7 +38,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
             var num = Convert.ToUInt16(parts[0]);
             ushort multiple = 0;
 
-            switch (parts[1].ToUpper())
+            switch (parts[1].ToUpperInvariant())
             {
                 case "BIT":
                     multiple = 1;
