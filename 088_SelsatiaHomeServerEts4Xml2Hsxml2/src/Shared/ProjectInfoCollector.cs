@@ -151,6 +151,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
             }
             catch (Exception)
             {
+                Error.LastEncounteredError = errorCode;
                 AppendProjectInfoToResults(projectInfo, errorCode);
             }
         }
@@ -225,7 +226,17 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
 
         private void CollectInformationFromProjectAndWriteToResults(string xmlProjectFilesFolder, bool pwProtected = false)
         {
-            ErrorCode errorCode = CollectProjectInfo(xmlProjectFilesFolder, out var projectInfo, pwProtected);
+            ErrorCode errorCode;
+            ProjectInfo projectInfo;
+            try
+            {
+                errorCode = CollectProjectInfo(xmlProjectFilesFolder, out projectInfo, pwProtected);
+            }
+            catch (Exception)
+            {
+                projectInfo = new ProjectInfo();
+                errorCode = ErrorCode.Unexpected;
+            }
             Error.LastEncounteredError = errorCode;
             AppendProjectInfoToResults(projectInfo, errorCode);
         }
