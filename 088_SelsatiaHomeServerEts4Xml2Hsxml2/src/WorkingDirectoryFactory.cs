@@ -16,12 +16,21 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2
         public IWorkingfolder CreateAndTryExtractPasswordProtectedProject(string projectPath, string projectId, string password)
         {
             var workingTempFolder = CreateTempFolder();
+            var workingFolder = new WorkingFolder(workingTempFolder);
 
-            ExtractProjectContainer(projectPath, workingTempFolder);
+            try
+            {
+                ExtractProjectContainer(projectPath, workingTempFolder);
 
-            ExtractPasswordProtectedProject(password, projectId, workingTempFolder);
+                ExtractPasswordProtectedProject(password, projectId, workingTempFolder);
+            }
+            catch (Exception)
+            {
+                workingFolder.Dispose();
+                throw;
+            }
 
-            return new WorkingFolder(workingTempFolder);
+            return workingFolder;
         }
 
         private void ExtractPasswordProtectedProject(string password, string projectId, string workingFolder)
