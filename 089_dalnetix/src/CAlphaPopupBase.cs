@@ -198,8 +198,9 @@ namespace dalnetix
 					baseBgIcon = xml.GetAttribute("ico");
 					ErrorBackgroundColor = xml.GetAttribute("errorBackgroundColor");
 					int margin = 4;
-					if (int.TryParse(xml.GetAttribute("errorBackgroundMargin"), out margin))
-						ErrorBackgroundMargin = margin;
+					if (!int.TryParse(xml.GetAttribute("errorBackgroundMargin"), out margin))
+						margin = 4;
+					ErrorBackgroundMargin = margin;
 
 
 					if (false == xml.IsEmptyElement)
