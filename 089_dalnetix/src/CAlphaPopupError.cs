@@ -132,7 +132,9 @@ namespace dalnetix
             try {
                 myOnConfirm = onConfirm;
                 if (displayCanvas != null) {
-                    displayCanvas.Children.Add(this);
+                    if (!displayCanvas.Children.Contains(this)) {
+                        displayCanvas.Children.Add(this);
+                    }
                     myTitle._text = title;
                     l10nKey = body.IsL10NKey() ? body : null;
                     clickOk._text = clickOkData?.myTextData?.myText;
