@@ -279,6 +279,7 @@ namespace dalnetix
         {
             onShortClick = _onShortClick;
             onLongClick = _onLongClick;
+            hasLongClick = _onLongClick != null;
 
             run(_parent);
         }
@@ -408,17 +409,17 @@ namespace dalnetix
 
         public void SetIcons(string name, IconTypes types)
         {
-            if ((types & IconTypes.Up) == IconTypes.Up)
+            if ((types & IconTypes.Up) == IconTypes.Up && iconUp != null)
             {
                 iconUp._icon = name + IconExtension;
             }
 
-            if ((types & IconTypes.Down) == IconTypes.Down)
+            if ((types & IconTypes.Down) == IconTypes.Down && iconDown != null)
             {
                 iconDown._icon = name + SuffixSeparator + IconDownSuffix + IconExtension;
             }
 
-            if ((types & IconTypes.Inactive) == IconTypes.Inactive)
+            if ((types & IconTypes.Inactive) == IconTypes.Inactive && iconInactive != null)
             {
                 iconInactive._icon = name + SuffixSeparator + IconInactiveSuffix + IconExtension;
             }
@@ -436,13 +437,21 @@ namespace dalnetix
         {
             if (onLongClickKey != null)
                 onLongClickKey(clickKeyLong);
-            if (onShortClick != null)
-                onShortClick();
+            if (onLongClick != null)
+                onLongClick();
         }
 
         void onRepeatTimer(object sender, EventArgs e)
         {
             myRepeatTimer.Interval = new TimeSpan(0, 0, 0, 0, dynamic_delay);
+
+            if (isDown && hasLongClick)
+            {
+                isRepeating = true;
+                myRepeatTimer.IsEnabled = false;
+                clickLong();
+                return;
+            }
 
             if (isDown)
             {
@@ -514,7 +523,7 @@ namespace dalnetix
                     {
                         dynamic_delay = repeat_delay;
                         myRepeatTimer.Interval = myRepeatTimer.Interval = new TimeSpan(0, 0, 0, 0, init_delay);
-                        myRepeatTimer.IsEnabled = this.canRepeat;
+                        myRepeatTimer.IsEnabled = this.canRepeat || this.hasLongClick;
                     }
                 }
             }
