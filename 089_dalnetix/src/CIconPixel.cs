@@ -126,8 +126,8 @@ public class CIconPixel : System.Windows.Controls.Canvas
 			double currentWidth = myWidth;
 			double currentHeight = myHeight;
 
-			double scalePercentWidth = 0;
-			double scalePercentHeight = 0;
+			double scalePercentWidth = 1;
+			double scalePercentHeight = 1;
 
 			if (scaleWidth > 0 && scaleHeight > 0)
 			{
@@ -331,14 +331,16 @@ internal class CIconPixelArchiv
 						}
 						if (archiv != null)
 						{
-							System.IO.Stream indata = archiv.GetInputStream(index);
 							System.IO.MemoryStream outdata = new System.IO.MemoryStream();
-							byte[] buff = new byte[10000];
-							int len = indata.Read(buff, 0, 10000);
-							while (len > 0)
+							using (System.IO.Stream indata = archiv.GetInputStream(index))
 							{
-								outdata.Write(buff, 0, len);
-								len = indata.Read(buff, 0, 10000);
+								byte[] buff = new byte[10000];
+								int len = indata.Read(buff, 0, 10000);
+								while (len > 0)
+								{
+									outdata.Write(buff, 0, len);
+									len = indata.Read(buff, 0, 10000);
+								}
 							}
 							cache[_iconName] = outdata;
 							cache[_iconName].Seek(0, System.IO.SeekOrigin.Begin);
