@@ -736,14 +736,16 @@ internal class CIconVectorArchiv
 				}
 				if (archiv != null)
 				{
-					System.IO.Stream indata = archiv.GetInputStream(index);
-					outdata = new System.IO.MemoryStream();
-					byte[] buff = new byte[10000];
-					int len = indata.Read(buff, 0, 10000);
-					while (len > 0)
+					using (System.IO.Stream indata = archiv.GetInputStream(index))
 					{
-						outdata.Write(buff, 0, len);
-						len = indata.Read(buff, 0, 10000);
+						outdata = new System.IO.MemoryStream();
+						byte[] buff = new byte[10000];
+						int len = indata.Read(buff, 0, 10000);
+						while (len > 0)
+						{
+							outdata.Write(buff, 0, len);
+							len = indata.Read(buff, 0, 10000);
+						}
 					}
 					cache[_iconName] = outdata;
 					cache[_iconName].Seek(0, System.IO.SeekOrigin.Begin);
