@@ -53,7 +53,7 @@ namespace dalnetix
 			Fill = false;
 		}
 
-		public CIconVectorShapeData(XmlReader _xml)
+		public CIconVectorShapeData(XmlReader _xml) : this()
 		{
 			loadXmlData(_xml);
 		}
