@@ -175,7 +175,10 @@ namespace dalnetix
                 myOnConfirm = _onConfirm;
                 if (displayCanvas != null)
                 {
-                    displayCanvas.Children.Add(this);
+                    if (!displayCanvas.Children.Contains(this))
+                    {
+                        displayCanvas.Children.Add(this);
+                    }
 
                     myTitle._text = _title;
 
