@@ -90,7 +90,7 @@ namespace dalnetix {
       Height = myHeight;
       myTop = (int)top_offset;
       SetValue(Canvas.TopProperty, (double)myTop);
-      if (_data.icoMark != null) {
+      if (_data.icoMark != null && _data.myHeight != null && _data.scrollRange != null) {
         scrollRange = myHeight - (int.Parse(_data.myHeight) - int.Parse(_data.scrollRange));
       }
     }
@@ -204,7 +204,9 @@ namespace dalnetix {
       get { return posItems; }
       set {
         posItems = value;
-        calcMarkPos();
+        if (icoMark != null) {
+          calcMarkPos();
+        }
       }
     }
     private int posItems;
