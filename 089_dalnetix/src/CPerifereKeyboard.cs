@@ -478,7 +478,7 @@ namespace dalnetix
                     break;
                 default:
                     {
-                        if (myFocus != null)
+                        if (myFocus != null && aktPage != null)
                         {
                             String text = aktPage.getText(id);
                             if (string.IsNullOrEmpty(text) == false)
