@@ -179,12 +179,12 @@ namespace dalnetix
         {
             if (error)
             {
-                secIcon.runShape(SHAPE_TYPE.RECTANGLE,
+                secIcon?.runShape(SHAPE_TYPE.RECTANGLE,
                 errorBackgroundBrush, 0, errorBackgroundMargin, true);
             }
             else
             {
-                secIcon.clearShape();
+                secIcon?.clearShape();
             }
         }
 
