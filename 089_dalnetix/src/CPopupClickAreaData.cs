@@ -58,10 +58,10 @@ namespace dalnetix {
             _iconLayout = CDesignLayouts._item.getLayoutCell(layoutName);
             if(_iconLayout != null) {
               CDesignCell dc = CDesignLayouts._item.getLayoutCell(layoutName + ".bg");
-              myBackgroundIcon = dc.Icon;
+              if(dc != null) myBackgroundIcon = dc.Icon;
 
               dc = CDesignLayouts._item.getLayoutCell(layoutName + ".down");
-              myOverlayIcon = dc.Icon;
+              if(dc != null) myOverlayIcon = dc.Icon;
             }
           } else {
             //legecy use of grid
