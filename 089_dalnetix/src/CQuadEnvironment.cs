@@ -281,9 +281,9 @@ namespace dalnetix
                 {
                     del(isFront);
                 }
-                catch
+                catch (Exception exc)
                 {
-                    ;
+                    CLog.logError(exc.ToString());
                 }
             }
             ;
