@@ -363,7 +363,7 @@ namespace dalnetix
             {
                 canBack = _canBack;
 
-                if (dataList != null)
+                if (dataList != null && dataList != _dataList)
                 {
                     dataList.Clear();
                     dataList = null;
@@ -378,7 +378,8 @@ namespace dalnetix
 
                 if (dataList != null)
                 {
-                    scrollBar.calcSize(rowList.Count, dataList.Count);
+                    if (scrollBar != null)
+                        scrollBar.calcSize(rowList.Count, dataList.Count);
                     scrollTo();
                 }
             }
@@ -534,7 +535,8 @@ namespace dalnetix
                 {
                     btnTreeBack._active = canBack;
                 }
-                scrollBar._pos = dataTopPos;
+                if (scrollBar != null)
+                    scrollBar._pos = dataTopPos;
             }
             catch (Exception e)
             {
