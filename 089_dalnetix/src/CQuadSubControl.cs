@@ -262,10 +262,11 @@ namespace dalnetix
             if (hasAction1)
             {
                 backgroundIcon._left += (int)actionButton1.Width;
+                backgroundIcon._width -= (int)actionButton1.Width;
             }
             if (hasAction2)
             {
-                backgroundIcon._width -= (int)actionButton2.Width + (hasAction1 ? (int)actionButton1.Width : 0);
+                backgroundIcon._width -= (int)actionButton2.Width;
             }
             backgroundIcon.Enable();
         }
@@ -281,6 +282,8 @@ namespace dalnetix
         void ShrinkText()
         {
             text.Collapse();
+            text._left = data.TextLeft;
+            text._width = data.TextWidth;
             if (hasAction1)
             {
                 text._left += (int)actionButton1.Width;
