@@ -92,7 +92,7 @@ namespace dalnetix {
       }
 
       if (myShape != null) {
-        myShape.StrokeThickness = (double)value;
+        myShape.StrokeThickness = (double)myShapeThickness;
       }
     }
 
@@ -232,8 +232,9 @@ namespace dalnetix {
 
     /// <summary> color switch </summary>
     public void SetColor(byte a, byte r, byte g, byte b) {
+      myShapeColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(a, r, g, b));
       if (myShape != null) {
-        myShape.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(a, r, g, b));
+        myShape.Stroke = myShapeColor;
         if (myFillShape) {
           myShape.Fill = myShape.Stroke;
         }
