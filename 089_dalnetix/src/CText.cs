@@ -83,6 +83,10 @@ namespace dalnetix
                     }
                     value = CTranslate.translate(l10nKey);
                 }
+                else
+                {
+                    l10nKey = null;
+                }
 
                 if (text != value)
                 {
@@ -505,6 +509,7 @@ namespace dalnetix
                 }
                 if (myParent != null)
                 {
+                    drawFrame(false);
                     myParent.Children.Remove(this);
                     myParent = null;
                 }
@@ -533,7 +538,7 @@ namespace dalnetix
         /// </summary>
         private void calcColor()
         {
-            if (myTextData != null && myTextData.Font != null && !IgnoreFont)
+            if (myTextData != null && myTextData.Font != null && !IgnoreFont && CFonts.getFont(int.Parse(myTextData.Font)) != null)
             {
                 CFontItem item = CFonts.getFont(int.Parse(myTextData.Font));
                 if (isWhite)
@@ -558,8 +563,7 @@ namespace dalnetix
                 {
                     _fontColor = FontColorDay;
                     _shadowColor = ShadowColorDay;
-                    _shadowX = myShadowXDay;
-                    _shadowY = myShadowYDay;
+                    setShadowPosition(myShadowXDay, myShadowYDay);
 
                 }
                 else
@@ -571,6 +575,15 @@ namespace dalnetix
 
                 }
                 
+            }
+        }
+
+        private void setShadowPosition(Int32 x, Int32 y)
+        {
+            if (isRunning && tbShadow != null)
+            {
+                tbShadow.SetValue(Canvas.LeftProperty, ((Double)x));
+                tbShadow.SetValue(Canvas.TopProperty, ((Double)y));
             }
         }
 
@@ -743,8 +756,7 @@ namespace dalnetix
 
                 if (isWhite)
                 {
-                    _shadowX = myShadowXDay;
-                    _shadowY = myShadowYDay;
+                    setShadowPosition(myShadowXDay, myShadowYDay);
 
                 }
                 else
