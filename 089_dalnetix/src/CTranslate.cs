@@ -79,9 +79,12 @@ namespace dalnetix
             {
                 Load(projectL10NFile);
             }
-            foreach (string file in System.IO.Directory.GetFiles(pluginsL10NFiles))
+            if (System.IO.Directory.Exists(pluginsL10NFiles))
             {
-                Load(file);
+                foreach (string file in System.IO.Directory.GetFiles(pluginsL10NFiles))
+                {
+                    Load(file);
+                }
             }
         }
 
