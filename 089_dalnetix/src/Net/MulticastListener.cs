@@ -76,14 +76,15 @@ namespace dalnetix.Net
                 // Create and bind multicast socket
                 this.multicastSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 this.localEndPoint = new IPEndPoint(this.Address, this.Port);
+
+                // Allow multiple sockets to us the same group port
+                this.multicastSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+
                 this.multicastSocket.Bind(this.localEndPoint);
                 
                 // Create and set multicast option
                 this.multicastOption = new MulticastOption(this.multicastAddress, this.Address);
                 this.multicastSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, this.multicastOption);
-
-                // Allow multiple sockets to us the same group port
-                this.multicastSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
                 // Connected
                 this.Connected = true;
@@ -140,8 +141,13 @@ namespace dalnetix.Net
                     Array.Copy(messageBuffer, message, length);
                     this.Dispatcher.Invoke(this.Receiver, new object[] { message });
                 }
-                catch (SocketException)
+                catch (SocketException ex)
                 {
+                    // Skip a datagram that does not fit in the buffer and keep listening
+                    if (ex.SocketErrorCode == SocketError.MessageSize)
+                    {
+                        continue;
+                    }
                     this.Close();
                 }
             }
