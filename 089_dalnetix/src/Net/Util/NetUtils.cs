@@ -139,10 +139,12 @@ namespace dalnetix.Net.Util
 
         public static bool Ping(string ip, int timeout)
         {
-            var ping = new Ping();
-            var pingTimeout = timeout;
-            PingReply reply = ping.Send(ip, pingTimeout, NetUtils.defaultPingData, NetUtils.defaultPingOptions);
-            return reply.Status == IPStatus.Success;
+            using (var ping = new Ping())
+            {
+                var pingTimeout = timeout;
+                PingReply reply = ping.Send(ip, pingTimeout, NetUtils.defaultPingData, NetUtils.defaultPingOptions);
+                return reply.Status == IPStatus.Success;
+            }
         }
         #endregion
 
