@@ -57,14 +57,14 @@ namespace dalnetix.UI
 			if (xAttrVal != null)
 			{
 				myWidth = xAttrVal;
-				if (!int.TryParse(myWidth, out width)) myWidth = "40";
+				if (!int.TryParse(myWidth, out width)) { myWidth = "40"; width = 40; }
 			}
 
 			xAttrVal = _xml.GetAttribute("height");
 			if (xAttrVal != null)
 			{
 				myHeight = xAttrVal;
-				if (!int.TryParse(myHeight, out height)) myHeight = "40";
+				if (!int.TryParse(myHeight, out height)) { myHeight = "40"; height = 40; }
 			}
 		}
 	}
