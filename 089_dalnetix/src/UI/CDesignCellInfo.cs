@@ -30,9 +30,9 @@ namespace dalnetix.UI
 
 		public void onDesignData(XmlReader _xml)
 		{
-			myParamName = _xml.GetAttribute("param");
-            myFrom = _xml.GetAttribute("from");
-            myTo = _xml.GetAttribute("to");
+			myParamName = _xml.GetAttribute("param") ?? myParamName;
+            myFrom = _xml.GetAttribute("from") ?? myFrom;
+            myTo = _xml.GetAttribute("to") ?? myTo;
 		}
 
 		
