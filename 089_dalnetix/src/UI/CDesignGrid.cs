@@ -155,8 +155,9 @@ namespace dalnetix.UI
 				}
 				return xGridCell;
 			}
-			catch(Exception)
+			catch(Exception xe)
 			{
+				CLog.logError(CLog.ISugar.Ecode.QUAD, "QUAD", "Die angeforderte Grid-Zelle ist nicht definiert: " + _name, xe);
 			}
 
 			return null;
@@ -203,6 +204,8 @@ namespace dalnetix.UI
 			dimY = _dimY;
 			xWidth = _xWidth;
 			xHeight = _xHeight;
+
+			calculateGrid();
 		}
 	}
 
