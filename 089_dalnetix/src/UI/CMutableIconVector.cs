@@ -198,6 +198,7 @@ namespace dalnetix.UI
 
         private void SetRotation(float angle)
         {
+            rotation.BeginAnimation(RotateTransform.AngleProperty, null);
             rotation.Angle = angle;
         }
 
