@@ -110,13 +110,17 @@ namespace dalnetix.UI.Cell
     public override void Load(CListCell.Item item)
     {
 	    base.Load(item);
-	    this.line.Disable();
+	    if(this.line != null)
+	      this.line.Disable();
 
 	    if(item != null)
       {
-        this.line._text = item.Text;
-        this.line._secState = !item.Active;
-	      this.line.Enable();
+        if(this.line != null)
+        {
+          this.line._text = item.Text;
+          this.line._secState = !item.Active;
+	        this.line.Enable();
+        }
 
 		    if(this.Icon != null)
 			  {
