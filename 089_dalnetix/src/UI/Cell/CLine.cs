@@ -45,7 +45,8 @@ namespace dalnetix.UI.Cell
 					int.TryParse(xml.GetAttribute("height"), out this.height);
 					int.TryParse(xml.GetAttribute("slots"), out this.slots);
 
-          this.Orientation = (Orientation) Enum.Parse(typeof(Orientation), xml.GetAttribute("orientation"));
+          if(xml.GetAttribute("orientation") != null)
+            this.Orientation = (Orientation) Enum.Parse(typeof(Orientation), xml.GetAttribute("orientation"));
 				}
 
 				while(xml.Read())
