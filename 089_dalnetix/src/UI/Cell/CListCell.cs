@@ -245,8 +245,15 @@ namespace dalnetix.UI.Cell
         
         public virtual void ClearContent()
         {
-            icon.ClearContent();
-            text.ClearContent();
+            if (icon != null)
+            {
+                icon.ClearContent();
+            }
+
+            if (text != null)
+            {
+                text.ClearContent();
+            }
         }
         
         public void SetContent(string text)
