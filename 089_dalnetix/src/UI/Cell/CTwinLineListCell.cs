@@ -202,21 +202,30 @@ namespace dalnetix.UI.Cell
         {
             base.ClearContent();
             
-            text2.ClearContent();
+            if (text2 != null)
+            {
+                text2.ClearContent();
+            }
         }
         
         public void SetContent(string text1, string text2)
         {
             SetContent(text1);
             
-            this.text2._text = text2;
+            if (this.text2 != null)
+            {
+                this.text2._text = text2;
+            }
         }
         
         public void SetContent(string icon, string text1, string text2)
         {
             base.SetContent(icon, text1);
             
-            this.text2._text = text2;
+            if (this.text2 != null)
+            {
+                this.text2._text = text2;
+            }
         }
         
         public void ShowContent(string text1, string text2)
