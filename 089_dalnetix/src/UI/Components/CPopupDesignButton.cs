@@ -269,11 +269,13 @@ namespace dalnetix.UI.Components
 
         private void setLeft(double value)
         {
+            this.left = (int)value;
             this.SetValue(Canvas.LeftProperty, value);
         }
 
         private void setTop(double value)
         {
+            this.top = (int)value;
             this.SetValue(Canvas.TopProperty, value);
         }
 
