@@ -269,7 +269,7 @@ namespace dalnetix.UI.Components
             {
                 if (this.onClick != null)
                 {
-                    this.onClick(this.tmpValue);
+                    this.onClick(this.sliderValue);
                 }
             }
             this.isDown = false;
