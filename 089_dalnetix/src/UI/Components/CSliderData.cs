@@ -93,10 +93,13 @@ namespace dalnetix.UI.Components
                                 }
                             }
                         }
-                        this.Left = layoutXmlParentCell.Left;
-                        this.Top = layoutXmlParentCell.Top;
-                        this.Width = layoutXmlParentCell.Width;
-                        this.Height = layoutXmlParentCell.Height;
+                        if (layoutXmlParentCell != null)
+                        {
+                            this.Left = layoutXmlParentCell.Left;
+                            this.Top = layoutXmlParentCell.Top;
+                            this.Width = layoutXmlParentCell.Width;
+                            this.Height = layoutXmlParentCell.Height;
+                        }
                         int _result = 0;
                         if (int.TryParse(_reader.GetAttribute("left"), out _result))
                         {
