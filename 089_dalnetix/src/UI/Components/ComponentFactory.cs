@@ -133,7 +133,8 @@ namespace dalnetix.UI.Components
         {
             T element = default(T);
 
-            byte[] contents = Contents[id];
+            byte[] contents;
+            Contents.TryGetValue(id, out contents);
             if (contents != null && contents.Length > 0)
             {
                 using (XmlReader reader = XmlReader.Create(new MemoryStream(contents)))
