@@ -93,9 +93,10 @@ namespace dalnetix.UI.Components
 
         private void OnLoad(object sender, RoutedEventArgs args)
         {
-            if (string.IsNullOrEmpty(caption.Text))
+            if (!captionRowsRemoved && string.IsNullOrEmpty(caption.Text))
             {
                 RowDefinitions.RemoveRange(2, 2);
+                captionRowsRemoved = true;
             }
         }
         private void OnUnload(object sender, RoutedEventArgs args)
@@ -114,5 +115,6 @@ namespace dalnetix.UI.Components
         private BasicButton button;
         private TextBlock caption;
         private string icon;
+        private bool captionRowsRemoved;
     }
 }
