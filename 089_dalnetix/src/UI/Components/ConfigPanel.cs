@@ -130,8 +130,11 @@ namespace dalnetix.UI.Components
                 area = ComponentFactory.Create<ConfigArea>(ConfigArea.ID, this);
 
                 // Calculate top offset.
-                area.Top(parent.Top() + offset);
-                area.Height = parent.Height - offset;
+                if (parent != null)
+                {
+                    area.Top(parent.Top() + offset);
+                    area.Height = parent.Height - offset;
+                }
 
                 // Get datum action binding.
                 area.Action = action;
@@ -182,7 +185,7 @@ namespace dalnetix.UI.Components
         /// </summary>
         public void Localize()
         {
-            if (IsInitialized)
+            if (area != null)
             {
                 area.Caption = caption.IsL10NKey() ? CTranslate.translate(caption) : caption;
             }
