@@ -87,7 +87,12 @@ namespace dalnetix.UI.Components.Meter
         public virtual double Range
         {
             get { return range; }
-            set { range = value; }
+            set
+            {
+                range = value;
+
+                CalculatePitch();
+            }
         }
         /// <summary>
         /// Pitch.
