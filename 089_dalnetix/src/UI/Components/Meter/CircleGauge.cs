@@ -135,8 +135,16 @@ namespace dalnetix.UI.Components.Meter
             get { return calculator; }
             set
             {
+                if (IsLoaded && calculator != null)
+                {
+                    calculator.ChangeEvent -= OnCalibrationChanged;
+                }
                 calculator = value;
                 peak = calculator == null ? 0 : calculator.LowerBound;
+                if (IsLoaded && calculator != null)
+                {
+                    calculator.ChangeEvent += OnCalibrationChanged;
+                }
             }
         }
 
@@ -320,6 +328,10 @@ namespace dalnetix.UI.Components.Meter
                 var cvalues = stages.Values.ToArray();
                 if (keys != null && keys.Length >= StagesCount)
                 {
+                    if (values.Length < keys.Length)
+                    {
+                        throw new ArgumentException("A value is required for each stage.", "values");
+                    }
                     stages.Clear();
                     for (var i = 0; i < keys.Length; i++)
                     {
@@ -682,7 +694,7 @@ namespace dalnetix.UI.Components.Meter
         /// </summary>
         void UpdateBoundLabels()
         {
-            if (BoundLabelsVisible && calculator != null)
+            if (BoundLabelsVisible && calculator != null && LowerBoundLabel != null && UpperBoundLabel != null)
             {
                 LowerBoundLabel.Text = calculator.LowerBound.ToString(formatProvider);
                 UpperBoundLabel.Text = calculator.UpperBound.ToString(formatProvider);
@@ -730,7 +742,7 @@ namespace dalnetix.UI.Components.Meter
         /// <param name="args">The arguments of calculation</param>
         void UpdateStateArea(MeterEventArgs args)
         {
-            if (UseStateArea) {
+            if (UseStateArea && stateArea != null) {
                 if (args.BoundExceeded)
                 {
                     if (args.IsBeyondLowerBound)
@@ -764,7 +776,7 @@ namespace dalnetix.UI.Components.Meter
         /// </summary>
         void UpdateStateArea()
         {
-            if (UseStateArea)
+            if (UseStateArea && stateArea != null)
             {
                 if (calculator.BoundExceeded)
                 {
