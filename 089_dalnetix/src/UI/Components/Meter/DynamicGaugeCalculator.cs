@@ -149,13 +149,14 @@ namespace dalnetix.UI.Components.Meter
 
         private void SetBoundRatio()
         {
-            lowerBoundRatio = upperBoundRatio / scaleFactor;
             upperBoundRatio = 1;
+            lowerBoundRatio = upperBoundRatio / scaleFactor;
+            Set(UpperBound);
         }
 
         private void ValidateBoundRatio()
         {
-            if((upperBoundRatio < 1 || lowerBoundRatio > upperBoundRatio / scaleFactor) && scaleFactor > ScaleFactorDefault)
+            if((upperBoundRatio < 1 || lowerBoundRatio > upperBoundRatio / scaleFactor) && scaleFactor >= ScaleFactorDefault)
                 throw new ArgumentOutOfRangeException("lowerBoundRatio", lowerBoundRatio, "Invalid bound ratio!");
         }
 
