@@ -85,7 +85,7 @@ namespace dalnetix.UI.Components
         public string Caption
         {
             get { return caption; }
-            set { caption = value; }
+            set { caption = value; Localize(); }
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace dalnetix.UI.Components
         /// </summary>
         public void Localize()
         {
-            if (!string.IsNullOrEmpty(caption) && IsInitialized)
+            if (!string.IsNullOrEmpty(caption) && control != null)
             {
                 control.Caption = caption.IsL10NKey() ? CTranslate.translate(caption) : caption;
             }
