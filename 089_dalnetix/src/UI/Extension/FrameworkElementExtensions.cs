@@ -148,7 +148,7 @@ namespace dalnetix.UI.Extension
       parents[0] = parent;
       for (int i = 0; i < level; i++)
       {
-        parent = parents[i].Parent as T;
+        parent = parents[i] != null ? parents[i].Parent as T : null;
         if (parent == null)
           break;
         parents[i + 1] = parent;
