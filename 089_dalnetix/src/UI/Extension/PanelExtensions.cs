@@ -89,7 +89,7 @@ namespace dalnetix.UI.Extension
       if (panel == null)
         return default(T);
       var children = panel.Children.OfType<T>();
-      return children.LastOrDefault(x => x != element);
+      return children.TakeWhile(x => x != element).LastOrDefault();
     }
   }
 }
