@@ -62,7 +62,7 @@ namespace dalnetix.UI.Extension
         throw new ArgumentNullException(@"brush");
       SolidColorBrush solidBrush = brush as SolidColorBrush;
       if (solidBrush == null && force)
-        solidBrush = Brushes.Transparent;
+        solidBrush = new SolidColorBrush(Colors.Transparent);
       if (solidBrush != null)
       {
         Color start = @in ? from : to;
