@@ -146,7 +146,7 @@ namespace dalnetix.UI.Frame
             if (configuration != null)
             {
                 ID = configuration.ID;
-                LabelCaption._text = configuration.Caption;
+                if (LabelCaption != null) LabelCaption._text = configuration.Caption;
             }
         }
 
@@ -163,6 +163,11 @@ namespace dalnetix.UI.Frame
                 {
                     myLabelCaption.clear();
                     myLabelCaption = null;
+                }
+                if (DisplayType == DISPLAY_TYPE.dtSingle && myValueString[0] != null)
+                {
+                    myValueString[0].clear();
+                    myValueString[0] = null;
                 }
                 CLine.ClearLines(Area, lines);
             }
