@@ -87,7 +87,7 @@ namespace dalnetix.UI.Frame
         public override void OnConfigurationMode(bool enable)
         {
             base.OnConfigurationMode(enable);
-            if (Area.Active) Area.IsEnabled = !enable;
+            if (Area != null && Area.Active) Area.IsEnabled = !enable;
         }
         #endregion Methods
 
