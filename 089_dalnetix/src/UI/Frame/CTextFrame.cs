@@ -165,7 +165,8 @@ namespace dalnetix.UI.Frame
     }
     public virtual void Show(string title, string content)
     {
-      this.title._text = title;
+      if (this.title != null)
+        this.title._text = title;
       this.PrepareText(content);
       this.AdjustNavigation();
     }
