@@ -305,7 +305,10 @@ namespace dalnetix.UI.Frame
 
         private void Move()
         {
-            circleGauge.Move(Tag1.Value);
+            if (circleGauge != null)
+            {
+                circleGauge.Move(Tag1.Value);
+            }
         }
 
         private class Configuration : CTagFrame.Configuration
@@ -560,7 +563,11 @@ namespace dalnetix.UI.Frame
                     bool.TryParse(xml.GetAttribute("useStages"), out useStages);
                     if (useStages)
                     {
-                        Enum.TryParse(xml.GetAttribute("colorSet"), out colorSet);
+                        ColorSet parsedColorSet;
+                        if (Enum.TryParse(xml.GetAttribute("colorSet"), out parsedColorSet))
+                        {
+                            colorSet = parsedColorSet;
+                        }
                         stages = new KeyValuePair<double, string>[3];
                         ReadStages(xml, stages);
                     }
@@ -614,10 +621,10 @@ namespace dalnetix.UI.Frame
 
             private int GetUserConfigurationHashCode()
             {
-                int hashCode = (calibration == CalibrationMode.Oscillating) ? upperBound.GetHashCode() : (lowerBound.GetHashCode() ^ upperBound.GetHashCode());
+                int hashCode = (calibration == CalibrationMode.Oscillating) ? upperBound.GetHashCode() : unchecked(lowerBound.GetHashCode() * 31 + upperBound.GetHashCode());
                 if (useStages)
                 {
-                    hashCode ^= stages[0].Key.GetHashCode() ^ stages[1].Key.GetHashCode();
+                    hashCode = unchecked((hashCode * 31 + stages[0].Key.GetHashCode()) * 31 + stages[1].Key.GetHashCode());
                 }
                 return hashCode;
             }
@@ -915,7 +922,7 @@ namespace dalnetix.UI.Frame
                 int hashCode = 0;
                 foreach (double value in values)
                 {
-                    hashCode ^= value.GetHashCode();
+                    hashCode = unchecked(hashCode * 31 + value.GetHashCode());
                 }
                 return hashCode;
             }
