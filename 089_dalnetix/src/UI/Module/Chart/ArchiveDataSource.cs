@@ -178,6 +178,7 @@ namespace dalnetix.UI.Module.Chart
         private void onArchiveItemCompleteWeek(int _key, int[] _count, double[] _sum, double[] _min, double[] _max)
         {
             int weekDayCounter = 1; double week = 0; int weekCounter = 0; double x=0;
+            double wMin = double.MaxValue, wMax = double.MinValue, wSum = 0; int wCount = 0;
             DataSet dataSet = GetDataSet(_key);
             ArchiveDataSetConfiguration config = GetArchiveConfigurationByArchiveID(_key);
             if (dataSet != null && config != null)
@@ -188,13 +189,20 @@ namespace dalnetix.UI.Module.Chart
 
                     x = GetAggregationValue(config.AggregationType, _min[i], _max[i], _sum[i], _count[i]);
                     week += x;
-                    if (weekDayCounter == 7)
+                    if (_count[i] > 0)
                     {
+                        wMin = Math.Min(wMin, _min[i]); wMax = Math.Max(wMax, _max[i]); wSum += _sum[i]; wCount += _count[i];
+                    }
+                    if (weekDayCounter == 7 || i == _count.Length - 1)
+                    {
+                        if (config.AggregationType == ARCHIVE_AGGREGATION.MIN || config.AggregationType == ARCHIVE_AGGREGATION.MAX || config.AggregationType == ARCHIVE_AGGREGATION.AVERAGE)
+                            week = wCount == 0 ? 0 : GetAggregationValue(config.AggregationType, wMin, wMax, wSum, wCount);
 
                         var value = new DataValue(week, DataSource.GetCalenderWeek(weekCounter, false), DataSource.GetCalenderWeek(weekCounter, true));
                         dataSet.Values.Add(value);
                         if (OnDataValue != null) OnDataValue(config.Layer, value);
                         weekDayCounter = 0; week = 0; weekCounter++;
+                        wMin = double.MaxValue; wMax = double.MinValue; wSum = 0; wCount = 0;
                     }
                     weekDayCounter++;
                 }
