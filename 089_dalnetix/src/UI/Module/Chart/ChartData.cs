@@ -141,9 +141,9 @@ namespace dalnetix.UI.Module.Chart {
             if (_xml.IsEmptyElement == false)
             {
                 String curElementName = _xml.Name;
-                myName = _xml.GetAttribute("name");
+                myName = _xml.GetAttribute("name") ?? myName;
                 Int32.TryParse(_xml.GetAttribute("timespan"), out myTimeSpan);
-                myType = _xml.GetAttribute("type");
+                myType = _xml.GetAttribute("type") ?? myType;
                 ID = _xml.GetAttribute("id");
                 while (_xml.Read())
                 {
@@ -466,7 +466,7 @@ namespace dalnetix.UI.Module.Chart {
                         }
                         else
                         {
-                            SetBar(_layer, _no, _value * 100.0 / myMaxValue2);
+                            SetBar(_layer, _no, myMaxValue2 > 0 ? _value * 100.0 / myMaxValue2 : 0.0);
                         }
                     }
                     else
@@ -505,8 +505,8 @@ namespace dalnetix.UI.Module.Chart {
 			myMaxValue2 = _val1;
 			if (_has2Axis)
 			{
-				myMaxValue1 = _val2;
-				myMaxValue2 = _val1;
+				myMaxValue1 = _val1;
+				myMaxValue2 = _val2;
 			}
 			for (int i = 0; i < myValues_1.Length; i++)
 			{
@@ -530,12 +530,12 @@ namespace dalnetix.UI.Module.Chart {
                     SetBar(2, i, 0);
                 }
             }
-			if (_has2Axis)
+			if (_has2Axis && myAxisY != null)
 			{
-                myAxisY.lblMaxValue1._text = myMaxValue2.ToString("0");
-                myAxisY.lblMaxValue2._text = myMaxValue1.ToString("0");
+                myAxisY.lblMaxValue1._text = myMaxValue1.ToString("0");
+                myAxisY.lblMaxValue2._text = myMaxValue2.ToString("0");
 			}
-			else
+			else if (myAxisY != null)
             {
 				myAxisY.lblMaxValue1._text = myMaxValue1.ToString("0");
             }
