@@ -34,7 +34,8 @@ namespace dalnetix.UI.Module.Chart {
         private void loadXmlData(XmlReader _xml) {
             _xml.MoveToContent();
 
-            int.TryParse(_xml.GetAttribute("count"), out count);
+            int parsedCount;
+            if (int.TryParse(_xml.GetAttribute("count"), out parsedCount)) count = parsedCount;
             int.TryParse(_xml.GetAttribute("left"), out left);
             int.TryParse(_xml.GetAttribute("top"), out top);
             double.TryParse(_xml.GetAttribute("width"), out width);
