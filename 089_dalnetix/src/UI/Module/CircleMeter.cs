@@ -138,9 +138,12 @@ namespace dalnetix.UI.Module
 				scaleIcon = CMutableIconVector.create(data.ScaleData, this);
 				indicator = CMutableIconVector.create(data.IndicatorData, this);
 
-				indicator.AccelerationRatio = data.Configuration.AccelerationRatio;
-				indicator.DecelerationRatio = data.Configuration.DecelerationRatio;
-				indicator.AnimationDuration = data.Configuration.AnimationDuration;
+				if (data.Configuration != null)
+				{
+					indicator.AccelerationRatio = data.Configuration.AccelerationRatio;
+					indicator.DecelerationRatio = data.Configuration.DecelerationRatio;
+					indicator.AnimationDuration = data.Configuration.AnimationDuration;
+				}
 
 				valueText = CText.create(data.ValueData, this);
 
@@ -306,7 +309,7 @@ namespace dalnetix.UI.Module
 			private void LoadData(XmlReader xml)
 			{
 				xml.MoveToContent();
-				if (xml.HasAttributes)
+				if (xml.NodeType == XmlNodeType.Element)
 				{
 					if (!Single.TryParse(xml.GetAttribute("minDegree"), out minDegree))
 					{
@@ -470,7 +473,7 @@ namespace dalnetix.UI.Module
 
 			public void Calibrate(Int32 minValue, Int32 maxValue)
 			{
-				offset = Math.Abs(minValue);
+				offset = -minValue;
 				signed = minValue < 0d;
 				steps = minValue * -1 + maxValue;
 				step = range / steps;
