@@ -83,7 +83,10 @@ namespace dalnetix.UI.Panel
                                     D data = new D();
                                     data.LoadData(subtreeReader);
 
-                                    areasData[index++] = data;
+                                    if (index < areasData.Length)
+                                    {
+                                        areasData[index++] = data;
+                                    }
                                 }
                             }
             
@@ -187,7 +190,7 @@ namespace dalnetix.UI.Panel
                     if (area != null)
                     {
                         area.clear();
-                        area = null;
+                        this.areas[i] = null;
                     }
                 }
             }
