@@ -207,6 +207,11 @@ namespace dalnetix.UI.Panel
         {
             base.Size(width, height);
 
+            if (this.overlayIcon == null)
+            {
+                return;
+            }
+
             this.overlayIcon._width = width;
             this.overlayIcon._height = height;
 
