@@ -167,7 +167,7 @@ namespace dalnetix.UI.Panel
 
                     int.TryParse(xml.GetAttribute("font"), out fontID);
 
-                    if (!double.TryParse(xml.GetAttribute("fontSize"), out fontSize))
+                    if (!double.TryParse(xml.GetAttribute("fontSize"), NumberStyles.Number, CultureInfo.InvariantCulture, out fontSize) && fontID <= 0)
                     {
                         this.fontSize = 10.0;
                     }
