@@ -84,8 +84,11 @@ namespace dalnetix.UI.Panel
 			set
 			{
 				actionButtonAvailable = value;
-				actionButton._active = value;
-				actionButton._text = value ? data.ActionButtonData.textData.myText : CQuadEnvironment._item.UseL10N ? "#EmptyString" : null;
+				if (actionButton != null)
+				{
+					actionButton._active = value;
+					actionButton._text = value ? data.ActionButtonData.textData.myText : CQuadEnvironment._item.UseL10N ? "#EmptyString" : null;
+				}
 				states[0] = value;
 			}
 		}
@@ -263,10 +266,25 @@ namespace dalnetix.UI.Panel
 
 			if (data != null)
 			{
-				prevLineButton._active = states[3];
-				prevPageButton._active = prevLineButton._active;
-				nextLineButton._active = states[4];
-				nextPageButton._active = nextLineButton._active;
+				if (prevLineButton != null)
+				{
+					prevLineButton._active = states[3];
+				}
+
+				if (prevPageButton != null)
+				{
+					prevPageButton._active = states[3];
+				}
+
+				if (nextLineButton != null)
+				{
+					nextLineButton._active = states[4];
+				}
+
+				if (nextPageButton != null)
+				{
+					nextPageButton._active = states[4];
+				}
 			}
 		}
 
