@@ -234,7 +234,7 @@ namespace dalnetix.UI.Panel
         {
             design = configuration.Design;
             this.Top(configuration.Top);
-            Height = configuration.Height;
+            if (configuration.Height > 0) { Height = configuration.Height; }
             logo = configuration.Logo;
         }
         public Tiler(Design design)
@@ -332,7 +332,7 @@ namespace dalnetix.UI.Panel
                         navigator.ActionButtonAvailable = onAction != null;
                         navigator.Reset(frames.Count);
                     }
-                    if (DesignData.BrandData != null && !string.IsNullOrEmpty(logo))
+                    if (DesignData.BrandData != null && navigator != null && !string.IsNullOrEmpty(logo))
                     {
                         brand = new CIconVector(DesignData.BrandData);
                         brand.run(navigator);
@@ -443,7 +443,7 @@ namespace dalnetix.UI.Panel
                 }
                 frame.Enable();
                 if (scroll) { updatePosition -= updatePosition % columns == 0 ? 0 : 1; }
-                else { updatePosition = navigator.Position; }
+                else { updatePosition = navigator != null ? navigator.Position : position; }
                 SynchronizeNavigator(updatePosition);
                 SynchronizeScrollBar();
                 Scroll(updatePosition);
@@ -461,7 +461,7 @@ namespace dalnetix.UI.Panel
                 hiddens.Add(frame);
                 frame.Disable();
                 if (scroll) { updatePosition -= updatePosition % columns == 0 ? 0 : 1; }
-                else { updatePosition = navigator.Position; }
+                else { updatePosition = navigator != null ? navigator.Position : position; }
                 SynchronizeNavigator(updatePosition);
                 SynchronizeScrollBar();
                 Scroll(updatePosition);
@@ -558,12 +558,12 @@ namespace dalnetix.UI.Panel
             frames = new List<F>(slots);
             frameCoordinates = new double[slots, 2];
             hiddens = new List<F>();
-            if (data != null)
+            if (DesignData != null)
             {
-                this.Left(data.Left);
-                this.Top(data.Top);
-                Width = data.Width;
-                Height = data.Height;
+                this.Left(DesignData.Left);
+                this.Top(DesignData.Top);
+                Width = DesignData.Width;
+                Height = DesignData.Height;
             }
             this.Disable();
         }
