@@ -316,9 +316,9 @@ namespace dalnetix.UI.Popup
                 this.rgb = new RGBValue(0, 0, 0);
             }
 
-            this.rgb.CopyColorFromRGB(rgbVal);
+            this.rgb.ColorWhite = rgbVal.ColorWhite;
 
-            this.RGB = this.rgb;
+            this.RGB = new RGBValue(rgbVal.ColorRed, rgbVal.ColorGreen, rgbVal.ColorBlue, rgbVal.ColorWhite);
 
             if (this.Saturation == 0 && this.Brightness == 0)
             {
