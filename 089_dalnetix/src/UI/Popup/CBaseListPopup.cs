@@ -241,6 +241,11 @@ namespace dalnetix.UI.Popup
                 clickNext.Disable();
                 clickPrevious.Disable();
             }
+            else
+            {
+                clickNext.Enable();
+                clickPrevious.Enable();
+            }
         }
     }
 }
