@@ -281,7 +281,10 @@ namespace dalnetix.UI.Popup
             }
             else
             {
-                this.sliderWhite.Visibility = System.Windows.Visibility.Collapsed;
+                if (this.sliderWhite != null)
+                {
+                    this.sliderWhite.Visibility = System.Windows.Visibility.Collapsed;
+                }
                 this.btnMinusWhite.Visibility = System.Windows.Visibility.Collapsed;
                 this.btnPlusWhite.Visibility = System.Windows.Visibility.Collapsed;
 
