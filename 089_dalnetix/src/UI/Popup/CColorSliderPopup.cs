@@ -167,7 +167,10 @@ namespace dalnetix.UI.Popup
 
             if (hasWhiteSlider)
             {
-                sliderWhite.Visibility = System.Windows.Visibility.Visible;
+                if (sliderWhite != null)
+                {
+                    sliderWhite.Visibility = System.Windows.Visibility.Visible;
+                }
                 if (!useSaturation)
                 {
                     saturationSlider.SetValue(Canvas.LeftProperty, (double)data.BrightnessSliderData.Left);
