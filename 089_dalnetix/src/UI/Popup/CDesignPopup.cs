@@ -91,6 +91,13 @@ namespace dalnetix.UI.Popup
                     }
                     BackgroundIconName = xml.GetAttribute("ico");
                 }
+                else
+                {
+                    top = 50;
+                    left = 50;
+                    width = 250;
+                    height = 200;
+                }
                 while (xml.Read())
                 {
                     switch (xml.NodeType)
