@@ -287,11 +287,19 @@ namespace dalnetix.UI.Popup
             base.Localize();
 
             double number = this.Number.Value;
+            string literal = this.Number.Literal;
             this.NumberFormat = NumberFormatInfo.CurrentInfo;
 
             if (IsVisible && !(number.Equals(double.NaN)))
             {
-                Number.Value = number;
+                if (Number.UseLeadingZero)
+                {
+                    Number.Literal = literal;
+                }
+                else
+                {
+                    Number.Value = number;
+                }
 
                 InitializeState(Number.IsEmpty);
                 DisplayNumber();
@@ -563,14 +571,21 @@ namespace dalnetix.UI.Popup
                         return double.NaN;
                     }
 
-                    return double.Parse(Literal, numberFormatInfo);
+                    double parsed;
+                    if (!double.TryParse(Literal, NumberStyles.Float | NumberStyles.AllowThousands, numberFormatInfo, out parsed))
+                    {
+                        return double.NaN;
+                    }
+
+                    return parsed;
                 }
                 set
                 {
                     Clear();
 
                     Literal = value.ToString(format, numberFormatInfo);
-                    decimals = GetScale(value);
+                    int separatorIndex = Literal.IndexOf(decimalSeparator, StringComparison.Ordinal);
+                    decimals = separatorIndex < 0 ? 0 : Literal.Length - separatorIndex - decimalSeparator.Length;
                     isDecimal = decimals > 0;
                 }
             }
@@ -740,15 +755,22 @@ namespace dalnetix.UI.Popup
 
             public void AddDecimalSeparator()
             {
-                if (this.literal.Length == 0)
+                if (this.literal.Length == 0 || isFirstInput)
                 {
+                    Clear();
                     this.literal.Append("0");
+                    isFirstInput = false;
                 }
 
                 if (!isDecimal && !isFirstInput)
                 {
                     this.literal.Append(decimalSeparator);
                     isDecimal = true;
+                }
+
+                if (onChange != null)
+                {
+                    onChange(this.IsEmpty);
                 }
             }
 
