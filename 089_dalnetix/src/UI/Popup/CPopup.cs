@@ -421,10 +421,10 @@ namespace dalnetix.UI.Popup
 
         protected class Data
         {
-            private int left;
-            private int top;
-            private int width;
-            private int height;
+            private int left = 50;
+            private int top = 50;
+            private int width = 250;
+            private int height = 200;
 
             public Data(XmlReader xml)
             {
