@@ -232,12 +232,14 @@ namespace dalnetix.UI.Popup
 
 		private void onNext()
 		{
-			scroller.ScrollToVerticalOffset(verticalPosition += Document.Document.LineHeight);
+			verticalPosition = Math.Min(scroller.VerticalOffset + Document.Document.LineHeight, scroller.ScrollableHeight);
+			scroller.ScrollToVerticalOffset(verticalPosition);
 		}
 
 		private void onPrevious()
 		{
-			scroller.ScrollToVerticalOffset(verticalPosition -= Document.Document.LineHeight);        
+			verticalPosition = Math.Max(scroller.VerticalOffset - Document.Document.LineHeight, 0);
+			scroller.ScrollToVerticalOffset(verticalPosition);
 		}
 
         private void OnDocumentLoaded(object sender, RoutedEventArgs args)
