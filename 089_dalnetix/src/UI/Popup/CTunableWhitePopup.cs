@@ -117,7 +117,7 @@ namespace dalnetix.UI.Popup
 
                                 break;
                             case "previewBorder":
-                                new CIconVectorData(xml);
+                                this.PreviewBorderData = new CIconVectorData(xml);
                                 break;
                             default:
                                 using (XmlReader subRead = xml.ReadSubtree()) { base.LoadDataAdditions(subRead); }
@@ -291,7 +291,6 @@ namespace dalnetix.UI.Popup
             {
                 BackgroundIcon._icon = data.BackgroundIconName;
             }
-            BackgroundIcon._icon = data.BackgroundIconName;
             int num = 0;
             if (dimm2warm)
             {
