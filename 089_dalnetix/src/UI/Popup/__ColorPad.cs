@@ -215,6 +215,9 @@ namespace dalnetix.UI.Popup
                 int.TryParse(xml.GetAttribute("id"), out ID);
             }
 
+            if (xml.IsEmptyElement)
+                return;
+
             while (xml.Read())
             {
                 if (xml.NodeType == XmlNodeType.EndElement && xml.Name == elName)
@@ -227,23 +230,24 @@ namespace dalnetix.UI.Popup
                         switch (xml.Name)
                         {
                             case "preset":
+                            case "p":
                                 int id = 0;
-                                int.TryParse(xml.GetAttribute("id"), out id);
+                                int.TryParse(xml.GetAttribute("id") ?? xml.GetAttribute("i"), out id);
 
                                 byte red = 0;
-                                byte.TryParse(xml.GetAttribute("red"), out red);
+                                byte.TryParse(xml.GetAttribute("red") ?? xml.GetAttribute("r"), out red);
                                 red = (byte)(red * factor);
 
                                 byte green = 0;
-                                byte.TryParse(xml.GetAttribute("green"), out green);
+                                byte.TryParse(xml.GetAttribute("green") ?? xml.GetAttribute("g"), out green);
                                 green = (byte)(green * factor);
 
                                 byte blue = 0;
-                                byte.TryParse(xml.GetAttribute("blue"), out blue);
+                                byte.TryParse(xml.GetAttribute("blue") ?? xml.GetAttribute("b"), out blue);
                                 blue = (byte)(blue * factor);
 
                                 byte white = 0;
-                                byte.TryParse(xml.GetAttribute("white"), out white);
+                                byte.TryParse(xml.GetAttribute("white") ?? xml.GetAttribute("w"), out white);
                                 white = (byte)(white * factor);
 
                                 bool isTunable = false;
@@ -251,14 +255,14 @@ namespace dalnetix.UI.Popup
                                 double tw = 50;
                                 double br = 100;
 
-                                string isTW = xml.GetAttribute("is_tw");
+                                string isTW = xml.GetAttribute("is_tw") ?? xml.GetAttribute("t");
                                 if (!string.IsNullOrEmpty(isTW))
                                 {
                                     hasData = true;
                                     isTunable = isTW == "1";
 
-                                    double.TryParse(xml.GetAttribute("tw"), out tw);
-                                    double.TryParse(xml.GetAttribute("br"), out br);
+                                    double.TryParse(xml.GetAttribute("tw") ?? xml.GetAttribute("c"), out tw);
+                                    double.TryParse(xml.GetAttribute("br") ?? xml.GetAttribute("h"), out br);
                                 }
 
                                 if (hasData)
@@ -382,7 +386,9 @@ namespace dalnetix.UI.Popup
                         switch (xml.Name)
                         {
                             case "set":
-                                colorSets.Add(new ColorSet(xml));
+                                ColorSet cs = new ColorSet(0);
+                                cs.ReadXML(xml, 1);
+                                colorSets.Add(cs);
                                 break;
                         }
                         break;
@@ -591,7 +597,7 @@ namespace dalnetix.UI.Popup
                 case 200:
 
                     btnDelete.Selected = !btnDelete.Selected;
-                    deleteMode = true;
+                    deleteMode = btnDelete.Selected;
 
                     break;
             }
