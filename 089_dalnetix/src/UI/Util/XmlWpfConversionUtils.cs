@@ -34,6 +34,7 @@ namespace dalnetix.UI.Util
                         // Two values mean left/right, then top/bottom: "4,8" gives left 4, top 8,
                         // right 4, bottom 8.
                         case 2: return new Thickness(forms[0], forms[1], forms[0], forms[1]);
+                        case 3: return new Thickness(forms[0], forms[1], forms[2], 0);
                         default: return new Thickness(forms[0], forms[1], forms[2], forms[3]);
                     }
                 }
