@@ -48,6 +48,7 @@ namespace dalnetix
             {
                 myTextData = myTextData.Clone(),
                 myFieldData = myFieldData.Clone(),
+                isPassword = isPassword,
             };
 
             return clone;
