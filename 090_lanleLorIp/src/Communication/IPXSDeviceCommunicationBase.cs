@@ -42,9 +42,14 @@ namespace lanleLor.Ip.Communication
             var udpClient = UDPResourcesPool.GetResource(
                 localIpep, ipEndPoint => new UdpCustomClient(ipEndPoint, remoteEndPoint, false));
             
-            udpClient.Resource.Send(commandBytes, commandBytes.Length, remoteEndPoint);
-
-            UDPResourcesPool.ReleaseResource(localIpep);
+            try
+            {
+                udpClient.Resource.Send(commandBytes, commandBytes.Length, remoteEndPoint);
+            }
+            finally
+            {
+                UDPResourcesPool.ReleaseResource(localIpep);
+            }
         }
 
         public virtual void BlinkLed(IPEndPoint remoteEndPoint, string blinkLedCommandPattern, string macAddress,
@@ -62,13 +67,18 @@ namespace lanleLor.Ip.Communication
             var udpClient = UDPResourcesPool.GetResource(
                 localIpep, ipEp => new UdpCustomClient(ipEp, remoteEndPoint, false));
 
-            udpClient.Resource.Send(blinkLedCommandBytes, blinkLedCommandBytes.Length, remoteEndPoint);
-            // Blocks the calling thread for blinkingDuration milliseconds between the two sends,
-            // holding the pooled client the whole time.
-            Thread.Sleep(blinkingDuration);
-            udpClient.Resource.Send(turnOffLedCommandBytes, blinkLedCommandBytes.Length, remoteEndPoint);
-
-            UDPResourcesPool.ReleaseResource(localIpep);
+            try
+            {
+                udpClient.Resource.Send(blinkLedCommandBytes, blinkLedCommandBytes.Length, remoteEndPoint);
+                // Blocks the calling thread for blinkingDuration milliseconds between the two sends,
+                // holding the pooled client the whole time.
+                Thread.Sleep(blinkingDuration);
+                udpClient.Resource.Send(turnOffLedCommandBytes, blinkLedCommandBytes.Length, remoteEndPoint);
+            }
+            finally
+            {
+                UDPResourcesPool.ReleaseResource(localIpep);
+            }
         }
 
         /// <summary>
@@ -140,7 +150,7 @@ namespace lanleLor.Ip.Communication
             {
                 // Takes 30 bytes from offset 30 and cuts at the first NUL; bytes "IPR\0..." give
                 // "IPR", and with no NUL all 30 characters are kept.
-                var deviceNameBytes = System.Text.Encoding.UTF7.GetString(receivedBytes, 30, 30);
+                var deviceNameBytes = System.Text.Encoding.UTF7.GetString(receivedBytes, 30, Math.Min(30, receivedBytes.Length - 30));
                 var nullCharIndex = deviceNameBytes.IndexOf('\0');
                 deviceName = (nullCharIndex != -1) ? deviceNameBytes.Substring(0, nullCharIndex) : deviceNameBytes;
             }
