@@ -54,7 +54,7 @@ namespace lanleLor.Ip.Devices
                 {
                     lanleLor.Base.Logger.Logger.GetLogger().LogError(exc, $"Failed to refresh properties of ABA/S ({IPAddress}). Reason: {exc.Message}");
                     lanleLor.Base.Logger.Logger.GetLogger().LogDebug(exc, $"Last update log: {lastUpdateLog}");
-                    if (i == 3)
+                    if (i == 2)
                     {
                         throw;
                     }
