@@ -8,13 +8,13 @@ namespace lanleLor.Ip.Devices
         {
             var busStateValue = line.Replace("BusState=", string.Empty).Trim(); 
 
-            if (busStateValue == "Ok")
+            if (string.Equals(busStateValue, "Ok", StringComparison.OrdinalIgnoreCase))
                 return BusState.Ok;
 
             if (busStateValue == "NG")
                 return BusState.Nok;
 
-            return BusState.Ok;
+            return default(BusState);
         }
 
         public BusState ParseFromRawData(string rawData)
