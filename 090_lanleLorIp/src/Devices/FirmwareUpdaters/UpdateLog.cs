@@ -183,10 +183,8 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
         public override int GetHashCode()
         {
             var hashCode = 1721198563;
-            // Mixes Status, StatusMessage and ReceptionTimestamp with a fixed seed and multiplier.
-            hashCode = hashCode * -1521134295 + Status.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(StatusMessage);
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(ReceptionTimestamp);
+            // Mixes the item count, the only value Equals compares, with a fixed seed and multiplier.
+            hashCode = hashCode * -1521134295 + LogItems.Count().GetHashCode();
             return hashCode;
         }
     }
