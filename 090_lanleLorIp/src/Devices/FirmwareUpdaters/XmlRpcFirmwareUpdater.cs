@@ -331,7 +331,6 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
             }).ContinueWith(t =>
             {
                 CurrentFirmwareUpdateStep = FirmwareUpdateStep.CopyFirmwareToIpr;
-                var firmwareFileStream = firmware.Load();
                 var numberChunks = CalculateNumberOfChunks(firmware);
 
                 Logger.LogDebug("Number of chunks: {0}", numberChunks);
@@ -343,12 +342,14 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
 
                 try
                 {
+                    t.Wait();
                     int nReadBytes;
+                    using (var firmwareFileStream = firmware.Load())
                     while ((nReadBytes = firmwareFileStream.Read(buffer, 0, FirmwareChunkSize)) > 0 &&
                            FirmwareUpdaterState != FirmwareUpdaterState.Cancelled)
                     {
                         FileUploadResult uploadResult;
-                        if (nReadBytes < FirmwareChunkSize)
+                        if (nReadBytes < FirmwareChunkSize || sequenceCount == numberChunks - 1)
                         {
                             uploadResult =
                                 (FileUploadResult) proxy.TransferFile(sessionId, true, sequenceCount++,
@@ -396,6 +397,11 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
                     actionOnSuccessfullUpload();
                 }
                 catch (WebException exception)
+                {
+                    Logger.LogError(exception, "Exception during firmware upload ({0})", exception.Message);
+                    actionOnErrorDuringUpload(FileUploadResult.Timeout);
+                }
+                catch (Exception exception)
                 {
                     Logger.LogError(exception, "Exception during firmware upload ({0})", exception.Message);
                     actionOnErrorDuringUpload(FileUploadResult.Timeout);
