@@ -131,7 +131,7 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
         {
             message = null;
 
-            if (action == (int)FirmwareUpdateStep.TransferEtsParameters || action == (int)FirmwareUpdateStep.DownloadComplete)
+            if (updateActionResult == FirmwareUpdateActionResult.Failed && (action == (int)FirmwareUpdateStep.TransferEtsParameters || action == (int)FirmwareUpdateStep.DownloadComplete))
             {
                 AddMessage(new MessageWithLevel
                 {
@@ -275,12 +275,12 @@ namespace lanleLor.Ip.Devices.FirmwareUpdaters
 
         private async Task LookForNewIpOfDevice()
         {
+            if (SearchForDeviceIsRunning)
+            {
+                return;
+            }
             try
             {
-                if (SearchForDeviceIsRunning)
-                {
-                    return;
-                }
                 Logger.LogInfo($"Searching for device {DeviceToBeUpdated.DeviceType} with current IP address {DeviceToBeUpdated.IPAddress} and MAC {DeviceToBeUpdated.MAC}");
 
                 SearchForDeviceIsRunning = true;
