@@ -255,10 +255,12 @@ namespace lanleLor.Ip.Devices
 
         public bool CheckIfAccessible()
         {
-            Ping ping = new Ping();
-            PingReply pingReply = ping.Send(IPAddress, 1000);
+            using (Ping ping = new Ping())
+            {
+                PingReply pingReply = ping.Send(IPAddress, 1000);
 
-            return pingReply != null && pingReply.Status == IPStatus.Success;
+                return pingReply != null && pingReply.Status == IPStatus.Success;
+            }
         }
 
         public IPAddress IPAddressUsedToFindDevice { get; protected internal set; }
@@ -305,10 +307,6 @@ namespace lanleLor.Ip.Devices
             void OnOnDiscoveryFinished(object sender, EventArgs args)
             {
                 searchDoneEvent.Set();
-                if (HostingIPDiscoverer != null)
-                {
-                    HostingIPDiscoverer.OnDiscoveryFinished -= OnOnDiscoveryFinished;
-                }
             }
 
 
@@ -327,6 +325,11 @@ namespace lanleLor.Ip.Devices
 
                 Log.LogInfo($"Checking if device ({MAC}) is up and running");
                 Thread.Sleep(timeout / numberOfTries);
+            }
+
+            if (HostingIPDiscoverer != null)
+            {
+                HostingIPDiscoverer.OnDiscoveryFinished -= OnOnDiscoveryFinished;
             }
         }
 
