@@ -157,8 +157,11 @@ namespace lanleLor.Ip.Devices
 
                 // An unreachable device skips the unicast reads without an error and keeps its
                 // previous UnicastState.
-                var pingSender = new Ping();
-                PingReply reply = pingSender.Send(IPAddress);
+                PingReply reply;
+                using (var pingSender = new Ping())
+                {
+                    reply = pingSender.Send(IPAddress);
+                }
 
                 if (reply.Status == IPStatus.Success)
                 {
