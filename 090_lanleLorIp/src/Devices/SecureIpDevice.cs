@@ -64,7 +64,7 @@ namespace lanleLor.Ip.Devices
             try
             {
                 UnicastOperations = OperationsFactory.CreateUnicastOperationsXmlRpcProxy(IPAddress, 19002);
-                var ping = new Ping();
+                using (var ping = new Ping())
                 if (ping.Send(IPAddress).Status == IPStatus.Success)
                 {
                     var unicastState = UnicastOperations.IsActive();
