@@ -47,9 +47,10 @@ namespace lanleLor.Ip.Firmware
                     long totalBytesDownloaded = 0;
                     byte[] buffer = new Byte[1048576];
 
-                    // keep reopening the resource from the current offset until the expected size has been received
-                    while (totalBytesDownloaded < _fileSize)
+                    // keep reopening the resource from the current offset until the expected size has been received or an attempt makes no progress
+                    while (totalBytesDownloaded < _fileSize && !IsCanceled)
                     {
+                        long attemptStart = totalBytesDownloaded;
                         try
                         {
                             using (CustomWebClient client = new CustomWebClient(totalBytesDownloaded) { CachePolicy = policy })
@@ -82,6 +83,16 @@ namespace lanleLor.Ip.Firmware
                             Logger.GetLogger().LogWarning(string.Format("Error when downloading {0}, downloaded: {1}/{2}. Trying to continue...",
                                 FileName, totalBytesDownloaded, _fileSize));
                             Logger.GetLogger().LogError(e, "Error when downloading " + FileName + ". Details: " + e.Message);
+                            if (totalBytesDownloaded == attemptStart)
+                            {
+                                throw;
+                            }
+                        }
+
+                        if (totalBytesDownloaded == attemptStart && !IsCanceled)
+                        {
+                            throw new IOException(string.Format("Download of {0} stopped at {1}/{2}.",
+                                FileName, totalBytesDownloaded, _fileSize));
                         }
                     }                    
                 }
