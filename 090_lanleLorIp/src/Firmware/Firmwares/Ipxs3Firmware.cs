@@ -24,7 +24,7 @@ namespace lanleLor.Ip.Firmware.Firmwares
         }
 
         /// <summary>
-        /// Compares ECU versions first and then the runtime number on its own. There is no null
+        /// Compares ECU versions first and then the runtime number when they are equal. There is no null
         /// check, so int.Parse and Version.Parse throw on missing or malformed input. Example: a
         /// file with 1.10/105 against a device with 1.9/110 returns true, because Version compares
         /// the minor parts numerically and 10 &gt; 9.
@@ -38,7 +38,7 @@ namespace lanleLor.Ip.Firmware.Firmwares
                 return true;
             }
 
-            if (RuntimeVersionParsed > intRuntimeVersion)
+            if (EcuVersionParsed == ecuVersionCompare && RuntimeVersionParsed > intRuntimeVersion)
             {
                 return true;
             }
