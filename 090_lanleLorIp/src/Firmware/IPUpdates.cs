@@ -42,7 +42,31 @@ namespace lanleLor.Ip.Firmware
                                 ReflectionUtils.ExtractAttributeFromEnumValue<DescriptionAttribute>(d)
                                     .Description,
                                 firmwareProvider.AvailableFirmwares.Where(f => f.DesignatedDeviceType == d)
-                                    .OrderByDescending(f => f.EcuVersion)));
+                                    .OrderByDescending(f => f.EcuVersion, Comparer<string>.Create(CompareVersions))));
+        }
+
+        private static int CompareVersions(string a, string b)
+        {
+            if (a == null || b == null)
+            {
+                return string.CompareOrdinal(a, b);
+            }
+
+            var partsA = a.Split('.');
+            var partsB = b.Split('.');
+            for (int i = 0; i < partsA.Length && i < partsB.Length; i++)
+            {
+                long numA, numB;
+                int c = long.TryParse(partsA[i], out numA) && long.TryParse(partsB[i], out numB)
+                    ? numA.CompareTo(numB)
+                    : string.CompareOrdinal(partsA[i], partsB[i]);
+                if (c != 0)
+                {
+                    return c;
+                }
+            }
+
+            return partsA.Length.CompareTo(partsB.Length);
         }
 
         public IEnumerable<FirmwareCategory> FirmwareCategories
