@@ -62,8 +62,8 @@ namespace lanleLor.Ip.Firmware.IPX
         /// </summary>
         private DateTime _updateStartTime;
         /// <summary>
-        /// Created in Start; stopped and disposed by Stop, by a finish with Error or Timeout, and
-        /// by a failed step.
+        /// Created in Start; stopped and disposed by Stop, by a finish with success, Error or
+        /// Timeout, and by a failed step.
         /// </summary>
         private Timer _timer;
         /// <summary>
@@ -373,8 +373,8 @@ namespace lanleLor.Ip.Firmware.IPX
         }
 
         /// <summary>
-        /// Copies the updater's final state under the lock: success pins Progress at 100, while
-        /// Error and Timeout stop and dispose the timer. For every state, the time panel is then
+        /// Copies the updater's final state under the lock: success pins Progress at 100, and
+        /// success, Error and Timeout stop and dispose the timer. For every state, the time panel is then
         /// hidden and FirmwareUpdateHasStopped is raised outside the lock.
         /// </summary>
         private void HandleFinishedUpdate()
@@ -385,6 +385,8 @@ namespace lanleLor.Ip.Firmware.IPX
                 if (FirmwareUpdaterState == FirmwareUpdaterState.CompletedWithSuccess)
                 {
                     Progress = 100;
+                    _timer.Stop();
+                    _timer.Dispose();
                 }
                 else if (FirmwareUpdaterState == FirmwareUpdaterState.Error || FirmwareUpdaterState == FirmwareUpdaterState.Timeout)
                 {
@@ -433,9 +435,12 @@ namespace lanleLor.Ip.Firmware.IPX
                     if (FirmwareUpdateStep.CheckingFwuArchive.NextState(Device.DeviceType) == e.FirmwareUpdateStep && Device.EcuFwVersion == _firmwareUsedForUpdate.EcuVersion &&
                         Device.IpCpuFwVersion == _firmwareUsedForUpdate.RuntimeVersion)
                     {
-                        FirmwareUpdaterState = FirmwareUpdaterState.CompletedWithSuccess;
-                        CurrentAction = LocalizableStrings.Instance["FirmwareAlreadyInstalledOnDevice"].ToString();
-                        Progress = 100;
+                        lock (_firmwareUpdateStateLock)
+                        {
+                            FirmwareUpdaterState = FirmwareUpdaterState.CompletedWithSuccess;
+                            CurrentAction = LocalizableStrings.Instance["FirmwareAlreadyInstalledOnDevice"].ToString();
+                            Progress = 100;
+                        }
                     }
 
                     // Every failure, including one turned into success just above, stops the timer
