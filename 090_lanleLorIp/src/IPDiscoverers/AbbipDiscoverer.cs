@@ -68,9 +68,11 @@ namespace lanleLor.Ip.IPDiscoverers
         /// <param name="macAddress"></param>
         public void Search(DeviceType deviceType, MACAddress macAddress)
         {
+            bool exclusiveLockTaken = false;
             try
             {
                 _searchMutex.WaitOne();
+                Monitor.Enter(_searchExclusiveLock, ref exclusiveLockTaken);
                 Logger.GetLogger().LogInfo($"Search started for {deviceType} with {macAddress}");
 
                 _specificIpDiscoverers = GetAllSpecificDiscoverers(_discovererFactory, _supportedDevicesManager)
@@ -88,6 +90,10 @@ namespace lanleLor.Ip.IPDiscoverers
             }
             finally
             {
+                if (exclusiveLockTaken)
+                {
+                    Monitor.Exit(_searchExclusiveLock);
+                }
                 _searchMutex.Set();
             }
         }
@@ -146,7 +152,10 @@ namespace lanleLor.Ip.IPDiscoverers
 
             if (_filter(ipDevice))
             {
-                _discoveredDevices.Add(ipDevice);
+                lock (_discoveredDevices)
+                {
+                    _discoveredDevices.Add(ipDevice);
+                }
 
                 _dispatcherService.Invoke(async () =>
                     {
