@@ -57,15 +57,20 @@ namespace lanleLor.Ip.IPDiscoverers
                 discoverer.OnDeviceDiscovered += DiscovererOnDeviceDiscovered;
             }
 
-            await Task.WhenAll(_discoverers.Select(discoverer => Task.Run(() => discovererSearchAction(discoverer))));
-
-            foreach (var discoverer in _discoverers)
+            try
             {
-                discoverer.OnDeviceDiscovered -= DiscovererOnDeviceDiscovered;
+                await Task.WhenAll(_discoverers.Select(discoverer => Task.Run(() => discovererSearchAction(discoverer))));
             }
+            finally
+            {
+                foreach (var discoverer in _discoverers)
+                {
+                    discoverer.OnDeviceDiscovered -= DiscovererOnDeviceDiscovered;
+                }
 
-            DiscoveryIsRunning = false;
-            DiscoveryFinished?.Invoke(this, EventArgs.Empty);
+                DiscoveryIsRunning = false;
+                DiscoveryFinished?.Invoke(this, EventArgs.Empty);
+            }
 
             return _discoverers.SelectMany(discoverer => discoverer.DiscoveredDevices);
         }
