@@ -68,7 +68,7 @@ namespace lanleLor.Ip.IPDiscoverers
             var taskCompletionSource = new TaskCompletionSource<object>();
             c.Search(TimeSpan.FromMilliseconds(SearchTimeout))
                 .Result
-                .Subscribe(async deviceInfo => 
+                .Select(deviceInfo => Observable.FromAsync(async () =>
                 {
                     Base.Logger.Logger.GetLogger().LogDebug(null, $"Received response from {deviceInfo?.IPAddress} on {deviceInfo?.LocalInterfaceIPAddress} on Thread: {Thread.CurrentThread.ManagedThreadId}");
                     
@@ -82,7 +82,7 @@ namespace lanleLor.Ip.IPDiscoverers
                         if (predicate(device)) {
                             Base.Logger.Logger.GetLogger().LogDebug(null, $"Adding discovered device to result collection ({device.DeviceType}, {device.IPAddress})");
 
-                            _discoveredDevices.Add(device);
+                            lock (_discoveredDevices) _discoveredDevices.Add(device);
                             OnDeviceDiscovered?.Invoke(this, device);
                         } else {
                             Base.Logger.Logger.GetLogger().LogDebug(null, $"Skipping discovered device ({device.DeviceType}, {device.IPAddress})");
@@ -90,9 +90,9 @@ namespace lanleLor.Ip.IPDiscoverers
                     } catch (Exception e) {
                         Base.Logger.Logger.GetLogger().LogError("Failed to create device. Reason: " + e.Message);
                     }
-                }, err => {
+                })).Merge().Subscribe(_ => { }, err => {
                     OnDiscoveryFinished?.Invoke(this, EventArgs.Empty);
-                    taskCompletionSource.SetResult(null);
+                    taskCompletionSource.SetException(err);
                 }, () => {
                     OnDiscoveryFinished?.Invoke(this, EventArgs.Empty);
                     taskCompletionSource.SetResult(null);
