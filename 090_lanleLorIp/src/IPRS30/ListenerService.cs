@@ -22,6 +22,10 @@ namespace lanleLor.Ip.IPRS30
 			{
 				Logger.GetLogger().LogError("Error when handling HTTP request. Reason: " + ex.Message);
 			}
+			finally
+			{
+				requestContext.Response.Close();
+			}
 		}
 	}
 }
