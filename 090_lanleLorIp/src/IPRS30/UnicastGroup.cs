@@ -170,20 +170,28 @@ namespace lanleLor.Ip.IPRS30
                     device => new Tuple<IUnicastDevice, SetUnicastAddressesResult>(device,
                         device.RemoveAddressesFromUnicastTable(
                             unicastDevicesToBeRemoved.Select(ud => ud.IPAddress)))).ToList();
+            var anyRemoved = false;
             foreach (var unicastDevice in unicastDevicesToBeRemoved)
             {
                 // Each removed device clears its own table. Only on Success is it taken out of the
-                // collection, with one event per success. The result lists the remaining members,
+                // collection, with one event per success, or a single event after the loop when
+                // none succeeds. The result lists the remaining members,
                 // then the removed ones.
                 var removeFromUnicastGroupResult = unicastDevice.RemoveFromUnicastGroup();
                 if (removeFromUnicastGroupResult == SetUnicastAddressesResult.Success)
                 {
                     _devices.Remove(unicastDevice);
+                    anyRemoved = true;
                     OnUnicastGroupChanged();
                 }
 
                 result.Add(new Tuple<IUnicastDevice, SetUnicastAddressesResult>(unicastDevice,
                     removeFromUnicastGroupResult));
+            }
+
+            if (!anyRemoved)
+            {
+                OnUnicastGroupChanged();
             }
 
             return result;
@@ -192,7 +200,7 @@ namespace lanleLor.Ip.IPRS30
         public IEnumerable<Tuple<IUnicastDevice, SetUnicastAddressesResult>> RemoveDevice(IPAddress ipAddress)
         {
             var unicastDeviceToBeRemoved =
-                Devices.FirstOrDefault(d => d.IPAddress.Equals(ipAddress));
+                Devices.FirstOrDefault(d => d.IPAddress != null && d.IPAddress.Equals(ipAddress));
             var result = new List<Tuple<IUnicastDevice, SetUnicastAddressesResult>>();
             // When no member has the address, it is still stripped from every member's table as a
             // stray entry, and the event is raised once.
