@@ -108,7 +108,7 @@ namespace lanleLor.Ip.IPRS30
             foreach (var group in grouping)
             {
                 var group1 = group.Key;
-                if (group1 == null) return Enumerable.Empty<Tuple<IUnicastDevice, SetUnicastAddressesResult>>();
+                if (group1 == null) continue;
                 results.AddRange(group1.RemoveDevices(group.ToArray()));
 
                 if (!group1.Devices.Any())
