@@ -131,22 +131,34 @@ namespace lanleLor.Ip
 
             // The handler runs on the receive callback thread; the captured result and event carry
             // the reply back to this thread.
-            DataReceived += (object sender, UdpListenerEventArgs args) =>
+            EventHandler<UdpListenerEventArgs> handler = (object sender, UdpListenerEventArgs args) =>
             {
                 result = args.ReceivedData;
                 waitForResponseEvent.Set();
             };
+            DataReceived += handler;
 
-            // This sends on UdpClient directly, so it bypasses the lock, the disposed check and
-            // the logging in Send.
-            var numberOfDataBytes = UdpClient.Send(dataToBeSent, dataToBeSent.Length, remoteEndPoint);
-            if (numberOfDataBytes != dataToBeSent.Length)
+            try
             {
-                throw new InvalidOperationException("Not whole data has been sent.");
-            }
+                // This sends on UdpClient directly, so it bypasses the lock, the disposed check and
+                // the logging in Send.
+                var numberOfDataBytes = UdpClient.Send(dataToBeSent, dataToBeSent.Length, remoteEndPoint);
+                if (numberOfDataBytes != dataToBeSent.Length)
+                {
+                    throw new InvalidOperationException("Not whole data has been sent.");
+                }
 
-            // Blocks with no timeout until any datagram arrives after the subscription.
-            waitForResponseEvent.WaitOne();
+                // Blocks with no timeout until any datagram arrives after the subscription.
+                waitForResponseEvent.WaitOne();
+            }
+            finally
+            {
+                lock (_disposingLock)
+                {
+                    DataReceived -= handler;
+                }
+                waitForResponseEvent.Dispose();
+            }
 
             return result;
         }
@@ -165,7 +177,17 @@ namespace lanleLor.Ip
                 var remoteEndPoint = udpState.RemoteEndPoint;
                 // EndReceive replaces the local remoteEndPoint with the actual sender, e.g. the
                 // replying device's address and port.
-                var receivedData = udpState.UdpClient.EndReceive(asyncResult, ref remoteEndPoint);
+                byte[] receivedData;
+                try
+                {
+                    receivedData = udpState.UdpClient.EndReceive(asyncResult, ref remoteEndPoint);
+                }
+                catch (SocketException ex)
+                {
+                    Log.LogInfo("Receive on {0} failed: {1}", udpState.UdpClient.Client.LocalEndPoint, ex.SocketErrorCode);
+                    udpState.UdpClient.BeginReceive(UdpReceiveAsyncCallback, udpState);
+                    return;
+                }
 
                 var localEndPoint = (IPEndPoint)udpState.UdpClient.Client.LocalEndPoint;
                 // Only the IP addresses are passed on; both port numbers are dropped.
