@@ -63,7 +63,7 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
 			set
 			{
 				_firmwareDownloadingState = value;
-				if (value != FirmwareDownloadingState.NotStarted)
+				if (value != FirmwareDownloadingState.InProgress)
 					DownloadedBytesVisibility = Visibility.Collapsed;
 				OnPropertyChanged("State");
 			}
