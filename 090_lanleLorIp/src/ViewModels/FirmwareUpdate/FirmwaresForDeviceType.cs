@@ -86,6 +86,7 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
             var groups = AvailableFirmwares.GroupBy(f => f.Name);
             // Names A, A, B give true; all distinct names give false.
             MoreThanOneFirmwareWithSameVersionAvaialable = groups.Any(g => g.Count() > 1);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(MoreThanOneFirmwareWithSameVersionAvaialable)));
         }
     }
 }
