@@ -14,6 +14,7 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
 		public IpFirmwareUpdatesOverviewViewModel(IFirmwareProvider firmwareProvider)
 		{
 			_firmwareProvider = firmwareProvider;
+			_connectionStatus = _firmwareProvider.Status;
 			_firmwareProvider.PropertyChanged += FirmwareProviderOnPropertyChanged;
 		}
 
