@@ -24,6 +24,7 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
 			TabHeader = new IpFirmwareUpdatesHeaderViewModel();
 			Overview = new IpFirmwareUpdatesOverviewViewModel(firmwareProvider);
 			_firmwareProvider = firmwareProvider;
+			FirmwareProvider = firmwareProvider;
 			_helpDisplayer = helpDisplayer;
 
 			_firmwareProvider.FirmwaresAvailableChanged += (sender, args) =>
@@ -65,6 +66,11 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
 			{
 				FirmwareUpdatesVisibility = Visibility.Collapsed;
 				InformationAboutNoFirmwaresVisibility = Visibility.Visible;
+			}
+
+			foreach (var stale in AvailableFirmwares.Where(vm => !_firmwareProvider.AvailableFirmwares.Any(f => vm.Firmware.Equals(f))).ToList())
+			{
+				AvailableFirmwares.Remove(stale);
 			}
 
 			foreach (var firmware in _firmwareProvider.AvailableFirmwares)
