@@ -81,6 +81,7 @@ namespace lanleLor.Ip.ViewModels
             private set { 
                 _firmwareStatus = value;
                 FirmwareStatusRendered = value.ToString();
+                OnPropertyChanged("FirmwareStatusRendered");
                 OnPropertyChanged("FirmwareStatus");
             }
         }
@@ -257,9 +258,9 @@ namespace lanleLor.Ip.ViewModels
                 {
                     UnicastIsActiveRendered = LocalizableStrings.Instance.GetString("No");
                 }
-
-                OnPropertyChanged("UnicastIsActive");
             }
+
+            OnPropertyChanged("UnicastIsActiveRendered");
         }
 
         protected static void DisplayActionDescription(ActionDescription actionDescription, int singleDelay)
