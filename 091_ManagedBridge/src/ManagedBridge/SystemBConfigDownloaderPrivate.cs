@@ -22,7 +22,7 @@ namespace ManagedBridge
 
 		private int m_addressTableStartAddress;
 
-		private SortedDictionary<int, byte[]> m_memoryControlBlockTable;
+		private SortedDictionary<int, byte[]> m_memoryControlBlockTable = new SortedDictionary<int, byte[]>();
 
 		public unsafe SystemBConfigDownloaderPrivate(Bus bus, DeviceConfig* config, DeviceConfigDownloader* wrapper)
 			: base(bus, config, wrapper)
