@@ -227,7 +227,7 @@ namespace NCytezaUpdateV4Gui.ViewModels
 
                     List<SProduct>? oProductInfo = JsonConvert.DeserializeObject<List<SProduct>>(iData);
 
-                    int index = oProductInfo.FindIndex(a => a.zId == CGlobals.afnUlongToBytes(mDevice.muHardwareType)[2].ToString("x2"));
+                    int index = oProductInfo?.FindIndex(a => a.zId == CGlobals.afnUlongToBytes(mDevice.muHardwareType)[2].ToString("x2")) ?? -1;
 
                     if (index != -1)
                     {
@@ -252,7 +252,7 @@ namespace NCytezaUpdateV4Gui.ViewModels
                         }
 
                         mzLatestFirmwareVersion = CUpdateFile.zfnGetFirmwareVersionFromUpdateFileName(zfnGetLatestUpdateFile());
-                        if (!string.IsNullOrEmpty(mzFirmwareVersion))
+                        if (!string.IsNullOrEmpty(mzFirmwareVersion) && !string.IsNullOrEmpty(mzLatestFirmwareVersion))
                         {
                             string[] mzInstalled = mzFirmwareVersion.Split('.');
                             string[] mzAvailable = mzLatestFirmwareVersion.Split('.');
@@ -278,7 +278,11 @@ namespace NCytezaUpdateV4Gui.ViewModels
                                 mbIsSelected = true;
                             }
                         }
-                        mbAutoUpdatePossible = true;
+                        else if (!string.IsNullOrEmpty(mzFirmwareVersion))
+                        {
+                            mzUpdateStatus = NCytezaUpdateV4Gui.Resources.MyResources.Unknown;
+                        }
+                        mbAutoUpdatePossible = mzOrderNumber != "203201SIPSR";
 
 
                     }
@@ -476,18 +480,18 @@ namespace NCytezaUpdateV4Gui.ViewModels
 
             if (!mDownloadedFw.Contains(updateFileName))
             {
-                WebClient iWebClient = new WebClient();
+                using WebClient iWebClient = new WebClient();
                 string zTargetPath = zProductsJsonPath + updateFileName;
                 mLogger.Debug("Downloading File '" + updateFileName + "' from '" + zTargetPath + "'.");
 
-                if (!Directory.Exists(MyResources.RecentUpdatesFolder))
+                if (!Directory.Exists(Path.Combine(iExecutableFolder, MyResources.RecentUpdatesFolder)))
                 {
-                    Directory.CreateDirectory(MyResources.RecentUpdatesFolder);
+                    Directory.CreateDirectory(Path.Combine(iExecutableFolder, MyResources.RecentUpdatesFolder));
                 }
 
                 try
                 {
-                    iWebClient.DownloadFile(zTargetPath, MyResources.RecentUpdatesFolder + "/" + updateFileName);
+                    iWebClient.DownloadFile(zTargetPath, Path.Combine(iExecutableFolder, MyResources.RecentUpdatesFolder, updateFileName));
 
                 }
                 catch (WebException x)
