@@ -33,6 +33,7 @@ namespace Cyteza.Ets.Common.Types.Exceptions
 namespace Cyteza.Ets.Common.Types
 {
     using System;
+    using System.Globalization;
     using System.Text.RegularExpressions;
 
     /// <summary>
@@ -261,7 +262,7 @@ namespace Cyteza.Ets.Common.Types
                 if (s_regexHexInput.IsMatch(addressString))
                 {
                     // Only the digits after the prefix are converted; "$1A0A" gives 6666.
-                    address = Convert.ToUInt16(s_regexHexInput.Match(addressString).Groups["hex"].Value, 16);
+                    ushort.TryParse(s_regexHexInput.Match(addressString).Groups["hex"].Value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out address);
                 }
                 else if (s_regexTwoLevelInput.IsMatch(addressString))
                 {
