@@ -87,6 +87,10 @@ namespace Cyteza.Ets.Common.Types.Exceptions
                 for (Exception innerException = this.InnerException; innerException != null; innerException = innerException.InnerException)
                 {
                     message.AppendFormat("{0}{1}", Environment.NewLine, innerException.Message);
+                    if (innerException is ObjectModelException)
+                    {
+                        break;
+                    }
                 }
                 return message.ToString();
 			}
