@@ -257,7 +257,7 @@ namespace Cyteza.Ets.Common.Types
         public static byte PID_DESCRIPTION { get { return 21; } }
         public static byte PID_FILE { get { return 22; } }
         public static byte PID_VERSION { get { return 25; } }
-        public static byte PID_MCB_TABLE { get { return 26; } }
+        public static byte PID_MCB_TABLE { get { return 27; } }
         public static byte PID_OBJECT_INDEX { get { return 29; } }
 
         //Device
