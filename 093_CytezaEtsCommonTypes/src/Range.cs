@@ -65,8 +65,11 @@ namespace Cyteza.Ets.Common.Types
             if (s_regexNumericInputBoth.IsMatch(rangeString))
             {
                 var match = s_regexNumericInputBoth.Match(rangeString);
-                start = Convert.ToUInt16(match.Groups["start"].Value);
-                end = Convert.ToUInt16(match.Groups["end"].Value);
+                if (!ushort.TryParse(match.Groups["start"].Value, out start) || !ushort.TryParse(match.Groups["end"].Value, out end))
+                {
+                    start = 0;
+                    end = 0;
+                }
             }
             else if (s_regexHexInputBoth.IsMatch(rangeString))
             {
@@ -97,6 +100,12 @@ namespace Cyteza.Ets.Common.Types
             // With exceptions on, an end below the start already throws from the public
             // constructor here, and a 0..0 result, including text that matched nothing, is
             // rejected as invalid text.
+            if (!withException && end < start)
+            {
+                start = 0;
+                end = 0;
+            }
+
             if (withException && new Range(start, end) == Empty)
             {
                 throw new ArgumentException($"'{rangeString}' is not a valid group range string", "rangeString");
@@ -576,7 +585,7 @@ namespace Cyteza.Ets.Common.Types
                 // The replacement keeps the format's brackets and separator but drops the
                 // modifier, which GetNumberString has already put before each hex number;
                 // "[D...D]" on 4864..5119 gives "[4864...5119]".
-                return s_regexFormat.Replace(format, string.Format("${{prefix}}{0}${{seperator}}{1}${{suffix}}", startString, endString));
+                return s_regexFormat.Replace(format, string.Format("${{prefix}}{0}${{seperator}}{1}${{suffix}}", startString.Replace("$", "$$"), endString.Replace("$", "$$")));
             }
 
             throw new NotSupportedException(string.Format("'{0}' is not a valid format", format));
