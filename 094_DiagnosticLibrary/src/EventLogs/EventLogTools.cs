@@ -9,12 +9,14 @@ namespace DiagnosticLibrary.EventLogs
         public static List<EventLogEntry> GetLastEntriesFromEventLog(string logName, int count)
         {
             var listOfEvents = new List<EventLogEntry>(count);
-            var eventLog = new EventLog(logName);
-            var entries = eventLog.Entries;
-            int start = Math.Max(0, entries.Count - count);
-            for (int i = start; i < entries.Count; i++)
+            using (var eventLog = new EventLog(logName))
             {
-                listOfEvents.Add(entries[i]);
+                var entries = eventLog.Entries;
+                int start = Math.Max(0, entries.Count - count);
+                for (int i = start; i < entries.Count; i++)
+                {
+                    listOfEvents.Add(entries[i]);
+                }
             }
             return listOfEvents;
         }
