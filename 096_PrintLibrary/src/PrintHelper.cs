@@ -62,7 +62,10 @@ namespace PrintLibrary
         /// <returns></returns>
         public double GetTextWidth( string text, int lineHeight, FontWeight fontWeight )
         {
-            return MakeText( text ).Width;
+            var formatted = MakeText( text );
+            formatted.LineHeight = lineHeight;
+            formatted.SetFontWeight( fontWeight );
+            return formatted.Width;
         }
         /// <summary>
         /// Returns max width of a string from a list of strings
@@ -94,7 +97,7 @@ namespace PrintLibrary
 
         public void SetColumnWidth( int index, double width )
         {
-            m_columns.Add( index, width );
+            m_columns[index] = width;
         }
         public void ClearColumns()
         {
