@@ -54,7 +54,10 @@ namespace Cyteza.Ets.Sdk
 
         public override void ValidateDeviceManagementWriteAccess(Device device)
         {
-            throw new UnauthorizedAccessException();
+            if (device != base.ContextObject)
+            {
+                throw new UnauthorizedAccessException();
+            }
         }
 
         public override void ValidateDeviceManagementWriteAccess(ushort individualAddress)
