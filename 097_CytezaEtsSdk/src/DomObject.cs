@@ -135,6 +135,7 @@ namespace Cyteza.Ets.Sdk
             // The parent element comes from the collection, so both links agree after a rebind; a
             // null collection throws here.
             _parent = newParentCollection.ParentInternal;
+            _root = null;
 
             // Called after both links change, so overrides see the new parents.
             NotifyNewParentsBound();
