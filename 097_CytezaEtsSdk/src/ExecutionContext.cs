@@ -138,8 +138,14 @@ namespace Cyteza.Ets.Sdk
         /// <summary>
         /// FOR_TESTS_ONLY_METHOD
         /// </summary>
-        internal AddinExecutionContext(ObjectModel.Project.Project contextObject, string addinDataId) : this(contextObject, null, addinDataId)
+        internal AddinExecutionContext(ObjectModel.Project.Project contextObject, string addinDataId) : base(contextObject, null)
         {
+            if (String.IsNullOrEmpty(addinDataId))
+            {
+                throw new ArgumentNullException("addinDataId");
+            }
+
+            _addinDataId = addinDataId;
             Logger logger = new Logger("Cyteza.Ets.Sdk.AddinExecutionContext");
             logger.Warn("No host callback specified. This is only valid in unit tests!");
         }
