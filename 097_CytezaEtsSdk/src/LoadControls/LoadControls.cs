@@ -117,6 +117,7 @@ namespace Cyteza.Ets.Sdk.LoadControls
         {
             ValidateAccess();
             _loadControls.Insert(index, loadControl);
+            loadControl.SetMaskVersion(_maskVersion);
         }
 
         public void RemoveAt(int index)
@@ -135,6 +136,7 @@ namespace Cyteza.Ets.Sdk.LoadControls
             {
                 ValidateAccess();
                 _loadControls[index] = value;
+                value.SetMaskVersion(_maskVersion);
             }
         }
         #endregion
