@@ -39,13 +39,21 @@ namespace Cyteza.Ets.Sdk.Network
 			this._root.ValidateGroupCommunicationAvailable();
 			this._connection = falconConnection;
 			this._groupData = new ConfirmedGroupDataClass();
-			if (this._connection.State != ConnectionState.Open)
+			try
 			{
-				this._connection.Open();
-				this._openConnection = true;
+				if (this._connection.State != ConnectionState.Open)
+				{
+					this._connection.Open();
+					this._openConnection = true;
+				}
+				ConnectionObject connection = this._connection.OpenLLBusmonConnection();
+				this._groupData.Connection = connection;
 			}
-			ConnectionObject connection = this._connection.OpenLLBusmonConnection();
-			this._groupData.Connection = connection;
+			catch
+			{
+				this.Dispose();
+				throw;
+			}
 		}
 		public object GroupCommunicationReadSync(object groupAddress, int routingCounter)
 		{
