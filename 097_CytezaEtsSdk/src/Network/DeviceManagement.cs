@@ -280,8 +280,9 @@ namespace Cyteza.Ets.Sdk.Network
         {
             try
             {
-                // Unlike the memory, property and resource writes, no write-access check on the
+                // Like the memory, property and resource writes, the write-access check on the
                 // root is made before the new key is sent.
+                ValidateWriteAccess();
                 _deviceManagement.TryChangeAuthorization(newBcuKey, maxAccessLevel);
             }
             catch (COMException comException)
