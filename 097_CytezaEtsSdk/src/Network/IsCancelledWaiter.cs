@@ -39,10 +39,13 @@ namespace Cyteza.Ets.Sdk.Network
 		}
 		public void Dispose()
 		{
-		    if (_autoResetEvent != null)
+		    lock (this)
 		    {
-		        _autoResetEvent.Dispose();
-                _autoResetEvent=null;
+		        if (_autoResetEvent != null)
+		        {
+		            _autoResetEvent.Dispose();
+                    _autoResetEvent=null;
+		        }
 		    }
 		}
 	}
