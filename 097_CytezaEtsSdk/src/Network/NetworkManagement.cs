@@ -19,6 +19,7 @@ namespace Cyteza.Ets.Sdk.Network
 			private Thread _thread;
 			private INetworkManagementInternal _networkManagementInternal;
             private IsCancelledWaiter _waiter;
+            private COMException _scanError;
             
             internal AddressScanWorker(AddressScan addressFilter, NetworkManagementClass networkManagement, LocalGatewayConfiguration configuration, Sdk.Project.Line line)
 			{
@@ -70,6 +71,10 @@ namespace Cyteza.Ets.Sdk.Network
 				catch (ThreadInterruptedException)
 				{
 				}
+				catch (COMException comException)
+				{
+					this._scanError = comException;
+				}
 				finally
 				{
                     _waiter.Stop();
@@ -95,6 +100,10 @@ namespace Cyteza.Ets.Sdk.Network
 			    if (_thread != null)
 			    {
 			        _thread.Abort();
+			    }
+			    if (_scanError != null)
+			    {
+			        throw OnlineManagement.MapFalconErrorToUserInterface(_scanError, false);
 			    }
 			}
 		}
@@ -140,12 +149,21 @@ namespace Cyteza.Ets.Sdk.Network
 			}
 			string connectionGuid = "{" + this._connection.FalconConnectionEdiGuid + "}";
 			this._connectionObject = this._connection.CreateConnectionObject();
-			this._connectionObject.Mode = ConnectionMode.cnnmNetworkManagement;
-			this._connectionObject.TargetAddress = 0;
-			DeviceOpenError deviceOpenError = this._connectionObject.Open2(connectionGuid, this._connection.FalconConnectionParameters);
-			if (deviceOpenError != DeviceOpenError.deviceOpenSuccess)
+			try
 			{
-				throw new OnlineManagementException("BusConnectionOpenFailedException");
+				this._connectionObject.Mode = ConnectionMode.cnnmNetworkManagement;
+				this._connectionObject.TargetAddress = 0;
+				DeviceOpenError deviceOpenError = this._connectionObject.Open2(connectionGuid, this._connection.FalconConnectionParameters);
+				if (deviceOpenError != DeviceOpenError.deviceOpenSuccess)
+				{
+					throw new OnlineManagementException("BusConnectionOpenFailedException");
+				}
+			}
+			catch
+			{
+				if (Marshal.IsComObject(this._connectionObject)) Marshal.FinalReleaseComObject(this._connectionObject);
+				this._connectionObject = null;
+				throw;
 			}
 			this._networkManagement = new NetworkManagementClass();
 			this._networkManagement.Connection = this._connectionObject;
