@@ -168,7 +168,7 @@ namespace Cyteza.Ets.Sdk.Product
             {
                 if (this._catalogSectionParent == null && TypedDeagleObject.CatalogSectionParent != null)
                 {
-                    this._catalogSectionParent = new CatalogSection(this.TypedDeagleObject.CatalogSectionParent, this.ParentCollection);
+                    this._catalogSectionParent = this.ParentInternal as CatalogSection ?? new CatalogSection(this.TypedDeagleObject.CatalogSectionParent, this.ParentCollection);
                 }
 
                 return this._catalogSectionParent;
