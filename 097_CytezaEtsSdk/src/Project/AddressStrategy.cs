@@ -76,7 +76,7 @@ namespace Cyteza.Ets.Sdk.Project
 
                 if (domObject.DeagleObject is RefCollection<Cyteza.Ets.ObjectModel.Project.GroupRange>)
                 {
-                    return new AddressStrategy(FreeGroupRangeStrategy.CreateForGroupRange((RefCollection<Cyteza.Ets.ObjectModel.Project.GroupRange>)domObject.DeagleObject, sourceRanges.Select(g => g.TypedDeagleObject as GroupRanges.FreeGroupRange).AsEnumerable(), addressAllocations, (ushort)startAddressOrOffset));
+                    return new AddressStrategy(FreeGroupRangeStrategy.CreateForGroupRange((RefCollection<Cyteza.Ets.ObjectModel.Project.GroupRange>)domObject.DeagleObject, (sourceRanges ?? Enumerable.Empty<Sdk.Project.GroupRange>()).Select(g => g.TypedDeagleObject as GroupRanges.FreeGroupRange).AsEnumerable(), addressAllocations, (ushort)startAddressOrOffset));
                 }
             }
 
