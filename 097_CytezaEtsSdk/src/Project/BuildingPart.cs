@@ -284,7 +284,7 @@ namespace Cyteza.Ets.Sdk.Project
                 this.Root.ValidateWriteAccess(this);
                 using (var undoGuard = new PropertyChangeUndoSupport("DefaultLine", this, this.CurrentLine, value))
                 {
-                    this.TypedDeagleObject.DefaultLine = value.DeagleObject as Cyteza.Ets.ObjectModel.Project.Line;
+                    this.TypedDeagleObject.DefaultLine = value == null ? null : value.DeagleObject as Cyteza.Ets.ObjectModel.Project.Line;
                     undoGuard.Commit();
                 }
             }
