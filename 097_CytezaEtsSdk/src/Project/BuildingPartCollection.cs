@@ -84,7 +84,7 @@ namespace Cyteza.Ets.Sdk.Project
                     // The indexer never returns null: a missing name always ends in this
                     // exception.
                     throw new ArgumentOutOfRangeException(
-                        string.Format("No BuildingPart with name='{0}' exists", name), name);
+                        "name", string.Format("No BuildingPart with name='{0}' exists", name));
                 }
 
                 return item;
