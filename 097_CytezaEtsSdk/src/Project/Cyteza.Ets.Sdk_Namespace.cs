@@ -536,7 +536,7 @@ namespace Cyteza.Ets.Sdk.Project
         var device = this.Where(d => d.IndividualAddress == individualAddress).FirstOrDefault();
         if (device == null)
         {
-          throw new ArgumentOutOfRangeException(string.Format("No device with individual address '{0}' exists", individualAddress));
+          throw new ArgumentOutOfRangeException("individualAddress", individualAddress, string.Format("No device with individual address '{0}' exists", individualAddress));
         }
         return device;
       }
