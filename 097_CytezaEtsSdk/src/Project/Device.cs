@@ -295,16 +295,20 @@ namespace Cyteza.Ets.Sdk.Project
 
         private void FindInChildren(Product.CatalogSection catalogSection)
         {
+            foreach (Product.CatalogItem catalogItem in catalogSection.CatalogItems)
+            {
+                if ((catalogItem.Product == this.Product) && (catalogItem.Hardware2Program == this.Hardware2Program))
+                {
+                    _catalogItem = new Ets.Sdk.NullableCrossReference<Cyteza.Ets.Sdk.Product.CatalogItem>(catalogItem);
+                    return;
+                }
+            }
             foreach (Product.CatalogSection subcatSection in catalogSection.CatalogSections)
             {
                 FindInChildren(subcatSection);
-                foreach (Product.CatalogItem catalogItem in subcatSection.CatalogItems)
+                if (_catalogItem != null)
                 {
-                    if ((catalogItem.Product == this.Product) && (catalogItem.Hardware2Program == this.Hardware2Program))
-                    {
-                        _catalogItem = new Ets.Sdk.NullableCrossReference<Cyteza.Ets.Sdk.Product.CatalogItem>(catalogItem);
-                        return;
-                    }
+                    return;
                 }
             }
         }
