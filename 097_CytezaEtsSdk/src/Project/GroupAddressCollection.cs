@@ -152,8 +152,8 @@ namespace Cyteza.Ets.Sdk.Project
             var strategy = AddressStrategy.CreateStrategy(this.Parent, this.Parent.ParentProject.GroupAddressStyle, addressAllocations, startAddressOrOffset);
 
             // The operation targets the model-level range that owns the underlying collection, and
-            // receives the strategy wrapper itself.
-            var addGroupAddressOperation = new AddGroupAddressesOperation(DeagleCollection.ParentInternal as ObjectModel.Project.GroupRange, count, name, strategy);
+            // receives the strategy's model-level object, TypedDeagleObject.
+            var addGroupAddressOperation = new AddGroupAddressesOperation(DeagleCollection.ParentInternal as ObjectModel.Project.GroupRange, count, name, strategy.TypedDeagleObject);
             // Validation runs before anything changes, so a refused add leaves the range
             // untouched.
             var validationResult = (GroupAddressOperationValidationResult)addGroupAddressOperation.Validate();
@@ -311,7 +311,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             // The strategy is built exactly as in the first Add overload.
             var strategy = AddressStrategy.CreateStrategy(this.Parent, this.Parent.ParentProject.GroupAddressStyle, addressAllocations, startAddressOrOffset);
-            // Unlike Add, the copy operation receives the strategy's model-level object,
+            // As in Add, the copy operation receives the strategy's model-level object,
             // TypedDeagleObject, not the strategy wrapper itself.
             var copyGroupAddressesOperation = new CopyGroupAddressesOperation(this.ConvertSdkToDeagleList(sourceGroupAddresses), DeagleCollection.ParentInternal as ObjectModel.Project.GroupRange, copyCount, strategy.TypedDeagleObject);
             var validationResult = (GroupAddressOperationValidationResult)copyGroupAddressesOperation.Validate();
