@@ -482,6 +482,12 @@ namespace Cyteza.Ets.Sdk.Project
                 throw new ArgumentNullException("sourceGroupRanges");
             }
 
+            if (GroupRanges == null)
+            {
+                throw new FeatureNotSupportedException(typeof (GroupRange),
+                                                       "GroupRangesNotSupportedExceptionText");
+            }
+
             // Unlike the address move, this strategy is created from this range's GroupRanges
             // collection, which is null for three-level middle groups and two-level main groups.
             var strategy = AddressStrategy.CreateStrategy(GroupRanges, ParentProject.GroupAddressStyle,
