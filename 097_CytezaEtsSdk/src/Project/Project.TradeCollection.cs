@@ -96,7 +96,7 @@ namespace Cyteza.Ets.Sdk.Project
                 {
                     // A missing name throws instead of returning null.
                     throw new System.ArgumentOutOfRangeException(
-                        string.Format("No trade with name='{0}' exists", name), name);
+                        "name", string.Format("No trade with name='{0}' exists", name));
                 }
             }
         }
