@@ -203,7 +203,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             foreach (Device device in devices)
             {
-                device.TypedDeagleObject.Building = null;
+                device.TypedDeagleObject.Trade = null;
             }
         }
 
