@@ -439,6 +439,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                             MoveToPanelDomainIfNeeded(newDevice.BusDevice);
                             originalDevice.BusDevice.Delete();
                             CytezaAreas[area].Lines[line].PowerSupply = newDevice;
+                            found = true;
                         }
 
                         if (CytezaAreas[area].LineCoupler != null
@@ -449,6 +450,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                                 MoveToPanelDomainIfNeeded(newDevice.BusDevice);
                                 originalDevice.BusDevice.Delete();
                                 CytezaAreas[area].LineCoupler = newDevice;
+                                found = true;
                             }
                         }
 
@@ -472,6 +474,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                                     MoveToPanelDomainIfNeeded(newDevice.BusDevice);
                                     originalDevice.BusDevice.Delete();
                                     CytezaAreas[area].Lines[line].LineCoupler = newDevice;
+                                    found = true;
                                 }
                             }
                         }
