@@ -787,7 +787,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                 {
                     // A failed database write is logged and shown as a warning but not rethrown,
                     // so SaveProject goes on to write the metadata.
-                    installation.SaveBlob(DatabaseProjectBlobName, mStrm.GetBuffer());
+                    installation.SaveBlob(DatabaseProjectBlobName, mStrm.ToArray());
                 }
                 catch (Exception e)
                 {
@@ -853,7 +853,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                 jwtr.Flush();
                 try
                 {
-                    installation.SaveBlob(blobId, mStrm.GetBuffer());
+                    installation.SaveBlob(blobId, mStrm.ToArray());
                 }
                 catch (Exception e)
                 {
