@@ -59,7 +59,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Schema20.Parser
         {
             const string xpathExpression = "./parent::*";
             var parentNode = device.SelectSingleNode(xpathExpression, manager);
-            return parentNode?.Name.ToUpper() == "LINE" ? parentNode?.Attributes["Address"].Value : null;
+            return parentNode?.Name.ToUpperInvariant() == "LINE" ? parentNode?.Attributes["Address"].Value : null;
         }
 
         private static string GetParentAreaAddress(XmlNode device, XmlNamespaceManager manager)
