@@ -1068,7 +1068,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
       {
         deviceAddr = device.Attributes["Address"].Value;
       }
-      if (device.ParentNode != null && device.ParentNode.Name.ToUpper() == "LINE")
+      if (device.ParentNode != null && device.ParentNode.Name.ToUpperInvariant() == "LINE")
       {
         if (device.ParentNode.Attributes["Address"] != null)
         {
