@@ -192,7 +192,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
             foreach (var file in unextractedPwProtectedProjects)
             {
                 var fileName = Path.GetFileName(file);
-                if (fileName != null && fileName.ToUpper().StartsWith("P-") && fileName.ToUpper().EndsWith(".ZIP"))
+                if (fileName != null && fileName.ToUpper().StartsWith("P-") && fileName.ToUpperInvariant().EndsWith(".ZIP"))
                 {
                     CollectInformationFromProtectedProjectAndWriteToResults(file);
                 }
