@@ -977,8 +977,8 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.PreSchema20
         addrAttr.Value = CreateIndividualAddress(device);
 
         var descAttr = outputDoc.CreateAttribute("description");
-        if (device.Attributes["description"] != null)
-          descAttr.Value = device.Attributes["description"].Value;
+        if (device.Attributes["Description"] != null)
+          descAttr.Value = device.Attributes["Description"].Value;
 
         var productRefIdAttr = outputDoc.CreateAttribute("ProductRefId");
         var productRefIdValue = device.Attributes["ProductRefId"].Value;
