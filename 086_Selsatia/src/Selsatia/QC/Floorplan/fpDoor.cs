@@ -196,11 +196,11 @@ namespace Selsatia.QC.Floorplan
 		}
 
 		/// <summary>
-		/// Returns the window scheme's active brush.
+		/// Returns the door scheme's active brush.
 		/// </summary>
 		protected override Brush GetActiveColor()
 		{
-			return fpSettings.instance.ColorScheme.Window.Active;
+			return fpSettings.instance.ColorScheme.Door.Active;
 		}
 
         protected override void ChangeColorState(bool highlighted, Brush color)
