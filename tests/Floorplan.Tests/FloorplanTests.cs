@@ -37,6 +37,15 @@ namespace Floorplan.Tests
         }
 
         [Fact]
+        public void HSProjectParser_FilesAnObjectNamedLikeAFolderInItsOwnFolder()
+        {
+            var hs = new HSProjectParser(Write("<@START>\n11002|1|Lights\\Ceiling\n11002|2|Lights\n<@END>\n"));
+
+            Assert.Equal("Ceiling", Assert.Single(Assert.Single(hs.CytezaObjects.SubList).cytezaObjs).Name);
+            Assert.Equal("Lights", Assert.Single(hs.CytezaObjects.cytezaObjs).Name);
+        }
+
+        [Fact]
         public void Angles_AreInDegreesFromZeroTo360()
         {
             Assert.Equal(270, Geometry.ConvertRadiansToDegrees(-System.Math.PI / 2), 6);
