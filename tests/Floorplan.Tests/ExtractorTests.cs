@@ -85,6 +85,34 @@ namespace Floorplan.Tests
         }
 
         [Fact]
+        public void List_StillWritesTheOtherProjectsWhenOneCannotBeRead()
+        {
+            using (var zip = ZipFile.Read(archive))
+            {
+                zip.AddEntry("P-0003/project.xml", "not xml");
+                zip.Save();
+            }
+
+            HomeServerEts4XmlExtractor.Main(new[] { "L", archive, F("list.xml") });
+
+            var list = Load(F("list.xml")).SelectSingleNode("result/projectList");
+            Assert.Equal("Sample House", list.SelectSingleNode("projectInfo[@id='P-0001']/@name").Value);
+            Assert.Equal("15", list.SelectSingleNode("projectInfo[returnCode/@errorCode!='0']/returnCode/@errorCode").Value);
+        }
+
+        [Fact]
+        public void Convert_ReportsAnInstallationFileWithoutSchemaVersion()
+        {
+            using (var zip = ZipFile.Read(archive))
+            {
+                zip.UpdateEntry("P-0001/0.xml", "<CYTEZA><Project Id=\"P-0001\" /></CYTEZA>");
+                zip.Save();
+            }
+
+            Assert.Equal(12, HomeServerEts4XmlExtractor.Main(new[] { "C", archive, F("out.hsxml2"), F("result.xml"), "P-0001" }));
+        }
+
+        [Fact]
         public void Convert_WritesDevicesWithTheirGroupAddressAssociations()
         {
             var doc = Convert();
