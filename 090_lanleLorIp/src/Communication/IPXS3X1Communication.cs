@@ -26,10 +26,15 @@ namespace lanleLor.Ip.Communication
             var remoteEndPoint = ipEndPoint;
             var udpClient = UDPResourcesPool.GetResource(
                 localEndPoint, iplep => new UdpCustomClient(localEndPoint, remoteEndPoint, false));
-            udpClient.Resource.Send(resetCommandBytes, resetCommandBytes.Length, remoteEndPoint);
-
-            // The key released must be the same endpoint used to get the client.
-            UDPResourcesPool.ReleaseResource(localEndPoint);
+            try
+            {
+                udpClient.Resource.Send(resetCommandBytes, resetCommandBytes.Length, remoteEndPoint);
+            }
+            finally
+            {
+                // The key released must be the same endpoint used to get the client.
+                UDPResourcesPool.ReleaseResource(localEndPoint);
+            }
 
         }
     }
