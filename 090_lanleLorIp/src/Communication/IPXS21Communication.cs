@@ -16,8 +16,14 @@ namespace lanleLor.Ip.Communication
             var resetCommandBytes = GetCommandBytes(string.Format(resetCommandPattern, macAddress));
             var localIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
             var udpClient = this.UDPResourcesPool.GetResource(localIpEndPoint, (iplep) => new UdpCustomClient(localIpEndPoint, remoteEndPoint, false)).Resource;
-            udpClient.Send(resetCommandBytes, resetCommandBytes.Length, remoteEndPoint);
-            this.UDPResourcesPool.ReleaseResource(localIpEndPoint);
+            try
+            {
+                udpClient.Send(resetCommandBytes, resetCommandBytes.Length, remoteEndPoint);
+            }
+            finally
+            {
+                this.UDPResourcesPool.ReleaseResource(localIpEndPoint);
+            }
         }
     }
 }
