@@ -27,8 +27,8 @@ namespace lanleLor.Ip.Firmware.Firmwares
 
         /// <summary>
         /// Returns false when either version is missing. A higher ECU version wins outright;
-        /// otherwise a higher runtime version alone is enough, even when this file's ECU version is
-        /// lower, so a file with 1.2/2.0 against a device with 1.3/1.5 returns true.
+        /// with equal ECU versions a higher runtime version decides, so a file with 1.2/2.0
+        /// against a device with 1.3/1.5 returns false.
         /// </summary>
         public override bool CheckIfNewer(string ecuVersion, string runtimeVersion)
         {
@@ -43,7 +43,7 @@ namespace lanleLor.Ip.Firmware.Firmwares
                 return true;
             }
 
-            if (RuntimeVersionParsed > runtimeVersionCompare)
+            if (EcuVersionParsed == ecuVersionCompare && RuntimeVersionParsed > runtimeVersionCompare)
             {
                 return true;
             }
