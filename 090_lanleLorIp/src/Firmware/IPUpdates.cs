@@ -45,7 +45,7 @@ namespace lanleLor.Ip.Firmware
                                     .OrderByDescending(f => f.EcuVersion, Comparer<string>.Create(CompareVersions))));
         }
 
-        private static int CompareVersions(string a, string b)
+        internal static int CompareVersions(string a, string b)
         {
             if (a == null || b == null)
             {

@@ -77,7 +77,7 @@ namespace lanleLor.Ip.ViewModels.FirmwareUpdate
             var firmwares = await firmwareProvider.GetLocalList();
             // Runtime version decides first; equal runtimes fall back to the controller version,
             // so runtime 2 with controller 1 sorts before runtime 1 with controller 5.
-            AvailableFirmwares = firmwares.Where(f => f.DesignatedDeviceType == DeviceType).OrderByDescending(f => f.RuntimeVersion).ThenByDescending(f => f.EcuVersion).ToArray();
+            AvailableFirmwares = firmwares.Where(f => f.DesignatedDeviceType == DeviceType).OrderByDescending(f => f.RuntimeVersion, Comparer<string>.Create(IPUpdates.CompareVersions)).ThenByDescending(f => f.EcuVersion, Comparer<string>.Create(IPUpdates.CompareVersions)).ToArray();
             // An empty result leaves the selection null and runs no check.
             if (AvailableFirmwares.Any())
             {
