@@ -165,6 +165,27 @@ namespace DeviceToolExtensions.Tests
         }
 
         [Fact]
+        public void A_firmware_with_a_lower_ecu_version_is_not_newer_whatever_its_runtime_version()
+        {
+            var directory = Path.GetTempPath();
+            var ipr = new Ipxs3Firmware("IPR_S_351_V1.0.110.enc", "IPR", "1.0", "110", directory, DeviceType.Iprs351, 0, null);
+            Assert.False(ipr.CheckIfNewer("2.0", "105"));
+            Assert.True(ipr.CheckIfNewer("1.0", "105"));
+
+            var abas = new AbasFirmware("ABAS.enc", "ABAS", "1.2", "2.0", directory, DeviceType.Abas, 0, null);
+            Assert.False(abas.CheckIfNewer("1.3", "1.5"));
+            Assert.True(abas.CheckIfNewer("1.2", "1.5"));
+        }
+
+        [Fact]
+        public void A_missing_bus_state_is_not_available_and_a_reported_ok_is_ok()
+        {
+            Assert.Equal(BusState.Na, new BusStateParser().ParseFromLine("BusState="));
+            Assert.Equal(BusState.Ok, new BusStateParser().ParseFromLine("BusState=OK"));
+            Assert.Equal(BusState.Nok, new BusStateParser().ParseFromLine("BusState=NG"));
+        }
+
+        [Fact]
         public void An_update_log_with_a_failed_step_is_failed_and_one_with_a_running_step_is_pending()
         {
             var failed = new UpdateLog("<header>\n<t1>\t<7>\t<1>\t<2>\t<6>\t<0>\t<Copy_firmware>\n<t2>\t<7>\t<2>\t<3>\t<6>\t<-2>\t<Archive_integrity_error>");
