@@ -69,8 +69,9 @@ namespace DiagnosticLibrary
             List<object> resultList = new List<object>(0);
 
             // looking up how to preform a Select statement and how to handle managed object - http://msdn.microsoft.com/en-us/library/aa394606(v=vs.85).aspx
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiNamespace, string.Format("Select * from {0}", wmiClass));
-            foreach (ManagementBaseObject mbo in searcher.Get())
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiNamespace, string.Format("Select * from {0}", wmiClass)))
+            using (ManagementObjectCollection results = searcher.Get())
+            foreach (ManagementBaseObject mbo in results)
             {
                 resultList.Add(mbo[wmiProperty]);
             }
