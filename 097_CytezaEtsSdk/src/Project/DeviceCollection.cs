@@ -102,7 +102,7 @@ namespace Cyteza.Ets.Sdk.Project
                 // indexer.
                 if (device == null)
                 {
-                    throw new ArgumentOutOfRangeException(string.Format("No device with address '{0}' exists", individualAddress));
+                    throw new ArgumentOutOfRangeException("individualAddress", string.Format("No device with address '{0}' exists", individualAddress));
                 }
 
                 return device;

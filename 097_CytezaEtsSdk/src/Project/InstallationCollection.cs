@@ -71,7 +71,7 @@ namespace Cyteza.Ets.Sdk.Project
                     // The text includes the requested id and the parent project's name. For
                     // example, id 3 gives "Cannot find installation with InstallationId=3 of
                     // project '…'".
-                    throw new ArgumentOutOfRangeException(String.Format("Cannot find installation with InstallationId={0} of project '{1}'", installationId, Parent.Name));
+                    throw new ArgumentOutOfRangeException("installationId", String.Format("Cannot find installation with InstallationId={0} of project '{1}'", installationId, Parent.Name));
                 }
 
                 return requestedInstallation;
