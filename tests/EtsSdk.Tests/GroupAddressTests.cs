@@ -1,4 +1,5 @@
 using System.Linq;
+using Cyteza.Ets.Common.Types;
 using Cyteza.Ets.Common.Types.Exceptions;
 using Cyteza.Ets.Common.Types.Strategies;
 using Cyteza.Ets.Sdk.Project;
@@ -54,6 +55,16 @@ namespace EtsSdk.Tests
             Assert.Equal(0, added.RangeStart);
             Assert.Equal(2047, added.RangeEnd);
             Assert.Equal((ushort)0, added.Address);
+        }
+
+        /// <summary>Text out of the address span or with reversed ends is refused, and hex bounds print intact.</summary>
+        [Fact]
+        public void ParsesAndPrintsAddressesAndRanges()
+        {
+            Assert.False(GroupAddressValue.TryParse("$1FFFF", out _));
+            Assert.False(Range.TryParse("70000-70001", out _));
+            Assert.False(Range.TryParse("20-10", out _));
+            Assert.Equal("($0001-$00FF)", new Range((ushort)1, (ushort)255).ToString("$(X-X)"));
         }
     
         /// <summary>A copied device gets a new group address in the target range where its source had one.</summary>
