@@ -1,5 +1,6 @@
 using System.Linq;
 using Cyteza.Ets.Common.Types;
+using Cyteza.Ets.Common.Types.Enumerations;
 using Cyteza.Ets.Common.Types.Exceptions;
 using Cyteza.Ets.Common.Types.Strategies;
 using Cyteza.Ets.Sdk.Project;
@@ -65,6 +66,17 @@ namespace EtsSdk.Tests
             Assert.False(Range.TryParse("70000-70001", out _));
             Assert.False(Range.TryParse("20-10", out _));
             Assert.Equal("($0001-$00FF)", new Range((ushort)1, (ushort)255).ToString("$(X-X)"));
+        }
+
+        /// <summary>A strategy for free group ranges can be made without source ranges.</summary>
+        [Fact]
+        public void FreeRangeStrategyNeedsNoSourceRanges()
+        {
+            var project = SimulatedHost.OpenProject(out _).Projects.Single();
+
+            var strategy = AddressStrategy.CreateStrategy(project.Installations.Single().GroupRanges, GroupAddressStyle.Free, AddressAllocations.FirstFree, 0);
+
+            Assert.True(strategy.Next());
         }
     
         /// <summary>A copied device gets a new group address in the target range where its source had one.</summary>

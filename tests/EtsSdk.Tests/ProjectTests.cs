@@ -122,5 +122,28 @@ namespace EtsSdk.Tests
             Assert.Throws<System.UnauthorizedAccessException>(() => otherProject.Name = "Not mine");
             Assert.Equal("Demo house", otherProject.Name);
         }
+
+        /// <summary>Unlinking a device from its trade clears the trade and keeps its building.</summary>
+        [Fact]
+        public void UnlinkingFromATradeKeepsTheBuilding()
+        {
+            var root = SimulatedHost.OpenProject(out _);
+            Device kitchen = root.Projects.Single().Installations.Single().AllDevices.Single(d => d.Name == "Kitchen actuator");
+
+            kitchen.Trade.Unlink(kitchen);
+
+            Assert.Null(kitchen.Trade);
+            Assert.Equal("Kitchen", kitchen.Building.Name);
+        }
+
+        /// <summary>A device finds its catalogue item when the item lies directly in a top catalogue section.</summary>
+        [Fact]
+        public void FindsTheCatalogItemInATopSection()
+        {
+            var root = SimulatedHost.OpenProject(out _);
+            Device kitchen = root.Projects.Single().Installations.Single().AllDevices.Single(d => d.Name == "Kitchen actuator");
+
+            Assert.Equal("Switch actuator 2-fold", kitchen.CatalogItem.Name);
+        }
     }
 }
