@@ -296,9 +296,9 @@ namespace dalnetix
                 {
                     del();
                 }
-                catch
+                catch (Exception exc)
                 {
-                    ;
+                    CLog.logError(exc.ToString());
                 }
             }
             ;
@@ -311,9 +311,9 @@ namespace dalnetix
                 {
                     del(_deviceGroupID, _title);
                 }
-                catch
+                catch (Exception exc)
                 {
-                    ;
+                    CLog.logError(exc.ToString());
                 }
             }
         }
