@@ -246,7 +246,8 @@ namespace dalnetix {
         this.myColor.R = (byte)value.ColorRed;
         this.myColor.G = (byte)value.ColorGreen;
         this.myColor.B= (byte)value.ColorBlue;
-        myShape.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, myColor.R, myColor.G, myColor.B));
+        myShapeColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, myColor.R, myColor.G, myColor.B));
+        myShape.Stroke = myShapeColor;
         if (myFillShape) {
           myShape.Fill = myShape.Stroke;
         }
