@@ -538,7 +538,10 @@ namespace dalnetix
 			{
 				if (displayCanvas != null)
 				{
-					displayCanvas.Children.Add(this);
+					if (!displayCanvas.Children.Contains(this))
+					{
+						displayCanvas.Children.Add(this);
+					}
 					this.Visibility = System.Windows.Visibility.Visible;
 					myInputList.setFocus();
 				}
