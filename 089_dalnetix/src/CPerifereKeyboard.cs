@@ -304,7 +304,10 @@ namespace dalnetix
 
                 if (displayCanvas != null)
                 {
-                    displayCanvas.Children.Add(this);
+                    if (!displayCanvas.Children.Contains(this))
+                    {
+                        displayCanvas.Children.Add(this);
+                    }
 
                     isCapsLock = false;
                     isSpecialCharacter = false;
