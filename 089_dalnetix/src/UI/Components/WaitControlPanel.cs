@@ -85,7 +85,7 @@ namespace dalnetix.UI.Components
         public string Caption
         {
             get { return caption; }
-            set { caption = value; }
+            set { caption = value; Localize(); }
         }
 
         /// <summary>
