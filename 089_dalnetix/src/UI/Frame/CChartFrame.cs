@@ -108,7 +108,8 @@ namespace dalnetix.UI.Frame
       if (CQuadEnvironment._item.UseL10N
         && this.configuration != null
         && !string.IsNullOrEmpty(this.l10nPrefix)
-        && !string.IsNullOrEmpty(this.configuration.Caption))
+        && !string.IsNullOrEmpty(this.configuration.Caption)
+        && this.LabelCaption != null)
         this.LabelCaption._text = l10nPrefix + this.ID + ".name";
     }
     private void SetDesignIcon()

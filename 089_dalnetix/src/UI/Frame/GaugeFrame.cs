@@ -77,7 +77,7 @@ namespace dalnetix.UI.Frame
                 if (CQuadEnvironment._item.UseL10N && !string.IsNullOrEmpty(l10nPrefix))
                 {
                     string l10nCaption = l10nPrefix + ID + ".name";
-                    if (!string.IsNullOrEmpty(configuration.Caption))
+                    if (!string.IsNullOrEmpty(configuration.Caption) && LabelCaption != null)
                     {
                         LabelCaption._text = l10nCaption;
                     }

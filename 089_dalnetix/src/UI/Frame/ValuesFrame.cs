@@ -54,7 +54,7 @@ namespace dalnetix.UI.Frame
             {
                 if (CQuadEnvironment._item.UseL10N && !string.IsNullOrEmpty(l10nPrefix))
                 {
-                    LabelCaption._text = l10nPrefix + ID + ".name";
+                    if (LabelCaption != null) LabelCaption._text = l10nPrefix + ID + ".name";
                     if (!string.IsNullOrEmpty(Tag1.Text)) Tag1.Text = l10nPrefix + ID + ".value.label1";
                     if (!string.IsNullOrEmpty(Tag2.Text)) Tag2.Text = l10nPrefix + ID + ".value.label2";
                     if (!string.IsNullOrEmpty(Tag3.Text)) Tag3.Text = l10nPrefix + ID + ".value.label3";
