@@ -372,9 +372,9 @@ namespace dalnetix.UI.Panel
 
 			private Int32 height;
 
-			private Int32 slotCount;
+			private Int32 slotCount = 6;
 
-			private Int32 stepWidth;
+			private Int32 stepWidth = 1;
 
 			#endregion
 
