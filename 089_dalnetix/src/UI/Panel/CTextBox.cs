@@ -43,7 +43,7 @@ namespace dalnetix.UI.Panel
                     BackgroundColor = xml.GetAttribute("color");
                     int.TryParse(xml.GetAttribute("font"), out font);
                     FontID = font;
-                    if (!double.TryParse(xml.GetAttribute("size"), out size)) { size = font > 0 ? 0d : 10d; }
+                    if (!double.TryParse(xml.GetAttribute("size"), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out size)) { size = font > 0 ? 0d : 10d; }
                     FontSize = size;
                     TextAlignment = this.TextAlignment.Parse<TextAlignment>(xml.GetAttribute("alignment"));
                 }
