@@ -258,14 +258,20 @@ namespace dalnetix.UI.Cell
         
         public void SetContent(string text)
         {
-            this.text._text = text;
+            if (this.text != null)
+            {
+                this.text._text = text;
+            }
         }
 
         public void SetContent(string icon, string text)
         {
-            this.icon._icon = icon;
+            if (this.icon != null)
+            {
+                this.icon._icon = icon;
+            }
             
-            this.text._text = text;
+            SetContent(text);
         }
 
         public void ShowContent(string text)
