@@ -1884,14 +1884,6 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                         {
                             var cytezaSegment = cytezaLine.Segments[seg - 1];
                             var devicesToDelete = new List<BusDevice>();
-                            if (cytezaSegment.Repeater != null)
-                            {
-                                var physicalRepeater = cytezaSegment.Repeater.BusDevice.PhysicalDevice as SModeDevice;
-                                if (physicalRepeater != null && physicalRepeater.Ia != 0)
-                                {
-                                    idsToExcept.Add(cytezaSegment.Repeater.BusDevice.Id);
-                                }
-                            }
 
                             foreach (var device in cytezaLine.LineModel.GetDevices(seg, BusType.TP))
                             {

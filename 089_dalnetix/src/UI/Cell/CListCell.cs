@@ -245,15 +245,8 @@ namespace dalnetix.UI.Cell
         
         public virtual void ClearContent()
         {
-            if (icon != null)
-            {
-                icon.ClearContent();
-            }
-
-            if (text != null)
-            {
-                text.ClearContent();
-            }
+            icon.ClearContent();
+            text.ClearContent();
         }
         
         public void SetContent(string text)

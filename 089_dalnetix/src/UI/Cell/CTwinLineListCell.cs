@@ -202,10 +202,7 @@ namespace dalnetix.UI.Cell
         {
             base.ClearContent();
             
-            if (text2 != null)
-            {
-                text2.ClearContent();
-            }
+            text2.ClearContent();
         }
         
         public void SetContent(string text1, string text2)

@@ -741,18 +741,6 @@ namespace dalnetix.UI.Popup
                 }
             }
 
-            private int GetScale(double value)
-            {
-                string[] chunks = value.ToString(numberFormatInfo).Split(decimalSeparator[0]);
-
-                if (chunks.Length <= 1)
-                {
-                    return 0;
-                }
-
-                return chunks[1].Length;
-            }
-
             public void AddDecimalSeparator()
             {
                 if (this.literal.Length == 0 || isFirstInput)

@@ -123,30 +123,23 @@ namespace Selsatia.QC.Floorplan
         {
             List<string> hs_content = new List<string>();
 
-            try
+            using (FileStream fSource = new FileStream(_path, FileMode.Open, FileAccess.Read))
             {
-                using (FileStream fSource = new FileStream(_path, FileMode.Open, FileAccess.Read))
+                using (StreamReader readFile = new StreamReader(fSource, Encoding.Default))
                 {
-                    using (StreamReader readFile = new StreamReader(fSource, Encoding.Default))
-                    {
-                        string hs_line;
-                        bool sectionOpen = false;
+                    string hs_line;
+                    bool sectionOpen = false;
 
-                        while ((hs_line = readFile.ReadLine()) != null)
-                        {
-                            if (hs_line.StartsWith("<@START") || hs_line.StartsWith("99999"))
-                                sectionOpen = true;
-                            else if (hs_line.StartsWith("<@END>") || hs_line.StartsWith("99991"))
-                                sectionOpen = false;
-                            else if (sectionOpen)
-                                hs_content.Add(hs_line);
-                        }
+                    while ((hs_line = readFile.ReadLine()) != null)
+                    {
+                        if (hs_line.StartsWith("<@START") || hs_line.StartsWith("99999"))
+                            sectionOpen = true;
+                        else if (hs_line.StartsWith("<@END>") || hs_line.StartsWith("99991"))
+                            sectionOpen = false;
+                        else if (sectionOpen)
+                            hs_content.Add(hs_line);
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
 
             return hs_content;
@@ -166,61 +159,54 @@ namespace Selsatia.QC.Floorplan
         /// <param name="path">filename</param>
         private void LoadFromHS3(string path)
         {
-            try
+            HS_CObject cObj;
+            List<string> parts;
+
+            var hs_content = ReadFromHS3(path);
+
+            for (int i = 0; i < hs_content.Count; i++)
             {
-                HS_CObject cObj;
-                List<string> parts;
+                parts = hs_content[i].Split('|').ToList();
 
-                var hs_content = ReadFromHS3(path);
-
-                for (int i = 0; i < hs_content.Count; i++)
+                if (parts.Count() > 0)
                 {
-                    parts = hs_content[i].Split('|').ToList();
-
-                    if (parts.Count() > 0)
+                    switch (int.Parse(parts[0]))
                     {
-                        switch (int.Parse(parts[0]))
-                        {
-                            case 11001: // Interne Objekte
-                                cObj = new HS_CObject();
-                                cObj.LinkType = HSLinkType.HSCObject;
-                                cObj.TagID = parseInt(parts[1]);
-                                if (parts.Count > 14)
-                                    cObj.Address = parts[14];
-                                SetFullPath(parts[2], cObj);
-                                CObjectList.Add(cObj);
-                                FindFolderOrAppendObject(InternalObjects, cObj.FullPath, cObj);
-                                break;
+                        case 11001: // Interne Objekte
+                            cObj = new HS_CObject();
+                            cObj.LinkType = HSLinkType.HSCObject;
+                            cObj.TagID = parseInt(parts[1]);
+                            if (parts.Count > 14)
+                                cObj.Address = parts[14];
+                            SetFullPath(parts[2], cObj);
+                            CObjectList.Add(cObj);
+                            FindFolderOrAppendObject(InternalObjects, cObj.FullPath, cObj);
+                            break;
 
-                            case 11002: // EIB Objekte
-                                cObj = new HS_CObject();
-                                cObj.TagID = parseInt(parts[1]);
-                                cObj.LinkType = HSLinkType.HSCObject;
-                                SetFullPath(parts[2], cObj);
-                                if (parts.Count > 14)
-                                    cObj.Address = parts[14];
-                                CObjectList.Add(cObj);
-                                FindFolderOrAppendObject(CytezaObjects, cObj.FullPath, cObj);
-                                break;
-                            
-                            // Raum
-                            case 999006:
-                                HS_Room r = new HS_Room();
-                                r.LinkType = HSLinkType.HSRoom;
-                                r.ID = 1;
-                                r.Name = "Test";
-                                RoomList.Add(r);
-                                break;
+                        case 11002: // EIB Objekte
+                            cObj = new HS_CObject();
+                            cObj.TagID = parseInt(parts[1]);
+                            cObj.LinkType = HSLinkType.HSCObject;
+                            SetFullPath(parts[2], cObj);
+                            if (parts.Count > 14)
+                                cObj.Address = parts[14];
+                            CObjectList.Add(cObj);
+                            FindFolderOrAppendObject(CytezaObjects, cObj.FullPath, cObj);
+                            break;
+                        
+                        // Raum
+                        case 999006:
+                            HS_Room r = new HS_Room();
+                            r.LinkType = HSLinkType.HSRoom;
+                            r.ID = 1;
+                            r.Name = "Test";
+                            RoomList.Add(r);
+                            break;
 
-                            default:
-                                break;
-                        }
+                        default:
+                            break;
                     }
                 }
-            }
-            catch (Exception)
-            {
-                throw;
             }
         }
     }
