@@ -20,7 +20,7 @@ namespace Omega.Tests
     {
         /// <summary>
         /// The gateway's bus socket on 127.0.0.1: accepts the upgrade, confirms with "true" and
-        /// then sends the given frames.
+        /// then sends the given frames at once, so they may arrive while the sign-in still waits.
         /// </summary>
         private static async Task ServeAsync(TcpListener listener, params string[] frames)
         {
@@ -43,7 +43,6 @@ namespace Omega.Tests
                     byte[] header = payload.Length < 126 ? new byte[] { 0x81, (byte)payload.Length } : new byte[] { 0x81, 126, (byte)(payload.Length >> 8), (byte)payload.Length };
                     await stream.WriteAsync(header, 0, header.Length);
                     await stream.WriteAsync(payload, 0, payload.Length);
-                    await Task.Delay(100);
                 }
                 await Task.Delay(500);
             }

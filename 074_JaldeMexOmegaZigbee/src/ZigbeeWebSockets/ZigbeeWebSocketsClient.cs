@@ -178,14 +178,19 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
 
             string result = null;
 
-            // Takes whatever message arrives first as the sign-in answer. The permanent handler
-            // sees the same text but ignores it, because it has neither a TX nor an RX prefix.
+            // Takes whatever message arrives first as the sign-in answer; a later message that
+            // arrives before the handler is detached neither replaces it nor signals the event,
+            // which may already be disposed. The permanent handler sees the same text but ignores
+            // it, because it has neither a TX nor an RX prefix.
             void _wrapper_MessageReceived(WebSocketWrapper sender, string message)
             {
                 _logger.Trace(message);
 
-                result = message;
-                messageReceivedEvent.Set();
+                if (result == null)
+                {
+                    result = message;
+                    messageReceivedEvent.Set();
+                }
             }
 
             void _wrapper_Closed(WebSocketWrapper obj)
