@@ -102,7 +102,7 @@ namespace Cyteza.Ets.Telemetry.Abstractions.Data
         }
 
         /// <inheritdoc />
-        public override int GetHashCode() => _internalDictionary.GetHashCode();
+        public override int GetHashCode() => _internalDictionary.Keys.Aggregate(17, (hash, key) => unchecked(hash * 31 + key.GetHashCode()));
 
         /// <inheritdoc />
         public MetadataCollection Set(IMetadata metadata)
