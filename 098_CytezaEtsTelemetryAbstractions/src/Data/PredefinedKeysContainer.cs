@@ -114,7 +114,7 @@ namespace Cyteza.Ets.Telemetry.Abstractions.Data
         }
 
         /// <inheritdoc />
-        public override int GetHashCode() => InternalDictionary.GetHashCode();
+        public override int GetHashCode() => InternalDictionary.Aggregate(0, (hash, pair) => hash ^ unchecked(pair.Key.GetHashCode() * 31 + EqualityComparer<TValue>.Default.GetHashCode(pair.Value)));
 
         protected void AddAllAdditionalValues<TIn>(IEnumerable<KeyValuePair<string, TIn>>? additionalValues) where TIn : TValue
         {
