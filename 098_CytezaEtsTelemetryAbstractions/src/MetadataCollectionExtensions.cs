@@ -105,8 +105,8 @@ namespace Cyteza.Ets.Telemetry.Abstractions
                 case bool boolValue:
                     return new Metadata<bool>(name, boolValue);
 
-                case IMetadata _:
-                    return null;
+                case IMetadata metadataValue:
+                    return metadataValue;
 
                 default:
                     return new Metadata<object>(name, value);
