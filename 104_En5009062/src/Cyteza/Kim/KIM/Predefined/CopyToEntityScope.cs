@@ -27,16 +27,28 @@ namespace Cyteza.Kim.Kim.Predefined;
 internal class CopyToEntityScope : IDisposable
 {
     private readonly Dictionary<IThing, IThing> existingCopies = new(new ThingReferenceEqualityComparer());
+    [ThreadStatic]
     private static CopyToEntityScope? currentEntityScope;
+    private int referenceCount;
 
     public void Dispose()
     {
-        currentEntityScope = null;
+        if ( --referenceCount > 0 )
+        {
+            return;
+        }
+
+        if ( ReferenceEquals(currentEntityScope, this) )
+        {
+            currentEntityScope = null;
+        }
     }
 
     internal static CopyToEntityScope GetOrCreateScope()
     {
-        return currentEntityScope ?? ( currentEntityScope = new CopyToEntityScope() );
+        var scope = currentEntityScope ?? ( currentEntityScope = new CopyToEntityScope() );
+        scope.referenceCount++;
+        return scope;
     }
 
     internal TCopyTo CopyOrReturnExistingCopy<TCopyFrom, TCopyTo>(TCopyFrom copyFrom, Func<TCopyTo> copyPropertyToTo)
