@@ -156,7 +156,8 @@ namespace Cyteza.Kim.KimClassesCore.Helpers
                 var typesByIri = new Dictionary<Iri, (Type mutableType, Type immutableType)>();
                 foreach (var iri in mutableTypesByIri.Keys.Union(immutableTypesByIri.Keys))
                 {
-                    typesByIri.Add(iri, (mutableTypesByIri[iri], immutableTypesByIri[iri]));
+                    typesByIri.Add(iri, (mutableTypesByIri.TryGetValue(iri, out var mutableType) ? mutableType : null,
+                        immutableTypesByIri.TryGetValue(iri, out var immutableType) ? immutableType : null));
                 }
 
                 return typesByIri;
