@@ -19,9 +19,19 @@ public class UnfilledPropertyCollection
             }            
         }
 
+        FillUnfilledPropertiesWhoseOwnerIsKnown(iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty, classInstanceToBeSetAsValueOfAnUnfilledProperty);
+
+        foreach (var classInstanceProvidedBeforeItsOwner in classInstancesProvidedBeforeTheirOwners.Where(provided => provided.Key != iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty).ToList())
+        {
+            FillUnfilledPropertiesWhoseOwnerIsKnown(classInstanceProvidedBeforeItsOwner.Key, classInstanceProvidedBeforeItsOwner.Value);
+        }
+    }
+
+    private void FillUnfilledPropertiesWhoseOwnerIsKnown(Iri iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty, object classInstanceToBeSetAsValueOfAnUnfilledProperty)
+    {
         if(allIrisWithUnfilledProperties.TryGetValue(iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty, out var propertiesForIri))
         {
-            foreach(var unfilledProperty in propertiesForIri)
+            foreach(var unfilledProperty in propertiesForIri.Where(unfilledProperty => unfilledProperty.ClassInstanceForWhichToSetTheProperty != null))
             {
                 if (unfilledProperty.UnfilledPropertyInfo.IsCollection())
                 {
@@ -33,7 +43,16 @@ public class UnfilledPropertyCollection
                     unfilledProperty.UnfilledPropertyInfo.SetValue(unfilledProperty.ClassInstanceForWhichToSetTheProperty, classInstanceToBeSetAsValueOfAnUnfilledProperty);
                 }
             }
-            allIrisWithUnfilledProperties.Remove(iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty);
+            propertiesForIri.RemoveAll(unfilledProperty => unfilledProperty.ClassInstanceForWhichToSetTheProperty != null);
+            if (propertiesForIri.Count == 0)
+            {
+                allIrisWithUnfilledProperties.Remove(iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty);
+                classInstancesProvidedBeforeTheirOwners.Remove(iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty);
+            }
+            else
+            {
+                classInstancesProvidedBeforeTheirOwners[iriOfClassInstanceToBeSetAsValueOfAnUnfilledProperty] = classInstanceToBeSetAsValueOfAnUnfilledProperty;
+            }
         }
     }
 
@@ -71,4 +90,6 @@ public class UnfilledPropertyCollection
     }
 
     private readonly Dictionary<Iri, List<UnfilledPropertyForClassInstance>> allIrisWithUnfilledProperties = [];
+
+    private readonly Dictionary<Iri, object> classInstancesProvidedBeforeTheirOwners = [];
 }
