@@ -257,15 +257,15 @@ namespace Cyteza.Kim.KimClassesCore
           else
           {
             var value = propInfo.GetValue(kimEntity);
-            // A null collection is validated as empty. A value that is not an IEnumerable<object>
-            // is also validated as empty: a List<int>, for example, is not an IEnumerable<object>,
-            // because covariance does not apply to value types.
+            // A null collection is validated as empty. A value that is not an IEnumerable
+            // is also validated as empty, and value-type items, as in a List<int>, are boxed
+            // to objects.
             if (propInfo.IsCollection())
             {
               var result = runtimeProperty.ValidateList(
                 value == null
                   ? new Collection<object>()
-                  : new Collection<object>((value as IEnumerable<object> ?? Array.Empty<object>()).ToList()));
+                  : new Collection<object>(((value as System.Collections.IEnumerable)?.Cast<object>() ?? Array.Empty<object>()).ToList()));
               // Validation stops at the first failing property, so properties later in reflection
               // order are not checked.
               if (!result)
