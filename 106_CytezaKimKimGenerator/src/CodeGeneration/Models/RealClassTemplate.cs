@@ -308,7 +308,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
                     result = new StringTemplate();
                     break;
                 case NativeTypes.UnsignedInt:
-                    result = new IntTemplate();
+                    result = new UIntTemplate();
                     break;
                 case NativeTypes.UnsignedLong:
                     result = new IntTemplate();
