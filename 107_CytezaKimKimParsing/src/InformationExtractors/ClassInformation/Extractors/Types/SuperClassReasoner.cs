@@ -55,12 +55,16 @@ public class SuperClassReasoner
             var otherSuperClassEntries = dict.TryGetValue(superclassList, out var otherSuperClasses)
                 ? otherSuperClasses
                 : new System.Collections.Generic.HashSet<Iri>();
+            var newlyAdded = new System.Collections.Generic.List<Iri>();
             foreach (Iri currentOtherSuperClass in otherSuperClassEntries)
             {
-                dict[subclass].Add(currentOtherSuperClass);
+                if (dict[subclass].Add(currentOtherSuperClass))
+                {
+                    newlyAdded.Add(currentOtherSuperClass);
+                }
             }
 
-            AddRecursive(subclass, otherSuperClassEntries, dict);
+            AddRecursive(subclass, newlyAdded, dict);
         }
     }
 
