@@ -92,8 +92,8 @@ public static class TypeCardinalityExtractor {
                     ),
                     superClassReasoner
                 ),
-                (uint) potentiallyDisjoint.Sum(c => c.LowerBound),
-                (uint) potentiallyDisjoint.Sum(c => c.UpperBound)
+                (uint) Math.Min(potentiallyDisjoint.Sum(c => (long) c.LowerBound), uint.MaxValue),
+                (uint) Math.Min(potentiallyDisjoint.Sum(c => (long) c.UpperBound), uint.MaxValue)
             );
             overlapping.Add(otherwiseCardinality);
             return overlapping;
@@ -174,7 +174,7 @@ public static class TypeCardinalityExtractor {
                     new OrTypeRange(new[] { c1.TypeRange, c2.TypeRange }),
                     superClassReasoner
                 ),
-                Math.Max(c1.LowerBound, c2.LowerBound), c1.UpperBound + c2.UpperBound
+                Math.Max(c1.LowerBound, c2.LowerBound), SaturatingAdd(c1.UpperBound, c2.UpperBound)
             );
         }
 
@@ -183,10 +183,12 @@ public static class TypeCardinalityExtractor {
                 new OrTypeRange(new[] { c1.TypeRange, c2.TypeRange }),
                 superClassReasoner
             ),
-            c1.LowerBound + c2.LowerBound, c1.UpperBound + c2.UpperBound
+            SaturatingAdd(c1.LowerBound, c2.LowerBound), SaturatingAdd(c1.UpperBound, c2.UpperBound)
         );
     }
 
+
+    private static uint SaturatingAdd(uint a, uint b) => (uint) Math.Min((ulong) a + b, uint.MaxValue);
 
     private static ICollection<(Cardinality, Cardinality)> GetAllPairs(List<Cardinality> cardinalities) {
         List<(Cardinality, Cardinality)> result = new List<(Cardinality, Cardinality)>();
