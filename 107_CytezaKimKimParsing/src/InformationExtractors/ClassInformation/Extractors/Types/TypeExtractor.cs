@@ -73,6 +73,8 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
             var classes = objectIntersectionOf.Operands.OfType<IOWLClass>().ToList();
             var hasValues = objectIntersectionOf.Operands.OfType<IOWLObjectHasValue>().ToList();
             var hasDataValues = objectIntersectionOf.Operands.OfType<IOWLDataHasValue>().ToList();
+            if (hasValues.Count + hasDataValues.Count == 0)
+                return null;
             if (hasValues.Count + hasDataValues.Count > 0 && classes.Count != 1)
                 throw new UnhandledTypeException($"Unhandled type in {nameof(AnonymousTemplateType)} {restrictionWithFiller}");
 
