@@ -92,7 +92,7 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
                         default:
                             throw new UnhandledTypeException($"Unhandled type in {nameof(IsSubsetOrEqual)}, {typeRange}.");
                     }
-                case Undefined _: return false;
+                case Undefined _: return typeRange is UndefinedRange;
                 default:
                     throw new UnhandledTypeException($"Unhandled type in {nameof(IsSubsetOrEqual)}, {specificationsTypeCombination}.");
             }
