@@ -139,7 +139,9 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
                 throw new InvalidOperationException("BUG: Reduced AND types to 0 which should be impossible.");
             }
 
-            return ReduceIntersectedTypes(newAndType.First(), superClassReasoner);
+            return newAndType.Count == 1
+                ? ReduceIntersectedTypes(newAndType.First(), superClassReasoner)
+                : new AndTypeRange(newAndType.Select(t => ReduceIntersectedTypes(t, superClassReasoner)).ToList());
         }
     }
 }
