@@ -96,7 +96,6 @@ public class AnonymousTemplateConstraint
         if (!parseResults.TryGetValue(dataProperty, out var parseResult))
         {
             parseResult = new LiteralValueConstraint();
-            parseResult.ParseAndAdd(restriction, null);
             parseResults.Add(dataProperty, parseResult);
         }
 
