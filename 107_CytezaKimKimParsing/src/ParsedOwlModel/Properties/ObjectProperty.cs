@@ -277,7 +277,9 @@ public partial class ObjectProperty :
                     return LogicalCombinationOfUtil.FromClassExpression(owlObjectUnionOf);
 
                 case IOWLObjectIntersectionOf owlObjectIntersectionOf
-                    when owlObjectIntersectionOf.Operands.SingleOrDefault(op =>
+                    when owlObjectIntersectionOf.Operands.Count(op =>
+                             op is IOWLClass or IOWLObjectUnionOf) == 1
+                         && owlObjectIntersectionOf.Operands.SingleOrDefault(op =>
                              op is IOWLClass or IOWLObjectUnionOf) is
                         { } next:
                     classExpression = next;
