@@ -67,7 +67,7 @@ namespace Cyteza.Kim.KimParsing.Util
                 case Undefined<IOWLClass> undefined:
                     return true;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(superSetToCheck), superSetToCheck, null);
+                    throw new ArgumentOutOfRangeException(nameof(possibleSubset), possibleSubset, null);
             }
         }
 
