@@ -38,6 +38,7 @@ namespace Cyteza.Kim.OWL2Reasoner
         {
             return ComputeTransitiveClosure(element, hierarchyProvider.GetChildren)
                 .GetSets()
+                .Where(eqSet => eqSet.Contains(element))
                 .SelectMany(Functions.Identity);
         }
 
