@@ -25,10 +25,21 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
                 iriToSubject.GetOrAdd(iri, _ => axiom.AnnotationSubject);
             });
 
-            return indexBySubjectProperty
+            var axioms = indexBySubjectProperty
                         .GetOrAdd(axiom.AnnotationSubject, _ => new ConcurrentDictionary<IOWLAnnotationProperty, HashSet<IOWLAnnotationAssertionAxiom>>())
-                        .GetOrAdd(axiom.AnnotationProperty, _ => new HashSet<IOWLAnnotationAssertionAxiom>())
-                        .Add(axiom);
+                        .GetOrAdd(axiom.AnnotationProperty, _ => new HashSet<IOWLAnnotationAssertionAxiom>());
+            lock (axioms)
+            {
+                return axioms.Add(axiom);
+            }
+        }
+
+        private static IEnumerable<IOWLAnnotationAssertionAxiom> Snapshot(HashSet<IOWLAnnotationAssertionAxiom> set)
+        {
+            lock (set)
+            {
+                return set.ToArray();
+            }
         }
 
         public IEnumerable<IOWLAnnotationAssertionAxiom> Get(IOWLAnnotationSubject subject)
@@ -39,7 +50,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
             }
             else
             {
-                return propIndex.Values.SelectMany(Functions.Identity);
+                return propIndex.Values.SelectMany(Snapshot);
             }
         }
 
@@ -58,7 +69,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         public IEnumerable<IOWLAnnotationAssertionAxiom> Get(IOWLAnnotationSubject subject, IOWLAnnotationProperty property)
         {
             return indexBySubjectProperty.TryGetValue(subject, out var propIndex)
-                        && propIndex.TryGetValue(property, out var axioms) ? axioms
+                        && propIndex.TryGetValue(property, out var axioms) ? Snapshot(axioms)
                                                                            : Enumerable.Empty<IOWLAnnotationAssertionAxiom>();
         }
 
@@ -78,7 +89,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         {
             return indexBySubjectProperty.Values
                                          .SelectMany(x => x.Values)
-                                         .SelectMany(x => x)
+                                         .SelectMany(Snapshot)
                                          .GetEnumerator();
         }
 
