@@ -29,31 +29,38 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
       if (axiom == null)
         throw new ArgumentNullException(nameof(axiom));
 
-      return indexBySubjectProperty
+      var set = indexBySubjectProperty
           .GetOrAdd(axiom.Subject,
             static _ => new ConcurrentDictionary<IOWLObjectPropertyExpression, HashSet<IOWLObjectPropertyAssertionAxiom>>())
-          .GetOrAdd(axiom.Property, static _ => new HashSet<IOWLObjectPropertyAssertionAxiom>())
-        .Add(axiom);
+          .GetOrAdd(axiom.Property, static _ => new HashSet<IOWLObjectPropertyAssertionAxiom>());
+      lock (set)
+        return set.Add(axiom);
+    }
+
+    private static IOWLObjectPropertyAssertionAxiom[] Snapshot(HashSet<IOWLObjectPropertyAssertionAxiom> set)
+    {
+      lock (set)
+        return set.ToArray();
     }
 
     public IEnumerable<IOWLObjectPropertyAssertionAxiom> Get(IOWLIndividual subject)
     {
       if (!indexBySubjectProperty.TryGetValue(subject, out var valuesBySubject))
         return Enumerable.Empty<IOWLObjectPropertyAssertionAxiom>();
-      return valuesBySubject.Values.SelectMany(static x => x);
+      return valuesBySubject.Values.SelectMany(static x => Snapshot(x));
     }
 
     public IEnumerable<IOWLObjectPropertyAssertionAxiom> Get(IOWLIndividual subject, IOWLObjectPropertyExpression property)
     {
       return (indexBySubjectProperty.TryGetValue(subject, out var subjects) &&
               subjects.TryGetValue(property, out var values))
-        ? values
+        ? Snapshot(values)
         : Enumerable.Empty<IOWLObjectPropertyAssertionAxiom>();
     }
 
     public IEnumerator<IOWLObjectPropertyAssertionAxiom> GetEnumerator()
     {
-      return indexBySubjectProperty.Values.SelectMany(static x => x.Values).SelectMany(static x => x).GetEnumerator();
+      return indexBySubjectProperty.Values.SelectMany(static x => x.Values).SelectMany(static x => Snapshot(x)).GetEnumerator();
     }
     #endregion
 
