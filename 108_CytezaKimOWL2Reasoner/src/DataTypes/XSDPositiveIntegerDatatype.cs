@@ -3,7 +3,7 @@ using Cyteza.Kim.Common.Rfc3987;
 
 namespace Cyteza.Kim.OWL2Reasoner.DataTypes
 {
-    internal class XSDPositiveIntegerDatatype : OWLDatatype, IXSDPositiveIntegerDatatype, IXSDNonPositiveIntegerDatatype
+    internal class XSDPositiveIntegerDatatype : OWLDatatype, IXSDPositiveIntegerDatatype, IXSDNonNegativeIntegerDatatype
     {
         public XSDPositiveIntegerDatatype(Iri iri)
             : base(iri)
