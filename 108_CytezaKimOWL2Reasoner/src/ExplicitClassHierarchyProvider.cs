@@ -46,7 +46,7 @@ namespace Cyteza.Kim.OWL2Reasoner
             var parentsFromSubClassAxioms = ontology.SubClassAxiomsForSubClass(child).SelectMany(axiom => ClassesInIntersection(axiom.SuperClass));
 
             var parentsFromEquivalentClassAxioms = ontology.EquivalentClassesAxioms(child).SelectMany(
-                equivalentClassesAxiom => equivalentClassesAxiom.ClassExpressions).OfType<IOWLClass>();
+                equivalentClassesAxiom => equivalentClassesAxiom.ClassExpressions).OfType<IOWLClass>().Where(cls => !cls.Equals(child));
 
             return parentsFromSubClassAxioms.Concat(parentsFromEquivalentClassAxioms).Distinct();
         }
