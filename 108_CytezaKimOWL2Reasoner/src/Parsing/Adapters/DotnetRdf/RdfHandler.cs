@@ -101,6 +101,8 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing.Adapters.DotnetRdf
 
     private readonly IRDFConsumer consumer;
 
+    private readonly ConcurrentDictionary<string, RDFBlank> blankNodes = new();
+
     /// <summary>
     /// Resolves the path text to an Iri through Iris.GetOrAdd before delegating.
     /// </summary>
@@ -225,7 +227,7 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing.Adapters.DotnetRdf
 
     public IBlankNode CreateBlankNode(string nodeId)
     {
-      return BlankNodeFactory.Create(nodeId);
+      return blankNodes.GetOrAdd(nodeId, _ => BlankNodeFactory.Next());
     }
 
     public IGraphLiteralNode CreateGraphLiteralNode()
@@ -264,9 +266,8 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing.Adapters.DotnetRdf
 
     private static Iri UriToIri(Uri uri)
     {
-      // Uri.ToString gives the unescaped canonical form, not the escaped AbsoluteUri, so
-      // percent-encoded characters may reach the Iri decoded.
-      return new Iri(uri.ToString());
+      // Uri.OriginalString keeps the text as given, so percent-encoded characters stay encoded.
+      return new Iri(uri.OriginalString);
     }
 
     public IUriNode CreateUriNode(string qName)
