@@ -4,6 +4,9 @@ using System.Linq;
 
 using Cyteza.Kim.Common.Rfc3987;
 
+using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+using PredefinedVocabularies = Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
+
 #nullable enable
 
 namespace Cyteza.Kim.OWL2Reasoner.Parsing
@@ -15,6 +18,30 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
         public OWLOntologyIdentityParser()
         {
             ontologyVersions = new ConcurrentDictionary<Iri, ConcurrentBag<Iri>>();
+        }
+
+        public void Parse(IndexedStatements indexedStatements)
+        {
+            indexedStatements.ApplyWithPredicateObject(
+                PredefinedVocabularies.Iri(RDF.type),
+                RDFUri.GetOrCreate(PredefinedVocabularies.Iri(OWL2.Ontology)),
+                subj =>
+                {
+                    if (!(subj is RDFUri ontology))
+                        return false;
+                    ontologyVersions.GetOrAdd(ontology.Iri, _ => new ConcurrentBag<Iri>());
+                    return true;
+                });
+            indexedStatements.ApplyWithPredicate(
+                PredefinedVocabularies.Iri(OWL2.versionIRI),
+                (subj, obj) =>
+                {
+                    if (!(subj is RDFUri ontology && obj is RDFUri version
+                        && ontologyVersions.TryGetValue(ontology.Iri, out ConcurrentBag<Iri>? versions)))
+                        return false;
+                    versions.Add(version.Iri);
+                    return true;
+                });
         }
 
         public IOWLOntologyIdentity? GetOntologyIdentity()

@@ -126,6 +126,11 @@ namespace Cyteza.Kim.OWL2Reasoner.Parsing
             rdfLists.Parse(indexedStatements);
             progressCallback?.Invoke(new ParsingProgress(ParsingProgressPhases.RdfgGraphParsing, count - indexedStatements.Count, count));
 
+            LogMessages.ParsingConcept(Logger, "OWL ontology identity");
+
+            ontologyIdentityParser.Parse(indexedStatements);
+            progressCallback?.Invoke(new ParsingProgress(ParsingProgressPhases.RdfgGraphParsing, count - indexedStatements.Count, count));
+
             LogMessages.ParsingConcept(Logger, "OWL declarations");
 
             declarationParsers.Parse(indexedStatements);
