@@ -95,7 +95,7 @@ namespace Cyteza.Kim.Vocabularies
             /// <returns>The built vocabulary.</returns>
             public DynamicVocabulary Build()
 			{
-				return new DynamicVocabulary(prefix, @namespace, new ReadOnlyDictionary<string, Uri>(terms));
+				return new DynamicVocabulary(prefix, @namespace, new ReadOnlyDictionary<string, Uri>(new Dictionary<string, Uri>(terms)));
 			}
 
             /// <summary>
