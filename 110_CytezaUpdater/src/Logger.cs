@@ -7,6 +7,7 @@
  */
 using System;
 using System.Diagnostics;
+using System.Runtime.ExceptionServices;
 using log4net;
 
 namespace Cyteza.Updater
@@ -92,7 +93,7 @@ namespace Cyteza.Updater
         {
             _log.Error(message, ex);
             // The log entry is already written before the throw stops the caller.
-            throw ex;
+            ExceptionDispatchInfo.Capture(ex).Throw();
         }
         #endregion Static Methods
 
