@@ -59,7 +59,7 @@ namespace Cyteza.Updater
             }
             catch (Exception ex)
             {
-                Logger.LogException(ex);
+                Logger.LogAndThrowException(ex);
             }
         }
 
