@@ -79,6 +79,15 @@ namespace Cyteza.Updater
                         ret = true;
                     }
                 }
+                catch (System.IO.FileNotFoundException ex)
+                {
+                    Logger.LogException(ex);
+                }
+                catch (System.IO.IOException ex)
+                {
+                    Logger.LogException(ex);
+                    ret = true;
+                }
                 catch (Exception ex)
                 {
                     Logger.LogException(ex);
@@ -214,7 +223,7 @@ namespace Cyteza.Updater
 
                         if (CanDeletePool(store, infos))
                         {
-                            canDelete = true;
+                            System.IO.File.Delete(LauncherPoolStoreFile);
                             return true;
                         }
                         return false;
