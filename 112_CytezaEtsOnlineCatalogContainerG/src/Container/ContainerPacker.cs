@@ -25,6 +25,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Container
         private readonly IValidator<BulkUploadJson> _bulkUploadJsonValidator;
         private readonly IFileReader _fileReader;
         private readonly IProgress _progress;
+        private Dictionary<string, string> _sourcesByContainerPath;
 
         public ContainerPacker(ISerializer serializer, IContainerPathResolver containerPathResolver, IValidator<BulkUploadJson> bulkUploadJsonValidator, IFileReader fileReader, IProgress progress)
         {
@@ -75,6 +76,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Container
             // caller stays its owner and closes it.
             using (var zipOutputStream = new ZipOutputStream(outStream, true))
             {
+                _sourcesByContainerPath = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
                 var newPaths = new List<string>();
                 // The list is snapshotted before walking it because ProductFiles is replaced right
                 // after with the collected container paths.
@@ -106,20 +108,34 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Container
             // Example: a technical info at docs\manual.pdf maps to the technical-info folder plus
             // \manual.pdf. The description is updated before copying, so the new path is kept even
             // if the copy then fails.
-            var containerPath = _containerPathResolver.ResolveContainerPath(fileSource, fileType);
+            var containerPath = UniqueContainerPath(_containerPathResolver.ResolveContainerPath(fileSource, fileType), fileSource);
             setNewLocationInJson(containerPath);
 
             _progress.NextStep("Add '{0}' ({1}) to '{2}'", fileSource, fileType, containerPath);
 
             WithErrorHandling(() =>
                 {
-                    // Two sources with the same file name and type resolve to one entry; only the
-                    // first is copied, and later ones share its entry.
+                    // A source referenced more than once resolves to one entry; only the first
+                    // reference is copied, and later ones share its entry.
                     if (!zipOutputStream.ContainsEntry(containerPath))
                     {
                         CopyToZip(zipOutputStream, containerPath, fileSource, fileType);
                     }
                 }, validationResultReporter);
+        }
+
+        private string UniqueContainerPath(string containerPath, string fileSource)
+        {
+            var extension = Path.GetExtension(containerPath) ?? string.Empty;
+            var stem = containerPath.Substring(0, containerPath.Length - extension.Length);
+            var candidate = containerPath;
+            string knownSource;
+            for (var n = 1; _sourcesByContainerPath.TryGetValue(candidate, out knownSource) && knownSource != fileSource; n++)
+            {
+                candidate = stem + "_" + n + extension;
+            }
+            _sourcesByContainerPath[candidate] = fileSource;
+            return candidate;
         }
 
         private void CopyToZip(ZipOutputStream zipOutputStream, string containerPath, string fileSource, FileType fileType)
