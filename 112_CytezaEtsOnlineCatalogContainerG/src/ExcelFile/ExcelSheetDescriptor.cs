@@ -65,10 +65,12 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         {
             // A stream that is not a workbook does not throw here; LoadExcelPackage reports it and
             // returns an empty package, so the sheet rule then reports missing sheets.
-            ExcelPackage excel = LoadExcelPackage(source);
-            // ToList makes every rule run, and ForEach ignores the bool each one returns, so a
-            // failed sheet check does not stop the column check.
-            BuildValidators().ToList().ForEach(rule => rule(excel));
+            using (ExcelPackage excel = LoadExcelPackage(source))
+            {
+                // ToList makes every rule run, and ForEach ignores the bool each one returns, so a
+                // failed sheet check does not stop the column check.
+                BuildValidators().ToList().ForEach(rule => rule(excel));
+            }
             // The check comes after all rules have run, so one exception carries every collected
             // problem.
             ThrowOnError();
@@ -82,28 +84,29 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         /// <returns>The uploadable JSON structure.</returns>
         public BulkUploadJson ToJson(Stream source)
         {
-            ExcelPackage excel = LoadExcelPackage(source);
+            using (ExcelPackage excel = LoadExcelPackage(source))
+            {
+                var json = new BulkUploadJson();
 
-            var json = new BulkUploadJson();
+                // The product file list does not depend on any other sheet, so the order of this step
+                // does not matter.
+                GetCytezaProds(excel, json);
 
-            // The product file list does not depend on any other sheet, so the order of this step
-            // does not matter.
-            GetCytezaProds(excel, json);
+                // Each provider reads its sheet in its constructor, so all lookups are complete before
+                // product rows refer to them by ID.
+                var technicalInfos = new TechnicalInfoProvider(excel, _reporter);
+                var extraInfos = new ExtraInfoProvider(excel, _reporter);
+                var marketAssignments = new MarketProvider(excel, _reporter);
 
-            // Each provider reads its sheet in its constructor, so all lookups are complete before
-            // product rows refer to them by ID.
-            var technicalInfos = new TechnicalInfoProvider(excel, _reporter);
-            var extraInfos = new ExtraInfoProvider(excel, _reporter);
-            var marketAssignments = new MarketProvider(excel, _reporter);
+                GetMarketLanguages(excel, json);
+                
+                // This must run before AddMarketAssignments, because that step needs the identifiers
+                // already placed in json.Products to tell which assigned products are missing.
+                BuildProductMappings(excel, json, technicalInfos, extraInfos, marketAssignments);
+                AddMarketAssignments(marketAssignments, json);
 
-            GetMarketLanguages(excel, json);
-            
-            // This must run before AddMarketAssignments, because that step needs the identifiers
-            // already placed in json.Products to tell which assigned products are missing.
-            BuildProductMappings(excel, json, technicalInfos, extraInfos, marketAssignments);
-            AddMarketAssignments(marketAssignments, json);
-
-            return json;
+                return json;
+            }
         }
 
         #endregion
@@ -247,7 +250,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         /// <returns> <c>true</c> if the file is valid. </returns>
         private bool ContainsExpectedSheets(ExcelPackage excel)
         {
-            return Excel.Sheets.AllSheets.ToList().All(name =>
+            return Excel.Sheets.AllSheets.Select(name =>
             {
                 // Sheets are looked up by exact worksheet name, taken from the sheet description's
                 // Name.
@@ -257,7 +260,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
                     _reporter.Error("Missing Excel sheet '{0}'", name.Name);
                 }
                 return sheet != null;
-            });
+            }).ToList().All(found => found);
         }
 
         /// <summary>
@@ -269,11 +272,11 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         {
             // Only the visible-sheet list gets a header check; the full AllSheets list is used
             // just for the presence check.
-            return Excel.Sheets.AllVisibleSheets.ToList().All(sheetName =>
+            return Excel.Sheets.AllVisibleSheets.Select(sheetName =>
             {
                 ExcelWorksheet sheet = excel.Workbook.Worksheets[sheetName.Name];
                 return ValidateColumns(sheetName.Name, sheetName.Columns, sheet);
-            });
+            }).ToList().All(valid => valid);
         }
 
         /// <summary>
