@@ -100,10 +100,13 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
                 .ToList().ForEach(
                     obj => reporter.Error("ExtraInfo without ID found (Description='{0}'; Location='{1}'; Version={2})",
                                           obj.Info.Description, obj.Info.Location, obj.Info.Version));
-            // Only rows with an ID enter the lookup. A repeated ID makes ToDictionary throw
-            // ArgumentException.
-            _infos = infos.Where(arg => !string.IsNullOrEmpty(arg.Id))
-                .ToDictionary(arg => arg.Id, arg => arg.Info);
+            // Only rows with an ID enter the lookup. A repeated ID is reported and the first row
+            // with that ID is kept.
+            var withId = infos.Where(arg => !string.IsNullOrEmpty(arg.Id)).GroupBy(arg => arg.Id).ToList();
+            withId.Where(group => group.Count() > 1).ToList().ForEach(
+                group => reporter.Error("ExtraInfo with duplicate ID found (ID='{0}')", group.Key));
+            _infos = withId
+                .ToDictionary(group => group.Key, group => group.First().Info);
         }
 
         #endregion
