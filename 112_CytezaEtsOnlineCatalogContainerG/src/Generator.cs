@@ -55,9 +55,10 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator
                 // FileReader resolves relative sources against the current directory, so this
                 // makes them relative to the description file; the finally block restores the old
                 // directory even on failure.
-                Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+                var fullPath = Path.GetFullPath(file);
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(fullPath));
 
-                action(file);
+                action(fullPath);
             }
             finally
             {
