@@ -33,7 +33,12 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
 
             // With a timeout of TimeSpan.FromMinutes(2), this returns false after two minutes if
             // the event has not been set.
-            return wait4.WaitOne(timeout);
+            var signaled4 = wait4.WaitOne(timeout);
+            if (signaled4)
+            {
+                wait4.Dispose();
+            }
+            return signaled4;
         }
 
         public static bool DownloadCatalogInfoTechnicalInfo(
@@ -55,7 +60,12 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 progressInfo => true,
                 wait5);
 
-            return wait5.WaitOne(timeout);
+            var signaled5 = wait5.WaitOne(timeout);
+            if (signaled5)
+            {
+                wait5.Dispose();
+            }
+            return signaled5;
         }
 
         public static bool DownloadCatalogInfoExtraInfo(
@@ -76,7 +86,12 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 progressInfo => true,
                 wait6);
 
-            return wait6.WaitOne(timeout);
+            var signaled6 = wait6.WaitOne(timeout);
+            if (signaled6)
+            {
+                wait6.Dispose();
+            }
+            return signaled6;
         }
     }
 }
