@@ -74,7 +74,17 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 waitForCompletion.Set();
                 webClient.Dispose();
             };
-            webClient.DownloadFileAsync(new Uri(uri), file);
+            try
+            {
+                webClient.DownloadFileAsync(new Uri(uri), file);
+            }
+            catch
+            {
+                cancel.ServerFeedback();
+                waitForCompletion.Set();
+                webClient.Dispose();
+                throw;
+            }
         }
 
         /// <summary>
@@ -170,7 +180,16 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                     return;
                 }
                 var responseStream = response.GetResponseStream();
-                var fileStream = File.OpenWrite(file);
+                FileStream fileStream;
+                try
+                {
+                    fileStream = File.Create(file);
+                }
+                catch
+                {
+                    response.Close();
+                    throw;
+                }
                 var waitForCompletionEvent = new ManualResetEvent(false);
                 var asyncDownloader = new AsyncDownloader(responseStream, fileStream, waitForCompletionEvent, progress);
                 asyncDownloader.Start();
