@@ -22,10 +22,8 @@ namespace Cyteza.Ets.OnlineCatalog.Download.Export
 
         public IExportReader Create(string zipFileName)
         {
-            // The ZipFile is opened once here, and the same instance is returned every time the
-            // reader asks for it.
-            var zipFile = new ZipFile(zipFileName);
-            return new ExportReader(() => zipFile, new PathResolver());
+            // A new ZipFile is opened every time the reader asks for one.
+            return new ExportReader(() => new ZipFile(zipFileName), new PathResolver());
         }
 
         public IndexFile.IndexFile GetIndex(ushort manufacturerId)
