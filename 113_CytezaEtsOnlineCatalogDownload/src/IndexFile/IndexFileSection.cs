@@ -281,6 +281,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
             _indexFile.InternalAddEntry(entry);
             entry.Section = this;
             _indexFileEntrieIds.Add(entry.Id);
+            _indexFileEntries = null;
         }
 
         /// <summary>
