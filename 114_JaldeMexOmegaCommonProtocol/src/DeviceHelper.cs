@@ -27,7 +27,7 @@ namespace JaldeMex.Omega.CommonProtocol
                 case BusType.Modbus:
                     return DomainDesigner.CopyBusDevice(domain, device);
                 default:
-                    return DomainDesigner.CopyCytezaDevice(domain, device, line, 1);
+                    return DomainDesigner.CopyCytezaDevice(domain, device, line, segment);
             }
         }
 
