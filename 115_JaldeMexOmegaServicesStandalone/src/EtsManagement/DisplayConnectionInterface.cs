@@ -212,7 +212,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 if (useNat != value)
                 {
                     useNat = value;
-                    OnPropertyChanged(nameof(useNat));
+                    OnPropertyChanged(nameof(UseNat));
                 }
             }
         }
@@ -228,7 +228,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 if (server != value)
                 {
                     server = value;
-                    OnPropertyChanged(nameof(server));
+                    OnPropertyChanged(nameof(Server));
                 }
             }
         }
