@@ -319,11 +319,13 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 logger.Info("Running command: \"" + etsExePath + "\" " + etsInstallCmd);
                 // Runs ETS6 once with --installApp and --quit and blocks the calling thread until
                 // that process exits.
-                var etsProc = Process.Start(etsExePath, etsInstallCmd);
-                etsProc.WaitForExit();
-                // The exit code is only logged; success is judged solely by the dll appearing at
-                // installedFilePath.
-                logger.Info($"Command completed with exit code: {etsProc.ExitCode}");
+                using (var etsProc = Process.Start(etsExePath, etsInstallCmd))
+                {
+                    etsProc.WaitForExit();
+                    // The exit code is only logged; success is judged solely by the dll appearing at
+                    // installedFilePath.
+                    logger.Info($"Command completed with exit code: {etsProc.ExitCode}");
+                }
 
                 if (!File.Exists(installedFilePath))
                 {
