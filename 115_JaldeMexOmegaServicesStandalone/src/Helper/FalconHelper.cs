@@ -100,7 +100,7 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
                         displayConnectionInterface.MulticastAddress = device.MulticastAddress;
                         displayConnectionInterface.IpAddress = device.DiscoveryEndpoint.Address;
                         displayConnectionInterface.MacAddress = device.MacAddress;
-                        displayConnectionInterface.LocalAddress = device.LocalIPAddress.ToString();
+                        displayConnectionInterface.LocalAddress = device.LocalIPAddress?.ToString();
                         // The port comes from connector parameters built from the same discovery
                         // result and is cast to ushort to fit the Port property.
                         displayConnectionInterface.Port = (ushort)connectorParameters.IpPort;
