@@ -443,7 +443,8 @@ namespace JaldeMex.Omega.Services.Standalone
 
                         if (_vpnInterfaceProvider != null)
                         {
-                            list.AddRange(_vpnInterfaceProvider.EnumerateVpnInterfaces());
+                            list.AddRange(_vpnInterfaceProvider.EnumerateVpnInterfaces() ??
+                                          Enumerable.Empty<DisplayConnectionInterface>());
                         }
 
                         DisplayConnectionInterface displayConnectionInterface =
