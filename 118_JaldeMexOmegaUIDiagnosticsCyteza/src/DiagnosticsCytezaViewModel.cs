@@ -212,6 +212,8 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza
                 case DiagnosticToolType.None:
                     break;
             }
+
+            selectedTool = toolDto.Tool;
         }
 
         private void SaveDataToBlob()
