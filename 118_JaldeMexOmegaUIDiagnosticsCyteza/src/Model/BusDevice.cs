@@ -57,12 +57,14 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Model
         public byte[] Image
         {
             get { return image; }
-            // Decodes the new bytes into a small bitmap for icon. No PropertyChanged is raised
-            // here; bindings are notified only when Icon itself is assigned.
+            // Decodes the new bytes into a small bitmap for icon. PropertyChanged is raised
+            // for both Image and Icon.
             set
             {
                 image = value;
                 icon = productImageHelper.LoadImage(value, false, ImageSize.Small, false);
+                OnPropertyChanged("Image");
+                OnPropertyChanged("Icon");
             }
         }
 
