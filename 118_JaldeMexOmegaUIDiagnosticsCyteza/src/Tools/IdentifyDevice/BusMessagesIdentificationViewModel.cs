@@ -306,12 +306,18 @@ public class BusMessagesIdentificationViewModel : NotifyPropertyChangedBase
 
             bus = _interfaceHelper.GetBusFromInterface();
             bus.GroupMessageReceived += Bus_GroupMessageReceived;
-            if (bus.ConnectionState != BusConnectionState.Closed)
+            if (bus.ConnectionState == BusConnectionState.Closed)
                 bus.Connect();
             IsScanning = true;
         }
         catch (Exception exception)
         {
+            if (bus != null)
+            {
+                bus.GroupMessageReceived -= Bus_GroupMessageReceived;
+                bus.Dispose();
+                bus = null;
+            }
             exceptionHelper.HandleConnectionException(exception);
         }
         finally
