@@ -398,9 +398,9 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
                     EtsManager.Instance.KillAllETSProcesses();
                     return false;
                 }
-                // This compares the Seconds component of Elapsed; when it trips, the user sees the
+                // This compares the total elapsed seconds; when it trips, the user sees the
                 // not-available dialog and the check stops.
-                if (timeout.Elapsed.Seconds > 30)
+                if (timeout.Elapsed.TotalSeconds > 30)
                 {
                     dialogService.ShowDialog(Resources_Diagnostics.txtEtsNotAvailable,
                                              true,
