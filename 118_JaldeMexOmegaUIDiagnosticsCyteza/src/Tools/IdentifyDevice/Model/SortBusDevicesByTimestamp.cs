@@ -20,13 +20,13 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice.Model
             DateTime dateTime1 = DateTime.Parse(((BusDevice)x).LastTimestamp);
             DateTime dateTime2 = DateTime.Parse(((BusDevice)y).LastTimestamp);
 
-            // Equal timestamps also return -1, so this method never returns 0.
-            if (dateTime1 >= dateTime2)
+            // Newer timestamps sort first; equal timestamps return 0.
+            if (dateTime1 > dateTime2)
             {
                 return -1;
             }
 
-            return 1;
+            return dateTime1 == dateTime2 ? 0 : 1;
         }
     }
 }
