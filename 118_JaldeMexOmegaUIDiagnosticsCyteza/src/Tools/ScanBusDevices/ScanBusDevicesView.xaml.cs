@@ -101,7 +101,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
         }
 
         /// <summary>
-        /// Column 4 takes a half share only while the found-devices DataGrid is Visible, which
+        /// Column 4 takes a half share only while the found-devices column 0 has a width, which
         /// matches the 0.5* set by FoundDevicesGrid_OnIsVisibleChanged. Otherwise it takes a full
         /// share.
         /// </summary>
@@ -117,7 +117,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
             {
                 GridScanLineResults.ColumnDefinitions[4].Width = new GridLength(0);
             }
-            else if (status && FoundDevicesGrid.Visibility == Visibility.Visible)
+            else if (status && GridScanLineResults.ColumnDefinitions[0].Width.Value != 0)
             {
                 GridScanLineResults.ColumnDefinitions[4].Width = new GridLength(.5, GridUnitType.Star);
             }
