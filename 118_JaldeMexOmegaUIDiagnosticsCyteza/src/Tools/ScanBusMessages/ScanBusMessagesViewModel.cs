@@ -552,6 +552,11 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
             }
             catch (Exception ex)
             {
+                if (bus != null)
+                {
+                    bus.Dispose();
+                    bus = null;
+                }
                 exceptionHelper.HandleConnectionException(ex);
             }
             finally
