@@ -110,6 +110,7 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
                 if (server != value)
                 {
                     server = value;
+                    IpAddress = null;
                     OnPropertyChanged(nameof(Server));
                 }
             }
@@ -260,6 +261,8 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
             // Clears the previous outcome before the worker starts, so an old message isn't shown
             // beside the new attempt.
             TestResult = string.Empty;
+            IsTesting = true;
+            this.InvalidateRequerySuggested();
             await Task.Run(() =>
             {
                 // A literal address is used as typed. Anything else goes through DNS and only the
@@ -275,6 +278,8 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
                 {
                     TestSucceeded = false;
                     TestResult = Resources_StandAlone.txtInterfaceConnectionFail + " - " + ex.Message;
+                    IsTesting = false;
+                    this.InvalidateRequerySuggested();
                     return;
                 }
 
