@@ -313,8 +313,18 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
         public async void RefreshInterfaces()
         {
             StartWork(Resources_Preferences.txtRefreshing);
-            await model.RefreshInterfaces();
-            StopWork();
+            try
+            {
+                await model.RefreshInterfaces();
+            }
+            catch (Exception)
+            {
+                // A failed refresh keeps the current list; the next timer tick tries again.
+            }
+            finally
+            {
+                StopWork();
+            }
         }
 
         private void StartWork(string state)
