@@ -67,7 +67,7 @@ namespace Selsatia.HomeServer.QuadClient.Tools.PrivilegedFileProcessor
         {
           File.Delete(targetFile);
 
-          if (Directory.GetFileSystemEntries(targetDirectory).Length == 0)
+          if (!string.IsNullOrEmpty(Path.GetDirectoryName(file)) && Directory.GetFileSystemEntries(targetDirectory).Length == 0)
           {
             Directory.Delete(targetDirectory, true);
           }
