@@ -9,8 +9,10 @@ namespace Selsatia.Common.IO.Extension
     {
         public static byte[] ComputeHash<T>(this Stream stream) where T : HashAlgorithm, new()
         {
-            HashAlgorithm hashAlgorithm = new T();
-            return hashAlgorithm.ComputeHash(stream);
+            using (HashAlgorithm hashAlgorithm = new T())
+            {
+                return hashAlgorithm.ComputeHash(stream);
+            }
         }
 
         public static string ComputeHashAsHexString<T>(this Stream stream) where T : HashAlgorithm, new()
