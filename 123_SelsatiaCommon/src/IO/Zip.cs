@@ -73,7 +73,7 @@ namespace Selsatia.Common.IO
                 entryName = ZipEntry.CleanName(entryName);
                 if (usePath)
                 {
-                    entryName = Path.Combine(addPath, entryName);
+                    entryName = ZipEntry.CleanName(Path.Combine(addPath, entryName));
                 }
                 ZipEntry addedEntry = new ZipEntry(entryName);
                 addedEntry.DateTime = fi.LastWriteTime;
