@@ -100,6 +100,7 @@ namespace Selsatia.Common.L10N
                 if (this.availableCultures != value)
                 {
                     this.availableCultures = value;
+                    this.cultureIdentifiers = null;
                 }
             }
         }
