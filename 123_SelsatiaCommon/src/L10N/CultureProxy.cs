@@ -154,6 +154,10 @@ namespace Selsatia.Common.L10N
                     break;
                 default:
                     country = language.ToUpper();
+                    if (!CultureInfo.GetCultures(CultureTypes.SpecificCultures).Any(c => string.Equals(c.Name, language + "-" + country, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        country = new RegionInfo(CultureInfo.CreateSpecificCulture(language).Name).TwoLetterISORegionName;
+                    }
                     break;
             }
 
@@ -244,6 +248,7 @@ namespace Selsatia.Common.L10N
             {
                 availableCultures = null;
             }
+            availableLanguages = null;
             if (File.Exists(file))
             {
                 cultures = new List<CultureProxy>(24);
