@@ -184,11 +184,10 @@ namespace Selsatia.Common.Net
         /// Gets the MD5 algorithm.
         /// </summary>
         /// <param name="digestAuthHeader">The digest auth header.</param>
-        /// <returns></returns>
-        /// <exception cref="System.ArgumentException">Could not determine Digest algorithm to be used from the server response.</exception>
+        /// <returns>The hash algorithm; MD5 when the server response does not specify one.</returns>
         private HashAlgorithm GetMD5Algorithm(string digestAuthHeader)
         {
-            var my_regex = new Regex("algorithm=(?<algo>.*)[,]", RegexOptions.IgnoreCase);
+            var my_regex = new Regex("algorithm=(?<algo>[^,]*)", RegexOptions.IgnoreCase);
 
             var match = my_regex.Match(digestAuthHeader);
             if (match.Success)
@@ -205,7 +204,7 @@ namespace Selsatia.Common.Net
                 return HashAlgorithm.MD5;
             }
 
-            throw new ArgumentException("Could not determine Digest algorithm to be used from the server response.");
+            return HashAlgorithm.MD5;
         }
 
         /// <summary>
