@@ -333,7 +333,10 @@ namespace quad_client_config_editor
                                             break;
                                         case "design":
                                             int designKey = 1;
-                                            int.TryParse(reader.GetAttribute("key"), out designKey);
+                                            if (!int.TryParse(reader.GetAttribute("key"), out designKey))
+                                            {
+                                                designKey = 1;
+                                            }
                                             if (designKey == 1) designKey = 4;
                                             if (designKey == 3) designKey = 2;
                                             this.design_key = CMyPropertyGrid.DesignItems.FirstOrDefault(designKey, 3);
@@ -506,7 +509,7 @@ namespace quad_client_config_editor
 
                     // writer design element
                     writer.WriteStartElement("design");
-                    writer.WriteAttributeString("key", design_key.ID.ToString());
+                    if (design_key != null) writer.WriteAttributeString("key", design_key.ID.ToString());
                     writer.WriteAttributeString("border", ((design_border == true) && (size_fullscreen.ID == 0)) ? "1" : "0");
                     writer.WriteEndElement();
 
@@ -542,6 +545,7 @@ namespace quad_client_config_editor
             }
             catch
             {
+                throw;
             }            
         }        
 

@@ -35,7 +35,17 @@ namespace quad_client_config_editor
                 if (categories.SelectedIndex == 0) grid.TogglePasswordFieldMasked();
             };
             var save = new Button { Text = CTranslate.translate("#form.save"), Dock = DockStyle.Right };
-            save.Click += (s, e) => config.saveFile();
+            save.Click += (s, e) =>
+            {
+                try
+                {
+                    config.saveFile();
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            };
             var bottom = new Panel { Dock = DockStyle.Bottom, Height = 30 };
             bottom.Controls.Add(showPassword);
             bottom.Controls.Add(save);
