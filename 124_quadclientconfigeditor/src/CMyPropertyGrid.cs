@@ -203,6 +203,7 @@ namespace quad_client_config_editor
 						{
 							Form1.config.images_dir = fbd.SelectedPath;
 						}
+						fbd.Dispose();
 					}
 					break;
 			}
@@ -255,7 +256,7 @@ namespace quad_client_config_editor
 			switch (psid)
 			{
 				case 4: case 7:
-					if (!old_size_fullscreen.Equals(Form1.config.size_fullscreen) || !old_size_center.Equals(Form1.config.size_center))
+					if (!object.Equals(old_size_fullscreen, Form1.config.size_fullscreen) || !object.Equals(old_size_center, Form1.config.size_center))
 					{
 						DrawCat(2);
 					}
@@ -280,7 +281,7 @@ namespace quad_client_config_editor
 					}
 					break;
 				case 71:
-					if (!oldDisplayProfile.Equals(Form1.config.DisplayProfileItem))
+					if (!object.Equals(oldDisplayProfile, Form1.config.DisplayProfileItem))
 					{
 						DrawCat(2);
 					}
