@@ -3,7 +3,7 @@
  * highest-versioned item that is newer than the running assembly, or null. LookForUpdatesAsync
  * builds the candidate feed addresses. On Windows it takes a per-user registry value; otherwise it
  * uses a culture-specific file and a generic file. It starts one LookForUpdatesFromUriAsync per
- * address and uses the result of the first to finish. All requests share one lazily created
+ * address and uses the first non-null result in order of completion. All requests share one lazily created
  * HttpClient that asks for uncached responses. Failures are logged as warnings or swallowed, so
  * callers only ever receive an UpdateInfo or null.
  */
@@ -36,7 +36,7 @@ namespace Lorvinor.Recorder.RecorderUI
                 // API is only reached on Windows.
                 if(OperatingSystem.IsWindows())
                 {
-                    var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\IT GmbH\\Recorder\\1.0");
+                    using var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\IT GmbH\\Recorder\\1.0");
                     if(key != null)
                     {
                         var uriFromRegistry = (string?)key.GetValue("UpdateInfoUri");
@@ -53,21 +53,28 @@ namespace Lorvinor.Recorder.RecorderUI
                     uris.Add(baseUri + "updateinfo.xml");
                 }
 
-                try
+                var tasks = uris.Select(uri =>
+                {
+                    return LookForUpdatesFromUriAsync(installedVersion, uri, logger);
+                }).ToList();
+                while(tasks.Count > 0)
                 {
                     // Task.WhenAny completes with whichever request finishes first, and the second
                     // await unwraps that request's result. If that task faulted, its exception is
-                    // rethrown here and caught below, which gives null.
-                    UpdateInfo? updateInfo = await await Task.WhenAny<UpdateInfo?>(uris.Select(uri =>
+                    // rethrown here and caught below; a null or faulted result moves on to the
+                    // next request to finish.
+                    var finished = await Task.WhenAny(tasks);
+                    tasks.Remove(finished);
+                    try
                     {
-                        return LookForUpdatesFromUriAsync(installedVersion, uri, logger);
-                    }));
-                    if(updateInfo != null)
-                        return updateInfo;
-                }
-                catch(Exception)
-                {
-                    // inner exceptions. ignore
+                        UpdateInfo? updateInfo = await finished;
+                        if(updateInfo != null)
+                            return updateInfo;
+                    }
+                    catch(Exception)
+                    {
+                        // inner exceptions. ignore
+                    }
                 }
                 return null;
             }
@@ -86,9 +93,10 @@ namespace Lorvinor.Recorder.RecorderUI
         private static async Task<UpdateInfo?> LookForUpdatesFromUriAsync(Version installedVersion, string uri, ILogger logger)
         {
             var httpClient = _httpClient.Value;
-            httpClient.DefaultRequestHeaders.UserAgent.ParseAdd("Recorder" + installedVersion.ToString());
+            using var req = new HttpRequestMessage(HttpMethod.Get, uri);
+            req.Headers.UserAgent.ParseAdd("Recorder" + installedVersion.ToString());
 
-            var res = await httpClient.GetAsync(uri);
+            using var res = await httpClient.SendAsync(req);
 
             // Any status other than 200, including other success codes, is treated as having no
             // update information.
@@ -101,7 +109,7 @@ namespace Lorvinor.Recorder.RecorderUI
 
             SyndicationFeed syf;
             // SyndicationFeed.Load accepts RSS 2.0 or Atom 1.0 and throws on any other XML.
-            using (XmlReader xmlr = XmlReader.Create(await res.Content.ReadAsStreamAsync()))
+            using (XmlReader xmlr = XmlReader.Create(await res.Content.ReadAsStreamAsync(), new XmlReaderSettings { CloseInput = true }))
                 syf = SyndicationFeed.Load(xmlr);
 
             var updateInfos = new List<UpdateInfo>();
