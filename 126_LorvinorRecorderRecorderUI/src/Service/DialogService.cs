@@ -27,6 +27,8 @@ namespace Lorvinor.Recorder.RecorderUI.Service
                 // the application's main window, which may itself be null.
                 if (_owner == null)
                 {
+                    if (_dependencyObject != null && !_dependencyObject.CheckAccess())
+                        return _dependencyObject.Dispatcher.Invoke(() => Owner);
                     _owner = Window.GetWindow(_dependencyObject);
                     if (_owner == null)
                     {
