@@ -93,7 +93,7 @@ namespace Lorvinor.Recorder.RecorderUI.ViewModel
                         sb.Append("[");
                         if (IsEnumerableValue && _selectedEnumValues != null)
                         {
-                            sb.Append(string.Join(",", _selectedEnumValues));
+                            sb.Append(string.Join(",", _selectedEnumValues.Select(EnumNameOf)));
                         }
                         else if (!string.IsNullOrWhiteSpace(Value))
                         {
@@ -103,7 +103,7 @@ namespace Lorvinor.Recorder.RecorderUI.ViewModel
                     }
                     else if (IsEnumerableValue && _selectedEnumValues != null && _selectedEnumValues.Any())
                     {
-                        sb.Append(_selectedEnumValues.First());
+                        sb.Append(EnumNameOf(_selectedEnumValues.First()));
                     }
                     else if (string.IsNullOrWhiteSpace(Value))
                     {
@@ -130,6 +130,15 @@ namespace Lorvinor.Recorder.RecorderUI.ViewModel
             }
 
             Filter = sb.ToString();
+        }
+
+        /// <summary>
+        /// Returns the enum name from a shown value of the form "Description (Name)" or a bare name.
+        /// </summary>
+        private static string EnumNameOf(string shown)
+        {
+            int open = shown.LastIndexOf('(');
+            return open >= 0 && shown.EndsWith(")") ? shown.Substring(open + 1, shown.Length - open - 2) : shown;
         }
 
         /// <summary>
