@@ -755,8 +755,9 @@ public class ConvertPanelViewModel : PageViewModel
             if (_serviceProvider.GetService<IDialogService>()?.ShowMessageBox(string.Format(Properties.Resources.Message_FileExists, targetFile), MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.Cancel) == MessageBoxResult.Cancel)
                 return;
             // The existing file is deleted after confirmation because the writer is created with
-            // FileMode.CreateNew.
-            File.Delete(targetFile);
+            // FileMode.CreateNew; an input file is kept, since the merge replaces it afterwards.
+            if (!inputFiles.Any(f => f.Equals(targetFile, StringComparison.OrdinalIgnoreCase)))
+                File.Delete(targetFile);
         }
 
         // Any data from the analysis panel should be added in.
@@ -1002,6 +1003,7 @@ public class ConvertPanelViewModel : PageViewModel
             if (inputFiles.Any(f => f.Equals(outputFile, StringComparison.OrdinalIgnoreCase)))
             {
                 uniqueFileName = Path.GetTempFileName();
+                File.Delete(uniqueFileName);
             }
 
             try
