@@ -32,7 +32,7 @@ public class DatabaseSinkViewModel : SinkViewModel
 	{
 		set
 		{
-			if (value != _provider)
+			if (value != _provider || _connectionStringBuilder == null)
 			{
 				_provider = value;
 
@@ -79,9 +79,10 @@ public class DatabaseSinkViewModel : SinkViewModel
 					}
 				}
 
-				if (_connectionStringBuilder != null)
+				// Only the stored string of a sink being loaded is read into the new builder.
+				if (connectionStringBuilder != null && _connectionStringBuilder == null)
 				{
-					_connectionStringBuilder.ConnectionString = Sink.ConnectionString;
+					connectionStringBuilder.ConnectionString = Sink.ConnectionString;
 				}
 
 				_connectionStringBuilder = connectionStringBuilder;
