@@ -38,6 +38,7 @@ public partial class MainWindowViewModel : ObservableObject, IActivePanelService
     /// </summary>
     [ObservableProperty]
     [NotifyPropertyChangedFor(nameof(IsUpdateAvailable), nameof(IsUpdateReleaseNotesAvailable), nameof(IsUpdateDownloadAvailable))]
+    [NotifyCanExecuteChangedFor(nameof(ShowReleaseNotesCommand), nameof(DownloadUpdateCommand))]
     private UpdateInfo _updateInfo;
         
 
