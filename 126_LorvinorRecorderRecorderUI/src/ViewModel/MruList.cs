@@ -63,9 +63,9 @@ public class MruList : IEnumerable<string>
             // Comparison is case-sensitive, so values differing only in case stay separate
             // entries.
             mru.Remove(value);
-            while (mru.Count > MaxMru)
+            while (mru.Count >= MaxMru)
             {
-                mru.RemoveAt(MaxMru);
+                mru.RemoveAt(mru.Count - 1);
             }
 
             mru.Insert(0, value);
