@@ -416,7 +416,7 @@ public class RecordPanelViewModel : PageViewModel
         var source = (SourceConfiguration)Activator.CreateInstance(type)!;
         // The Id prefix comes from the type name, e.g. "CytezaSource" gives "Cyteza", so the first one
         // becomes "Cyteza1".
-        source.Id = ConstructUniqueInterfaceId(type.Name.Replace("Source", ""));
+        source.Id = ConstructUniqueInterfaceId(type.Name.Replace("SourceConfiguration", "").Replace("Source", ""));
         _configuration.Sources.Add(source);
 
         // When the collection has not been created yet, the lazy getter will include this source
