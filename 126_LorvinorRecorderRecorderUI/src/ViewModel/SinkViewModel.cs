@@ -63,9 +63,12 @@ public partial class SinkViewModel : ObservableObject
     {
         get
         {
-            // A type name ending in "Sink" loses that suffix, so "FooSink" looks up resource
-            // "SinkType_Foo". Without such a resource, the stripped name is shown as is.
+            // A type name ending in "Configuration" and then "Sink" loses those suffixes, so
+            // "FooSinkConfiguration" looks up resource "SinkType_Foo". Without such a resource,
+            // the stripped name is shown as is.
             var name = Sink.GetType().Name;
+            if (name.EndsWith("Configuration"))
+                name = name[..^"Configuration".Length];
             if (name.EndsWith(nameof(Sink)))
                 name = name[..^nameof(Sink).Length];
             return Properties.Resources.ResourceManager.GetString("SinkType_"+name) ?? name;
