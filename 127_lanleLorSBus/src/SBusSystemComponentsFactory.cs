@@ -101,7 +101,7 @@ namespace lanleLor.SBus
         {
             var entryModel = new SBusPowerConsumptionEntryViewModel(GetDesc(25, LocalizableStrings.Localized("NormalWithEol")), 25);
             var entryModel2 = new SBusPowerConsumptionEntryViewModel(GetDesc(40, LocalizableStrings.Localized("NCContacts")), 40);
-            var entryModel3 = new SBusPowerConsumptionEntryViewModel(GetDesc(16, LocalizableStrings.Localized("NCContacts")), 16);
+            var entryModel3 = new SBusPowerConsumptionEntryViewModel(GetDesc(16, LocalizableStrings.Localized("NOContacts")), 16);
             GroupContacts25.Entries.Add(entryModel);
             GroupContacts25.Entries.Add(entryModel2);
             GroupContacts25.Entries.Add(entryModel3);
