@@ -41,7 +41,7 @@ namespace lanleLor.SBus.ViewModels
             {
                 // The comparison is inclusive, so a reading exactly at the limit counts as
                 // correct.
-                if (_type == SBusType.SBus3)
+                if (_type != SBusType.SBus1)
                 {
                     return Value <= ConditionConsts.SBus3PowerConsumptionLimit;
                 }
