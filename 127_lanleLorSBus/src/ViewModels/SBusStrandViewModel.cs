@@ -137,7 +137,7 @@ namespace lanleLor.SBus.ViewModels
 
         public override void Unload()
         {
-            foreach (var component in ComponentsRows)
+            foreach (var component in ComponentsRows.ToList())
             {
                 _manager.RemoveComponent(component.Component);
             }
