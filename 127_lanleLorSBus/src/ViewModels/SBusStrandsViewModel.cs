@@ -221,7 +221,10 @@ namespace lanleLor.SBus.ViewModels
                     if (strand == null)
                     {
                         strand = new SBusStrandViewModel(_messageBoxService, _manager, _eventAggregator, strandNumber);
-                        _manager.StrandsViewModel.AddStrand(strand);
+                        if (!_manager.StrandsViewModel.AddStrand(strand))
+                        {
+                            break;
+                        }
                     }
                     _manager.StrandsViewModel.SelectedStrand = strand;
                     strand.ImportFromCsv(streamReader);
