@@ -889,6 +889,12 @@ namespace JaldeMex.Omega.UI.Dali.Controls
         {
             lock (this.blinkingTimerLocker)
             {
+                if (this.blinkingTimer != null)
+                {
+                    this.blinkingTimer.Elapsed -= this.BlinkingTimer_Elapsed;
+                    this.blinkingTimer.Dispose();
+                }
+
                 this.blinkingTimer = new Timer();
                 this.blinkingTimer.Interval = 200;
                 this.blinkingTimer.Elapsed += this.BlinkingTimer_Elapsed;
