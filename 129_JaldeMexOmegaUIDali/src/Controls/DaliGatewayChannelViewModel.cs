@@ -58,9 +58,9 @@ namespace JaldeMex.Omega.UI.Dali.Controls
             {
                 DaliGatewayDeviceGroups.Add(group);
             }
-            // Picks passed groups whose PowerDeviceId matches no group in the collection, returns
-            // their connected devices to the pending list and removes the group.
-            foreach (DaliGroupViewModel group in groups.Where(g2 => !DaliGatewayDeviceGroups.Any(g1 => g1.PowerDeviceId == g2.PowerDeviceId)).ToList())
+            // Picks groups in the collection whose GroupId matches no passed group, returns their
+            // connected devices to the pending list and removes the group.
+            foreach (DaliGroupViewModel group in DaliGatewayDeviceGroups.Where(g1 => !groups.Any(g2 => g2.GroupId == g1.GroupId)).ToList())
             {
                 foreach (DaliDeviceViewModel device in group.DevicesConnected.ToList())
                 {
