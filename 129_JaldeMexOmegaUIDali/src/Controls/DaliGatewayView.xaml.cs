@@ -45,6 +45,7 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                 throw new System.NotSupportedException("Adorners that are not of type DragDropAdorner are not supported.");
             }
 
+            RemoveAdorner();
             adorner = dragDropAdorner;
             this.adornerLayer.Add(adorner);
         }
