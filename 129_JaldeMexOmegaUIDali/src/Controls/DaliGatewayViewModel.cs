@@ -372,12 +372,12 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                             {
                                 powerDevice =
                                     powerPanel.GetPowerDevices(true).FirstOrDefault();
-                                Console.WriteLine("powerDevice= " + powerDevice.Name);
-                                // If the power device of the first panel is neither of the two
-                                // group catalog entries, or has no panel, the function is skipped
-                                // entirely: no group is created and the channel counter does not
-                                // advance.
-                                if ((powerDevice.CatalogEntry.Id != "power.dali-rgb-group") && (powerDevice.CatalogEntry.Id != "power.dali-group"))
+                                Console.WriteLine("powerDevice= " + powerDevice?.Name);
+                                // If the first panel has no power device, or its power device is
+                                // neither of the two group catalog entries, or has no panel, the
+                                // function is skipped entirely: no group is created and the
+                                // channel counter does not advance.
+                                if ((powerDevice?.CatalogEntry.Id != "power.dali-rgb-group") && (powerDevice?.CatalogEntry.Id != "power.dali-group"))
                                     continue;
 
                                 Console.WriteLine($"Panel == null ? {powerDevice.Panel == null}");
