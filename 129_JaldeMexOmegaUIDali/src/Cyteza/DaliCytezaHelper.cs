@@ -133,7 +133,8 @@ public class DaliCytezaHelper : IDisposable
         }
         finally
         {
-            semaphoreMaster.Release();
+            if (!_isDisposed)
+                semaphoreMaster.Release();
         }
     }
 
@@ -259,7 +260,8 @@ public class DaliCytezaHelper : IDisposable
         }
         finally
         {
-            semaphoreMaster.Release();
+            if (!_isDisposed)
+                semaphoreMaster.Release();
         }
     }
 
@@ -490,7 +492,7 @@ public class DaliCytezaHelper : IDisposable
             {
                 // Devices are matched by short address alone, and only matched devices get
                 // IsLoading cleared.
-                var device = devices.FirstOrDefault(d => d.ShortAddress == firstIndex + i);
+                var device = devices.FirstOrDefault(d => d.ObjectIndex == objectIndex && d.ShortAddress == firstIndex + i);
                 if (device != null)
                 {
                     byte byte1 = overAllData[i * 5 + 1];
@@ -596,6 +598,8 @@ public class DaliCytezaHelper : IDisposable
         if (disposing)
         {
             logger.Info("Dispose() address=" + address);
+            _isDisposed = true;
+            internalTokenSource.Cancel();
             cytezaDeviceWrapper.DeviceClose();
             cytezaDeviceWrapper.BusClose();
 
