@@ -60,7 +60,11 @@ namespace Velvalin
             {
                 foreach (FunctionDevice functionDevice in function.FunctionDevices)
                 {
-                    if (functionDevice.VisibleSlot > 0)
+                    if (functionDevice.VisibleSlot > 0 && !InternalToExternalCOs.ContainsKey(functionDevice.VisibleSlot))
+                    {
+                        LogCOMappingError(1, Logger.ItemType.FunctionDevice, functionDevice.ID, functionDevice.VisibleSlot);
+                    }
+                    else if (functionDevice.VisibleSlot > 0)
                     {
                         long externalID = InternalToExternalCOs[functionDevice.VisibleSlot];
 
@@ -355,7 +359,7 @@ namespace Velvalin
             {
                 foreach (long co in room.DevicesToVisibility.Values)
                 {
-                    if (co > 0)
+                    if (co > 0 && InternalToExternalCOs.ContainsKey(co))
                     {
                         long externalID = InternalToExternalCOs[co];
                         if (COsToUsergroups.ContainsKey(externalID))
@@ -366,6 +370,10 @@ namespace Velvalin
                         {
                             COsToUsergroups[externalID] = room.UserGroups;
                         }
+                    }
+                    else if (co > 0)
+                    {
+                        LogCOMappingError(3, Logger.ItemType.Room, room.ID, co);
                     }
                 }
                 foreach (Device device in room.DevicesToUsergroup.Keys)
