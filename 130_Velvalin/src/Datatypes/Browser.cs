@@ -45,7 +45,7 @@ namespace Velvalin.Datatypes
       this.Url4 = xml.GetAttribute("url4");
       this.Url5 = xml.GetAttribute("url5");
 
-      this.sb = xml.GetAttribute("sb").ToLower() == "true";
+      this.sb = (xml.GetAttribute("sb") ?? string.Empty).ToLower() == "true";
 
     }
     internal void Write(XmlTextWriter xml)
