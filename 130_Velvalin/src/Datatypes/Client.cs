@@ -105,6 +105,7 @@ namespace Velvalin.Datatypes {
 	public class ClientPanelGroup: ClientVeStateExtended {
 
 		[JsonProperty(PropertyName = "panel_content")]
+		[XmlIgnore]
 		public List<ClientIconText> IconTexts { get; set; }
 
 		[JsonProperty(PropertyName = "action_up")]
