@@ -79,7 +79,7 @@ namespace Velvalin.Datatypes
       {
         this.Caption = xml.GetAttribute("caption");
 
-        this.hasTimer = xml.GetAttribute("usetimer").ToLower() == "true";
+        this.hasTimer = (xml.GetAttribute("usetimer") ?? string.Empty).ToLower() == "true";
         if (!string.IsNullOrEmpty(xml.GetAttribute("timer_tracking")))
           this.TimerTracking = xml.GetAttribute("timer_tracking").ToLower() == "true";
         else
