@@ -76,13 +76,13 @@ namespace Velvalin.Datatypes
         long.TryParse(xml.GetAttribute("id"), out this.id);
         long.TryParse(xml.GetAttribute("usergrps"), out this.userGroups);
         long.TryParse(xml.GetAttribute("floorid"), out this.parentID);
-        bool.TryParse(xml.GetAttribute("visible"), out this.isVisible);
+        ParseBool(xml.GetAttribute("visible"), ref this.isVisible);
         if (this.isVisible == true)
         {
-          bool.TryParse(xml.GetAttribute("qc"), out this.visibleInQC);
-          bool.TryParse(xml.GetAttribute("gipc"), out this.visibleInIPhone);
-          bool.TryParse(xml.GetAttribute("gac"), out this.visibleInAndroid);
-          bool.TryParse(xml.GetAttribute("ncp"), out this.visibleInNCP);
+          ParseBool(xml.GetAttribute("qc"), ref this.visibleInQC);
+          ParseBool(xml.GetAttribute("gipc"), ref this.visibleInIPhone);
+          ParseBool(xml.GetAttribute("gac"), ref this.visibleInAndroid);
+          ParseBool(xml.GetAttribute("ncp"), ref this.visibleInNCP);
         }
         else
         {
@@ -92,6 +92,13 @@ namespace Velvalin.Datatypes
           this.visibleInNCP = false;
         }
       }
+    }
+
+    private static void ParseBool(string text, ref bool field)
+    {
+      bool value;
+      if (bool.TryParse(text, out value))
+        field = value;
     }
   }
 }
