@@ -86,7 +86,7 @@ namespace Velvalin.Datatypes
             xml.WriteAttributeString("id", this.ID);
             xml.WriteAttributeString("pos", (mode == 0) ? "0" : position.ToString());
             xml.WriteAttributeString("ico_up", this.Icon);
-            xml.WriteAttributeString("ico_down", this.Icon.Replace(".xaml", "") + "_down.xaml");
+            xml.WriteAttributeString("ico_down", (this.Icon ?? string.Empty).Replace(".xaml", "") + "_down.xaml");
             xml.WriteAttributeString("text", this.Caption);
             xml.WriteAttributeString("close", close ? "1" : "0");
             if (list > 0)
@@ -171,7 +171,7 @@ namespace Velvalin.Datatypes
             button.Add("id", this.ID);
             button.Add("pos", (mode == 0) ? "0" : position.ToString());
             button.Add("ico_up", this.Icon);
-            button.Add("ico_down", this.Icon.Replace(".xaml", "") + "_down.xaml");
+            button.Add("ico_down", (this.Icon ?? string.Empty).Replace(".xaml", "") + "_down.xaml");
             button.Add("text", this.Caption);
             button.Add("close", close ? "1" : "0");
             var commands = new JArray();
