@@ -107,7 +107,8 @@ namespace Velvalin.Datatypes
                     xmlReader.MoveToContent();
                     if (!xmlReader.IsEmptyElement)
                     {
-                        while (xmlReader.Read())
+                        xmlReader.Read();
+                        while (!xmlReader.EOF)
                         {
                             if (xmlReader.NodeType == XmlNodeType.Element)
                             {
@@ -128,7 +129,15 @@ namespace Velvalin.Datatypes
                                     case "support_ncp":
                                         SupportNcp = xmlReader.ReadElementContentAsBoolean();
                                         break;
+
+                                    default:
+                                        xmlReader.Read();
+                                        break;
                                 }
+                            }
+                            else
+                            {
+                                xmlReader.Read();
                             }
                         }
                     }
