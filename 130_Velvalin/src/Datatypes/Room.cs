@@ -157,10 +157,10 @@ namespace Velvalin.Datatypes
                 if (!bool.TryParse(xml.GetAttribute("visible"), out this.isVisible))
                     this.isVisible = true;
 
-                bool.TryParse(xml.GetAttribute("qc"), out this.visibleInQC);
-                bool.TryParse(xml.GetAttribute("gipc"), out this.visibleInIPhone);
-                bool.TryParse(xml.GetAttribute("gac"), out this.visibleInAndroid);
-                bool.TryParse(xml.GetAttribute("ncp"), out this.visibleInNCP);
+                if (!bool.TryParse(xml.GetAttribute("qc"), out this.visibleInQC)) this.visibleInQC = true;
+                if (!bool.TryParse(xml.GetAttribute("gipc"), out this.visibleInIPhone)) this.visibleInIPhone = true;
+                if (!bool.TryParse(xml.GetAttribute("gac"), out this.visibleInAndroid)) this.visibleInAndroid = true;
+                if (!bool.TryParse(xml.GetAttribute("ncp"), out this.visibleInNCP)) this.visibleInNCP = true;
 
                 this.BackgroundImage = xml.GetAttribute("bg");
             }
