@@ -134,8 +134,10 @@ namespace Velvalin.Datatypes
                     if (xml.IsEmptyElement)
                         return;
 
-                    while (xml.Read())
+                    var positioned = false;
+                    while (positioned || xml.Read())
                     {
+                        positioned = false;
                         if (xml.NodeType != XmlNodeType.Element)
                             continue;
 
@@ -143,14 +145,17 @@ namespace Velvalin.Datatypes
                         {
                             case "id":
                                 this.InternalID = xml.ReadElementContentAsString();
+                                positioned = true;
                                 break;
 
                             case "name":
                                 this.Name = xml.ReadElementContentAsString();
+                                positioned = true;
                                 break;
 
                             case "version":
                                 this.Version = xml.ReadElementContentAsString();
+                                positioned = true;
                                 break;
                         }
                     }
@@ -299,7 +304,7 @@ namespace Velvalin.Datatypes
                                     var sourceID = xml.GetAttribute("src");
                                     foreach (Slot slot in this.Slots)
                                     {
-                                        if (cmd.SlotID.Equals(slot.ID))
+                                        if (cmd.SlotID != null && cmd.SlotID.Equals(slot.ID))
                                             cmd.Slot = slot;
                                         if (!String.IsNullOrEmpty(sourceID) && sourceID.Equals(slot.ID))
                                             cmd.Source = slot;
