@@ -113,9 +113,9 @@ namespace Velvalin.Datatypes
         user.su = false;
       }
 
-      user.rsy = xml.GetAttribute("rsy").ToLower() == "true" ? true : false;
-      user.rsu = xml.GetAttribute("rsu").ToLower() == "true" ? true : false;
-      user.rno = xml.GetAttribute("rno").ToLower() == "true" ? true : false;
+      user.rsy = (xml.GetAttribute("rsy") ?? string.Empty).ToLower() == "true" ? true : false;
+      user.rsu = (xml.GetAttribute("rsu") ?? string.Empty).ToLower() == "true" ? true : false;
+      user.rno = (xml.GetAttribute("rno") ?? string.Empty).ToLower() == "true" ? true : false;
 
       long longvalue;
       if (Int64.TryParse(xml.GetAttribute("usergrp"), out longvalue))
