@@ -81,7 +81,7 @@ namespace Velvalin
             catch (Exception e)
             {
                 Logger.LogError(
-                    string.Format("Directory [{1}] deletion error.{0}", Environment.NewLine, Program.HSUpload, e.Message),
+                    string.Format("Directory [{1}] deletion error.{0}{2}", Environment.NewLine, Program.HSUpload, e.Message),
                     Logger.ErrorType.Fatal, "error.project.save", Logger.ItemType.None, 0);
             }
         }
