@@ -14,24 +14,32 @@ namespace Velvalin
         //
         public static void Run()
         {
-            if (File.Exists(executable))
+            if (File.Exists(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), executable)))
             {
                 try
                 {
                     string f = Path.Combine(Program.ClientPath, "design_0");
                     string h = Path.Combine(Path.Combine(Program.HSUpload, "client"), "design_0");
-                    Process p = new Process();
-                    p.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), Html5Processor.executable);
-                    p.StartInfo.Arguments = "\"" + f + ";" + h + "\" \"" + h + "\"";
-                    p.StartInfo.WorkingDirectory = Path.GetTempPath();
-
-                    p.Start();
-                    p.PriorityClass = ProcessPriorityClass.AboveNormal;
-                    p.WaitForExit();
-                    OutputFiles.Systems.Files.Add("\\hsupload\\quad\\client\\" + "design_0" + "\\" + Html5Processor.artefact);
-                    if (p.ExitCode != 0)
+                    using (Process p = new Process())
                     {
-                        Logger.LogError("Fehler beim Erzeugen der html5-Daten: project2html.exe ExitCode = " + p.ExitCode, Logger.ErrorType.Fatal, "kfexcproj", Logger.ItemType.None, 0L);
+                        p.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), Html5Processor.executable);
+                        p.StartInfo.Arguments = "\"" + f + ";" + h + "\" \"" + h + "\"";
+                        p.StartInfo.WorkingDirectory = Path.GetTempPath();
+
+                        p.Start();
+                        try
+                        {
+                            p.PriorityClass = ProcessPriorityClass.AboveNormal;
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
+                        p.WaitForExit();
+                        OutputFiles.Systems.Files.Add("\\hsupload\\quad\\client\\" + "design_0" + "\\" + Html5Processor.artefact);
+                        if (p.ExitCode != 0)
+                        {
+                            Logger.LogError("Fehler beim Erzeugen der html5-Daten: project2html.exe ExitCode = " + p.ExitCode, Logger.ErrorType.Fatal, "kfexcproj", Logger.ItemType.None, 0L);
+                        }
                     }
                 }
                 catch (Exception ex)
