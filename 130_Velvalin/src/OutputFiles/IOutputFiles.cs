@@ -103,7 +103,7 @@ namespace Velvalin.OutputFiles
 
                 foreach (var fd in f.FunctionDevices)
                 {
-                    if (BelongsToGroup(group, fd.UserGroups) && fd.Device.Tpl.Channels.Count > 0)
+                    if (fd.Device != null && BelongsToGroup(group, fd.UserGroups) && fd.Device.Tpl.Channels.Count > 0)
                     {
                         deviceList.Add(fd.Device);
                         trades.FunctionIDs.Add("f" + fd.DeviceID.ToString());
