@@ -338,6 +338,10 @@ namespace Velvalin.OutputFiles {
                         CheckAndClearVisuProject(targetFile);
                     }
 
+                    if (!File.Exists(sourceFile)) {
+                        continue;
+                    }
+
                     // Create JSON file from XML file
                     var doc = new XmlDocument();
                     doc.Load(sourceFile);
