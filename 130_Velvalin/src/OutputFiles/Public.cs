@@ -33,7 +33,7 @@ namespace Velvalin.OutputFiles
             }
             catch (Exception e)
             {
-                Logger.LogError("Public.CopyWidgets:\n" + e.ToString(), Logger.ErrorType.Fatal, "public", Logger.ItemType.None, Program.WebIconPath);
+                Logger.LogError("Public.CopyWidgets:\n" + e.ToString(), Logger.ErrorType.Fatal, "public", Logger.ItemType.None, src);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Velvalin.OutputFiles
                         {
                             ScanFolders(di.FullName);
                         }
-
+                        else
                         foreach (FileInfo fi in di.GetFiles())
                         {
                             try
