@@ -442,6 +442,7 @@ namespace Velvalin.OutputFiles
 
             foreach (var term in Terminals.Instances)
             {
+                if (!term.IsRoomControl || string.IsNullOrEmpty(General.Masterpassword)) continue;
                 JObject userObj = new JObject();
                 userArray.Add(userObj);
                 userObj.Add("roomcontrol", "true");
