@@ -40,7 +40,7 @@ namespace Velvalin.OutputFiles
                 {
                     if (subDir.CompareTo(".") != 0 && subDir.CompareTo("..") != 0)
                     {
-                        string templatePath = Path.Combine(dataPath, subDir);
+                        string templatePath = subDir;
                         string[] tokens = subDir.Split(Path.DirectorySeparatorChar);
                         string tplInternalID = tokens[tokens.Length - 1];
                         AddTemplate(templatePath, tplInternalID);
@@ -547,6 +547,7 @@ namespace Velvalin.OutputFiles
             clientPopup.Ico = clientTemplateReader.GetAttribute("ico");
             clientPopup.Close_slot = clientTemplateReader.GetAttribute("close_slot");
             clientPopup.On_value = clientTemplateReader.GetAttribute("on_value");
+            int popupDepth = clientTemplateReader.Depth;
 
             bool first = true;
             clientTemplateReader.Read();
@@ -620,7 +621,10 @@ namespace Velvalin.OutputFiles
                             break;
 
                         default:
-                            first = false;
+                            if (clientTemplateReader.Depth > popupDepth)
+                                clientTemplateReader.Skip();
+                            else
+                                first = false;
                             break;
                     }
 
