@@ -102,7 +102,7 @@ namespace Velvalin
 							}
 							if (u2.Caption == u.Caption)
 							{
-								Logger.LogError("Bezeichnung '" + u.Name + "' für Benutzer wurde mehrfach vergeben", Logger.ErrorType.Warning, "kfmultipleusername", Logger.ItemType.User, u.ID);
+								Logger.LogError("Bezeichnung '" + u.Caption + "' für Benutzer wurde mehrfach vergeben", Logger.ErrorType.Warning, "kfmultipleusername", Logger.ItemType.User, u.ID);
 							}
 						}
 						
@@ -222,6 +222,10 @@ namespace Velvalin
 				foreach(Floor f in floors)
 				{
 					CheckFloorsRecursive(f);
+					if (f.ChildFloors.Count > 0 && f.ChildRooms.Count > 0)
+					{
+						retval = false;
+					}
 				}
 				
 			}
@@ -323,7 +327,7 @@ namespace Velvalin
 						{
 							if (Device.GetDeviceByID(device.DeviceID, devices) == null)
 							{
-								Logger.LogError("Konnte Gerät '" + device.ID  + "' für Funktion '" + func.Caption  + "' nicht finden.", Logger.ErrorType.Fatal, "kffundevnf", Logger.ItemType.Floor, func.ID );
+								Logger.LogError("Konnte Gerät '" + device.DeviceID  + "' für Funktion '" + func.Caption  + "' nicht finden.", Logger.ErrorType.Fatal, "kffundevnf", Logger.ItemType.Floor, func.ID );
 								retval = false;
 							}
 						}
@@ -436,6 +440,7 @@ namespace Velvalin
 						if ((m.Url0 == null) || (m.Url0 == ""))
 						{
 							Logger.LogError("URL des Browser ist ungültig",Logger.ErrorType.Fatal, "kfbrowsempty", Logger.ItemType.Menu, m.ID );
+							retval = false;
 						}
 					}
 				}
@@ -475,6 +480,7 @@ namespace Velvalin
 								if(pi.ParentPlugin == p) 
 								{
 									Logger.LogError("Maximale Anzahl bei Instanzen eines Plugins überschritten", Logger.ErrorType.Fatal, "kfmaxplug", Logger.ItemType.Plugin, pi.ID, overflowUsers.Substring(0,overflowUsers.Length-2));
+									retval = false;
 								}
 							}
 						}
@@ -499,6 +505,7 @@ namespace Velvalin
 							if ((mtb.Url0 == null) || (mtb.Url0 == ""))
 							{
 								Logger.LogError("URL des Browser ist ungültig",Logger.ErrorType.Fatal, "kfbrowsempty", Logger.ItemType.MyTouchButton, mtb.ID );
+								retval = false;
 							}
 						}
 					}
@@ -514,6 +521,7 @@ namespace Velvalin
 						if ((pi.Url0 == null) || (pi.Url0 == ""))
 						{
 							Logger.LogError("URL des Browser ist ungültig",Logger.ErrorType.Fatal, "kfbrowsempty", Logger.ItemType.Browser, pi.ID );
+							retval = false;
 						}
 					}
 				}
