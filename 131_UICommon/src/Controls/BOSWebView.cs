@@ -115,7 +115,7 @@ namespace UICommon.Controls
             }
             catch
             {
-                string data = e.WebMessageAsJson.Substring(0, e.WebMessageAsJson.Length - 1);
+                string data = e.WebMessageAsJson.Substring(1, Math.Max(0, e.WebMessageAsJson.Length - 2));
                 if (invokeData != null)
                 {
                     invokeData.Function = data;
@@ -184,7 +184,7 @@ namespace UICommon.Controls
             }
             else
             {
-                return (string)JsonConvert.DeserializeObject(result);
+                return JsonConvert.DeserializeObject(result)?.ToString();
             }
         }
 
