@@ -41,6 +41,7 @@ namespace UICommon.Controls
         private Size mDefaultSize;
         public Rectangle mStatusLightBounds;
         private System.Drawing.Color mBorderColor;
+        private System.Drawing.Font mPaintFont;
 
         public CMButton()
         {
@@ -125,6 +126,11 @@ namespace UICommon.Controls
             }
             set
             {
+                if (currentlyAnimating)
+                {
+                    ImageAnimator.StopAnimate(mIcon, new EventHandler(this.OnFrameChanged));
+                    currentlyAnimating = false;
+                }
                 mIcon = value;
                 this.Invalidate(true);
             }
@@ -142,6 +148,19 @@ namespace UICommon.Controls
         private void OnFrameChanged(object o, EventArgs e)
         {
             this.Invalidate();
+        }
+
+        private void SetPaintFont(System.Drawing.Font font)
+        {
+            if (font.Equals(mFont))
+            {
+                font.Dispose();
+                return;
+            }
+            System.Drawing.Font previous = mPaintFont;
+            mPaintFont = font;
+            Font = font;
+            previous?.Dispose();
         }
 
         public System.Drawing.Color BackColorOn
@@ -587,6 +606,7 @@ namespace UICommon.Controls
                     }
 
                     p.Dispose();
+                    border.Dispose();
                     trans.Dispose();
                     b.Dispose();
                 }
@@ -772,7 +792,7 @@ namespace UICommon.Controls
                     }
 
                     fontSize = (float)((Math.Pow(layoutText.Height, 0.25) * 6));
-                    Font = new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel);
+                    SetPaintFont(new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel));
 
                     if (!Text.IsNullOrEmpty())
                     {
@@ -782,7 +802,7 @@ namespace UICommon.Controls
                             if (size.Width > layoutText.Width)
                             {
                                 fontSize = (float)(fontSize * layoutText.Width / (float)size.Width * .9);
-                                Font = new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel);
+                                SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
                             }
                         }
                         else
@@ -800,7 +820,7 @@ namespace UICommon.Controls
                             if (size.Width > layoutText.Width)
                             {
                                 fontSize = (float)(fontSize * layoutText.Width / (float)size.Width * .9);
-                                Font = new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel);
+                                SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
                             }
                         }
                     }
@@ -834,6 +854,10 @@ namespace UICommon.Controls
                         {
                             mIcon = BitmapGet.GetCommonIcon(ImageSvg, layoutRightWidth);
                             Invalidate();
+                        }
+                        if (mIcon != null)
+                        {
+                            g.DrawImage(mIcon, layoutRightX, layoutRightY, layoutRightHeight, layoutRightWidth);
                         }
                     }
                     // end horizontal section
@@ -963,14 +987,14 @@ namespace UICommon.Controls
 
                     if (fontSize == 0f) fontSize = 1f;
 
-                    Font = new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel);
+                    SetPaintFont(new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel));
                     if (!Text.IsNullOrEmpty())
                     {
                         var size = TextRenderer.MeasureText(Text, Font);
                         if (size.Width > layoutText.Width)
                         {
                             fontSize = (float)(fontSize * layoutText.Width / (float)size.Width);
-                            Font = new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel);
+                            SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
                         }
                     }
 
@@ -1006,6 +1030,8 @@ namespace UICommon.Controls
                 }
 
                 sb.Dispose();
+                sf.Dispose();
+                sfNoWrap.Dispose();
 
                 // Raise the Paint event.
                 Paint?.Invoke(this, e);
@@ -1060,6 +1086,7 @@ namespace UICommon.Controls
             }
 
             g.Dispose();
+            ia.Dispose();
 
             return (System.Drawing.Image)b;
         }
