@@ -169,7 +169,7 @@ namespace UICommon.Panels
                 return string.Empty;
 
             string _source = source;
-            if (!_source.StartsWith("http"))
+            if (!_source.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !_source.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 //we need a protocol to connect
                 _source = "https://" + source;
@@ -197,7 +197,7 @@ namespace UICommon.Panels
 
         private void buttonFind_Click(object sender, EventArgs e)
         {
-            var f = new ServerFindForm();
+            using var f = new ServerFindForm();
             f.ShowDialog();
 
 
