@@ -496,7 +496,9 @@ namespace Cyteza.Kim.KimParsing
                 foreach (var sc in parsedClass.SuperClasses)
                 {
                     if (!ParsedClasses.TryGetValue(sc, out var superClassPcr) ||
-                        superClassPcr is not ParsedClass superClassPc)
+                        superClassPcr is not ParsedClass superClassPc ||
+                        superClassPc == pair.Value ||
+                        superClassPc.ParsedSuperClasses(false).Contains(pair.Value))
                     {
                         continue;
                     }
