@@ -74,6 +74,17 @@ ex:Thing rdfs:subClassOf [ a owl:Restriction ; owl:onProperty ex:hasPart ; owl:m
         }
 
         [Fact]
+        public void Parser_ReadsTheOntologyIriAndVersion()
+        {
+            var ontology = Parse(@"
+<http://example.org/test> a owl:Ontology ; owl:versionIRI <http://example.org/test/1> .
+ex:A a owl:Class .");
+
+            Assert.Equal("http://example.org/test", ontology.OntologyIdentity.OntologyIRI?.ToString());
+            Assert.Equal("http://example.org/test/1", ontology.OntologyIdentity.VersionIRI?.ToString());
+        }
+
+        [Fact]
         public void AdditionalOntologyData_ExtendsTheLoadedOntology()
         {
             var ontology = Parse("ex:A a owl:Class .");
