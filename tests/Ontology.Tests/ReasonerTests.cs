@@ -85,6 +85,20 @@ ex:A a owl:Class .");
         }
 
         [Fact]
+        public void Reasoner_GivesOnlyTheClassesInTheSameCycleAsEquivalents()
+        {
+            var ontology = Parse(@"
+ex:A a owl:Class . ex:B a owl:Class . ex:C a owl:Class .
+ex:B rdfs:subClassOf ex:A . ex:C rdfs:subClassOf ex:B . ex:B rdfs:subClassOf ex:C .");
+            var reasoner = new BasicKimLibReasoner(ontology);
+
+            var equivalentsOfB = reasoner.GetEquivalentClasses(Class(ontology, "B")).Select(c => c.Iri.ToString()).OrderBy(s => s).ToList();
+
+            Assert.Equal(new[] { "http://example.org/test#A" }, reasoner.GetEquivalentClasses(Class(ontology, "A")).Select(c => c.Iri.ToString()));
+            Assert.Equal(new[] { "http://example.org/test#B", "http://example.org/test#C" }, equivalentsOfB);
+        }
+
+        [Fact]
         public void AdditionalOntologyData_ExtendsTheLoadedOntology()
         {
             var ontology = Parse("ex:A a owl:Class .");
