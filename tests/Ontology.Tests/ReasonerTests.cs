@@ -99,6 +99,14 @@ ex:B rdfs:subClassOf ex:A . ex:C rdfs:subClassOf ex:B . ex:B rdfs:subClassOf ex:
         }
 
         [Fact]
+        public void Parser_KeepsPercentEncodedIrisAsWritten()
+        {
+            var ontology = Parse("<http://example.org/test#a%20b> a owl:Class .");
+
+            Assert.NotNull(Class(ontology, "a%20b"));
+        }
+
+        [Fact]
         public void AdditionalOntologyData_ExtendsTheLoadedOntology()
         {
             var ontology = Parse("ex:A a owl:Class .");
