@@ -107,6 +107,16 @@ ex:B rdfs:subClassOf ex:A . ex:C rdfs:subClassOf ex:B . ex:B rdfs:subClassOf ex:
         }
 
         [Fact]
+        public void PositiveInteger_IsANonNegativeInteger()
+        {
+            var ontology = Parse("ex:count a owl:DatatypeProperty ; rdfs:range xsd:positiveInteger .");
+            var range = Assert.Single(ontology.DataPropertyRangeAxioms).Range;
+
+            Assert.IsAssignableFrom<global::Cyteza.Kim.OWL2Reasoner.DataTypes.IXSDNonNegativeIntegerDatatype>(range);
+            Assert.False(range is global::Cyteza.Kim.OWL2Reasoner.DataTypes.IXSDNonPositiveIntegerDatatype);
+        }
+
+        [Fact]
         public void AdditionalOntologyData_ExtendsTheLoadedOntology()
         {
             var ontology = Parse("ex:A a owl:Class .");
