@@ -34,8 +34,8 @@ core:serialNumber a owl:DatatypeProperty .
 core:hasPoint a owl:ObjectProperty .
 ";
 
-        private static KimParser Parse() =>
-            new KimParser(new MemoryStream(Encoding.UTF8.GetBytes(Ontology)), new[] { Iris.GetOrAdd(Core + "Thing") });
+        private static KimParser Parse(string moreTurtle = "") =>
+            new KimParser(new MemoryStream(Encoding.UTF8.GetBytes(Ontology + moreTurtle)), new[] { Iris.GetOrAdd(Core + "Thing") });
 
         private static IOWLClass Class(KimParser parser, string name) =>
             parser.ParsedClasses.Keys.Single(c => c.Iri == Iris.GetOrAdd(Core + name));
@@ -55,6 +55,17 @@ core:hasPoint a owl:ObjectProperty .
             Assert.Equal((1u, 1u), TypeCardinalityExtractor.ExtractCardinalityFrom(serialNumber.CardinalityConstraints, serialNumber.TypeConstraint));
             Assert.Equal("http://www.w3.org/2001/XMLSchema#string",
                 ((SingleElement<IOWLDatatype>)serialNumber.TypeConstraint.LogicalCombinationOf).Element.Iri.ToString());
+        }
+
+        [Fact]
+        public void Parser_AcceptsAMaxCardinalityOnAnIntersectionOfClasses()
+        {
+            var parser = Parse(@"
+core:Sensor a owl:Class ; rdfs:subClassOf core:Thing ;
+    rdfs:subClassOf [ a owl:Restriction ; owl:onProperty core:hasPoint ; owl:maxQualifiedCardinality ""2""^^xsd:nonNegativeInteger ;
+        owl:onClass [ a owl:Class ; owl:intersectionOf ( core:Point core:Thing ) ] ] .");
+
+            Assert.Single(parser.ParsedClasses[Class(parser, "Sensor")].ParsedObjectRestrictions());
         }
 
         [Fact]
