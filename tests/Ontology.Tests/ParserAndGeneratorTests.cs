@@ -69,6 +69,20 @@ core:Sensor a owl:Class ; rdfs:subClassOf core:Thing ;
         }
 
         [Fact]
+        public void Parser_KeepsEachValueOfAnAnonymousTemplateOnce()
+        {
+            var parser = Parse(@"
+core:Meter a owl:Class ; rdfs:subClassOf core:Thing ;
+    rdfs:subClassOf [ a owl:Restriction ; owl:onProperty core:hasPoint ;
+        owl:someValuesFrom [ a owl:Class ; owl:intersectionOf ( core:Point [ a owl:Restriction ; owl:onProperty core:serialNumber ; owl:hasValue ""p1"" ] ) ] ] .");
+
+            var hasPoint = parser.ParsedClasses[Class(parser, "Meter")].ParsedObjectRestrictions().Single();
+            var template = Assert.Single(hasPoint.ParsedAnonymousTemplateInstances.PropertyValueConstraints);
+
+            Assert.Single(Assert.Single(template.DataPropertiesWithConstraint).Value.ParsedHasValueRestrictions);
+        }
+
+        [Fact]
         public void Generator_RendersAClassFromTheTemplates()
         {
             var templates = KimClassGenerator.GenerateClassTemplates(SaveOntology(), new[] { Iris.GetOrAdd(Core + "Thing") }, Path.GetTempFileName());
