@@ -83,6 +83,16 @@ core:Meter a owl:Class ; rdfs:subClassOf core:Thing ;
         }
 
         [Fact]
+        public void Parser_HandlesACycleOfSubclasses()
+        {
+            var parser = Parse(@"
+core:X a owl:Class ; rdfs:subClassOf core:Thing, core:Y .
+core:Y a owl:Class ; rdfs:subClassOf core:X .");
+
+            Assert.Contains(Class(parser, "Thing"), parser.ParsedClasses[Class(parser, "X")].ParsedSuperClasses(false).Select(c => c.OWLClass));
+        }
+
+        [Fact]
         public void Generator_RendersAClassFromTheTemplates()
         {
             var templates = KimClassGenerator.GenerateClassTemplates(SaveOntology(), new[] { Iris.GetOrAdd(Core + "Thing") }, Path.GetTempFileName());
