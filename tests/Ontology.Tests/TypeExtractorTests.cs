@@ -1,0 +1,29 @@
+using Cyteza.Kim.Common.Interned;
+using Cyteza.Kim.DataStructures;
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractors.Types;
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.ClassInfo;
+using Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.ParsingModel.Types;
+using Cyteza.Kim.OWL2Reasoner;
+using Cyteza.Kim.OWL2Reasoner.Parsing;
+using Xunit;
+
+namespace Ontology.Tests
+{
+    public class TypeExtractorTests
+    {
+        private static KimEntityTypeInformation Type(string name) =>
+            new KimEntityTypeInformation(Iris.GetOrAdd("http://example.org/test#" + name), name, "Test");
+
+        private static readonly SuperClassReasoner NoHierarchy = new SuperClassReasoner(new SuperClass[0]);
+
+        [Fact]
+        public void Cardinality_OfUnboundedDisjointTypesStaysUnbounded()
+        {
+            var cardinality = TypeCardinalityExtractor.CalculateMostGenericCardinality(
+                new[] { new Cardinality(new SingleTypeRange(Type("A")), 0, uint.MaxValue), new Cardinality(new SingleTypeRange(Type("B")), 0, uint.MaxValue) },
+                NoHierarchy);
+
+            Assert.Equal(uint.MaxValue, cardinality.UpperBound);
+        }
+    }
+}
