@@ -17,6 +17,15 @@ namespace Ontology.Tests
         private static readonly SuperClassReasoner NoHierarchy = new SuperClassReasoner(new SuperClass[0]);
 
         [Fact]
+        public void SuperClassReasoner_HandlesACycleOfSubclasses()
+        {
+            var reasoner = new SuperClassReasoner(new[] { new SuperClass(Type("A"), Type("B")), new SuperClass(Type("B"), Type("A")) });
+
+            Assert.True(reasoner.IsSubclassHierarchyRelation(Type("A").IRI, Type("B").IRI));
+            Assert.True(reasoner.IsSubclassHierarchyRelation(Type("B").IRI, Type("A").IRI));
+        }
+
+        [Fact]
         public void Cardinality_OfUnboundedDisjointTypesStaysUnbounded()
         {
             var cardinality = TypeCardinalityExtractor.CalculateMostGenericCardinality(
