@@ -34,5 +34,14 @@ namespace Ontology.Tests
 
             Assert.Equal(uint.MaxValue, cardinality.UpperBound);
         }
+
+        [Fact]
+        public void SimplestForm_KeepsEveryUnrelatedTypeOfAnIntersection()
+        {
+            var range = TypeRangeExtractor.ToSimplestForm(
+                new AndTypeRange(new[] { new SingleTypeRange(Type("A")), new SingleTypeRange(Type("B")) }), NoHierarchy);
+
+            Assert.Equal(new AndTypeRange(new[] { new SingleTypeRange(Type("A")), new SingleTypeRange(Type("B")) }), range);
+        }
     }
 }
