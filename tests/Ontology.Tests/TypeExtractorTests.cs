@@ -43,5 +43,22 @@ namespace Ontology.Tests
 
             Assert.Equal(new AndTypeRange(new[] { new SingleTypeRange(Type("A")), new SingleTypeRange(Type("B")) }), range);
         }
+
+        [Fact]
+        public void PropertyType_OfAnIntersectionOfClassesIsTheirCombination()
+        {
+            var ontology = Load.FromTurtleAsImmutableOntology(new StringReader(@"
+@prefix rdfs: <http://www.w3.org/2000/01/rdf-schema#> .
+@prefix owl:  <http://www.w3.org/2002/07/owl#> .
+@prefix ex:   <http://example.org/test#> .
+ex:A a owl:Class . ex:B a owl:Class . ex:T a owl:Class . ex:p a owl:ObjectProperty .
+ex:T rdfs:subClassOf [ a owl:Restriction ; owl:onProperty ex:p ; owl:someValuesFrom [ a owl:Class ; owl:intersectionOf ( ex:A ex:B ) ] ] ."));
+            var thing = ontology.GetClassInSignature(Iris.GetOrAdd("http://example.org/test#T"));
+            var restriction = Assert.IsAssignableFrom<IOWLObjectSomeValuesFrom>(ontology.SubClassAxiomsForSubClass(thing).Single().SuperClass);
+
+            var type = Assert.IsType<AndCombination>(TypeExtractor.ParseToPropertyType(restriction, new QueueMaxOnce<IOWLClass>()));
+
+            Assert.Equal(new[] { "http://example.org/test#A", "http://example.org/test#B" }, type.Types.Select(t => t.ToString()).OrderBy(t => t));
+        }
     }
 }
