@@ -112,10 +112,27 @@ core:Y a owl:Class ; rdfs:subClassOf core:X .");
             Assert.Contains("public IList<En5009062.Core.IPoint> HasPoint { get; set; }", mutableDevice);
         }
 
-        private static string SaveOntology()
+        [Fact]
+        public void Generator_GivesAnUnsignedIntPropertyAnUnsignedType()
+        {
+            var ontology = Ontology + @"
+core:Meter a owl:Class ; rdfs:subClassOf core:Thing ;
+    rdfs:subClassOf [ a owl:Restriction ; owl:onProperty core:pulseCount ; owl:qualifiedCardinality ""1""^^xsd:nonNegativeInteger ; owl:onDataRange xsd:unsignedInt ] .
+core:pulseCount a owl:DatatypeProperty .
+";
+            var templates = KimClassGenerator.GenerateClassTemplates(SaveOntology(ontology), new[] { Iris.GetOrAdd(Core + "Thing") }, Path.GetTempFileName());
+            var meter = templates.Single(t => t.ClassName.UnqualifiedName.AgnosticName == "Meter");
+            var folder = Path.Combine(Path.GetTempPath(), "kim-generated-" + Guid.NewGuid());
+
+            CodeGenerator.WriteAgnosticInterface(meter, folder);
+
+            Assert.Contains("ulong PulseCount { get; }", File.ReadAllText(Path.Combine(folder, "En5009062", "Core", "IMeter.cs")));
+        }
+
+        private static string SaveOntology(string ontology = Ontology)
         {
             var path = Path.GetTempFileName();
-            File.WriteAllText(path, Ontology);
+            File.WriteAllText(path, ontology);
             return path;
         }
     }
