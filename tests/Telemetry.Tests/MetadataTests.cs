@@ -22,5 +22,16 @@ namespace Telemetry.Tests
             Assert.Single(collections);
             Assert.Single(users);
         }
+
+        [Fact]
+        public void ATagWhoseValueIsMetadata_IsKeptAsThatMetadata()
+        {
+            var tag = new Metadata<string>("host", "pc1");
+
+            var collection = new[] { ("host", (object)tag) }.ToMetadataEnumerable().ToMetadataCollection();
+
+            Assert.Same(tag, ("host", (object)tag).ToMetadata());
+            Assert.Equal("pc1", collection["host"]);
+        }
     }
 }
