@@ -1,5 +1,6 @@
 using System;
 using Cyteza.Kim.Common.Rfc3987;
+using Cyteza.Kim.Vocabularies;
 using Cyteza.Kim.Vocabularies.Predefined;
 using Xunit;
 using static Cyteza.Kim.Vocabularies.Predefined.Vocabularies;
@@ -29,6 +30,18 @@ namespace Libraries.Tests
             Assert.Equal("http://purl.org/dc/terms/ISO639-2", DCTerms.ISO639_2.Iri().ToString());
             Assert.Equal("xsd", GetPrefix<XSD>());
             Assert.Throws<ArgumentException>(() => GetNamespace<DayOfWeek>());
+        }
+
+        [Fact]
+        public void DynamicVocabulary_KeepsItsTermsWhenTheBuilderGoesOn()
+        {
+            var builder = new DynamicVocabulary.DynamicVocabularyBuilder("ex", new Uri("http://example.org/"));
+            builder.Add("first");
+            var vocabulary = builder.Build();
+
+            builder.Add("second");
+
+            Assert.Equal(new[] { "first" }, vocabulary.Terms.Keys);
         }
     }
 }
