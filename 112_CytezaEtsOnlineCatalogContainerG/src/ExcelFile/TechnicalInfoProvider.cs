@@ -52,9 +52,12 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
                                             obj.Info.Version,
                                             obj.Info.Language));
 
-            // IDs match exactly and case-sensitively. Two rows with the same ID make ToDictionary
-            // throw an ArgumentException instead of reporting them.
-            _infos = packages.Where(arg => !string.IsNullOrEmpty(arg.Id)).ToDictionary(arg => arg.Id, arg => arg.Info);
+            // IDs match exactly and case-sensitively. A repeated ID is reported and the first row
+            // with that ID is kept.
+            var withId = packages.Where(arg => !string.IsNullOrEmpty(arg.Id)).GroupBy(arg => arg.Id).ToList();
+            withId.Where(group => group.Count() > 1).ToList().ForEach(
+                group => reporter.Error("TechnicalInfo with duplicate ID found (ID='{0}')", group.Key));
+            _infos = withId.ToDictionary(group => group.Key, group => group.First().Info);
         }
 
         public TechnicalInfo GetFor(string id)
