@@ -10,8 +10,7 @@ namespace JaldeMex.Omega.CYTEZA
     {
         public BusDevice CopyDevice(Domain domain, BusDevice device, Line line, int segment)
         {
-            // The segment argument is not passed on; 1 is always used instead.
-            return DomainDesigner.CopyCytezaDevice(domain, device, line, 1);
+            return DomainDesigner.CopyCytezaDevice(domain, device, line, segment);
         }
     }
 }
