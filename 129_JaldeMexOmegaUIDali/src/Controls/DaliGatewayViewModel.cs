@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -772,7 +773,7 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                 return;
             }
             logger.Info(String.Format("#6{0}",ex.ToString()));
-            throw ex;
+            ExceptionDispatchInfo.Capture(ex).Throw();
         }
 
         /// <summary>
