@@ -53,6 +53,19 @@ namespace Tools.Tests
         }
 
         [Fact]
+        public void Removal_KeepsTheTargetDirectoryWhenItsLastFileIsRemoved()
+        {
+            var target = NewDir();
+            File.WriteAllText(Path.Combine(target, "a.txt"), "a");
+
+            var status = Process(Program.Mode.Removal, target, null, "a.txt");
+
+            Assert.Equal(Program.Status.Success, status);
+            Assert.False(File.Exists(Path.Combine(target, "a.txt")));
+            Assert.True(Directory.Exists(target));
+        }
+
+        [Fact]
         public void MissingTargetDirectory_IsReportedAndNothingIsCopied()
         {
             var source = NewDir();
