@@ -82,5 +82,23 @@ namespace Catalogue.Tests
             Assert.Contains(errors[bad], e => e.Message.Contains("\"english\" is not a valid language code."));
             Assert.False(File.Exists(Path.ChangeExtension(bad, "zip")));
         }
+
+        [Fact]
+        public void ValidateReportsEveryMissingSheet()
+        {
+            var reporter = new MemoryValidationResultReporter();
+            using (var stream = new MemoryStream())
+            {
+                using (var package = new ExcelPackage())
+                {
+                    package.Workbook.Worksheets.Add("Other");
+                    package.SaveAs(stream);
+                }
+
+                Assert.Throws<ValidationException>(() => new ExcelSheetDescriptor(reporter).Validate(stream));
+            }
+
+            Assert.Equal(Excel.Sheets.AllSheets.Select(sheet => "Missing Excel sheet '" + sheet.Name + "'"), reporter.Entries.Select(e => e.Message));
+        }
     }
 }
