@@ -22,7 +22,7 @@ namespace Catalogue.Tests
         }
 
         /// <summary>Writes a workbook with every sheet and header of the layout and one product row.</summary>
-        private static string Workbook(string folder, string name, string commentLanguage)
+        private static string Workbook(string folder, string name, string commentLanguage, Action<ExcelPackage> edit = null)
         {
             var path = Path.Combine(folder, name);
             using (var package = new ExcelPackage())
@@ -40,6 +40,7 @@ namespace Catalogue.Tests
                 var markets = package.Workbook.Worksheets["Market languages"];
                 markets.Cells[2, 1].Value = "DE";
                 markets.Cells[2, 2].Value = "de-DE";
+                edit?.Invoke(package);
                 package.SaveAs(new FileInfo(path));
             }
             return path;
@@ -52,6 +53,11 @@ namespace Catalogue.Tests
                 worksheet.Cells[column.Cell.Row, column.Cell.Col].Value = column.Name;
                 WriteHeaders(worksheet, column.Columns);
             }
+        }
+
+        private static string NewFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         }
 
         [Fact]
@@ -99,6 +105,28 @@ namespace Catalogue.Tests
             }
 
             Assert.Equal(Excel.Sheets.AllSheets.Select(sheet => "Missing Excel sheet '" + sheet.Name + "'"), reporter.Entries.Select(e => e.Message));
+        }
+
+        [Fact]
+        public void ToJsonReportsRepeatedExtraAndTechnicalInfoIds()
+        {
+            var book = Workbook(NewFolder(), "repeated.xlsx", "en-US", package =>
+            {
+                foreach (var sheet in new Sheet[] { Excel.Sheets.ExtraInfos, Excel.Sheets.TechnicalInfos })
+                {
+                    package.Workbook.Worksheets[sheet.Name].Cells[sheet.DataRowStart, 1].Value = "I1";
+                    package.Workbook.Worksheets[sheet.Name].Cells[sheet.DataRowStart + 1, 1].Value = "I1";
+                }
+            });
+            var reporter = new MemoryValidationResultReporter();
+
+            using (var stream = File.OpenRead(book))
+            {
+                new ExcelSheetDescriptor(reporter).ToJson(stream);
+            }
+
+            Assert.Contains(reporter.Entries, e => e.Message == "ExtraInfo with duplicate ID found (ID='I1')");
+            Assert.Contains(reporter.Entries, e => e.Message == "TechnicalInfo with duplicate ID found (ID='I1')");
         }
     }
 }
