@@ -60,6 +60,19 @@ namespace Catalogue.Tests
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         }
 
+        private static Dictionary<string, IEnumerable<ValidationResultEntry>> Generate(params string[] files)
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule<IoCModule>();
+            builder.RegisterType<NoProgress>().As<IProgress>();
+            var errors = new Dictionary<string, IEnumerable<ValidationResultEntry>>();
+            using (var container = builder.Build())
+            {
+                container.Resolve<Generator>().Generate(files, errors);
+            }
+            return errors;
+        }
+
         [Fact]
         public void GeneratesContainerFromSheetAndReportsRuleViolation()
         {
@@ -127,6 +140,29 @@ namespace Catalogue.Tests
 
             Assert.Contains(reporter.Entries, e => e.Message == "ExtraInfo with duplicate ID found (ID='I1')");
             Assert.Contains(reporter.Entries, e => e.Message == "TechnicalInfo with duplicate ID found (ID='I1')");
+        }
+
+        [Fact]
+        public void GeneratesFromAPathRelativeToTheCurrentFolder()
+        {
+            var folder = NewFolder();
+            var sub = Directory.CreateDirectory(Path.Combine(folder, "sub")).FullName;
+            File.WriteAllText(Path.Combine(sub, "product.knxprod"), "product");
+            File.WriteAllText(Path.Combine(sub, "described.xml"), "<BulkUpload><ProductFiles><ProductFile Location='product.knxprod' /></ProductFiles></BulkUpload>");
+            var current = Directory.GetCurrentDirectory();
+            Dictionary<string, IEnumerable<ValidationResultEntry>> errors;
+            try
+            {
+                Directory.SetCurrentDirectory(folder);
+                errors = Generate(Path.Combine("sub", "described.xml"));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+            }
+
+            Assert.Empty(errors);
+            Assert.True(File.Exists(Path.Combine(sub, "described.zip")));
         }
     }
 }
