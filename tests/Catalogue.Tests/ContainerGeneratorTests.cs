@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using Autofac;
 using Cyteza.Ets.OnlineCatalog.ContainerGenerator;
 using Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile;
@@ -163,6 +166,57 @@ namespace Catalogue.Tests
 
             Assert.Empty(errors);
             Assert.True(File.Exists(Path.Combine(sub, "described.zip")));
+        }
+
+        [Fact]
+        public void PacksSameNamedPicturesFromDifferentFoldersApart()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var server = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var xml = Path.Combine(NewFolder(), "pictures.xml");
+            File.WriteAllText(xml, "<BulkUpload><Products><Product Identifier='P1' Picture='" + server + "a/pic.jpg' /><Product Identifier='P2' Picture='" + server + "b/pic.jpg' /></Products></BulkUpload>");
+            Dictionary<string, IEnumerable<ValidationResultEntry>> errors;
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(server);
+                listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var context = listener.GetContext();
+                            context.Response.ContentType = "image/jpeg";
+                            var bytes = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath);
+                            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                            context.Response.Close();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        // The listener is closed once the container is written.
+                    }
+                }) { IsBackground = true }.Start();
+
+                errors = Generate(xml);
+            }
+
+            Assert.Empty(errors);
+            using (var zip = ZipFile.Read(Path.ChangeExtension(xml, "zip")))
+            {
+                var pictures = zip.Entries.Where(entry => entry.FileName.EndsWith(".jpg")).Select(entry =>
+                {
+                    using (var stream = new MemoryStream())
+                    {
+                        entry.Extract(stream);
+                        return Encoding.UTF8.GetString(stream.ToArray());
+                    }
+                });
+                Assert.Equal(new[] { "/a/pic.jpg", "/b/pic.jpg" }, pictures.OrderBy(p => p, StringComparer.Ordinal));
+            }
         }
     }
 }
