@@ -94,5 +94,23 @@ namespace Catalogue.Tests
             Assert.False(client.HasNewerIndexFile(131, 7));
             Assert.Null(client.GetIndex(132));
         }
+
+        [Fact]
+        public void ReaderCreatedForAnExportAnswersRepeatedReads()
+        {
+            var zipPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            var indexStream = new MemoryStream();
+            Index("S1", "E1").Save(indexStream);
+            using (var zip = new ZipFile())
+            {
+                zip.AddEntry(new PathResolver().IndexFile(131), indexStream.ToArray());
+                zip.Save(zipPath);
+            }
+
+            var reader = new ExportClient(null).Create(zipPath);
+
+            Assert.Equal("E1", reader.ReadIndexFile(131).Entries.Single().Id);
+            Assert.Equal("E1", reader.ReadIndexFile(131).Entries.Single().Id);
+        }
     }
 }
