@@ -112,5 +112,16 @@ namespace Catalogue.Tests
             Assert.Equal("E1", reader.ReadIndexFile(131).Entries.Single().Id);
             Assert.Equal("E1", reader.ReadIndexFile(131).Entries.Single().Id);
         }
+
+        [Fact]
+        public void EntryAddedToASectionIsListedAfterAnEarlierRead()
+        {
+            var section = Index("S1", "E1").Sections.Single();
+            Assert.Equal(new[] { "E1" }, section.IndexFileEntries.Select(entry => entry.Id));
+
+            section.AddIndexFileEntry(Index("S2", "E2").Entries.Single());
+
+            Assert.Equal(new[] { "E1", "E2" }, section.IndexFileEntries.Select(entry => entry.Id));
+        }
     }
 }
