@@ -66,6 +66,21 @@ namespace Catalogue.Tests
         }
 
         [Fact]
+        public void ResumePendingUpdatesFailsWhenAManifestCannotBeRecordedAsApplied()
+        {
+            var patchId = Guid.NewGuid().ToString();
+            var fileName = patchId + ".txt";
+            File.WriteAllText(Path.Combine(Server, "files", fileName), "new");
+            WriteSigned(Path.Combine(Server, "MainManifest.xml"), MainManifest(patchId, "m-" + patchId));
+            WriteSigned(Path.Combine(Server, "m1.xml"), "<manifest manifestId='m-" + patchId + "'><files base='" + Path.Combine(Server, "files") + "'><file source='" + fileName + "' /></files></manifest>");
+            Directory.CreateDirectory(Path.Combine(Server, "base", "applications", "ETS6", "m-" + patchId + ".appliedmanifest"));
+
+            Assert.Throws<UnauthorizedAccessException>(() => ApplicationUpdaterManager.GetUpdater(patchId).ResumePendingUpdates());
+
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName));
+        }
+
+        [Fact]
         public void ManifestsFailingSchemaOrSignatureAreRejected()
         {
             var path = Path.Combine(Server, "Rejected.xml");
