@@ -3,6 +3,7 @@ using System.Net;
 using Cyteza.Falcon;
 using Cyteza.Falcon.KnxnetIp;
 using Cyteza.Falcon.Simulation;
+using JaldeMex.Omega.Common.Controls;
 using JaldeMex.Omega.Common.Toolkit;
 using JaldeMex.Omega.Infrastructure;
 using JaldeMex.Omega.Services.Standalone.EtsManagement;
@@ -98,6 +99,24 @@ namespace OmegaServices.Tests
             form.Port = "70000";
             Assert.NotEmpty(form[nameof(form.Port)]);
             Assert.False(form.OkCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void EditedInterface_ConfirmedWithAnotherHost_TakesThatHostsAddress()
+        {
+            DIHelper.AddSingleton<ICytezaHelper>(new CytezaHelper());
+            var stored = new DisplayConnectionInterface(new FalconHelper())
+            {
+                Name = "Office", Server = "10.1.2.3", IpAddress = IPAddress.Parse("10.1.2.3"), Port = 3671,
+                IndividualAddress = new IndividualAddress(1, 1, 240), IsUserInterface = true
+            };
+            var form = new AddInterfaceViewModel(stored) { CloseModal = () => { } };
+
+            form.Server = "localhost";
+            form.OkCommand.Execute(null);
+
+            Assert.Equal(DialogButtonResult.Ok, form.ButtonResult);
+            Assert.True(IPAddress.IsLoopback(form.IpAddress));
         }
 
         private class SilentDialogService : IDialogService
