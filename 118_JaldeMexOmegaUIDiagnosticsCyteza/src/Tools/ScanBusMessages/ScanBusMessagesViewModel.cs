@@ -541,8 +541,8 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
                     return;
 
                 bus = _interfaceHelper.GetBusFromInterface();
-                // The state value is compared with 0 and Connect is called when they differ.
-                if (bus.ConnectionState != 0)
+                // Connect is called while the state value is 0, that is while the bus is closed.
+                if (bus.ConnectionState == 0)
                     bus.Connect();
                 bus.ConnectionStateChanged += Bus_ConnectionStateChanged;
                 bus.GroupMessageReceived += Bus_GroupMessageReceived;
