@@ -1,4 +1,6 @@
+using System.Net;
 using Selsatia.Common.Core;
+using Selsatia.Common.Net;
 using Xunit;
 
 namespace ProjectTools.Tests
@@ -15,6 +17,20 @@ namespace ProjectTools.Tests
         public void Password_strength(string password, PasswordStrength expected)
         {
             Assert.Equal(expected, new PasswordValidator().Validate(password, "admin"));
+        }
+
+        [Theory]
+        [InlineData("Digest realm=\"home\", nonce=\"abc\", qop=\"auth\", algorithm=MD5-sess", "algorithm=MD5-sess")]
+        [InlineData("Digest realm=\"home\", nonce=\"abc\", qop=\"auth\"", "algorithm=MD5")]
+        public void Digest_answer_for_a_challenge_with_the_algorithm_last_or_absent(string challenge, string algorithm)
+        {
+            var headers = new WebHeaderCollection();
+            headers["WWW-Authenticate"] = challenge;
+            var digest = new DigestNegotiator(new NetworkCredential("quad", "secret"));
+
+            digest.CreateDigestInformation(headers);
+
+            Assert.Contains(algorithm + ",", digest.ComputeDigestHeader(new System.Uri("http://127.0.0.1/video.mjpg")));
         }
     }
 }
