@@ -1,5 +1,8 @@
+using System.IO;
+using System.Linq;
 using System.Net;
 using Selsatia.Common.Core;
+using Selsatia.Common.L10N;
 using Selsatia.Common.Net;
 using Xunit;
 
@@ -31,6 +34,23 @@ namespace ProjectTools.Tests
             digest.CreateDigestInformation(headers);
 
             Assert.Contains(algorithm + ",", digest.ComputeDigestHeader(new System.Uri("http://127.0.0.1/video.mjpg")));
+        }
+
+        [Fact]
+        public void Default_culture_and_languages_of_the_loaded_culture_list()
+        {
+            Assert.Equal("ja-JP", CultureProxy.GetDefaultCulture("ja").Name);
+
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "<cultures><culture id=\"1\" lcid=\"1031\"><language code=\"de\"/><country code=\"DE\"/></culture>"
+                + "<culture id=\"8\" lcid=\"2057\"><language code=\"en\"/><country code=\"GB\"/></culture></cultures>");
+            CultureProxy.LoadAvailableCultures(Path.Combine(Path.GetTempPath(), "none.xml"));
+            Assert.Single(CultureProxy.AvailableLanguages);
+
+            CultureProxy.LoadAvailableCultures(file);
+            File.Delete(file);
+
+            Assert.Equal(new[] { "de", "en" }, CultureProxy.AvailableLanguages.Select(c => c.Language));
         }
     }
 }
