@@ -51,5 +51,20 @@ namespace ProjectTools.Tests
             Assert.Equal("geheim42", again.login_pw);
             Assert.Contains("qcVersion=\"5.2\"", File.ReadAllText(file));
         }
+
+        [Fact]
+        public void Design_without_a_number_gets_the_default_and_a_failed_save_is_reported()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "<config qcVersion=\"5.2\"><design key=\"\" border=\"1\"/><homeserver ip=\"10.0.0.2\" port=\"80\"/></config>");
+            Selsatia.Common.L10N.CultureProxy.LoadAvailableCultures(Path.Combine(Path.GetTempPath(), "none.xml"));
+            var config = new CConfig_xml("en-GB");
+            config.readFile(file);
+            File.Delete(file);
+
+            Assert.Equal(4, config.design_key.ID); // key 1, the default, is design 4
+            Assert.Equal("10.0.0.2", config.homeserver_ip);
+            Assert.ThrowsAny<IOException>(() => config.saveFileAs(Path.Combine(file, "missing", "config.xml")));
+        }
     }
 }
