@@ -96,5 +96,23 @@ namespace DeviceTool.Tests
             for (int i = 0; i < 6; i++) manager.AddComponent(new SBusComponent("Keypad module", 1, 65, 0, 0, 0));
             Assert.Equal(5, strands.SelectedStrand.ComponentsRows.Count);
         }
+
+        [Fact]
+        public void ImportKeepsNoComponentsOfStrandsBeyondTheLimit()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var csv = new StringBuilder();
+            for (int strand = 1; strand <= 3; strand++)
+            {
+                csv.AppendLine(strand + ". Strand").AppendLine("No;Length;Component;mA;mA;V;V").AppendLine("1;10;Keypad module;20;20;0;0").AppendLine();
+            }
+            var manager = new SBusManager();
+            var strands = new SBusStrandsViewModel(null, manager, new EventAggregator(), SBusType.SBus3);
+
+            strands.ImportFromCsv(new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(csv.ToString()))));
+
+            Assert.Equal(2, manager.Components.Count);
+            Assert.Equal(2, strands.Strands.Sum(s => s.ComponentsRows.Count));
+        }
     }
 }
