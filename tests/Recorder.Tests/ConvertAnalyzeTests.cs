@@ -89,6 +89,21 @@ namespace Recorder.Tests
         }
 
         [Fact]
+        public async Task ConvertPanel_ConvertEachFile_IntoItsOwnFolder_ReplacesTheInput()
+        {
+            string dir = RecordingTests.NewTempDir();
+            string x = WriteRecording(dir, "x.txt", FileFormat.Text, Frame(1, 0x0901, 0x00, 0x81));
+            var panel = new ConvertPanelViewModel(new ServiceCollection().AddLogging().BuildServiceProvider());
+            panel.AddInputFiles([x]);
+            panel.TargetDir = dir;
+
+            await panel.ConvertCommand.ExecuteAsync(null);
+
+            // The column captions and the one event.
+            Assert.Equal(2, File.ReadAllLines(x).Length);
+        }
+
+        [Fact]
         public void ExportToDatabase_CommitsTheFilteredRows()
         {
             string dir = RecordingTests.NewTempDir();
