@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Lorvinor.Recorder.Core.Events;
 using Lorvinor.Recorder.Core.Serialization;
 using Lorvinor.Recorder.Core.Utilities;
+using Lorvinor.Recorder.Engine.Sinks;
 using Lorvinor.Recorder.Evaluation.Expressions;
 using Lorvinor.Recorder.Evaluation.Serialization;
 using Lorvinor.Recorder.RecorderUI.ViewModel;
@@ -128,6 +129,17 @@ namespace Recorder.Tests
             using var query = connection.CreateCommand();
             query.CommandText = "SELECT Frame_DestinationAddress FROM Export";
             Assert.Equal("1/1/1", query.ExecuteScalar());
+        }
+
+        [Theory]
+        [InlineData(typeof(SqliteFactory), "Data Source", "rec.db")]
+        [InlineData(typeof(MySql.Data.MySqlClient.MySqlClientFactory), "Server", "db")]
+        public void DatabaseSink_SavedConnectionString_IsLoadedForEditing(Type factory, string key, string value)
+        {
+            var sink = new DatabaseSinkConfiguration { ProviderTypeName = factory.FullName, ProviderAssemblyName = factory.Assembly.GetName().Name, ConnectionString = key + "=" + value };
+            var viewModel = (DatabaseSinkViewModel)SinkViewModel.Create(sink);
+            Assert.Equal(value, viewModel.ConnectionString[key]);
+            Assert.Contains(value, sink.ConnectionString);
         }
 
         [Fact]
