@@ -65,7 +65,7 @@ namespace Velvalin.OutputFiles {
                 string[] pluginPaths = Directory.GetDirectories(dataPath);
                 foreach (var p in pluginPaths) {
                     if (p.CompareTo(".") != 0 && p.CompareTo("..") != 0) {
-                        string path = Path.Combine(dataPath, p);
+                        string path = p;
                         // Name of dir is name of plugin:
                         string[] substrings = p.Split(Path.DirectorySeparatorChar);
                         string idWithPackageInformation = substrings[substrings.Length - 1];
