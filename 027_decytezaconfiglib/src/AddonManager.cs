@@ -145,7 +145,7 @@ namespace de.cyteza.config_lib
                 {
                     if (!directories[i].Equals(".") && !directories[i].Equals(".."))
                     {
-                        string pluginPath = Path.Combine(dataPath, directories[i]);
+                        string pluginPath = directories[i];
                         DirectoryInfo pluginPefix = new DirectoryInfo(pluginPath);
                         // Versionsinformation auslesen
                         Addon addon = null;
