@@ -57,7 +57,7 @@ namespace Velvalin.Datatypes
     {
       xml.WriteStartElement("device");
 
-      xml.WriteAttributeString("id", this.Device.ID.ToString());
+      xml.WriteAttributeString("id", this.deviceID.ToString());
       xml.WriteAttributeString("pid", this.ID.ToString());
       xml.WriteAttributeString("text", this.Caption);
       xml.WriteAttributeString("group", this.userGroups.ToString());
@@ -78,7 +78,7 @@ namespace Velvalin.Datatypes
 
     internal void Write(JObject device)
     {
-      device.Add("id", this.Device.ID.ToString());
+      device.Add("id", this.deviceID.ToString());
       device.Add("pid", this.ID.ToString());
       device.Add("text", this.Caption);
       device.Add("group", this.userGroups.ToString());
