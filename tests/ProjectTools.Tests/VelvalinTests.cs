@@ -1,6 +1,8 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
 using Velvalin.Datatypes;
 using Xunit;
 
@@ -10,7 +12,7 @@ namespace ProjectTools.Tests
     public class VelvalinTests
     {
         /// <summary>Runs the program on a fresh copy of Data/velvalin and returns the project folder; the guest's password is weak.</summary>
-        private static string Run(string mode, string ignorePasswordPolicy)
+        private static string Run(string mode, string ignorePasswordPolicy, Action<string> prepare = null, string quad = null)
         {
             var dir = Path.Combine(Path.GetTempPath(), "vv-" + Path.GetRandomFileName());
             foreach (var sub in new[] { "proj/quadconfig/transfer", "quad/client/webicons", "quad/public", "quad/scripts/hsfsweb/widgets", "quad/scripts/hsfsweb/icons", "config", "run", "log" })
@@ -19,9 +21,10 @@ namespace ProjectTools.Tests
             File.WriteAllText(Path.Combine(dir, "proj.hs3"), "");
             File.Copy(Path.Combine(bin, "Data/velvalin/proj/quadconfig/project.xml"), Path.Combine(dir, "proj/quadconfig/project.xml"));
             File.Copy(Path.Combine(bin, "config.exe"), Path.Combine(dir, "config/config.exe"));
+            prepare?.Invoke(dir);
 
             var start = new ProcessStartInfo("mono", string.Join(" ", "\"" + Path.Combine(bin, "Velvalin.exe") + "\"", "400", mode,
-                Path.Combine(dir, "proj.hs3"), Path.Combine(dir, "quad"), Path.Combine(dir, "log"), "en", ignorePasswordPolicy))
+                Path.Combine(dir, "proj.hs3"), quad ?? Path.Combine(dir, "quad"), Path.Combine(dir, "log"), "en", ignorePasswordPolicy))
             { WorkingDirectory = Path.Combine(dir, "run"), UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(start)) process.WaitForExit();
@@ -29,6 +32,27 @@ namespace ProjectTools.Tests
         }
 
         private static XElement Status(string proj) => XElement.Load(Path.Combine(proj, "quadconfig/transfer/transfer.log"));
+
+        /// <summary>Adds a template "t1" and a plug-in class "0-2" (version files without whitespace) to the quad folder, a device on
+        /// the template and the room, a plug-in instance, and <paramref name="replace"/>'s pairs to the project.</summary>
+        private static Action<string> Project(params string[] replace) => dir =>
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "quad/templates/data/t1"));
+            File.WriteAllText(Path.Combine(dir, "quad/templates/data/t1/version.xml"), "<template><id>t1</id><name>Lamp</name><version>1.0</version></template>");
+            File.WriteAllText(Path.Combine(dir, "quad/templates/data/t1/interface.xml"), "<template/>");
+            Directory.CreateDirectory(Path.Combine(dir, "quad/plugins/data/0-2"));
+            File.WriteAllText(Path.Combine(dir, "quad/plugins/data/0-2/version.xml"), "<plugin><header><id>0-2</id><name>Clock</name><version>2.0</version></header></plugin>");
+            File.WriteAllText(Path.Combine(dir, "quad/plugins/data/0-2/interface.xml"), "<interface><class nsclient=\"demo.Client\"/></interface>");
+
+            var file = Path.Combine(dir, "proj/quadconfig/project.xml");
+            var text = File.ReadAllText(file)
+                .Replace("</browsers>", "</browsers><devices><device id=\"30\" caption=\"Lamp\" tpl=\"t1\" usetimer=\"false\"/></devices>"
+                    + "<plugins><plugin id=\"40\" parent=\"0-2\" caption=\"Clock\" usergrps=\"1\"/></plugins>")
+                .Replace("visible=\"true\"/>\n</rooms>", "visible=\"true\"><roomdevice id=\"21\" deviceid=\"30\" usergrps=\"1\" caption=\"Lamp\"/></room>\n</rooms>");
+            for (int i = 0; i < replace.Length; i += 2)
+                text = text.Replace(replace[i], replace[i + 1]);
+            File.WriteAllText(file, text);
+        };
 
         [Fact]
         public void Validate_fails_on_a_weak_password_under_the_policy()
@@ -58,6 +82,19 @@ namespace ProjectTools.Tests
             Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/client/project.json")));
             Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/public/gds/api_1.json")));
             Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/client/design_0/icons.zip")));
+        }
+
+        [Fact]
+        public void Submit_reads_versions_from_a_relative_quad_path_and_version_files_without_whitespace()
+        {
+            var proj = Run("Submit", "1", Project(), "../quad");
+
+            Assert.Equal("1", Status(proj).Element("state").Value);
+            var template = XElement.Load(Path.Combine(proj, "hsupload/quad/client/project.xml")).Element("info").Element("template");
+            Assert.Equal("Lamp", (string)template.Attribute("name"));
+            Assert.Equal("1.0", (string)template.Attribute("version"));
+            var plugins = JObject.Parse(File.ReadAllText(Path.Combine(proj, "hsupload/quad/client/quad_plugin.json")));
+            Assert.Equal("2.0", (string)plugins["plugins"]["classes"][0]["version"]);
         }
 
         [Theory]
