@@ -97,6 +97,19 @@ namespace ProjectTools.Tests
             Assert.Equal("2.0", (string)plugins["plugins"]["classes"][0]["version"]);
         }
 
+        [Fact]
+        public void Submit_takes_missing_optional_attributes_as_their_defaults()
+        {
+            var proj = Run("Submit", "1", Project(" rsy=\"false\" rsu=\"false\" rno=\"false\"", "", " sb=\"false\"", "", " usetimer=\"false\"", ""));
+
+            Assert.Equal("1", Status(proj).Element("state").Value);
+            var rooms = XElement.Load(Path.Combine(proj, "hsupload/quad/client/project.xml")).Element("rooms");
+            Assert.Equal("1", (string)rooms.Element("floor").Attribute("visibleinqc"));
+            Assert.Equal("1", (string)rooms.Element("room").Attribute("visibleinqc"));
+            Assert.Equal("1", (string)rooms.Element("room").Attribute("visibleinandroid"));
+            Assert.Contains("\"guest\"", File.ReadAllText(Path.Combine(proj, "hsupload/quad/system/user_stamm.txt")));
+        }
+
         [Theory]
         [InlineData("12", 13)]
         [InlineData("sc_offset_up", 13)]
