@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using Velvalin.Datatypes;
@@ -108,6 +109,30 @@ namespace ProjectTools.Tests
             Assert.Equal("1", (string)rooms.Element("room").Attribute("visibleinqc"));
             Assert.Equal("1", (string)rooms.Element("room").Attribute("visibleinandroid"));
             Assert.Contains("\"guest\"", File.ReadAllText(Path.Combine(proj, "hsupload/quad/system/user_stamm.txt")));
+        }
+
+        [Fact]
+        public void Submit_reports_unknown_objects_and_devices_without_aborting()
+        {
+            var project = Project(
+                "deviceid=\"30\" usergrps=\"1\"", "deviceid=\"30\" coVisible=\"8\" usergrps=\"1\"",
+                "</devices>", "</devices><functions><function id=\"5\" caption=\"Lights\"><functiondevice id=\"6\" deviceid=\"99\" coVisible=\"7\" caption=\"Lamp\" usergrps=\"1\"/></function></functions>");
+            var proj = Run("Submit", "1", dir =>
+            {
+                project(dir);
+                // the plug-in names an add-in whose configuration file is missing
+                File.WriteAllText(Path.Combine(dir, "quad/plugins/data/0-2/interface.xml"), "<interface><class nsclient=\"demo.Client\" addinId=\"0-3\"/></interface>");
+                Directory.CreateDirectory(Path.Combine(dir, "proj/quadconfig/plugins"));
+                File.WriteAllText(Path.Combine(dir, "proj/quadconfig/plugins/0-2_40.xml"), "<config/>");
+            });
+
+            var msgs = Status(proj).Descendants("msg").ToList();
+            Assert.DoesNotContain(msgs, m => (string)m.Attribute("key") == "kfapperror");
+            Assert.Contains(msgs, m => (string)m.Attribute("key") == "kffundevnf");
+            Assert.Contains(msgs, m => (string)m.Attribute("key") == "kfkotrans" && (string)m.Attribute("itemtype") == "6");
+            Assert.Contains(msgs, m => (string)m.Attribute("key") == "kfkotrans" && (string)m.Attribute("itemtype") == "12");
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/plugins/project/0-2_40.xml")));
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/public/gds/api_1.json")));
         }
 
         [Theory]
