@@ -201,8 +201,6 @@ namespace Cyteza.Updater
         {
             get
             {
-                bool canDelete = false;
-
                 if (!PoolExists())
                 {
                     return true;
@@ -237,13 +235,6 @@ namespace Cyteza.Updater
                 {
                     System.Diagnostics.Trace.WriteLine(ex.Message);
                     throw;
-                }
-                finally
-                {
-                    if (canDelete)
-                    {
-                        System.IO.File.Delete(LauncherPoolStoreFile);
-                    }
                 }
             }
         }

@@ -14,7 +14,8 @@ namespace Velvalin
         //
         public static void Run()
         {
-            if (File.Exists(Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), executable)))
+            string fileName = Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), executable);
+            if (File.Exists(fileName))
             {
                 try
                 {
@@ -22,7 +23,7 @@ namespace Velvalin
                     string h = Path.Combine(Path.Combine(Program.HSUpload, "client"), "design_0");
                     using (Process p = new Process())
                     {
-                        p.StartInfo.FileName = Path.Combine(Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]), Html5Processor.executable);
+                        p.StartInfo.FileName = fileName;
                         p.StartInfo.Arguments = "\"" + f + ";" + h + "\" \"" + h + "\"";
                         p.StartInfo.WorkingDirectory = Path.GetTempPath();
 

@@ -76,13 +76,13 @@ namespace Velvalin.Datatypes
         long.TryParse(xml.GetAttribute("id"), out this.id);
         long.TryParse(xml.GetAttribute("usergrps"), out this.userGroups);
         long.TryParse(xml.GetAttribute("floorid"), out this.parentID);
-        ParseBool(xml.GetAttribute("visible"), ref this.isVisible);
+        if (!bool.TryParse(xml.GetAttribute("visible"), out this.isVisible)) this.isVisible = true;
         if (this.isVisible == true)
         {
-          ParseBool(xml.GetAttribute("qc"), ref this.visibleInQC);
-          ParseBool(xml.GetAttribute("gipc"), ref this.visibleInIPhone);
-          ParseBool(xml.GetAttribute("gac"), ref this.visibleInAndroid);
-          ParseBool(xml.GetAttribute("ncp"), ref this.visibleInNCP);
+          if (!bool.TryParse(xml.GetAttribute("qc"), out this.visibleInQC)) this.visibleInQC = true;
+          if (!bool.TryParse(xml.GetAttribute("gipc"), out this.visibleInIPhone)) this.visibleInIPhone = true;
+          if (!bool.TryParse(xml.GetAttribute("gac"), out this.visibleInAndroid)) this.visibleInAndroid = true;
+          if (!bool.TryParse(xml.GetAttribute("ncp"), out this.visibleInNCP)) this.visibleInNCP = true;
         }
         else
         {
@@ -92,13 +92,6 @@ namespace Velvalin.Datatypes
           this.visibleInNCP = false;
         }
       }
-    }
-
-    private static void ParseBool(string text, ref bool field)
-    {
-      bool value;
-      if (bool.TryParse(text, out value))
-        field = value;
     }
   }
 }

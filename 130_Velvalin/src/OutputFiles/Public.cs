@@ -176,15 +176,17 @@ namespace Velvalin.OutputFiles
                             ScanFolders(di.FullName);
                         }
                         else
-                        foreach (FileInfo fi in di.GetFiles())
                         {
-                            try
+                            foreach (FileInfo fi in di.GetFiles())
                             {
-                                Process(fi);
-                            }
-                            catch (Exception e)
-                            {
-                                Logger.LogError("Public.ScanFolder.fi:\n" + e.ToString(), Logger.ErrorType.Fatal, "public", Logger.ItemType.None, fi.FullName);
+                                try
+                                {
+                                    Process(fi);
+                                }
+                                catch (Exception e)
+                                {
+                                    Logger.LogError("Public.ScanFolder.fi:\n" + e.ToString(), Logger.ErrorType.Fatal, "public", Logger.ItemType.None, fi.FullName);
+                                }
                             }
                         }
                     }

@@ -75,7 +75,7 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
             var hasDataValues = objectIntersectionOf.Operands.OfType<IOWLDataHasValue>().ToList();
             if (hasValues.Count + hasDataValues.Count == 0)
                 return null;
-            if (hasValues.Count + hasDataValues.Count > 0 && classes.Count != 1)
+            if (classes.Count != 1)
                 throw new UnhandledTypeException($"Unhandled type in {nameof(AnonymousTemplateType)} {restrictionWithFiller}");
 
             queue.Enqueue(classes.First());
