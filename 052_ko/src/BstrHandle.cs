@@ -4,21 +4,18 @@ using System.Runtime.InteropServices;
 
 internal class BstrHandle : NativeResourceBase, IDisposable
 {
-	public unsafe BstrHandle(char** c, string d)
+	public unsafe BstrHandle(char** target, string text)
 	{
-		IntPtr intPtr = Marshal.StringToBSTR(d);
-		this.bstr = intPtr;
-		*c = (char*)(void*)this.bstr;
+		this.bstr = Marshal.StringToBSTR(text);
+		*target = (char*)(void*)this.bstr;
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool c)
+	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		bool flag = c;
-		if (flag)
+		if (disposing)
 		{
-			bool flag2 = this.bstr != IntPtr.Zero;
-			if (flag2)
+			if (this.bstr != IntPtr.Zero)
 			{
 				Marshal.FreeBSTR(this.bstr);
 			}
@@ -31,8 +28,7 @@ internal class BstrHandle : NativeResourceBase, IDisposable
 
 	private void FinalizeHandle()
 	{
-		bool flag = this.bstr != IntPtr.Zero;
-		if (flag)
+		if (this.bstr != IntPtr.Zero)
 		{
 			Marshal.FreeBSTR(this.bstr);
 		}
@@ -40,8 +36,7 @@ internal class BstrHandle : NativeResourceBase, IDisposable
 
 	private void DestroyHandle()
 	{
-		bool flag = this.bstr != IntPtr.Zero;
-		if (flag)
+		if (this.bstr != IntPtr.Zero)
 		{
 			Marshal.FreeBSTR(this.bstr);
 		}

@@ -23,21 +23,20 @@ internal class DelegateStack : Stack
 	}
 
 	[SecuritySafeCritical]
-	internal void Register(EventHandler c)
+	internal void Register(EventHandler handler)
 	{
-		bool flag = false;
+		bool lockTaken = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
 			RuntimeHelpers.PrepareConstrainedRegions();
-			Monitor.Enter(DelegateStack.lockObject, ref flag);
-			RuntimeHelpers.PrepareDelegate(c);
-			this.Push(c);
+			Monitor.Enter(DelegateStack.lockObject, ref lockTaken);
+			RuntimeHelpers.PrepareDelegate(handler);
+			this.Push(handler);
 		}
 		finally
 		{
-			bool flag3 = !flag;
-			if (!flag3)
+			if (lockTaken)
 			{
 				Monitor.Exit(DelegateStack.lockObject);
 			}
@@ -46,27 +45,26 @@ internal class DelegateStack : Stack
 
 	[PrePrepareMethod]
 	[SecurityCritical]
-	private void OnUnload(object c, EventArgs d)
+	private void OnUnload(object sender, EventArgs e)
 	{
-		bool flag = false;
+		bool lockTaken = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
 			RuntimeHelpers.PrepareConstrainedRegions();
-			Monitor.Enter(DelegateStack.lockObject, ref flag);
+			Monitor.Enter(DelegateStack.lockObject, ref lockTaken);
 			IEnumerator enumerator = base.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
 				{
-					((EventHandler)enumerator.Current)(c, d);
+					((EventHandler)enumerator.Current)(sender, e);
 				}
 			}
 			finally
 			{
 				IDisposable disposable;
-				bool flag2 = (disposable = (enumerator as IDisposable)) != null;
-				if (flag2)
+				if ((disposable = (enumerator as IDisposable)) != null)
 				{
 					disposable.Dispose();
 				}
@@ -74,8 +72,7 @@ internal class DelegateStack : Stack
 		}
 		finally
 		{
-			bool flag3 = !flag;
-			if (!flag3)
+			if (lockTaken)
 			{
 				Monitor.Exit(DelegateStack.lockObject);
 			}

@@ -22,10 +22,9 @@ internal class DisposableCollection : IDisposable
 		}
 	}
 
-	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool c)
+	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		bool flag = c;
-		if (flag)
+		if (disposing)
 		{
 			this.DisposeAll();
 		}

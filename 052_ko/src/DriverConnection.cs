@@ -39,69 +39,64 @@ public partial class DriverConnection : IDisposable
 		}
 	}
 
-	public static string BuildConnectionString(Guid m, string n)
+	public static string BuildConnectionString(Guid driverId, string parameters)
 	{
 		string text;
-		bool flag = n != null;
-		if (flag)
+		if (parameters != null)
 		{
-			text = n;
+			text = parameters;
 		}
 		else
 		{
 			text = string.Empty;
 		}
-		return string.Format("driver:{0},{1}", m.ToString("B"), text);
+		return string.Format("driver:{0},{1}", driverId.ToString("B"), text);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static bool TryParseConnectionString(string m, ref Guid n, ref string o)
+	public static bool TryParseConnectionString(string connectionString, ref Guid driverId, ref string parameters)
 	{
-		bool flag = m == null;
-		bool flag2;
-		if (flag)
+		bool parsed;
+		if (connectionString == null)
 		{
-			flag2 = false;
+			parsed = false;
 		}
 		else
 		{
-			bool flag3 = !m.StartsWith("driver:");
-			if (flag3)
+			if (!connectionString.StartsWith("driver:"))
 			{
-				flag2 = false;
+				parsed = false;
 			}
 			else
 			{
-				int num = m.IndexOf(',');
-				bool flag4 = num > 0;
-				string text;
-				if (flag4)
+				int commaIndex = connectionString.IndexOf(',');
+				string driverIdText;
+				if (commaIndex > 0)
 				{
-					text = m.Substring(7, num - 7);
-					o = m.Substring(num + 1);
+					driverIdText = connectionString.Substring(7, commaIndex - 7);
+					parameters = connectionString.Substring(commaIndex + 1);
 				}
 				else
 				{
-					text = m.Substring(7);
-					o = null;
+					driverIdText = connectionString.Substring(7);
+					parameters = null;
 				}
-				flag2 = Guid.TryParse(text, out n);
+				parsed = Guid.TryParse(driverIdText, out driverId);
 			}
 		}
-		return flag2;
+		return parsed;
 	}
 
-	public static DriverConnection FromConnectionString(string m)
+	public static DriverConnection FromConnectionString(string connectionString)
 	{
-		bool flag = m == null;
 		DriverConnection connection;
-		if (flag)
+		if (connectionString == null)
 		{
 			connection = null;
 		}
 		else
 		{
-			connection = new FalconDriverConnection(m);
+			connection = new FalconDriverConnection(connectionString);
 		}
 		return connection;
 	}
@@ -116,7 +111,7 @@ public partial class DriverConnection : IDisposable
 		return null;
 	}
 
-	public virtual ConnectionObject CreateObject([MarshalAs(UnmanagedType.U1)] bool m, int n, int o)
+	public virtual ConnectionObject CreateObject([MarshalAs(UnmanagedType.U1)] bool connected, int address, int timeout)
 	{
 		return null;
 	}
@@ -131,9 +126,9 @@ public partial class DriverConnection : IDisposable
 		return null;
 	}
 
-	public static string HResultToString(int m)
+	public static string HResultToString(int hresult)
 	{
-		switch (m)
+		switch (hresult)
 		{
 		case 0:
 			return "S_OK";
@@ -158,7 +153,7 @@ public partial class DriverConnection : IDisposable
 		case -1073468927:
 			return "FALCON_E_UNKNOWN";
 		}
-		switch (m + 1073468926)
+		switch (hresult + 1073468926)
 		{
 		case 0:
 			return "FALCON_E_PING";
@@ -301,19 +296,16 @@ public partial class DriverConnection : IDisposable
 		case 78:
 			return "FALCON_E_REQUESTEDLAYER_NOT_SUPPORTED_BY_EDI";
 		}
-		return string.Format("[{0:X8}]", m);
+		return string.Format("[{0:X8}]", hresult);
 	}
 
 	public Dictionary<object, object> Tags
 	{
 		get
 		{
-			Dictionary<object, object> dictionary = this.tags;
-			bool flag = dictionary == null;
-			if (flag)
+			if (this.tags == null)
 			{
-				Dictionary<object, object> dictionary2 = new Dictionary<object, object>();
-				this.tags = dictionary2;
+				this.tags = new Dictionary<object, object>();
 			}
 			return this.tags;
 		}
@@ -326,10 +318,9 @@ public partial class DriverConnection : IDisposable
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool m)
+	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		bool flag = m;
-		if (flag)
+		if (disposing)
 		{
 			this.Release();
 		}
@@ -355,13 +346,12 @@ public partial class DriverConnection : IDisposable
 		this.Release();
 	}
 
-	protected static void RaiseCurrentChanged(object m, EventArgs n)
+	protected static void RaiseCurrentChanged(object sender, EventArgs e)
 	{
 		EventHandler<EventArgs> eventHandler = DriverConnection.currentChangedHandler;
-		bool flag = eventHandler != null;
-		if (flag)
+		if (eventHandler != null)
 		{
-			eventHandler(m, n);
+			eventHandler(sender, e);
 		}
 	}
 
@@ -400,8 +390,7 @@ public partial class DriverConnection : IDisposable
 
 	public void ReleaseIfNotCurrent()
 	{
-		bool flag = this != DriverConnection.current;
-		if (flag)
+		if (this != DriverConnection.current)
 		{
 			this.Release();
 		}
@@ -415,14 +404,12 @@ public partial class DriverConnection : IDisposable
 		}
 		protected set
 		{
-			bool flag = value != this.state;
-			if (flag)
+			if (value != this.state)
 			{
 				DriverConnection.log.InfoFormat("State = {0}", value);
 				this.state = value;
 				EventHandler<ValueEventArgs<ConnectionState>> eventHandler = this.stateChangedHandler;
-				bool flag2 = eventHandler != null;
-				if (flag2)
+				if (eventHandler != null)
 				{
 					eventHandler(this, new ValueEventArgs<ConnectionState>(value));
 				}
@@ -444,13 +431,12 @@ public partial class DriverConnection : IDisposable
 		}
 	}
 
-	protected void RaiseStateChanged(object m, ValueEventArgs<ConnectionState> n)
+	protected void RaiseStateChanged(object sender, ValueEventArgs<ConnectionState> e)
 	{
 		EventHandler<ValueEventArgs<ConnectionState>> eventHandler = this.stateChangedHandler;
-		bool flag = eventHandler != null;
-		if (flag)
+		if (eventHandler != null)
 		{
-			eventHandler(m, n);
+			eventHandler(sender, e);
 		}
 	}
 
@@ -462,14 +448,12 @@ public partial class DriverConnection : IDisposable
 		}
 		protected set
 		{
-			bool flag = value != this.gatewayAddress;
-			if (flag)
+			if (value != this.gatewayAddress)
 			{
 				DriverConnection.log.InfoFormat("GatewayIndividualAddress = {0}.{1}.{2}", (value & 61440) >> 12, (value & 3840) >> 8, value & 255);
 				this.gatewayAddress = value;
 				EventHandler<ValueEventArgs<int>> eventHandler = this.gatewayAddressChangedHandler;
-				bool flag2 = eventHandler != null;
-				if (flag2)
+				if (eventHandler != null)
 				{
 					eventHandler(this, new ValueEventArgs<int>(value));
 				}
@@ -491,13 +475,12 @@ public partial class DriverConnection : IDisposable
 		}
 	}
 
-	protected void RaiseGatewayAddressChanged(object m, ValueEventArgs<int> n)
+	protected void RaiseGatewayAddressChanged(object sender, ValueEventArgs<int> e)
 	{
 		EventHandler<ValueEventArgs<int>> eventHandler = this.gatewayAddressChangedHandler;
-		bool flag = eventHandler != null;
-		if (flag)
+		if (eventHandler != null)
 		{
-			eventHandler(m, n);
+			eventHandler(sender, e);
 		}
 	}
 

@@ -13,21 +13,21 @@ internal partial class FalconDriverConnection
 {
 	private readonly List<ConnectionObject> connectionObjects = new List<ConnectionObject>();
 
-	public FalconDriverConnection(string m)
+	public FalconDriverConnection(string connectionString)
 	{
-		string text = null;
-		if (!DriverConnection.TryParseConnectionString(m, ref this.ediId, ref text))
+		string parameters = null;
+		if (!DriverConnection.TryParseConnectionString(connectionString, ref this.ediId, ref parameters))
 		{
-			throw new ArgumentException("Invalid connection string: " + m);
+			throw new ArgumentException("Invalid connection string: " + connectionString);
 		}
-		this.parameters = text;
-		this.displayName = m;
+		this.parameters = parameters;
+		this.displayName = connectionString;
 	}
 
-	private ConnectionObject CreateConnectionObject(FalconOpenMode openMode, int w, int y)
+	private ConnectionObject CreateConnectionObject(FalconOpenMode openMode, int address, int timeout)
 	{
 		FalconDriverConnection.falconLog.InfoFormat("Open {0} object on '{1}'", openMode, this.displayName);
-		ConnectionObject connectionObject = new ConnectionObjectClass(this.ediId, this.parameters, openMode, w, y);
+		ConnectionObject connectionObject = new ConnectionObjectClass(this.ediId, this.parameters, openMode, address, timeout);
 		lock (this.connectionObjects)
 		{
 			this.connectionObjects.Add(connectionObject);

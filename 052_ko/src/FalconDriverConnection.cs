@@ -20,26 +20,22 @@ internal partial class FalconDriverConnection : DriverConnection
 
 	private void StartCheckGatewayThread()
 	{
-		bool flag = this.checkGatewayThread != null;
-		if (flag)
+		if (this.checkGatewayThread != null)
 		{
 			this.StopCheckGatewayThread();
 		}
 		this.stopCheckGateway = new System.Threading.ManualResetEvent(false);
-		System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ThreadStart(this.CheckGatewayThreadProc));
-		this.checkGatewayThread = thread;
+		this.checkGatewayThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.CheckGatewayThreadProc));
 		this.checkGatewayThread.IsBackground = true;
 		this.checkGatewayThread.Start();
 	}
 
 	private void StopCheckGatewayThread()
 	{
-		bool flag = this.checkGatewayThread != null;
-		if (flag)
+		if (this.checkGatewayThread != null)
 		{
 			this.stopCheckGateway.Set();
-			bool flag2 = !this.checkGatewayThread.Join(1000);
-			if (flag2)
+			if (!this.checkGatewayThread.Join(1000))
 			{
 				FalconDriverConnection.falconLog.Warn("CheckGatewayThread did not terminate within 1000 ms");
 			}
@@ -85,10 +81,9 @@ internal partial class FalconDriverConnection : DriverConnection
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected override void DisposeCore([MarshalAs(UnmanagedType.U1)] bool t)
+	protected override void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		bool flag = t;
-		if (flag)
+		if (disposing)
 		{
 			try
 			{
@@ -112,10 +107,10 @@ internal partial class FalconDriverConnection : DriverConnection
 		}
 	}
 
-	public override ConnectionObject CreateObject([MarshalAs(UnmanagedType.U1)] bool t, int w, int y)
+	public override ConnectionObject CreateObject([MarshalAs(UnmanagedType.U1)] bool connected, int address, int timeout)
 	{
-		FalconOpenMode openMode = t ? FalconOpenMode.Connected : FalconOpenMode.Connectionless;
-		return this.CreateConnectionObject(openMode, w, y);
+		FalconOpenMode openMode = connected ? FalconOpenMode.Connected : FalconOpenMode.Connectionless;
+		return this.CreateConnectionObject(openMode, address, timeout);
 	}
 
 	public override ConnectionObject CreateDeviceObject()

@@ -4,21 +4,18 @@ using System.Runtime.InteropServices;
 
 internal class UnicodeStringHandle : NativeResourceBase, IDisposable
 {
-	public unsafe UnicodeStringHandle(char** c, string d)
+	public unsafe UnicodeStringHandle(char** target, string text)
 	{
-		IntPtr intPtr = Marshal.StringToHGlobalUni(d);
-		this.handle = intPtr;
-		*c = (char*)(void*)this.handle;
+		this.handle = Marshal.StringToHGlobalUni(text);
+		*target = (char*)(void*)this.handle;
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool c)
+	protected virtual void DisposeCore([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		bool flag = c;
-		if (flag)
+		if (disposing)
 		{
-			bool flag2 = this.handle != IntPtr.Zero;
-			if (flag2)
+			if (this.handle != IntPtr.Zero)
 			{
 				Marshal.FreeHGlobal(this.handle);
 			}
@@ -31,8 +28,7 @@ internal class UnicodeStringHandle : NativeResourceBase, IDisposable
 
 	private void FinalizeHandle()
 	{
-		bool flag = this.handle != IntPtr.Zero;
-		if (flag)
+		if (this.handle != IntPtr.Zero)
 		{
 			Marshal.FreeHGlobal(this.handle);
 		}
@@ -40,8 +36,7 @@ internal class UnicodeStringHandle : NativeResourceBase, IDisposable
 
 	private void DestroyHandle()
 	{
-		bool flag = this.handle != IntPtr.Zero;
-		if (flag)
+		if (this.handle != IntPtr.Zero)
 		{
 			Marshal.FreeHGlobal(this.handle);
 		}

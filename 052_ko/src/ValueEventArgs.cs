@@ -10,9 +10,9 @@ public class ValueEventArgs<T> : EventArgs
 		}
 	}
 
-	public ValueEventArgs(T c)
+	public ValueEventArgs(T value)
 	{
-		this.value = c;
+		this.value = value;
 	}
 
 	private T value;
