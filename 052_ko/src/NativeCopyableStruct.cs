@@ -6,7 +6,7 @@ using Microsoft.VisualC;
 [DebugInfoInPDB]
 internal struct NativeCopyableStruct
 {
-	public unsafe static void CopyFrom(NativeCopyableStruct* c, NativeCopyableStruct* d)
+	public unsafe static void CopyFrom(NativeCopyableStruct* target, NativeCopyableStruct* source)
 	{
 	}
 }

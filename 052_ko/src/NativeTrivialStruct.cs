@@ -6,7 +6,7 @@ using Microsoft.VisualC;
 [DebugInfoInPDB]
 internal struct NativeTrivialStruct
 {
-	public unsafe static void CopyFrom(NativeTrivialStruct* c, NativeTrivialStruct* d)
+	public unsafe static void CopyFrom(NativeTrivialStruct* target, NativeTrivialStruct* source)
 	{
 	}
 }

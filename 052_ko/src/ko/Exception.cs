@@ -5,15 +5,15 @@ namespace ko
 	[Serializable]
 	internal class Exception : System.Exception
 	{
-		public Exception(string a) : base(a)
+		public Exception(string message) : base(message)
 		{
 		}
 
-		public Exception(string a, System.Exception c) : base(a, c)
+		public Exception(string message, System.Exception innerException) : base(message, innerException)
 		{
 		}
 
-		protected Exception(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext c) : base(a, c)
+		protected Exception(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 	}

@@ -7,15 +7,15 @@ namespace ko
 	{
 		public const string Nested = "A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n";
 
-		public ModuleLoadException(string a) : base(a)
+		public ModuleLoadException(string message) : base(message)
 		{
 		}
 
-		public ModuleLoadException(string a, System.Exception c) : base(a, c)
+		public ModuleLoadException(string message, System.Exception innerException) : base(message, innerException)
 		{
 		}
 
-		protected ModuleLoadException(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext c) : base(a, c)
+		protected ModuleLoadException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 	}

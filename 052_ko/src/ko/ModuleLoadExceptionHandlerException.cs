@@ -10,14 +10,14 @@ namespace ko
 	{
 		private const string formatString = "\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n";
 
-		protected ModuleLoadExceptionHandlerException(SerializationInfo a, StreamingContext c) : base(a, c)
+		protected ModuleLoadExceptionHandlerException(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
-			this.NestedException = (System.Exception)a.GetValue("NestedException", typeof(System.Exception));
+			this.NestedException = (System.Exception)info.GetValue("NestedException", typeof(System.Exception));
 		}
 
-		public ModuleLoadExceptionHandlerException(string a, System.Exception c, System.Exception d) : base(a, c)
+		public ModuleLoadExceptionHandlerException(string message, System.Exception innerException, System.Exception nestedException) : base(message, innerException)
 		{
-			this.NestedException = d;
+			this.NestedException = nestedException;
 		}
 
 		public System.Exception NestedException

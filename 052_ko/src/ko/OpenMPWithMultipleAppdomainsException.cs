@@ -9,7 +9,7 @@ namespace ko
 		{
 		}
 
-		protected OpenMPWithMultipleAppdomainsException(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext c) : base(a, c)
+		protected OpenMPWithMultipleAppdomainsException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 	}
