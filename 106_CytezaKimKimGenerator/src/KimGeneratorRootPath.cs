@@ -15,8 +15,7 @@ namespace Cyteza.Kim.KimGenerator
         private static string CalculatePath()
         {
             var generatorFolder = Path.GetDirectoryName(GetSourceFilePathName()) ?? throw new InvalidOperationException();
-            var pathToRoot = Path.Combine(generatorFolder, "../");
-            return pathToRoot;
+            return Path.Combine(generatorFolder, "../");
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         public static InterfaceName WithNameSpace(UnqualifiedName unqualifiedName, NameSpace agnosticNameSpace, NameSpace mutableNameSpace, NameSpace immutableNameSpace)
         {
             var qualifiedName = new QualifiedName(unqualifiedName, agnosticNameSpace, mutableNameSpace, immutableNameSpace);
-            var interfaceName = new InterfaceName(unqualifiedName, qualifiedName);
-            return interfaceName;
+            return new InterfaceName(unqualifiedName, qualifiedName);
         }
     }
 }

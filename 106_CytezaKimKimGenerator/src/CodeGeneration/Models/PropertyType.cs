@@ -28,8 +28,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         public static PropertyType WithoutNameSpace(UnqualifiedType unqualifiedType, bool isNullable = false)
         {
             var qualifiedType = new QualifiedType(unqualifiedType, null, null, null);
-            var propertyType = new PropertyType(unqualifiedType, qualifiedType, isNullable);
-            return propertyType;
+            return new PropertyType(unqualifiedType, qualifiedType, isNullable);
         }
 
         /// <summary>
@@ -39,8 +38,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         public static PropertyType WithNameSpace(UnqualifiedType unqualifiedType, NameSpace agnosticTypeNameSpace, NameSpace mutableTypeNameSpace, NameSpace immutableTypeNameSpace, bool isNullable)
         {
             var qualifiedType = new QualifiedType(unqualifiedType, agnosticTypeNameSpace, mutableTypeNameSpace, immutableTypeNameSpace);
-            var propertyType = new PropertyType(unqualifiedType, qualifiedType, isNullable);
-            return propertyType;
+            return new PropertyType(unqualifiedType, qualifiedType, isNullable);
         }
     }
 }

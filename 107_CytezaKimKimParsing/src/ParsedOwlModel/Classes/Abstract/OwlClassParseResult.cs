@@ -295,8 +295,7 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             ObjectProperty seed = parentParsedProperties.First();
             parentParsedProperties.RemoveAt(0);
             
-            var newProperty = parentParsedProperties.Aggregate(seed, (roopprA, roopprB) => roopprA.Join(roopprB));
-            return newProperty;
+            return parentParsedProperties.Aggregate(seed, (roopprA, roopprB) => roopprA.Join(roopprB));
         }
                 
         private DataProperty? AllRestrictionsFor(Func<DataProperty, bool> filter, bool includeSubproperties = false)
@@ -355,8 +354,7 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             DataProperty seed = parentParsedProperties.First();
             parentParsedProperties.RemoveAt(0);
             
-            var newProperty = parentParsedProperties.Aggregate(seed, (a, b) => DataProperty.Join(a, b, immutableOntology, basicKimLibReasoner));
-            return newProperty;
+            return parentParsedProperties.Aggregate(seed, (a, b) => DataProperty.Join(a, b, immutableOntology, basicKimLibReasoner));
         }
         
         /// <summary>
