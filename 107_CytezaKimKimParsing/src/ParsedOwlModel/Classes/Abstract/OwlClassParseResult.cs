@@ -295,7 +295,7 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
             ObjectProperty seed = parentParsedProperties.First();
             parentParsedProperties.RemoveAt(0);
             
-            return parentParsedProperties.Aggregate(seed, (roopprA, roopprB) => roopprA.Join(roopprB));
+            return parentParsedProperties.Aggregate(seed, (a, b) => a.Join(b));
         }
                 
         private DataProperty? AllRestrictionsFor(Func<DataProperty, bool> filter, bool includeSubproperties = false)
