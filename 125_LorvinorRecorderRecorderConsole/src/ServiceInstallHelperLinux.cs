@@ -99,9 +99,9 @@ namespace Lorvinor.Recorder.RecorderConsole
 				}
 			}
 
-			foreach (var config2 in config.Sources.OfType<CytezaSourceConfiguration>())
+			foreach (var sourceConfig in config.Sources.OfType<CytezaSourceConfiguration>())
 			{
-				if (config2.ConnectionString != null && config2.ConnectionString.Contains("type=USB", StringComparison.OrdinalIgnoreCase))
+				if (sourceConfig.ConnectionString != null && sourceConfig.ConnectionString.Contains("type=USB", StringComparison.OrdinalIgnoreCase))
 				{
 					// Runs at most once, for the first CYTEZA source whose connection string contains
 					// type=USB, whatever account is chosen.
