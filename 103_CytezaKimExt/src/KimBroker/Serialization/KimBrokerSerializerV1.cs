@@ -93,10 +93,10 @@ namespace Cyteza.Kim.Ext.KimBroker.Serialization
                 if (model is IChannel or IDatapoint or IFunctionalBlock)
                 {
                     // Datapoints & Channels have hasComponentId property
-                    var v3 = model._additionalProperties.FirstOrDefault(po => po.Item1 == Vocabularies.Iri<Vocabularies.KNXv2Mac>(Vocabularies.KNXv2Mac.HasComponentId)!.IriString).Item2;
-                    if (v3 != null)
+                    var componentIdNode = model._additionalProperties.FirstOrDefault(po => po.Item1 == Vocabularies.Iri<Vocabularies.KNXv2Mac>(Vocabularies.KNXv2Mac.HasComponentId)!.IriString).Item2;
+                    if (componentIdNode != null)
                     {
-                        if(v3 is not ILiteralNode textNode){
+                        if(componentIdNode is not ILiteralNode textNode){
                             throw new InvalidOperationException("Datapoint hasComponentId property is not a literal.");
                         }
                         Identifier id = (Identifier)textNode.Value;
