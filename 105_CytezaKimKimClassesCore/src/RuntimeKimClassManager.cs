@@ -243,7 +243,7 @@ namespace Cyteza.Kim.KimClassesCore
           // The lookup uses the transitive closure, so KIM properties declared on ancestor classes
           // also match by name, and the first one with that name wins.
           var runtimeProperty =
-            currentRuntimeKimClass.PropertiesTransitiveClosure.FirstOrDefault(p2 => p2.Name == name);
+            currentRuntimeKimClass.PropertiesTransitiveClosure.FirstOrDefault(property => property.Name == name);
           if (runtimeProperty == null)
           {
             if (!propertiesToSkip.Contains(name))

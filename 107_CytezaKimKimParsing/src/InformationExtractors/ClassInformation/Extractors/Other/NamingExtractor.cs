@@ -34,14 +34,14 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
 
             ns.ToList().RemoveAt(0);
 
-            var ns2 = ns.Where(p => !int.TryParse(p, out _)).Select(UppercaseFirstCharacter).ToList();
+            var nameSpaceParts = ns.Where(p => !int.TryParse(p, out _)).Select(UppercaseFirstCharacter).ToList();
 
             if (iri.Equals(Iris.GetOrAdd(PredefinedVocabularies.Iri<PredefinedVocabularies.OWL2>(PredefinedVocabularies.OWL2.Thing).ToString())))
             {
-                ns2.Insert(0, "global::Cyteza.Kim.Kim.Predefined");
+                nameSpaceParts.Insert(0, "global::Cyteza.Kim.Kim.Predefined");
             }
 
-            return string.Join(".", ns2);
+            return string.Join(".", nameSpaceParts);
 
         }
 
