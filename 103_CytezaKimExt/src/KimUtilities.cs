@@ -84,8 +84,7 @@ namespace Cyteza.Kim.Ext
         {
             if (!string.IsNullOrWhiteSpace(filterString))
             {
-                ICollection<En5009062.Core.IDatapoint> filteredCollection =
-                        inputCollection.Where(datapoint =>
+                return inputCollection.Where(datapoint =>
 #pragma warning disable CA1062 // Validate arguments of public methods
                             CheckAdditionalPropertiesIn(filterString, datapoint) ||
 #pragma warning restore CA1062 // Validate arguments of public methods
@@ -101,12 +100,10 @@ namespace Cyteza.Kim.Ext
                             CheckAdditionalPropertiesIn(filterString, datapoint.OperatesForTrade) ||
                             CheckAdditionalPropertiesIn(filterString, datapoint.HasPointInterface))
                             .ToList();
-                return filteredCollection;
             }
             else
             {
-                ICollection<En5009062.Core.IDatapoint> emptyCollection = new Collection<En5009062.Core.IDatapoint>();
-                return emptyCollection;
+                return new Collection<En5009062.Core.IDatapoint>();
             }
         }
 

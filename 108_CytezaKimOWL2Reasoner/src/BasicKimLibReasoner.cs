@@ -27,27 +27,21 @@ namespace Cyteza.Kim.OWL2Reasoner
         {
             var entity = ce as OWLClass ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owlclasses = classHierarchy.GetChildren(entity, direct);
-
-            return owlclasses;
+            return classHierarchy.GetChildren(entity, direct);
         }
 
         public IEnumerable<IOWLClass> GetSuperClasses(IOWLClassExpression ce, bool direct = false)
         {
             var entity = ce as IOWLClass ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owlclasses = classHierarchy.GetParents(entity, direct);
-
-            return owlclasses;
+            return classHierarchy.GetParents(entity, direct);
         }
 
         public IEnumerable<IOWLClass> GetEquivalentClasses(IOWLClassExpression ce)
         {
             IOWLClass entity = ce as IOWLClass ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owlclasses = classHierarchy.GetEquivalents(entity);
-
-            return owlclasses;
+            return classHierarchy.GetEquivalents(entity);
         }
 
         public IEnumerable<IOWLNamedIndividual> GetInstances(IOWLClassExpression classExpression, bool direct = false)
@@ -61,18 +55,14 @@ namespace Cyteza.Kim.OWL2Reasoner
         {
             var entity = pe as IOWLObjectProperty ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owlobjectproperties = objectPropertyHierarchy.GetChildren(entity, direct);
-
-            return owlobjectproperties;
+            return objectPropertyHierarchy.GetChildren(entity, direct);
         }
 
         public IEnumerable<IOWLObjectProperty> GetSuperObjectProperties(IOWLObjectPropertyExpression pe, bool direct = false)
         {
             var entity = pe as IOWLObjectProperty ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owlobjectproperties = objectPropertyHierarchy.GetParents(entity, direct);
-
-            return owlobjectproperties;
+            return objectPropertyHierarchy.GetParents(entity, direct);
         }
 
         public IEnumerable<IOWLClass> GetTypesForNamedIndividual(IOWLNamedIndividual individual, bool direct = false)
@@ -99,18 +89,14 @@ namespace Cyteza.Kim.OWL2Reasoner
         {
             var entity = pe as IOWLDataProperty ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owldataproperties = dataPropertyHierarchy.GetChildren(entity, direct);
-
-            return owldataproperties;
+            return dataPropertyHierarchy.GetChildren(entity, direct);
         }
 
         public IEnumerable<IOWLDataProperty> GetSuperDataProperties(IOWLDataPropertyExpression pe, bool direct = false)
         {
             var entity = pe as IOWLDataProperty ?? throw new NotImplementedException("We only support entities for now.");
 
-            var owldataproperties = dataPropertyHierarchy.GetParents(entity, direct);
-
-            return owldataproperties;
+            return dataPropertyHierarchy.GetParents(entity, direct);
         }
     }
 }

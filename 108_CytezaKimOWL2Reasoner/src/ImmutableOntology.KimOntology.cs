@@ -39,9 +39,7 @@ namespace Cyteza.Kim.OWL2Reasoner
 
             // The optional log goes to HandleParseResult together with the factory lambda, which
             // is the only path to the private constructor.
-            var o = r.HandleParseResult( ( i, d, a ) => new KimOntology( i, d, a ), log );
-
-            return o;
+            return r.HandleParseResult( ( i, d, a ) => new KimOntology( i, d, a ), log );
         }
         #endregion
 

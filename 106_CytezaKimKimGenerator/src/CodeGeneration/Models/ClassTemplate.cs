@@ -61,9 +61,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
             var properties = PropertiesForClass.ToList();
             var superProperties = PropertiesForClassTransitiveClosure.Except(properties);
 
-            var result = properties.Where(c => !superProperties.Select(s => s.PropertyIri).Contains(c.PropertyIri));
-
-            return result;
+            return properties.Where(c => !superProperties.Select(s => s.PropertyIri).Contains(c.PropertyIri));
         }
 
         protected List<ImplementedInterface> CalculateImplementedInterfacesForClassTransitiveClosure()

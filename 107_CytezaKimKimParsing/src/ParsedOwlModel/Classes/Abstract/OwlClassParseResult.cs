@@ -209,9 +209,7 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
                                                     return restrictionProperty != null && restrictionProperty.Iri == objectPropertyIri;
                                                 };
             
-            ObjectProperty? result = AllRestrictionsFor(filter);
-            
-            return result;
+            return AllRestrictionsFor(filter);
         }
         
         public DataProperty? AllRestrictionsForDataProperty(IOWLDataProperty property)
@@ -232,9 +230,7 @@ namespace Cyteza.Kim.KimParsing.ParsedOwlModel.Classes.Abstract
                                                     return restrictionProperty != null && restrictionProperty.Iri == dataPropertyIri;
                                                 };
             
-            DataProperty? result = AllRestrictionsFor(filter);
-
-            return result;
+            return AllRestrictionsFor(filter);
         }
         
         private ObjectProperty? AllRestrictionsFor(Func<ObjectProperty, bool> filter)

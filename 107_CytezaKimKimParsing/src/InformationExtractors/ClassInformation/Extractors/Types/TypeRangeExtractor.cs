@@ -96,7 +96,7 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
 
         private static TypeRange ReduceIntersectedTypes(TypeRange typeRange, SuperClassReasoner superClassReasoner)
         {
-            TypeRange types = typeRange switch
+            return typeRange switch
             {
                 SingleTypeRange singleTypeRange => singleTypeRange,
                 AndTypeRange andTypeRange => ReduceIntersectedTypes(andTypeRange.Types.ToList(), superClassReasoner),
@@ -104,8 +104,6 @@ namespace Cyteza.Kim.KimParsing.InformationExtractors.ClassInformation.Extractor
                 UndefinedRange _ => new UndefinedRange(),
                 _ => throw new ArgumentOutOfRangeException(nameof(typeRange), typeRange, null)
             };
-
-            return types;
         }
 
         private static TypeRange ReduceIntersectedTypes(ICollection<TypeRange> andTypeRange, SuperClassReasoner superClassReasoner)
