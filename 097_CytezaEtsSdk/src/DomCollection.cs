@@ -20,8 +20,8 @@ namespace Cyteza.Ets.Sdk
                 do
                 {
                     comparand = collectionChanged;
-                    NotifyCollectionChangedEventHandler handler3 = (NotifyCollectionChangedEventHandler) Delegate.Combine(comparand, value);
-                    collectionChanged = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this.collectionChanged, handler3, comparand);
+                    NotifyCollectionChangedEventHandler updatedHandler = (NotifyCollectionChangedEventHandler) Delegate.Combine(comparand, value);
+                    collectionChanged = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this.collectionChanged, updatedHandler, comparand);
                 }
                 while (collectionChanged != comparand);
             }
@@ -32,8 +32,8 @@ namespace Cyteza.Ets.Sdk
                 do
                 {
                     comparand = collectionChanged;
-                    NotifyCollectionChangedEventHandler handler3 = (NotifyCollectionChangedEventHandler) Delegate.Remove(comparand, value);
-                    collectionChanged = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this.collectionChanged, handler3, comparand);
+                    NotifyCollectionChangedEventHandler updatedHandler = (NotifyCollectionChangedEventHandler) Delegate.Remove(comparand, value);
+                    collectionChanged = Interlocked.CompareExchange<NotifyCollectionChangedEventHandler>(ref this.collectionChanged, updatedHandler, comparand);
                 }
                 while (collectionChanged != comparand);
             }
@@ -42,23 +42,23 @@ namespace Cyteza.Ets.Sdk
         internal DomCollection(ReadOnlyDomCollection deagleCollection, DomObject parentObject) : base(deagleCollection, parentObject, null)
         {
             base.DeagleCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(this.DEagleCollectionChanged);
-            foreach (Cyteza.Ets.ObjectModel.DomObject obj2 in deagleCollection)
+            foreach (Cyteza.Ets.ObjectModel.DomObject deagleObject in deagleCollection)
             {
-                if (base.IsValidDeagleObject(obj2))
+                if (base.IsValidDeagleObject(deagleObject))
                 {
-                    DomObject obj3 = this.CreateOrGetFromCache(obj2);
-                    base.InnerList.Add(obj3.DeagleObject.Id, obj3);
+                    DomObject sdkObject = this.CreateOrGetFromCache(deagleObject);
+                    base.InnerList.Add(sdkObject.DeagleObject.Id, sdkObject);
                 }
             }
         }
 
         private DomObject CreateOrGetFromCache(Cyteza.Ets.ObjectModel.DomObject deagleObject)
         {
-            DomObject obj2;
-            if (base.Root.Cache.TryGetFromCache(deagleObject.Id, out obj2))
+            DomObject cachedObject;
+            if (base.Root.Cache.TryGetFromCache(deagleObject.Id, out cachedObject))
             {
-                obj2.BinNewParentCollection(this);
-                return obj2;
+                cachedObject.BinNewParentCollection(this);
+                return cachedObject;
             }
             return this.CreateInstance(deagleObject);
         }
@@ -67,24 +67,24 @@ namespace Cyteza.Ets.Sdk
 
         private void DEagleCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
-            List<DomObject> list;
-            List<DomObject> list2;
-            this.SynchronizeCollectionWithDEagleCollection(out list, out list2);
+            List<DomObject> oldItems;
+            List<DomObject> newItems;
+            this.SynchronizeCollectionWithDEagleCollection(out oldItems, out newItems);
             if (this.collectionChanged != null)
             {
                 NotifyCollectionChangedEventArgs e = null;
                 switch (args.Action)
                 {
                     case NotifyCollectionChangedAction.Add:
-                        e = new NotifyCollectionChangedEventArgs(args.Action, list2);
+                        e = new NotifyCollectionChangedEventArgs(args.Action, newItems);
                         break;
 
                     case NotifyCollectionChangedAction.Remove:
-                        e = new NotifyCollectionChangedEventArgs(args.Action, list);
+                        e = new NotifyCollectionChangedEventArgs(args.Action, oldItems);
                         break;
 
                     case NotifyCollectionChangedAction.Replace:
-                        e = new NotifyCollectionChangedEventArgs(args.Action, list2, list);
+                        e = new NotifyCollectionChangedEventArgs(args.Action, newItems, oldItems);
                         break;
 
                     case NotifyCollectionChangedAction.Move:
@@ -115,12 +115,12 @@ namespace Cyteza.Ets.Sdk
         {
             newItems = new List<DomObject>();
             oldItems = new List<DomObject>();
-            foreach (Cyteza.Ets.ObjectModel.DomObject obj2 in base.DeagleCollection)
+            foreach (Cyteza.Ets.ObjectModel.DomObject deagleObject in base.DeagleCollection)
             {
-                if (base.IsValidDeagleObject(obj2) && !base.InnerList.ContainsKey(obj2.Id))
+                if (base.IsValidDeagleObject(deagleObject) && !base.InnerList.ContainsKey(deagleObject.Id))
                 {
-                    DomObject item = this.CreateOrGetFromCache(obj2);
-                    base.InnerList.Add(obj2.Id, item);
+                    DomObject item = this.CreateOrGetFromCache(deagleObject);
+                    base.InnerList.Add(deagleObject.Id, item);
                     newItems.Add(item);
                 }
             }

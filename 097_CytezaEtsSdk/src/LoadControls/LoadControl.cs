@@ -65,20 +65,20 @@ namespace Cyteza.Ets.Sdk.LoadControls
 
         public override string ToString()
         {
-            byte[] destinationArray = new byte[0x20];
-            destinationArray[0x10] = 0xff;
-            Array.Copy(this.AsAdm1Record, destinationArray, 0x10);
-            Procedure data = new Procedure {
-                Data = destinationArray,
+            byte[] record = new byte[0x20];
+            record[0x10] = 0xff;
+            Array.Copy(this.AsAdm1Record, record, 0x10);
+            Procedure procedure = new Procedure {
+                Data = record,
                 Interpreter = s_adm1InterpreterClsid
             };
-            string s = Util.Format(data);
-            if (string.IsNullOrEmpty(s))
+            string formatted = Util.Format(procedure);
+            if (string.IsNullOrEmpty(formatted))
             {
                 return "<invalid load control>";
             }
-            string[] strArray = s.Split(Environment.NewLine.ToCharArray());
-            return strArray[0].Trim();
+            string[] lines = formatted.Split(Environment.NewLine.ToCharArray());
+            return lines[0].Trim();
         }
     }
 }

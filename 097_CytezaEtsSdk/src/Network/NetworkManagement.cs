@@ -82,9 +82,9 @@ namespace Cyteza.Ets.Sdk.Network
 			}
 			private static int GetStartAddress(Sdk.Project.Line line)
 			{
-				int num = line.Parent.Address * 4096;
-				int num2 = line.Address * 256;
-				return num | num2;
+				int areaPart = line.Parent.Address * 4096;
+				int linePart = line.Address * 256;
+				return areaPart | linePart;
 			}
 			internal void Start(IsCancelledWaiter waiter)
 			{

@@ -6,8 +6,8 @@ namespace Cyteza.Ets.Sdk.Network
 	{
 		internal static Exception MapFalconErrorToUserInterface(COMException comException, bool inOpen)
 		{
-			string text = string.IsNullOrEmpty(comException.Message) || comException.Message.Contains("HRESULT: 0x") ? Cyteza.Ets.Hawk.Util.GetErrorMessageText(comException.ErrorCode) : comException.Message;
-			Exception ex = new InvalidOperationException(text, comException);
+			string message = string.IsNullOrEmpty(comException.Message) || comException.Message.Contains("HRESULT: 0x") ? Cyteza.Ets.Hawk.Util.GetErrorMessageText(comException.ErrorCode) : comException.Message;
+			Exception ex = new InvalidOperationException(message, comException);
 			if ((comException.ErrorCode == -1073468905 && inOpen) || comException.ErrorCode == -1073468857)
 			{
 				ex = new OnlineManagementException("BusConnectionOpenFailedException", ex);

@@ -83,11 +83,11 @@ namespace Cyteza.Ets.Sdk.Project
                 var deagleObject = ((Cyteza.Ets.ObjectModel.Project.AddinDataCollection)DeagleCollection).Add(Root.AddinDataId, name, data);
                 // Built with the same parent and owner that CreateInstance uses, so it matches the
                 // wrappers made for existing entries.
-                var obj = new AddinData(deagleObject, ParentInternal, this);
+                var addinData = new AddinData(deagleObject, ParentInternal, this);
                 // Commit follows the object-model add and the wrapper's construction, so a failure
                 // in either one leaves the record uncommitted.
                 undo.Commit();
-                return obj;
+                return addinData;
             }
         }
 

@@ -259,12 +259,12 @@ namespace Cyteza.Ets.Sdk.Project
 
         private IList<Ets.ObjectModel.Project.Device> ConvertSdkToDeagleList(IEnumerable<Device> sdkObjectList)
         {
-            IList<Ets.ObjectModel.Project.Device> list = new List<Ets.ObjectModel.Project.Device>();
+            IList<Ets.ObjectModel.Project.Device> deagleList = new List<Ets.ObjectModel.Project.Device>();
             foreach (Device thisObject in sdkObjectList)
             {
-                list.Add(thisObject.TypedDeagleObject);
+                deagleList.Add(thisObject.TypedDeagleObject);
             }
-            return list;
+            return deagleList;
         }
 
         internal E.Trade TypedDeagleObject
