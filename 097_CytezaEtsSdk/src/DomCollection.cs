@@ -97,7 +97,7 @@ namespace Cyteza.Ets.Sdk
                     default:
                         throw new ArgumentOutOfRangeException();
                 }
-                this.collectionChanged((object) this, e);
+                this.collectionChanged(this, e);
             }
         }
 

@@ -94,7 +94,7 @@ namespace Cyteza.Ets.Sdk.Network
 
         public override bool Equals(object obj)
         {
-            if (ReferenceEquals((object)null, obj)) return false;
+            if (ReferenceEquals(null, obj)) return false;
             // Only an exact ResourceLocation passes, so any other boxed type gives false.
             if (obj.GetType() != typeof (ResourceLocation)) return false;
             return Equals((ResourceLocation) obj);
@@ -104,7 +104,7 @@ namespace Cyteza.Ets.Sdk.Network
         {
             // Each step multiplies by 397 and XORs in the next part, and overflow wraps silently.
             // If every part hashes to 1, the first two steps give 1, then 397 XOR 1 = 396.
-            int result = ((object) _addressSpace).GetHashCode();
+            int result = _addressSpace.GetHashCode();
             result = (result*397) ^ _startAddressOrOffset.GetHashCode();
             result = (result*397) ^ _interfaceObjectRef.GetHashCode();
             result = (result*397) ^ _propertyId.GetHashCode();
