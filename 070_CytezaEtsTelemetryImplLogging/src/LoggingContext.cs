@@ -46,14 +46,14 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
       // afterwards.
       lock (_sync)
       {
-        var loggingiesAsArray = _entries.ToArray();
+        var entriesAsArray = _entries.ToArray();
 
         if (!retain)
         {
           _entries = new ConcurrentBag<LogEntry>();
         }
 
-        return loggingiesAsArray;
+        return entriesAsArray;
       }
     }
   }
