@@ -33,10 +33,10 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Validation
 
         public string ToString(string message)
         {
-            var strTostring = ToString();
+            var statePath = ToString();
             // Example: Create().Add("Product {0}", "A").Add("Comment") with 'no text' gives
             // 'Product A -> Comment: no text'; an empty state gives just 'no text'.
-            return string.IsNullOrEmpty(strTostring)
+            return string.IsNullOrEmpty(statePath)
                 ? string.Format("{0}", message)
                 : string.Format("{0}: {1}", ToString(), message);
         }
