@@ -21,7 +21,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
             FileInfo outFile,
             TimeSpan timeout)
         {
-            var wait4 = new ManualResetEvent(false);
+            var downloadDone = new ManualResetEvent(false);
 
             downloader.DownloadProductAsync(
                 catalogItemIds,
@@ -29,16 +29,16 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 outFile,
                 progressInfo => true,
                 exception => { },
-                wait4);
+                downloadDone);
 
             // With a timeout of TimeSpan.FromMinutes(2), this returns false after two minutes if
             // the event has not been set.
-            var signaled4 = wait4.WaitOne(timeout);
-            if (signaled4)
+            var signaled = downloadDone.WaitOne(timeout);
+            if (signaled)
             {
-                wait4.Dispose();
+                downloadDone.Dispose();
             }
-            return signaled4;
+            return signaled;
         }
 
         public static bool DownloadCatalogInfoTechnicalInfo(
@@ -49,7 +49,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
             FileInfo outFile,
             TimeSpan timeout)
         {
-            var wait5 = new ManualResetEvent(false);
+            var downloadDone = new ManualResetEvent(false);
 
             // This call has no error callback, so only the event reports completion.
             downloader.DownloadCatalogInfoTechnicalInfo(
@@ -58,14 +58,14 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 language,
                 outFile,
                 progressInfo => true,
-                wait5);
+                downloadDone);
 
-            var signaled5 = wait5.WaitOne(timeout);
-            if (signaled5)
+            var signaled = downloadDone.WaitOne(timeout);
+            if (signaled)
             {
-                wait5.Dispose();
+                downloadDone.Dispose();
             }
-            return signaled5;
+            return signaled;
         }
 
         public static bool DownloadCatalogInfoExtraInfo(
@@ -75,7 +75,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
             FileInfo outFile,
             TimeSpan timeout)
         {
-            var wait6 = new ManualResetEvent(false);
+            var downloadDone = new ManualResetEvent(false);
 
             // Like the technical-info wrapper, this passes a new event and an always-continue
             // progress callback.
@@ -84,14 +84,14 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 catalogItemId,
                 outFile,
                 progressInfo => true,
-                wait6);
+                downloadDone);
 
-            var signaled6 = wait6.WaitOne(timeout);
-            if (signaled6)
+            var signaled = downloadDone.WaitOne(timeout);
+            if (signaled)
             {
-                wait6.Dispose();
+                downloadDone.Dispose();
             }
-            return signaled6;
+            return signaled;
         }
     }
 }

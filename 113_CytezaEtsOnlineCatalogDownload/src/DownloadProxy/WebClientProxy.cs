@@ -324,8 +324,8 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                     using (var reader = new StreamReader(clone))
                     {
                         var jsonData = reader.ReadToEnd();
-                        var scripSerializer = new JavaScriptSerializer();
-                        var customException = scripSerializer.Deserialize<CustomExceptionData>(jsonData);
+                        var scriptSerializer = new JavaScriptSerializer();
+                        var customException = scriptSerializer.Deserialize<CustomExceptionData>(jsonData);
                         return DownloadNotAllowedException.FromData(customException);
                     }
                 }

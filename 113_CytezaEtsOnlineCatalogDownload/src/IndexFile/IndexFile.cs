@@ -389,16 +389,16 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
             // the ones that are kept, and all other entries are removed. For example, with entry A
             // set to None and entry B set to any other value, this list is [A], B is removed, and
             // B's id is also removed from every section and market item list.
-            var catlogItemsWithoutPlugin = Entries.Where(entry => entry.PlugInInformation == CatalogPlugInInformation.None).Select(entry => entry.Id).ToList();
-	        var catItemIdsToRemove = Entries.Select(entry => entry.Id).Except(catlogItemsWithoutPlugin).ToList();
+            var catalogItemsWithoutPlugin = Entries.Where(entry => entry.PlugInInformation == CatalogPlugInInformation.None).Select(entry => entry.Id).ToList();
+	        var catItemIdsToRemove = Entries.Select(entry => entry.Id).Except(catalogItemsWithoutPlugin).ToList();
 
             // The instance is changed in place, and the same object is returned.
             catItemIdsToRemove.ForEach(id => _entries.Remove(id));
-            Sections.ToList().ForEach(section => CleanUpSection((id => catlogItemsWithoutPlugin.Contains(id)), section));
+            Sections.ToList().ForEach(section => CleanUpSection((id => catalogItemsWithoutPlugin.Contains(id)), section));
             // Each distinct unlisted item is located with IndexOf and removed by position; the
             // ToList copies keep the lists from changing while they are being enumerated.
-            Markets.ToList().ForEach(market => market.CatalogItems.Except(catlogItemsWithoutPlugin).ToList().ForEach(catalogItem => market.CatalogItems.RemoveAt(market.CatalogItems.IndexOf(catalogItem))));
-            IndexFileMarkets.ToList().ForEach(market => market.CatalogItems.Except(catlogItemsWithoutPlugin).ToList().ForEach(catalogItem => market.CatalogItems.RemoveAt(market.CatalogItems.IndexOf(catalogItem))));
+            Markets.ToList().ForEach(market => market.CatalogItems.Except(catalogItemsWithoutPlugin).ToList().ForEach(catalogItem => market.CatalogItems.RemoveAt(market.CatalogItems.IndexOf(catalogItem))));
+            IndexFileMarkets.ToList().ForEach(market => market.CatalogItems.Except(catalogItemsWithoutPlugin).ToList().ForEach(catalogItem => market.CatalogItems.RemoveAt(market.CatalogItems.IndexOf(catalogItem))));
 
 			return this;
 		}
