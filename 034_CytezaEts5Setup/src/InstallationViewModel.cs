@@ -1244,7 +1244,7 @@ namespace Cyteza.Ets5.Setup
             public IntPtr hIcon;
             public Int32 iSysIconIndex;
             public Int32 iIcon;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PATH)]
             public string szPath;
         };
 
