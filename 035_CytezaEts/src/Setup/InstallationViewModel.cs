@@ -1551,7 +1551,7 @@ namespace Cyteza.Ets.Setup
             if (!this.Canceled)
             {
                 // If the error code is for the user canceling the Setup by denying the UAC prompt (ERROR_CANCELLED), set the Canceled state
-                if (e.ErrorCode == 1223)
+                if (e.ErrorCode == Win32Error.Cancelled)
                 {
                     this.Canceled = true;
                 }
