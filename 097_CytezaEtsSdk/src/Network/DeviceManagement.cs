@@ -434,8 +434,7 @@ namespace Cyteza.Ets.Sdk.Network
                 // Invoking counts as a write: the root check runs first, so a refused target never
                 // receives the call. ReadFunctionProperty makes no such check.
                 ValidateWriteAccess();
-                byte linkFlags = _deviceManagement.InvokeFunctionProp(objectIndex, propertyId, data, ref returnedBytes);
-                return linkFlags;
+                return _deviceManagement.InvokeFunctionProp(objectIndex, propertyId, data, ref returnedBytes);
             }
             catch (COMException comException)
             {

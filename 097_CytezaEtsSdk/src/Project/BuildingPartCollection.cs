@@ -153,8 +153,7 @@ namespace Cyteza.Ets.Sdk.Project
                 // ExecuteReturnCreated applies the change and returns the new object-model parts.
                 // ConvertDeagleToSdkObjectList maps them to wrappers and keeps only the direct
                 // children of this parent.
-                IList<BuildingPart> buildingParts = ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
-                return buildingParts;
+                return ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
             }
             else
             {
@@ -187,8 +186,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valRes = op.Validate();
             if (valRes.Succeeded)
             {
-                IList<BuildingPart> buildingParts = ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
-                return buildingParts;
+                return ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
             }
             else
             {
@@ -216,8 +214,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valRes = op.Validate();
             if (valRes.Succeeded)
             {
-                IList<BuildingPart> buildingParts = ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
-                return buildingParts;
+                return ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
             }
             else
             {
@@ -323,8 +320,7 @@ namespace Cyteza.Ets.Sdk.Project
                 // For an Installation parent, only new parts whose ParentBuildingPart is null are
                 // returned; for a BuildingPart parent, only those whose ParentBuildingPart is that
                 // part.
-                IList<BuildingPart> buildingParts = ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
-                return buildingParts;
+                return ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
             }
 
             throw new Common.Types.Exceptions.ValidationResultException(
@@ -366,8 +362,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valRes = op.Validate();
             if (valRes.Succeeded)
             {
-                IList<BuildingPart> buildingParts = ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
-                return buildingParts;
+                return ConvertDeagleToSdkObjectList(op.ExecuteReturnCreated());
             }
 
             // The same failure key as the other Copy overload, so callers cannot tell the two

@@ -175,8 +175,7 @@ namespace Cyteza.Ets.Sdk.Project
                 // ExecuteReturnCreated yields the new model objects, and each is mapped back to
                 // its SDK wrapper. The list is built at once, so later changes to the collection
                 // do not alter what was returned.
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             // The validation result is the only item in the exception's argument array, so callers
             // can inspect why the request was refused.
@@ -218,8 +217,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // Each created model device comes back as its SDK wrapper, in the order the
                 // operation returns them.
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             // A refusal is reported with the validation result, so no partial list is ever
             // returned.
@@ -254,8 +252,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "AddDeviceValidationFailed", new object[] { valResult });
         }
@@ -286,8 +283,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // The new devices are returned as wrappers, built at once from the operation's
                 // result.
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "AddDeviceValidationFailed", new object[] { valResult });
         }
@@ -336,8 +332,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "AddDeviceValidationFailed", new object[] { valResult });
         }
@@ -420,8 +415,7 @@ namespace Cyteza.Ets.Sdk.Project
             if (valResult.Succeeded)
             {
                 // The copies are mapped back to SDK wrappers and returned as a ready-built list.
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -443,8 +437,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -466,8 +459,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -488,8 +480,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -516,8 +507,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -545,8 +535,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -574,8 +563,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -603,8 +591,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -631,8 +618,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -661,8 +647,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -690,8 +675,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }
@@ -720,8 +704,7 @@ namespace Cyteza.Ets.Sdk.Project
             var valResult = (DeviceOperationValidationResult)operation.Validate();
             if (valResult.Succeeded)
             {
-                var listDevices = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return listDevices;
+                return ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
             throw new ValidationResultException(typeof(DeviceCollection), "CopyDeviceValidationFailed", new object[] { valResult });
         }

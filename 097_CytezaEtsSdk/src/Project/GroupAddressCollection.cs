@@ -162,8 +162,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // ExecuteReturnCreated yields model objects, which are turned into wrappers here;
                 // the result is a filled List rather than a lazy query.
-                var createdGroupAddresses = this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
-                return createdGroupAddresses;
+                return this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
             }
 
             // The exception carries this type, a message key and the full validation result, so
@@ -190,8 +189,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             if (validationResult.Succeeded)
             {
-                var createdGroupAddresses = this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
-                return createdGroupAddresses;
+                return this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupAddressCollection), "AddGroupAddressValidationFailed", validationResult);
@@ -214,8 +212,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             if (validationResult.Succeeded)
             {
-                var createdGroupAddresses = this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
-                return createdGroupAddresses;
+                return this.ConvertDeagleToSdkObjectList(addGroupAddressOperation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupAddressCollection), "AddGroupAddressValidationFailed", validationResult);
@@ -289,8 +286,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             if (validationResult.Succeeded)
             {
-                var copiedGroupAddresses = this.ConvertDeagleToSdkObjectList(copyGroupAddressesOperation.ExecuteReturnCreated());
-                return copiedGroupAddresses;
+                return this.ConvertDeagleToSdkObjectList(copyGroupAddressesOperation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupAddressCollection), "CopyGroupAddressValidationFailed", validationResult);

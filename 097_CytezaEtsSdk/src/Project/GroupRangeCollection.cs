@@ -158,8 +158,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // ExecuteReturnCreated performs the add. Its results are filtered down to the
                 // direct children of this collection's parent before they are returned.
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             // This is reached only when validation failed. The string key identifies the failed
@@ -208,8 +207,7 @@ namespace Cyteza.Ets.Sdk.Project
             GroupRangeOperationValidationResult validationResult = operation.Validate() as GroupRangeOperationValidationResult;
             if (validationResult.Succeeded)
             {
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupRangeCollection), "AddGroupRangeValidationFailed", validationResult);
@@ -233,8 +231,7 @@ namespace Cyteza.Ets.Sdk.Project
             GroupRangeOperationValidationResult validationResult = operation.Validate() as GroupRangeOperationValidationResult;
             if (validationResult.Succeeded)
             {
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupRangeCollection), "AddGroupRangeValidationFailed", validationResult);
@@ -256,8 +253,7 @@ namespace Cyteza.Ets.Sdk.Project
             GroupRangeOperationValidationResult validationResult = operation.Validate() as GroupRangeOperationValidationResult;
             if (validationResult.Succeeded)
             {
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupRangeCollection), "AddGroupRangeValidationFailed", validationResult);
@@ -338,8 +334,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // As with Add, only the copies whose parent matches this collection's parent are
                 // returned, even if the operation created other objects as well.
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupRangeCollection), "CopyGroupRangesValidationFailed", validationResult);
@@ -364,8 +359,7 @@ namespace Cyteza.Ets.Sdk.Project
             GroupRangeOperationValidationResult validationResult = operation.Validate() as GroupRangeOperationValidationResult;
             if (validationResult.Succeeded)
             {
-                IList<GroupRange> newObjects = this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
-                return newObjects;
+                return this.ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
             }
 
             throw new ValidationResultException(typeof(GroupRangeCollection), "CopyGroupRangesValidationFailed", validationResult);

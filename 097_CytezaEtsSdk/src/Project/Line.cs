@@ -403,8 +403,7 @@ namespace Cyteza.Ets.Sdk.Project
 
         private IList<ObjectModel.Project.Device> ConvertSdkToDeagleList(IEnumerable<Device> sdkObjectList)
         {
-            IList<ObjectModel.Project.Device> result = new List<ObjectModel.Project.Device>(sdkObjectList.Select(p => p.TypedDeagleObject));
-            return result;
+            return new List<ObjectModel.Project.Device>(sdkObjectList.Select(p => p.TypedDeagleObject));
         }
         #endregion
 

@@ -157,8 +157,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // ExecuteReturnCreated runs only on success. Its output is filtered so that only
                 // trades created at this level are returned.
-                IList<Trade> returnList = this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
-                return returnList;
+                return this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
             }
             else
             {
@@ -186,8 +185,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             if (result.Succeeded)
             {
-                IList<Trade> returnList = this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
-                return returnList;
+                return this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
             }
             else
             {
@@ -212,8 +210,7 @@ namespace Cyteza.Ets.Sdk.Project
             if (result.Succeeded)
             {
                 // The returned list is filtered to this level, just like the named overloads.
-                IList<Trade> returnList = this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
-                return returnList;
+                return this.ConvertDeagleToSdkObjectList(TradeConstruction.ExecuteReturnCreated());
             }
             else
             {
@@ -301,8 +298,7 @@ namespace Cyteza.Ets.Sdk.Project
             {
                 // Only copies whose parent is this collection's owner come back. Any nested trades
                 // created inside the copies are left out.
-                IList<Trade> returnList = this.ConvertDeagleToSdkObjectList(tradeCopy.ExecuteReturnCreated());
-                return returnList;
+                return this.ConvertDeagleToSdkObjectList(tradeCopy.ExecuteReturnCreated());
             }
             else
             {
@@ -329,8 +325,7 @@ namespace Cyteza.Ets.Sdk.Project
 
             if (result.Succeeded)
             {
-                IList<Trade> returnList = this.ConvertDeagleToSdkObjectList(tradeCopy.ExecuteReturnCreated());
-                return returnList;
+                return this.ConvertDeagleToSdkObjectList(tradeCopy.ExecuteReturnCreated());
             }
             else
             {
