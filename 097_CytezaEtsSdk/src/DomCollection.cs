@@ -57,7 +57,7 @@ namespace Cyteza.Ets.Sdk
             DomObject cachedObject;
             if (base.Root.Cache.TryGetFromCache(deagleObject.Id, out cachedObject))
             {
-                cachedObject.BinNewParentCollection(this);
+                cachedObject.BindNewParentCollection(this);
                 return cachedObject;
             }
             return this.CreateInstance(deagleObject);

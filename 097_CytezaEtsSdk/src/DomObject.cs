@@ -129,7 +129,7 @@ namespace Cyteza.Ets.Sdk
         /// Binds the new parent collection.
         /// </summary>
         /// <param name="newParentCollection">The new parent collection.</param>
-        internal void BinNewParentCollection(DomCollectionBase newParentCollection)
+        internal void BindNewParentCollection(DomCollectionBase newParentCollection)
         {
             _parentCollection = newParentCollection;
             // The parent element comes from the collection, so both links agree after a rebind; a

@@ -23,7 +23,7 @@ namespace Cyteza.Ets.Sdk.Project
 
         // section collections
         private RefDeviceCollection _devices;
-        private AdditionalGroupAddressCollection _additationalGroupAddresses;
+        private AdditionalGroupAddressCollection _additionalGroupAddresses;
         #endregion
 
         #region static fields
@@ -81,11 +81,11 @@ namespace Cyteza.Ets.Sdk.Project
         {
             get
             {
-                if (_additationalGroupAddresses == null)
+                if (_additionalGroupAddresses == null)
                 {
-                    _additationalGroupAddresses = new AdditionalGroupAddressCollection(TypedDeagleObject.AdditionalGroupAddresses, this, null);
+                    _additionalGroupAddresses = new AdditionalGroupAddressCollection(TypedDeagleObject.AdditionalGroupAddresses, this, null);
                 }
-                return _additationalGroupAddresses;
+                return _additionalGroupAddresses;
             }
         }
 
