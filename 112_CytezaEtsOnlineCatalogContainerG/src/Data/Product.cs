@@ -77,9 +77,9 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Data {
 
             // Merge Language-Dependend Properties
             MarketAssignments = MarketAssignments.Concat(other.MarketAssignments).Distinct().ToList();
-            Comments = MergeLanguageDependendCollections(Comments, other.Comments).ToList();
-            Descriptions = MergeLanguageDependendCollections(Descriptions, other.Descriptions).ToList();
-            TechnicalInfos = MergeLanguageDependendCollections(TechnicalInfos, other.TechnicalInfos).ToList();
+            Comments = MergeLanguageDependentCollections(Comments, other.Comments).ToList();
+            Descriptions = MergeLanguageDependentCollections(Descriptions, other.Descriptions).ToList();
+            TechnicalInfos = MergeLanguageDependentCollections(TechnicalInfos, other.TechnicalInfos).ToList();
 
             return this;
         }
@@ -89,7 +89,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.Data {
         /// With parent {en, de} and child {de, fr}, the result is {en, de, fr}, and the child's de
         /// entry is dropped. Duplicate languages within one input are kept as they are.
         /// </summary>
-        private static IEnumerable<T> MergeLanguageDependendCollections<T>(IEnumerable<T> parent, IEnumerable<T> child) where T : IHasLanguage {
+        private static IEnumerable<T> MergeLanguageDependentCollections<T>(IEnumerable<T> parent, IEnumerable<T> child) where T : IHasLanguage {
             return parent.Concat(child.Where(childObject => parent.All(parentObject => childObject.Language != parentObject.Language)));
         }
 

@@ -102,7 +102,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
             }
         }
 
-        private static bool E(string value)
+        private static bool Empty(string value)
         {
             return string.IsNullOrEmpty(value);
         }
@@ -110,7 +110,7 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         /// True when the object is absent or the selected field is empty; the delegate is called
         /// only when obj is not null.
         /// </summary>
-        private static bool NE(object obj, Func<string> value)
+        private static bool AbsentOrEmpty(object obj, Func<string> value)
         {
             return obj == null || string.IsNullOrEmpty(value());
         }
@@ -121,9 +121,9 @@ namespace Cyteza.Ets.OnlineCatalog.ContainerGenerator.ExcelFile
         /// </summary>
         public override bool IsEmpty()
         {
-            return E(LifeType) && E(Url) && E(Picture) && E(ExtraInfoRef) && E(TechnicalInfoRef) 
-                && NE(Comment, () => Comment.Text) && NE(Comment, () => Comment.Language) && NE(Comment, () => Comment.StartDate) && NE(Comment, () => Comment.EndDate)
-                && NE(Description, () => Description.Text) && NE(Description, () => Description.Language);
+            return Empty(LifeType) && Empty(Url) && Empty(Picture) && Empty(ExtraInfoRef) && Empty(TechnicalInfoRef) 
+                && AbsentOrEmpty(Comment, () => Comment.Text) && AbsentOrEmpty(Comment, () => Comment.Language) && AbsentOrEmpty(Comment, () => Comment.StartDate) && AbsentOrEmpty(Comment, () => Comment.EndDate)
+                && AbsentOrEmpty(Description, () => Description.Text) && AbsentOrEmpty(Description, () => Description.Language);
         }
     }
 }
