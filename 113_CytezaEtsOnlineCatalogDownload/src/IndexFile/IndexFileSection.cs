@@ -29,7 +29,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
         /// <summary>
         /// May hold the same id twice, since AddIndexFileEntry does not check for duplicates.
         /// </summary>
-        private readonly List<string> _indexFileEntrieIds = new List<string>();
+        private readonly List<string> _indexFileEntryIds = new List<string>();
         private readonly IndexFile _indexFile;
         private readonly int _nonRegRelevantDataVersion;
 
@@ -99,7 +99,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
                 return _indexFileEntries ??
                        (_indexFileEntries =
                         new List<IndexFileEntry>(from entry in _indexFile.Entries
-                                                 where _indexFileEntrieIds.Contains(entry.Id)
+                                                 where _indexFileEntryIds.Contains(entry.Id)
                                                  select entry));
             }
         }
@@ -146,7 +146,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
                                      DefaultLanguage = _defaultLanguage,
                                      Id = _id,
                                      Name = _name,
-                                     IndexFileEntrieIds = _indexFileEntrieIds,
+                                     IndexFileEntrieIds = _indexFileEntryIds,
                                      ChildSections = new List<IndexFileSectionData>(),
                                      Translations = new List<TranslationData>(),
                                      NonRegRelevantDataVersion = NonRegRelevantDataVersion
@@ -174,7 +174,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
         /// </summary>
         public bool Empty
         {
-            get { return !_indexFileEntrieIds.Any() && !_childSections.Any(); }
+            get { return !_indexFileEntryIds.Any() && !_childSections.Any(); }
         }
 
         /// <summary>
@@ -191,12 +191,12 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
             _defaultLanguage = data.DefaultLanguage;
             _translations = new Dictionary<string, string>();
             _childSections = new List<IndexFileSection>();
-            _indexFileEntrieIds = new List<string>();
+            _indexFileEntryIds = new List<string>();
             _nonRegRelevantDataVersion = data.NonRegRelevantDataVersion;
 
             foreach (string id in data.IndexFileEntrieIds)
             {
-                _indexFileEntrieIds.Add(id);
+                _indexFileEntryIds.Add(id);
             }
             foreach (TranslationData translationData in data.Translations)
             {
@@ -222,8 +222,8 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
             {
                 childSection.Write(writer);
             }
-            writer.Write(_indexFileEntrieIds.Count);
-            foreach (string entryId in _indexFileEntrieIds)
+            writer.Write(_indexFileEntryIds.Count);
+            foreach (string entryId in _indexFileEntryIds)
             {
                 writer.Write(entryId);
             }
@@ -254,12 +254,12 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
         /// </summary>
         public void RemoveIndexFileEntryFromSection(IndexFileEntry entry)
         {
-            int entryIdx = _indexFileEntrieIds.IndexOf(entry.Id);
+            int entryIdx = _indexFileEntryIds.IndexOf(entry.Id);
             if (entryIdx < 0)
             {
                 throw new ArgumentOutOfRangeException("entry");
             }
-            _indexFileEntrieIds.RemoveAt(entryIdx);
+            _indexFileEntryIds.RemoveAt(entryIdx);
             _indexFileEntries = null;
         }
 
@@ -280,7 +280,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
         {
             _indexFile.InternalAddEntry(entry);
             entry.Section = this;
-            _indexFileEntrieIds.Add(entry.Id);
+            _indexFileEntryIds.Add(entry.Id);
             _indexFileEntries = null;
         }
 
@@ -290,7 +290,7 @@ namespace Cyteza.Ets.OnlineCatalog.Download.IndexFile
         /// </summary>
         public void RemoveDeletedIndexFileEntries(Predicate<string> existsId)
         {
-            _indexFileEntrieIds.Where(e => !existsId(e)).ToList().ForEach(e => _indexFileEntrieIds.Remove(e));
+            _indexFileEntryIds.Where(e => !existsId(e)).ToList().ForEach(e => _indexFileEntryIds.Remove(e));
             _indexFileEntries = null;
         }
     }
