@@ -97,8 +97,8 @@ namespace Cyteza.Ets.Sdk.AddIns.AddInSideAdapters
         public INativeHandleContract GetSidebarControl(IListContract<object> selectedObjects)
         {
             var objectsList = CollectionAdapters.ToIList(selectedObjects);
-            var hwnd = _view.GetSidebarControl(objectsList);
-            return FrameworkElementAdapters.ViewToContractAdapter(hwnd);
+            var sidebarControl = _view.GetSidebarControl(objectsList);
+            return FrameworkElementAdapters.ViewToContractAdapter(sidebarControl);
         }
 
         public void OnProjectClosing(object closingProject, bool changesSinceProjectOpened)
