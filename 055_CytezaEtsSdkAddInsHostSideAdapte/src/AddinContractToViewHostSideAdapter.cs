@@ -40,9 +40,9 @@ namespace Cyteza.Ets.Sdk.AddIns.HostSideAdapters
         {
             var selection = new List<object>();
             DomObject domObject;
-            foreach (var x in selectedObjects)
+            foreach (var selectedObject in selectedObjects)
             {
-                domObject = x as DomObject;
+                domObject = selectedObject as DomObject;
 
                 if (domObject != null)
                 {
