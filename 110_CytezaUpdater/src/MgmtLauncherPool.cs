@@ -157,8 +157,8 @@ namespace Cyteza.Updater
         {
             Create();
 
-            int actualize = 0;
-            while (actualize < 3)
+            int failedAttempts = 0;
+            while (failedAttempts < 3)
             {
                 try
                 {
@@ -191,7 +191,7 @@ namespace Cyteza.Updater
                 {
                     System.Diagnostics.Trace.WriteLine(ex2.Message);
                     System.Threading.Thread.Sleep(500);
-                    actualize++;
+                    failedAttempts++;
                 }
             }
             return false;
@@ -241,8 +241,8 @@ namespace Cyteza.Updater
 
         public static bool Remove(LauncherInfo launcherInfo)
         {
-            int actualize = 0;
-            while (actualize < 3)
+            int failedAttempts = 0;
+            while (failedAttempts < 3)
             {
                 try
                 {
@@ -289,7 +289,7 @@ namespace Cyteza.Updater
                 {
                     System.Diagnostics.Trace.WriteLine(ex2.Message);
                     System.Threading.Thread.Sleep(500);
-                    actualize++;
+                    failedAttempts++;
                 }
             }
             return false;
@@ -345,8 +345,8 @@ namespace Cyteza.Updater
 
         private static bool Write(LauncherInfo launcherInfo)
         {
-            int actualize = 0;
-            while (actualize < 3)
+            int failedAttempts = 0;
+            while (failedAttempts < 3)
             {
                 try
                 {
@@ -398,7 +398,7 @@ namespace Cyteza.Updater
                 {
                     System.Diagnostics.Trace.WriteLine(ex2.Message);
                     System.Threading.Thread.Sleep(500);
-                    actualize++;
+                    failedAttempts++;
                 }
             }
             return false;
