@@ -333,8 +333,8 @@ namespace Cyteza.Ets.Common.Types
             // ArgumentException before it is stored; null passes because ToString(null) is valid.
             set
             {
-                var foo = new GroupAddressValue(1);
-                foo.ToString(value);
+                var sampleAddress = new GroupAddressValue(1);
+                sampleAddress.ToString(value);
                 s_defaultFormatProvider = value;
             }
         }
