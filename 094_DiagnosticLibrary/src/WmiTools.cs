@@ -8,23 +8,17 @@ namespace DiagnosticLibrary
     {
         public static Int64 GetInt64ValueFromWindowsManagementInstrumentation(string wmiNamespace, string wmiClass, string wmiProperty)
         {
-            Int64 resultValue = Convert.ToInt64(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
-
-            return resultValue;
+            return Convert.ToInt64(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
         }
 
         public static int GetInt32ValueFromWindowsManagementInstrumentation(string wmiNamespace, string wmiClass, string wmiProperty)
         {
-            int resultValue = Convert.ToInt32(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
-
-            return resultValue;
+            return Convert.ToInt32(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
         }
 
         public static string GetStringValueFromWindowsManagementInstrumentation(string wmiNamespace, string wmiClass, string wmiProperty)
         {
-            string resultValue = Convert.ToString(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
-
-            return resultValue;
+            return Convert.ToString(GetObjectFromWindowsManagementInstrumentation(wmiNamespace, wmiClass, wmiProperty));
         }
 
         public static object GetObjectFromWindowsManagementInstrumentation(string wmiNamespace, string wmiClass, string wmiProperty)
