@@ -82,9 +82,7 @@ namespace Cyteza.Ets.Common
                 machineName = machineName.UrlEncode();
             }
 
-            var userAgent = $"ETS/{displayVersion} ({bitness}) {machineName}";
-
-            return userAgent;
+            return $"ETS/{displayVersion} ({bitness}) {machineName}";
         }
     }
 }
