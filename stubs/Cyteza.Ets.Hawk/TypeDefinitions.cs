@@ -218,16 +218,16 @@ namespace Cyteza.Ets.Hawk.TypeDefinitions
             var record = new byte[RecordLength];
             record[0] = (byte)(Array.IndexOf(s_recordTypes, loadControl.GetType()) + 1);
             int position = 2;
-            int flag = 0;
+            int specifiedBit = 0;
             foreach (var property in Fields(loadControl.GetType()))
             {
                 if (property.Name.EndsWith("Specified"))
                 {
                     if ((bool)property.GetValue(loadControl))
                     {
-                        record[1] |= (byte)(1 << flag);
+                        record[1] |= (byte)(1 << specifiedBit);
                     }
-                    flag++;
+                    specifiedBit++;
                     continue;
                 }
                 byte[] bytes = Encode(property.GetValue(loadControl), property.PropertyType);
@@ -247,13 +247,13 @@ namespace Cyteza.Ets.Hawk.TypeDefinitions
             }
             var loadControl = (Element)Activator.CreateInstance(s_recordTypes[record[0] - 1]);
             int position = 2;
-            int flag = 0;
+            int specifiedBit = 0;
             foreach (var property in Fields(loadControl.GetType()))
             {
                 if (property.Name.EndsWith("Specified"))
                 {
-                    property.SetValue(loadControl, (record[1] & (1 << flag)) != 0);
-                    flag++;
+                    property.SetValue(loadControl, (record[1] & (1 << specifiedBit)) != 0);
+                    specifiedBit++;
                     continue;
                 }
                 property.SetValue(loadControl, Decode(record, ref position, property.PropertyType));
