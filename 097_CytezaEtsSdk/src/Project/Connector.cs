@@ -1,11 +1,11 @@
-using Knpk = Cyteza.Ets.ObjectModel.Project;
+using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 namespace Cyteza.Ets.Sdk.Project
 {
     public sealed class Connector : ProjectRelatedObject
     {
         private Cyteza.Ets.Sdk.Project.GroupAddress _groupAddress;
 
-		internal Connector(Knpk.Connector deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
+		internal Connector(DeagleProject.Connector deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
 
 		public bool Acknowledge
 		{
@@ -36,7 +36,7 @@ namespace Cyteza.Ets.Sdk.Project
 			}
 		}
 
-        private Cyteza.Ets.Sdk.Project.GroupRange GetGroupRange(Knpk.GroupRange deagleRange)
+        private Cyteza.Ets.Sdk.Project.GroupRange GetGroupRange(DeagleProject.GroupRange deagleRange)
         {
             if (deagleRange.ParentGroupRange != null)
             {
@@ -73,9 +73,9 @@ namespace Cyteza.Ets.Sdk.Project
 			}
 		}
 
-		internal new Knpk.Connector TypedDeagleObject
+		internal new DeagleProject.Connector TypedDeagleObject
 		{
-			get { return (Knpk.Connector)(this.DeagleObject); }
+			get { return (DeagleProject.Connector)(this.DeagleObject); }
 		}
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Knpk = Cyteza.Ets.ObjectModel.Project;
+using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 namespace Cyteza.Ets.Sdk.Project
 {
     public sealed class Device : ProjectRelatedObject
@@ -32,7 +32,7 @@ namespace Cyteza.Ets.Sdk.Project
             }
         }
 
-		internal Device(Knpk.Device deagleObject, DomCollectionBase parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) {
+		internal Device(DeagleProject.Device deagleObject, DomCollectionBase parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) {
             TypedDeagleObject.PropertyChanged += TypedDeagleObjectPropertyChanged;
         }
 
@@ -614,9 +614,9 @@ namespace Cyteza.Ets.Sdk.Project
 		}
 
 
-		internal new Knpk.Device TypedDeagleObject
+		internal new DeagleProject.Device TypedDeagleObject
 		{
-			get { return (Knpk.Device)(this.DeagleObject); }
+			get { return (DeagleProject.Device)(this.DeagleObject); }
 		}
     }
 }

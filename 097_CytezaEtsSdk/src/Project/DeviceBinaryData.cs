@@ -1,11 +1,11 @@
-using Knpk = Cyteza.Ets.ObjectModel.Project;
+using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 
 namespace Cyteza.Ets.Sdk.Project
 {
     public sealed class DeviceBinaryData : ProjectRelatedObject
     {
         private Ets.Sdk.Product.ApplicationBinaryData _applicationBinaryData;
-		internal DeviceBinaryData(Knpk.DeviceBinaryData deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
+		internal DeviceBinaryData(DeagleProject.DeviceBinaryData deagleObject, DomCollection parentCollection) : base(deagleObject, parentCollection.ParentInternal, parentCollection) { }
 
 		public Cyteza.Ets.Sdk.Product.ApplicationBinaryData ApplicationBinaryData
 		{
@@ -57,9 +57,9 @@ namespace Cyteza.Ets.Sdk.Project
 			get { return (Cyteza.Ets.Sdk.Project.DeviceBinaryDataCollection)this.ParentCollectionInternal; }
 		}
 
-		internal new Knpk.DeviceBinaryData TypedDeagleObject
+		internal new DeagleProject.DeviceBinaryData TypedDeagleObject
 		{
-			get { return (Knpk.DeviceBinaryData)(this.DeagleObject); }
+			get { return (DeagleProject.DeviceBinaryData)(this.DeagleObject); }
 		}
 
     }

@@ -10,7 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using VE = Cyteza.Ets.ObjectModel.Project;
+using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 
 namespace Cyteza.Ets.Sdk.Project
 {
@@ -105,7 +105,7 @@ namespace Cyteza.Ets.Sdk.Project
 		/// </param>
 		internal override DomObject CreateInstance(Cyteza.Ets.ObjectModel.DomObject deagleObject)
 		{
-			return new DeviceBinaryData((VE.DeviceBinaryData)deagleObject, this);
+			return new DeviceBinaryData((DeagleProject.DeviceBinaryData)deagleObject, this);
 		}
 
 
@@ -122,7 +122,7 @@ namespace Cyteza.Ets.Sdk.Project
 		{
 			// The "as" cast gives null if the underlying collection is another
 			// ReadOnlyDomCollection type, and the call then throws NullReferenceException.
-			VE.DeviceBinaryData newItem = (DeagleCollection as VE.DeviceBinaryDataCollection).Add(name);
+			DeagleProject.DeviceBinaryData newItem = (DeagleCollection as DeagleProject.DeviceBinaryDataCollection).Add(name);
 
 			// The result is a new wrapper around the added object, built here rather than taken
 			// from InnerList.
@@ -137,7 +137,7 @@ namespace Cyteza.Ets.Sdk.Project
 		/// </param>
 		public void Delete(DeviceBinaryData deviceBinaryData)
 		{
-			(DeagleCollection as VE.DeviceBinaryDataCollection).Delete(deviceBinaryData.DeagleObject as VE.DeviceBinaryData);
+			(DeagleCollection as DeagleProject.DeviceBinaryDataCollection).Delete(deviceBinaryData.DeagleObject as DeagleProject.DeviceBinaryData);
 		}
 
 		/// <summary>

@@ -6,7 +6,7 @@ using Cyteza.Ets.ObjectModel.Operations;
 using Cyteza.Ets.ObjectModel.Operations.DeviceOperations;
 using Cyteza.Ets.ObjectModel.Operations.TradeOperations;
 using Cyteza.Ets.ObjectModel.Project;
-using E = Cyteza.Ets.ObjectModel.Project;
+using DeagleProject = Cyteza.Ets.ObjectModel.Project;
 
 namespace Cyteza.Ets.Sdk.Project
 {
@@ -14,14 +14,14 @@ namespace Cyteza.Ets.Sdk.Project
     {
         private RefDeviceCollection _devices;
         private TradeCollection _trades;
-        internal Trade(E.Trade deagleObject, TradeCollection parentCollection)
+        internal Trade(DeagleProject.Trade deagleObject, TradeCollection parentCollection)
             : base(deagleObject, parentCollection.ParentInternal, parentCollection)
         {
         }
 
         public static uint MaxNameLength
         {
-            get { return E.Trade.MaxNameLength; }
+            get { return DeagleProject.Trade.MaxNameLength; }
         }
 
         public static uint MaxNumberLength
@@ -267,9 +267,9 @@ namespace Cyteza.Ets.Sdk.Project
             return deagleList;
         }
 
-        internal E.Trade TypedDeagleObject
+        internal DeagleProject.Trade TypedDeagleObject
         {
-            get { return (E.Trade)DeagleObject; }
+            get { return (DeagleProject.Trade)DeagleObject; }
         }
     }
 }
