@@ -10,8 +10,8 @@ namespace Cyteza.Ets.Sdk.Network
 		public static DownloadProcedure Create(Device device, IDeviceDescriptor deviceDescriptor, DeviceAccessType deviceAccessType, LoadDeviceOptions options)
 		{
 			Cyteza.Ets.Hawk.Impl.DeviceImage deviceImage = new Cyteza.Ets.Hawk.Impl.DeviceImage(new Cyteza.Ets.Hawk.DeagleImpl.DataProviderDeagle(device.DeagleObject.Root.EtsDatabase));
-			int parameter = (int)HawkTypeConversion.ToHawk(options);
-			ImageAndProcedure imageAndProcedure = deviceImage.CreateStdImage(device.DeagleObject, deviceDescriptor, HawkTypeConversion.ToHawk(deviceAccessType), parameter);
+			int loadOptions = (int)HawkTypeConversion.ToHawk(options);
+			ImageAndProcedure imageAndProcedure = deviceImage.CreateStdImage(device.DeagleObject, deviceDescriptor, HawkTypeConversion.ToHawk(deviceAccessType), loadOptions);
 			return HawkTypeConversion.ToSdk(device, DeviceStandardImageCreator.Convert(imageAndProcedure));
 		}
 		private static ImageAndProcedure Convert(ImageAndProcedure imageAndProcedure)

@@ -183,20 +183,20 @@ namespace Cyteza.Ets.Sdk.Project
 			{
 				// ExecuteReturnCreated performs the add and returns the created object-model
 				// objects, which are then mapped to their SDK wrappers.
-				var newAreas = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
+				var newLines = ConvertDeagleToSdkObjectList(operation.ExecuteReturnCreated());
                 // With mediumType null this overload keeps whatever medium the operation assigned;
                 // unlike the other Add overloads it applies no "TP" default.
-                if (newAreas != null && mediumType != null)
+                if (newLines != null && mediumType != null)
                 {
-                    foreach (Line newArea in newAreas)
+                    foreach (Line newLine in newLines)
                     {
                         // Only lines whose medium differs get a change operation, so lines already
                         // on the requested medium are left as they are.
-                        if (newArea.MediumType != mediumType)
+                        if (newLine.MediumType != mediumType)
                         {
                             // Each medium change is its own validated operation, run line by line
                             // in the order the lines were returned.
-                            var op = new ChangeMediumTypeOfLineOperation((Cyteza.Ets.ObjectModel.Project.Line) newArea.DeagleObject, (Cyteza.Ets.ObjectModel.MasterData.MediumType) mediumType.DeagleObject);
+                            var op = new ChangeMediumTypeOfLineOperation((Cyteza.Ets.ObjectModel.Project.Line) newLine.DeagleObject, (Cyteza.Ets.ObjectModel.MasterData.MediumType) mediumType.DeagleObject);
                             validation = op.Validate();
                             if (validation.Succeeded)
                             {
@@ -212,7 +212,7 @@ namespace Cyteza.Ets.Sdk.Project
                         }
                     }
                 }
-                return newAreas;
+                return newLines;
 
 			}
 			// Reached only when the add validation fails; the exception carries the validation
