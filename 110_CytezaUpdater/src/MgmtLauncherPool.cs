@@ -182,14 +182,14 @@ namespace Cyteza.Updater
                         return true;
                     }
                 }
-                catch (System.IO.FileNotFoundException ex1)
+                catch (System.IO.FileNotFoundException ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex1.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     throw;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex2.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     System.Threading.Thread.Sleep(500);
                     failedAttempts++;
                 }
@@ -280,14 +280,14 @@ namespace Cyteza.Updater
                         return true;
                     }
                 }
-                catch (System.IO.FileNotFoundException ex1)
+                catch (System.IO.FileNotFoundException ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex1.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     return false;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex2.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     System.Threading.Thread.Sleep(500);
                     failedAttempts++;
                 }
@@ -389,14 +389,14 @@ namespace Cyteza.Updater
                         return true;
                     }
                 }
-                catch (System.IO.FileNotFoundException ex1)
+                catch (System.IO.FileNotFoundException ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex1.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     return false;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    System.Diagnostics.Trace.WriteLine(ex2.Message);
+                    System.Diagnostics.Trace.WriteLine(ex.Message);
                     System.Threading.Thread.Sleep(500);
                     failedAttempts++;
                 }
