@@ -65,12 +65,12 @@ namespace hs_config_camera
             gridGroup.Add(new CGridFieldStandard(0,
                 CQConfig.FW.Translate("#0-2_button_caption"),
                 CQConfig.FW.Translate("#0-2_button_caption_comment"),
-                (object) this,
+                this,
                 "caption"));
             gridGroup.Add(new CGridFieldStandard(0,
                 CQConfig.FW.Translate("#0-2_button_value"),
                 CQConfig.FW.Translate("#0-2_button_value_comment"),
-                (object) this,
+                this,
                 "value"));
             gridGroup.Add(new CGridFieldList(0,
                 CQConfig.FW.Translate("#0-2_button_cmd"),

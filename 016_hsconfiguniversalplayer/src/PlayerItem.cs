@@ -103,7 +103,7 @@ namespace hs_config_universalplayer
 
             this.Room = new CPluginLinkQuadClientRoom();
             this.Links[++parity] = this.Room;
-            this.roomField = new CGridFieldQuadClientRoom(parity, (string)null, (string)null, this, "Room");
+            this.roomField = new CGridFieldQuadClientRoom(parity, null, null, this, "Room");
             this.roomField.Label("#1-25.room", "#1-25.room.info", this, this.Room);
 
             this.Tag1 = null;
@@ -112,187 +112,187 @@ namespace hs_config_universalplayer
             // Switch
             this.Power = new CPluginLinkCObject();
             this.Links[++parity] = this.Power;
-            this.powerField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Power");
+            this.powerField = new CGridFieldCobject(parity, null, null, this, "Power");
             this.powerField.Label("#1-25.power", "#1-25.power.info", this, this.Power);
 
             this.PowerRM = new CPluginLinkCObject();
             this.Links[++parity] = this.PowerRM;
-            this.powerRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "PowerRM");
+            this.powerRMField = new CGridFieldCobject(parity, null, null, this, "PowerRM");
             this.powerRMField.Label("#1-25.power_rm", "#1-25.power_rm.info", this, this.PowerRM);
 
 
             this.Play = new CPluginLinkCObject();
             this.Links[++parity] = this.Play;
-            this.playField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Play");
+            this.playField = new CGridFieldCobject(parity, null, null, this, "Play");
             this.playField.Label("#1-25.play", "#1-25.play.info", this, this.Play);
 
             this.Pause = new CPluginLinkCObject();
             this.Links[++parity] = this.Pause;
-            this.pauseField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Pause");
+            this.pauseField = new CGridFieldCobject(parity, null, null, this, "Pause");
             this.pauseField.Label("#1-25.pause", "#1-25.pause.info", this, this.Pause);
 
             this.Stop = new CPluginLinkCObject();
             this.Links[++parity] = this.Stop;
-            this.stopField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Stop");
+            this.stopField = new CGridFieldCobject(parity, null, null, this, "Stop");
             this.stopField.Label("#1-25.stop", "#1-25.stop.info", this, this.Stop);
 
             this.Next = new CPluginLinkCObject();
             this.Links[++parity] = this.Next;
-            this.nextField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Next");
+            this.nextField = new CGridFieldCobject(parity, null, null, this, "Next");
             this.nextField.Label("#1-25.next", "#1-25.next.info", this, this.Next);
 
             this.Previous = new CPluginLinkCObject();
             this.Links[++parity] = this.Previous;
-            this.previousField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Previous");
+            this.previousField = new CGridFieldCobject(parity, null, null, this, "Previous");
             this.previousField.Label("#1-25.previous", "#1-25.previous.info", this, this.Previous);
 
             this.VolumeUp = new CPluginLinkCObject();
             this.Links[++parity] = this.VolumeUp;
-            this.volumeUpField = new CGridFieldCobject(parity, (string)null, (string)null, this, "VolumeUp");
+            this.volumeUpField = new CGridFieldCobject(parity, null, null, this, "VolumeUp");
             this.volumeUpField.Label("#1-25.volumeUp", "#1-25.volumeUp.info", this, this.VolumeUp);
 
             this.VolumeDown = new CPluginLinkCObject();
             this.Links[++parity] = this.VolumeDown;
-            this.volumeDownField = new CGridFieldCobject(parity, (string)null, (string)null, this, "VolumeDown");
+            this.volumeDownField = new CGridFieldCobject(parity, null, null, this, "VolumeDown");
             this.volumeDownField.Label("#1-25.volumeDown", "#1-25.volumeDown.info", this, this.VolumeDown);
 
             this.Mute = new CPluginLinkCObject();
             this.Links[++parity] = this.Mute;
-            this.muteField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Mute");
+            this.muteField = new CGridFieldCobject(parity, null, null, this, "Mute");
             this.muteField.Label("#1-25.mute", "#1-25.mute.info", this, this.Mute);
 
 
             this.Random = new CPluginLinkCObject();
             this.Links[++parity] = this.Random;
-            this.randomField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Random");
+            this.randomField = new CGridFieldCobject(parity, null, null, this, "Random");
             this.randomField.Label("#1-25.random", "#1-25.random.info", this, this.Random);
 
             this.Repeat = new CPluginLinkCObject();
             this.Links[++parity] = this.Repeat;
-            this.repeatField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Repeat");
+            this.repeatField = new CGridFieldCobject(parity, null, null, this, "Repeat");
             this.repeatField.Label("#1-25.repeat", "#1-25.repeat.info", this, this.Repeat);
 
             // Status
             this.IsPlaying = new CPluginLinkCObject();
             this.Links[++parity] = this.IsPlaying;
-            this.isPlayingField = new CGridFieldCobject(parity, (string)null, (string)null, this, "IsPlaying");
+            this.isPlayingField = new CGridFieldCobject(parity, null, null, this, "IsPlaying");
             this.isPlayingField.Label("#1-25.isPlaying", "#1-25.isPlaying.info", this, this.IsPlaying);
 
             this.IsPaused = new CPluginLinkCObject();
             this.Links[++parity] = this.IsPaused;
-            this.isPausedField = new CGridFieldCobject(parity, (string)null, (string)null, this, "IsPaused");
+            this.isPausedField = new CGridFieldCobject(parity, null, null, this, "IsPaused");
             this.isPausedField.Label("#1-25.isPaused", "#1-25.isPaused.info", this, this.IsPaused);
 
             this.IsStopped = new CPluginLinkCObject();
             this.Links[++parity] = this.IsStopped;
-            this.isStoppedField = new CGridFieldCobject(parity, (string)null, (string)null, this, "IsStopped");
+            this.isStoppedField = new CGridFieldCobject(parity, null, null, this, "IsStopped");
             this.isStoppedField.Label("#1-25.isStopped", "#1-25.isStopped.info", this, this.IsStopped);
 
             this.CanPlay = new CPluginLinkCObject();
             this.Links[++parity] = this.CanPlay;
-            this.canPlayField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanPlay");
+            this.canPlayField = new CGridFieldCobject(parity, null, null, this, "CanPlay");
             this.canPlayField.Label("#1-25.canPlay", "#1-25.canPlay.info", this, this.CanPlay);
 
             this.CanPause = new CPluginLinkCObject();
             this.Links[++parity] = this.CanPause;
-            this.canPauseField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanPause");
+            this.canPauseField = new CGridFieldCobject(parity, null, null, this, "CanPause");
             this.canPauseField.Label("#1-25.canPause", "#1-25.canPause.info", this, this.CanPause);
 
             this.CanStop = new CPluginLinkCObject();
             this.Links[++parity] = this.CanStop;
-            this.canStopField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanStop");
+            this.canStopField = new CGridFieldCobject(parity, null, null, this, "CanStop");
             this.canStopField.Label("#1-25.canStop", "#1-25.canStop.info", this, this.CanStop);
 
             this.CanNext = new CPluginLinkCObject();
             this.Links[++parity] = this.CanNext;
-            this.canNextField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanNext");
+            this.canNextField = new CGridFieldCobject(parity, null, null, this, "CanNext");
             this.canNextField.Label("#1-25.canNext", "#1-25.canNext.info", this, this.CanNext);
 
             this.CanPrevious = new CPluginLinkCObject();
             this.Links[++parity] = this.CanPrevious;
-            this.canPreviousField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanPrevious");
+            this.canPreviousField = new CGridFieldCobject(parity, null, null, this, "CanPrevious");
             this.canPreviousField.Label("#1-25.canPrevious", "#1-25.canPrevious.info", this, this.CanPrevious);
 
             this.CanRandom = new CPluginLinkCObject();
             this.Links[++parity] = this.CanRandom;
-            this.canRandomField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanRandom");
+            this.canRandomField = new CGridFieldCobject(parity, null, null, this, "CanRandom");
             this.canRandomField.Label("#1-25.canRandom", "#1-25.canRandom.info", this, this.CanRandom);
 
             this.CanRepeat = new CPluginLinkCObject();
             this.Links[++parity] = this.CanRepeat;
-            this.canRepeatField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CanRepeat");
+            this.canRepeatField = new CGridFieldCobject(parity, null, null, this, "CanRepeat");
             this.canRepeatField.Label("#1-25.canRepeat", "#1-25.canRepeat.info", this, this.CanRepeat);
 
             this.MuteRM = new CPluginLinkCObject();
             this.Links[++parity] = this.MuteRM;
-            this.muteRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "MuteRM");
+            this.muteRMField = new CGridFieldCobject(parity, null, null, this, "MuteRM");
             this.muteRMField.Label("#1-25.muteRM", "#1-25.muteRM.info", this, this.MuteRM);
 
             this.RandomRM = new CPluginLinkCObject();
             this.Links[++parity] = this.RandomRM;
-            this.randomRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "RandomRM");
+            this.randomRMField = new CGridFieldCobject(parity, null, null, this, "RandomRM");
             this.randomRMField.Label("#1-25.randomRM", "#1-25.randomRM.info", this, this.RandomRM);
 
             this.RepeatRM = new CPluginLinkCObject();
             this.Links[++parity] = this.RepeatRM;
-            this.repeatRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "RepeatRM");
+            this.repeatRMField = new CGridFieldCobject(parity, null, null, this, "RepeatRM");
             this.repeatRMField.Label("#1-25.repeatRM", "#1-25.repeatRM.info", this, this.RepeatRM);
 
             this.VolumeRM = new CPluginLinkCObject();
             this.Links[++parity] = this.VolumeRM;
-            this.volumeRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "VolumeRM");
+            this.volumeRMField = new CGridFieldCobject(parity, null, null, this, "VolumeRM");
             this.volumeRMField.Label("#1-25.volumeRM", "#1-25.volumeRM.info", this, this.VolumeRM);
 
             // Sonos
             this.SlaveMode = new CPluginLinkCObject();
             this.Links[++parity] = this.SlaveMode;
-            this.slaveModeField = new CGridFieldCobject(parity, (string)null, (string)null, this, "SlaveMode");
+            this.slaveModeField = new CGridFieldCobject(parity, null, null, this, "SlaveMode");
             this.slaveModeField.Label("#1-25.slaveMode", "#1-25.slaveMode.info", this, this.SlaveMode);
 
             this.SlaveModeRM = new CPluginLinkCObject();
             this.Links[++parity] = this.SlaveModeRM;
-            this.slaveModeRMField = new CGridFieldCobject(parity, (string)null, (string)null, this, "SlaveModeRM");
+            this.slaveModeRMField = new CGridFieldCobject(parity, null, null, this, "SlaveModeRM");
             this.slaveModeRMField.Label("#1-25.slaveModeRM", "#1-25.slaveModeRM.info", this, this.SlaveModeRM);
 
             // Meta
             this.CoverArtURL = new CPluginLinkCObject();
             this.Links[++parity] = this.CoverArtURL;
-            this.coverArtField = new CGridFieldCobject(parity, (string)null, (string)null, this, "CoverArtURL");
+            this.coverArtField = new CGridFieldCobject(parity, null, null, this, "CoverArtURL");
             this.coverArtField.Label("#1-25.coverArtURL", "#1-25.coverArtURL.info", this, this.CoverArtURL);
 
             this.Artist = new CPluginLinkCObject();
             this.Links[++parity] = this.Artist;
-            this.artistField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Artist");
+            this.artistField = new CGridFieldCobject(parity, null, null, this, "Artist");
             this.artistField.Label("#1-25.artist", "#1-25.artist.info", this, this.Artist);
 
             this.Album = new CPluginLinkCObject();
             this.Links[++parity] = this.Album;
-            this.albumField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Album");
+            this.albumField = new CGridFieldCobject(parity, null, null, this, "Album");
             this.albumField.Label("#1-25.album", "#1-25.album.info", this, this.Album);
 
             this.Title = new CPluginLinkCObject();
             this.Links[++parity] = this.Title;
-            this.titleField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Title");
+            this.titleField = new CGridFieldCobject(parity, null, null, this, "Title");
             this.titleField.Label("#1-25.title", "#1-25.title.info", this, this.Title);
 
             this.PlaylistName = new CPluginLinkCObject();
             this.Links[++parity] = this.PlaylistName;
-            this.playlistNameField = new CGridFieldCobject(parity, (string)null, (string)null, this, "PlaylistName");
+            this.playlistNameField = new CGridFieldCobject(parity, null, null, this, "PlaylistName");
             this.playlistNameField.Label("#1-25.playlistname", "#1-25.playlistname.info", this, this.PlaylistName);
 
             this.SelectPlaylist = new CPluginLinkCObject();
             this.Links[++parity] = this.SelectPlaylist;
-            this.selectPlaylistField = new CGridFieldCobject(parity, (string)null, (string)null, this, "SelectPlaylist");
+            this.selectPlaylistField = new CGridFieldCobject(parity, null, null, this, "SelectPlaylist");
             this.selectPlaylistField.Label("#1-25.selectplaylist", "#1-25.selectplaylist.info", this, this.SelectPlaylist);
 
             this.Connected = new CPluginLinkCObject();
             this.Links[++parity] = this.Connected;
-            this.connectedField = new CGridFieldCobject(parity, (string)null, (string)null, this, "Connected");
+            this.connectedField = new CGridFieldCobject(parity, null, null, this, "Connected");
             this.connectedField.Label("#1-25.connected", "#1-25.connected.info", this, this.Connected);
 
             this.RoomName = new CPluginLinkCObject();
             this.Links[++parity] = this.RoomName;
-            this.roomNameFiled = new CGridFieldCobject(parity, (string)null, (string)null, this, "RoomName");
+            this.roomNameFiled = new CGridFieldCobject(parity, null, null, this, "RoomName");
             this.roomNameFiled.Label("#1-25.roomname", "#1-25.roomname.info", this, this.RoomName);
 
             // Gruppen befuellen:

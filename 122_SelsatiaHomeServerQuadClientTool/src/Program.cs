@@ -259,7 +259,7 @@ namespace Selsatia.HomeServer.QuadClient.Tools.PrivilegedFileProcessor
     private static void PrintVersion()
     {
       Log("{0}{1} {2}{0}Version: {3}", Environment.NewLine, AssemblyName.Name,
-        (object)AssemblyName.Version.ToString(2), (object)AssemblyName.Version.ToString(4));
+        AssemblyName.Version.ToString(2), AssemblyName.Version.ToString(4));
     }
 
     #endregion Methods

@@ -17,7 +17,7 @@ namespace hs_client_camera.Decoder
             ID = id;
             Message = message;
         }
-        public DecoderEventArgs(int id, Size size) : this(id, (string)null)
+        public DecoderEventArgs(int id, Size size) : this(id, null)
         {
             Size = size;
         }

@@ -141,7 +141,7 @@ namespace de.cyteza.config_lib.Widget
 
                 foreach (JObject obj in jsonObject)
                 {
-                    switch (((object)obj["node"])?.ToString())
+                    switch (obj["node"]?.ToString())
                     {
                         case "datapoint":
                             node.Add(obj.ToObject<DatapointEntry>());
@@ -194,7 +194,7 @@ namespace de.cyteza.config_lib.Widget
 
                 foreach (JObject obj in jsonObject)
                 {
-                    switch (((object)obj["node"])?.ToString())
+                    switch (obj["node"]?.ToString())
                     {
                         case "datapoint":
                             node.Add(obj.ToObject<DatapointEntry>());
@@ -258,7 +258,7 @@ namespace de.cyteza.config_lib.Widget
 
                 foreach (JObject obj in jsonObject)
                 {
-                    switch (((object)obj["node"])?.ToString())
+                    switch (obj["node"]?.ToString())
                     {
                         case "datapoint":
                             node.Add(obj.ToObject<DatapointEntry>());
@@ -324,7 +324,7 @@ namespace de.cyteza.config_lib.Widget
 
                 foreach (JObject obj in jsonObject)
                 {
-                    switch (((object)obj["node"])?.ToString())
+                    switch (obj["node"]?.ToString())
                     {
                         case "datapoint":
                             node.Add(obj.ToObject<DatapointEntry>());

@@ -127,7 +127,7 @@ namespace Velvalin.OutputFiles
                 File.Delete(zipFilePath);
             }
 
-            var zip = new Zip(zipFilePath, (string)null);
+            var zip = new Zip(zipFilePath, null);
             var zipFolder = Path.Combine(Program.QuadPath, "scripts", "hsfsweb");
             zip.AddDirectory(zipFolder);
             zip.CreateZipFile(true);
