@@ -106,14 +106,14 @@ namespace meldungsarchive_config
         {
             get
             {
-                string[,] array = new string[this.items.Count, 2];
+                string[,] keys = new string[this.items.Count, 2];
                 for (int i = 0; i < this.items.Count; i++)
                 {
-                    CBaseItem cBaseItem = this.items[i];
-                    array[i, 0] = cBaseItem.ID + ".caption";
-                    array[i, 1] = cBaseItem.Name;
+                    CBaseItem item = this.items[i];
+                    keys[i, 0] = item.ID + ".caption";
+                    keys[i, 1] = item.Name;
                 }
-                return array;
+                return keys;
             }
         }
         /// <summary>

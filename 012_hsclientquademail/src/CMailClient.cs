@@ -487,7 +487,7 @@ namespace hs_client_quad_email
                     if (popClient.IsConnected)
                     {
                         try { popClient.Disconnect(); }
-                        catch (MailBeeException ex2) { popClient.Log.WriteLine(ex2.Message); }
+                        catch (MailBeeException disconnectError) { popClient.Log.WriteLine(disconnectError.Message); }
                     }
                     if (!account.lastConnectionFailed)
                     {
@@ -759,7 +759,7 @@ namespace hs_client_quad_email
                     if (imapClient.IsConnected)
                     {
                         try { imapClient.Disconnect(); }
-                        catch (MailBeeException ex2) { imapClient.Log.WriteLine(ex2.Message); }
+                        catch (MailBeeException disconnectError) { imapClient.Log.WriteLine(disconnectError.Message); }
                     }
                     if (!account.lastConnectionFailed)
                     {

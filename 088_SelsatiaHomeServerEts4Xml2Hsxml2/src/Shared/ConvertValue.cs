@@ -35,7 +35,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
                 return 0;
 
             var parts = value.Split(' ');
-            var num = Convert.ToUInt16(parts[0]);
+            var count = Convert.ToUInt16(parts[0]);
             ushort multiple = 0;
 
             switch (parts[1].ToUpperInvariant())
@@ -51,7 +51,7 @@ namespace Selsatia.HomeServer.Ets4Xml2Hsxml2.Shared
                     break;
             }
 
-            return (ushort)(num * multiple);
+            return (ushort)(count * multiple);
         }
 
         /// <summary>

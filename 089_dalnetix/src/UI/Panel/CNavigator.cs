@@ -258,10 +258,10 @@ namespace dalnetix.UI.Panel
 
 		private void EnableButtons()
 		{
-			var b1 = itemCount > slotCount;
-			states[3] = b1 && !(position < stepWidth);
+			var isScrollable = itemCount > slotCount;
+			states[3] = isScrollable && !(position < stepWidth);
 			states[1] = states[3];
-			states[4] = b1 && position < itemCount - slotCount + itemCount % stepWidth;
+			states[4] = isScrollable && position < itemCount - slotCount + itemCount % stepWidth;
 			states[2] = states[4];
 
 			if (data != null)

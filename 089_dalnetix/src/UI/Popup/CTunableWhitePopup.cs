@@ -291,12 +291,12 @@ namespace dalnetix.UI.Popup
             {
                 BackgroundIcon._icon = data.BackgroundIconName;
             }
-            int num = 0;
+            int sliderLayout = 0;
             if (dimm2warm)
             {
-                num = 2;
+                sliderLayout = 2;
             }
-            switch (num)
+            switch (sliderLayout)
             {
                 case 0:
                     btnMinusDim2Warm.Visibility = System.Windows.Visibility.Hidden;
