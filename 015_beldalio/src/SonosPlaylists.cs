@@ -59,8 +59,7 @@ namespace beldalio
                 using (HttpWebResponse response = (HttpWebResponse)httpWReq.GetResponse())
                 using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                 {
-                    string results = sr.ReadToEnd();
-                    return results;
+                    return sr.ReadToEnd();
                 }
             }
             catch (Exception)

@@ -430,8 +430,7 @@ namespace de.cyteza.bundle_plugin
         private XmlNodeList updateUsergrps()
         {
             //collect child-nodes with the name "usergrp"
-            XmlNodeList userlist = _bundle.GetElementsByTagName("usergrp");
-            return userlist;
+            return _bundle.GetElementsByTagName("usergrp");
         }
 
 
