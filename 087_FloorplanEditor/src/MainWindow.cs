@@ -846,26 +846,26 @@ namespace FloorplanEditor
 
         private void info_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            object obj = (sender as ListBox).SelectedItem;
-            if (obj == null) return;
-            if (obj is fpSector)
+            object selected = (sender as ListBox).SelectedItem;
+            if (selected == null) return;
+            if (selected is fpSector)
             {
-                fpSector sector = obj as fpSector;
+                fpSector sector = selected as fpSector;
                 vm.SelectedComponent = sector;
-                if (obj is fpWindow)
+                if (selected is fpWindow)
                 {
-                    (obj as fpWindow).Highlight = true;
+                    (selected as fpWindow).Highlight = true;
                 }
 
-                if (obj is fpBlend)
+                if (selected is fpBlend)
                 {
-                    (obj as fpBlend).Highlight = true;
+                    (selected as fpBlend).Highlight = true;
                 }
                 return;
             }
-            if (obj is fpLight)
+            if (selected is fpLight)
             {
-                fpLight light = obj as fpLight;
+                fpLight light = selected as fpLight;
                 vm.SelectedComponent = light;
             }
         }
@@ -1322,39 +1322,39 @@ namespace FloorplanEditor
         {
             treeView.Items.Clear();
 
-            TreeViewItem item = new TreeViewItem() { Header = vm.Building.Name, Tag = vm.Building };
-            item.Style = tvStyleBuilding;
+            TreeViewItem buildingItem = new TreeViewItem() { Header = vm.Building.Name, Tag = vm.Building };
+            buildingItem.Style = tvStyleBuilding;
 
             foreach (fpFloor f in myBuilding.FloorList)
             {
-                TreeViewItem item2 = new TreeViewItem() { Header = f.Name, Tag = f };
-                item2.Style = tvStyleFloor;
+                TreeViewItem floorItem = new TreeViewItem() { Header = f.Name, Tag = f };
+                floorItem.Style = tvStyleFloor;
                 foreach (fpRoom r in f.RoomList)
                 {
-                    TreeViewItem item3 = new TreeViewItem() { Header = r.Name, Tag = r };
-                    item3.Style = tvStyleRoom;
+                    TreeViewItem roomItem = new TreeViewItem() { Header = r.Name, Tag = r };
+                    roomItem.Style = tvStyleRoom;
 
                     foreach (fpWall w in r.WallList)
                     {
-                        TreeViewItem item4 = new TreeViewItem() { Header = w.ToString(), Tag = w };
-                        item4.Style = tvStyleWall;
+                        TreeViewItem wallItem = new TreeViewItem() { Header = w.ToString(), Tag = w };
+                        wallItem.Style = tvStyleWall;
 
-                        item3.Items.Add(item4);
+                        roomItem.Items.Add(wallItem);
 
                         foreach (fpSector sec in w.SectorList)
                         {
                             if (sec is fpRoofWindow || sec is fpWindow)
                             {
-                                TreeViewItem item5 = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
-                                item5.Style = tvStyleWindow;
-                                item4.Items.Add(item5);
+                                TreeViewItem sectorItem = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
+                                sectorItem.Style = tvStyleWindow;
+                                wallItem.Items.Add(sectorItem);
                                 if (sec is fpWindow)
                                 {
                                     foreach (fpBlend bld in (sec as fpWindow).BlendList)
                                     {
-                                        TreeViewItem item6 = new TreeViewItem() { Header = bld.ToString(), Tag = bld };
-                                        item6.Style = tvStyleBlinds;
-                                        item5.Items.Add(item6);
+                                        TreeViewItem blendItem = new TreeViewItem() { Header = bld.ToString(), Tag = bld };
+                                        blendItem.Style = tvStyleBlinds;
+                                        sectorItem.Items.Add(blendItem);
                                     }
                                 }
                             }
@@ -1362,15 +1362,15 @@ namespace FloorplanEditor
                             {
                                 if (sec is fpDoor)
                                 {
-                                    TreeViewItem item5 = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
-                                    item5.Style = tvStyleDoor;
-                                    item4.Items.Add(item5);
+                                    TreeViewItem sectorItem = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
+                                    sectorItem.Style = tvStyleDoor;
+                                    wallItem.Items.Add(sectorItem);
                                 }
                                 else
                                 {
-                                    TreeViewItem item5 = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
-                                    item5.Style = tvStyleSection;
-                                    item4.Items.Add(item5);
+                                    TreeViewItem sectorItem = new TreeViewItem() { Header = sec.ToString(), Tag = sec };
+                                    sectorItem.Style = tvStyleSection;
+                                    wallItem.Items.Add(sectorItem);
                                 }
                             }
                         }
@@ -1379,21 +1379,21 @@ namespace FloorplanEditor
 
                     foreach (fpLight l in r.LightList)
                     {
-                        TreeViewItem item4 = new TreeViewItem() { Header = l.ToString(), Tag = l };
+                        TreeViewItem lightItem = new TreeViewItem() { Header = l.ToString(), Tag = l };
                         switch (l.Type)
                         {
-                            case LightType.State: item4.Style = tvStyleLightState; break;
-                            case LightType.Downlight: item4.Style = tvStyleDownLight; break;
-                            case LightType.Lightband: item4.Style = tvStyleLightBand; break;
+                            case LightType.State: lightItem.Style = tvStyleLightState; break;
+                            case LightType.Downlight: lightItem.Style = tvStyleDownLight; break;
+                            case LightType.Lightband: lightItem.Style = tvStyleLightBand; break;
 
                         }
-                        item3.Items.Add(item4);
+                        roomItem.Items.Add(lightItem);
                     }
-                    item2.Items.Add(item3);
+                    floorItem.Items.Add(roomItem);
                 }
-                item.Items.Add(item2);
+                buildingItem.Items.Add(floorItem);
             }
-            treeView.Items.Add(item);
+            treeView.Items.Add(buildingItem);
 
         }
 
@@ -1754,10 +1754,10 @@ namespace FloorplanEditor
                 {
                     if (item.Tag is HS_CObject)
                     {
-                        HS_CObject obj = item.Tag as HS_CObject;
-                        if (obj != null)
+                        HS_CObject hsObject = item.Tag as HS_CObject;
+                        if (hsObject != null)
                         {
-                            DataObject dragData = new DataObject(obj);
+                            DataObject dragData = new DataObject(hsObject);
                             DragDrop.DoDragDrop(this, dragData, DragDropEffects.Move);
                         }
                     }
