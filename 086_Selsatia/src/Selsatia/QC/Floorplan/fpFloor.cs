@@ -162,8 +162,7 @@ namespace Selsatia.QC.Floorplan
 			if (xml.HasAttributes)
 			{
 
-				var x = xml.GetAttribute("name");
-				Name = x;
+				Name = xml.GetAttribute("name");
 
 				dimX = fpComponent.XmlReadDouble(xml, "dim_x", 0);
 				dimY = fpComponent.XmlReadDouble(xml, "dim_y", 0);
@@ -196,14 +195,14 @@ namespace Selsatia.QC.Floorplan
 								// on with the next sibling.
 								using (var subtree = xml.ReadSubtree())
 								{
-									var x = new fpRoom(this);
+									var room = new fpRoom(this);
                                     // The callback is wired before the room reads its content, so
                                     // component changes raised while loading are already
                                     // forwarded.
-                                    x.AssignableComponentChanged = OnAssignableComponentChanged;
-									x.ReadFloorPlan(subtree);
-                                    x.OnClick += this.ClickRoom;
-                                    roomList.Add(x);
+                                    room.AssignableComponentChanged = OnAssignableComponentChanged;
+									room.ReadFloorPlan(subtree);
+                                    room.OnClick += this.ClickRoom;
+                                    roomList.Add(room);
                                     if (OnRoomListChanged != null) OnRoomListChanged(this);
                                 }
 								break;
