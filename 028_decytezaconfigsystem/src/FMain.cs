@@ -329,7 +329,7 @@ namespace de.cyteza.config_system
 						lvi.SubItems[1].Text = addon.VersionInfo;
 						lvi.SubItems[2].Text = addon.Manufacturer;
 						lvi.SubItems[3].Text = addon.Contact;
-						lvi.SubItems[4].Text = addon.InternalID;
+						lvi.SubItems[ListViewAddonComparer.AddonIDColumn].Text = addon.InternalID;
 						return;
 					}
 				}
