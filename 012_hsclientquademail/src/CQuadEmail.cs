@@ -817,7 +817,7 @@ namespace hs_client_quad_email
         {
             if (_clickLine <= myAccountList.myItemList.Count)
             {
-                if ((_clickLine == myAccountList.myItemList.Count) && (myAccountList.myItemList.Count < 5))
+                if ((_clickLine == myAccountList.myItemList.Count) && (myAccountList.myItemList.Count < CEmailAccountList.MaxAccounts))
                 {
                     selectedAccount = new CEmailAccount();
                     popupConfig.AccountState = 1;
