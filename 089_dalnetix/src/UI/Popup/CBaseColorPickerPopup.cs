@@ -309,7 +309,7 @@ namespace dalnetix.UI.Popup
         public void Show(String title, String text, Action<PopupResult> onFinishColorPicker, Action<PopupResult> onFinishColorSlider, IMarkableCanvas owner, RGBValue rgbVal, ColorSpace colorspace)
         {
             this.Owner = owner;
-            this.v = onFinishColorSlider;
+            this.onFinishSlider = onFinishColorSlider;
             this.ColorSpace = colorspace;
             if (this.RGB == null)
             {
@@ -348,7 +348,7 @@ namespace dalnetix.UI.Popup
             this.IsLocking = true;
         }
 
-        protected Action<PopupResult> v;
+        protected Action<PopupResult> onFinishSlider;
 
         public override void onKeyUp(int key, Boolean isPrimary)
         {
@@ -386,7 +386,7 @@ namespace dalnetix.UI.Popup
 
         protected Boolean isOff;
 
-        protected Boolean w;
+        protected Boolean showWhiteSlider;
         protected Boolean useSaturation;
         protected virtual void onClickColorPadSave()
         {
@@ -406,7 +406,7 @@ namespace dalnetix.UI.Popup
         }
         protected virtual void onClickColorSlider()
         {
-            CColorSliderPopup.Item.Show("SLIDER", this.v, null, new RGBValue(this.rgb.ColorRed, this.rgb.ColorGreen, this.rgb.ColorBlue), this.colorSpace, this.w, this.useSaturation, false);
+            CColorSliderPopup.Item.Show("SLIDER", this.onFinishSlider, null, new RGBValue(this.rgb.ColorRed, this.rgb.ColorGreen, this.rgb.ColorBlue), this.colorSpace, this.showWhiteSlider, this.useSaturation, false);
         }
         private void onSlideSaturation(Double value)
         {

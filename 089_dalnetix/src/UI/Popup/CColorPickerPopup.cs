@@ -103,7 +103,7 @@ namespace dalnetix.UI.Popup
 
             ColorSpace = colorspace;
 
-            w = whiteSlider;
+            showWhiteSlider = whiteSlider;
 
             this.useSaturation = useSaturation;
             selectSaturationSlider(useSaturation);
@@ -157,7 +157,7 @@ namespace dalnetix.UI.Popup
 
         protected virtual void onClickColorSlider()
         {
-            CColorSliderPopup.Item.Show("SLIDER", onFinishColorSlider, null, new RGBValue(RGB.ColorRed, RGB.ColorGreen, RGB.ColorBlue), ColorSpace, w, useSaturation, false);
+            CColorSliderPopup.Item.Show("SLIDER", onFinishColorSlider, null, new RGBValue(RGB.ColorRed, RGB.ColorGreen, RGB.ColorBlue), ColorSpace, showWhiteSlider, useSaturation, false);
         }
 
         protected virtual void onFinishColorSlider(PopupResult _result)
