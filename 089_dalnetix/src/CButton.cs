@@ -135,7 +135,7 @@ namespace dalnetix
 
         public CButton(CButtonData _btnData)
         {
-            this.Background = new SolidColorBrush(Color.FromArgb((int)(0), 0, 0, 0));
+            this.Background = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
             loadData(_btnData);
 
             myRepeatTimer = new DispatcherTimer();
@@ -712,7 +712,7 @@ namespace dalnetix
                 this.SetValue(Canvas.LeftProperty, (double)myLeft);
                 this.SetValue(Canvas.TopProperty, (double)myTop);
 
-                this.Background = new SolidColorBrush(Color.FromArgb((int)(0), 0, 0, 0));
+                this.Background = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
             }
             catch (Exception ex)
             {

@@ -190,7 +190,7 @@ namespace dalnetix {
     private void calcMarkPos() {
       icoMark._height = markSize;
       if (markSlide > 0) {
-        int _markTop = (int)Math.Round(((double)posItems / (double)(dataSize - viewSize)) * (double)markSlide);
+        int _markTop = (int)Math.Round((posItems / (double)(dataSize - viewSize)) * markSlide);
         if (_markTop > markSlide) {
           _markTop = markSlide;
         }

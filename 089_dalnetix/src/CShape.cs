@@ -92,7 +92,7 @@ namespace dalnetix {
       }
 
       if (myShape != null) {
-        myShape.StrokeThickness = (double)myShapeThickness;
+        myShape.StrokeThickness = myShapeThickness;
       }
     }
 
@@ -206,7 +206,7 @@ namespace dalnetix {
           }
 
           // --- set properties of shape ---
-          myShape.StrokeThickness = (double)myShapeThickness;
+          myShape.StrokeThickness = myShapeThickness;
           myShape.Margin = new Thickness(myShapeMargin, myShapeMargin, myShapeMargin, myShapeMargin);
           myShape.Stroke = myShapeColor;
           if (myFillShape) {

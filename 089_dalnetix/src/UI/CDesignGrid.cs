@@ -96,7 +96,7 @@ namespace dalnetix.UI
 						xColNumberString = xCellLeft.Substring(1);
 						break;
 					default:
-						xColumn = (int)(xX - 'A') + 1;  // A=1, B=2, ...
+						xColumn = xX - 'A' + 1;  // A=1, B=2, ...
 
 						if (xCellLeft[1] == 'x')
 						{
@@ -126,7 +126,7 @@ namespace dalnetix.UI
 				xGridCell.Name = _name;
 				if (xYOffsSideFactor > 0)
 				{
-					xGridCell.Width = (int)xWidth;
+					xGridCell.Width = xWidth;
 				}
 				else
 				{
@@ -134,7 +134,7 @@ namespace dalnetix.UI
 				}
 				if (xXOffsSideFactor > 0)
 				{
-					xGridCell.Height = (int)xHeight;
+					xGridCell.Height = xHeight;
 				}
 				else
 				{

@@ -118,8 +118,8 @@ namespace dalnetix.UI.Module
 		{
 			try
 			{
-				this.Left((Double)data.Left);
-				this.Top((Double)data.Top);
+				this.Left(data.Left);
+				this.Top(data.Top);
 
 				FrameworkElementExtensions.Width(this, data.Width);
 
@@ -130,7 +130,7 @@ namespace dalnetix.UI.Module
 					background = CIconVector.create(data.BackgroundData, this);
 					if (data.ButtonData != null)
 					{
-						button = CButton.create(data.ButtonData, (Canvas)this, onClick);
+						button = CButton.create(data.ButtonData, this, onClick);
 					}
 
 					if (data.TextData != null)

@@ -208,10 +208,10 @@ namespace dalnetix.UI.Panel
         {
             try
             {
-                FrameworkElementExtensions.Left(this, (double)data.Left);
-                FrameworkElementExtensions.Top(this, (double)data.Top);
-                this.Width = (double)data.Width;
-                this.Height = (double)data.Height;
+                FrameworkElementExtensions.Left(this, data.Left);
+                FrameworkElementExtensions.Top(this, data.Top);
+                this.Width = data.Width;
+                this.Height = data.Height;
 
                 if (!string.IsNullOrEmpty(this.data.IconName))
                 {
@@ -247,13 +247,13 @@ namespace dalnetix.UI.Panel
 
         public virtual void Size(int width, int height)
         {
-            this.Width = (double)width;
-            this.Height = (double)height;
+            this.Width = width;
+            this.Height = height;
 
             this.icon._width = width;
             this.icon._height = height;
-            this.icon.Width = (double)width;
-            this.icon.Height = (double)height;
+            this.icon.Width = width;
+            this.icon.Height = height;
         }
 
         protected void SetAdditionalDataAttributes()

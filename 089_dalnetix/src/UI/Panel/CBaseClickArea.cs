@@ -215,8 +215,8 @@ namespace dalnetix.UI.Panel
             this.overlayIcon._width = width;
             this.overlayIcon._height = height;
 
-            this.overlayIcon.Width = (double)width;
-            this.overlayIcon.Height = (double)height;
+            this.overlayIcon.Width = width;
+            this.overlayIcon.Height = height;
         }
 
         protected void SetAdditionalDataAttributes()

@@ -228,8 +228,8 @@ namespace dalnetix.UI.Panel
             // Hold data (just in case it will need to be passed along)
             this.data = data;
 
-            this.SetValue(Canvas.LeftProperty, (double)data.Coordinate.Left);
-            this.SetValue(Canvas.TopProperty, (double)data.Coordinate.Top);
+            this.SetValue(Canvas.LeftProperty, data.Coordinate.Left);
+            this.SetValue(Canvas.TopProperty, data.Coordinate.Top);
 
             this.Width = data.Coordinate.Width;
             this.Height = data.Coordinate.Height;

@@ -277,7 +277,7 @@ namespace dalnetix.UI.Popup
                 this.previewBorder.Left(data.preview_left_2);
                 this.previewBorder.Top(data.preview_top_2);
 
-                this.brightnessSlider.Left((Double)data.SliderBrightnessData_2.Left);
+                this.brightnessSlider.Left(data.SliderBrightnessData_2.Left);
             }
             else
             {
@@ -331,7 +331,7 @@ namespace dalnetix.UI.Popup
                 this.previewBorder.Left(data.preview_left);
                 this.previewBorder.Top(data.preview_top);
 
-                this.brightnessSlider.Left((Double)data.BrightnessSliderData.Left);
+                this.brightnessSlider.Left(data.BrightnessSliderData.Left);
             }
             this.Show(title, onFinishColorDimmer);
         }

@@ -294,7 +294,7 @@ namespace dalnetix.UI.Popup
             else if (angle >= 90 && angle < 150)
             {
                 currentColor.ColorRed = 255;
-                currentColor.ColorGreen = (byte)(CalcColor(angle - 90));
+                currentColor.ColorGreen = CalcColor(angle - 90);
                 currentColor.ColorBlue = 0;
             }
             else if (angle >= 150 && angle < 210)
@@ -307,7 +307,7 @@ namespace dalnetix.UI.Popup
             {
                 currentColor.ColorRed = 0;
                 currentColor.ColorGreen = 255;
-                currentColor.ColorBlue = (byte)(CalcColor(angle - 210));
+                currentColor.ColorBlue = CalcColor(angle - 210);
             }
             else if (angle >= 270 && angle < 330)
             {
@@ -317,13 +317,13 @@ namespace dalnetix.UI.Popup
             }
             else if (angle >= 330 && angle < 360)
             {
-                currentColor.ColorRed = (byte)(CalcColor(angle - 330));
+                currentColor.ColorRed = CalcColor(angle - 330);
                 currentColor.ColorGreen = 0;
                 currentColor.ColorBlue = 255;
             }
             else if (angle >= 0 && angle < 30)
             {
-                currentColor.ColorRed = (byte)(CalcColor(angle + 30));
+                currentColor.ColorRed = CalcColor(angle + 30);
                 currentColor.ColorGreen = 0;
                 currentColor.ColorBlue = 255;
             }

@@ -587,7 +587,7 @@ namespace dalnetix.UI.Popup
             Byte r = (byte)(v.ColorRed / 3.0);
             Byte g = (byte)(v.ColorGreen / 3.0);
             Byte b = (byte)(v.ColorBlue / 3.0);
-            RGBValue dim = new RGBValue((double)r, (double)g, (double)b);
+            RGBValue dim = new RGBValue(r, g, b);
             LinearGradientBrush myLinearGradientBrush = new LinearGradientBrush();
             myLinearGradientBrush.GradientStops.Add(new GradientStop(v.Color, 0.0));
             myLinearGradientBrush.GradientStops.Add(new GradientStop(dim.Color, 1.0));
@@ -602,7 +602,7 @@ namespace dalnetix.UI.Popup
             Byte r = (byte)((double)dim.ColorRed / 3.0);
             Byte g = (byte)((double)dim.ColorGreen / 3.0);
             Byte b = (byte)((double)dim.ColorBlue / 3.0);
-            RGBValue cold = new RGBValue((double)r, (double)g, (double)b);
+            RGBValue cold = new RGBValue(r, g, b);
             myLinearGradientBrush.GradientStops.Add(new GradientStop(warm.Color, 0.0));
             myLinearGradientBrush.GradientStops.Add(new GradientStop(cold.Color, 1.0));
             return myLinearGradientBrush;

@@ -190,7 +190,7 @@ namespace dalnetix.UI.Shape
                 if (Fill is SolidColorBrush firstBrush)
                 {
                     colorAnimation.From = firstBrush.Color;
-                    Fill = (Brush)firstBrush.CloneCurrentValue();
+                    Fill = firstBrush.CloneCurrentValue();
                 }
                 // A linear gradient is replaced by a solid brush of its last stop colour, and the
                 // fade starts from that colour.

@@ -20,7 +20,7 @@ namespace dalnetix.UI.Util
         private bool disposed;
 
         public DelayedActivator(Dispatcher dispatcher, Action fireAction, int period)
-            : this(dispatcher, fireAction, (Action)null, period)
+            : this(dispatcher, fireAction, null, period)
         {
         }
         /// <summary>

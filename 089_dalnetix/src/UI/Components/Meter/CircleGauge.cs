@@ -577,7 +577,7 @@ namespace dalnetix.UI.Components.Meter
             var solidBrush = circle.Fill as SolidColorBrush;
             if (solidBrush == null)
             {
-                solidBrush = (SolidColorBrush)new SolidColorBrush(fill);
+                solidBrush = new SolidColorBrush(fill);
             }
             else
             {

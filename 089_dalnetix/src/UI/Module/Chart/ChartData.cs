@@ -249,7 +249,7 @@ namespace dalnetix.UI.Module.Chart {
                     {
                         labels[i] = new CText(myData.myChartAxisXData.LabelData);
                         labels[i]._left += offsetX*i;
-                        labels[i].run((Canvas)this);
+                        labels[i].run(this);
                         offsetCounter = myData.myChartAxisXData.Ignore+1;
                     }
                     offsetCounter--;
@@ -267,7 +267,7 @@ namespace dalnetix.UI.Module.Chart {
                     bars0[i] = new CIconVector(myData.myBarLayer0_Data.bar_Data);
                     bars0[i]._icon = myData.myBarLayer0_Data.icon_Data.icon_neutral;
                     bars0[i]._left += offsetX * i;
-                    bars0[i].run((Canvas)this);
+                    bars0[i].run(this);
                     bars0[i]._clipTop = (int)bars0[i].Height;
 				}
             }
@@ -290,7 +290,7 @@ namespace dalnetix.UI.Module.Chart {
                         bars1[i]._icon = myData.myBarLayer1_Data.icon_Data.icon_layer1;
                     }
                     bars1[i]._left += offsetX * i;
-                    bars1[i].run((Canvas)this);
+                    bars1[i].run(this);
                     bars1[i]._clipTop = (int)bars1[i].Height;
                 }
             }
@@ -308,7 +308,7 @@ namespace dalnetix.UI.Module.Chart {
                         bars2[i] = new CIconVector(myData.myBarLayer2_Data.bar_Data);
                         bars2[i]._icon = myData.myBarLayer1_Data.icon_Data.icon_layer2;
                         bars2[i]._left += offsetX * i;
-                        bars2[i].run((Canvas)this);
+                        bars2[i].run(this);
                         bars2[i]._clipTop = (int)bars2[i].Height;
                     }
                 }
@@ -409,7 +409,7 @@ namespace dalnetix.UI.Module.Chart {
                 {
                     if (bars1[_no] != null)
                     {
-                        bars1[_no]._clipTop = (int)((100.0 - _percent) * (double)myData.myBarLayer1_Data.FullHeight / 100.0);
+                        bars1[_no]._clipTop = (int)((100.0 - _percent) * myData.myBarLayer1_Data.FullHeight / 100.0);
                         if (bars1[_no]._clipTop >= bars1[_no].Height)
                         {
                             bars1[_no]._clipTop = (int)(bars1[_no].Height - 3.0);
@@ -423,7 +423,7 @@ namespace dalnetix.UI.Module.Chart {
                 {
                     if (bars0[_no] != null)
                     {
-                        bars0[_no]._clipTop = (int)((100.0 - _percent) * (double)myData.myBarLayer0_Data.FullHeight / 100.0);
+                        bars0[_no]._clipTop = (int)((100.0 - _percent) * myData.myBarLayer0_Data.FullHeight / 100.0);
                         if (bars0[_no]._clipTop >= bars0[_no].Height)
                         {
                             bars0[_no]._clipTop = (int)(bars0[_no].Height - 3.0);
@@ -434,7 +434,7 @@ namespace dalnetix.UI.Module.Chart {
                 {
                     if (bars2[_no] != null)
                     {
-                        bars2[_no]._clipTop = (int)((100.0 - _percent) * (double)myData.myBarLayer2_Data.FullHeight / 100.0);
+                        bars2[_no]._clipTop = (int)((100.0 - _percent) * myData.myBarLayer2_Data.FullHeight / 100.0);
                         if (bars2[_no]._clipTop >= bars2[_no].Height)
                         {
                             bars2[_no]._clipTop = (int)(bars2[_no].Height - 3.0);
