@@ -471,7 +471,7 @@ namespace hs_client_quad_diagramm
 				valuePointerAxis[clr] = _cl.Axis;
 
 				if (valuePointer[clr] != null)
-					valuePointer[clr]._left = (int)chartLineBase[axisKey][clr].valuePointerXPos[_cl.Axis];
+					valuePointer[clr]._left = chartLineBase[axisKey][clr].valuePointerXPos[_cl.Axis];
 			}
 		}
 
@@ -895,7 +895,7 @@ namespace hs_client_quad_diagramm
 				if(valuePointer[_color] != null)
 				{
 					// Achsenschlüssel holen
-					int aKey = (int)valuePointerAxis[_color];
+					int aKey = valuePointerAxis[_color];
 
 					// Wert nur darstellen, wenn eine passende Skalierung vorliegt
 					//--------------------------------------------------------------------------

@@ -250,7 +250,7 @@ namespace plugin_Weatherstation
 			{
 				xml.WriteAttributeString("id", "boolean");
 
-				WriteNodeEntry(xml, "datapoint", "value", "Binary", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "Binary", value.Tag1.ID.ToString());
 
 				// Unit "On/Off" yields labelTrue "On" and labelFalse "Off"; text after a second
 				// slash is dropped. Without a slash the true label is empty and the false label is
@@ -270,31 +270,31 @@ namespace plugin_Weatherstation
 			else if (value.FormatString.ToString() == "0.000")
 			{
 				xml.WriteAttributeString("id", "float");
-				WriteNodeEntry(xml, "datapoint", "value", "float", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "float", value.Tag1.ID.ToString());
 				WriteNodeEntry(xml, "config", "precision", "integer", "3");
 			}
 			else if (value.FormatString.ToString() == "0.00")
 			{
 				xml.WriteAttributeString("id", "float");
-				WriteNodeEntry(xml, "datapoint", "value", "float", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "float", value.Tag1.ID.ToString());
 				WriteNodeEntry(xml, "config", "precision", "integer", "2");
 			}
 			else if (value.FormatString.ToString() == "0.0")
 			{
 				xml.WriteAttributeString("id", "float");
-				WriteNodeEntry(xml, "datapoint", "value", "float", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "float", value.Tag1.ID.ToString());
 				WriteNodeEntry(xml, "config", "precision", "integer", "1");
 			}
 			else if (value.FormatString.ToString() == "0")
 			{
 				xml.WriteAttributeString("id", "float");
-				WriteNodeEntry(xml, "datapoint", "value", "float", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "float", value.Tag1.ID.ToString());
 				WriteNodeEntry(xml, "config", "precision", "integer", "0");
 			}
 			else // TEXT, STRING
 			{
 				xml.WriteAttributeString("id", "string");
-				WriteNodeEntry(xml, "datapoint", "value", "string", ((CPluginLink)value.Tag1).ID.ToString());
+				WriteNodeEntry(xml, "datapoint", "value", "string", value.Tag1.ID.ToString());
 			}
 
 			xml.WriteEndElement(); // END: entry node="option"
@@ -339,10 +339,10 @@ namespace plugin_Weatherstation
 				{
 					foreach (CStationItemValue itemValue in stationItem.Values)
 					{
-						if (((CPluginLink)itemValue.Tag1).ID == item.ID)
+						if (itemValue.Tag1.ID == item.ID)
 						{
-							((CPluginLink)itemValue.Tag1).ID = 0;
-							((CPluginLink)itemValue.Tag1).Text = "?";
+							itemValue.Tag1.ID = 0;
+							itemValue.Tag1.Text = "?";
 						}
 					}
 				}
@@ -465,7 +465,7 @@ namespace plugin_Weatherstation
 				{
 					if (value.Visible && links != null)
 					{
-						links.Add((CPluginLink)value.Tag1);
+						links.Add(value.Tag1);
 					}
 				}
 			}
@@ -550,7 +550,7 @@ namespace plugin_Weatherstation
 									// For a single-value item the saved title is the item's name,
 									// not the value's own title.
 									xml.WriteAttributeString("title", item.ValueCount.Count == 1 ? item.Name : value.Title);
-									xml.WriteAttributeString("dpt", ((CPluginLink)value.Tag1).ID.ToString());
+									xml.WriteAttributeString("dpt", value.Tag1.ID.ToString());
 									xml.WriteAttributeString("format", value.FormatString.ToString());
 									xml.WriteAttributeString("unit", value.Unit);
 									xml.WriteEndElement();

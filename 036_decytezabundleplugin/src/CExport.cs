@@ -458,7 +458,7 @@ public int AddObject(object obj,bool up=false,bool down=true)
             }
             else if (el.ItemType == 999005)//Devices Slots
             {
-                foreach (CQuadDeviceSlot slot in ((CQuadDevice)el as CQuadDevice).Slots)
+                foreach (CQuadDeviceSlot slot in ((CQuadDevice)el).Slots)
                 {
                     if (slot.Link != null && slot.Link.Destination != null)
                     {

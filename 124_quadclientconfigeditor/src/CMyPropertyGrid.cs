@@ -51,7 +51,7 @@ namespace quad_client_config_editor
 		private PropertyListItem old_size_center;
 		private PropertyListItem old_size_fullscreen;
 
-		internal static readonly Color BackgroundColorRed = Color.FromArgb((int)(byte)(225), (byte)(0), (byte)(0));
+		internal static readonly Color BackgroundColorRed = Color.FromArgb(225, 0, 0);
 		internal static readonly Color BackgroundColorYellow = Color.FromArgb(230, 197, 2);
 		internal static readonly Color BackgroundColorGreen = Color.FromArgb(0, 190, 0);
 		internal static readonly Color BackgroundColorBlue = Color.FromArgb(30, 171, 224);

@@ -453,7 +453,7 @@ namespace de.cyteza.config_lib.Addons
     /// </summary>
     public bool Equals(Addon other)
     {
-      if (other == (Addon)null)
+      if (other == null)
         return false;
 
       return CompareTo(other) == 0;
@@ -462,7 +462,7 @@ namespace de.cyteza.config_lib.Addons
     public override bool Equals(System.Object obj)
     {
       Addon other = obj as Addon;
-      if (other == (Addon)null)
+      if (other == null)
         return false;
       return Equals(other);
     }

@@ -709,7 +709,7 @@ namespace Selsatia.QC.Floorplan
                 {
                     if (c is fpComponent && c.CanBeTagged)
                     {
-                        var comp = c as fpComponent;
+                        var comp = c;
                         comp.Selected = false;
                         if (comp.ElementType != type && comp.Tag != 0)
                         {

@@ -334,7 +334,7 @@ namespace Selsatia.QC.Floorplan
 
         public override void Draw()
         {
-            if (Room != null) Draw((Canvas)fpDisplay.Display, Room.origin, fpDisplay.Scale);
+            if (Room != null) Draw(fpDisplay.Display, Room.origin, fpDisplay.Scale);
         }
 
         #region "Brushes"
