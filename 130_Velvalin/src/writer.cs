@@ -25,11 +25,11 @@ namespace Velvalin
 			Velvalin.OutputFiles.Systems.Write() ;
 			
 			Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "", "");
-            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "", "@2x");
-            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "", "@3x");
-            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "w.", "");
-            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "w.", "@2x");
-            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "w.", "@3x");
+            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "", Program.IosSuffix2x);
+            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, "", Program.IosSuffix3x);
+            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, Program.WhiteDesignPrefix, "");
+            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, Program.WhiteDesignPrefix, Program.IosSuffix2x);
+            Velvalin.OutputFiles.Client.MergeIcons(Velvalin.OutputFiles.Templates.ProjectTemplates, Program.WhiteDesignPrefix, Program.IosSuffix3x);
 
             Velvalin.OutputFiles.Templates.MergeTemplates(Velvalin.OutputFiles.Templates.ProjectTemplates);
 			Velvalin.OutputFiles.Templates.WriteClient();
@@ -46,7 +46,7 @@ namespace Velvalin
 			Public.CreateHsfsUploadZip() ;
 			Public.ScanFolder() ;
 
-			String hsUploadPath = System.IO.Path.Combine(Program.OutputPath, "hsupload\\", "_nodejs");
+			String hsUploadPath = System.IO.Path.Combine(Program.OutputPath, Program.OptDirPart, "_nodejs");
 			if(System.IO.Directory.Exists(hsUploadPath))
 			{
 				FileIO.CopyDirectory(hsUploadPath, Program.NodeScriptFolder, true);

@@ -280,16 +280,16 @@ namespace Velvalin.OutputFiles {
         /// <param name="plugin"></param>
         private static void CommonIconsEvaluation(Plugin plugin) {
             if (plugin.IconSource == Plugin.GraphicsSource.None || plugin.IconSource == Plugin.GraphicsSource.Design) {
-                string sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + "w." + plugin.ID + "_" + "icons.xaml.zip");
+                string sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + Program.WhiteDesignPrefix + plugin.ID + "_" + Program.XamlCommonIconsArchive);
                 if (File.Exists(sourceFile)) {
-                    string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\icons\" + "w." + plugin.ID + "_" + "icons.xaml.zip");
+                    string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\icons\" + Program.WhiteDesignPrefix + plugin.ID + "_" + Program.XamlCommonIconsArchive);
                     if (!File.Exists(targetFile)) {
                         CopyAndRegisterFile(targetFile, sourceFile);
                     }
                 }
-                sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + plugin.ID + "_" + "icons.xaml.zip");
+                sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + plugin.ID + "_" + Program.XamlCommonIconsArchive);
                 if (File.Exists(sourceFile)) {
-                    string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\icons\" + plugin.ID + "_" + "icons.xaml.zip");
+                    string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\icons\" + plugin.ID + "_" + Program.XamlCommonIconsArchive);
                     if (!File.Exists(targetFile)) {
                         CopyAndRegisterFile(targetFile, sourceFile);                        
                         plugin.IconSource = plugin.IconSource == Plugin.GraphicsSource.Design ? Plugin.GraphicsSource.Mixed : Plugin.GraphicsSource.Common;
@@ -304,9 +304,9 @@ namespace Velvalin.OutputFiles {
         /// </summary>
         /// <param name="plugin"></param>
         private static void CommonComponentsEvaluation(Plugin plugin) {
-            string sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + plugin.ID + "_" + "components.xaml.zip");
+            string sourceFile = Path.Combine(Program.PluginPath, @"data\" + plugin.ID + @"\" + "design_0" + @"\" + plugin.ID + "_" + Program.XamlComponentsArchive);
             if (File.Exists(sourceFile)) {
-                string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\design\" + plugin.ID + "_" + "components.xaml.zip");
+                string targetFile = Path.Combine(Program.OutputPath, PluginsDir + "design_0" + @"\design\" + plugin.ID + "_" + Program.XamlComponentsArchive);
                 if (!File.Exists(targetFile)) {
                     CopyAndRegisterFile(targetFile, sourceFile);
                 }

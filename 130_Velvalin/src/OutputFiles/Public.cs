@@ -15,7 +15,7 @@ namespace Velvalin.OutputFiles
         {
             var src = Program.WidgetPath;
             Logger.LogInfo("CopyWidget src: " + src);
-            var dest = Path.Combine(Program.OutputPath, "hsupload\\", "scripts", "widgets");
+            var dest = Path.Combine(Program.OutputPath, Program.OptDirPart, "scripts", "widgets");
             Logger.LogInfo("CopyWidget dst: " + dest);
             try
             {
@@ -62,7 +62,7 @@ namespace Velvalin.OutputFiles
                         FileIO.CheckDirectory(writeFile);
                         origWebIcon.CopyTo(writeFile, true);
 
-                        if (origWebIcon.Name.StartsWith("w."))
+                        if (origWebIcon.Name.StartsWith(Program.WhiteDesignPrefix))
                         {
                             wIcons.Add(origWebIcon.Name);
                             Logger.LogInfo("CopyWebIcons add w. to list: " + origWebIcon.Name);
