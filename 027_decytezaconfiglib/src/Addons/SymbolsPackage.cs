@@ -33,7 +33,7 @@ namespace de.cyteza.config_lib.Addons
         {
             var success = false;
             var id = InternalID;
-            var idWeb = "w." + InternalID;
+            var idWeb = CConfig.WhiteDesignPrefix + InternalID;
             var directory = string.Empty;
             var archiveName = string.Empty;
             var webArchiveName = string.Empty;
@@ -70,7 +70,7 @@ namespace de.cyteza.config_lib.Addons
                     designZeroSourceDirectory = designZeroDirs[0];
 
                     // loading and applying conversion configuration
-                    if (File.Exists("SELSATIAImager.exe") && conversion == ConversionMode.Automatic)
+                    if (File.Exists(ImageConverter.Application) && conversion == ConversionMode.Automatic)
                     {
                         eventConversionFinised = new ManualResetEvent(false);
 
@@ -172,7 +172,7 @@ namespace de.cyteza.config_lib.Addons
                     foreach (var iconSubDirectory in designZeroIconSubDirectories)
                     {
                         var dirInfo = new DirectoryInfo(iconSubDirectory);
-                        if (dirInfo.Name.StartsWith("w."))
+                        if (dirInfo.Name.StartsWith(CConfig.WhiteDesignPrefix))
                         {
                             archiveName = "w.icons." + dirInfo.Name.Substring(2) + ".zip";
                         }
@@ -196,7 +196,7 @@ namespace de.cyteza.config_lib.Addons
 
                             // create copy for the webicons folder
                             var fileName = Path.GetFileName(file);
-                            if (!responsiveWebArchiveFiles.Contains(fileName.StartsWith("w.") ? fileName.Substring(2) : fileName))
+                            if (!responsiveWebArchiveFiles.Contains(fileName.StartsWith(CConfig.WhiteDesignPrefix) ? fileName.Substring(2) : fileName))
                             {
                                 var copyDest = Path.Combine(responsiveWebArchiveDest, fileName);
                                 File.Copy(file, copyDest, true);
@@ -433,7 +433,7 @@ namespace de.cyteza.config_lib.Addons
 
             var webIconsPath = new DirectoryInfo(Path.Combine(CConfig.ClientPath, "webicons"));
             var webIconFiles = from f in webIconsPath.GetFiles()
-                    where f.Name.StartsWith(InternalID) || f.Name.StartsWith("w." + InternalID)
+                    where f.Name.StartsWith(InternalID) || f.Name.StartsWith(CConfig.WhiteDesignPrefix + InternalID)
                     select f;
             foreach (var file in webIconFiles)
             {
@@ -466,7 +466,7 @@ namespace de.cyteza.config_lib.Addons
                 select f;
             foreach (var archive in files)
             {
-                RemoveArchiveEntries(new FileInfo(archive).Name.StartsWith("w.") ? "w." + InternalID : InternalID, archive);
+                RemoveArchiveEntries(new FileInfo(archive).Name.StartsWith(CConfig.WhiteDesignPrefix) ? CConfig.WhiteDesignPrefix + InternalID : InternalID, archive);
             }
         }
 
