@@ -77,11 +77,11 @@ namespace dalnetix.UI.Extension
     }
     public static void FadeIn(this UIElement element, Storyboard storyboard)
     {
-      CAnimation.FadeInOut(storyboard, element, true, 500);
+      CAnimation.FadeInOut(storyboard, element, true, CAnimation.DefaultFadingDuration);
     }
     public static void FadeOut(this UIElement element, Storyboard storyboard)
     {
-      CAnimation.FadeInOut(storyboard, element, false, 500);
+      CAnimation.FadeInOut(storyboard, element, false, CAnimation.DefaultFadingDuration);
     }
     public static void FadeIn(this UIElement element, Storyboard storyboard, int duration)
     {

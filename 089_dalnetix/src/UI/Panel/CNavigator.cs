@@ -87,7 +87,7 @@ namespace dalnetix.UI.Panel
 				if (actionButton != null)
 				{
 					actionButton._active = value;
-					actionButton._text = value ? data.ActionButtonData.textData.myText : CQuadEnvironment._item.UseL10N ? "#EmptyString" : null;
+					actionButton._text = value ? data.ActionButtonData.textData.myText : CQuadEnvironment._item.UseL10N ? CTranslate.EmptyStringKey : null;
 				}
 				states[0] = value;
 			}
