@@ -36,7 +36,7 @@ namespace Velvalin
                         {
                         }
                         p.WaitForExit();
-                        OutputFiles.Systems.Files.Add("\\hsupload\\quad\\client\\" + "design_0" + "\\" + Html5Processor.artefact);
+                        OutputFiles.Systems.Files.Add(OutputFiles.Systems.ClientDir + "design_0" + "\\" + Html5Processor.artefact);
                         if (p.ExitCode != 0)
                         {
                             Logger.LogError("Fehler beim Erzeugen der html5-Daten: project2html.exe ExitCode = " + p.ExitCode, Logger.ErrorType.Fatal, "kfexcproj", Logger.ItemType.None, 0L);
