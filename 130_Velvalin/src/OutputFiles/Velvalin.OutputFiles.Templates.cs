@@ -263,7 +263,7 @@ namespace Velvalin.OutputFiles
                         case "text":
                             var serializeText = new System.Xml.Serialization.XmlSerializer(typeof(ClientText));
                             var text = (ClientText)serializeText.Deserialize(clientTemplateReader);
-                            text.ContentType = "text";
+                            text.ContentType = ClientIconTextType.Text;
                             UpdatePanelLayoutCell(clientPanel, text);
                             UpdateVisibleEnabledExtended(text);
                             if (copyFromGroup)
@@ -273,7 +273,7 @@ namespace Velvalin.OutputFiles
                         case "text_dyn":
                             var serializeTextDyn = new System.Xml.Serialization.XmlSerializer(typeof(ClientTextDyn));
                             var textDyn = (ClientTextDyn)serializeTextDyn.Deserialize(clientTemplateReader);
-                            textDyn.ContentType = "text_dyn";
+                            textDyn.ContentType = ClientIconTextType.TextDyn;
                             UpdatePanelLayoutCell(clientPanel, textDyn);
                             UpdateVisibleEnabledExtended(textDyn);
                             if (copyFromGroup)
@@ -283,7 +283,7 @@ namespace Velvalin.OutputFiles
                         case "icon":
                             var serializeIcon = new System.Xml.Serialization.XmlSerializer(typeof(ClientIcon));
                             var icon = (ClientIcon)serializeIcon.Deserialize(clientTemplateReader);
-                            icon.ContentType = "icon";
+                            icon.ContentType = ClientIconTextType.Icon;
                             UpdatePanelLayoutCell(clientPanel, icon);
                             UpdateVisibleEnabledExtended(icon);
                             if (copyFromGroup)
@@ -293,7 +293,7 @@ namespace Velvalin.OutputFiles
                         case "icon_dyn":
                             var serializeIconDyn = new System.Xml.Serialization.XmlSerializer(typeof(ClientIconDyn));
                             var iconDyn = (ClientIconDyn)serializeIconDyn.Deserialize(clientTemplateReader);
-                            iconDyn.ContentType = "icon_dyn";
+                            iconDyn.ContentType = ClientIconTextType.IconDyn;
                             UpdatePanelLayoutCell(clientPanel, iconDyn);
                             UpdateVisibleEnabledExtended(iconDyn);
                             if (copyFromGroup)
@@ -303,7 +303,7 @@ namespace Velvalin.OutputFiles
                         case "shape":
                             var serializeShape = new System.Xml.Serialization.XmlSerializer(typeof(ClientShape));
                             var shape = (ClientShape)serializeShape.Deserialize(clientTemplateReader);
-                            shape.ContentType = "shape";
+                            shape.ContentType = ClientIconTextType.Shape;
                             UpdatePanelLayoutCell(clientPanel, shape);
                             UpdateVisibleEnabledExtended(shape);
                             if (copyFromGroup)
@@ -336,7 +336,7 @@ namespace Velvalin.OutputFiles
                             break;
                         case "group":
                             var clientGroup = new ClientGroup();
-                            clientGroup.ContentType = "group";
+                            clientGroup.ContentType = ClientIconTextType.Group;
                             clientGroup.IconTexts = new List<ClientIconText>();
                             clientGroup.Actions_up = new List<ClientActionUp>();
                             clientGroup.Actions_down = new List<ClientActionDown>();
@@ -561,7 +561,7 @@ namespace Velvalin.OutputFiles
                             var serializeText = new System.Xml.Serialization.XmlSerializer(typeof(ClientText));
                             var text = (ClientText)serializeText.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(text);
-                            text.ContentType = "text";
+                            text.ContentType = ClientPopupContentType.Text;
                             UpdatePopupLayoutCell(clientPopup, text);
                             clientPopup.PopupContent.Add(text);
                             break;
@@ -570,7 +570,7 @@ namespace Velvalin.OutputFiles
                             var serializeTextDyn = new System.Xml.Serialization.XmlSerializer(typeof(ClientTextDyn));
                             var textDyn = (ClientTextDyn)serializeTextDyn.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(textDyn);
-                            textDyn.ContentType = "text_dyn";
+                            textDyn.ContentType = ClientPopupContentType.TextDyn;
                             UpdatePopupLayoutCell(clientPopup, textDyn);
                             clientPopup.PopupContent.Add(textDyn);
                             break;
@@ -579,7 +579,7 @@ namespace Velvalin.OutputFiles
                             var serializeIcon = new System.Xml.Serialization.XmlSerializer(typeof(ClientIcon));
                             var icon = (ClientIcon)serializeIcon.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(icon);
-                            icon.ContentType = "icon";
+                            icon.ContentType = ClientPopupContentType.Icon;
                             UpdatePopupLayoutCell(clientPopup, icon);
                             clientPopup.PopupContent.Add(icon);
                             break;
@@ -588,7 +588,7 @@ namespace Velvalin.OutputFiles
                             var serializeIconDyn = new System.Xml.Serialization.XmlSerializer(typeof(ClientIconDyn));
                             var iconDyn = (ClientIconDyn)serializeIconDyn.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(iconDyn);
-                            iconDyn.ContentType = "icon_dyn";
+                            iconDyn.ContentType = ClientPopupContentType.IconDyn;
                             UpdatePopupLayoutCell(clientPopup, iconDyn);
                             clientPopup.PopupContent.Add(iconDyn);
                             break;
@@ -597,7 +597,7 @@ namespace Velvalin.OutputFiles
                             var serializeButton = new System.Xml.Serialization.XmlSerializer(typeof(ClientButton));
                             var button = (ClientButton)serializeButton.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(button);
-                            button.ContentType = "button";
+                            button.ContentType = ClientPopupContentType.Button;
                             UpdatePopupLayout(clientPopup, button);
                             clientPopup.PopupContent.Add(button);
                             break;
@@ -606,7 +606,7 @@ namespace Velvalin.OutputFiles
                             var serializeEdit = new System.Xml.Serialization.XmlSerializer(typeof(ClientEdit));
                             var edit = (ClientEdit)serializeEdit.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(edit);
-                            edit.ContentType = "edit";
+                            edit.ContentType = ClientPopupContentType.Edit;
                             UpdatePopupLayout(clientPopup, edit);
                             clientPopup.PopupContent.Add(edit);
                             break;
@@ -615,7 +615,7 @@ namespace Velvalin.OutputFiles
                             var serializeSlider = new System.Xml.Serialization.XmlSerializer(typeof(ClientSlider));
                             var slider = (ClientSlider)serializeSlider.Deserialize(clientTemplateReader);
                             UpdateVisibleEnabledExtended(slider);
-                            slider.ContentType = "slider";
+                            slider.ContentType = ClientPopupContentType.Slider;
                             UpdatePopupLayout(clientPopup, slider);
                             clientPopup.PopupContent.Add(slider);
                             break;
