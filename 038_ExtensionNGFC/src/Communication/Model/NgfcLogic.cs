@@ -126,33 +126,33 @@ namespace Extension.NGFC.Communication.Model
             {
                 return;
             }
-            List<Pellabex.Models.IParameter> list = _function.Parameters.All().ToList();
-            List<byte> data = readAllChannelParametersArgs.ParameterIndexes.ToList();
-            List<byte> list2 = readAllChannelParametersArgs.Data.Skip(4).ToList();
-            for (int i = 0; i < data.Count(); i++)
+            List<Pellabex.Models.IParameter> functionParameters = _function.Parameters.All().ToList();
+            List<byte> parameterIndexes = readAllChannelParametersArgs.ParameterIndexes.ToList();
+            List<byte> parameterData = readAllChannelParametersArgs.Data.Skip(4).ToList();
+            for (int i = 0; i < parameterIndexes.Count(); i++)
             {
-                byte parameterIndex = data[i];
-                Pellabex.Models.IParameter parameter = list.First((Pellabex.Models.IParameter x) => Convert.ToByte(x.Index, 16) == parameterIndex);
+                byte parameterIndex = parameterIndexes[i];
+                Pellabex.Models.IParameter parameter = functionParameters.First((Pellabex.Models.IParameter x) => Convert.ToByte(x.Index, 16) == parameterIndex);
                 NgfcLogicParameterHandle handle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), parameter.ParameterInfo.Handle);
                 _parameters.RemoveAll((NgfcLogicParameter x) => x.Handle == handle);
-                int num = parameter.ParameterInfo.DatapointTypeInfo.Length / 8;
-                if (num == 1 && list2.Count >= 1)
+                int byteLength = parameter.ParameterInfo.DatapointTypeInfo.Length / 8;
+                if (byteLength == 1 && parameterData.Count >= 1)
                 {
-                    _parameters.Add(new NgfcLogicParameter(handle, list2.First(), parameter.Index));
+                    _parameters.Add(new NgfcLogicParameter(handle, parameterData.First(), parameter.Index));
                 }
-                if (num == 2 && list2.Count >= 2)
+                if (byteLength == 2 && parameterData.Count >= 2)
                 {
-                    List<byte> value = list2.Take(num).ToList();
-                    ushort item = Pellabex.Utils.BigEndian.Create(value[0], value[1]);
-                    _parameters.Add(new NgfcLogicParameter(handle, item, parameter.Index));
+                    List<byte> ushortBytes = parameterData.Take(byteLength).ToList();
+                    ushort ushortValue = Pellabex.Utils.BigEndian.Create(ushortBytes[0], ushortBytes[1]);
+                    _parameters.Add(new NgfcLogicParameter(handle, ushortValue, parameter.Index));
                 }
-                if (num == 4 && list2.Count >= 4)
+                if (byteLength == 4 && parameterData.Count >= 4)
                 {
-                    List<byte> value2 = list2.Take(num).ToList();
-                    uint item2 = Pellabex.Utils.BigEndian.Create(value2[0], value2[1], value2[2], value2[3]);
-                    _parameters.Add(new NgfcLogicParameter(handle, item2, parameter.Index));
+                    List<byte> uintBytes = parameterData.Take(byteLength).ToList();
+                    uint uintValue = Pellabex.Utils.BigEndian.Create(uintBytes[0], uintBytes[1], uintBytes[2], uintBytes[3]);
+                    _parameters.Add(new NgfcLogicParameter(handle, uintValue, parameter.Index));
                 }
-                list2 = list2.Skip(num).ToList();
+                parameterData = parameterData.Skip(byteLength).ToList();
             }
             this.NgfcLogicUpdated?.Invoke(this, true);
         }
@@ -169,9 +169,9 @@ namespace Extension.NGFC.Communication.Model
 
         public bool IsThresholdLoadeed(int threshold)
         {
-            NgfcLogicParameterHandle ngfcLogicParameterHandle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), $"PID_JASLOGIC_THRESHOLD_{threshold}_HIGH");
-            NgfcLogicParameterHandle ngfcLogicParameterHandle2 = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), $"PID_JASLOGIC_THRESHOLD_{threshold}_LOW");
-            if (IsParameterLoaded(ngfcLogicParameterHandle) && IsParameterLoaded(ngfcLogicParameterHandle2))
+            NgfcLogicParameterHandle highThresholdHandle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), $"PID_JASLOGIC_THRESHOLD_{threshold}_HIGH");
+            NgfcLogicParameterHandle lowThresholdHandle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), $"PID_JASLOGIC_THRESHOLD_{threshold}_LOW");
+            if (IsParameterLoaded(highThresholdHandle) && IsParameterLoaded(lowThresholdHandle))
             {
                 return true;
             }

@@ -18,33 +18,33 @@ namespace Extension.NGFC.Communication.Model
         public NgfcLogicAssign(List<byte[]> allData, Function function)
         {
             _parameters = new List<NgfcLogicAssignParameter>();
-            byte[] array = allData[0];
-            ChannelIndex = Pellabex.Utils.BigEndian.Create(array[2], array[3]);
-            List<byte> list = allData.Select((byte[] x) => x.Skip(4)).SelectMany((IEnumerable<byte> x) => x).ToList();
-            List<Pellabex.Models.IParameter> list2 = function.Parameters.All().OrderBy((Pellabex.Models.IParameter x) => x.Index).ToList();
-            int num = 0;
-            int num2 = 0;
-            foreach (Pellabex.Models.IParameter item in list2)
+            byte[] firstFrame = allData[0];
+            ChannelIndex = Pellabex.Utils.BigEndian.Create(firstFrame[2], firstFrame[3]);
+            List<byte> parameterData = allData.Select((byte[] x) => x.Skip(4)).SelectMany((IEnumerable<byte> x) => x).ToList();
+            List<Pellabex.Models.IParameter> functionParameters = function.Parameters.All().OrderBy((Pellabex.Models.IParameter x) => x.Index).ToList();
+            int byteLength = 0;
+            int offset = 0;
+            foreach (Pellabex.Models.IParameter item in functionParameters)
             {
-                num = item.ParameterInfo.DatapointTypeInfo.Length / 8;
+                byteLength = item.ParameterInfo.DatapointTypeInfo.Length / 8;
                 NgfcLogicAssignParameterHandle handle = (NgfcLogicAssignParameterHandle)System.Enum.Parse(typeof(NgfcLogicAssignParameterHandle), item.ParameterInfo.Handle);
-                if (num == 1)
+                if (byteLength == 1)
                 {
-                    _parameters.Add(new NgfcLogicAssignParameter(handle, list.Skip(num2).First(), item.Index));
+                    _parameters.Add(new NgfcLogicAssignParameter(handle, parameterData.Skip(offset).First(), item.Index));
                 }
-                if (num == 2)
+                if (byteLength == 2)
                 {
-                    List<byte> value = list.Skip(num2).Take(num).ToList();
-                    ushort item2 = Pellabex.Utils.BigEndian.Create(value[0], value[1]);
-                    _parameters.Add(new NgfcLogicAssignParameter(handle, item2, item.Index));
+                    List<byte> ushortBytes = parameterData.Skip(offset).Take(byteLength).ToList();
+                    ushort ushortValue = Pellabex.Utils.BigEndian.Create(ushortBytes[0], ushortBytes[1]);
+                    _parameters.Add(new NgfcLogicAssignParameter(handle, ushortValue, item.Index));
                 }
-                if (num == 4)
+                if (byteLength == 4)
                 {
-                    List<byte> value2 = list.Skip(num2).Take(num).ToList();
-                    uint item3 = Pellabex.Utils.BigEndian.Create(value2[0], value2[1], value2[2], value2[3]);
-                    _parameters.Add(new NgfcLogicAssignParameter(handle, item3, item.Index));
+                    List<byte> uintBytes = parameterData.Skip(offset).Take(byteLength).ToList();
+                    uint uintValue = Pellabex.Utils.BigEndian.Create(uintBytes[0], uintBytes[1], uintBytes[2], uintBytes[3]);
+                    _parameters.Add(new NgfcLogicAssignParameter(handle, uintValue, item.Index));
                 }
-                num2 += num;
+                offset += byteLength;
             }
         }
 

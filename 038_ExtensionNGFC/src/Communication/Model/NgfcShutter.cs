@@ -81,54 +81,54 @@ namespace Extension.NGFC.Communication.Model
         {
             _parameters = new List<NgfcShutterParameter>();
             ChannelIndex = readAllChannelParametersArgs.First().ChannelIndex;
-            List<Pellabex.Models.IParameter> list = (from x in function.Parameters.All()
+            List<Pellabex.Models.IParameter> functionParameters = (from x in function.Parameters.All()
                                                  orderby x.Index
                                                  select x).ToList();
-            List<byte> list2 = (from x in readAllChannelParametersArgs
+            List<byte> parameterData = (from x in readAllChannelParametersArgs
                                 orderby x.BatchIndex
                                 select x.Data into x
                                 select x.Skip(4) into x
                                 select x).SelectMany(x => x).ToList();
-            List<byte> list3 = (from x in readAllChannelParametersArgs.Select(x => x.ParameterIndexes).SelectMany(x => x)
+            List<byte> parameterIndexes = (from x in readAllChannelParametersArgs.Select(x => x.ParameterIndexes).SelectMany(x => x)
                                 orderby x
                                 select x).ToList();
-            foreach (Pellabex.Models.IParameter item in list)
+            foreach (Pellabex.Models.IParameter item in functionParameters)
             {
-                if (list3.FirstOrDefault() == Convert.ToByte(item.Index, 16))
+                if (parameterIndexes.FirstOrDefault() == Convert.ToByte(item.Index, 16))
                 {
-                    int num = item.ParameterInfo.DatapointTypeInfo.Length / 8;
+                    int byteLength = item.ParameterInfo.DatapointTypeInfo.Length / 8;
                     NgfcShutterParameterHandle handle = (NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), item.ParameterInfo.Handle);
-                    if (num == 1 && list2.Count >= 1)
+                    if (byteLength == 1 && parameterData.Count >= 1)
                     {
-                        _parameters.Add(new NgfcShutterParameter(handle, list2.First(), item.Index));
+                        _parameters.Add(new NgfcShutterParameter(handle, parameterData.First(), item.Index));
                     }
-                    if (num == 2 && list2.Count >= 2)
+                    if (byteLength == 2 && parameterData.Count >= 2)
                     {
-                        List<byte> list4 = (from x in list2.Take(num)
+                        List<byte> ushortBytes = (from x in parameterData.Take(byteLength)
                                             select x).ToList();
-                        ushort value = BigEndian.Create(list4[0], list4[1]);
-                        _parameters.Add(new NgfcShutterParameter(handle, value, item.Index));
+                        ushort ushortValue = BigEndian.Create(ushortBytes[0], ushortBytes[1]);
+                        _parameters.Add(new NgfcShutterParameter(handle, ushortValue, item.Index));
                     }
-                    if (num == 4 && list2.Count >= 4)
+                    if (byteLength == 4 && parameterData.Count >= 4)
                     {
-                        List<byte> list5 = (from x in list2.Take(num)
+                        List<byte> uintBytes = (from x in parameterData.Take(byteLength)
                                             select x).ToList();
-                        uint value2 = BigEndian.Create(list5[0], list5[1], list5[2], list5[3]);
-                        _parameters.Add(new NgfcShutterParameter(handle, value2, item.Index));
+                        uint uintValue = BigEndian.Create(uintBytes[0], uintBytes[1], uintBytes[2], uintBytes[3]);
+                        _parameters.Add(new NgfcShutterParameter(handle, uintValue, item.Index));
                     }
-                    list2 = (from x in list2.Skip(num)
+                    parameterData = (from x in parameterData.Skip(byteLength)
                              select x).ToList();
-                    list3 = (from x in list3.Skip(1)
+                    parameterIndexes = (from x in parameterIndexes.Skip(1)
                              select x).ToList();
                 }
             }
             Scenes = new List<BlindShutterScene>();
             for (int i = 0; i < 16; i++)
             {
-                NgfcShutterParameter parameter = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_USE_SCENE_{i + 1}"));
-                NgfcShutterParameter parameter2 = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_CYTEZA_SCENE_NO_{i + 1}"));
-                NgfcShutterParameter parameter3 = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_SCENE_DELAY_{i + 1}"));
-                Scenes.Add(new BlindShutterScene(i + 1, (byte)parameter.Value, (byte)parameter2.Value, (ushort)parameter3.Value));
+                NgfcShutterParameter useScene = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_USE_SCENE_{i + 1}"));
+                NgfcShutterParameter sceneNumber = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_CYTEZA_SCENE_NO_{i + 1}"));
+                NgfcShutterParameter sceneDelay = GetParameter((NgfcShutterParameterHandle)Enum.Parse(typeof(NgfcShutterParameterHandle), $"PID_JASSHUTTER_SCENE_DELAY_{i + 1}"));
+                Scenes.Add(new BlindShutterScene(i + 1, (byte)useScene.Value, (byte)sceneNumber.Value, (ushort)sceneDelay.Value));
             }
         }
         public NgfcShutterParameter GetParameter(NgfcShutterParameterHandle handle) => (from x in _parameters

@@ -74,18 +74,18 @@ namespace Extension.NGFC.Communication.Services
 
         public IEnumerable<IOperationRequest> GetShutterNamesOperation(ushort channelIndex)
         {
-            var enumerator = new List<IOperationRequest>();
+            var operationRequests = new List<IOperationRequest>();
 
             byte parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex, NgfcShutterParameterHandle.PID_JASSHUTTER_NAME_FORCED_2BIT.ToString());
-            enumerator.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
+            operationRequests.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
 
             parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex, NgfcShutterParameterHandle.PID_JASSHUTTER_NAME_CHANNEL_ALARM_1.ToString());
-            enumerator.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
+            operationRequests.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
 
             parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex, NgfcShutterParameterHandle.PID_JASSHUTTER_NAME_CHANNEL_ALARM_2.ToString());
-            enumerator.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
+            operationRequests.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
 
-            return enumerator;
+            return operationRequests;
         }
 
         /// <inheritdoc/>
