@@ -52,19 +52,19 @@ namespace Extension.NGFC.Extensions
 
         public override void InitializeSimulationMode()
         {
-            this.SimulatedDevice = new SimulatedDevice(this.Branding, (byte)0, this.DeviceInfo.DeviceType, (IExtension)this);
-            SimulatedDeviceGenerator.GenerateSimulatedPropertiesForNgfc((int)this.DeviceInfo.NumberOfOutputChannels, this.SimulatedDevice);
-            this.RegisterSimulatedApplicationProperty(this.DeviceInfo.DeviceType, (byte)16);
+            this.SimulatedDevice = new SimulatedDevice(this.Branding, 0, this.DeviceInfo.DeviceType, this);
+            SimulatedDeviceGenerator.GenerateSimulatedPropertiesForNgfc(this.DeviceInfo.NumberOfOutputChannels, this.SimulatedDevice);
+            this.RegisterSimulatedApplicationProperty(this.DeviceInfo.DeviceType, 16);
         }
 
         public override void Load()
         {
             try
             {
-                NgfcExtensionViewModel<T> ngfcExtensionViewModel = ((IComponentContext)this.LifetimeScope).Resolve<NgfcExtensionViewModel<T>>();
-                this.ViewModel = (ViewModelBase)ngfcExtensionViewModel;
-                this.InitializeChannelsList((ExtensionViewModelBase)ngfcExtensionViewModel);
-                this._communicationController.CommunicationSituationHandler = (ICommunicationSituationHandler)this;
+                NgfcExtensionViewModel<T> ngfcExtensionViewModel = this.LifetimeScope.Resolve<NgfcExtensionViewModel<T>>();
+                this.ViewModel = ngfcExtensionViewModel;
+                this.InitializeChannelsList(ngfcExtensionViewModel);
+                this._communicationController.CommunicationSituationHandler = this;
             }
             catch (Exception ex)
             {
@@ -77,16 +77,16 @@ namespace Extension.NGFC.Extensions
         {
             (this.ViewModel as NgfcExtensionViewModel<T>)?.OnDisconnect(this._failure);
             base.OnDisconnect();
-            this.ViewModel = (ViewModelBase)null;
+            this.ViewModel = null;
         }
 
         public override System.Collections.Generic.IEnumerable<IOperationRequest> GetOperationRequestsToBeExecutedAfterConnecting()
         {
             try
             {
-                T obj = ((IComponentContext)this.LifetimeScope).Resolve<T>();
-                obj.Initialize();
-                return obj.GetOperationRequestsToBeExecutedAfterConnecting();
+                T device = this.LifetimeScope.Resolve<T>();
+                device.Initialize();
+                return device.GetOperationRequestsToBeExecutedAfterConnecting();
             }
             catch (Exception ex)
             {
