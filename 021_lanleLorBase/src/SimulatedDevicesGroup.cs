@@ -58,10 +58,10 @@ namespace lanleLor.Base
 
         public int Compare(string x, string y)
         {
-            string[] str = x.Split('.');
-            string[] str2 = y.Split('.');
-            var version1 = new Version(Convert.ToInt32(str[1]), Convert.ToInt32(str[2]), Convert.ToInt32(str[0]), Convert.ToInt32(str[3]));
-            var version2 = new Version(Convert.ToInt32(str2[1]), Convert.ToInt32(str2[2]), Convert.ToInt32(str2[0]), Convert.ToInt32(str2[3]));
+            string[] xParts = x.Split('.');
+            string[] yParts = y.Split('.');
+            var version1 = new Version(Convert.ToInt32(xParts[1]), Convert.ToInt32(xParts[2]), Convert.ToInt32(xParts[0]), Convert.ToInt32(xParts[3]));
+            var version2 = new Version(Convert.ToInt32(yParts[1]), Convert.ToInt32(yParts[2]), Convert.ToInt32(yParts[0]), Convert.ToInt32(yParts[3]));
             return version1.CompareTo(version2);
         }
 

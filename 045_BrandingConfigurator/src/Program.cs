@@ -56,8 +56,8 @@ namespace BrandingConfigurator
         private static void ResetLanguageSetting(string pathToApplicationExe)
         {
             // Set the Language to System default
-            var sm1 = new SettingsManager(pathToApplicationExe);
-            sm1.SetValue("Presentation language", string.Empty, false);
+            var settingsManager = new SettingsManager(pathToApplicationExe);
+            settingsManager.SetValue("Presentation language", string.Empty, false);
         }
 
         private static void ManualChangeOfBranding(string branding, string pathToApplicationExe)

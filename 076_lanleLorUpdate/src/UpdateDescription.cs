@@ -80,16 +80,16 @@ namespace lanleLor.Update
             }
             if (PluginAssembliesDescriptions != null)
             {
-                foreach (IAssemblyDescription item2 in PluginAssembliesDescriptions)
+                foreach (IAssemblyDescription plugin in PluginAssembliesDescriptions)
                 {
-                    builder.Append($"Name: {item2.File}, version: {item2.Version}").Append(System.Environment.NewLine);
+                    builder.Append($"Name: {plugin.File}, version: {plugin.Version}").Append(System.Environment.NewLine);
                 }
             }
             if (Cultures != null)
             {
-                foreach (IAssemblyDescription item3 in Cultures)
+                foreach (IAssemblyDescription culture in Cultures)
                 {
-                    builder.Append($"Name: {item3.File}, version: {item3.Version}").Append(System.Environment.NewLine);
+                    builder.Append($"Name: {culture.File}, version: {culture.Version}").Append(System.Environment.NewLine);
                 }
             }
             return builder.ToString();

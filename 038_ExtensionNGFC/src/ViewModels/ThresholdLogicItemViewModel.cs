@@ -141,14 +141,14 @@ namespace Extension.NGFC.ViewModels
             {
                 this._ngfcLogicService.GetUpperThreshold(this._ngfcLogic.ChannelIndex, data =>
                 {
-                    List<byte> data1 = data.Skip(data.Count() - 4).ToList();
+                    List<byte> thresholdBytes = data.Skip(data.Count() - 4).ToList();
 
-                    var threshold = BigEndian.Create(data1[0], data1[1], data1[2], data1[3]);
+                    var threshold = BigEndian.Create(thresholdBytes[0], thresholdBytes[1], thresholdBytes[2], thresholdBytes[3]);
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001
-                        && data1[0] == 255 && data1[1] == 255)
+                        && thresholdBytes[0] == 255 && thresholdBytes[1] == 255)
                     {
-                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3])) + 1;
+                        threshold = BigEndian.Create(0, 0, (byte)(255 - thresholdBytes[2]), (byte)(255 - thresholdBytes[3])) + 1;
                     }
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.ADpt14019 ||
@@ -164,7 +164,7 @@ namespace Extension.NGFC.ViewModels
                     {
                         var n = threshold / 100.0f;
 
-                        if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001 && data1[0] == 255 && data1[1] == 255)
+                        if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001 && thresholdBytes[0] == 255 && thresholdBytes[1] == 255)
                         {
                             n *= -1;
                         }
@@ -186,14 +186,14 @@ namespace Extension.NGFC.ViewModels
 
                 this._ngfcLogicService.GetLowerThreshold(this._ngfcLogic.ChannelIndex, data =>
                 {
-                    List<byte> data1 = data.Skip(data.Count() - 4).ToList();
+                    List<byte> thresholdBytes = data.Skip(data.Count() - 4).ToList();
 
-                    var threshold = BigEndian.Create(data1[0], data1[1], data1[2], data1[3]);
+                    var threshold = BigEndian.Create(thresholdBytes[0], thresholdBytes[1], thresholdBytes[2], thresholdBytes[3]);
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001
-                        && data1[0] == 255 && data1[1] == 255)
+                        && thresholdBytes[0] == 255 && thresholdBytes[1] == 255)
                     {
-                        threshold = BigEndian.Create(0, 0, (byte)(255 - data1[2]), (byte)(255 - data1[3])) + 1;
+                        threshold = BigEndian.Create(0, 0, (byte)(255 - thresholdBytes[2]), (byte)(255 - thresholdBytes[3])) + 1;
                     }
 
                     if (this._ngfcLogic.ThresholdType == ThresholdType.ADpt14019 ||
@@ -209,7 +209,7 @@ namespace Extension.NGFC.ViewModels
                     {
                         var n = threshold / 100.0f;
 
-                        if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001 && data1[0] == 255 && data1[1] == 255)
+                        if (this._ngfcLogic.ThresholdType == ThresholdType.TemperatureDpt9001 && thresholdBytes[0] == 255 && thresholdBytes[1] == 255)
                         {
                             n *= -1;
                         }

@@ -143,19 +143,19 @@ namespace lanleLor.Ip.CYTEZAStandardSearch
 
 		private string CreateRawData(SecureIpDevice device, DeviceInformationDib deviceInfoDib, DravevioManufacturerDataDib dravevioDib, IpCurrentConfigDib ipCurrentConfigDib)
 		{
-			string str = "Firmware = " + device.FirmwareVersion + Environment.NewLine;
-			str += $"IP address assignment method = {ipCurrentConfigDib.IpAssignmentMethod}{Environment.NewLine}";
-			str += $"IP address = {device.IPAddress}\tSubnet = {ipCurrentConfigDib.SubnetMask}\tGateway = {ipCurrentConfigDib.DefaultGateway}{Environment.NewLine}";
-			str += $"BaseT = {dravevioDib.InterfaceSpeed} MBit/s{Environment.NewLine}";
-			str = str + "Serial number = " + string.Join("", deviceInfoDib.DeviceCytezaSerialNumber.Select((byte b) => b.ToString("X2"))) + Environment.NewLine;
-			str += $"Physical address = {device.IndividualAddress}{Environment.NewLine}";
-			str += $"Programming mode = {device.ProgrammingMode}{Environment.NewLine}";
-			str += $"Bus state = {device.BusState}{Environment.NewLine}";
+			string rawData = "Firmware = " + device.FirmwareVersion + Environment.NewLine;
+			rawData += $"IP address assignment method = {ipCurrentConfigDib.IpAssignmentMethod}{Environment.NewLine}";
+			rawData += $"IP address = {device.IPAddress}\tSubnet = {ipCurrentConfigDib.SubnetMask}\tGateway = {ipCurrentConfigDib.DefaultGateway}{Environment.NewLine}";
+			rawData += $"BaseT = {dravevioDib.InterfaceSpeed} MBit/s{Environment.NewLine}";
+			rawData = rawData + "Serial number = " + string.Join("", deviceInfoDib.DeviceCytezaSerialNumber.Select((byte b) => b.ToString("X2"))) + Environment.NewLine;
+			rawData += $"Physical address = {device.IndividualAddress}{Environment.NewLine}";
+			rawData += $"Programming mode = {device.ProgrammingMode}{Environment.NewLine}";
+			rawData += $"Bus state = {device.BusState}{Environment.NewLine}";
 			if (device is IUnicastDevice)
 			{
-				str += $"Routing multicast = {deviceInfoDib.DeviceRoutingMulticastAddress}{Environment.NewLine}";
+				rawData += $"Routing multicast = {deviceInfoDib.DeviceRoutingMulticastAddress}{Environment.NewLine}";
 			}
-			return str + $"Secure mode = {device.SecureMode}";
+			return rawData + $"Secure mode = {device.SecureMode}";
 		}
 	}
 }

@@ -107,13 +107,13 @@ namespace lanleLor.Ip.IPRS30
 
             foreach (var group in grouping)
             {
-                var group1 = group.Key;
-                if (group1 == null) continue;
-                results.AddRange(group1.RemoveDevices(group.ToArray()));
+                var unicastGroup = group.Key;
+                if (unicastGroup == null) continue;
+                results.AddRange(unicastGroup.RemoveDevices(group.ToArray()));
 
-                if (!group1.Devices.Any())
+                if (!unicastGroup.Devices.Any())
                 {
-                    RemoveUnicastGroup(group1);
+                    RemoveUnicastGroup(unicastGroup);
                 }
             }
 

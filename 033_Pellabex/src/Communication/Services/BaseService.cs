@@ -393,8 +393,8 @@ namespace Pellabex.Communication.Services
                 
                 for (int i = 0; i < splittedChannelsAndIndexesPayloads.Count; i++)
                 {
-                    var readParameterOperation1 = GetAllParametersOperationsPartsForChannels(i, splittedChannelsAndIndexesPayloads[i], operationName, action);
-                    allOperationsRequest.Add(readParameterOperation1);
+                    var readParameterOperationPart = GetAllParametersOperationsPartsForChannels(i, splittedChannelsAndIndexesPayloads[i], operationName, action);
+                    allOperationsRequest.Add(readParameterOperationPart);
                 }
             }
 

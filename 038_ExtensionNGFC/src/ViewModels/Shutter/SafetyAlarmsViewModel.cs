@@ -222,46 +222,46 @@ namespace Extension.NGFC.ViewModels.Shutter
                 return;
             }
 
-            byte byte5 = data[0];
+            byte windAlarm1Status = data[0];
 
-            if (BitUtils.IsBitSet(byte5, 0))
+            if (BitUtils.IsBitSet(windAlarm1Status, 0))
                 WindAlarm1 = Status.On;
-            else if (!BitUtils.IsBitSet(byte5, 0) && BitUtils.IsBitSet(byte5, 4))
+            else if (!BitUtils.IsBitSet(windAlarm1Status, 0) && BitUtils.IsBitSet(windAlarm1Status, 4))
                 WindAlarm1 = Status.ForceOn;
             else
                 WindAlarm1 = Status.Off;
 
-            byte byte6 = data[1];
+            byte windAlarm2Status = data[1];
 
-            if (BitUtils.IsBitSet(byte6, 0))
+            if (BitUtils.IsBitSet(windAlarm2Status, 0))
                 WindAlarm2 = Status.On;
-            else if (!BitUtils.IsBitSet(byte6, 0) && BitUtils.IsBitSet(byte6, 4))
+            else if (!BitUtils.IsBitSet(windAlarm2Status, 0) && BitUtils.IsBitSet(windAlarm2Status, 4))
                 WindAlarm2 = Status.ForceOn;
             else
                 WindAlarm2 = Status.Off;
 
-            byte byte7 = data[2];
+            byte windAlarm3Status = data[2];
 
-            if (BitUtils.IsBitSet(byte7, 0))
+            if (BitUtils.IsBitSet(windAlarm3Status, 0))
                 WindAlarm3 = Status.On;
-            else if (!BitUtils.IsBitSet(byte7, 0) && BitUtils.IsBitSet(byte7, 4))
+            else if (!BitUtils.IsBitSet(windAlarm3Status, 0) && BitUtils.IsBitSet(windAlarm3Status, 4))
                 WindAlarm3 = Status.ForceOn;
             else
                 WindAlarm3 = Status.Off;
 
-            byte byte8 = data[3];
+            byte rainAlarmStatus = data[3];
 
-            if (BitUtils.IsBitSet(byte8, 0))
+            if (BitUtils.IsBitSet(rainAlarmStatus, 0))
                 RainAlarm = Status.On;
-            else if (!BitUtils.IsBitSet(byte8, 0) && BitUtils.IsBitSet(byte8, 4))
+            else if (!BitUtils.IsBitSet(rainAlarmStatus, 0) && BitUtils.IsBitSet(rainAlarmStatus, 4))
                 RainAlarm = Status.ForceOn;
             else
                 RainAlarm = Status.Off;
 
-            byte byte9 = data[4];
-            if (BitUtils.IsBitSet(byte9, 0))
+            byte frostAlarmStatus = data[4];
+            if (BitUtils.IsBitSet(frostAlarmStatus, 0))
                 FrostAlarm = Status.On;
-            else if (!BitUtils.IsBitSet(byte9, 0) && BitUtils.IsBitSet(byte9, 4))
+            else if (!BitUtils.IsBitSet(frostAlarmStatus, 0) && BitUtils.IsBitSet(frostAlarmStatus, 4))
                 FrostAlarm = Status.ForceOn;
             else
                 FrostAlarm = Status.Off;

@@ -41,10 +41,10 @@ namespace lanleLor.Ip.IPRS30.Interfaces
                     {
                         tcpClient.Connect(device.IPAddress, port);
 
-                        var str =
+                        var request =
                             "POST / HTTP/1.1\r\nContent-Type: text/xml\r\nUser-Agent: XML-RPC.NET\r\nHost: 10.3.101.233:19003\r\nContent-Length: 114\r\n\r\n<?xml version=\"1.0\"?>\r\n<methodCall>\r\n  <methodName>fwu.getIpCpuFwVersion</methodName>\r\n  <params />\r\n</methodCall>";
 
-                        var buffer = Encoding.ASCII.GetBytes(str);
+                        var buffer = Encoding.ASCII.GetBytes(request);
                         tcpClient.GetStream().Write(buffer, 0, buffer.Length);
                     }
                 }
