@@ -33,8 +33,8 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
 
         public IOperand Evaluate(params IOperand[] operands)
         {
-            OperandsUtil.CheckOperands(operands, ((IOperator)this).OperandsCount, typeof(OperatorAnd));
-            return (IOperand)new Operand(OperandType.Boolean, (object)(Convert.ToBoolean(operands[0].Value) && Convert.ToBoolean(operands[1].Value)));
+            OperandsUtil.CheckOperands(operands, OperandsCount, typeof(OperatorAnd));
+            return new Operand(OperandType.Boolean, Convert.ToBoolean(operands[0].Value) && Convert.ToBoolean(operands[1].Value));
         }
     }
 }

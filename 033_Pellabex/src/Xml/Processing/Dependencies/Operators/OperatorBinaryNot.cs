@@ -33,7 +33,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
 
         public IOperand Evaluate(params IOperand[] operands)
         {
-            OperandsUtil.CheckOperands(operands, ((IOperator)this).OperandsCount, typeof(OperatorBinaryNot));
+            OperandsUtil.CheckOperands(operands, OperandsCount, typeof(OperatorBinaryNot));
             OperandType type = operands[0].Type;
             return this.CalculateResult(type, operands[0]);
         }
@@ -43,39 +43,39 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
             switch (type)
             {
                 case OperandType.OperandParameterValueUnsigned:
-                    return new Operand(OperandType.OperandParameterValueUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandParameterValueUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandDeviceParameterValueUnsigned:
-                    return new Operand(OperandType.OperandDeviceParameterValueUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandDeviceParameterValueUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandChannelParameterValueUnsigned:
-                    return new Operand(OperandType.OperandChannelParameterValueUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandChannelParameterValueUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandParameterValueSigned:
-                    return new Operand(OperandType.OperandParameterValueSigned, (object)~Convert.ToInt64(first.Value));
+                    return new Operand(OperandType.OperandParameterValueSigned, ~Convert.ToInt64(first.Value));
                 case OperandType.OperandChannelParameterValueSigned:
-                    return new Operand(OperandType.OperandChannelParameterValueSigned, (object)~Convert.ToInt64(first.Value));
+                    return new Operand(OperandType.OperandChannelParameterValueSigned, ~Convert.ToInt64(first.Value));
                 case OperandType.OperandDeviceParameterValueSigned:
-                    return new Operand(OperandType.OperandDeviceParameterValueSigned, (object)~Convert.ToInt64(first.Value));
+                    return new Operand(OperandType.OperandDeviceParameterValueSigned, ~Convert.ToInt64(first.Value));
                 case OperandType.OperandParameterKeyUnsigned:
-                    return new Operand(OperandType.OperandParameterKeyUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandParameterKeyUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandChannelParameterKeyUnsigned:
-                    return new Operand(OperandType.OperandChannelParameterKeyUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandChannelParameterKeyUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandDeviceParameterKeyUnsigned:
-                    return new Operand(OperandType.OperandDeviceParameterKeyUnsigned, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandDeviceParameterKeyUnsigned, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandUnsignedLong:
-                    return new Operand(OperandType.OperandUnsignedLong, (object)~Convert.ToUInt64(first.Value));
+                    return new Operand(OperandType.OperandUnsignedLong, ~Convert.ToUInt64(first.Value));
                 case OperandType.OperandUnsignedShort:
-                    return new Operand(OperandType.OperandUnsignedShort, (object)(ushort)~Convert.ToUInt16(first.Value));
+                    return new Operand(OperandType.OperandUnsignedShort, (ushort)~Convert.ToUInt16(first.Value));
                 case OperandType.OperandUnsignedByte:
-                    return new Operand(OperandType.OperandUnsignedByte, (object)(byte)~Convert.ToByte(first.Value));
+                    return new Operand(OperandType.OperandUnsignedByte, (byte)~Convert.ToByte(first.Value));
                 case OperandType.OperandSignedLong:
-                    return new Operand(OperandType.OperandSignedLong, (object)~Convert.ToInt64(first.Value));
+                    return new Operand(OperandType.OperandSignedLong, ~Convert.ToInt64(first.Value));
                 case OperandType.OperandSignedShort:
-                    return new Operand(OperandType.OperandSignedShort, (object)(short)~Convert.ToInt16(first.Value));
+                    return new Operand(OperandType.OperandSignedShort, (short)~Convert.ToInt16(first.Value));
                 case OperandType.OperandSignedByte:
-                    return new Operand(OperandType.OperandSignedByte, (object)(sbyte)~Convert.ToSByte(first.Value));
+                    return new Operand(OperandType.OperandSignedByte, (sbyte)~Convert.ToSByte(first.Value));
                 case OperandType.OperandChannelType:
-                    return new Operand(OperandType.OperandChannelType, (object)(byte)~Convert.ToByte(first.Value));
+                    return new Operand(OperandType.OperandChannelType, (byte)~Convert.ToByte(first.Value));
                 default:
-                    return (IOperand)null;
+                    return null;
             }
         }
     }

@@ -9,7 +9,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
         public IOperator Create(XmlReader xmlReader)
         {
             if (string.IsNullOrWhiteSpace(xmlReader.Name) || !xmlReader.Name.Contains("operator"))
-                return (IOperator)null;
+                return null;
             OperatorType operatorType = DependencyObjectMapper.MapOperatorName(xmlReader.Name);
             return this.GenerateOperator(operatorType);
         }
@@ -19,35 +19,35 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
             switch (operatorType)
             {
                 case OperatorType.OperatorEqual:
-                    return (IOperator)new OperatorEqual();
+                    return new OperatorEqual();
                 case OperatorType.OperatorAnd:
-                    return (IOperator)new OperatorAnd();
+                    return new OperatorAnd();
                 case OperatorType.OperatorBinaryAnd:
-                    return (IOperator)new OperatorBinaryAnd();
+                    return new OperatorBinaryAnd();
                 case OperatorType.OperatorBinaryNot:
-                    return (IOperator)new OperatorBinaryNot();
+                    return new OperatorBinaryNot();
                 case OperatorType.OperatorBinaryOr:
-                    return (IOperator)new OperatorBinaryOr();
+                    return new OperatorBinaryOr();
                 case OperatorType.OperatorBinaryXOr:
-                    return (IOperator)new OperatorBinaryXOr();
+                    return new OperatorBinaryXOr();
                 case OperatorType.OperatorGreaterThan:
-                    return (IOperator)new OperatorGreaterThan();
+                    return new OperatorGreaterThan();
                 case OperatorType.OperatorGreaterThanOrEqual:
-                    return (IOperator)new OperatorGreaterThanOrEqual();
+                    return new OperatorGreaterThanOrEqual();
                 case OperatorType.OperatorLessThan:
-                    return (IOperator)new OperatorLessThan();
+                    return new OperatorLessThan();
                 case OperatorType.OperatorLessThanOrEqual:
-                    return (IOperator)new OperatorLessThanOrEqual();
+                    return new OperatorLessThanOrEqual();
                 case OperatorType.OperatorNot:
-                    return (IOperator)new OperatorNot();
+                    return new OperatorNot();
                 case OperatorType.OperatorNotEqual:
-                    return (IOperator)new OperatorNotEqual();
+                    return new OperatorNotEqual();
                 case OperatorType.OperatorOr:
-                    return (IOperator)new OperatorOr();
+                    return new OperatorOr();
                 case OperatorType.OperatorXOr:
-                    return (IOperator)new OperatorXOr();
+                    return new OperatorXOr();
                 default:
-                    return (IOperator)null;
+                    return null;
             }
         }
     }

@@ -33,8 +33,8 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
 
         IOperand IOperator.Evaluate(params IOperand[] operands)
         {
-            OperandsUtil.CheckOperands(operands, ((IOperator)this).OperandsCount, typeof(OperatorGreaterThan));
-            return (IOperand)new Operand(OperandType.Boolean, (object)this.CalculateResult(operands[0].Type, operands[1].Type, operands[0], operands[1]));
+            OperandsUtil.CheckOperands(operands, OperandsCount, typeof(OperatorGreaterThan));
+            return new Operand(OperandType.Boolean, this.CalculateResult(operands[0].Type, operands[1].Type, operands[0], operands[1]));
         }
 
         private bool CalculateResult(OperandType operandFirst, OperandType operandSecond, IOperand first, IOperand second)
@@ -54,7 +54,7 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
                     case OperandType.OperandParameterValueFloat16:
                     case OperandType.OperandDeviceParameterValueFloat16:
                     case OperandType.OperandChannelParameterValueFloat16:
-                        return (double)Convert.ToSingle(first.Value) > (double)Convert.ToSingle(second.Value);
+                        return Convert.ToSingle(first.Value) > Convert.ToSingle(second.Value);
                     case OperandType.OperandParameterKeyUnsigned:
                     case OperandType.OperandDeviceParameterKeyUnsigned:
                     case OperandType.OperandChannelParameterKeyUnsigned:
@@ -62,25 +62,25 @@ namespace Pellabex.Xml.Processing.Dependencies.Operators
                     case OperandType.OperandUnsignedLong:
                         return Convert.ToUInt64(first.Value) > Convert.ToUInt64(second.Value);
                     case OperandType.OperandUnsignedShort:
-                        return (int)Convert.ToUInt16(first.Value) > (int)Convert.ToUInt16(second.Value);
+                        return Convert.ToUInt16(first.Value) > Convert.ToUInt16(second.Value);
                     case OperandType.OperandUnsignedByte:
-                        return (int)Convert.ToByte(first.Value) > (int)Convert.ToByte(second.Value);
+                        return Convert.ToByte(first.Value) > Convert.ToByte(second.Value);
                     case OperandType.OperandSignedLong:
                         return Convert.ToInt64(first.Value) > Convert.ToInt64(second.Value);
                     case OperandType.OperandSignedShort:
-                        return (int)Convert.ToInt16(first.Value) > (int)Convert.ToInt16(second.Value);
+                        return Convert.ToInt16(first.Value) > Convert.ToInt16(second.Value);
                     case OperandType.OperandSignedByte:
-                        return (int)Convert.ToSByte(first.Value) > (int)Convert.ToSByte(second.Value);
+                        return Convert.ToSByte(first.Value) > Convert.ToSByte(second.Value);
                     case OperandType.OperandFloat16:
-                        return (double)Convert.ToSingle(first.Value) > (double)Convert.ToSingle(second.Value);
+                        return Convert.ToSingle(first.Value) > Convert.ToSingle(second.Value);
                     case OperandType.OperandChannelType:
-                        return (int)Convert.ToByte(first.Value) > (int)Convert.ToByte(second.Value);
+                        return Convert.ToByte(first.Value) > Convert.ToByte(second.Value);
                     default:
                         return false;
                 }
             }
             else if (OperandsUtil.IsFloat(operandFirst) && OperandsUtil.IsFloat(operandSecond))
-                return (double)Convert.ToSingle(first.Value) > (double)Convert.ToSingle(second.Value);
+                return Convert.ToSingle(first.Value) > Convert.ToSingle(second.Value);
             else
                 return Convert.ToInt64(first.Value) > Convert.ToInt64(second.Value);
         }
