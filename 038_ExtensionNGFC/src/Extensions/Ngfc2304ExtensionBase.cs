@@ -25,9 +25,9 @@ namespace Extension.NGFC.Extensions
 
         public override void InitializeSimulationMode()
         {
-            this.SimulatedDevice = new SimulatedDevice(this.Branding, (byte)0, this.DeviceInfo.DeviceType, (IExtension)this);
-            SimulatedDeviceGenerator.GenerateSimulatedPropertiesForNgfc2304((int)this.DeviceInfo.NumberOfOutputChannels, this.SimulatedDevice);
-            this.RegisterSimulatedApplicationProperty(this.DeviceInfo.DeviceType, (byte)16);
+            this.SimulatedDevice = new SimulatedDevice(this.Branding, 0, this.DeviceInfo.DeviceType, this);
+            SimulatedDeviceGenerator.GenerateSimulatedPropertiesForNgfc2304(this.DeviceInfo.NumberOfOutputChannels, this.SimulatedDevice);
+            this.RegisterSimulatedApplicationProperty(this.DeviceInfo.DeviceType, 16);
         }
     }
 }

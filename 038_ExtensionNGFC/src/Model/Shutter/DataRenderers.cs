@@ -10,12 +10,12 @@ namespace Extension.NGFC.Model.Shutter
         {
             if (operatingMode != OperatingMode.BumpyCeiling)
                 return "-";
-            return string.Format("{0:0} %", (object)(100 * (int)position / (double)byte.MaxValue));
+            return string.Format("{0:0} %", 100 * position / (double)byte.MaxValue);
         }
 
         public static string RenderHeightPositionScaled(ushort position)
         {
-            return string.Format("{0:0} %", (object)(100 * (int)position / (double)byte.MaxValue));
+            return string.Format("{0:0} %", 100 * position / (double)byte.MaxValue);
         }
 
         public static string RenderSlatPredefinedPositionScaled(
@@ -26,7 +26,7 @@ namespace Extension.NGFC.Model.Shutter
                 return LocalizableStrings.Messages["NgfcUnchanged"].ToString();
             if (operatingMode != OperatingMode.BumpyCeiling)
                 return "-";
-            return string.Format("{0:0} %", (object)(100 * (int)position / (double)byte.MaxValue));
+            return string.Format("{0:0} %", 100 * position / (double)byte.MaxValue);
         }
 
         public static string RenderHeightPredefinedPositionScaled(this byte position)
@@ -38,29 +38,29 @@ namespace Extension.NGFC.Model.Shutter
         {
             if (position == 253)
                 return LocalizableStrings.Messages["NgfcUnchanged"].ToString();
-            return string.Format("{0:0} %", (object)(100 * (int)position / (double)byte.MaxValue));
+            return string.Format("{0:0} %", 100 * position / (double)byte.MaxValue);
         }
 
         public static string RenderSlatPosition(OperatingMode operatingMode, ushort position)
         {
             if (operatingMode != OperatingMode.BumpyCeiling)
                 return "-";
-            return string.Format("{0:0} %", (object)(100 * (int)position / 1020.0));
+            return string.Format("{0:0} %", 100 * position / 1020.0);
         }
 
         public static string RenderHeightPosition(ushort position)
         {
-            return string.Format("{0:0} %", (object)(100 * (int)position / 1020.0));
+            return string.Format("{0:0} %", 100 * position / 1020.0);
         }
 
         public static Status ConvertToUpperPositionStatus(ushort position)
         {
-            return position >= (ushort)2 ? Status.Ok : Status.Warning;
+            return position >= 2 ? Status.Ok : Status.Warning;
         }
 
         public static Status ConvertToLowerPositionStatus(ushort position)
         {
-            return position <= (ushort)1018 ? Status.Ok : Status.Warning;
+            return position <= 1018 ? Status.Ok : Status.Warning;
         }
     }
 }
