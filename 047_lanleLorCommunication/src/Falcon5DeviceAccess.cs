@@ -245,8 +245,7 @@ namespace lanleLor.Communication
                         bus.OpenDevice(new IndividualAddress(individualAddress), ConnectionModes.BusMonitor);
                     try
                     {
-                        RestartResult result = managementDevice.ConfirmedRestart(ConfirmedRestartEraseCodes.MasterReset);
-                        return result;
+                        return managementDevice.ConfirmedRestart(ConfirmedRestartEraseCodes.MasterReset);
                     }
                     finally
                     {

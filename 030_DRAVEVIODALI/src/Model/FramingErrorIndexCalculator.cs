@@ -12,9 +12,7 @@ namespace DRAVEVIO.DALI.Model
         /// <returns>The corresponding address index to the given framing error index (also starting from zero).</returns>
         public int GetAddressIndex(int framingErrorIndex)
         {
-            int result = framingErrorIndex / 8 * 8 + 7 - framingErrorIndex % 8;
-
-            return result;
+            return framingErrorIndex / 8 * 8 + 7 - framingErrorIndex % 8;
         }
     }
 }

@@ -14,9 +14,7 @@ namespace Pellabex.Binary.Layout
 
         public override bool IsNext()
         {
-            var isNext = _inputFileStream.Length - _inputFileStream.Position >= 2;
-
-            return isNext;
+            return _inputFileStream.Length - _inputFileStream.Position >= 2;
         }
 
         public override void ToNext()
