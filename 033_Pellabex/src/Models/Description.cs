@@ -417,7 +417,7 @@ namespace Pellabex.Models
         public string DefaultKey { get; set; }
 
         [XmlElement("enum")]
-        public List<Enum2> Enums { get; set; }
+        public List<EnumParameterEntry> Enums { get; set; }
 
         [XmlIgnore]
         public ParameterInfo ParameterInfo { get; set; }
@@ -438,7 +438,7 @@ namespace Pellabex.Models
     }
 
     [Serializable]
-    public class Enum2
+    public class EnumParameterEntry
     {
         [XmlAttribute("stringId")]
         public string StringId { get; set; }
