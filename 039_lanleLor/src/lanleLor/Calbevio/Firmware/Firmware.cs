@@ -11,19 +11,19 @@ namespace lanleLor.Calbevio.Firmware
 
         public Firmware(System.IO.Stream input)
         {
-            var list = new List<FirmwareBlock>();
+            var blocks = new List<FirmwareBlock>();
             // Disposing the reader also closes the caller's stream. Every line, including an empty
             // one, becomes a block, and a line without hex pairs makes FirmwareBlock throw.
-            using (var read = new System.IO.StreamReader(input))
+            using (var reader = new System.IO.StreamReader(input))
             {
                 string line;
-                while ((line = read.ReadLine()) != null)
+                while ((line = reader.ReadLine()) != null)
                 {
-                    list.Add(new FirmwareBlock(line));
+                    blocks.Add(new FirmwareBlock(line));
                 }
             }
 
-            Blocks = list;
+            Blocks = blocks;
         }
     }
 }
