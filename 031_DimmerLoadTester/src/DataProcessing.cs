@@ -332,7 +332,7 @@ namespace DimmerLoadTester
                 }
             }
             max = Waveform.Max();
-            diff = (double)(max * 8 - PeakCurrent);
+            diff = max * 8 - PeakCurrent;
             min = (diff > 0) ? max * 8 : PeakCurrent;
             if (Math.Abs(diff) >= (min / 10.0f))
             {
@@ -497,7 +497,7 @@ namespace DimmerLoadTester
                         for(int i=16;i<80;i++)
                         {
                             if(Waveform2[i]>2)
-                                SineWaveform2[i] = (int)(double)((double)max * Math.Sin(Math.PI * (i-15) / 80));
+                                SineWaveform2[i] = (int)(max * Math.Sin(Math.PI * (i-15) / 80));
                             else
                                 SineWaveform2[i] = 0;
                         }

@@ -51,7 +51,7 @@ namespace Dravevio.DiscoveryLibrary.Cyteza
         public ushort TotalLength
         {
             get => (ushort)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(_bytes, 4));
-            set => Buffer.BlockCopy(BitConverter.GetBytes(IPAddress.HostToNetworkOrder((short)(ushort)value)), 0, _bytes, 4, 2);
+            set => Buffer.BlockCopy(BitConverter.GetBytes(IPAddress.HostToNetworkOrder((short)value)), 0, _bytes, 4, 2);
         }
 
         public byte[] AsBytes => _bytes;

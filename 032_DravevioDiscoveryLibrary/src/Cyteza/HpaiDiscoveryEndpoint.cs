@@ -51,7 +51,7 @@ namespace Dravevio.DiscoveryLibrary.Cyteza
         public ushort IPPort
         {
             get => (ushort)IPAddress.NetworkToHostOrder(BitConverter.ToInt16(_bytes, 6));
-            set => Buffer.BlockCopy(BitConverter.GetBytes(IPAddress.HostToNetworkOrder((short)(ushort)value)), 0, _bytes, 6, 2);
+            set => Buffer.BlockCopy(BitConverter.GetBytes(IPAddress.HostToNetworkOrder((short)value)), 0, _bytes, 6, 2);
         }
 
         public byte[] AsBytes => _bytes;
