@@ -28,7 +28,7 @@ namespace lanleLor.CommunicationModel
         /// Holds at most HistorySize entries, dropping the oldest first, and also serves as the
         /// lock for Sample and AverageChangePeriod.
         /// </summary>
-        private readonly Queue<long> _periodHistory = new Queue<long>(10);
+        private readonly Queue<long> _periodHistory = new Queue<long>(HistorySize);
 
         private readonly Stopwatch _timer = new Stopwatch();
 

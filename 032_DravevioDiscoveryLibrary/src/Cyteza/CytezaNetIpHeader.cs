@@ -25,8 +25,8 @@ namespace Dravevio.DiscoveryLibrary.Cyteza
         public CytezaNetIpHeader(ServiceIdentifier serviceIdentifier)
         {
             _bytes = new byte[HeaderLengthConst];
-            HeaderLength = 0x06;
-            Version = 0x10;
+            HeaderLength = HeaderLengthConst;
+            Version = HeaderVersionConst;
             Service = serviceIdentifier;
         }
 
