@@ -176,13 +176,13 @@ namespace Extension.NGFC.Communication.Services
 
             byte parameterIndex = 1;
 
-            byte[] payload = RequestUtils.BuildRequestPayload((byte)134, (byte)5, channelIndex,
+            byte[] payload = RequestUtils.BuildRequestPayload(134, 5, channelIndex,
                      functionIndex,
                      parameterIndex,
                      activate ? (byte)1 : (byte)0);
 
             var operation = Builder
-                .InvokeFunctionProperty((byte)218, 0, payload)
+                .InvokeFunctionProperty(218, 0, payload)
                 .BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Invoke, channelIndex, functionIndex));
 
             CommunicationController.Schedule(operation, Priority.Normal, ExecutionMode.InParallel);
@@ -202,12 +202,12 @@ namespace Extension.NGFC.Communication.Services
             byte functionIndex = 1;
             byte parameterIndex = 3;
 
-            byte[] payload = RequestUtils.BuildRequestPayload((byte)1, (byte)4, channelIndex,
+            byte[] payload = RequestUtils.BuildRequestPayload(1, 4, channelIndex,
                           functionIndex,
                           parameterIndex);
 
             var operation = Builder
-                .InvokeFunctionProperty((byte)227, 0, payload, responseAction)
+                .InvokeFunctionProperty(227, 0, payload, responseAction)
                 .BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.Read, channelIndex, functionIndex));
 
             CommunicationController.Schedule(operation, Priority.Highest, ExecutionMode.IgnoreExistingSimilar);

@@ -559,7 +559,7 @@ namespace Extension.NGFC.Communication.Services
                forcedOperation = (byte)(isForcedOperation ? 0 : 1);
 
             if (forcedOperationMode == ForcedOperationMode.Activated1Bit1Active || forcedOperationMode == ForcedOperationMode.Activated2Bit)
-                forcedOperation = (byte)(isForcedOperation ? (byte)1 : (byte)0);
+                forcedOperation = (byte)(isForcedOperation ? 1 : 0);
 
             byte[] payload = RequestUtils.BuildRequestPayload(0x86, 0x05, channelIndex, new byte[] { forcedOperationIndex, InputValueLenght, forcedOperation });
             var operation = Builder

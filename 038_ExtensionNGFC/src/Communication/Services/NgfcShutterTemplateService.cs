@@ -72,13 +72,13 @@ public class NgfcShutterTemplateService(
         List<IOperationRequest> operations = [];
         byte parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex,
             NgfcShutterTemplateParameterHandle.PID_JASSHUTTER_TEMPLATE_NAME_FORCED_2BIT.ToString());
-        operations.AddRange(ReadString(channelIndex, parameterIndex, (byte)0, (byte)20));
+        operations.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
         parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex,
             NgfcShutterTemplateParameterHandle.PID_JASSHUTTER_TEMPLATE_NAME_CHANNEL_ALARM_1.ToString());
-        operations.AddRange(ReadString(channelIndex, parameterIndex, (byte)0, (byte)20));
+        operations.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
         parameterIndex = RequestUtils.GetParameterIndexFromChannel(DeviceDescriptionProvider, channelIndex,
             NgfcShutterTemplateParameterHandle.PID_JASSHUTTER_TEMPLATE_NAME_CHANNEL_ALARM_2.ToString());
-        operations.AddRange(ReadString(channelIndex, parameterIndex, (byte)0, (byte)20));
+        operations.AddRange(ReadString(channelIndex, parameterIndex, 0, 20));
         return operations;
     }
 
