@@ -101,7 +101,7 @@ namespace Extension.NGFC.Devices
         {
             var operationRequests = new List<IOperationRequest>();
 
-            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57351)))
+            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString(57351)))
             {
                 var channelId = Convert.ToUInt16(channel.Index, 16);
                 operationRequests.AddRange(_parameterServices.GetService<INgfcShutterService>().GetAllNgfcShutterParametersOperation(channelId));
@@ -109,7 +109,7 @@ namespace Extension.NGFC.Devices
                 operationRequests.AddRange(_parameterServices.GetService<INgfcShutterService>().GetShutterNamesOperation(channelId));
             }
 
-            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57406)))
+            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString(57406)))
             {
                 var channelId = Convert.ToUInt16(channel.Index, 16);
                 operationRequests.AddRange(_parameterServices.GetService<INgfcSwitchService>().GetAllNgfcSwitchParametersOperation(channelId));
@@ -117,7 +117,7 @@ namespace Extension.NGFC.Devices
                 operationRequests.AddRange(_parameterServices.GetService<INgfcSwitchService>().GetSwitchNamesOperation(channelId));
             }
 
-            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57349)))
+            foreach (var channel in DeviceDescriptionProvider.DeviceDescription.Channels.Where(x => x.Function?.Id == HexUtils.ConvertToHexString(57349)))
             {
                 var channelId = Convert.ToUInt16(channel.Index, 16);
                 operationRequests.AddRange(_parameterServices.GetService<INgfcBlindService>().GetAllNgfcBlindParametersOperation(channelId));
@@ -127,17 +127,17 @@ namespace Extension.NGFC.Devices
 
             operationRequests.AddRange(_parameterServices.GetService<INgfcLogicService>().GetAllNecessaryNgfcLogicParametersOperation());
 
-            var blindTemplateChannelId = Convert.ToUInt16(DeviceDescriptionProvider.DeviceDescription.Channels.First(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57363)).Index, 16);
+            var blindTemplateChannelId = Convert.ToUInt16(DeviceDescriptionProvider.DeviceDescription.Channels.First(x => x.Function?.Id == HexUtils.ConvertToHexString(57363)).Index, 16);
             operationRequests.AddRange(_parameterServices.GetService<INgfcBlindTemplateService>().GetAllNgfcBlindTemplateParametersOperation(blindTemplateChannelId));
             operationRequests.AddRange(_parameterServices.GetService<INgfcBlindTemplateService>().GetBlindTemplateNamesOperation(blindTemplateChannelId));
 
-            var shutterTemplateChannelId = Convert.ToUInt16(DeviceDescriptionProvider.DeviceDescription.Channels.First(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57364)).Index, 16);
+            var shutterTemplateChannelId = Convert.ToUInt16(DeviceDescriptionProvider.DeviceDescription.Channels.First(x => x.Function?.Id == HexUtils.ConvertToHexString(57364)).Index, 16);
             operationRequests.AddRange(_parameterServices.GetService<INgfcShutterTemplateService>().GetAllNgfcShutterTemplateParametersOperation(shutterTemplateChannelId));
             operationRequests.AddRange(_parameterServices.GetService<INgfcShutterTemplateService>().GetShutterTemplateNamesOperation(shutterTemplateChannelId));
 
             operationRequests.AddRange(_parameterServices.GetService<INgfcDeviceService>().GetAllNgfcDeviceParametersOperation());
 
-            var safetyChannel = DeviceDescriptionProvider.DeviceDescription.Channels.FirstOrDefault(x => x.Function?.Id == HexUtils.ConvertToHexString((ushort)57347));
+            var safetyChannel = DeviceDescriptionProvider.DeviceDescription.Channels.FirstOrDefault(x => x.Function?.Id == HexUtils.ConvertToHexString(57347));
             _parameterServices.GetService<INgfcSafetyService>().SetIsChannelEnabled(safetyChannel != null);
             if (safetyChannel != null)
             {

@@ -113,7 +113,7 @@ public class NgfcSwitchService(ICommunicationController communicationController,
         Session.BeginRead(20);
         byte index = 2;
         byte count = 3;
-        byte[] payload = RequestUtils.BuildRequestPayload((byte)1, (byte)4, channelIndex, index, count);
+        byte[] payload = RequestUtils.BuildRequestPayload(1, 4, channelIndex, index, count);
         IOperation operation = Builder.InvokeFunctionProperty(0xE3, 0, payload, responseAction).BuildOperation(
             OperationNameCreator.CreateChannelOperationName(Command.FunctionRead, channelIndex, index));
         CommunicationController.Schedule(operation, Priority.Medium, ExecutionMode.WaitForCompletion);
@@ -134,7 +134,7 @@ public class NgfcSwitchService(ICommunicationController communicationController,
         Session.BeginRead(20);
         byte index = 1;
         byte count = 3;
-        byte[] payload = RequestUtils.BuildRequestPayload((byte)1, (byte)4, channelIndex, index, count);
+        byte[] payload = RequestUtils.BuildRequestPayload(1, 4, channelIndex, index, count);
         IOperation operation = Builder.InvokeFunctionProperty(0xE3, 0, payload, responseAction).BuildOperation(OperationNameCreator.CreateChannelOperationName(Command.FunctionRead, channelIndex, index));
         CommunicationController.Schedule(operation, Priority.Medium, ExecutionMode.WaitForCompletion);
     }
@@ -154,7 +154,7 @@ public class NgfcSwitchService(ICommunicationController communicationController,
             NgfcSwitchInputHandle.AL_JASSWITCH_ON_OFF.ToString());
         byte count = 1;
         byte value = (byte)(ventilationFlapOn ? 0x01 : 0x00);
-        byte[] payload = RequestUtils.BuildRequestPayload((byte)134, (byte)5, channelIndex, inputNumber, count, value);
+        byte[] payload = RequestUtils.BuildRequestPayload(134, 5, channelIndex, inputNumber, count, value);
         IOperation operation = Builder.InvokeFunctionProperty(0xDA, 0, payload).BuildOperation(
             OperationNameCreator.CreateChannelOperationName(Command.FunctionInvoke, channelIndex, inputNumber));
         CommunicationController.Schedule(operation, Priority.High, ExecutionMode.NoWaitForCompletion);
@@ -187,7 +187,7 @@ public class NgfcSwitchService(ICommunicationController communicationController,
         byte inputNumber = RequestUtils.GetInputIndexFromChannel(DeviceDescriptionProvider, channelIndex,
             NgfcSwitchInputHandle.AL_JASSWITCH_FORCE_OPERATION.ToString());
 
-        byte[] payload = RequestUtils.BuildRequestPayload((byte)134, (byte)5, channelIndex, inputNumber, count, value);
+        byte[] payload = RequestUtils.BuildRequestPayload(134, 5, channelIndex, inputNumber, count, value);
         IOperation operation = Builder.InvokeFunctionProperty(0xDA, 0, payload).BuildOperation(
             OperationNameCreator.CreateChannelOperationName(Command.FunctionInvoke, channelIndex, inputNumber));
         CommunicationController.Schedule(operation, Priority.High, ExecutionMode.NoWaitForCompletion);
