@@ -132,9 +132,9 @@ namespace Extension.NGFC.Communication.Model
             for (int i = 0; i < parameterIndexes.Count(); i++)
             {
                 byte parameterIndex = parameterIndexes[i];
-                Pellabex.Models.IParameter parameter = functionParameters.First((Pellabex.Models.IParameter x) => Convert.ToByte(x.Index, 16) == parameterIndex);
+                Pellabex.Models.IParameter parameter = functionParameters.First(x => Convert.ToByte(x.Index, 16) == parameterIndex);
                 NgfcLogicParameterHandle handle = (NgfcLogicParameterHandle)Enum.Parse(typeof(NgfcLogicParameterHandle), parameter.ParameterInfo.Handle);
-                _parameters.RemoveAll((NgfcLogicParameter x) => x.Handle == handle);
+                _parameters.RemoveAll(x => x.Handle == handle);
                 int byteLength = parameter.ParameterInfo.DatapointTypeInfo.Length / 8;
                 if (byteLength == 1 && parameterData.Count >= 1)
                 {
@@ -159,12 +159,12 @@ namespace Extension.NGFC.Communication.Model
 
         public NgfcLogicParameter GetParameter(NgfcLogicParameterHandle handle)
         {
-            return _parameters.First((NgfcLogicParameter x) => x.Handle == handle);
+            return _parameters.First(x => x.Handle == handle);
         }
 
         public bool IsParameterLoaded(NgfcLogicParameterHandle ngfcLogicParameterHandle)
         {
-            return _parameters.Any((NgfcLogicParameter x) => x.Handle == ngfcLogicParameterHandle);
+            return _parameters.Any(x => x.Handle == ngfcLogicParameterHandle);
         }
 
         public bool IsThresholdLoadeed(int threshold)

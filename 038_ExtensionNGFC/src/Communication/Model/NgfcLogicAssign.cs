@@ -20,8 +20,8 @@ namespace Extension.NGFC.Communication.Model
             _parameters = new List<NgfcLogicAssignParameter>();
             byte[] firstFrame = allData[0];
             ChannelIndex = Pellabex.Utils.BigEndian.Create(firstFrame[2], firstFrame[3]);
-            List<byte> parameterData = allData.Select((byte[] x) => x.Skip(4)).SelectMany((IEnumerable<byte> x) => x).ToList();
-            List<Pellabex.Models.IParameter> functionParameters = function.Parameters.All().OrderBy((Pellabex.Models.IParameter x) => x.Index).ToList();
+            List<byte> parameterData = allData.Select(x => x.Skip(4)).SelectMany(x => x).ToList();
+            List<Pellabex.Models.IParameter> functionParameters = function.Parameters.All().OrderBy(x => x.Index).ToList();
             int byteLength = 0;
             int offset = 0;
             foreach (Pellabex.Models.IParameter item in functionParameters)
@@ -50,7 +50,7 @@ namespace Extension.NGFC.Communication.Model
 
         public NgfcLogicAssignParameter GetParameter(NgfcLogicAssignParameterHandle handle)
         {
-            return _parameters.First((NgfcLogicAssignParameter x) => x.Handle == handle);
+            return _parameters.First(x => x.Handle == handle);
         }
 
         public IEnumerable<Pellabex.Communication.Model.Parameters.IParameter> GetParameters()
