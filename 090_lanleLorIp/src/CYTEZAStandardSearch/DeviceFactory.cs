@@ -105,7 +105,7 @@ namespace lanleLor.Ip.CYTEZAStandardSearch
 				secureIpDevice.RawData.Data = CreateRawData(secureIpDevice, deviceInformationDib, dravevioManufacturerDataDib, ipCurrentConfigDib);
 				return secureIpDevice;
 			}
-			CaterpillarDib caterpillarDib = deviceInfo.Dibs.FirstOrDefault((DibBlock dib) => dib is CaterpillarDib) as CaterpillarDib;
+			CaterpillarDib caterpillarDib = deviceInfo.Dibs.FirstOrDefault(dib => dib is CaterpillarDib) as CaterpillarDib;
 			if (caterpillarDib != null)
 			{
 				return new CaterpillarDevice(_networkInterfacesInformationProvider)
@@ -147,7 +147,7 @@ namespace lanleLor.Ip.CYTEZAStandardSearch
 			rawData += $"IP address assignment method = {ipCurrentConfigDib.IpAssignmentMethod}{Environment.NewLine}";
 			rawData += $"IP address = {device.IPAddress}\tSubnet = {ipCurrentConfigDib.SubnetMask}\tGateway = {ipCurrentConfigDib.DefaultGateway}{Environment.NewLine}";
 			rawData += $"BaseT = {dravevioDib.InterfaceSpeed} MBit/s{Environment.NewLine}";
-			rawData = rawData + "Serial number = " + string.Join("", deviceInfoDib.DeviceCytezaSerialNumber.Select((byte b) => b.ToString("X2"))) + Environment.NewLine;
+			rawData = rawData + "Serial number = " + string.Join("", deviceInfoDib.DeviceCytezaSerialNumber.Select(b => b.ToString("X2"))) + Environment.NewLine;
 			rawData += $"Physical address = {device.IndividualAddress}{Environment.NewLine}";
 			rawData += $"Programming mode = {device.ProgrammingMode}{Environment.NewLine}";
 			rawData += $"Bus state = {device.BusState}{Environment.NewLine}";

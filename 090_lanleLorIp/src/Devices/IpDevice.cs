@@ -173,7 +173,7 @@ namespace lanleLor.Ip.Devices
         {
             get
             {
-                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, (DeviceTypeCapabilitiesAttribute dc) => dc.HasWebSite);
+                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, dc => dc.HasWebSite);
             }
         }
 
@@ -181,7 +181,7 @@ namespace lanleLor.Ip.Devices
         {
             get
             {
-                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, (DeviceTypeCapabilitiesAttribute dc) => dc.CanBeReset);
+                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, dc => dc.CanBeReset);
             }
         }
 
@@ -189,7 +189,7 @@ namespace lanleLor.Ip.Devices
         {
             get
             {
-                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, (DeviceTypeCapabilitiesAttribute dc) => dc.CanBlinkLed);
+                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, dc => dc.CanBlinkLed);
             }
         }
 
@@ -197,7 +197,7 @@ namespace lanleLor.Ip.Devices
         {
             get
             {
-                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, (DeviceTypeCapabilitiesAttribute dc) => dc.CanBeUpdated);
+                return IpDeviceTypeCapabilities.GetDeviceTypeCapability<DeviceTypeCapabilitiesAttribute, bool>(this, dc => dc.CanBeUpdated);
             }
         }
 

@@ -105,7 +105,7 @@ namespace lanleLor.Ip.Devices
             Subnet = System.Net.IPAddress.Parse(networkDetailsByLine[2].Replace(SubnetPreffix, string.Empty));
             Gateway = System.Net.IPAddress.Parse(networkDetailsByLine[3].Replace(GatewayPreffix, string.Empty).Trim());
 
-            IPAssignmentMethod = ParseIpAssignmentMethod(lines.First((string di) => di.Contains("DHCP")));
+            IPAssignmentMethod = ParseIpAssignmentMethod(lines.First(di => di.Contains("DHCP")));
             SubnetMaskIsValid = IsInSameSubnet(IPAddressUsedToFindDevice, IPAddress, Subnet);
 
             if (lines.Length > 10)

@@ -115,7 +115,7 @@ namespace lanleLor.Ip.IPDiscoverers
         private IEnumerable<IPAddress> GetLocalIpAddresses()
         {
             return Dns.GetHostAddresses(Dns.GetHostName()).Where(
-                    (IPAddress ip) => !IPAddress.IsLoopback(ip) && ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    ip => !IPAddress.IsLoopback(ip) && ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                 .OrderBy(ip => ip.ToString()).ToArray();
         }
 

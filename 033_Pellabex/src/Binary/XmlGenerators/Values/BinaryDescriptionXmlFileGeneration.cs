@@ -28,7 +28,7 @@ namespace Pellabex.Binary.XmlGenerators.Values
 
             XElement parent = null;
             XElement lastElement = null;
-            _layoutIterator.SetOnElementAction((BinaryLayoutElement x) =>
+            _layoutIterator.SetOnElementAction(x =>
             {
                 if (parent == null)
                 {
