@@ -11,9 +11,7 @@ using System.Reflection;
 using System.Windows.Media;
 using System.IO.Compression;
 using CommunityToolkit.Mvvm.ComponentModel;
-using log4net;
 using System.Resources;
-using System.Linq;
 
 namespace NCytezaUpdateV4Gui.ViewModels
 {
