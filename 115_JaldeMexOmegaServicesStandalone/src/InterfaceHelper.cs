@@ -70,8 +70,8 @@ namespace JaldeMex.Omega.Services.Standalone
                 if (_enabled != value)
                 {
                     _enabled = value;
-                    string text = (_enabled ? "ENABLED" : "DISABLED");
-                    _logger.Info("Interface live checking was " + text);
+                    string state = (_enabled ? "ENABLED" : "DISABLED");
+                    _logger.Info("Interface live checking was " + state);
                 }
             }
         }
@@ -269,23 +269,23 @@ namespace JaldeMex.Omega.Services.Standalone
             return await Task.Run(
                 () =>
                 {
-                    List<DisplayConnectionInterface> list = falconHelper.EnumerateUsbDevices() ??
-                                                            new List<DisplayConnectionInterface>();
+                    List<DisplayConnectionInterface> interfaces = falconHelper.EnumerateUsbDevices() ??
+                                                                  new List<DisplayConnectionInterface>();
                     List<DisplayConnectionInterface> ethernetDevices =
                         falconHelper.GetEthernetDevices();
                     if (ethernetDevices != null)
                     {
-                        list.AddRange(ethernetDevices);
+                        interfaces.AddRange(ethernetDevices);
                     }
 
-                    IEnumerable<DisplayConnectionInterface> enumerable =
+                    IEnumerable<DisplayConnectionInterface> vpnInterfaces =
                         _vpnInterfaceProvider?.EnumerateVpnInterfaces();
-                    if (enumerable != null)
+                    if (vpnInterfaces != null)
                     {
-                        list.AddRange(enumerable);
+                        interfaces.AddRange(vpnInterfaces);
                     }
 
-                    return list;
+                    return interfaces;
                 },
                 token);
         }
@@ -372,13 +372,12 @@ namespace JaldeMex.Omega.Services.Standalone
 
                 // The using declaration disposes the bus on every return path, closing the test
                 // connection again.
-                CytezaBus connector =
+                using CytezaBus connector =
                     new CytezaBus(new Cyteza.Falcon.Configuration.IpTunnelingConnectorParameters(
                         ipAddress.ToString(), port, Cyteza.Falcon.KnxnetIp.IpProtocol.Udp, useNat));
-                using CytezaBus connector2 = connector;
                 try
                 {
-                    connector2.Connect();
+                    connector.Connect();
                     result = true;
                     message = Resources.Resources_StandAlone.txtInterfaceEthernetTestPassed;
                     return;
@@ -392,10 +391,10 @@ namespace JaldeMex.Omega.Services.Standalone
                     _logger.Error(message);
                     return;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
                     result = false;
-                    message = Resources.Resources_StandAlone.txtInterfaceEthernetTestFailed + "\n" + exception2.Message;
+                    message = Resources.Resources_StandAlone.txtInterfaceEthernetTestFailed + "\n" + exception.Message;
                     _logger.Error(message);
                     return;
                 }
@@ -411,7 +410,7 @@ namespace JaldeMex.Omega.Services.Standalone
                     {
                         DisplayConnectionInterface displayConnectionInterface =
                             falconHelper.EnumerateUsbDevices()
-                                ?.FirstOrDefault((DisplayConnectionInterface i) => i.Name == name);
+                                ?.FirstOrDefault(i => i.Name == name);
                         if (displayConnectionInterface == null)
                         {
                             _logger.Error("USB interface \"" + name + "\" was not found!");
@@ -432,23 +431,23 @@ namespace JaldeMex.Omega.Services.Standalone
                     {
                         // Ethernet and VPN interfaces are searched as one list, so either can
                         // satisfy an Ethernet entry.
-                        List<DisplayConnectionInterface> list =
+                        List<DisplayConnectionInterface> interfaces =
                             new List<DisplayConnectionInterface>();
                         List<DisplayConnectionInterface> ethernetDevices =
                             falconHelper.GetEthernetDevices();
                         if (ethernetDevices != null)
                         {
-                            list.AddRange(ethernetDevices);
+                            interfaces.AddRange(ethernetDevices);
                         }
 
                         if (_vpnInterfaceProvider != null)
                         {
-                            list.AddRange(_vpnInterfaceProvider.EnumerateVpnInterfaces() ??
+                            interfaces.AddRange(_vpnInterfaceProvider.EnumerateVpnInterfaces() ??
                                           Enumerable.Empty<DisplayConnectionInterface>());
                         }
 
                         DisplayConnectionInterface displayConnectionInterface =
-                            list.FirstOrDefault((DisplayConnectionInterface i) => i.Name == name);
+                            interfaces.FirstOrDefault(i => i.Name == name);
                         if (displayConnectionInterface == null)
                         {
                             _logger.Error("Ethernet interface \"" + name + "\" was not found!");

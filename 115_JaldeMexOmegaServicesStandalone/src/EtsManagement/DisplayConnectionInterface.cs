@@ -370,9 +370,9 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
                 // The command is enabled only while the fix is not installed. The disconnect
                 // warning is shown while the command is enabled and cleared otherwise, and a
                 // failing check disables the command without changing Warning.
-                var flag = !UsbPatchHelper.IsUsbFixInstalled(DeviceId);
-                Warning = flag? Resources_StandAlone.txtUsbDisconnectingWarning: string.Empty;
-                return flag;
+                var isFixMissing = !UsbPatchHelper.IsUsbFixInstalled(DeviceId);
+                Warning = isFixMissing? Resources_StandAlone.txtUsbDisconnectingWarning: string.Empty;
+                return isFixMissing;
             }
             catch (Exception)
             {

@@ -259,8 +259,8 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
             // version info, or any other version, counts as outdated.
             bool CheckFileVersion(string version, string filePath)
             {
-                var req = FileVersionInfo.GetVersionInfo(filePath);
-                return version == req.FileVersion;
+                var versionInfo = FileVersionInfo.GetVersionInfo(filePath);
+                return version == versionInfo.FileVersion;
             }
 
             // Find jalneTix remote application (etsapp) file path

@@ -239,9 +239,9 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
             {
                 try
                 {
-                    var val = await device.ReadMemoryAsync(0x60, 1, null, default);
+                    var memory = await device.ReadMemoryAsync(0x60, 1, null, default);
                     // Only the first byte returned is used.
-                    return ByteToProgrammingMode(val[0]);
+                    return ByteToProgrammingMode(memory[0]);
                 }
                 catch (Exception ex)
                 {
@@ -253,8 +253,8 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
             {
                 try
                 {
-                    var val = await device.ReadPropertyValueAsync(0/*Falcon.ObjectType.Device*/, 54/*Falcon.PropertyIdentifier.ProgrammingMode*/, 1, 1, 1, null, default);
-                    return ByteArrayToProgrammingMode(val);
+                    var propertyValue = await device.ReadPropertyValueAsync(0/*Falcon.ObjectType.Device*/, 54/*Falcon.PropertyIdentifier.ProgrammingMode*/, 1, 1, 1, null, default);
+                    return ByteArrayToProgrammingMode(propertyValue);
                 }
                 catch (Exception ex)
                 {
