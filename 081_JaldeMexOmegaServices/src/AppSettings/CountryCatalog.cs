@@ -120,7 +120,7 @@ namespace JaldeMex.Omega.Services.AppSettings
 
                 // Keeps ceiling-mounted products that are not wireless, taken from the catalog
                 // after filtering.
-                Instance.CatalogAmbient = LibraryManager.Catalog.Where(p0 => p0.Mounting == Mounting.Ceiling && p0.BusType != BusType.Wireless);
+                Instance.CatalogAmbient = LibraryManager.Catalog.Where(product => product.Mounting == Mounting.Ceiling && product.BusType != BusType.Wireless);
 
                 logger.Info("CatalogAmbient countains {0} products", Instance.CatalogAmbient.Count());
 
@@ -129,7 +129,7 @@ namespace JaldeMex.Omega.Services.AppSettings
                     logger.Info("\tlabel=" + catalogProduct.Model + ", model=" + catalogProduct.Model);
                 }
 
-                Instance.CatalogDIN = LibraryManager.Catalog.Where(p0 => p0.Mounting == Mounting.DIN_Distribution);
+                Instance.CatalogDIN = LibraryManager.Catalog.Where(product => product.Mounting == Mounting.DIN_Distribution);
 
                 logger.Info("CatalogDIN countains {0} products", Instance.CatalogDIN.Count());
 

@@ -163,8 +163,8 @@ namespace JaldeMex.Omega.Services.Commissioning
                                 // double in the current culture, or lies outside min to max
                                 // inclusive. For example, with min 0 and max 100, "100" passes
                                 // while "150", "" and "abc" are reported.
-                                var ok = double.TryParse(parameter.Value, out var val);
-                                if (string.IsNullOrEmpty(parameter.Value) || !ok || val < min || val > max)
+                                var ok = double.TryParse(parameter.Value, out var numericValue);
+                                if (string.IsNullOrEmpty(parameter.Value) || !ok || numericValue < min || numericValue > max)
                                 {
                                     errorDetails.Add(new ParametersErrorDetails
                                     {

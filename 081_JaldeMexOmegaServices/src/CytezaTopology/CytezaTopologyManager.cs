@@ -329,8 +329,8 @@ namespace JaldeMex.Omega.Services.CytezaTopology
         {
             bool found = false;
 
-            Line clac = CytezaAreas[area].Lines[line].LineModel;
-            var list = clac?.GetDevices(seg, BusType.TP).ToList();
+            Line lineModel = CytezaAreas[area].Lines[line].LineModel;
+            var segmentDevices = lineModel?.GetDevices(seg, BusType.TP).ToList();
             CytezaSegment cytezaSeg = CytezaAreas[area].Lines[line].Segments[seg - 1];
 
             if (originalDevice.BusDevice.BusType == BusType.IP &&
@@ -376,7 +376,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                 found = true;
             }
 
-            if (list != null && list.Count > 0)
+            if (segmentDevices != null && segmentDevices.Count > 0)
             {
                 cytezaSeg.Consumption = LineDesigner.GetSegmentConsumption(CytezaAreas[area].Lines[line].LineModel, seg);
             }
@@ -500,11 +500,11 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                 {
                     UpdateLineFromCore(arealIndex, 0);
 
-                    var list = CytezaAreas[0].Lines[0].LineModel?.GetDevices(0, BusType.IP).FirstOrDefault();
-                    if(list != null)
+                    var ipDevice = CytezaAreas[0].Lines[0].LineModel?.GetDevices(0, BusType.IP).FirstOrDefault();
+                    if(ipDevice != null)
                     {
-                        MoveToPanelDomainIfNeeded(list);
-                        CytezaAreas[0].PowerSupply = new CytezaDevice(list.Name, CytezaDeviceType.PowerSupply, list);
+                        MoveToPanelDomainIfNeeded(ipDevice);
+                        CytezaAreas[0].PowerSupply = new CytezaDevice(ipDevice.Name, CytezaDeviceType.PowerSupply, ipDevice);
                     }                        
 
                     UpdateSegmentFromCore(arealIndex, 0, 1);
@@ -516,12 +516,12 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                         UpdateLineFromCore(arealIndex, lineIndex);
                         // A null result means no core line exists at this address, so the grid
                         // line stays empty.
-                        var list = CytezaAreas[arealIndex].Lines[lineIndex].LineModel?.GetDevices(0, BusType.TP);
-                        if (list == null) continue;
+                        var lineDevices = CytezaAreas[arealIndex].Lines[lineIndex].LineModel?.GetDevices(0, BusType.TP);
+                        if (lineDevices == null) continue;
 
                         if (lineIndex == 0)
                         {
-                            foreach (var device in list)
+                            foreach (var device in lineDevices)
                             {
                                 if (device.BusType == BusType.IP)
                                 {
@@ -544,7 +544,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                         }
                         else
                         {
-                            foreach (var device in list)
+                            foreach (var device in lineDevices)
                             {
                                 // On other lines, only a coupler with segment 1 and IA 0 is taken
                                 // as the line coupler. Couplers on later segments are repeaters,
@@ -609,10 +609,10 @@ namespace JaldeMex.Omega.Services.CytezaTopology
         /// </summary>
         private void CreateCorePowerSupply(int area, int line, int seg, CytezaLevel level)
         {
-            var clac = CytezaAreas[area].Lines[line].LineModel;
+            var lineModel = CytezaAreas[area].Lines[line].LineModel;
             var cytezaSeg = CytezaAreas[area].Lines[line].Segments[seg - 1];
-            var tuple = GetPowerSupply(cytezaSeg.Consumption);
-            var powerSupply = tuple.Item2;
+            var powerSupplyChoice = GetPowerSupply(cytezaSeg.Consumption);
+            var powerSupply = powerSupplyChoice.Item2;
 
             if (powerSupply == null) { return; }
 
@@ -622,11 +622,11 @@ namespace JaldeMex.Omega.Services.CytezaTopology
             var branch = DomainDesigner.GetAllChildren(installation.GetBuildings().First()).FirstOrDefault(c => c.DomainType == DomainType.Panel);
             if (branch != null)
             {
-                ps = deviceHelper.CreateDevice(branch, powerSupply, $"{Resources_Topology.txtpowersupply}" + $" {area}.{line}.- " + segsuffix, clac, cytezaSeg.Id, null);
+                ps = deviceHelper.CreateDevice(branch, powerSupply, $"{Resources_Topology.txtpowersupply}" + $" {area}.{line}.- " + segsuffix, lineModel, cytezaSeg.Id, null);
             }
             else
             {
-                ps = deviceHelper.CreateDevice(installation.GetBuildings().First(), powerSupply, $"{Resources_Topology.txtpowersupply}" + $" {area}.{line}.- " + segsuffix, clac, cytezaSeg.Id, null);
+                ps = deviceHelper.CreateDevice(installation.GetBuildings().First(), powerSupply, $"{Resources_Topology.txtpowersupply}" + $" {area}.{line}.- " + segsuffix, lineModel, cytezaSeg.Id, null);
             }
                 
 
@@ -782,13 +782,13 @@ namespace JaldeMex.Omega.Services.CytezaTopology
         /// </summary>
         private void UpdateSegmentFromCore(int area, int line, int seg)
         {
-            Line clac = CytezaAreas[area].Lines[line].LineModel;
-            var list = clac?.GetDevices(seg, BusType.TP).ToList();
-            if(list == null) { return; }
+            Line lineModel = CytezaAreas[area].Lines[line].LineModel;
+            var segmentDevices = lineModel?.GetDevices(seg, BusType.TP).ToList();
+            if(segmentDevices == null) { return; }
             
             CytezaSegment cytezaSeg = CytezaAreas[area].Lines[line].Segments[seg - 1];
 
-            foreach (BusDevice device in list)
+            foreach (BusDevice device in segmentDevices)
             {
                 var domainType = device.Domain.DomainType;
                 if (!(device.BusType == BusType.IP) && !BusDeviceDesigner.IsLineCoupler(device) && !BusDeviceDesigner.IsIpCoupler(device))
@@ -834,7 +834,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                 }
             }
 
-            if (list.Count > 0)
+            if (segmentDevices.Count > 0)
             {
                 cytezaSeg.Consumption = LineDesigner.GetSegmentConsumption(CytezaAreas[area].Lines[line].LineModel, seg);
             }
@@ -1037,15 +1037,15 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                 return;
             }
 
-            var tuple = GetPowerSupply(cytezaSeg.Consumption);
-            var powerSupply = tuple.Item2;
+            var powerSupplyChoice = GetPowerSupply(cytezaSeg.Consumption);
+            var powerSupply = powerSupplyChoice.Item2;
 
             // No catalog supply can carry the load, so the existing supply is left in place.
             if (powerSupply == null) { return; }
 
             double currPw = Tp1PowerSupplyDeviceDesigner.GetPower(cytezaPowerSupply.BusDevice);
 
-            if (powerSupply != null && (int)tuple.Item1 != (int)currPw)
+            if (powerSupply != null && (int)powerSupplyChoice.Item1 != (int)currPw)
             {
                 cytezaPowerSupply.BusDevice.Delete();
                 CreateCorePowerSupply(area, line, seg, level);
@@ -1135,12 +1135,12 @@ namespace JaldeMex.Omega.Services.CytezaTopology
 
             // Flattens every segment of the line into (segment id, device) pairs, so that
             // InternalMoveDevice knows which segment the occupying device comes from.
-            var tuple = CytezaAreas[area].Lines[line].Segments.SelectMany(segment => segment.Devices, (segment, device) => new Tuple<int, CytezaDevice>(segment.Id, device)).ToList().FirstOrDefault(d =>
+            var segmentDevice = CytezaAreas[area].Lines[line].Segments.SelectMany(segment => segment.Devices, (segment, device) => new Tuple<int, CytezaDevice>(segment.Id, device)).ToList().FirstOrDefault(d =>
                 ((SModeDevice)d.Item2.BusDevice.PhysicalDevice).Ia == repeaterIa);
 
-            if (tuple != null)
+            if (segmentDevice != null)
             {
-                InternalMoveDevice(cytezaLine, tuple, seg);
+                InternalMoveDevice(cytezaLine, segmentDevice, seg);
             }
 
             return repeaterIa;
@@ -1159,8 +1159,8 @@ namespace JaldeMex.Omega.Services.CytezaTopology
 
             while (cytezaSegment.Consumption > segmentMaxPowerConso)
             {
-                var tuple = new Tuple<int, CytezaDevice>(1, cytezaSegment.Devices.Last());
-                InternalMoveDevice(cytezaLine, tuple, seg);
+                var segmentDevice = new Tuple<int, CytezaDevice>(1, cytezaSegment.Devices.Last());
+                InternalMoveDevice(cytezaLine, segmentDevice, seg);
             }
         }
 

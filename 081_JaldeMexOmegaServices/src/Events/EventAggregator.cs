@@ -77,14 +77,14 @@ namespace JaldeMex.Omega.Services.Events
             lock (lockObj)
             {
                 // The first subscriber for a message type creates its list.
-                if (!subscriber.TryGetValue(messageType, out var list))
+                if (!subscriber.TryGetValue(messageType, out var subscriptions))
                 {
-                    list = new List<Subscription<TMessageType>> { subscription };
-                    subscriber.Add(messageType, list);
+                    subscriptions = new List<Subscription<TMessageType>> { subscription };
+                    subscriber.Add(messageType, subscriptions);
                 }
                 else
                 {
-                    list.Add(subscription);
+                    subscriptions.Add(subscription);
                 }
             }
             return subscription;

@@ -820,8 +820,8 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                     JsonTextReader reader = new JsonTextReader(sr);
                     // First the outer JSON string literal is read, then its content is parsed as
                     // the Project.
-                    string obj = new JsonSerializer().Deserialize<string>(reader);
-                    prj = JsonConvert.DeserializeObject<Project>(obj);
+                    string projectJson = new JsonSerializer().Deserialize<string>(reader);
+                    prj = JsonConvert.DeserializeObject<Project>(projectJson);
                 }
 
                 return (prj);
@@ -904,14 +904,14 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                     // Reading as object takes the outer layer: a blob from SaveBlob yields a
                     // string whose content is then parsed as T through the dynamic call, while a
                     // blob holding a plain JSON array yields a JArray converted directly to T.
-                    var obj = new JsonSerializer().Deserialize<object>(reader);
-                    if (obj is JArray)
+                    var blobContent = new JsonSerializer().Deserialize<object>(reader);
+                    if (blobContent is JArray)
                     {
-                        prj = ((JArray)obj).ToObject(typeof(T));
+                        prj = ((JArray)blobContent).ToObject(typeof(T));
                     }
                     else
                     {
-                        prj = JsonConvert.DeserializeObject<T>((dynamic)obj);
+                        prj = JsonConvert.DeserializeObject<T>((dynamic)blobContent);
                     }
                 }
 
