@@ -222,11 +222,11 @@ public class BusMessagesIdentificationViewModel : NotifyPropertyChangedBase
     /// </summary>
     private void KeepDeviceExecute(BusDevice device)
     {
-        foreach (var t in Devices)
+        foreach (var otherDevice in Devices)
         {
-            if (t != device)
+            if (otherDevice != device)
             {
-                t.Ignored = true;
+                otherDevice.Ignored = true;
             }
         }
         Refresh();

@@ -76,22 +76,22 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
             // installation.
             installation = ProjectManagerService.CurrentProject.Installation;
             cts = new CancellationTokenSource();
-            var d = LoadPreviousData();
-            projectName = d != null ? d.ProjectName : ProjectManagerService.CurrentProject.Project.ProjectName;
+            var savedData = LoadPreviousData();
+            projectName = savedData != null ? savedData.ProjectName : ProjectManagerService.CurrentProject.Project.ProjectName;
             // With no saved data, or saved data without an individual device, the check tool is
             // prefilled with "1.1.1".
-            individualAddToScan = d?.IndividualDevice == null ? "1.1.1" : d.IndividualDevice.Address;
+            individualAddToScan = savedData?.IndividualDevice == null ? "1.1.1" : savedData.IndividualDevice.Address;
             // The saved LineScanned is used only when ProgMoDevices was saved. For example, saved
             // data with a null ProgMoDevices still gives "1.1".
-            lineToScan = d?.ProgMoDevices == null ? "1.1" : d.LineScanned;
-            BusMessagesIdentificationViewModel = new BusMessagesIdentificationViewModel(d?.BusMessagesDevices, devicesHelper);
-            IndividualAddressCheckViewModel = new IndividualAddressCheckViewModel(individualAddToScan, d?.IndividualDevice, devicesHelper);
-            ProgModeIdentificationViewModel = new ProgModeIdentificationViewModel(lineToScan, d?.ProgMoDevices, devicesHelper);
+            lineToScan = savedData?.ProgMoDevices == null ? "1.1" : savedData.LineScanned;
+            BusMessagesIdentificationViewModel = new BusMessagesIdentificationViewModel(savedData?.BusMessagesDevices, devicesHelper);
+            IndividualAddressCheckViewModel = new IndividualAddressCheckViewModel(individualAddToScan, savedData?.IndividualDevice, devicesHelper);
+            ProgModeIdentificationViewModel = new ProgModeIdentificationViewModel(lineToScan, savedData?.ProgMoDevices, devicesHelper);
             // The restored tool gets no ExternalToken here. It receives one when
             // DiagnosticToolChanged(true) or OpenTool runs.
-            if (d != null)
+            if (savedData != null)
             {
-                switch (d.SelectedTool)
+                switch (savedData.SelectedTool)
                 {
                     case DiagnosticToolType.None:
                         break;

@@ -432,19 +432,19 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
             // Matches the device against the installation by address, mask and serial number. Both
             // lists are replaced with new collections, not edited, so the property setters raise
             // change notifications and the bindings refresh.
-            var dev = devicesHelper.GetInstallationDevice(installation, IndividualAddToScan, deviceMask, serialNb, true);
-            if (dev != null)
+            var installationDevice = devicesHelper.GetInstallationDevice(installation, IndividualAddToScan, deviceMask, serialNb, true);
+            if (installationDevice != null)
             {
                 FakeList = new ObservableCollection<BusDevice>()
                 {
-                    dev
+                    installationDevice
                 };
 
                 UnkList = new ObservableCollection<BusDevice>();
             }
             else
             {
-                var d = new BusDevice()
+                var unknownDevice = new BusDevice()
                 {
                     Name = Resources_Diagnostics.txtUnknownDeviceName,
                     Address = IndividualAddToScan,
@@ -455,7 +455,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
 
                 UnkList = new ObservableCollection<BusDevice>()
                 {
-                    d
+                    unknownDevice
                 };
                 FakeList = new ObservableCollection<BusDevice>();
 
@@ -489,8 +489,8 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
         {
             try
             {
-                bool flag = await GetOrInitialializeInterface();
-                if (!flag)
+                bool isInterfaceReady = await GetOrInitialializeInterface();
+                if (!isInterfaceReady)
                 {
                     return;
                 }
@@ -504,9 +504,9 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
             catch (Exception ex)
             {
 
-                var m = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
+                var errorMessage = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
                 logger.Error("Validation CheckAddressWork : " + ex.Message);
-                dialogService.ShowDialog(m,
+                dialogService.ShowDialog(errorMessage,
                                          true,
                                          Resources_Diagnostics.errTitleError,
                                          DialogServiceButtons.OkCancel,
@@ -556,9 +556,9 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
             }
             catch (Exception ex)
             {
-                var m = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
+                var errorMessage = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
                 logger.Error("Validation ProgOnWork : " + ex.Message);
-                dialogService.ShowDialog(m,
+                dialogService.ShowDialog(errorMessage,
                                          true,
                                          Resources_Diagnostics.errTitleError,
                                          DialogServiceButtons.OkCancel,
@@ -587,9 +587,9 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
             }
             catch (Exception ex)
             {
-                var m = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
+                var errorMessage = string.Format(Resources_Diagnostics.errMsgError, ex.Message);
                 logger.Error("Validation ProgOffWork : " + ex.Message);
-                dialogService.ShowDialog(m,
+                dialogService.ShowDialog(errorMessage,
                                          true,
                                          Resources_Diagnostics.errTitleError,
                                          DialogServiceButtons.OkCancel,

@@ -279,7 +279,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
         /// Builds one log row per group event: sender device, destination name, decoded value and
         /// event type, then appends it to the log.
         /// </summary>
-        private void Bus_GroupMessageReceived(object sender, GroupEventArgs obj)
+        private void Bus_GroupMessageReceived(object sender, GroupEventArgs e)
         {
             DateTime now = DateTime.Now;
 
@@ -287,13 +287,13 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
             {
                 ReceivedTime =$"{now:d} {now:HH:mm:ss.fff}",
                 Service = Resources_Diagnostics.txtFromBus,
-                Priority = obj.MessagePriority.ToString()
+                Priority = e.MessagePriority.ToString()
             };
 
-            string sourceAddress = obj.SourceAddress.ToString();
+            string sourceAddress = e.SourceAddress.ToString();
             message.SourceAddress = sourceAddress;
 
-            string destinationAddress = obj.DestinationAddress.ToString();
+            string destinationAddress = e.DestinationAddress.ToString();
             message.DestinationAddress = destinationAddress;
 
             // Sender lookup order: the session list, then the installation, then an unknown
@@ -388,26 +388,26 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
             message.SourceName = device.Name;
             // With no destination match the connection code is empty, so the value is decoded
             // without translation.
-            message.Info = GetMessageType(obj.Value, destinationDescription != null ? destinationDescription.ConnectionCode : "" );
+            message.Info = GetMessageType(e.Value, destinationDescription != null ? destinationDescription.ConnectionCode : "" );
             message.DestinationName = destinationDescription != null ? destinationDescription.DestinationName : "";
 
             // Only read, write and response events get a Type; any other event type leaves it
             // null.
-            if (obj.EventType == GroupEventType.ValueRead)
+            if (e.EventType == GroupEventType.ValueRead)
             {
                 message.Type = @"Read";
             }
-            else if (obj.EventType == GroupEventType.ValueWrite)
+            else if (e.EventType == GroupEventType.ValueWrite)
             {
                 message.Type = @"Write";
             }
-            else if (obj.EventType == GroupEventType.ValueResponse)
+            else if (e.EventType == GroupEventType.ValueResponse)
             {
                 message.Type = @"Response";
             }
 
             // Secure messages keep their base type with a suffix, e.g. "Write (Secure)".
-            if (obj.IsSecure)
+            if (e.IsSecure)
             {
                 message.Type += @" (Secure)";
             }
@@ -435,10 +435,10 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
                     sb.AppendFormat("{0:x2}", valueByte);
                 }
                 messageType = sb.ToString().ToUpper();
-                object obj = DataPointTranslator.Instance.fromConnectionCode(connectionCode, value.Value);
-                if (obj != null)
+                object translatedValue = DataPointTranslator.Instance.fromConnectionCode(connectionCode, value.Value);
+                if (translatedValue != null)
                 {
-                    messageType += " | " + obj.ToString();
+                    messageType += " | " + translatedValue.ToString();
                 }
             }
             return messageType;
@@ -507,7 +507,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
         /// <summary>
         /// Logs a row that carries only the time.
         /// </summary>
-        private void BusOnLocalInterfaceAddressChanged(IndividualAddress obj)
+        private void BusOnLocalInterfaceAddressChanged(IndividualAddress address)
         {
             DateTime now = DateTime.Now;
 

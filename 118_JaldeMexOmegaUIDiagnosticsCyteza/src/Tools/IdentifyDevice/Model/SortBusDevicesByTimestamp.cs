@@ -17,16 +17,16 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice.Model
                 throw new ArgumentException("SortBusDevices can only sort BusDevice objects.");
             }
 
-            DateTime dateTime1 = DateTime.Parse(((BusDevice)x).LastTimestamp);
-            DateTime dateTime2 = DateTime.Parse(((BusDevice)y).LastTimestamp);
+            DateTime xTimestamp = DateTime.Parse(((BusDevice)x).LastTimestamp);
+            DateTime yTimestamp = DateTime.Parse(((BusDevice)y).LastTimestamp);
 
             // Newer timestamps sort first; equal timestamps return 0.
-            if (dateTime1 > dateTime2)
+            if (xTimestamp > yTimestamp)
             {
                 return -1;
             }
 
-            return dateTime1 == dateTime2 ? 0 : 1;
+            return xTimestamp == yTimestamp ? 0 : 1;
         }
     }
 }
