@@ -54,13 +54,13 @@ namespace JaldeMex.Omega.UI.Dali.Controls
             // Adds only groups whose GroupId is new: existing Id 1 and passed Ids 1 and 2 add just
             // group 2. ToList fixes the selection before Add runs, because the filter reads the
             // collection being changed.
-            foreach (DaliGroupViewModel group in groups.Where(g2 => !DaliGatewayDeviceGroups.Any(g1 => g1.GroupId == g2.GroupId)).ToList())
+            foreach (DaliGroupViewModel group in groups.Where(passedGroup => !DaliGatewayDeviceGroups.Any(existingGroup => existingGroup.GroupId == passedGroup.GroupId)).ToList())
             {
                 DaliGatewayDeviceGroups.Add(group);
             }
             // Picks groups in the collection whose GroupId matches no passed group, returns their
             // connected devices to the pending list and removes the group.
-            foreach (DaliGroupViewModel group in DaliGatewayDeviceGroups.Where(g1 => !groups.Any(g2 => g2.GroupId == g1.GroupId)).ToList())
+            foreach (DaliGroupViewModel group in DaliGatewayDeviceGroups.Where(existingGroup => !groups.Any(passedGroup => passedGroup.GroupId == existingGroup.GroupId)).ToList())
             {
                 foreach (DaliDeviceViewModel device in group.DevicesConnected.ToList())
                 {

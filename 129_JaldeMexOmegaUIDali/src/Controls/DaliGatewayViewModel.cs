@@ -525,9 +525,9 @@ namespace JaldeMex.Omega.UI.Dali.Controls
         /// </summary>
         private async void NewInstallationCommandExecute()
         {
-            var ret = dialogService.ShowDialog(Resources_Panel.txtNewInstallationConfirmation, true,
+            var answer = dialogService.ShowDialog(Resources_Panel.txtNewInstallationConfirmation, true,
                 Resources_Panel.txtNewInstallation, DialogServiceButtons.YesNo, DialogServiceIcon.Question);
-            if (ret != UserInputResult.Yes)
+            if (answer != UserInputResult.Yes)
                 return;
             try
             {
@@ -593,9 +593,9 @@ namespace JaldeMex.Omega.UI.Dali.Controls
         /// </summary>
         private async void PostInstallationCommandExecute()
         {
-            var ret = dialogService.ShowDialog(Resources_Panel.txtPostInstallationConfirmation, true,
+            var answer = dialogService.ShowDialog(Resources_Panel.txtPostInstallationConfirmation, true,
                 Resources_Panel.txtPostInstallation, DialogServiceButtons.YesNo, DialogServiceIcon.Question);
-            if (ret != UserInputResult.Yes)
+            if (answer != UserInputResult.Yes)
                 return;
             try
             {
@@ -791,14 +791,14 @@ namespace JaldeMex.Omega.UI.Dali.Controls
             var allDevices = new Dictionary<int, List<DaliDeviceViewModel>>();
             foreach (byte objectIndex in objectIndexes)
             {
-                var list = await daliCytezaHelper.GetDeviceConfigurationAsync(objectIndex, this, cancellationToken, progress =>
+                var channelDevices = await daliCytezaHelper.GetDeviceConfigurationAsync(objectIndex, this, cancellationToken, progress =>
                 {
                     ProgressBarDescription =
                         string.Format(Resources_Panel.txtChannelGettingDeviceConfiguration, index + 1, objectIndexes.Count);
                     ProgressBarValue = progress / 2;
                 });
-                allDevices[objectIndex] = list;
-                await daliCytezaHelper.GetDevicesStateAsync(objectIndex, list, cancellationToken, progress =>
+                allDevices[objectIndex] = channelDevices;
+                await daliCytezaHelper.GetDevicesStateAsync(objectIndex, channelDevices, cancellationToken, progress =>
                 {
                     ProgressBarDescription =
                         string.Format(Resources_Panel.txtChannelGettingDevicesState, index + 1, objectIndexes.Count);

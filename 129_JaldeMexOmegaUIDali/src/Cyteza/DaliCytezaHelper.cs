@@ -430,15 +430,15 @@ public class DaliCytezaHelper : IDisposable
             buffer[index * 2 + 0] = index;
             buffer[index * 2 + 1] = 32;
         }
-        foreach (var item in gateway.DaliGatewayDeviceGroups)
+        foreach (var group in gateway.DaliGatewayDeviceGroups)
         {
-            foreach (var device2 in item.DevicesConnected)
+            foreach (var device in group.DevicesConnected)
             {
                 // Example: a device with short address 3 in group Id 2 sets buffer[7] = 2. A short
                 // address of 64 or more throws IndexOutOfRangeException, a device listed in
                 // several groups keeps the Id of the last group enumerated, and Id is truncated to
                 // a byte.
-                buffer[device2.ShortAddress * 2 + 1] = (byte)(item.Id);
+                buffer[device.ShortAddress * 2 + 1] = (byte)(group.Id);
             }
         }
 
@@ -480,10 +480,10 @@ public class DaliCytezaHelper : IDisposable
 
         // Computed over all devices passed in, not only those with this object index. A null
         // result, meaning no address 0 to 63 is present, skips the read.
-        var tuple = GetFirstLastDaliShortAddressConnected(devices);
-        if (tuple != null)
+        var addressRange = GetFirstLastDaliShortAddressConnected(devices);
+        if (addressRange != null)
         {
-            int firstIndex = tuple.Item1, lastIndex = tuple.Item2;
+            int firstIndex = addressRange.Item1, lastIndex = addressRange.Item2;
             // Element numbering starts at 1, hence firstIndex + 1. Example: addresses 2 and 7 read
             // start 3, count 6, giving 30 bytes where element i describes address 2 + i; addresses
             // 3 to 6 are read even if absent.
@@ -495,10 +495,10 @@ public class DaliCytezaHelper : IDisposable
                 var device = devices.FirstOrDefault(d => d.ObjectIndex == objectIndex && d.ShortAddress == firstIndex + i);
                 if (device != null)
                 {
-                    byte byte1 = overAllData[i * 5 + 1];
-                    byte byte3 = overAllData[i * 5 + 3];
-                    device.FailureState = GetFailureState(byte1);
-                    device.PowerState = GetPowerState(byte3);
+                    byte failureBits = overAllData[i * 5 + 1];
+                    byte powerLevel = overAllData[i * 5 + 3];
+                    device.FailureState = GetFailureState(failureBits);
+                    device.PowerState = GetPowerState(powerLevel);
                     device.BlinkingState = GetBlinkingState();
                     device.IsLoading = false;
                 }
@@ -617,21 +617,21 @@ public class DaliCytezaHelper : IDisposable
     /// Example: 0x06 has bit 0 clear and bit 1 set, so it reports ECGFailure although bit 2 is set
     /// too, and 0x10 reports None.
     /// </summary>
-    internal static DaliDeviceFailureState GetFailureState(byte byte1)
+    internal static DaliDeviceFailureState GetFailureState(byte failureBits)
     {
-        if ((byte1 & 0x1) == 0x1)
+        if ((failureBits & 0x1) == 0x1)
         {
             return DaliDeviceFailureState.LampFailure;
         }
-        else if ((byte1 & 0x2) == 0x2)
+        else if ((failureBits & 0x2) == 0x2)
         {
             return DaliDeviceFailureState.ECGFailure;
         }
-        else if ((byte1 & 0x4) == 0x4)
+        else if ((failureBits & 0x4) == 0x4)
         {
             return DaliDeviceFailureState.ConverterFailure;
         }
-        else if ((byte1 & 0x8) == 0x8)
+        else if ((failureBits & 0x8) == 0x8)
         {
             return DaliDeviceFailureState.LifetimeExceeded;
         }
@@ -645,9 +645,9 @@ public class DaliCytezaHelper : IDisposable
     /// Only the exact values 0x00 and 0xFF map to Off and On; a dimmed level such as 0x80 yields
     /// None.
     /// </summary>
-    internal static DaliDevicePowerState GetPowerState(byte byte3)
+    internal static DaliDevicePowerState GetPowerState(byte powerLevel)
     {
-        switch (byte3)
+        switch (powerLevel)
         {
             case 0x00:
                 return DaliDevicePowerState.Off;
