@@ -74,54 +74,54 @@ namespace JaldeMex.jalneTix.Tools.CytezaUsbPatchLib
                 }
 
                 var isFound = false;
-                foreach (var subKeyName1 in usbKey.GetSubKeyNames())
+                foreach (var deviceKeyName in usbKey.GetSubKeyNames())
                 {
                     // deviceId must already be uppercase, because only the subkey name is
                     // normalized here; names from GetDetectedUsbDevices already have that form.
-                    if (subKeyName1.ToUpperInvariant() != deviceId)
+                    if (deviceKeyName.ToUpperInvariant() != deviceId)
                     {
                         continue;
                     }
                     isFound = true;
 
-                    using (var subKey1 = usbKey.OpenSubKey(subKeyName1))
+                    using (var deviceKey = usbKey.OpenSubKey(deviceKeyName))
                     {
-                    if (subKey1 == null)
+                    if (deviceKey == null)
                     {
                         throw new InvalidOperationException(
-                            $"Unable to open device registry key {subKeyName1}!");
+                            $"Unable to open device registry key {deviceKeyName}!");
                     }
 
-                    var isFound2 = false;
-                    foreach (var subKeyName2 in subKey1.GetSubKeyNames())
+                    var isParametersFound = false;
+                    foreach (var instanceKeyName in deviceKey.GetSubKeyNames())
                     {
                         // The key is opened writable, so without write access the call throws
                         // instead of returning null. A missing Device Parameters key under any
                         // instance aborts with an exception, after earlier instances have already
                         // been written.
-                        using (var subKey2 = subKey1.OpenSubKey(subKeyName2 + @"\Device Parameters", true))
+                        using (var parametersKey = deviceKey.OpenSubKey(instanceKeyName + @"\Device Parameters", true))
                         {
-                        if (subKey2 == null)
+                        if (parametersKey == null)
                         {
                             throw new InvalidOperationException(
                                 $@"Unable to open registry key HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\USB\{
-                                        subKeyName2
+                                        instanceKeyName
                                     }\Device Parameters!");
                         }
 
-                        isFound2 = true;
+                        isParametersFound = true;
                         // The three DWORD values receive value unchanged, so 0 writes 0.
-                        subKey2.SetValue("AllowIdleIrpInD3", value, RegistryValueKind.DWord);
-                        subKey2.SetValue("DeviceSelectiveSuspended", value, RegistryValueKind.DWord);
-                        subKey2.SetValue("EnhancedPowerManagementEnabled", value, RegistryValueKind.DWord);
+                        parametersKey.SetValue("AllowIdleIrpInD3", value, RegistryValueKind.DWord);
+                        parametersKey.SetValue("DeviceSelectiveSuspended", value, RegistryValueKind.DWord);
+                        parametersKey.SetValue("EnhancedPowerManagementEnabled", value, RegistryValueKind.DWord);
                         // SelectiveSuspendEnabled is stored as a one-byte binary value, so only
                         // the low byte of value is kept: 0 writes {0x00}, 1 writes {0x01}, and 256
                         // would also write {0x00}.
-                        subKey2.SetValue("SelectiveSuspendEnabled", new[] { (byte)value }, RegistryValueKind.Binary);
+                        parametersKey.SetValue("SelectiveSuspendEnabled", new[] { (byte)value }, RegistryValueKind.Binary);
                         }
                     }
 
-                    if (!isFound2)
+                    if (!isParametersFound)
                     {
                         throw new InvalidOperationException("Unable to find device parameters registry key!");
                     }
@@ -234,10 +234,10 @@ namespace JaldeMex.jalneTix.Tools.CytezaUsbPatchLib
                             // The binary form is what Apply writes: a one-byte array must be zero,
                             // and arrays of any other length are not rejected. If the value is not
                             // binary, a DWORD 0 is accepted instead.
-                            var value2 = subKey.GetValue("SelectiveSuspendEnabled") as byte[];
-                            if (value2 != null)
+                            var binaryValue = subKey.GetValue("SelectiveSuspendEnabled") as byte[];
+                            if (binaryValue != null)
                             {
-                                if (value2.Length == 1 && value2[0] != 0)
+                                if (binaryValue.Length == 1 && binaryValue[0] != 0)
                                 {
                                     return false;
                                 }
