@@ -189,14 +189,14 @@ namespace JaldeMex.Omega.Configuration
 		{
 			get
 			{
-				string text = Path.Combine(this.SoftwareDocumentFolderPath, Resources.StringTable.GetString27());
+				string folderPath = Path.Combine(this.SoftwareDocumentFolderPath, Resources.StringTable.GetString27());
 				// The getter creates the folder when it is missing, so callers can write into the
 				// returned path at once, but reading this property touches the disk.
-				if (!Directory.Exists(text))
+				if (!Directory.Exists(folderPath))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folderPath);
 				}
-				return text;
+				return folderPath;
 			}
 		}
 
@@ -206,12 +206,12 @@ namespace JaldeMex.Omega.Configuration
 			{
 				// Reading ThirdPartyDevicesFolderPath first creates the parent folder, so both
 				// levels exist before this draft folder is checked and created.
-				string text = Path.Combine(this.ThirdPartyDevicesFolderPath, Resources.StringTable.GetString28());
-				if (!Directory.Exists(text))
+				string folderPath = Path.Combine(this.ThirdPartyDevicesFolderPath, Resources.StringTable.GetString28());
+				if (!Directory.Exists(folderPath))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folderPath);
 				}
-				return text;
+				return folderPath;
 			}
 		}
 
@@ -219,17 +219,17 @@ namespace JaldeMex.Omega.Configuration
 		{
 			get
 			{
-				string text = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+				string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 				// When the documents path begins with the table prefix, a second table string is
 				// put in front of the whole path before the folder names are added; otherwise the
 				// path is used as Windows returns it.
-				if (text.StartsWith(Resources.StringTable.GetString29()))
+				if (documentsPath.StartsWith(Resources.StringTable.GetString29()))
 				{
-					text = Resources.StringTable.GetString30() + text;
+					documentsPath = Resources.StringTable.GetString30() + documentsPath;
 				}
 				// Uses the same documents segment as SoftwareDocumentFolderPath, so projects sit
 				// inside that tree, apart from any prefix added above.
-				return Path.Combine(text, this.JaldeMexFolder, Resources.StringTable.GetString26(), this.ProjectsFolder);
+				return Path.Combine(documentsPath, this.JaldeMexFolder, Resources.StringTable.GetString26(), this.ProjectsFolder);
 			}
 		}
 

@@ -193,14 +193,14 @@ namespace JaldeMex.Omega.Configuration
 		{
 			get
 			{
-				string text = Path.Combine(this.SoftwareDocumentFolderPath, Resources.StringTable.GetString27());
+				string folderPath = Path.Combine(this.SoftwareDocumentFolderPath, Resources.StringTable.GetString27());
 				// Creates the folder when it is missing, so reading the property can write to
 				// disk.
-				if (!Directory.Exists(text))
+				if (!Directory.Exists(folderPath))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folderPath);
 				}
-				return text;
+				return folderPath;
 			}
 		}
 
@@ -210,12 +210,12 @@ namespace JaldeMex.Omega.Configuration
 			{
 				// Going through ThirdPartyDevicesFolderPath creates the parent before the draft
 				// folder is checked.
-				string text = Path.Combine(this.ThirdPartyDevicesFolderPath, Resources.StringTable.GetString28());
-				if (!Directory.Exists(text))
+				string folderPath = Path.Combine(this.ThirdPartyDevicesFolderPath, Resources.StringTable.GetString28());
+				if (!Directory.Exists(folderPath))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(folderPath);
 				}
-				return text;
+				return folderPath;
 			}
 		}
 
@@ -223,15 +223,15 @@ namespace JaldeMex.Omega.Configuration
 		{
 			get
 			{
-				string text = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+				string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 				// If the documents path begins with the table prefix, another table string is
 				// placed in front of it; the result then gets the same documents segment as
 				// SoftwareDocumentFolderPath, followed by ProjectsFolder.
-				if (text.StartsWith(Resources.StringTable.GetString29()))
+				if (documentsPath.StartsWith(Resources.StringTable.GetString29()))
 				{
-					text = Resources.StringTable.GetString30() + text;
+					documentsPath = Resources.StringTable.GetString30() + documentsPath;
 				}
-				return Path.Combine(text, this.JaldeMexFolder, Resources.StringTable.GetString41(), this.ProjectsFolder);
+				return Path.Combine(documentsPath, this.JaldeMexFolder, Resources.StringTable.GetString41(), this.ProjectsFolder);
 			}
 		}
 

@@ -43,9 +43,9 @@ namespace JaldeMex.Omega.Configuration.ControllerEnvironment
 			}
 			using (StreamReader streamReader = new StreamReader(CloudEnvironmentService.configFilePath))
 			{
-				string text = streamReader.ReadToEnd();
+				string encryptedJson = streamReader.ReadToEnd();
 				streamReader.Close();
-				string json = JaldeMex.Omega.Modules.AESEncrypteDecrypte.AESEncrypteDecrypte.DecrypteStringWithPassword(text, this.configSettings.GlobalAESKey);
+				string json = JaldeMex.Omega.Modules.AESEncrypteDecrypte.AESEncrypteDecrypte.DecrypteStringWithPassword(encryptedJson, this.configSettings.GlobalAESKey);
 				this.configuration = JsonConvert.DeserializeObject<CloudEnvironmentConfiguration>(json);
 				// Any stored value other than Production is replaced by the default and written
 				// back, so after loading, Environment is always Production.

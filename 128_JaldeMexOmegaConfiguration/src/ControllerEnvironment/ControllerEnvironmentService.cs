@@ -46,9 +46,9 @@ namespace JaldeMex.Omega.Configuration.ControllerEnvironment
 			}
 			using (StreamReader streamReader = new StreamReader(ControllerEnvironmentService.configFilePath))
 			{
-				string text = streamReader.ReadToEnd();
+				string encryptedJson = streamReader.ReadToEnd();
 				streamReader.Close();
-				string json = AESEncrypteDecrypte.DecrypteStringWithPassword(text, this.configSettings.GlobalAESKey);
+				string json = AESEncrypteDecrypte.DecrypteStringWithPassword(encryptedJson, this.configSettings.GlobalAESKey);
 				this.configuration = JsonConvert.DeserializeObject<ControllerEnvironmentConfiguration>(json);
 				// Non-Production values read from disk are reset to Production and saved, so a
 				// value set through Environment lasts only until the next load.
