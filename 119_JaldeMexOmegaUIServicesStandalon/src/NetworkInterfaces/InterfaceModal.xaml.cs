@@ -395,13 +395,13 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
         }
 
         /// <summary>
-        /// Same flow as adding, but the form starts from obj's values and obj is passed back to
-        /// EditInterface together with the edited fields.
+        /// Same flow as adding, but the form starts from connectionInterface's values, and it is
+        /// passed back to EditInterface together with the edited fields.
         /// </summary>
-        private void EditInterfaceExecute(DisplayConnectionInterface obj)
+        private void EditInterfaceExecute(DisplayConnectionInterface connectionInterface)
         {
             AddInterfaceControl view = new AddInterfaceControl();
-            AddInterfaceViewModel viewModel = new AddInterfaceViewModel(obj);
+            AddInterfaceViewModel viewModel = new AddInterfaceViewModel(connectionInterface);
             ModalDialogWindow modalDialogWindow = new ModalDialogWindow(view, true,
                 Resources_StandAlone.txtInterfaceEditTitle, DialogButtons.OkCancel,
                 DialogIcon.None, "", "",
@@ -416,7 +416,7 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
                 return;
             }
 
-            model.EditInterface(obj, viewModel.Name, viewModel.IndividualAddress, viewModel.IpAddress,
+            model.EditInterface(connectionInterface, viewModel.Name, viewModel.IndividualAddress, viewModel.IpAddress,
                 viewModel.Server,
                 UInt16.Parse(viewModel.Port), viewModel.UseNat);
         }
