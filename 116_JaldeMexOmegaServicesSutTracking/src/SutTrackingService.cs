@@ -123,7 +123,7 @@ namespace JaldeMex.Omega.Services.SutTracking
 
             var projectSUTDto = new ProjectDto
             {
-                NumberFloors = (int)project.NumberFloors,
+                NumberFloors = project.NumberFloors,
                 ProjectCountry = project.ProjectCountry,
                 ProjectCountryCatalog = project.ProjectCountryCatalog,
                 ProjectGuid = project.ProjectGuid,

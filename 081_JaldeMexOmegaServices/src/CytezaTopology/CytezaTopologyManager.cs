@@ -1131,7 +1131,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
             CytezaLine cytezaLine = CytezaAreas[area].Lines[line];
             int repeaterIa = repeaterReservedAddresses[seg - 2];
 
-            if (SModeDeviceDesigner.CheckAddressFree(repeater, cytezaLine.LineModel, (int)repeaterIa) == 0) { return repeaterIa; }
+            if (SModeDeviceDesigner.CheckAddressFree(repeater, cytezaLine.LineModel, repeaterIa) == 0) { return repeaterIa; }
 
             // Flattens every segment of the line into (segment id, device) pairs, so that
             // InternalMoveDevice knows which segment the occupying device comes from.
