@@ -166,9 +166,9 @@ namespace JaldeMex.Omega.Common.Toolkit
         {
             // windows
             var windowOsImage = $"Images\\ProductImage\\Solution{(isZallanex ? "Zallanex" : "Custom")}.png";
-            var schemaFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, windowOsImage);
-            if(File.Exists(schemaFolder) || File.Exists(schemaFolder))
-                return new BitmapImage(new Uri(schemaFolder, UriKind.Absolute));
+            var imagePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, windowOsImage);
+            if(File.Exists(imagePath) || File.Exists(imagePath))
+                return new BitmapImage(new Uri(imagePath, UriKind.Absolute));
 
             var macOsImage = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), windowOsImage);
             if(File.Exists(macOsImage))
@@ -185,9 +185,9 @@ namespace JaldeMex.Omega.Common.Toolkit
         {
             // windows
             var windowOsImage = "Images\\ProductImage\\Scene.png";
-            var schemaFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, windowOsImage);
-            if(File.Exists(schemaFolder) || File.Exists(schemaFolder))
-                return new BitmapImage(new Uri(schemaFolder, UriKind.Absolute));
+            var imagePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, windowOsImage);
+            if(File.Exists(imagePath) || File.Exists(imagePath))
+                return new BitmapImage(new Uri(imagePath, UriKind.Absolute));
 
             var macOsImage = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), windowOsImage);
             if(File.Exists(macOsImage))
@@ -233,18 +233,18 @@ namespace JaldeMex.Omega.Common.Toolkit
 
 
             // windows
-            var schemaFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, defaultImage);
+            var imagePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, defaultImage);
 
             // mac
-            if(File.Exists(schemaFolder) != true)
-                schemaFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), defaultImage);
+            if(File.Exists(imagePath) != true)
+                imagePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), defaultImage);
 
             // By this point the path refers to the assembly directory only if the base-directory
             // file was missing, so a file absent from both places ends in null, and every loader
             // passes that null on.
-            if(File.Exists(schemaFolder))
+            if(File.Exists(imagePath))
             {
-                var image = new BitmapImage(new Uri(schemaFolder, UriKind.Absolute));
+                var image = new BitmapImage(new Uri(imagePath, UriKind.Absolute));
                 image.Freeze();
                 return image;
             }
