@@ -47,19 +47,19 @@ namespace JaldeMex.Omega.Services.Commissioning
             var unlinkedLoads = InstallationDesigner.CheckPowerLinked(installation);
             foreach (var unlinkedLoadId in unlinkedLoads)
             {
-                var u = loads.FirstOrDefault(l => l.Id.Equals(unlinkedLoadId));
-                errorDetails.Add(new DevicesErrorDetails { Device = u, Error = UnlinkedLoadError });
+                var unlinkedLoad = loads.FirstOrDefault(l => l.Id.Equals(unlinkedLoadId));
+                errorDetails.Add(new DevicesErrorDetails { Device = unlinkedLoad, Error = UnlinkedLoadError });
             }
 
             var busDevices = lines.Cast<BusDevice>();
-            foreach (var d in busDevices)
+            foreach (var busDevice in busDevices)
             {
                 // Only twisted-pair bus devices with no links are flagged, and line and IP
                 // couplers are skipped. This is a warning kind, not a critical one.
-                if (d.GetLinks().Count == 0 && d.BusType == BusType.Tp &&
-                    !BusDeviceDesigner.IsLineCoupler(d) && !BusDeviceDesigner.IsIpCoupler(d))
+                if (busDevice.GetLinks().Count == 0 && busDevice.BusType == BusType.Tp &&
+                    !BusDeviceDesigner.IsLineCoupler(busDevice) && !BusDeviceDesigner.IsIpCoupler(busDevice))
                 {
-                    errorDetails.Add(new DevicesErrorDetails { Device = d, Error = UnlinkedDeviceWarning });
+                    errorDetails.Add(new DevicesErrorDetails { Device = busDevice, Error = UnlinkedDeviceWarning });
                 }
             }
 
@@ -68,8 +68,8 @@ namespace JaldeMex.Omega.Services.Commissioning
             var unconnectedLoads = InstallationDesigner.CheckPowerConnected(installation);
             foreach (var unconnectedLoadId in unconnectedLoads)
             {
-                var d = loads.FirstOrDefault(l => l.Id.Equals(unconnectedLoadId));
-                errorDetails.Add(new DevicesErrorDetails { Device = d, Error = UnconnectedLoadError });
+                var unconnectedLoad = loads.FirstOrDefault(l => l.Id.Equals(unconnectedLoadId));
+                errorDetails.Add(new DevicesErrorDetails { Device = unconnectedLoad, Error = UnconnectedLoadError });
             }
 
             return errorDetails;
@@ -152,19 +152,19 @@ namespace JaldeMex.Omega.Services.Commissioning
                         var parameters = function.GetParameters(true);
                         foreach (var parameter in parameters)
                         {
-                            var p = parameter.Definition;
+                            var definition = parameter.Definition;
                             // Only range parameters in decimal format are checked; parameters of
                             // any other type are never reported.
-                            if (p.Type != null && p.Type.Type == ParameterTypeType.Range && p.Type.RangeParameter.Format == DataFormat.Dec)
+                            if (definition.Type != null && definition.Type.Type == ParameterTypeType.Range && definition.Type.RangeParameter.Format == DataFormat.Dec)
                             {
-                                var min = p.Type.RangeParameter.Min;
-                                var max = p.Type.RangeParameter.Max;
+                                var min = definition.Type.RangeParameter.Min;
+                                var max = definition.Type.RangeParameter.Max;
                                 // A value is out of range when it is empty, cannot be parsed as a
                                 // double in the current culture, or lies outside min to max
                                 // inclusive. For example, with min 0 and max 100, "100" passes
                                 // while "150", "" and "abc" are reported.
-                                var ok = double.TryParse(parameter.Value, out var numericValue);
-                                if (string.IsNullOrEmpty(parameter.Value) || !ok || numericValue < min || numericValue > max)
+                                var isNumber = double.TryParse(parameter.Value, out var numericValue);
+                                if (string.IsNullOrEmpty(parameter.Value) || !isNumber || numericValue < min || numericValue > max)
                                 {
                                     errorDetails.Add(new ParametersErrorDetails
                                     {

@@ -134,8 +134,8 @@ namespace JaldeMex.Omega.Services.Controllers
         {
             get
             {
-                PasswordHelper ph = new PasswordHelper();
-                var result = ph.AdminPasswordCheck(_password);
+                PasswordHelper passwordHelper = new PasswordHelper();
+                var result = passwordHelper.AdminPasswordCheck(_password);
 
                 return result.ErrorCode == PasswordValiationCode.Ok;
             }
@@ -214,8 +214,8 @@ namespace JaldeMex.Omega.Services.Controllers
         {
             get
             {
-                PasswordHelper ph = new PasswordHelper();
-                var result = ph.AdminPasswordCheck(_passwordNew);
+                PasswordHelper passwordHelper = new PasswordHelper();
+                var result = passwordHelper.AdminPasswordCheck(_passwordNew);
 
                 return result.ErrorCode == PasswordValiationCode.Ok;
             }

@@ -119,12 +119,12 @@ namespace JaldeMex.Omega.Services.ProjectManagement
             // An existing project file is never reused: suffixes _1, _2 and so on are tried in
             // turn, so with Home and Home_1 taken the new file becomes Home_2. Only the project
             // file is checked, not the metadata file.
-            var nb = 1;
+            var suffix = 1;
             while (File.Exists(path))
             {
                 path = Path.Combine(
                     configSettings.OmegaProjectFolderPath, 
-                    fileName + "_" + (nb++) + configSettings.MetadataFileExtensionOpf);
+                    fileName + "_" + (suffix++) + configSettings.MetadataFileExtensionOpf);
             }
 
             // Metadata is written before the database exists, flagged new and not corrupted;
