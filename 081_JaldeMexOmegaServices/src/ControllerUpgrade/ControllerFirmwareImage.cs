@@ -40,8 +40,7 @@ namespace JaldeMex.Omega.Services.ControllerUpgrade
             {
                 // Keys missing from the manifest leave Version or VersionId null, an empty file
                 // yields null, and malformed JSON throws to the caller.
-                var versionInformationFile = JsonConvert.DeserializeObject<VersionInfo>(File.ReadAllText(manifestFilePath));
-                return versionInformationFile;
+                return JsonConvert.DeserializeObject<VersionInfo>(File.ReadAllText(manifestFilePath));
             }
             else
             {
