@@ -419,7 +419,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
             ProjectSurface = Project.Surface.ToString(System.Globalization.CultureInfo.CurrentCulture);
             // A CountryEnum of 0 counts as unset, so the country is then looked up from the older
             // CustomerCountryIndex.
-            SelectedCustomerCountry = Project.CustomerCountry != (CountryEnum)0 ? Country.GetCountryByEnum(Project.CustomerCountry) : Country.GetCountryFromOldIndex(Project.CustomerCountryIndex);
+            SelectedCustomerCountry = Project.CustomerCountry != CountryEnum.Undefined ? Country.GetCountryByEnum(Project.CustomerCountry) : Country.GetCountryFromOldIndex(Project.CustomerCountryIndex);
             // Taken after ProjectName is assigned, so it holds the name as loaded, or an empty
             // string for a new project.
             oldEditedProjectName = ProjectName;
@@ -716,7 +716,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
                         RemoveErrorMessage("SelectedCustomerCountry");
 
                         // CountryEnum 0 is treated as "no country chosen".
-                        if (SelectedCustomerCountry.AsCountryEnum == (CountryEnum)0)
+                        if (SelectedCustomerCountry.AsCountryEnum == CountryEnum.Undefined)
                         {
                             error = Resources_ProjectManagement.projectInformationCustomerCountryEmptyError;
                             AddErrorMessage("SelectedCustomerCountry", error);
@@ -752,7 +752,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement.ProjectInformation
 
                         // A null catalog passes this check; only a region whose enum value is 0 is
                         // rejected.
-                        if (SelectedCatalog != null && SelectedCatalog.AsRegionEnum == (RegionEnum)0)
+                        if (SelectedCatalog != null && SelectedCatalog.AsRegionEnum == RegionEnum.All)
                         {
                             error = Resources_ProjectManagement.projectInformationCatalogEmptyError;
                             AddErrorMessage("SelectedCatalog", error);
