@@ -977,18 +977,18 @@ namespace JaldeMex.Omega.Services.CytezaTopology
         /// </summary>
         public void RemoveDeviceFromSegment(CytezaDevice device, int area, int line, int seg)
         {
-            CytezaSegment seggg = CytezaAreas[area].Lines[line].Segments[seg - 1];
+            CytezaSegment cytezaSegment = CytezaAreas[area].Lines[line].Segments[seg - 1];
             Line installationLine = installation.GetLines().FirstOrDefault(l => l.Address == 0);
 
             /*reset the device IA to 15.15.255 (NetworkId = 0, IA = 0)*/
             SModeDeviceDesigner.UpdateIA(device.BusDevice, installationLine, 4, 0);
 
-            seggg.Devices.Remove(device);
+            cytezaSegment.Devices.Remove(device);
 
             AssociatedDevices.Remove(device);
             NotAssociatedDevices.Add(device);
 
-            seggg.Consumption -= device.BusDevice.CatalogProduct.Consumption;
+            cytezaSegment.Consumption -= device.BusDevice.CatalogProduct.Consumption;
 
             DevicesVerification(area, line, seg);
             this.ComputeTopologyConsumption();
@@ -1595,10 +1595,10 @@ namespace JaldeMex.Omega.Services.CytezaTopology
             }
             else if (participantLines.Count == 1)
             {
-                CytezaLine oll = participantLines.First();
-                if (oll.Id == 0)
+                CytezaLine soleLine = participantLines.First();
+                if (soleLine.Id == 0)
                 {
-                    CheckConsumption(area, oll.Id, 1, CytezaLevel.Line);
+                    CheckConsumption(area, soleLine.Id, 1, CytezaLevel.Line);
                 }
                 else if (area != 0)
                 {
@@ -1608,7 +1608,7 @@ namespace JaldeMex.Omega.Services.CytezaTopology
                         CytezaAreas[area].Lines[0].LineModel = null;
                         CytezaAreas[area].LineCoupler = DeleteDevice(CytezaAreas[area].LineCoupler);
                         CytezaAreas[area].Lines[0].PowerSupply = DeleteDevice(CytezaAreas[area].Lines[0].PowerSupply);
-                        oll.LineCoupler = DeleteDevice(oll.LineCoupler);
+                        soleLine.LineCoupler = DeleteDevice(soleLine.LineCoupler);
                     }
                 }
             }
@@ -1621,16 +1621,16 @@ namespace JaldeMex.Omega.Services.CytezaTopology
 
                 CheckConsumption(area, 0, 1, CytezaLevel.Line);
 
-                foreach (var pl in participantLines)
+                foreach (var participantLine in participantLines)
                 {
-                    if (pl.Id != 0)
+                    if (participantLine.Id != 0)
                     {
-                        if (pl.LineCoupler == null)
+                        if (participantLine.LineCoupler == null)
                         {
-                            CreateCoreCoupler(area, pl.Id, CytezaLevel.Line);
+                            CreateCoreCoupler(area, participantLine.Id, CytezaLevel.Line);
                         }
 
-                        CheckConsumption(area, pl.Id, 1, CytezaLevel.Segment);
+                        CheckConsumption(area, participantLine.Id, 1, CytezaLevel.Segment);
                     }
                 }
             }
@@ -1639,11 +1639,11 @@ namespace JaldeMex.Omega.Services.CytezaTopology
              * for every line in the area
              * if the line coupler isn't null and the line has no participants then delete the line coupler
              */
-            foreach (var li in cytezaArea.Lines)
+            foreach (var cytezaLine in cytezaArea.Lines)
             {
-                if (li.Id != 0 && !LineHasParticipants(li.LineModel))
+                if (cytezaLine.Id != 0 && !LineHasParticipants(cytezaLine.LineModel))
                 {
-                    li.LineCoupler = DeleteDevice(li.LineCoupler);
+                    cytezaLine.LineCoupler = DeleteDevice(cytezaLine.LineCoupler);
                 }
             }
         }
@@ -1668,31 +1668,31 @@ namespace JaldeMex.Omega.Services.CytezaTopology
              */
             if (participantArea.Count == 1)
             {
-                CytezaArea oa = participantArea.First();
-                if (oa.Id == 0)
+                CytezaArea soleArea = participantArea.First();
+                if (soleArea.Id == 0)
                 {
                     //the CheckConsumption() will create a power supply if the area has one participant
-                    CheckConsumption(oa.Id, 0, 1, CytezaLevel.Area);
+                    CheckConsumption(soleArea.Id, 0, 1, CytezaLevel.Area);
                 }
                 else
                 {
                     //there is no needed for a power supply for the first segment and a coupler for the connected area if there is only one participant
                     CytezaAreas[0].PowerSupply = DeleteDevice(CytezaAreas[0].PowerSupply);
-                    oa.LineCoupler = DeleteDevice(oa.LineCoupler);
+                    soleArea.LineCoupler = DeleteDevice(soleArea.LineCoupler);
                     /*
                      * if the participant area has one participant connected directly to its line
                      */
-                    var participantLines = oa.Lines.Where(l => this.LineHasParticipants(l.LineModel)).ToList();
+                    var participantLines = soleArea.Lines.Where(l => this.LineHasParticipants(l.LineModel)).ToList();
                     if (participantLines.Count == 1)
                     {
-                        CytezaLine ol = participantLines.First();
-                        ol.LineCoupler = DeleteDevice(ol.LineCoupler);
+                        CytezaLine soleLine = participantLines.First();
+                        soleLine.LineCoupler = DeleteDevice(soleLine.LineCoupler);
 
-                        if (ol.Id != 0 && oa.Lines[0].LineModel != null)
+                        if (soleLine.Id != 0 && soleArea.Lines[0].LineModel != null)
                         {
-                            InstallationDesigner.DeleteLine(installation, oa.Lines[0].LineModel);
-                            oa.Lines[0].LineModel = null;
-                            oa.Lines[0].PowerSupply = DeleteDevice(ol.PowerSupply);
+                            InstallationDesigner.DeleteLine(installation, soleArea.Lines[0].LineModel);
+                            soleArea.Lines[0].LineModel = null;
+                            soleArea.Lines[0].PowerSupply = DeleteDevice(soleLine.PowerSupply);
                         }
                     }
                 }
@@ -1701,33 +1701,33 @@ namespace JaldeMex.Omega.Services.CytezaTopology
             {
                 CheckConsumption(0, 0, 1, CytezaLevel.Area);
 
-                foreach (var pa in participantArea)
+                foreach (var cytezaArea in participantArea)
                 {
-                    if (pa.Id != 0)
+                    if (cytezaArea.Id != 0)
                     {
                         //if the area has no line
-                        if (CytezaAreas[pa.Id].Lines[0].LineModel == null)
+                        if (CytezaAreas[cytezaArea.Id].Lines[0].LineModel == null)
                         {
-                            CreateCoreLine(pa.Id, 0);
+                            CreateCoreLine(cytezaArea.Id, 0);
                         }
 
-                        if (CytezaAreas[pa.Id].Lines[0].PowerSupply == null)
+                        if (CytezaAreas[cytezaArea.Id].Lines[0].PowerSupply == null)
                         {
-                            CreateCorePowerSupply(pa.Id, 0, 1, CytezaLevel.Line);
+                            CreateCorePowerSupply(cytezaArea.Id, 0, 1, CytezaLevel.Line);
                         }
 
                         //if the area has no link with the area0
-                        if (pa.LineCoupler == null)
+                        if (cytezaArea.LineCoupler == null)
                         {
-                            CreateCoreCoupler(pa.Id, 0, CytezaLevel.Area);
+                            CreateCoreCoupler(cytezaArea.Id, 0, CytezaLevel.Area);
                         }
                     }
 
-                    foreach (var ol in pa.Lines)
+                    foreach (var cytezaLine in cytezaArea.Lines)
                     {
-                        if (ol.Id > 0 && ol.LineModel != null && ol.LineCoupler == null)
+                        if (cytezaLine.Id > 0 && cytezaLine.LineModel != null && cytezaLine.LineCoupler == null)
                         {
-                            CreateCoreCoupler(pa.Id, ol.Id, CytezaLevel.Line);
+                            CreateCoreCoupler(cytezaArea.Id, cytezaLine.Id, CytezaLevel.Line);
                         }
                     }
                 }
@@ -1756,54 +1756,54 @@ namespace JaldeMex.Omega.Services.CytezaTopology
 
             if (participantArea.Count == 1)
             {
-                var oa = participantArea.First();
+                var soleArea = participantArea.First();
 
                 /*
                  *as for the TpBackbone, there is no needed for  links between the two last areas if there is one device in one of them
                  */
-                oa.LineCoupler = DeleteDevice(oa.LineCoupler);
+                soleArea.LineCoupler = DeleteDevice(soleArea.LineCoupler);
 
                 /*
                  * if the unique participant area has one participant connected directly to its line
                  */
-                var participantLines = oa.Lines.Where(l => this.LineHasParticipants(l.LineModel)).ToList();
+                var participantLines = soleArea.Lines.Where(l => this.LineHasParticipants(l.LineModel)).ToList();
                 if (participantLines.Count == 1)
                 {
-                    CytezaLine ol = participantLines.First();
-                    ol.LineCoupler = DeleteDevice(ol.LineCoupler);
+                    CytezaLine soleLine = participantLines.First();
+                    soleLine.LineCoupler = DeleteDevice(soleLine.LineCoupler);
 
-                    if (ol.Id != 0 && oa.Lines[0].LineModel != null) //if a participant line from an area0 has a device connected directly to its line
+                    if (soleLine.Id != 0 && soleArea.Lines[0].LineModel != null) //if a participant line from an area0 has a device connected directly to its line
                     {
-                        InstallationDesigner.DeleteLine(installation, oa.Lines[0].LineModel);
-                        oa.Lines[0].LineModel = null;
-                        oa.Lines[0].PowerSupply = DeleteDevice(ol.PowerSupply);
+                        InstallationDesigner.DeleteLine(installation, soleArea.Lines[0].LineModel);
+                        soleArea.Lines[0].LineModel = null;
+                        soleArea.Lines[0].PowerSupply = DeleteDevice(soleLine.PowerSupply);
                     }
                 }
             }
             else if (participantArea.Count > 1)
             {
-                foreach (var pa in participantArea)
+                foreach (var cytezaArea in participantArea)
                 {
-                    if (pa.Id != 0 && pa.LineCoupler == null)
+                    if (cytezaArea.Id != 0 && cytezaArea.LineCoupler == null)
                     {
-                        if (CytezaAreas[pa.Id].Lines[0].LineModel == null)
+                        if (CytezaAreas[cytezaArea.Id].Lines[0].LineModel == null)
                         {
-                            CreateCoreLine(pa.Id, 0);
+                            CreateCoreLine(cytezaArea.Id, 0);
                         }
 
-                        if (CytezaAreas[pa.Id].Lines[0].PowerSupply == null)
+                        if (CytezaAreas[cytezaArea.Id].Lines[0].PowerSupply == null)
                         {
-                            CreateCorePowerSupply(pa.Id, 0, 1, CytezaLevel.Line);
+                            CreateCorePowerSupply(cytezaArea.Id, 0, 1, CytezaLevel.Line);
                         }
 
-                        CreateCoreRouter(pa.Id, 0, CytezaLevel.Area);
+                        CreateCoreRouter(cytezaArea.Id, 0, CytezaLevel.Area);
                     }
 
-                    foreach (var ol in pa.Lines)
+                    foreach (var cytezaLine in cytezaArea.Lines)
                     {
-                        if (ol.Id > 0 && ol.LineModel != null && ol.LineCoupler == null)
+                        if (cytezaLine.Id > 0 && cytezaLine.LineModel != null && cytezaLine.LineCoupler == null)
                         {
-                            CreateCoreCoupler(pa.Id, ol.Id, CytezaLevel.Line);
+                            CreateCoreCoupler(cytezaArea.Id, cytezaLine.Id, CytezaLevel.Line);
                         }
                     }
                 }
