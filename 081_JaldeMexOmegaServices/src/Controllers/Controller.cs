@@ -1116,22 +1116,22 @@ namespace JaldeMex.Omega.Services.Controllers
             {
                 var country = ProjectManagerService.CurrentProject.Project.CustomerCountry;
                 var catalog = ProjectManagerService.CurrentProject.Project.ProjectPreferences.Catalog;
-                var nala = false;
+                var isSupportedRegion = false;
                 // Either condition is enough: a listed catalog code or a listed customer country
-                // sets nala.
+                // sets isSupportedRegion.
                 if (catalog == "DE" || catalog == "FR" || catalog == "IT" || catalog == "SE" || catalog == "ES" ||
                     country == AppPreferences.AppSettings.CountryEnum.Brazil || country == AppPreferences.AppSettings.CountryEnum.Columbia ||
                     country == AppPreferences.AppSettings.CountryEnum.Egypt || country == AppPreferences.AppSettings.CountryEnum.Mexico ||
                     country == AppPreferences.AppSettings.CountryEnum.UnitedArabEmirates)
                 {
-                    nala = true;
+                    isSupportedRegion = true;
                 }
 
-                // Example: a Spacelynk controller in a project with catalog DE gives nala true but
-                // sppk false, so the result is false.
-                var sppk = Type == EnumControllerType.Homelynk;
+                // Example: a Spacelynk controller in a project with catalog DE gives isSupportedRegion
+                // true but isHomelynk false, so the result is false.
+                var isHomelynk = Type == EnumControllerType.Homelynk;
 
-                return nala && sppk;
+                return isSupportedRegion && isHomelynk;
             }
         }
         #endregion
