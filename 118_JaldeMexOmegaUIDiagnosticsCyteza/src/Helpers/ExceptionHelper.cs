@@ -16,14 +16,14 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Helpers {
         public string HandleConnectionException(Exception e) {
             string cause = e.Message;
 
-            var ce = e as ConnectorException;
-            if (ce != null) {
+            var connectorException = e as ConnectorException;
+            if (connectorException != null) {
                 (DIHelper.GetRequiredService<IInterfaceHelper>() as IInterfaceHelper).SelectedInterface = null;
                 cause = e.Message;
                 // The source string must match exactly. Failures from other backends, or with
                 // other causes, keep e.Message.
-                if (ce.Source == "Cyteza.Falcon.UsbAccessWindows") {
-                    switch (ce.Cause) {
+                if (connectorException.Source == "Cyteza.Falcon.UsbAccessWindows") {
+                    switch (connectorException.Cause) {
                         case ConnectorExceptionCause.BackendUnavailable:
                         case ConnectorExceptionCause.InterfaceLocked:
                         case ConnectorExceptionCause.AccessDenied:

@@ -47,16 +47,16 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.DPT {
             // Only assemblies already loaded when Instance is first touched are scanned, so a
             // subclass in an assembly loaded later is never registered. Each derived type needs a
             // parameterless constructor for Activator.CreateInstance.
-            foreach (var t in AppDomain.CurrentDomain.GetAssemblies().SelectMany(s => s.GetTypes()).Where(p => type.IsAssignableFrom(p) && p != type))
+            foreach (var dataPointType in AppDomain.CurrentDomain.GetAssemblies().SelectMany(s => s.GetTypes()).Where(p => type.IsAssignableFrom(p) && p != type))
             {
-                var dp = (DataPoint)Activator.CreateInstance(t);
+                var dataPoint = (DataPoint)Activator.CreateInstance(dataPointType);
 
-                foreach (var id in dp.Ids)
+                foreach (var id in dataPoint.Ids)
                 {
                     // Add throws if two subclasses list the same id. Because this runs inside the
                     // static Instance initializer, the whole class would then fail with a
                     // TypeInitializationException.
-                    _dataPoints.Add(id, dp);
+                    _dataPoints.Add(id, dataPoint);
                 }
             }
         }

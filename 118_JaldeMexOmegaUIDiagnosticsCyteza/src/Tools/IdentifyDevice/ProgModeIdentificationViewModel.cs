@@ -511,12 +511,12 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
         /// </summary>
         private bool GetOrInitialializeInterface()
         {
-            DisplayConnectionInterface intf = _interfaceHelper.SelectedInterface;
+            DisplayConnectionInterface currentInterface = _interfaceHelper.SelectedInterface;
 
             //We need to kill all the ETS SDK process as it can be running from another SDK process without project management
             EtsManager.Instance.KillAllETSProcesses();
 
-            if (intf == null)
+            if (currentInterface == null)
             {
                 // open the selection dialog
                 StartWork(Resources_Diagnostics.statusInterfacesConnected);

@@ -253,18 +253,18 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
             this.MissingRootItem = new ProjectTreeViewItem();
             this.UnknownRootItem = new ProjectTreeViewItem();
 
-            var datas = this.LoadPreviousData();
+            var savedData = this.LoadPreviousData();
 
-            if (datas != null)
+            if (savedData != null)
             {
-                this.projectName = datas.ProjectName;
+                this.projectName = savedData.ProjectName;
 
-                this.ScanBusDevicesLine = datas.LineScanned;
-                this.ScanBusDevicesFoundList = new ObservableCollection<BusDevice>(datas.FoundDevices);
+                this.ScanBusDevicesLine = savedData.LineScanned;
+                this.ScanBusDevicesFoundList = new ObservableCollection<BusDevice>(savedData.FoundDevices);
 
-                this.MissingBusDevicesList = new ObservableCollection<BusDevice>(datas.MissingDevices);
+                this.MissingBusDevicesList = new ObservableCollection<BusDevice>(savedData.MissingDevices);
                     
-                this.UnknownBusDevicesFoundList = new ObservableCollection<BusDevice>(datas.UnknownDevices);
+                this.UnknownBusDevicesFoundList = new ObservableCollection<BusDevice>(savedData.UnknownDevices);
 
                 // Trees are built here without the OnUi helpers, on the thread that constructs the
                 // view model.
@@ -855,8 +855,8 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
                     }
                 case DomainType.Static:
                     {
-                        var dom = root.Children.FirstOrDefault(i => (i.Type == TreeViewItemType.Domain) && (i.Name == domain.Name)) ?? new ProjectTreeViewItem(root, TreeViewItemType.Domain, domain.Name, onUi);
-                        dom.AddChild(deviceItem, onUi);
+                        var domainItem = root.Children.FirstOrDefault(i => (i.Type == TreeViewItemType.Domain) && (i.Name == domain.Name)) ?? new ProjectTreeViewItem(root, TreeViewItemType.Domain, domain.Name, onUi);
+                        domainItem.AddChild(deviceItem, onUi);
                         break;
                     }
             }
