@@ -94,16 +94,16 @@ namespace JaldeMex.Omega.Services.Commissioning
                 if (domain != null)
                 {
                     var controllers = incompleteLink.GetMembers(FunctionType.External);
-                    var bIncompleteDueToController = true;
+                    var isIncompleteDueToController = true;
                     foreach (var controller in controllers)
                     {
                         var function = controller.Function;
                         if (function != null && function.FunctionType != FunctionType.System)
                         {
-                            bIncompleteDueToController = false;
+                            isIncompleteDueToController = false;
                         }
                     }
-                    if (bIncompleteDueToController)
+                    if (isIncompleteDueToController)
                     {
                         var toBeRemovedLink = domain.GetLinks().FirstOrDefault(l => l.Id == incompleteLink.Id);
                         if (toBeRemovedLink != null)

@@ -624,12 +624,12 @@ namespace JaldeMex.Omega.Services.ProjectManagement
                     var projectFileOmd = Path.ChangeExtension(projectFile, settings.MetadataFileExtensionOmd);
                     if (File.Exists(projectFileOmd))
                     {
-                        ProjectMetadata pmd = JsonConvert.DeserializeObject<ProjectMetadata>(File.ReadAllText(projectFileOmd));
+                        ProjectMetadata savedMetadata = JsonConvert.DeserializeObject<ProjectMetadata>(File.ReadAllText(projectFileOmd));
                         // Test-only projects are skipped unless requested; a project without a
                         // metadata file is always listed, with metadata built from its path alone.
-                        if (withTestProjects || !pmd.IsTestOnlyProject)
+                        if (withTestProjects || !savedMetadata.IsTestOnlyProject)
                         {
-                            projects.Add(new ProjectMetadata(pmd, projectFile));
+                            projects.Add(new ProjectMetadata(savedMetadata, projectFile));
                         }
                     }
                     else
@@ -662,7 +662,7 @@ namespace JaldeMex.Omega.Services.ProjectManagement
             bool isTestOnly=false)
         {
             // Create mandatory project metadata
-            ProjectMetadata pmd = new ProjectMetadata(project, projectPath, isNew)
+            ProjectMetadata projectMetadata = new ProjectMetadata(project, projectPath, isNew)
             {
                 IsProjectCorrupted = isCorrupted,
                 IsTestOnlyProject = isTestOnly, 
@@ -686,10 +686,10 @@ namespace JaldeMex.Omega.Services.ProjectManagement
             using (StreamWriter file = File.CreateText(projectMetadataFile))
             {
                 JsonSerializer serializer = new JsonSerializer();
-                serializer.Serialize(file, pmd, typeof(ProjectMetadata));
+                serializer.Serialize(file, projectMetadata, typeof(ProjectMetadata));
             }
 
-            return (pmd);
+            return (projectMetadata);
         }
 
         /// <summary>

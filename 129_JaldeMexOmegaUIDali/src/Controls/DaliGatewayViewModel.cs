@@ -343,9 +343,9 @@ namespace JaldeMex.Omega.UI.Dali.Controls
                     var dependedIndexes = GetObjectIndexes(model);
                     byte dependedIndex = 0;
                     var functionNumber = int.Parse(regExResult.Groups["number"].Value);
-                    var funtionSufix = regExResult.Groups["index"].Value;
+                    var functionSuffix = regExResult.Groups["index"].Value;
                     int channelIndex;
-                    switch (funtionSufix)
+                    switch (functionSuffix)
                     {
                         case "":
                         case "1":

@@ -533,7 +533,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
 
             if (device == null)
             {
-                BusDevice unknowDevice = new BusDevice()
+                BusDevice unknownDevice = new BusDevice()
                 {
                     Name = Resources_Diagnostics.txtUnknownDeviceName,
                     Address = ia,
@@ -542,10 +542,10 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
                     IsUnknown = true
                 };
 
-                this.UnknownBusDevicesFoundList.AddOnUi(unknowDevice);
+                this.UnknownBusDevicesFoundList.AddOnUi(unknownDevice);
                 // Unknown entries are placed directly under their root without any area or line
                 // grouping.
-                this.AddDeviceToTreeView(this.UnknownRootItem, unknowDevice, true);
+                this.AddDeviceToTreeView(this.UnknownRootItem, unknownDevice, true);
             }
             else
             {
@@ -724,7 +724,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
                 return;
             }
 
-            var datasToSave = new ScanLineDto()
+            var dataToSave = new ScanLineDto()
             {
                 ProjectName = this.projectName,
                 LineScanned = this.ScanBusDevicesLine,
@@ -733,7 +733,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
                 UnknownDevices = new List<BusDevice>(this.unknownBusDevicesFoundList)          
             };
 
-            ProjectManagerService.SaveBlob(this.installation, BlobIdentifiers.GetValidationScanLineBlobId(), datasToSave);
+            ProjectManagerService.SaveBlob(this.installation, BlobIdentifiers.GetValidationScanLineBlobId(), dataToSave);
         }
 
 
