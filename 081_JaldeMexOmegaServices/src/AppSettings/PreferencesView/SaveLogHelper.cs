@@ -93,13 +93,13 @@ namespace JaldeMex.Omega.Services.AppSettings.PreferencesView
             foreach (string fileName in Directory.EnumerateFiles(projectDirectory))
             {
                 var absoluteFilePath = Path.Combine(projectDirectory, fileName);
-                var fileInfo = File.GetLastWriteTime(absoluteFilePath);
+                var lastWriteTime = File.GetLastWriteTime(absoluteFilePath);
                 var today = DateTime.Today;
                 // The cut-off is midnight seven days before today, so any file written on that day
                 // or later is copied, up to eight calendar days in all. Only top-level files are
                 // considered.
                 var dateLimit = today.AddDays(-7);
-                if(fileInfo >= dateLimit)
+                if(lastWriteTime >= dateLimit)
                     File.Copy(absoluteFilePath, Path.Combine(tempDirectory, Path.GetFileName(absoluteFilePath)));
             }
         }
