@@ -93,12 +93,12 @@ namespace JaldeMex.Omega.Infrastructure
         /// type specified in TService to the provided System.IServiceCollection.
         /// </summary>
         /// <typeparam name="TService">The type of the service to add.</typeparam>
-        /// <param name="obj">Service implementation object.</param>
-        public static void AddSingleton<TService>(TService obj) where TService : class
+        /// <param name="implementationInstance">Service implementation object.</param>
+        public static void AddSingleton<TService>(TService implementationInstance) where TService : class
         {
             // The given object itself is returned on every resolve and survives rebuilds; Remove
             // and DisposeServiceProvider still call its Dispose.
-            Services.AddSingleton<TService>(obj);
+            Services.AddSingleton<TService>(implementationInstance);
             BuildServiceProvider();
         }
 
