@@ -54,9 +54,9 @@ namespace JaldeMex.Omega.Services.Standalone.Helper
 
             if (IPAddress.TryParse(hostname, out var ipaddress))
             {
-                var res = Uri.CheckHostName(hostname);
+                var hostNameType = Uri.CheckHostName(hostname);
                 var dotEntriesCount = hostname.Split('.').Length;
-                return res == UriHostNameType.IPv6 || dotEntriesCount == 4;
+                return hostNameType == UriHostNameType.IPv6 || dotEntriesCount == 4;
             }
 
             // Checking against regex

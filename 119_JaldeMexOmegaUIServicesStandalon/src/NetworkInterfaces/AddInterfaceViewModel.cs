@@ -267,12 +267,12 @@ namespace JaldeMex.Omega.UI.Services.Standalone.NetworkInterfaces
             {
                 // A literal address is used as typed. Anything else goes through DNS and only the
                 // first returned address is tested.
-                var validateIpAddress = IPAddress.TryParse(Server, out IPAddress? ip);
+                var isIpAddress = IPAddress.TryParse(Server, out IPAddress? ip);
                 try
                 {
                     // A lookup that throws, or an empty result whose indexing throws, ends the
                     // test here with the failure text plus the exception message.
-                    IpAddress = validateIpAddress ? ip : Dns.GetHostAddresses(Server)[0];
+                    IpAddress = isIpAddress ? ip : Dns.GetHostAddresses(Server)[0];
                 }
                 catch (Exception ex)
                 {
