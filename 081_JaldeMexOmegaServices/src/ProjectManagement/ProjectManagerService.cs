@@ -844,16 +844,16 @@ namespace JaldeMex.Omega.Services.ProjectManagement
             // Same two-layer encoding as the project blob, for any object and blob id; read it
             // back with GetBlob. Failures are only logged, so callers are not told when the write
             // fails.
-            MemoryStream mStrm = new MemoryStream();
-            using (StreamWriter swtr = new StreamWriter(mStrm))
+            MemoryStream memoryStream = new MemoryStream();
+            using (StreamWriter streamWriter = new StreamWriter(memoryStream))
             {
-                var jwtr = new JsonTextWriter(swtr);
-                var ser = new JsonSerializer();
-                ser.Serialize(jwtr, JsonConvert.SerializeObject(blobData));
-                jwtr.Flush();
+                var jsonWriter = new JsonTextWriter(streamWriter);
+                var serializer = new JsonSerializer();
+                serializer.Serialize(jsonWriter, JsonConvert.SerializeObject(blobData));
+                jsonWriter.Flush();
                 try
                 {
-                    installation.SaveBlob(blobId, mStrm.ToArray());
+                    installation.SaveBlob(blobId, memoryStream.ToArray());
                 }
                 catch (Exception e)
                 {
