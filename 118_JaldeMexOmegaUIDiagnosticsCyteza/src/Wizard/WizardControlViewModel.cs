@@ -76,7 +76,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Wizard
                 selectedStep = value;
                 OnPropertyChanged(nameof(SelectedStep));
 
-                OnThisFuckingStepChangedOhMyGad();
+                OnSelectedStepChanged();
             }
         }
 
@@ -144,7 +144,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Wizard
         /// non-interactive steps run their OnStepSelected one after another until an interactive
         /// step or null is reached.
         /// </summary>
-        private void OnThisFuckingStepChangedOhMyGad()
+        private void OnSelectedStepChanged()
         {
             if (selectedStep == null)
             {
