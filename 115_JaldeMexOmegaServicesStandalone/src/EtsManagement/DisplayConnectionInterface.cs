@@ -86,7 +86,7 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
             get => warning;
             set
             {
-                // Set as a side effect of AppyUsbFixToolCommandCanExecute, so its text follows
+                // Set as a side effect of ApplyUsbFixToolCommandCanExecute, so its text follows
                 // whether the apply command is available.
                 if (warning != value)
                 {
@@ -353,14 +353,14 @@ namespace JaldeMex.Omega.Services.Standalone.EtsManagement
         /// The apply USB fix tool command.
         /// </value>
         public ICommand ApplyUsbFixToolCommand => _applyUsbFixToolCommand ?? 
-            (_applyUsbFixToolCommand= new DelegateCommand<string>(ApplyUsbFixToolCommandExecute, AppyUsbFixToolCommandCanExecute));
+            (_applyUsbFixToolCommand= new DelegateCommand<string>(ApplyUsbFixToolCommandExecute, ApplyUsbFixToolCommandCanExecute));
 
         /// <summary>
         /// Appies the usb fix tool command can execute.
         /// </summary>
         /// <param name="param">The parameter.</param>
         /// <returns></returns>
-        private bool AppyUsbFixToolCommandCanExecute(object param)
+        private bool ApplyUsbFixToolCommandCanExecute(object param)
         {
             // Without a device id the fix state cannot be checked, so the command stays disabled
             // and Warning is left as it was.

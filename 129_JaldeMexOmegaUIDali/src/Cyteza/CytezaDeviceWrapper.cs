@@ -275,7 +275,7 @@ namespace JaldeMex.Omega.UI.Dali.Cyteza
         /// Cancel becomes OperationCanceledException, and any other result returns without
         /// rechecking the selection.
         /// </summary>
-        public void GetOrInitialializeInterface()
+        public void GetOrInitializeInterface()
         {
             var selectedInterface = _interfaceHelper.SelectedInterface;
             using (new WaitCursor(force: false))

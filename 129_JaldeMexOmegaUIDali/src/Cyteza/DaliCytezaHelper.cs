@@ -73,7 +73,7 @@ public class DaliCytezaHelper : IDisposable
     /// </summary>
     public void ConfigureInterface()
     {
-        cytezaDeviceWrapper.GetOrInitialializeInterface();
+        cytezaDeviceWrapper.GetOrInitializeInterface();
     }
 
     /// <summary>

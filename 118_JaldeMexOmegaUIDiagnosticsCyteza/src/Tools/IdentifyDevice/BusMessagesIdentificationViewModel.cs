@@ -301,7 +301,7 @@ public class BusMessagesIdentificationViewModel : NotifyPropertyChangedBase
         // connecting complete without throwing, so an exception leaves the scan off.
         try
         {
-            if (!GetOrInitialializeInterface())
+            if (!GetOrInitializeInterface())
                 return;
 
             bus = _interfaceHelper.GetBusFromInterface();
@@ -470,7 +470,7 @@ public class BusMessagesIdentificationViewModel : NotifyPropertyChangedBase
     /// SelectedInterface is read again under a busy status. If it is still null, the selection
     /// modal is shown, and only Cancel returns false; every other path returns true.
     /// </summary>
-    private bool GetOrInitialializeInterface()
+    private bool GetOrInitializeInterface()
     {
         var currentInterface = _interfaceHelper.SelectedInterface;
         EtsManager.Instance.KillAllETSProcesses();

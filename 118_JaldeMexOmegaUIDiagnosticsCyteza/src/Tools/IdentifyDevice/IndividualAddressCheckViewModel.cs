@@ -328,7 +328,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
         /// ExternalToken, so a cancelled token surfaces as an exception in CheckAddressWork's
         /// catch.
         /// </summary>
-        private async Task<bool> GetOrInitialializeInterface()
+        private async Task<bool> GetOrInitializeInterface()
         {
             // Check status of interface and install individual address if necessary
             var busInterface = _interfaceHelper.SelectedInterface;
@@ -489,7 +489,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
         {
             try
             {
-                bool isInterfaceReady = await GetOrInitialializeInterface();
+                bool isInterfaceReady = await GetOrInitializeInterface();
                 if (!isInterfaceReady)
                 {
                     return;

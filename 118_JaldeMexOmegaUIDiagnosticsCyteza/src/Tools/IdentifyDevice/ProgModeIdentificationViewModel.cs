@@ -202,7 +202,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
                    
                     // If the user cancels interface selection, the method returns here, but
                     // finally still runs and publishes an empty result.
-                    if (!GetOrInitialializeInterface())
+                    if (!GetOrInitializeInterface())
                     {
                         return;
                     }
@@ -509,7 +509,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.IdentifyDevice
         /// the selection modal is shown; the method returns false only when the modal returns
         /// Cancel, and any other result continues the scan.
         /// </summary>
-        private bool GetOrInitialializeInterface()
+        private bool GetOrInitializeInterface()
         {
             DisplayConnectionInterface currentInterface = _interfaceHelper.SelectedInterface;
 

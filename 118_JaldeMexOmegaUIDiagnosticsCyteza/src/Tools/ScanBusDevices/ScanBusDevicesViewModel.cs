@@ -372,7 +372,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
             {
                 // Returns when the user cancels interface selection; the finally block still
                 // resets the busy and scanning state.
-                if (!this.GetOrInitialializeInterface())
+                if (!this.GetOrInitializeInterface())
                 {
                     return;
                 }
@@ -675,7 +675,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusDevices
         /// dialog is shown. Only a Cancel result returns false, and any other result lets the scan
         /// proceed.
         /// </summary>
-        private bool GetOrInitialializeInterface()
+        private bool GetOrInitializeInterface()
         {
             DisplayConnectionInterface connectionInterface = this._interfaceHelper.SelectedInterface;
 

@@ -537,7 +537,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
             foundConnectionCodes = new Dictionary<string, DestinationDescription>();
             try
             {
-                if(!GetOrInitialializeInterface())
+                if(!GetOrInitializeInterface())
                     return;
 
                 bus = _interfaceHelper.GetBusFromInterface();
@@ -569,7 +569,7 @@ namespace JaldeMex.Omega.UI.Diagnostics.Cyteza.Tools.ScanBusMessages
         /// Returns false only when the selection dialog is cancelled; an interface that is already
         /// selected, or any other dialog result, lets the scan continue.
         /// </summary>
-        private bool GetOrInitialializeInterface()
+        private bool GetOrInitializeInterface()
         {
             var interfaceConnection = _interfaceHelper.SelectedInterface;
 
