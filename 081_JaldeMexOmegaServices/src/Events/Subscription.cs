@@ -52,13 +52,13 @@ namespace JaldeMex.Omega.Services.Events
             // is collected, this returns null.
             if (TargetObjet.Target != null && TargetObjet.IsAlive)
             {
-                Delegate del = Delegate.CreateDelegate(typeof(Action<TMessage>), TargetObjet.Target, MethodInfo);
-				return del as Action<TMessage>;
+                Delegate handler = Delegate.CreateDelegate(typeof(Action<TMessage>), TargetObjet.Target, MethodInfo);
+				return handler as Action<TMessage>;
             }
             else if (IsStatic)
             {
-                Delegate del = Delegate.CreateDelegate(typeof(Action<TMessage>), MethodInfo);
-                return del as Action<TMessage>;
+                Delegate handler = Delegate.CreateDelegate(typeof(Action<TMessage>), MethodInfo);
+                return handler as Action<TMessage>;
             }
             else
             {
