@@ -65,22 +65,22 @@ namespace TelvaZo.Controls
         return;
       BOSCommon.ValueTypes.BOSEnum bosEnum = (BOSCommon.ValueTypes.BOSEnum) this.ObjectValue.Value;
       System.Collections.Generic.List<TelvaZo.Helpers.ModeTextClass> modeTextClassList = new System.Collections.Generic.List<TelvaZo.Helpers.ModeTextClass>();
-      foreach (BOSCommon.ValueTypes.EnumItem statusValue1 in bosEnum.StatusValues)
+      foreach (BOSCommon.ValueTypes.EnumItem enumItem in bosEnum.StatusValues)
       {
-        bool flag = false;
-        foreach (TelvaZo.Helpers.ModeTextClass statusValue2 in this.StatusValues)
+        bool isKnown = false;
+        foreach (TelvaZo.Helpers.ModeTextClass modeText in this.StatusValues)
         {
-          if (System.Math.Abs(statusValue2.Value - (double) statusValue1.Value) < double.Epsilon)
+          if (System.Math.Abs(modeText.Value - (double) enumItem.Value) < double.Epsilon)
           {
-            statusValue2.Text = statusValue1.Text;
-            modeTextClassList.Add(statusValue2);
-            flag = true;
+            modeText.Text = enumItem.Text;
+            modeTextClassList.Add(modeText);
+            isKnown = true;
             break;
           }
         }
-        if (!flag)
+        if (!isKnown)
         {
-          TelvaZo.Helpers.ModeTextClass modeTextClass = new TelvaZo.Helpers.ModeTextClass() { Value = (double) statusValue1.Value, Text = statusValue1.Text };
+          TelvaZo.Helpers.ModeTextClass modeTextClass = new TelvaZo.Helpers.ModeTextClass() { Value = (double) enumItem.Value, Text = enumItem.Text };
           modeTextClassList.Add(modeTextClass);
         }
       }
