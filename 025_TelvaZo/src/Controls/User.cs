@@ -38,7 +38,7 @@ namespace TelvaZo.Controls
     protected override void OnInit()
     {
       base.OnInit();
-      this.Image = ((object) this.CMObject?.ReferencedHost?.NodeObject as DorroFen.User)?.Image;
+      this.Image = (this.CMObject?.ReferencedHost?.NodeObject as DorroFen.User)?.Image;
     }
 
     BOSCommon.Node.Common.NodeHost TelvaZo.Common.IObjectControl.Host
