@@ -322,8 +322,7 @@ namespace ZalraNor
         /// </summary>
         public void SetAccessoryLTSK(byte[] ltsk)
         {
-            var ltskString = BitConverter.ToString(ltsk).Replace("-", string.Empty);
-            AccessoryLTSK = ltskString;
+            AccessoryLTSK = BitConverter.ToString(ltsk).Replace("-", string.Empty);
             PropertyChanged(nameof(AccessoryLTSK), AccessoryLTSK);
             Host?.SaveSettings();
         }

@@ -82,8 +82,7 @@ public class FirmwareRevision : ReferenceBase
     {
         // The input is converted with Convert.ToString, so any object is stored as its string
         // form. A null input gives null, which IsSet then reports as unset.
-        var temp = Convert.ToString(value);
-        FirmwareRevisionValue = temp;
+        FirmwareRevisionValue = Convert.ToString(value);
     }
 
     /// <inheritdoc />

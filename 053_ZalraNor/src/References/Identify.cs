@@ -82,8 +82,7 @@ public class Identify : ReferenceBase
     {
         // Convert.ToBoolean accepts bools, numbers and the strings "True" or "False". Other
         // strings throw a FormatException, and null yields false.
-        var temp = Convert.ToBoolean(value);
-        IdentifyValue = temp;
+        IdentifyValue = Convert.ToBoolean(value);
     }
 
     #endregion

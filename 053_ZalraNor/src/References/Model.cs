@@ -65,8 +65,7 @@ namespace ZalraNor.References
         /// </summary>
         public override void SetValue(object value)
         {
-            var v = Convert.ToString(value);
-            ModelValue = v;
+            ModelValue = Convert.ToString(value);
         }
 
         public override object GetValue()

@@ -74,8 +74,7 @@ namespace ZalraNor.References
         /// </summary>
         public override void SetValue(object value)
         {
-            var v = Convert.ToString(value);
-            NameValue = v;
+            NameValue = Convert.ToString(value);
         }
 
         public override object GetValue()

@@ -60,8 +60,7 @@ namespace ZalraNor.References
         /// </summary>
         public override void SetValue(object value)
         {
-            string v = System.Convert.ToString(value);
-            SerialNumberValue = v;
+            SerialNumberValue = System.Convert.ToString(value);
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace ZalraNor.Devices.Base
             }
 
             AccessoryInformationService services = new(Manufacturer, Model, Name, SerialNumber, null);
-            Accessory accessory = new(Aid) { Services = { services } };
-            return accessory;
+            return new Accessory(Aid) { Services = { services } };
         }
 
         public virtual Driver.Enums.HAPStatusCodes UpdateValueByIid(uint iid, object value)
