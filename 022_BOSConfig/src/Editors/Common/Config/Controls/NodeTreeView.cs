@@ -629,18 +629,18 @@ namespace BOSConfig.Editors.Common.Config.Controls
 
         private TreeNode FindNextNode (TreeNode dhMain, string [] pathStrings, int level)
         {
-            foreach (TreeNode t1 in dhMain.Nodes)
+            foreach (TreeNode treeNode in dhMain.Nodes)
             {
-                if (t1.Text == pathStrings [level])
+                if (treeNode.Text == pathStrings [level])
                 {
-                    if (level == (pathStrings.Length - 1) && t1.Text == pathStrings [level])
+                    if (level == (pathStrings.Length - 1) && treeNode.Text == pathStrings [level])
                     {
-                        SelectedNode = t1;
-                        return t1;
+                        SelectedNode = treeNode;
+                        return treeNode;
                     }
 
                     level++;
-                    return FindNextNode (t1, pathStrings, level);
+                    return FindNextNode (treeNode, pathStrings, level);
                 }
             }
 

@@ -245,8 +245,8 @@ namespace BOSConfig.Editors.Common.Config.Forms
                 // e.g. two int rows and one bool row disable it.
                 foreach (DataGridViewRow row in dgvObjects.SelectedRows)
                 {
-                    var type1 = (row.Tag as NodeSettingData).Type;
-                    if (type != type1)
+                    var rowType = (row.Tag as NodeSettingData).Type;
+                    if (type != rowType)
                         allowSetValue = false;
                 }
 

@@ -522,25 +522,25 @@ public partial class ValueSettingPanel : UserControl
         private NodeValueData UpdateValueData(DataGridViewRow row)
         {
             var p = (NodeValueData)row.Tag;
-            var p2 = p.Host.GetValueData(p.Name);
-            p.Value = p2.Value;
-            p.Template = p2.Template;
-            p.Image = p2.Image;
-            p.TextTrue = p2.TextTrue;
-            p.TextFalse = p2.TextFalse;
-            p.Unit = p2.Unit;
-            p.DecimalPlaces = p2.DecimalPlaces;
-            p.Descriptions = p2.Descriptions;
-            p.MaxValue = p2.MaxValue;
-            p.MinValue = p2.MinValue;
+            var valueData = p.Host.GetValueData(p.Name);
+            p.Value = valueData.Value;
+            p.Template = valueData.Template;
+            p.Image = valueData.Image;
+            p.TextTrue = valueData.TextTrue;
+            p.TextFalse = valueData.TextFalse;
+            p.Unit = valueData.Unit;
+            p.DecimalPlaces = valueData.DecimalPlaces;
+            p.Descriptions = valueData.Descriptions;
+            p.MaxValue = valueData.MaxValue;
+            p.MinValue = valueData.MinValue;
 
-            var cell0 = (DataGridViewImageCell)row.Cells[dgvObjects.Columns.IndexOf(Image)];
+            var imageCell = (DataGridViewImageCell)row.Cells[dgvObjects.Columns.IndexOf(Image)];
             var nI = Host.MainNode.GetNode(p.GetImage());
             var icon = nI == null || nI == Host.MainNode ? new Bitmap(1, 1) : nI.GetIcon(20);
-            cell0.Value = icon;
+            imageCell.Value = icon;
 
-            var cell1 = (DataGridViewTextBoxCell)row.Cells[dgvObjects.Columns.IndexOf(Unit)];
-            cell1.Value = p.UnitDescription;
+            var unitCell = (DataGridViewTextBoxCell)row.Cells[dgvObjects.Columns.IndexOf(Unit)];
+            unitCell.Value = p.UnitDescription;
 
             return p;
         }

@@ -57,18 +57,18 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                             byteArrayContent.Headers.ContentType =
                                 new MediaTypeHeaderValue("application/json");
                             byteArrayContent.Headers.ContentType.CharSet = "UTF-8";
-                            var awaiter1 = httpClient.PostAsync(url, byteArrayContent).GetAwaiter();
-                            var response = awaiter1.GetResult();
+                            var postAwaiter = httpClient.PostAsync(url, byteArrayContent).GetAwaiter();
+                            var response = postAwaiter.GetResult();
                             return response.IsSuccessStatusCode
                                 ? response.Content.ReadAsStringAsync().GetAwaiter().GetResult()
                                 : null;
                         }
                     }
 
-                    var awaiter2 = httpClient.GetAsync(url).GetAwaiter();
-                    var response2 = awaiter2.GetResult();
-                    return response2.IsSuccessStatusCode
-                        ? response2.Content.ReadAsStringAsync().GetAwaiter().GetResult()
+                    var getAwaiter = httpClient.GetAsync(url).GetAwaiter();
+                    var getResponse = getAwaiter.GetResult();
+                    return getResponse.IsSuccessStatusCode
+                        ? getResponse.Content.ReadAsStringAsync().GetAwaiter().GetResult()
                         : null;
                 }
             }
@@ -118,15 +118,15 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
 
         private void Login()
         {
-            var j1 = new JObject();
-            j1.Add(new JProperty("Email", "YOUR_ACCOUNT_EMAIL"));
-            j1.Add(new JProperty("Password", "YOUR_ACCOUNT_PASSWORD"));
+            var credentials = new JObject();
+            credentials.Add(new JProperty("Email", "YOUR_ACCOUNT_EMAIL"));
+            credentials.Add(new JProperty("Password", "YOUR_ACCOUNT_PASSWORD"));
 
-            var b1 = Encoding.UTF8.GetBytes(j1.ToString());
-            var json1 = Call("account/login", b1);
+            var body = Encoding.UTF8.GetBytes(credentials.ToString());
+            var loginJson = Call("account/login", body);
 
-            var obj1 = JObject.Parse(json1);
-            mApiKey = (string)obj1["Account"]["ApiKey"];
+            var login = JObject.Parse(loginJson);
+            mApiKey = (string)login["Account"]["ApiKey"];
         }
 
         private void ShowBrands()
@@ -141,13 +141,13 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
 
                     mBrandList = new List<string>();
 
-                    var json2 = Call("brands?apikey=" + mApiKey, new byte[0]);
-                    var jsonObj2 = JArray.Parse(json2);
+                    var brandsJson = Call("brands?apikey=" + mApiKey, new byte[0]);
+                    var brands = JArray.Parse(brandsJson);
 
                     var tempList = new List<String>();
                     tempList.Add(mSelectBrandText);
 
-                    foreach (JObject obj in jsonObj2)
+                    foreach (JObject obj in brands)
                     {
                         tempList.Add((string)obj["Name"]);
                     }
@@ -195,14 +195,14 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                         mSelectedBrand = mSelectedBrand.Replace("&", "xampx");
                     }
 
-                    var json3 = Call(
+                    var typesJson = Call(
                         "brands/" + mSelectedBrand + "/types?apikey=" + mApiKey, new byte[0]);
 
-                    var jsonObj3 = JArray.Parse(json3);
+                    var types = JArray.Parse(typesJson);
 
                     var typeList = new List<String>();
 
-                    foreach (JObject obj in jsonObj3)
+                    foreach (JObject obj in types)
                     {
                         typeList.Add((string) obj["Type"]);
                     }
@@ -243,17 +243,17 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                         mType = mType.Replace("/", "xfslx");
                     }
 
-                    var json4 = Call(
+                    var modelsJson = Call(
                         "brands/" + mSelectedBrand + "/types/" +
                         mType + "/models?apikey=" + mApiKey, new byte[0]);
 
-                    var jsonObj4 = JArray.Parse(json4);
+                    var models = JArray.Parse(modelsJson);
 
                     var tempList = new List<String>();
 
                     mModelIDs = new List<String>();
 
-                    foreach (JObject obj in jsonObj4)
+                    foreach (JObject obj in models)
                     {
                         tempList.Add((string) obj["Name"]);
                         mModelIDs.Add((string) obj["ID"]);
@@ -280,14 +280,14 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                 {
                     codeset = mModelIDs[comboBoxModels.SelectedIndex];
 
-                    var json5 = Call(
+                    var functionsJson = Call(
                         "codesets/" + codeset + "/functions?apikey=" + mApiKey, new byte[0]);
 
-                    var jsonObj5 = JArray.Parse(json5);
+                    var functions = JArray.Parse(functionsJson);
 
                     var tempList = new List<String>();
 
-                    foreach (JObject obj in jsonObj5)
+                    foreach (JObject obj in functions)
                     {
                         tempList.Add((string) obj["Function"]);
                     }
@@ -319,14 +319,14 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                         selectedFunction = selectedFunction.Replace("/", "xfslx");
                     }
 
-                    var json6 = Call(
+                    var codeJson = Call(
                         "codesets/" + codeset + "/functions/" +
                         selectedFunction +
                         "/codes?output=direct&apikey=" + mApiKey, new byte[0]);
 
-                    var jsonObj6 = JObject.Parse(json6);
-                    var obj = (string)jsonObj6["Code1"];
-                    textBoxCode.Text = obj;
+                    var codeObject = JObject.Parse(codeJson);
+                    var code = (string)codeObject["Code1"];
+                    textBoxCode.Text = code;
                 }
             }
             catch (Exception)
@@ -375,14 +375,14 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
             {
                 codeset = mModelIDs[comboBoxModels.SelectedIndex];
 
-                var json5 = Call("codesets/" + codeset + "?output=direct&apikey=" + mApiKey,
+                var codesJson = Call("codesets/" + codeset + "?output=direct&apikey=" + mApiKey,
                     new byte[0]);
 
-                if (json5 != null)
+                if (codesJson != null)
                 {
-                    var jsonObj5 = JArray.Parse(json5);
+                    var codes = JArray.Parse(codesJson);
 
-                    foreach (JObject obj in jsonObj5)
+                    foreach (JObject obj in codes)
                     {
                         var function = (string) obj["Function"];
                         var code = (string) obj["Code1"];
