@@ -58,7 +58,7 @@ public partial class SaveFormStatus : Form {
 		mPath = path;
 
 		mCancellationTokenSource = new();
-		mWorkerTask = new(() => Export((object)fileName), mCancellationTokenSource.Token);
+		mWorkerTask = new(() => Export(fileName), mCancellationTokenSource.Token);
 		mWorkerTask.Start();
 	}
 

@@ -151,7 +151,7 @@ public class FunctionInfoGridAdapter : ICustomTypeDescriptor
         public override void SetValue(object component, object value)
         {
             if (mParent.FunctionCalled != null && value != null)
-                mParent.FunctionCalled(((NodeFunctionInfo)function).Name, value);
+                mParent.FunctionCalled(function.Name, value);
         }
 
         public override object GetValue(object component)

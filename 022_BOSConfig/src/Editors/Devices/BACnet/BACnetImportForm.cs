@@ -149,14 +149,14 @@ namespace BOSConfig.Editors.Devices.BACnet
                 {
                     // Divides by the count plus one, so the bar never reaches 100. With 4 objects
                     // it shows 0, 20, 40 and 60.
-                    toolStripProgressBarLoading.Value = (int) (((double) i / ((double) numberOfBACnetObjects + 1)) * 100);
+                    toolStripProgressBarLoading.Value = (int) ((i / ((double) numberOfBACnetObjects + 1)) * 100);
                     toolStripLabelLoading.Text = $"Getting object {i}/{numberOfBACnetObjects}";
                     // Checked before each read, so cancelling keeps the objects read so far and
                     // goes on to list them.
                     if (mCancellationTokenSource.IsCancellationRequested)
                         break;
 
-                    var objectPropertiesTask = await mBACnetDevice.Host.CallFunctionAsync("GetObjectBasicInfo", mCancellationTokenSource.Token, (object) i);
+                    var objectPropertiesTask = await mBACnetDevice.Host.CallFunctionAsync("GetObjectBasicInfo", mCancellationTokenSource.Token, i);
                     var basicInfoBacnetObjects = objectPropertiesTask as IList<BacnetValue>;
                     if (basicInfoBacnetObjects != null)
                         bacnetObjects.AddRange(basicInfoBacnetObjects);
@@ -229,7 +229,7 @@ namespace BOSConfig.Editors.Devices.BACnet
                     // Compares the instance as long because the server objects store it that way.
                     // A match marks the row as read-only and coloured.
                     if (existingObjectList.Exists((BACnetObjectBase x) =>
-                            x.ObjectInstance == (long) bacnetObjectIdProperty.Value.Instance &&
+                            x.ObjectInstance == bacnetObjectIdProperty.Value.Instance &&
                             x.ObjectType == bacnetObjectIdProperty.Value.Type))
                         bacnetObject.AlreadyExists = true;
 
@@ -409,7 +409,7 @@ namespace BOSConfig.Editors.Devices.BACnet
             {
                 // Uses the same progress formula as loading; with 3 selected objects the bar shows
                 // 0, 25 and 50.
-                toolStripProgressBarLoading.Value = (int)(((double)i / ((double)selectedObjectsForImport.Count + 1)) * 100);
+                toolStripProgressBarLoading.Value = (int)((i / ((double)selectedObjectsForImport.Count + 1)) * 100);
                 toolStripLabelLoading.Text = $"Getting object details {i}/{selectedObjectsForImport.Count}";
                 // Leaves the loop without adding anything to the server and without closing the
                 // form.

@@ -45,7 +45,7 @@ namespace BOSConfig.Editors.General.Config
 
             // With no Image setting, the picture box keeps whatever background it already had.
             if (backgroundImage != null)
-                pictureBox1.BackgroundImage = (System.Drawing.Image) Host.Config.GetMedia(backgroundImage, -1);
+                pictureBox1.BackgroundImage = Host.Config.GetMedia(backgroundImage, -1);
         }
 
         private void toolStripButtonUpload_Click(object sender, EventArgs e)

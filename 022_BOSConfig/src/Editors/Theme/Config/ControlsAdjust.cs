@@ -18,7 +18,7 @@ namespace BOSConfig.Editors.Theme.Config
                 iTresh = colorThreshold;
 
             // Counting the perceptive luminance - human eye favors green color... 
-            int luminance = System.Convert.ToInt32((((double)parmColor.R * 0.299) + ((double)parmColor.G * 0.587) + ((double)parmColor.B * 0.114)));
+            int luminance = System.Convert.ToInt32(((parmColor.R * 0.299) + (parmColor.G * 0.587) + (parmColor.B * 0.114)));
 
             if ((255 - luminance) >= iTresh)
                 return Color.White; // dark colors - white font

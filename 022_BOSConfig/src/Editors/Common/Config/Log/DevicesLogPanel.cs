@@ -33,9 +33,9 @@ namespace BOSConfig.Editors.Common.Config.Log
 
         public override void DownloadData()
         {
-            ((SearchFilter)CurrentFilter).SetSearchCriteria(CurrentFilter.SearchText, new() { "device", "message" });
+            CurrentFilter.SetSearchCriteria(CurrentFilter.SearchText, new() { "device", "message" });
 
-            var messageQueryList = ((SearchFilter)CurrentFilter).ColumnFilters.Where(x => x.ColumnName == "message").Select(x => x.ColumnValue).ToList();
+            var messageQueryList = CurrentFilter.ColumnFilters.Where(x => x.ColumnName == "message").Select(x => x.ColumnValue).ToList();
 
             if (messageQueryList.Count > 0)
             {

@@ -110,7 +110,7 @@ public partial class ImageSelector : UserControl
         if (Image.IsInternal)
         {
             tabControlWizard1.SelectedIndex = tabControlWizard1.TabPages.IndexOf(tabPageFile);
-            pictureBoxInternal.BackgroundImage = (System.Drawing.Image)mConfig.GetMedia(Image, -1);
+            pictureBoxInternal.BackgroundImage = mConfig.GetMedia(Image, -1);
         }
         else
         {
@@ -137,7 +137,7 @@ public partial class ImageSelector : UserControl
                 // becomes "Icons\Lamp", which is then used as the library reference.
                 path = path.Replace(@"Images\", "");
                 Image = new ImageReference(path);
-                pictureBoxReference.BackgroundImage = (System.Drawing.Image)mConfig.GetMedia(Image, -1);
+                pictureBoxReference.BackgroundImage = mConfig.GetMedia(Image, -1);
             }
             else
             {

@@ -22,7 +22,7 @@ namespace BOSConfig.Editors.General.Config.Messages {
                 form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, SearchController.ResourceType.Call);
                 _ = form.ShowDialog(infoGridAdapter.Config);
             }
-            ((HostObject)addresses).Init(infoGridAdapter.Host, null);
+            addresses.Init(infoGridAdapter.Host, null);
             return addresses;
         }
     }

@@ -17,7 +17,7 @@ namespace BOSConfig.Editors.General.Config.Messages {
                 form.LoadControl(infoGridAdapter.Config, infoGridAdapter.Host, addresses, 0);
                 _ = form.ShowDialog(infoGridAdapter.Config);
             }
-            ((BOSCommon.Node.Object.HostObject)addresses).Init(infoGridAdapter.Host, null);
+            addresses.Init(infoGridAdapter.Host, null);
             return addresses;
         }
     }
