@@ -108,7 +108,7 @@ namespace SollaRex
 
         public void EnqeueReportState(DeviceInfo deviceInfo)
         {
-            if (((JContainer)deviceInfo.State).Count <= 0)
+            if (deviceInfo.State.Count <= 0)
             {
                 return;
             }
@@ -215,7 +215,7 @@ namespace SollaRex
 
         private ResponseQueryPayload Query(RequestInput request)
         {
-            RequestPayloadDevices requestPayload = ((JToken)request.Payload).ToObject<RequestPayloadDevices>();
+            RequestPayloadDevices requestPayload = request.Payload.ToObject<RequestPayloadDevices>();
             ResponseQueryPayload queryResponse = new ResponseQueryPayload();
 
             List<string> ids = requestPayload.Devices.Select(x => x.Id).Distinct().ToList();
@@ -237,7 +237,7 @@ namespace SollaRex
         private ResponseExecutePayload Execute(RequestInput request)
         {
             ResponseExecutePayload response = new ResponseExecutePayload();
-            RequestPayloadCommands requestPayload = ((JToken)request.Payload).ToObject<RequestPayloadCommands>();
+            RequestPayloadCommands requestPayload = request.Payload.ToObject<RequestPayloadCommands>();
 
             // Iterate over each command
             foreach (RequestCommand requestCommand in requestPayload.Commands)
