@@ -70,7 +70,7 @@ namespace TelvaZo.Controls
         bool isKnown = false;
         foreach (TelvaZo.Helpers.ModeTextClass modeText in this.StatusValues)
         {
-          if (System.Math.Abs(modeText.Value - (double) enumItem.Value) < double.Epsilon)
+          if (System.Math.Abs(modeText.Value - enumItem.Value) < double.Epsilon)
           {
             modeText.Text = enumItem.Text;
             modeTextClassList.Add(modeText);
@@ -80,7 +80,7 @@ namespace TelvaZo.Controls
         }
         if (!isKnown)
         {
-          TelvaZo.Helpers.ModeTextClass modeTextClass = new TelvaZo.Helpers.ModeTextClass() { Value = (double) enumItem.Value, Text = enumItem.Text };
+          TelvaZo.Helpers.ModeTextClass modeTextClass = new TelvaZo.Helpers.ModeTextClass() { Value = enumItem.Value, Text = enumItem.Text };
           modeTextClassList.Add(modeTextClass);
         }
       }
