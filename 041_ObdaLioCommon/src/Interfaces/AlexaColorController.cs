@@ -58,7 +58,7 @@ namespace ObdaLio.Common.Interfaces
             {
                 case "SetColor":
                     var rgb = new RGBColor(directive.Payload.Color.Hue, directive.Payload.Color.Saturation, directive.Payload.Color.Brightness);
-                    var color = BOSCommon.Drawing.Color.FromArgb((int)rgb.R, (int)rgb.G, (int)rgb.B);
+                    var color = BOSCommon.Drawing.Color.FromArgb(rgb.R, rgb.G, rgb.B);
 
                     ColorReference.SetReferenceValue(color);
                     break;
