@@ -398,7 +398,7 @@ namespace UICommon.Controls
                 nHeight = 1;
             }
             Bitmap result = new Bitmap(nWidth, nHeight);
-            using (Graphics g = Graphics.FromImage((System.Drawing.Image)result))
+            using (Graphics g = Graphics.FromImage(result))
             {
                 g.DrawImage(b, 0, 0, nWidth, nHeight);
             }
@@ -792,7 +792,7 @@ namespace UICommon.Controls
                     }
 
                     fontSize = (float)((Math.Pow(layoutText.Height, 0.25) * 6));
-                    SetPaintFont(new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel));
+                    SetPaintFont(new System.Drawing.Font("Helvetica", (int)fontSize, GraphicsUnit.Pixel));
 
                     if (!Text.IsNullOrEmpty())
                     {
@@ -801,8 +801,8 @@ namespace UICommon.Controls
                             var size = TextRenderer.MeasureText(Text, Font);
                             if (size.Width > layoutText.Width)
                             {
-                                fontSize = (float)(fontSize * layoutText.Width / (float)size.Width * .9);
-                                SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
+                                fontSize = (float)(fontSize * layoutText.Width / size.Width * .9);
+                                SetPaintFont(new Font(Font.FontFamily, (int)fontSize, GraphicsUnit.Pixel));
                             }
                         }
                         else
@@ -819,8 +819,8 @@ namespace UICommon.Controls
                             var size = TextRenderer.MeasureText(longest, Font);
                             if (size.Width > layoutText.Width)
                             {
-                                fontSize = (float)(fontSize * layoutText.Width / (float)size.Width * .9);
-                                SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
+                                fontSize = (float)(fontSize * layoutText.Width / size.Width * .9);
+                                SetPaintFont(new Font(Font.FontFamily, (int)fontSize, GraphicsUnit.Pixel));
                             }
                         }
                     }
@@ -949,7 +949,7 @@ namespace UICommon.Controls
                         //only go smaller for the status text if there's not already text above
                         if (Text.IsNullOrEmpty() && StatusText.IsNullOrEmpty())
                         {
-                            workingColumnHeight = (int)(layoutWidth * 0);
+                            workingColumnHeight = layoutWidth * 0;
                             statusLightHeight = layoutWidth;
                         }
                         else
@@ -987,14 +987,14 @@ namespace UICommon.Controls
 
                     if (fontSize == 0f) fontSize = 1f;
 
-                    SetPaintFont(new System.Drawing.Font("Helvetica", (float)(int)fontSize, GraphicsUnit.Pixel));
+                    SetPaintFont(new System.Drawing.Font("Helvetica", (int)fontSize, GraphicsUnit.Pixel));
                     if (!Text.IsNullOrEmpty())
                     {
                         var size = TextRenderer.MeasureText(Text, Font);
                         if (size.Width > layoutText.Width)
                         {
-                            fontSize = (float)(fontSize * layoutText.Width / (float)size.Width);
-                            SetPaintFont(new Font(Font.FontFamily, (float)(int)fontSize, GraphicsUnit.Pixel));
+                            fontSize = (float)(fontSize * layoutText.Width / size.Width);
+                            SetPaintFont(new Font(Font.FontFamily, (int)fontSize, GraphicsUnit.Pixel));
                         }
                     }
 
@@ -1088,7 +1088,7 @@ namespace UICommon.Controls
             g.Dispose();
             ia.Dispose();
 
-            return (System.Drawing.Image)b;
+            return b;
         }
 
         private void DrawHorizontalShade(Graphics g, Rectangle statusLightRectangle, GraphicsPath path)
@@ -1255,7 +1255,7 @@ namespace UICommon.Controls
             {
                 font = 20;
             }
-            Font = new Font(Font.FontFamily, (float)(int)font, GraphicsUnit.Pixel);
+            Font = new Font(Font.FontFamily, (int)font, GraphicsUnit.Pixel);
         }
     }
 }

@@ -204,7 +204,7 @@ namespace UICommon.Panels
             if(f.DialogResult == DialogResult.OK)
             {
                 textBoxServerName.Text = f.SelectedLocation;
-                textBoxLocalAddress.Text = "https://" + (f as ServerFindForm)!.SelectedIP + "/";
+                textBoxLocalAddress.Text = "https://" + f.SelectedIP + "/";
             }
         }
 
