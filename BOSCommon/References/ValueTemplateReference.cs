@@ -26,7 +26,7 @@ namespace BOSCommon.References
         /// <summary>Makes this the template of a value: the value's host holds it.</summary>
         public void Init(NodeValueData value, string parent)
         {
-            Init(value.Host, (object)parent);
+            Init(value.Host, parent);
             value.Template = ReferencedHost?.Name ?? ObjectName?.Split('\\').Last();
         }
     }
