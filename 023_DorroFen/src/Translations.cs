@@ -107,17 +107,17 @@ namespace DorroFen
         public DataTable SelectLanguages(CultureInfo[] selected)
         {
             var columns = TranslationData.Columns;
-            var array = new System.Data.DataColumn[columns.Count - 3];
+            var languageColumns = new System.Data.DataColumn[columns.Count - 3];
 
             for (int i = 3; i < columns.Count; i++)
             {
-                array[i - 3] = columns[i];
+                languageColumns[i - 3] = columns[i];
             }
 
             foreach (var language in selected)
             {
                 var exists = false;
-                foreach (var col in array)
+                foreach (var col in languageColumns)
                 {
                     if (language.TwoLetterISOLanguageName == col.ColumnName)
                     {
@@ -130,7 +130,7 @@ namespace DorroFen
                 }
             }
 
-            foreach (var col in array)
+            foreach (var col in languageColumns)
             {
                 var exists = false;
                 foreach (var lang in selected)

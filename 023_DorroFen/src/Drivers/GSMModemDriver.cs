@@ -207,9 +207,9 @@ namespace DorroFen.Drivers
             DisposeCallingTimer();
             mCallingTimer = new Timer(30000) { AutoReset = false };
             mCallingTimer.Elapsed += OnCallingTimerElapsed;
-            var num = (mCallingQueue.First()).First().Value;
+            var phoneNumber = (mCallingQueue.First()).First().Value;
             mCallingGuid = (mCallingQueue.First()).First().Key;
-            EnqueueCommand(new GSMQueueObject("MakeCall", "ATD" + num + ";"));
+            EnqueueCommand(new GSMQueueObject("MakeCall", "ATD" + phoneNumber + ";"));
             mCallingQueue.RemoveAt(0);
             mCallingTimer.Start();
         }
@@ -229,8 +229,8 @@ namespace DorroFen.Drivers
             {
                 while(text.Length >= 160)
                 {
-                    string temp = text.Substring(0, 159);
-                    result.Add(temp);
+                    string part = text.Substring(0, 159);
+                    result.Add(part);
                     text = text.Remove(0,159);
                 }
                 result.Add(text);
@@ -290,18 +290,18 @@ namespace DorroFen.Drivers
                 foreach (byte b in data)
                 {
                     mBuf[mBufferIndex] = b;
-                    char temp = Encoding.ASCII.GetString(new byte[] { mBuf[mBufferIndex] })[0];
-                    switch (temp)
+                    char receivedChar = Encoding.ASCII.GetString(new byte[] { mBuf[mBufferIndex] })[0];
+                    switch (receivedChar)
                     {
                         case '\n':
                         case ' ':
                             break;
                         default:
-                            mLastCharInBuffer = temp;
+                            mLastCharInBuffer = receivedChar;
                             break;
                     }
 
-                    if ((mLastCharInBuffer == '\r' && temp == '\n') || (mLastCharInBuffer == '>' && temp == ' '))
+                    if ((mLastCharInBuffer == '\r' && receivedChar == '\n') || (mLastCharInBuffer == '>' && receivedChar == ' '))
                     {
                         byte[] resendBuf = new byte[mBufferIndex + 1];
                         for (int index = 0; index < mBufferIndex + 1; index++)
@@ -419,30 +419,30 @@ namespace DorroFen.Drivers
                 }
                 else if (command.Contains("+CMTI: "))
                 {
-                    int temp = int.Parse(command.Split(',')[1]);
-                    ReadNewMessage(temp);
+                    int messageIndex = int.Parse(command.Split(',')[1]);
+                    ReadNewMessage(messageIndex);
                 }
                 else if (command.Contains("+CSQ:"))
                 {
-                    string[] temp = command.Split(',');
-                    int signal = (int)Math.Round((double.Parse(temp[0].Substring(6, temp[0].Length - 6)) / 30) * 100);
+                    string[] fields = command.Split(',');
+                    int signal = (int)Math.Round((double.Parse(fields[0].Substring(6, fields[0].Length - 6)) / 30) * 100);
                     mDevice.OnSignalStrengthReceived(signal);
                 }
                 else if (command.Contains("+CMGR:"))
                 {
-                    string[] temp = command.Split(',');
-                    mIncomingMessage.Number = temp[1].Substring(1, temp[1].Length - 2);
+                    string[] fields = command.Split(',');
+                    mIncomingMessage.Number = fields[1].Substring(1, fields[1].Length - 2);
                     mIncomingMessage.Text = string.Empty;
                     mReceiveFlag = true;
                 }
                 else if (command.Contains("+CLIP"))
                 {
                     EnqueueCommand(new GSMQueueObject("HangUp", "ATH"));
-                    var temp = command.Split('"');
+                    var quotedParts = command.Split('"');
                     string number;
-                    if (temp.Length > 1)
+                    if (quotedParts.Length > 1)
                     {
-                        number = temp[1];
+                        number = quotedParts[1];
                     }
                     else return;
                     mDevice.OnIncomingCall(number);
