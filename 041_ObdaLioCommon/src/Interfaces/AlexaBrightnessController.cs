@@ -74,9 +74,9 @@ namespace ObdaLio.Common.Interfaces
                     if(directive.Payload.Brightness == null)
                         return Helpers.AlexaErrorResponseHelper.CreateErrorResponse(directive, Enums.AlexaErrorResponseEnum.INVALID_DIRECTIVE, "Directive is not valid.");
 
-                    var brightness2 = directive.Payload.Brightness.Value;
+                    var requestedBrightness = directive.Payload.Brightness.Value;
             
-                    BrightnessReference.SetReferenceValue(brightness2);
+                    BrightnessReference.SetReferenceValue(requestedBrightness);
                     break;
                 default:
                     return Helpers.AlexaErrorResponseHelper.CreateErrorResponse(directive, Enums.AlexaErrorResponseEnum.INVALID_DIRECTIVE, "Directive is not valid.");

@@ -270,69 +270,69 @@ namespace ObdaLio.Common.Interfaces
                         if (band.Name == AlexaSupportedEqualizerBands.BASS.ToString())
                         {
                             //Default to 1
-                            int val = 1;
+                            int step = 1;
 
                             //If delta set, use it
                             if (band.LevelDelta != null)
                             {
-                                val = (int)band.LevelDelta;
+                                step = (int)band.LevelDelta;
                             }
 
                             //If down, multiply by -1
                             if (band.LevelDirection == AlexaBandLevelDirection.DOWN.ToString())
                             {
-                                val *= -1;
+                                step *= -1;
                             }
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)BassReference.GetValue();
-                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + step));
                             BassReference.SetValue(currentVal);
                         }
                         //Alexa, adjust the treble [up/down] *.
                         else if (band.Name == AlexaSupportedEqualizerBands.TREBLE.ToString())
                         {
                             //Default to 1
-                            int val = 1;
+                            int step = 1;
 
                             //If delta set, use it
                             if (band.LevelDelta != null)
                             {
-                                val = (int)band.LevelDelta;
+                                step = (int)band.LevelDelta;
                             }
 
                             //If down, multiply by -1
                             if (band.LevelDirection == AlexaBandLevelDirection.DOWN.ToString())
                             {
-                                val *= -1;
+                                step *= -1;
                             }
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)TrebleReference.GetValue();
-                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + step));
                             TrebleReference.SetValue(currentVal);
                         }
                         //Alexa, adjust the midrange [up/down] *.
                         else if (band.Name == AlexaSupportedEqualizerBands.MIDRANGE.ToString())
                         {
                             //Default to 1
-                            int val = 1;
+                            int step = 1;
 
                             //If delta set, use it
                             if (band.LevelDelta != null)
                             {
-                                val = (int)band.LevelDelta;
+                                step = (int)band.LevelDelta;
                             }
 
                             //If down, multiply by -1
                             if (band.LevelDirection == AlexaBandLevelDirection.DOWN.ToString())
                             {
-                                val *= -1;
+                                step *= -1;
                             }
 
                             //Get current value, add increment value and set device value
                             int currentVal = (int)MidRangeReference.GetValue();
-                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + val));
+                            currentVal = Math.Max(BandsMinimumValue, Math.Min(BandsMaximumValue, currentVal + step));
                             MidRangeReference.SetValue(currentVal);
                         }
                     }
@@ -399,12 +399,12 @@ namespace ObdaLio.Common.Interfaces
                 //Update device value so that the mode change can be seen on BOSSwitch
                 if (!CurrentModeReference.IsEmpty())
                 {
-                    var val = (BOSCommon.ValueTypes.BOSEnum)CurrentModeReference.Value;
-                    foreach (var statusVal in val.StatusValues)
+                    var modeValue = (BOSCommon.ValueTypes.BOSEnum)CurrentModeReference.Value;
+                    foreach (var statusVal in modeValue.StatusValues)
                     {
                         if (statusVal.Text.Equals(directive.Payload.Mode, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            val.Mode = statusVal.Value;
+                            modeValue.Mode = statusVal.Value;
                             break;
                         }
                     }

@@ -83,14 +83,14 @@ namespace ObdaLio.Common.Interfaces
             if (directive.Header.Name == "SelectInput")
             {
                 //Get the value.
-                var val = (BOSCommon.ValueTypes.BOSEnum)InputReference.Value;
+                var inputValue = (BOSCommon.ValueTypes.BOSEnum)InputReference.Value;
 
-                foreach (var statusVal in val.StatusValues)
+                foreach (var statusVal in inputValue.StatusValues)
                 {
                     if (statusVal.Text.Equals(directive.Payload.Input, StringComparison.InvariantCultureIgnoreCase))
                     {
                         //Found a match so set mode.
-                        val.Mode = statusVal.Value;
+                        inputValue.Mode = statusVal.Value;
 
                         //Build a response
                         var response = AlexaResponseHelper.CreateAlexaResponse(directive, "Response", "Alexa");

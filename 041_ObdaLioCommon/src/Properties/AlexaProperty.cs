@@ -95,11 +95,11 @@ namespace ObdaLio.Common.Properties
 
         public override object GetValue()
         {
-            var val = Value.ToString().Split(';');
+            var parts = Value.ToString().Split(';');
 
-            var red = Convert.ToByte(val[1]);
-            var green = Convert.ToByte(val[2]);
-            var blue = Convert.ToByte(val[3]);
+            var red = Convert.ToByte(parts[1]);
+            var green = Convert.ToByte(parts[2]);
+            var blue = Convert.ToByte(parts[3]);
 
             var color = new Helpers.RGBColor(red, green, blue);
             var hsb = color.GetHSB();
