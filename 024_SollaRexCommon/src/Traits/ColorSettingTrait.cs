@@ -203,8 +203,8 @@ namespace SollaRex.Common.Traits
                     color.SpectrumRGB = (int)comColor["spectrumRGB"];
                     ColorRGBReference.SetReferenceValue(color.GetColor());
                 }
-                var temp = comColor.ContainsKey("temperature");
-                if (temp)
+                var hasTemperature = comColor.ContainsKey("temperature");
+                if (hasTemperature)
                 {
                     // The temperature in kelvin is written as the int that was sent, without range
                     // checks.
