@@ -734,10 +734,10 @@ namespace ZalraNor.Driver
 
             // Wire layout is [2-byte length][ciphertext][16-byte tag]. The frame is 18 bytes
             // longer than its plaintext.
-            List<byte> tmp = encrypted.ToList();
-            tmp.InsertRange(0, aad);
-            tmp.AddRange(mac);
-            return tmp.ToArray();
+            List<byte> frame = encrypted.ToList();
+            frame.InsertRange(0, aad);
+            frame.AddRange(mac);
+            return frame.ToArray();
         }
 
         private byte[] DecodeData(Stream stream, HAPSessionData authData)

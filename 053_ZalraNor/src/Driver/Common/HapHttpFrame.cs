@@ -70,39 +70,39 @@ namespace ZalraNor.Driver.Common
       //\r\n
       //E8\r\n
 
-      List<byte> temp;
+      List<byte> frameBytes;
       // A 204 reply carries no body, so data is ignored and no Content-Type or length is written.
       if (httpStatusCode == HttpStatusCode.NoContent204)
       {
-        string header1 = $"{httpProtocolString} {httpStatustring}{EOL}" +
+        string header = $"{httpProtocolString} {httpStatustring}{EOL}" +
                          $"Date: {dateString}{EOL}" +
                          $"Connection: keep-alive{EOL}" +
                          $"{EOL}";
-        temp = Encoding.ASCII.GetBytes(header1).ToList();
+        frameBytes = Encoding.ASCII.GetBytes(header).ToList();
       }
       else if (httpProtocolVersion == HttpProtocolVersion.Event10)
       {
         // Event frames are sent with Content-Length rather than chunked encoding and without Date
         // or Connection headers.
-        string header1 = $"{httpProtocolString} {httpStatustring}{EOL}" +
+        string header = $"{httpProtocolString} {httpStatustring}{EOL}" +
                          $"Content-Type: {contentTypeString}{EOL}" +
                          $"Content-Length: {data.Count}{EOL}" +
                          $"{EOL}";
-        temp = Encoding.ASCII.GetBytes(header1).ToList();
-        temp.AddRange(data);
+        frameBytes = Encoding.ASCII.GetBytes(header).ToList();
+        frameBytes.AddRange(data);
       }
       else
       {
         // The whole body goes out as one chunk whose hex size line precedes it.
-        string header1 = $"{httpProtocolString} {httpStatustring}{EOL}" +
+        string header = $"{httpProtocolString} {httpStatustring}{EOL}" +
                          $"Content-Type: {contentTypeString}{EOL}" +
                          $"Date: {dateString}{EOL}" +
                          $"Connection: keep-alive{EOL}" +
                          $"Transfer-Encoding: chunked{EOL}" +
                          $"{EOL}" +
                          $"{hexLength}{EOL}";
-        temp = Encoding.ASCII.GetBytes(header1).ToList();
-        temp.AddRange(data);
+        frameBytes = Encoding.ASCII.GetBytes(header).ToList();
+        frameBytes.AddRange(data);
 
         //Add termination of chunked transfer frame
 
@@ -110,12 +110,12 @@ namespace ZalraNor.Driver.Common
         // chunk - ext = * (BWS";" BWS chunk-ext-name[BWS "=" BWS chunk - ext - val])
         // chunk - ext - name = token
         // chunk - ext - val = token / quoted-string
-        temp.AddRange(Encoding.ASCII.GetBytes($"{EOL}"));
+        frameBytes.AddRange(Encoding.ASCII.GetBytes($"{EOL}"));
         // The zero-length chunk and the blank line end the chunked body.
-        temp.AddRange(Encoding.ASCII.GetBytes($"0{EOL}{EOL}"));
+        frameBytes.AddRange(Encoding.ASCII.GetBytes($"0{EOL}{EOL}"));
       }
 
-      byte[] finalData = temp.ToArray();
+      byte[] finalData = frameBytes.ToArray();
 
       nodeBase.WriteDebug(DebugLogSourceType.HapSocket, Encoding.Default.GetString(finalData));
 
