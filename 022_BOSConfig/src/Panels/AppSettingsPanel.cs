@@ -16,7 +16,7 @@ namespace BOSConfig.Panels
         public MainForm MainForm { get; set; }
 
         private ProfilePanel mConnectionPanel = new ProfilePanel();
-        private enum ViewType2
+        private enum ViewType
         {
             System,
             About
@@ -51,7 +51,7 @@ namespace BOSConfig.Panels
             mConnectionPanel = connectionPanel;
             InitCMForm();
 
-            SetPanel(ViewType2.System);
+            SetPanel(ViewType.System);
         }
         #endregion
 
@@ -62,12 +62,12 @@ namespace BOSConfig.Panels
             mConnectionPanel.ClosePanel(this, false);
         }
 
-        private void SetPanel(ViewType2 view)
+        private void SetPanel(ViewType view)
         {
             panelSystem.Visible = false;
             switch (view)
             {
-                case ViewType2.System:
+                case ViewType.System:
                     panelSystem.Visible = true;
                     break;
             }
