@@ -16,7 +16,7 @@ namespace ZalraNor.Driver.Common
   {
     public byte[] Data2 { get; set; }
     public Dictionary<string, string> ParametersWithNames = new Dictionary<string, string>();
-    private byte[] mLine2;
+    private byte[] mRawData;
 
     public new void FromBytes(byte[] data)
     {
@@ -25,8 +25,8 @@ namespace ZalraNor.Driver.Common
       int dataP = 0;
 
       // Returns with nothing parsed when the buffer is empty.
-      mLine2 = data;
-      int len = mLine2.Length;
+      mRawData = data;
+      int len = mRawData.Length;
       if (len == 0) return;
       for (int i = 0; i < len; i++)
       {
@@ -34,7 +34,7 @@ namespace ZalraNor.Driver.Common
         {
           if (headerP < HeaderBuffer.Length)
           {
-            HeaderBuffer[headerP] = mLine2[i];
+            HeaderBuffer[headerP] = mRawData[i];
 
             // The header ends at the first blank line, i.e. the sequence CR LF CR LF.
             if (headerP > 3 && HeaderBuffer[headerP] == '\n' && HeaderBuffer[headerP - 1] == '\r')
@@ -53,7 +53,7 @@ namespace ZalraNor.Driver.Common
           // Body bytes beyond Buffer are dropped.
           if (dataP >= Buffer.Length)
             break;
-          Buffer[dataP] = mLine2[i];
+          Buffer[dataP] = mRawData[i];
           dataP++;
         }
       }
