@@ -179,8 +179,7 @@ public partial class SecurityManagerForm : Form
             // Keeps the checkbox flush with the strip's right edge; for example, a 508 wide strip
             // and a 110 wide box give x = 398.
             var width = toolStrip.Size.Width-this.enableBlocking.Size.Width;
-            var point = new System.Drawing.Point(width, this.enableBlocking.Location.Y);
-            this.enableBlocking.Location = point;
+            this.enableBlocking.Location = new System.Drawing.Point(width, this.enableBlocking.Location.Y);
         }
     }
 }

@@ -1069,8 +1069,7 @@ namespace BOSConfig.Editors.Common.Config.Controls
                 return;
             }
 
-            string uniqueName = ConfigurationValidators.GetUniqueName (target, source.Name);
-            source.Name = uniqueName;
+            source.Name = ConfigurationValidators.GetUniqueName (target, source.Name);
             var dh = target.AddSubnodeCopy (source, -1);
             if (dh != null)
             {

@@ -266,8 +266,7 @@ public partial class ValueSettingPanel : UserControl
                 // A lookup that returns MainNode itself is treated the same as no image.
                 if (nI != null && nI != Host.MainNode)
                 {
-                    var icon = nI.GetIcon(20);
-                    cellImage.Value = icon;
+                    cellImage.Value = nI.GetIcon(20);
                     cellImage.Tag = image;
                 }
             }
@@ -536,8 +535,7 @@ public partial class ValueSettingPanel : UserControl
 
             var imageCell = (DataGridViewImageCell)row.Cells[dgvObjects.Columns.IndexOf(Image)];
             var nI = Host.MainNode.GetNode(p.GetImage());
-            var icon = nI == null || nI == Host.MainNode ? new Bitmap(1, 1) : nI.GetIcon(20);
-            imageCell.Value = icon;
+            imageCell.Value = nI == null || nI == Host.MainNode ? new Bitmap(1, 1) : nI.GetIcon(20);
 
             var unitCell = (DataGridViewTextBoxCell)row.Cells[dgvObjects.Columns.IndexOf(Unit)];
             unitCell.Value = p.UnitDescription;

@@ -58,8 +58,7 @@ namespace BOSConfig.Editors.Common.Config.SettingsAdapters {
                 }
             }
 
-            var setting = infos.Select(nsi => new SettingData(nsi, selectedObject)).ToList();
-            SettingList = setting;
+            SettingList = infos.Select(nsi => new SettingData(nsi, selectedObject)).ToList();
             SelectedObject = selectedObject;
         }
         

@@ -155,8 +155,7 @@ namespace BOSConfig.Editors.Common.Config.SettingsAdapters {
                 if (!ValidatorHelper.Validate(mSettingInfo.Validator, mParent.Host, ref value))
                     return;
                 if (mParent.Host != null) {
-                    object response = mParent.Host.SetSetting(mSettingInfo.Name, value, false);
-                    mSettingInfo.Value = response;
+                    mSettingInfo.Value = mParent.Host.SetSetting(mSettingInfo.Name, value, false);
                 }
                 
                 foreach (NodeSettingData d in mList) {

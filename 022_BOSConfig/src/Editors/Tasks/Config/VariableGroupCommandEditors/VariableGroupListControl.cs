@@ -197,8 +197,7 @@ namespace BOSConfig.Editors.Tasks.Config.VariableGroupCommandEditors
                 var n = Host.MainNode.GetNode(sender);
                 if (n != null && n != Host.MainNode)
                 {
-                    var nodeImage = n.GetIcon(20);
-                    imageCell.Value = nodeImage;
+                    imageCell.Value = n.GetIcon(20);
                 }
             }
             else
