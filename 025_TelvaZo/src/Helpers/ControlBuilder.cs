@@ -97,8 +97,7 @@ namespace TelvaZo.Helpers
 
 			if (c is ILinkControl lc)
 			{
-				ThemePanelReference pr = new ThemePanelReference() { ObjectName = objectPath };
-				lc.TargetPanel = pr;
+				lc.TargetPanel = new ThemePanelReference() { ObjectName = objectPath };
 				lc.Text = objectName;
 				NodeHost n = host.MainNode.GetNode(objectPath);
 				if (n != null)

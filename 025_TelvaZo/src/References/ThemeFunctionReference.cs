@@ -100,8 +100,7 @@ namespace TelvaZo.References
                             }
                             else
                             {
-                                var p = type == typeof(string) ? "" : System.Activator.CreateInstance(type);
-                                parameters[i] = p;
+                                parameters[i] = type == typeof(string) ? "" : System.Activator.CreateInstance(type);
                             }
                         }
                     }
