@@ -116,8 +116,7 @@ namespace ObdaLio.Common.Interfaces
         /// <returns></returns>
         public override List<AlexaProperty> GetProperties()
         {
-            var props = new List<AlexaProperty>();
-            return props;
+            return new List<AlexaProperty>();
         }
 
         /// <summary>

@@ -939,8 +939,7 @@ namespace ObdaLio.Converter
                                         var alexaProperty = new AlexaProperty();
                                         alexaProperty.Namespace = "Alexa.ThermostatController";
                                         alexaProperty.Name = "thermostatMode";
-                                        var mode = GetAlexaThermostatMode(Convert.ToString(norsavanResponse.Values[0].Value));
-                                        alexaProperty.Value = mode;
+                                        alexaProperty.Value = GetAlexaThermostatMode(Convert.ToString(norsavanResponse.Values[0].Value));
                                         alexaResponse.Context.Properties.Add(alexaProperty);
                                     }
 
