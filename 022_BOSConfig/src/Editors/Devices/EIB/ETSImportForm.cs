@@ -598,13 +598,13 @@ namespace BOSConfig.Editors.Devices.EIB
 
         if (type != null)
         {
-          var obj = (EIBDataPoint)Reflector.CreateInstance(type);
-          obj.Address = eibObject.EIBAddress;
-          obj.StatusAddress = eibObject.EIBStatusAddress;
-          obj.SetValueType(eibObject.DataType);
+          var dataPoint = (EIBDataPoint)Reflector.CreateInstance(type);
+          dataPoint.Address = eibObject.EIBAddress;
+          dataPoint.StatusAddress = eibObject.EIBStatusAddress;
+          dataPoint.SetValueType(eibObject.DataType);
 
           // Uses the name InsertNodeObject actually gave the node for the removal below.
-          deviceName = currentHost.InsertNodeObject(eibObject.DeviceName, obj).Name;
+          deviceName = currentHost.InsertNodeObject(eibObject.DeviceName, dataPoint).Name;
         }
 
         // Any node already at this path in mHost is removed before the merge, which is how an

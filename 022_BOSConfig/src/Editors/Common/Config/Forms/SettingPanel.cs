@@ -292,10 +292,10 @@ namespace BOSConfig.Editors.Common.Config.Forms
             var value = sv.Value as BOSCommon.Node.Object.HostObject;
             if (value != null && value.Host == null)
             {
-                var obj = sv.Object as BOSCommon.Node.Object.HostObject;
-                if (obj != null)
+                var owner = sv.Object as BOSCommon.Node.Object.HostObject;
+                if (owner != null)
                 {
-                    value.Host = obj.Host;
+                    value.Host = owner.Host;
                 }
             }
 
