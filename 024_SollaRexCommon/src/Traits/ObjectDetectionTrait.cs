@@ -89,9 +89,9 @@ namespace SollaRex.Common.Traits
             }
 
             // The notification payload is a default ObjectDetection with no properties set here.
-            ObjectDetection obj = new ObjectDetection();
+            ObjectDetection detection = new ObjectDetection();
 
-            AddState(jStates, "ObjectDetection", JToken.FromObject(obj));
+            AddState(jStates, "ObjectDetection", JToken.FromObject(detection));
         }
 
         private void GenerateNotification(string deviceName, string propertyName, object value)
