@@ -807,8 +807,7 @@ namespace ObdaLio.Converter
 
                 case "Alexa.PlaybackController":
                     {
-                        var alexaResponse = CreateAlexaResponse(alexaRequest, "Response");
-                        return alexaResponse;
+                        return CreateAlexaResponse(alexaRequest, "Response");
                     }
                     
 

@@ -523,13 +523,12 @@ namespace ObdaLio.Common.Interfaces
                     }
                 }
 
-                var prop = new AlexaProperty()
+                return new AlexaProperty()
                 {
                     Namespace = InterfaceName,
                     Name = "mode",
                     Value = value
                 };
-                return prop;
             }
             else
             {
