@@ -38,12 +38,11 @@ namespace PrintLibrary
         /// <returns></returns>
         public FormattedText MakeText(string text)
         {
-            var result = new FormattedText( text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface( TypeFaceName ), 10, Brushes.Black )
+            return new FormattedText( text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface( TypeFaceName ), 10, Brushes.Black )
             {
                 LineHeight = LineHeight,
                 Trimming = TextTrimming.None
             };
-            return result;
         }
 
         /// <summary>
