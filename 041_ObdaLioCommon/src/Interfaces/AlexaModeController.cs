@@ -110,10 +110,10 @@ namespace ObdaLio.Common.Interfaces
                 case "AdjustMode":
                     if (directive.Payload.ModeDelta != null)
                     {
-                        BOSEnum Enum = (BOSEnum)ModesEnum.Value;
-                        int NewValue = Enum.Mode + (int)directive.Payload.ModeDelta;
-                        if (Enum.StatusValues.Exists(new Predicate<EnumItem>(x => { return x.Value == NewValue; })))
-                            Enum.Mode = NewValue;
+                        BOSEnum modeValue = (BOSEnum)ModesEnum.Value;
+                        int newMode = modeValue.Mode + (int)directive.Payload.ModeDelta;
+                        if (modeValue.StatusValues.Exists(new Predicate<EnumItem>(x => { return x.Value == newMode; })))
+                            modeValue.Mode = newMode;
                     }
                     break;
             }

@@ -78,13 +78,13 @@ namespace ObdaLio.Common.Interfaces
                         if (directive.Payload.PercentageDelta == null)
                             return AlexaErrorResponseHelper.CreateErrorResponse(directive, AlexaErrorResponseEnum.INVALID_DIRECTIVE, "Directive is not valid.");
 
-                        int Value = (int)PercentageReference.GetValue();
-                        Value += Convert.ToInt32(directive.Payload.PercentageDelta);
-                        if (Value > 100)
-                            Value = 100;
-                        if (Value < 0)
-                            Value = 0;
-                        PercentageReference.SetReferenceValue(Value);
+                        int percentage = (int)PercentageReference.GetValue();
+                        percentage += Convert.ToInt32(directive.Payload.PercentageDelta);
+                        if (percentage > 100)
+                            percentage = 100;
+                        if (percentage < 0)
+                            percentage = 0;
+                        PercentageReference.SetReferenceValue(percentage);
                     }
                     break;
                 default:

@@ -81,13 +81,13 @@ namespace ObdaLio.Common.Interfaces
                         if (directive.Payload.PowerLevelDelta == null)
                             return AlexaErrorResponseHelper.CreateErrorResponse(directive, AlexaErrorResponseEnum.INVALID_DIRECTIVE, "Directive is not valid.");
 
-                        int Value = (int)PowerLevelReference.GetValue();
-                        Value += Convert.ToInt32(directive.Payload.PowerLevelDelta);
-                        if (Value > 100)
-                            Value = 100;
-                        if (Value < 0)
-                            Value = 0;
-                        PowerLevelReference.SetReferenceValue(Value);
+                        int powerLevel = (int)PowerLevelReference.GetValue();
+                        powerLevel += Convert.ToInt32(directive.Payload.PowerLevelDelta);
+                        if (powerLevel > 100)
+                            powerLevel = 100;
+                        if (powerLevel < 0)
+                            powerLevel = 0;
+                        PowerLevelReference.SetReferenceValue(powerLevel);
                     }
                     break;
                 default:
