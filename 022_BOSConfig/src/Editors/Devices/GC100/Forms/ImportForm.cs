@@ -342,7 +342,7 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                 code = code.Replace("sendir,1:1,1,", "");
             }
 
-            bool AllreadyAdded = false;
+            bool alreadyAdded = false;
 
             foreach (NodeHost subNode in mHost.GetNodes())
             {
@@ -350,7 +350,7 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                 {
                     if(subNode.Name == name)
                     {
-                        AllreadyAdded = true;
+                        alreadyAdded = true;
 
                         if (MessageBox.Show(this, "This command allready exists. Do you want to overwrite the command?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                         {
@@ -360,7 +360,7 @@ namespace BOSConfig.Editors.Devices.GC100.Forms
                 }
             }
 
-            if (!AllreadyAdded)
+            if (!alreadyAdded)
             {
                 var command = new IRDeviceCommand { Code = code };
                 var host = new NodeHost(name, command);
