@@ -82,7 +82,7 @@ namespace TelvaZo.Helpers
 				ThemeFunctionReference tfr = new ThemeFunctionReference() { ObjectName = objectPath, FunctionName = ((FunctionControlTypeInfo)nsi).FunctionName };
 				ifc.ObjectFunction = tfr;
 				ifc.Text = useObjectName ? objectName : $"[{tfr.FunctionName}]";
-				if (ifc is IValueDataImage dif)
+				if (ifc is IValueDataImage)
 				{
 					((IValueDataImage)c).Image = new BOSCommon.References.ImageReference(((FunctionControlTypeInfo)nsi).Icon);
 				}
@@ -143,12 +143,12 @@ namespace TelvaZo.Helpers
 			List<ControlTypeInfo> ctrls = ControlBuilder.GetNodeControls(host, false);
 			foreach (ControlTypeInfo cti in ctrls)
 			{
-				if (cti is ValueControlTypeInfo vctrl)
+				if (cti is ValueControlTypeInfo)
 				{
 					var c = ControlBuilder.GetControl(host, cti, host.Path, host.Name, false, panel);
 					f.Controls.Add(c);
 				}
-				if (cti is FunctionControlTypeInfo fctrl)
+				if (cti is FunctionControlTypeInfo)
 				{
 					var c = ControlBuilder.GetControl(host, cti, host.Path, host.Name, false, panel);
 					f.BottomMenuFrame.Controls.Add(c);

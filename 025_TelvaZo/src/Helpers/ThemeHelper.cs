@@ -26,7 +26,7 @@ namespace TelvaZo.Helpers
 				themeData.Text = themeHost.GetTranslation(tp.Text, language);
 			}
 
-			if (themeHost.NodeObject is MainNode mntd)
+			if (themeHost.NodeObject is MainNode)
 			{
 				themeData.ThemeObject = GetPanel(themeHost, language);
 			}
