@@ -39,7 +39,7 @@ public class COMPortValidator : Attribute, IValidationAttribute
             if (patternMatch.IsMatch(portName))
                 return true;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return false;
         }

@@ -31,7 +31,7 @@ public class IPAddressValidator : Attribute, IValidationAttribute
         {
             return true;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return false;
         }

@@ -21,7 +21,7 @@ public class AddressValidator : Attribute, IValidationAttribute, IAutoCorrectAtt
                 UInt16.TryParse(eibAddress, out UInt16 k)) // empty name is the same as group 0
                 return true;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return false;
         }

@@ -21,7 +21,7 @@ public class IndividualAddressValidator : Attribute, IValidationAttribute, IAuto
             if (patternMatch.IsMatch(eibIndividualAddress) || eibIndividualAddress == string.Empty) // empty name is the same as group 0
                 return true;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return false;
         }

@@ -18,7 +18,7 @@ public abstract class HolidayValidator : IValidationAttribute
             if (intValue > ValueFrom && intValue < ValueTo)
                 return true;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return false;
         }
