@@ -22,11 +22,11 @@ namespace BOSConfig.Editors.Devices.Zwave
         {
             // The grid's instance must be a SettingsInfoGridAdapter; its Host is the device whose
             // groups are edited.
-            var Host = ((SettingsInfoGridAdapter)context!.Instance).Host;
+            var host = ((SettingsInfoGridAdapter)context!.Instance).Host;
 
             var associationInfo = (AssociationInfo)value!;
 
-            using var associationForm = new AssociationForm(Host, associationInfo);
+            using var associationForm = new AssociationForm(host, associationInfo);
             associationForm.ShowDialog();
 
             // This can be a newer object than the value passed in, if notifications arrived while

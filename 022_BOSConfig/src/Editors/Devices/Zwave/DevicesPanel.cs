@@ -103,19 +103,19 @@ namespace BOSConfig.Editors.Devices.Zwave
 
             // Nodes are matched by Path. Host-level properties not handled above also reach this
             // point, and an unknown path is dropped silently.
-            var Item = mNodes?.FirstOrDefault(x => x.Path == objectName);
-            if (Item == null) return;
+            var item = mNodes?.FirstOrDefault(x => x.Path == objectName);
+            if (item == null) return;
 
             switch (propertyName)
             {
                 case "Status":
-                    Item.Status = (NodeStatus)value;
+                    item.Status = (NodeStatus)value;
                     break;
                 case "ClassName":
-                    Item.ClassName = (string)value;
+                    item.ClassName = (string)value;
                     break;
                 case "Listening":
-                    Item.Listening = (bool)value;
+                    item.Listening = (bool)value;
                     break;
             }
 
@@ -124,7 +124,7 @@ namespace BOSConfig.Editors.Devices.Zwave
             // Path.
             foreach (System.Windows.Forms.DataGridViewRow row in dataGridView1.Rows)
             {
-                if (row.DataBoundItem is BasicNodeInfo info && info == Item)
+                if (row.DataBoundItem is BasicNodeInfo info && info == item)
                 {
                     row.Cells["ColumnType"].Value = info.ClassName;
                     row.Cells["ColumnListening"].Value = info.Listening;

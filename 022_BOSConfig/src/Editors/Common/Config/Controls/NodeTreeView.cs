@@ -681,36 +681,36 @@ namespace BOSConfig.Editors.Common.Config.Controls
         public bool TreeNodeContainsCompatibleType (NodeHost cmoh, List <string> compatibleTypes)
         {
             var nodeTypeInfo = NamespaceBrowser.GetNodeTypeInfo (cmoh.NodeObjectType);
-            var TaskFunctions = nodeTypeInfo.GetTaskFunctions ();
+            var taskFunctions = nodeTypeInfo.GetTaskFunctions ();
 
-            var TaskReadProperties = nodeTypeInfo.GetTaskReadableProperties (compatibleTypes);
-            var TaskWriteProperties = nodeTypeInfo.GetTaskWritableProperties (compatibleTypes);
-            var TaskReadWriteProperties = nodeTypeInfo.GetTaskReadableAndWritableProperties (compatibleTypes);
+            var taskReadProperties = nodeTypeInfo.GetTaskReadableProperties (compatibleTypes);
+            var taskWriteProperties = nodeTypeInfo.GetTaskWritableProperties (compatibleTypes);
+            var taskReadWriteProperties = nodeTypeInfo.GetTaskReadableAndWritableProperties (compatibleTypes);
 
             if (mShowTaskInputProperties == ShowFilter.ShowFunctions)
             {
-                if (TaskFunctions.Count > 0)
+                if (taskFunctions.Count > 0)
                 {
                     return true;
                 }
             }
             else if (mShowTaskInputProperties == ShowFilter.ShowInputProperties)
             {
-                if (TaskReadProperties.Count > 0)
+                if (taskReadProperties.Count > 0)
                 {
                     return true;
                 }
             }
             else if (mShowTaskInputProperties == ShowFilter.ShowOutputProperties)
             {
-                if (TaskWriteProperties.Count > 0)
+                if (taskWriteProperties.Count > 0)
                 {
                     return true;
                 }
             }
             else if (mShowTaskInputProperties == ShowFilter.ShowReadWriteProperties)
             {
-                if (TaskReadWriteProperties.Count > 0)
+                if (taskReadWriteProperties.Count > 0)
                 {
                     return true;
                 }
@@ -718,11 +718,11 @@ namespace BOSConfig.Editors.Common.Config.Controls
 
             else if (mShowTaskInputProperties == ShowFilter.ShowFunctionsAndOutputProperties)
             {
-                if (TaskWriteProperties.Count > 0)
+                if (taskWriteProperties.Count > 0)
                 {
                     return true;
                 }
-                else if (TaskFunctions.Count > 0)
+                else if (taskFunctions.Count > 0)
                 {
                     return true;
                 }
