@@ -29,12 +29,12 @@ namespace DorroFen.Helpers
 
             try
             {
-                string CurrentCultureName = currentCulture.TwoLetterISOLanguageName;
+                string currentCultureName = currentCulture.TwoLetterISOLanguageName;
                 TranslationData.CaseSensitive = true;
 
                 string DefaultLangColumn;
 
-                if (!TranslationData.Columns.Contains(CurrentCultureName))
+                if (!TranslationData.Columns.Contains(currentCultureName))
                 {
                     return key;     // Requested column not contained in the translations file
                 }
@@ -53,7 +53,7 @@ namespace DorroFen.Helpers
 
                 string retVal = "";
 
-                if (TranslationData.Columns.Contains(CurrentCultureName))
+                if (TranslationData.Columns.Contains(currentCultureName))
                 {
                     // An explicit translation can be looked up
                     if (translation[currentCulture.TwoLetterISOLanguageName] is string s)
