@@ -61,8 +61,8 @@ namespace BOSConfig.Editors.Devices.SMA
 
         private static void ErrorMessage(string message)
         {
-            AdvancedMessageBox message2 = new AdvancedMessageBox(CMMsgBoxStyle.Error, "Import of SMA devices failed.", "", message, MessageBoxIcon.Hand);
-            message2.ShowDialog();
+            AdvancedMessageBox messageBox = new AdvancedMessageBox(CMMsgBoxStyle.Error, "Import of SMA devices failed.", "", message, MessageBoxIcon.Hand);
+            messageBox.ShowDialog();
         }
     }
 }

@@ -147,30 +147,30 @@ namespace BOSConfig.Editors.Common.Config.Forms
                     }
 
                     // Cells are added in the grid's column order of Path, Category, Name, Value.
-                    var col = new DataGridViewTextBoxCell();
-                    col.Value = nodeHost.Path;
-                    row.Cells.Add(col);
+                    var pathCell = new DataGridViewTextBoxCell();
+                    pathCell.Value = nodeHost.Path;
+                    row.Cells.Add(pathCell);
 
-                    col.ReadOnly = true;
+                    pathCell.ReadOnly = true;
 
-                    var col2 = new DataGridViewTextBoxCell();
-                    col2.Value = nodeSetting.Category;
-                    row.Cells.Add(col2);
+                    var categoryCell = new DataGridViewTextBoxCell();
+                    categoryCell.Value = nodeSetting.Category;
+                    row.Cells.Add(categoryCell);
 
-                    col2.ReadOnly = true;
+                    categoryCell.ReadOnly = true;
 
 
-                    var col3 = new DataGridViewTextBoxCell();
-                    col3.Value = nodeSetting.DisplayName;
-                    row.Cells.Add(col3);
+                    var nameCell = new DataGridViewTextBoxCell();
+                    nameCell.Value = nodeSetting.DisplayName;
+                    row.Cells.Add(nameCell);
 
-                    col3.ReadOnly = true;
+                    nameCell.ReadOnly = true;
 
 
                     // The value cell gets the panel and the node's host.
-                    var col4 = new GenericCell(this, nodeHost.NodeObject.Host);
-                    col4.Value = nodeSetting.Value;
-                    row.Cells.Add(col4);
+                    var valueCell = new GenericCell(this, nodeHost.NodeObject.Host);
+                    valueCell.Value = nodeSetting.Value;
+                    row.Cells.Add(valueCell);
 
                     dgvObjects.Rows.Add(row);
                 }
