@@ -141,10 +141,10 @@ namespace UICommon.Panels
                     // deserialized anyway. Any exception in the network call, the parsing or
                     // Update lands in the catch.
                     var response = c.GetAsync("GetController?accessId=" + textBoxAccessID.Text).GetAwaiter().GetResult();
-                    var str = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                    var controller2 = (BOSCommon.Cloud.Controllers2?)BOSCommon.Helpers.Serialization.JSSer.Deserialize(str, typeof(BOSCommon.Cloud.Controllers2));
+                    var json = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                    var controller = (BOSCommon.Cloud.Controllers2?)BOSCommon.Helpers.Serialization.JSSer.Deserialize(json, typeof(BOSCommon.Cloud.Controllers2));
 
-                    CurrentProfile.Update(controller2);
+                    CurrentProfile.Update(controller);
                 }
                 catch (Exception)
                 {
