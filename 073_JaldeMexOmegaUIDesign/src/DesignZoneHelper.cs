@@ -175,23 +175,23 @@ namespace JaldeMex.Omega.UI.Design
             // unchanged; an empty list makes points[0] throw.
             points = new List<Point>(points);
             points.Add(points[0]);
-            int num = points.Count - 4;
-            for (int index = 0; index <= num; index++)
+            int lastEdge = points.Count - 4;
+            for (int index = 0; index <= lastEdge; index++)
             {
                 // Each edge is compared only with non-adjacent later edges, and edge 0 stops one
                 // edge earlier because the closing edge shares its first vertex. Example: a square
-                // becomes 5 points with num = 1, so edge 0 is tested against edge 2 and edge 1
-                // against edge 3. A triangle gets num = 0 and num2 = 1, so nothing is tested and
+                // becomes 5 points with lastEdge = 1, so edge 0 is tested against edge 2 and edge 1
+                // against edge 3. A triangle gets lastEdge = 0 and lastOtherEdge = 1, so nothing is tested and
                 // it counts as valid.
-                int num2 = index == 0 ? points.Count - 3 : points.Count - 2;
-                int index2 = index + 2;
-                while (index2 <= num2)
+                int lastOtherEdge = index == 0 ? points.Count - 3 : points.Count - 2;
+                int otherEdge = index + 2;
+                while (otherEdge <= lastOtherEdge)
                 {
-                    if (SegmentIntersectionHelper.IsIntersect(points[index], points[index + 1], points[index2], points[index2 + 1]))
+                    if (SegmentIntersectionHelper.IsIntersect(points[index], points[index + 1], points[otherEdge], points[otherEdge + 1]))
                     {
                         return false;
                     }
-                    index2++;
+                    otherEdge++;
                 }
             }
             return true;

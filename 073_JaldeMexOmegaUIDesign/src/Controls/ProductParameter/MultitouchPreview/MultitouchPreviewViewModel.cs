@@ -1109,9 +1109,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 case SceneRepresentation.ButtonWithSymbol:
                                     var scenePosition = screen.ButtonPositionExt;
 
-                                    // index2 follows channel order, which is the order in which
+                                    // sceneButtonIndex follows channel order, which is the order in which
                                     // GenerateMultitouchScreen added the buttons, first to fourth.
-                                    var index2 = 0;
+                                    var sceneButtonIndex = 0;
                                     foreach (var channel in screen.Channels)
                                     {
                                         // Fixed to the ring type, so every scene button gets a
@@ -1142,7 +1142,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // Vertical pair: index 0 goes to top middle and any
                                             // later index to bottom middle.
                                             case ScreenButtonPositionExt.TwoButtonsVertical:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.TopMiddleIcon = icon;
                                                 }
@@ -1156,7 +1156,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // Horizontal pair: index 0 goes to middle left and any
                                             // later index to middle right.
                                             case ScreenButtonPositionExt.TwoButtonsHorizontal:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.MiddleLeftIcon = icon;
                                                 }
@@ -1170,11 +1170,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // Two on top and one below: 0 top left, 1 top right, 2
                                             // bottom middle.
                                             case ScreenButtonPositionExt.ThreeButtonsTwoUpperHorizontalOneBottomCentered:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.TopLeftIcon = icon;
                                                 }
-                                                else if (index2 == 1)
+                                                else if (sceneButtonIndex == 1)
                                                 {
                                                     screen.TopRightIcon = icon;
                                                 }
@@ -1188,11 +1188,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // One on top and two below: 0 top middle, 1 bottom
                                             // left, 2 bottom right.
                                             case ScreenButtonPositionExt.ThreeButtonsOneUpperCentered2BottomHorizontal:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.TopMiddleIcon = icon;
                                                 }
-                                                else if (index2 == 1)
+                                                else if (sceneButtonIndex == 1)
                                                 {
                                                     screen.BottomLeftIcon = icon;
                                                 }
@@ -1206,11 +1206,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // Two on the left and one on the right: 0 top left, 1
                                             // bottom left, 2 middle right.
                                             case ScreenButtonPositionExt.ThreeButtonsTwoLeftVerticalOneRightCentered:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.TopLeftIcon = icon;
                                                 }
-                                                else if (index2 == 1)
+                                                else if (sceneButtonIndex == 1)
                                                 {
                                                     screen.BottomLeftIcon = icon;
                                                 }
@@ -1224,11 +1224,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // One on the left and two on the right: 0 middle left,
                                             // 1 top right, 2 bottom right.
                                             case ScreenButtonPositionExt.ThreeButtonsOneLeftCenteredTwoRightVertical:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.MiddleLeftIcon = icon;
                                                 }
-                                                else if (index2 == 1)
+                                                else if (sceneButtonIndex == 1)
                                                 {
                                                     screen.TopRightIcon = icon;
                                                 }
@@ -1243,15 +1243,15 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                             // bottom, then the right column: 0 top left, 1 bottom
                                             // left, 2 top right, 3 bottom right.
                                             case ScreenButtonPositionExt.FourButtons:
-                                                if (index2 == 0)
+                                                if (sceneButtonIndex == 0)
                                                 {
                                                     screen.TopLeftIcon = icon;
                                                 }
-                                                else if (index2 == 1)
+                                                else if (sceneButtonIndex == 1)
                                                 {
                                                     screen.BottomLeftIcon = icon;
                                                 }
-                                                else if (index2 == 2)
+                                                else if (sceneButtonIndex == 2)
                                                 {
                                                     screen.TopRightIcon = icon;
                                                 }
@@ -1267,7 +1267,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                                 throw new ArgumentOutOfRangeException();
                                         }
 
-                                        index2++;
+                                        sceneButtonIndex++;
                                     }
 
                                     break;
@@ -1422,7 +1422,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                 case ScreenType.OneFourFunctionsExt:
                     var position = screen.ButtonPositionExt;
 
-                    var index3 = 0;
+                    var functionButtonIndex = 0;
                     foreach (var channel in screen.Channels)
                     {
                         // Casts back to the enum types stored by GenerateMultitouchScreen.
@@ -1449,7 +1449,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                             // scene symbol mapping index by index, for example 0 top left, 1
                             // bottom left, 2 top right, 3 bottom right for four buttons.
                             case ScreenButtonPositionExt.TwoButtonsVertical:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.TopMiddleIcon = icon;
                                 }
@@ -1459,7 +1459,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.TwoButtonsHorizontal:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.MiddleLeftIcon = icon;
                                 }
@@ -1469,11 +1469,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.ThreeButtonsTwoUpperHorizontalOneBottomCentered:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.TopLeftIcon = icon;
                                 }
-                                else if (index3 == 1)
+                                else if (functionButtonIndex == 1)
                                 {
                                     screen.TopRightIcon = icon;
                                 }
@@ -1483,11 +1483,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.ThreeButtonsOneUpperCentered2BottomHorizontal:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.TopMiddleIcon = icon;
                                 }
-                                else if (index3 == 1)
+                                else if (functionButtonIndex == 1)
                                 {
                                     screen.BottomLeftIcon = icon;
                                 }
@@ -1497,11 +1497,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.ThreeButtonsTwoLeftVerticalOneRightCentered:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.TopLeftIcon = icon;
                                 }
-                                else if (index3 == 1)
+                                else if (functionButtonIndex == 1)
                                 {
                                     screen.BottomLeftIcon = icon;
                                 }
@@ -1511,11 +1511,11 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.ThreeButtonsOneLeftCenteredTwoRightVertical:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.MiddleLeftIcon = icon;
                                 }
-                                else if (index3 == 1)
+                                else if (functionButtonIndex == 1)
                                 {
                                     screen.TopRightIcon = icon;
                                 }
@@ -1525,15 +1525,15 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 }
                                 break;
                             case ScreenButtonPositionExt.FourButtons:
-                                if (index3 == 0)
+                                if (functionButtonIndex == 0)
                                 {
                                     screen.TopLeftIcon = icon;
                                 }
-                                else if (index3 == 1)
+                                else if (functionButtonIndex == 1)
                                 {
                                     screen.BottomLeftIcon = icon;
                                 }
-                                else if (index3 == 2)
+                                else if (functionButtonIndex == 2)
                                 {
                                     screen.TopRightIcon = icon;
                                 }
@@ -1547,7 +1547,7 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 throw new ArgumentOutOfRangeException();
                         }
 
-                        index3++;
+                        functionButtonIndex++;
                     }
 
                     break;
