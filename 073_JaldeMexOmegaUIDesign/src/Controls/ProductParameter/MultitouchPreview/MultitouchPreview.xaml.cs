@@ -129,13 +129,13 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                 // Dragging right past start X + 100 shows the previous screen, and dragging left
                 // below start X - 100 shows the next one; for example, a start of 200 and a
                 // current X of 320 gives the previous screen.
-                if (mouseCurrentPoint.X > mouseStartPoint.X + (double)SwipeLength)
+                if (mouseCurrentPoint.X > mouseStartPoint.X + SwipeLength)
                 {
                     SelectPreviousScreen();
                     currentlySwipping = true;
                 }
 
-                if (mouseCurrentPoint.X < mouseStartPoint.X - (double)SwipeLength)
+                if (mouseCurrentPoint.X < mouseStartPoint.X - SwipeLength)
                 {
                     SelectNextScreen();
                     currentlySwipping = true;
