@@ -38,9 +38,7 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 			get => preset;
 			set
 			{
-				// The object casts force a reference comparison, which bypasses any equality
-				// operator defined on ComboInput.
-				if ((object)preset != (object)value)
+				if (preset != value)
 				{
 					preset = value;
 					OnPropertyChanged("Preset");

@@ -87,9 +87,8 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 
         private string FormatRangeAndType()
         {
-            // The object cast makes this a plain reference null test. If there is no type or no
-            // range, the text is empty.
-            if ((object)busParamLoad.Definition.Type?.RangeParameter == null)
+            // If there is no type or no range, the text is empty.
+            if (busParamLoad.Definition.Type?.RangeParameter == null)
             {
                 return string.Empty;
             }
