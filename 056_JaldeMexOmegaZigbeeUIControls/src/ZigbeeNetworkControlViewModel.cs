@@ -212,8 +212,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
         /// </summary>
         private bool OpenNetworkCommandCanExecute()
         { 
-            bool result = _webSocketsClient != null && _webSocketsClient.IsConnected && NetworkState == ZigbeeNetworkStates.Closed;
-            return result;
+            return _webSocketsClient != null && _webSocketsClient.IsConnected && NetworkState == ZigbeeNetworkStates.Closed;
         }
         /// <summary>
         /// Does not set NetworkState itself; the new state arrives through NetworkStateChanged. The
@@ -244,8 +243,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
 
         private bool CloseNetworkCommandCanExecute()
         {
-            bool result = _webSocketsClient != null && _webSocketsClient.IsConnected && NetworkState == ZigbeeNetworkStates.Open;
-            return result;
+            return _webSocketsClient != null && _webSocketsClient.IsConnected && NetworkState == ZigbeeNetworkStates.Open;
         }
         private async Task CloseNetworkCommandExecute()
         {
