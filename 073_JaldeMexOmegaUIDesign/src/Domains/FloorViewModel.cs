@@ -348,8 +348,7 @@ namespace JaldeMex.Omega.UI.Design.Domains
         /// </summary>
         public ZoneViewModel AddNewZone(double x, double y, double width, double height, bool fromCopy)
         {
-            var zone = AddNewZone(new List<Point> { new Point(x, y), new Point(x + width, y), new Point(x + width, y + height), new Point(x, y + height) }, fromCopy, ZoneShapeType.Rectangle);
-            return zone;
+            return AddNewZone(new List<Point> { new Point(x, y), new Point(x + width, y), new Point(x + width, y + height), new Point(x, y + height) }, fromCopy, ZoneShapeType.Rectangle);
         }
 
         /// <summary>
