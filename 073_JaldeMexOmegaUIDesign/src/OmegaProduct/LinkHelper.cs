@@ -456,7 +456,6 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
         /// <returns></returns>
         private bool CreateLink(Domain domain, FloorViewModel firstFloor, ChannelViewModel firstChannelMember, ChannelViewModel secondChannelMember, Point firstFloorPoint)
         {
-            // fix issue BEB-276
             firstChannelMember = new ChannelViewModel(firstChannelMember.Function, firstChannelMember.ParentDevice);
             // Both members are replaced by new ChannelViewModel instances built from the same
             // function and parent device. The new link therefore holds its own view-model objects,
@@ -492,7 +491,6 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
         /// <returns></returns>
         private bool CreateMultifloorLink(Domain domain, FloorViewModel firstFloor, ChannelViewModel firstChannelMember, ChannelViewModel secondChannelMember, Point firstFloorPoint, FloorViewModel secondFloor, Point secondFloorPoint)
         {
-            // fix issue BEB-276
             firstChannelMember = new ChannelViewModel(firstChannelMember.Function, firstChannelMember.ParentDevice);
             // The same copying as in CreateLink: the multifloor link gets new channel view models
             // for both members.
