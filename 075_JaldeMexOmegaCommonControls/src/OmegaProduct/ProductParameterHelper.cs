@@ -119,7 +119,7 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
                         // SelectedItem stays null.
                         inputList.SelectedItem = inputList.PossibleItems.FirstOrDefault(i => i.Value == paramValue);
 
-                        // TD-136418 : Add Default Value if not already present  in case of Scene kind of preset Applied with not equal default value
+                        // Add Default Value if not already present  in case of Scene kind of preset Applied with not equal default value
                         if (isBasic && inputList.SelectedItem == null)
                         {
                            // A value outside the basic items, for example one set by a scene
@@ -621,7 +621,7 @@ namespace JaldeMex.Omega.Common.Controls.OmegaProduct
       public string ChangeChannelNameForMultitouch(ProductParameters selectedParam, string paramValue, BusDevice device)
       {
          var newChannelIds = string.Empty;
-         // TD-109649 : Specific multitouch behavior
+         // Specific multitouch behavior
          if (device.CatalogProduct.ProductId.StartsWith("MTN6215") && selectedParam.ProcParamDevice.Parameter.Definition.Id.StartsWith("screen-name-"))
          {
             var channelFcts = device.GetAllFunctions() as IReadOnlyCollection<BusFunction>;
