@@ -61,54 +61,54 @@ namespace JaldeMex.Omega.UI.Design
                 // InputHitTest returns the topmost element under the pointer in canvas
                 // coordinates. Its shape type and DataContext decide which kind of target the
                 // pointer is over.
-                DependencyObject obj = DesignCanvas.InputHitTest(Mouse.GetPosition(DesignCanvas)) as DependencyObject;
+                DependencyObject hitElement = DesignCanvas.InputHitTest(Mouse.GetPosition(DesignCanvas)) as DependencyObject;
 
-                if (obj is Rectangle)
+                if (hitElement is Rectangle)
                 {
                     // A multifloor channel is stored as the target but gets no compatibility
                     // check.
-                    if (((Rectangle)obj).DataContext is MultifloorChannelViewModel)
+                    if (((Rectangle)hitElement).DataContext is MultifloorChannelViewModel)
                     {
-                        hitConnector = obj as Rectangle;
+                        hitConnector = hitElement as Rectangle;
                     }
-                    else if (((Rectangle)obj).DataContext is ChannelViewModel)
+                    else if (((Rectangle)hitElement).DataContext is ChannelViewModel)
                     {
                         // hitConnector is the state HandleChannelClicked reads on the next click,
                         // so it must always hold the last element hovered.
-                        hitConnector = obj as Rectangle;
+                        hitConnector = hitElement as Rectangle;
                         ProductViewModel parentProduct = ((ChannelViewModel)hitConnector.DataContext).ParentDevice;
                         linkHelper.CheckLinkMemberCompatibility(firstMember, parentProduct, null, designViewModel.SelectedFloor.Links);
                     }
                 }
 
-                else if (obj is Ellipse)
+                else if (hitElement is Ellipse)
                 {
                     // Ellipses carry links, so hovering one checks whether firstMember could join
                     // that existing link rather than a product.
-                    if (((Ellipse)obj).DataContext is LinkViewModel)
+                    if (((Ellipse)hitElement).DataContext is LinkViewModel)
                     {
-                        hitConnector = obj as Ellipse;
+                        hitConnector = hitElement as Ellipse;
                         LinkViewModel theLink = hitConnector.DataContext as LinkViewModel;
                         linkHelper.CheckLinkMemberCompatibility(firstMember, null, theLink, designViewModel.SelectedFloor.Links);
                     }
                 }
 
-                else if (obj is Image)
+                else if (hitElement is Image)
                 {
                     // Images clear hitConnector, so a click over a product icon never completes a
                     // link; they only drive the compatibility display.
                     hitConnector = null;
 
-                    if (((Image)obj).DataContext is ProductIconRepresentation)
+                    if (((Image)hitElement).DataContext is ProductIconRepresentation)
                     {
-                        ProductIconRepresentation theProductIcon = ((Image)obj).DataContext as ProductIconRepresentation;
+                        ProductIconRepresentation theProductIcon = ((Image)hitElement).DataContext as ProductIconRepresentation;
                         linkHelper.CheckLinkMemberCompatibility(firstMember, theProductIcon.Parentdevice, null, designViewModel.SelectedFloor.Links);
                     }
 
                     // for legacy configuration file 
-                    if (((Image)obj).DataContext is ProductViewModel)
+                    if (((Image)hitElement).DataContext is ProductViewModel)
                     {
-                        ProductViewModel theProduct = ((Image)obj).DataContext as ProductViewModel;
+                        ProductViewModel theProduct = ((Image)hitElement).DataContext as ProductViewModel;
                         linkHelper.CheckLinkMemberCompatibility(firstMember, theProduct, null, designViewModel.SelectedFloor.Links);
                     }
                 }

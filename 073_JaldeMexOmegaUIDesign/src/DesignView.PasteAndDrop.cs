@@ -607,15 +607,15 @@ namespace JaldeMex.Omega.UI.Design
                             }
 
                             // AddNewSolutionToMap returns an error text (empty means success) and,
-                            // through result2, the items it added. When more than one item was
+                            // through addedItems, the items it added. When more than one item was
                             // added, they are shown in the resize preview.
-                            result = designViewModel.SelectedFloor.AddNewSolutionToMap(solutionCatalogProductViewModel, out var result2, solutionOffsetPosition.X, solutionOffsetPosition.Y, designViewModel.IsZoomOut, designViewModel.IsEyeChecked);
+                            result = designViewModel.SelectedFloor.AddNewSolutionToMap(solutionCatalogProductViewModel, out var addedItems, solutionOffsetPosition.X, solutionOffsetPosition.Y, designViewModel.IsZoomOut, designViewModel.IsEyeChecked);
 
                             SetDoubleClickPosition(solutionOffsetPosition.X, solutionOffsetPosition.Y);
 
-                            if (result2.Count > 1)
+                            if (addedItems.Count > 1)
                             {
-                                SelectItems(result2);
+                                SelectItems(addedItems);
                             }
                         }
                         else

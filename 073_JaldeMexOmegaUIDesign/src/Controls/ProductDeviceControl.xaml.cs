@@ -293,21 +293,21 @@ namespace JaldeMex.Omega.UI.Design.Controls
 
             foreach (var renderedObj in Product.Channels)
             {
-                var obj = new ProductChannelControl
+                var channelControl = new ProductChannelControl
                 {
                     DataContext = renderedObj
                 };
                 // Col, Row, ColSpan and RowSpan come straight from each channel model. ZIndex 1
                 // keeps tiles above description controls that share their cells.
-                obj.SetValue(Grid.ColumnProperty, renderedObj.Col);
-                obj.SetValue(Grid.RowProperty, renderedObj.Row);
-                obj.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
-                obj.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
-                obj.SetValue(Panel.ZIndexProperty, 1);
-                PART_Grid.Children.Add(obj);
-                channels.Add(obj);
+                channelControl.SetValue(Grid.ColumnProperty, renderedObj.Col);
+                channelControl.SetValue(Grid.RowProperty, renderedObj.Row);
+                channelControl.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
+                channelControl.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
+                channelControl.SetValue(Panel.ZIndexProperty, 1);
+                PART_Grid.Children.Add(channelControl);
+                channels.Add(channelControl);
                 // The AddedOrUpdated notification waits for Loaded, when the tile is in the tree.
-                obj.Loaded += ChannelControl_Loaded;
+                channelControl.Loaded += ChannelControl_Loaded;
             }
 
             // Description controls are added only when KonamiCode.Instance.ShowDatapoints is set.
@@ -316,16 +316,16 @@ namespace JaldeMex.Omega.UI.Design.Controls
             {
                 foreach (var renderedObj in Product.ChannelsDescription)
                 {
-                    var obj = new ProductChannelDescriptionControl
+                    var descriptionControl = new ProductChannelDescriptionControl
                     {
                         DataContext = renderedObj
                     };
-                    obj.SetValue(Grid.ColumnProperty, renderedObj.Col);
-                    obj.SetValue(Grid.RowProperty, renderedObj.Row);
-                    obj.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
-                    obj.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
-                    obj.SetValue(Panel.ZIndexProperty, 0);
-                    PART_Grid.Children.Add(obj);
+                    descriptionControl.SetValue(Grid.ColumnProperty, renderedObj.Col);
+                    descriptionControl.SetValue(Grid.RowProperty, renderedObj.Row);
+                    descriptionControl.SetValue(Grid.ColumnSpanProperty, renderedObj.ColSpan);
+                    descriptionControl.SetValue(Grid.RowSpanProperty, renderedObj.RowSpan);
+                    descriptionControl.SetValue(Panel.ZIndexProperty, 0);
+                    PART_Grid.Children.Add(descriptionControl);
                 }
             }
 
@@ -342,13 +342,13 @@ namespace JaldeMex.Omega.UI.Design.Controls
 
         private void ChannelControl_Loaded(object sender, RoutedEventArgs e)
         {
-            var obj = sender as ProductChannelControl;
-            if (obj != null)
+            var channelControl = sender as ProductChannelControl;
+            if (channelControl != null)
             {
-                obj.RaiseEvent(new LinkInvalidationSuggestedEventArgs(LinkInvalidationCause.AddedOrUpdated, obj, LinkCanvas.LinkInvalidationSuggestedEvent));
+                channelControl.RaiseEvent(new LinkInvalidationSuggestedEventArgs(LinkInvalidationCause.AddedOrUpdated, channelControl, LinkCanvas.LinkInvalidationSuggestedEvent));
                 // The handler is removed after the first Loaded, so a later reload of the tile
                 // does not raise the event again.
-                obj.Loaded -= ChannelControl_Loaded;
+                channelControl.Loaded -= ChannelControl_Loaded;
             }
         }
 
