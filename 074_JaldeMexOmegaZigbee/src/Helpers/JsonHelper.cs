@@ -31,10 +31,10 @@ namespace JaldeMex.Omega.Zigbee.Helpers
             {
                 // The typed command classes are read with empty objects turned into empty arrays.
                 json = json.Replace("{}", "[]");
-                var obj = JsonConvert.DeserializeObject<CommandCommon>(json);
+                var commandCommon = JsonConvert.DeserializeObject<CommandCommon>(json);
 
                 // A missing or null command takes the default branch.
-                switch (obj.Command)
+                switch (commandCommon.Command)
                 {
                     case "announce":
                         return JsonConvert.DeserializeObject<CommandAnnounceRoot>(json);
@@ -76,7 +76,7 @@ namespace JaldeMex.Omega.Zigbee.Helpers
             {
                 _logger.Info("json: " + json);
                 _logger.Error(e);
-                // Any failure, including invalid JSON or a literal null document making obj null,
+                // Any failure, including invalid JSON or a literal null document making commandCommon null,
                 // is logged with the already rewritten text and yields null, so callers must check
                 // the result.
                 return null;

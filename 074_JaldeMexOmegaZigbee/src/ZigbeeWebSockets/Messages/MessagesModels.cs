@@ -652,43 +652,43 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages
             // Builds the text only from fields that are set, in the fixed order addr, args, ep,
             // fn, from, result; Error is not included. Address X, Function on and Ep 1 give 'addr
             // = X, ep = 1, fn = on', and an object with nothing set gives an empty string.
-            var obj = new List<string>();
+            var parts = new List<string>();
 
             if (Address != null)
             {
-                obj.Add("addr = " + Address);
+                parts.Add("addr = " + Address);
             }
 
             // An empty args list is skipped just like a null one. Otherwise each argument uses its
             // own ToString, so the arguments 1 and a become 'args = [ 1, a ]'.
             if (Args != null && Args.Count > 0)
             {
-                obj.Add("args = [ " + string.Join(", ", Args) + " ]");
+                parts.Add("args = [ " + string.Join(", ", Args) + " ]");
             }
 
             if (Ep != null)
             {
-                obj.Add($"ep = {Ep}");
+                parts.Add($"ep = {Ep}");
             }
 
             if (Function != null)
             {
-                obj.Add("fn = " + Function);
+                parts.Add("fn = " + Function);
             }
 
             if (From != null)
             {
-                obj.Add("from = " + From);
+                parts.Add("from = " + From);
             }
 
             // Result is an object whose type depends on the reply, so its text is whatever that
             // type's ToString gives.
             if (Result != null)
             {
-                obj.Add($"result = {Result}");
+                parts.Add($"result = {Result}");
             }
 
-            return string.Join(", ", obj);
+            return string.Join(", ", parts);
         }
     }
 
