@@ -92,16 +92,16 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
             {
                 while (sectionEnumerator.MoveNext())
                 {
-                    var current = sectionEnumerator.Current;
-                    var parameterSection = new ParameterSection(current.Id, LocalizationManager.Label(current), current, false);
+                    var section = sectionEnumerator.Current;
+                    var parameterSection = new ParameterSection(section.Id, LocalizationManager.Label(section), section, false);
                     // Keeps the device's bus parameters whose definition Id appears in this
                     // section; a section none of whose parameters the device carries gives an
                     // empty list and is left out.
-                    var list = this.SelectedDevice.BusDevice.GetParameters(true).Where<BusParameter>(p => current.Parameters.Any<Welsaria.Omega.Core.Library.Commons.Parameter>(sp => sp.Id == p.Definition.Id)).ToList<BusParameter>();
+                    var sectionParameters = this.SelectedDevice.BusDevice.GetParameters(true).Where<BusParameter>(p => section.Parameters.Any<Welsaria.Omega.Core.Library.Commons.Parameter>(sp => sp.Id == p.Definition.Id)).ToList<BusParameter>();
 
-                    if (list.Count > 0)
+                    if (sectionParameters.Count > 0)
                     {
-                        productParameterHelper.FillParams(list, parameterSection.Parameters, this.Proc, false, false, false);
+                        productParameterHelper.FillParams(sectionParameters, parameterSection.Parameters, this.Proc, false, false, false);
                         // FillParams may still add nothing, so the section is shown only when it
                         // holds at least one displayed parameter.
                         if (parameterSection.Parameters.Count > 0)
@@ -110,7 +110,7 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
                         }
                     }
 
-                    foreach (var subSection in current.Sections.OrderBy(s => s.Order))
+                    foreach (var subSection in section.Sections.OrderBy(s => s.Order))
                     {
                         var subSectionParam = new ParameterSection(subSection.Id, LocalizationManager.Label(subSection), subSection, true);
                         var subSectionList = this.SelectedDevice.BusDevice.GetParameters(true).Where<BusParameter>(p => subSection.Parameters.Any<Welsaria.Omega.Core.Library.Commons.Parameter>(sp => sp.Id == p.Definition.Id)).ToList<BusParameter>();
@@ -197,11 +197,11 @@ namespace JaldeMex.Omega.UI.Panels.CytezaTopology
             // preset.
             this.SelectedAdvancedParameter.Preset = this.productParameterHelper.InitPreset(null, this.SelectedDevice.BusDevice, false, KonamiCode.Instance.IsAdmin);
             this.SelectedAdvancedParameter.SelectedSection.Parameters.Clear();
-            var list = this.SelectedDevice.BusDevice.GetParameters(true).Where<BusParameter>(p => this.selectedAdvancedParameter.SelectedSection.CoreSection.Parameters.Any<Welsaria.Omega.Core.Library.Commons.Parameter>(sp => sp.Id == p.Definition.Id)).ToList<BusParameter>();
-            if (list.Count > 0)
+            var sectionParameters = this.SelectedDevice.BusDevice.GetParameters(true).Where<BusParameter>(p => this.selectedAdvancedParameter.SelectedSection.CoreSection.Parameters.Any<Welsaria.Omega.Core.Library.Commons.Parameter>(sp => sp.Id == p.Definition.Id)).ToList<BusParameter>();
+            if (sectionParameters.Count > 0)
             {
                 this.selectedAdvancedParameter.SelectedSection.Parameters.Clear();
-                this.productParameterHelper.FillParams(list, this.selectedAdvancedParameter.SelectedSection.Parameters, this.Proc, false, false, false);
+                this.productParameterHelper.FillParams(sectionParameters, this.selectedAdvancedParameter.SelectedSection.Parameters, this.Proc, false, false, false);
             }
             this.RefreshAllParams(null);
             // Sections are matched by Id since the rebuilt ones are new objects; the result is
