@@ -720,9 +720,7 @@ namespace JaldeMex.Omega.UI.Design.OmegaProduct
                     return BusinessCategory.Hvac.ToKey();
             }
 
-            string businessCat = FunctionDesigner.GetBusinessCategory(function);
-
-            return businessCat;
+            return FunctionDesigner.GetBusinessCategory(function);
         }
         #endregion
 
