@@ -710,8 +710,7 @@ namespace JaldeMex.Omega.UI.Design
             IList<Point> pts = new List<Point>();
             foreach (var point in zone.Points)
             {
-                var tmp = new Point(point.X + moveX, point.Y + moveY);
-                pts.Add(tmp);
+                pts.Add(new Point(point.X + moveX, point.Y + moveY));
             }
 
             // The bounds check uses unzoomed coordinates, the same units as zone.Points.
