@@ -25,17 +25,17 @@ namespace JaldeMex.Omega.UI.Design.Catalog
 
 		public override IEnumerable<CatalogComboItem> InitFilterPossibleItems(IEnumerable<CatalogProductViewModel> catalog, Installation installation)
 		{
-			var l = new List<CatalogComboItem>();
+			var items = new List<CatalogComboItem>();
 			// Adding a category means adding an item here and a matching case in FilterCatalog; a
 			// tag with no case leaves an empty result.
-			l.Add(new CatalogComboItem("All", Resources_Design.cmbAllCategories));
-			l.Add(new CatalogComboItem("Heating",    Resources_Design.txtHeating));
-			l.Add(new CatalogComboItem("Blinds",     Resources_Design.txtBlinds));
-			l.Add(new CatalogComboItem("Cooling",    Resources_Design.txtCooling));
-			l.Add(new CatalogComboItem("Shutters",   Resources_Design.txtShutters));
-			l.Add(new CatalogComboItem("Ventilation",Resources_Design.txtVentilation));
-			l.Add(new CatalogComboItem("Lighting",   Resources_Design.txtLighting));
-			return l;
+			items.Add(new CatalogComboItem("All", Resources_Design.cmbAllCategories));
+			items.Add(new CatalogComboItem("Heating",    Resources_Design.txtHeating));
+			items.Add(new CatalogComboItem("Blinds",     Resources_Design.txtBlinds));
+			items.Add(new CatalogComboItem("Cooling",    Resources_Design.txtCooling));
+			items.Add(new CatalogComboItem("Shutters",   Resources_Design.txtShutters));
+			items.Add(new CatalogComboItem("Ventilation",Resources_Design.txtVentilation));
+			items.Add(new CatalogComboItem("Lighting",   Resources_Design.txtLighting));
+			return items;
 		}
 
 
