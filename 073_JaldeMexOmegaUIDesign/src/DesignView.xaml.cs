@@ -297,7 +297,7 @@ namespace JaldeMex.Omega.UI.Design
             // Needed so Keyboard.Focus in OnLoaded can give this control focus and key presses
             // reach the Design.KeyDown handler.
             Focusable = true;
-            designViewModel.NotifyToast += designyVM_NotifyToast;
+            designViewModel.NotifyToast += DesignViewModel_NotifyToast;
             Design.KeyDown += Workspace_OnKeyDown;
 
             designViewModel.SceneCatalog.PropertyChanged += SceneCatalog_PropertyChanged;
@@ -493,7 +493,7 @@ namespace JaldeMex.Omega.UI.Design
         /// <summary>
         /// Forwards view model notifications to the toaster window created in OnLoaded.
         /// </summary>
-        private void designyVM_NotifyToast(object sender, NotificationToasterEventArgs e)
+        private void DesignViewModel_NotifyToast(object sender, NotificationToasterEventArgs e)
         {
             toasterWindow.NewToast(e.Criticity, e.Message, e.Title);
         }
