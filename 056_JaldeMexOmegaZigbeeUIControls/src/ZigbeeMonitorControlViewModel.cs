@@ -164,7 +164,7 @@ namespace JaldeMex.Omega.Zigbee.UI.Controls
                         // HttpExceptionHelper turns the exception into error text and a hint for
                         // the dialog; the failure is reported, and Load still goes on to
                         // subscribe.
-                        var (errorInfo, hintInfo) = ((ExceptionHelperBase)new HttpExceptionHelper()).ExceptionToStringAndTips(ex);
+                        var (errorInfo, hintInfo) = new HttpExceptionHelper().ExceptionToStringAndTips(ex);
                         string error = Resources.Resources_Hybrid.errorUnableToGetMonitorData;
                         string dialogMessage = error + "\n\n" + errorInfo;
                         _dialogService.ShowDialog(dialogMessage, true, Resources.Resources_Hybrid.titleError, DialogServiceButtons.Ok, DialogServiceIcon.Warning, "", "", hintInfo, true);
