@@ -402,7 +402,7 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
             RemoveAdorner();
 
             // Create adorner
-            FrameworkElement sourceElement = (FrameworkElement)BitmapHelpers.CaptureVisual(senderAsFrameworkElement, new Rect(0, 0, senderAsFrameworkElement.ActualWidth, senderAsFrameworkElement.ActualHeight));
+            FrameworkElement sourceElement = BitmapHelpers.CaptureVisual(senderAsFrameworkElement, new Rect(0, 0, senderAsFrameworkElement.ActualWidth, senderAsFrameworkElement.ActualHeight));
             // When the snapshot cannot be captured, the drag is not started at all.
             if (sourceElement == null)
             {
