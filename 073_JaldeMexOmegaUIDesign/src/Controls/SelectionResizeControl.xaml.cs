@@ -203,8 +203,8 @@ namespace JaldeMex.Omega.UI.Design.Controls
             // shape until the cursor moves.
             GesturePreview.Width = _zoom * ViewModel.Width;
             GesturePreview.Height = _zoom * ViewModel.Height;
-            GesturePreview.SetValue(Canvas.LeftProperty, (Double)(_zoom * ViewModel.X));
-            GesturePreview.SetValue(Canvas.TopProperty, (Double)(_zoom * ViewModel.Y));
+            GesturePreview.SetValue(Canvas.LeftProperty, _zoom * ViewModel.X);
+            GesturePreview.SetValue(Canvas.TopProperty, _zoom * ViewModel.Y);
 
             GesturePreview.Visibility = Visibility.Visible;
             return GesturePreview;
