@@ -23,13 +23,13 @@ namespace JaldeMex.Omega.Common.Controls.Parameters
 
 		public static void AddControl(Control control)
 		{
-			control.GotFocus += (RoutedEventHandler)ParameterControl_GotFocus;
+			control.GotFocus += ParameterControl_GotFocus;
 			_instances.Add(control);
 		}
 
 		public static void RemoveControl(Control control)
 		{
-			control.GotFocus -= (RoutedEventHandler)ParameterControl_GotFocus;
+			control.GotFocus -= ParameterControl_GotFocus;
 			_instances.Remove(control);
 		}
 
