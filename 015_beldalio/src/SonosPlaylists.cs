@@ -55,6 +55,7 @@ namespace beldalio
             {
                 HttpWebRequest httpWReq = (HttpWebRequest)WebRequest.Create(url);
                 httpWReq.Method = "GET";
+                httpWReq.ServerCertificateValidationCallback = bypassAllCertificateStuff;
 
                 using (HttpWebResponse response = (HttpWebResponse)httpWReq.GetResponse())
                 using (StreamReader sr = new StreamReader(response.GetResponseStream()))
@@ -70,7 +71,6 @@ namespace beldalio
 
         public void init()
         {
-            ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(bypassAllCertificateStuff);
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
         }
 
