@@ -780,7 +780,11 @@ namespace diagramm_config
 								WriteNodeEntry(xml, "config", "axis", "integer", item.axis.id.ToString());
 							}
 
-							WriteNodeEntry(xml, "config", "color", "integer", item.color.id.ToString());
+							if (item.color != null)
+							{
+								WriteNodeEntry(xml, "config", "color", "integer", item.color.id.ToString());
+							}
+
 							WriteNodeEntry(xml, "config", "calc", "integer", item.compression.type.ToString());
 							WriteNodeEntry(xml, "config", "title", "string", item.caption);
 							WriteNodeEntry(xml, "config", "archiveHour", "string", item.archiv_hour.ID.ToString());

@@ -53,6 +53,19 @@ namespace ConfigPlugins.Tests
         }
 
         [Fact]
+        public void Chart_line_without_a_colour_is_still_transferred()
+        {
+            var c = new Configurator();
+            Assert.Equal(0, c.Plugin("diagramm_config.dll", "2", "add", "caption=Power", "drop:10=101"));
+            var data = Path.Combine(c.Plugins, "0-3_2.xml");
+            File.WriteAllText(data, File.ReadAllText(data).Replace(" color=\"1\"", ""));
+
+            Assert.Equal(0, c.Plugin("diagramm_config.dll", "2"));
+            Assert.Contains("<entry node=\"datapoint\" id=\"tag\" type=\"float\">101</entry>", c.Output);
+            Assert.Contains("<entry node=\"config\" id=\"title\" type=\"string\">Power</entry>", c.Output);
+        }
+
+        [Fact]
         public void Chart_refuses_a_range_without_width_and_a_fourth_line()
         {
             var c = new Configurator();
