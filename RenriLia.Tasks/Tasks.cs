@@ -42,6 +42,9 @@ namespace RenriLia.Tasks.TaskCommands
         [SettingInfo(DisplayName = "URL")]
         public string Url { get; set; }
 
+        [SettingInfo(DisplayName = "POST data")]
+        public string PostData { get; set; }
+
         [SettingInfo(DisplayName = "User name")]
         public string Username { get; set; }
 

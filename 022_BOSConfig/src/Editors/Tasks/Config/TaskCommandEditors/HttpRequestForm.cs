@@ -1,15 +1,18 @@
 /*
- * Copies the login name, password and timeout of an HttpRequest command into the dialog's fields,
- * and writes them back only when OK is pressed. Edit must run before the form is shown, because it
- * stores the command that the OK handler writes to and enables the OK button.
+ * Copies the login name, password, timeout, URL, POST data and reported values of an HttpRequest
+ * command into the dialog's fields, and writes them back only when OK is pressed. Edit must run
+ * before the form is shown, because it stores the command that the OK handler writes to and
+ * enables the OK button.
  */
 using BOSCommon;
 using BOSCommon.Interfaces;
 using BOSCommon.Node.Common;
+using BOSCommon.References;
 using BOSConfig.Editors.Common.Config.Helpers;
 using RenriLia.Tasks.Common;
 using RenriLia.Tasks.TaskCommands;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -273,6 +276,13 @@ namespace BOSConfig.Editors.Tasks.Config.TaskCommandEditors
             // Timeout must lie between 1000 and 60000, the control's range, or this assignment
             // throws.
             numericUpDownTimeout.Value = mCommand.Timeout;
+            textBoxURL.Text = mCommand.Url;
+            textBoxPostData.Text = mCommand.PostData;
+            foreach (var reference in mCommand.ReportedProperties)
+            {
+                propertyReferenceListEditorReportedProperties.References.Add(reference);
+                propertyReferenceListEditorReportedProperties.Items.Add(reference.ObjectName + "." + reference.PropertyName);
+            }
         }
 
 		private void button1_Click(object sender, EventArgs e)
@@ -280,6 +290,9 @@ namespace BOSConfig.Editors.Tasks.Config.TaskCommandEditors
 			mCommand.Password = textBoxPassword.Text;
             mCommand.Username = textBoxUserName.Text;
             mCommand.Timeout = (int)numericUpDownTimeout.Value;
+            mCommand.Url = textBoxURL.Text;
+            mCommand.PostData = textBoxPostData.Text;
+            mCommand.ReportedProperties = new List<ValueReference>(propertyReferenceListEditorReportedProperties.References);
             
             DialogResult = DialogResult.OK;
 			Close();
