@@ -12,7 +12,10 @@ namespace lanleLor.Base
                 DeviceHardwareVersion = blueprint.DeviceHardwareVersion,
                 DeviceName = blueprint.DeviceName,
                 DeviceType = blueprint.DeviceType,
-                PropertiesAccess = blueprint.PropertiesAccess
+                PropertiesAccess = blueprint.PropertiesAccess,
+                Rules = blueprint.Rules,
+                NumberOfInputChannels = blueprint.NumberOfInputChannels,
+                NumberOfOutputChannels = blueprint.NumberOfOutputChannels
             };
             deviceInfo.Append(blueprint);
             return deviceInfo;

@@ -116,6 +116,25 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void A_device_info_built_from_a_blueprint_keeps_its_properties_rules_and_channel_counts()
+        {
+            var rule = new DeviceInfoCompositeRule { Input = "Brightness", Expression = "x" };
+            var blueprint = new DeviceInfo
+            {
+                DeviceName = "Sensor", DeviceType = 0x07B0, Properties = new[] { Brightness },
+                Rules = new[] { rule }, NumberOfInputChannels = 3, NumberOfOutputChannels = 2
+            };
+
+            var built = DeviceInfoBuilder.Build(blueprint);
+
+            Assert.Equal("Sensor", built.DeviceName);
+            Assert.Same(Brightness, Assert.Single(built.Properties));
+            Assert.Same(rule, Assert.Single(built.Rules));
+            Assert.Equal(3, built.NumberOfInputChannels);
+            Assert.Equal(2, built.NumberOfOutputChannels);
+        }
+
+        [Fact]
         public void Opening_an_address_without_a_device_reports_it_unavailable()
         {
             SimulatedBus.Clear();
