@@ -135,6 +135,36 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void An_indirect_write_puts_its_value_into_the_written_bytes()
+        {
+            SimulatedBus.Clear();
+            SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
+            var device = SimulatedBus.AddDevice("1.1.7", 0x07B0);
+            device.Properties[SimulatedBusDevice.Key(1, 62, 1)] = new byte[] { 0x00, 0x05, 0x00 };
+            var manager = CreateConnectionsManager();
+            var deviceAccess = new Falcon5DeviceAccess(new ConnectionStatistics(), new ValueLengthCalculator(), new EventAggregator(), manager);
+            Assert.True(deviceAccess.OpenConnection(manager.GetConnectionConfiguration("USB0"), "1.1.7").IsConnected);
+            var setpoint = new DeviceInfoProperty
+            {
+                Name = "Setpoint", ObjectId = 1, PropertyId = 62, Index = 1, Elements = 3, EibPropertyDataType = "Byte",
+                ChannelsAware = "NoChannels", Data = "0x00,0x05,0x00", ByteIndex = "2"
+            };
+            var queue = TimeDrivenCommandQueue.Instance;
+            try
+            {
+                queue.ExecutionsPerSecond = 50;
+                queue.Start(null);
+                new IndirectWriteOperation(new OperationRequest(setpoint, (byte)0x2A), new DeviceInfo()).Execute(deviceAccess, 0, 0);
+                Assert.Equal(new byte[] { 0x00, 0x05, 0x2A }, device.Properties[SimulatedBusDevice.Key(1, 62, 2)]);
+            }
+            finally
+            {
+                queue.Stop();
+                deviceAccess.CloseConnection();
+            }
+        }
+
+        [Fact]
         public void Opening_an_address_without_a_device_reports_it_unavailable()
         {
             SimulatedBus.Clear();

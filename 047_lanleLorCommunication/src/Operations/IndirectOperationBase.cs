@@ -20,7 +20,7 @@ namespace lanleLor.Communication.Operations
         protected static readonly Logger Log = Logger.GetLogger();
 
         protected IndirectOperationBase(IOperationRequest operationRequest, DeviceInfo deviceInfo)
-            : base(deviceInfo, operationRequest.DeviceInfoProperty)
+            : base(deviceInfo, operationRequest.DeviceInfoProperty, operationRequest.Value)
         {
         }
 
