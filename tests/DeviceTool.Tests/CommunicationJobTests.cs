@@ -3,6 +3,7 @@ using Cyteza.Bus.Common;
 using Cyteza.Bus.Common.Configuration;
 using Cyteza.Falcon.ManufacturerSdk;
 using lanleLor.Base;
+using lanleLor.Base.Events;
 using lanleLor.Base.Interfaces;
 using lanleLor.Base.Interfaces.Communication;
 using lanleLor.Communication;
@@ -162,6 +163,21 @@ namespace DeviceTool.Tests
                 queue.Stop();
                 deviceAccess.CloseConnection();
             }
+        }
+
+        [Fact]
+        public void Only_the_filter_that_resets_the_queue_publishes_the_resetting_filter_event()
+        {
+            var events = new EventAggregator();
+            var published = new System.Collections.Generic.List<string>();
+            events.GetEvent<FilterPropertiesWithPredicateEvent>().Subscribe(f => published.Add("reset:" + f(new[] { Brightness }).Count()));
+            events.GetEvent<FilterPropertiesWithPredicateEventAndNotResettingCommunication>().Subscribe(f => published.Add("keep:" + f(new[] { Brightness }).Count()));
+            var service = new CommunicationFilterService(events);
+
+            service.FilterRefreshableProperties(p => p.Name == "Brightness");
+            service.FilterRefreshablePropertiesAndResetQueueImmediately(p => p.Name == "Other");
+
+            Assert.Equal(new[] { "keep:1", "reset:0" }, published);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace lanleLor.Communication.Impl
 
         public void FilterRefreshableProperties(Func<DeviceInfoProperty, bool> predicate)
         {
-            _eventAggregator.GetEvent<FilterPropertiesWithPredicateEvent>().Publish(source => source.Where(predicate));
+            _eventAggregator.GetEvent<FilterPropertiesWithPredicateEventAndNotResettingCommunication>().Publish(source => source.Where(predicate));
         }
 
         public void FilterRefreshablePropertiesAndResetQueueImmediately(Func<DeviceInfoProperty, bool> predicate)
