@@ -430,7 +430,13 @@ namespace de.cyteza.bundle_plugin
         private XmlNodeList updateUsergrps()
         {
             //collect child-nodes with the name "usergrp"
-            return _bundle.GetElementsByTagName("usergrp");
+            XmlNodeList usergrplist = _bundle.GetElementsByTagName("usergrp");
+            //usergroups keep their ids (prepareAllIDs prefixed them): they replace the project's group of the same id
+            foreach (XmlNode usergrp in usergrplist)
+            {
+                ((XmlElement)usergrp).SetAttribute("id", ((XmlElement)usergrp).GetAttribute("id").TrimStart('-'));
+            }
+            return usergrplist;
         }
 
 

@@ -7,6 +7,7 @@ using System.Xml;
 using System.Xml.Linq;
 using de.cyteza.bundle_plugin;
 using de.cyteza.config_net;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 namespace ConfigPlugins.Tests
@@ -33,6 +34,29 @@ namespace ConfigPlugins.Tests
             Assert.StartsWith("Ground floor\\Kitchen light|101|", (string)device.Attribute("tpl_switch"));
             var plugin = project.Element("plugins").Elements("plugin").Last();
             Assert.Contains("http://example.org/page", File.ReadAllText(Path.Combine(target.Plugins, "0-9_" + (string)plugin.Attribute("id") + ".xml")));
+        }
+
+        [Fact]
+        public void Imported_usergroup_replaces_the_project_group_of_its_id()
+        {
+            var source = new Configurator();
+            var bundle = Path.Combine(source.Dir, "lib.qclib");
+            Assert.Equal(0, source.Bundle("add:20", "export:" + bundle));
+            var unpacked = Path.Combine(source.Dir, "unpacked");
+            new FastZip().ExtractZip(bundle, unpacked, null);
+            var bundleXml = XElement.Load(Path.Combine(unpacked, "bundle.xml"));
+            bundleXml.Add(new XElement("usergrps", new XElement("usergrp", new XAttribute("id", "1"), new XAttribute("caption", "Family"))));
+            bundleXml.Save(Path.Combine(unpacked, "bundle.xml"));
+            new FastZip().CreateZip(bundle, unpacked, false, null);
+
+            var target = new Configurator();
+            var file = Path.Combine(target.Dir, "proj", "quadconfig", "project.xml");
+            var project = XElement.Load(file);
+            project.Add(new XElement("usergrps", new XElement("usergrp", new XAttribute("id", "1"), new XAttribute("caption", "Everyone"))));
+            project.Save(file);
+            Assert.Equal(0, target.Bundle("import:" + bundle, "/yes"));
+            var usergrp = Assert.Single(XElement.Load(file).Element("usergrps").Elements("usergrp"));
+            Assert.Equal(("1", "Family"), ((string)usergrp.Attribute("id"), (string)usergrp.Attribute("caption")));
         }
 
         [Fact]
