@@ -489,7 +489,7 @@ namespace DimmerLoadTester
                         int max=0;
                         for(int i=16;i<80;i++)
                         {
-                            Waveform2[i] = mem_buff[i];
+                            Waveform2[i] = mem_buff[mem_buff_index + i];
                             if(max<Waveform2[i])
                                 max=Waveform2[i];
                         }

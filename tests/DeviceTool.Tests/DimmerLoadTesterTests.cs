@@ -79,6 +79,17 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void AutoTestTakesASineShapedResistiveWaveformAsResistive()
+        {
+            byte[] result = Result(8, 0);
+            for (int i = 16; i < 80; i++) result[12 + i] = (byte)(int)(100 * Math.Sin(Math.PI * (i - 15) / 80));
+            Program.GetType("DimmerLoadTester.DataManager").GetField("small_load_wrng").SetValue(null, false);
+            Call(Program.GetType("DimmerLoadTester.DataManager"), "AutotestProcessResult", result, false);
+            Assert.Equal(DimmerLoadTester.e_load_types.RES, DataManager("load_type"));
+            Assert.False((bool)DataManager("small_load_wrng"));
+        }
+
+        [Fact]
         public void AutoTestResultWithoutWaveformIsTooSmallALoad()
         {
             Call(Program.GetType("DimmerLoadTester.DataManager"), "AutotestProcessResult", Result(8, 0), false);
