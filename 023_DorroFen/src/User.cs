@@ -332,7 +332,7 @@ namespace DorroFen
 
         private void MessageReceived(Event internalMail)
         {
-            SendEvent2(internalMail);
+            SendEvent2((Event)ByteArrayUtil.GetObjectClone(internalMail));
         }
         #endregion
 

@@ -181,6 +181,21 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void InternalMailToEveryoneIsSeenByEachRecipientOnItsOwn()
+        {
+            using (var system = new SystemServer())
+            {
+                var owner = system.Node<User>("General\\Users\\Owner");
+                var guest = system.Node<User>("General\\Users\\Guest");
+                var visitor = (User)system.Host("General\\Users").AddSubnodeCopy(system.Host("General\\Users\\Guest")).NodeObject;
+                owner.SendMessage("Dinner", "At eight", "", new object[0]);
+                Assert.Equal((1, 1), (guest.NewMail, visitor.NewMail));
+                Assert.Single(guest.GetTimeline(0, null, null));
+                Assert.Equal((0, 1), (guest.NewMail, visitor.NewMail));
+            }
+        }
+
+        [Fact]
         public void ClientDevicesGetThemeActionsAndPushNotifications()
         {
             using (var system = new SystemServer())
