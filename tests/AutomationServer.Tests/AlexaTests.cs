@@ -11,6 +11,7 @@ using Newtonsoft.Json.Linq;
 using ObdaLio;
 using ObdaLio.Common;
 using ObdaLio.Common.Discovery;
+using ObdaLio.Converter;
 using Xunit;
 
 namespace AutomationServer.Tests
@@ -216,6 +217,15 @@ namespace AutomationServer.Tests
 
             var channel = Send(alexa, "Alexa.ChannelController", "ChangeChannel", "{\"channel\":{\"number\":\"7.1\"}}");
             Assert.Equal(("Response", 5), (channel?.Event.Header.Name, room.Channel));
+        }
+
+        [Fact]
+        public void ConverterDiscoveryListsVolumeAndMuteUnderOneSpeaker()
+        {
+            var device = new BOSDeviceDiscovery { HostId = "tv", Name = "TV", References = { BOSReference.Volume, BOSReference.Mute } };
+            var endpoint = Converter.GetAlexaDiscoveryResponse(new List<BOSDeviceDiscovery> { device }).Event.Payload.Endpoints.Single();
+            var speaker = endpoint.Capabilities.Single(c => c.Interface == "Alexa.Speaker");
+            Assert.Equal(new[] { "volume", "muted" }, speaker.Properties.Supported.Select(p => p.Name));
         }
 
         [Fact]

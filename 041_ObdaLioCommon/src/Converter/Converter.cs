@@ -1053,17 +1053,17 @@ namespace ObdaLio.Converter
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
-                if (device.References.Contains(BOSReference.Volume))
+                if (device.References.Contains(BOSReference.Volume) || device.References.Contains(BOSReference.Mute))
                 {
                     var alexaCapability = new AlexaCapability("Alexa.Speaker");
-                    alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "volume" });
-                    alexaCapability.Properties.Retrievable = true;
-                    alexaCapabilities.Add(alexaCapability);
-                }
-                if (device.References.Contains(BOSReference.Mute))
-                {
-                    var alexaCapability = new AlexaCapability("Alexa.Speaker");
-                    alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "muted" });
+                    if (device.References.Contains(BOSReference.Volume))
+                    {
+                        alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "volume" });
+                    }
+                    if (device.References.Contains(BOSReference.Mute))
+                    {
+                        alexaCapability.Properties.Supported.Add(new AlexaSupportedProperty { Name = "muted" });
+                    }
                     alexaCapability.Properties.Retrievable = true;
                     alexaCapabilities.Add(alexaCapability);
                 }
