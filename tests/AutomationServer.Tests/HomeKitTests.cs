@@ -28,6 +28,16 @@ namespace AutomationServer.Tests
         [NodeValue] public int Brightness { get; set; } = 40;
     }
 
+    /// <summary>A node with the lock state that the HomeKit lock mechanism in the tests points at.</summary>
+    [Serializable]
+    public class DoorLock : NodeBase
+    {
+        public DoorLock() { }
+        public DoorLock(SerializationInfo info, StreamingContext ctxt) : base(info, ctxt) { }
+
+        [NodeValue] public int State { get; set; } = 1;
+    }
+
     /// <summary>
     /// The HomeKit bridge (053) in the server stand-in: a light bulb accessory pointing at a Lamp node, and the
     /// controller stand-in on 127.0.0.1 playing the phone.
@@ -45,11 +55,15 @@ namespace AutomationServer.Tests
             File.WriteAllText(Path.Combine(mFolder, "BOSServer.json"), @"{ ""StateFile"": ""tree.json"", ""Tree"": {
                 ""Name"": ""Project"", ""Type"": ""DorroFen.EmptyNode, DorroFen"", ""Nodes"": [
                 { ""Name"": ""Lamp"", ""Type"": ""AutomationServer.Tests.Lamp, AutomationServer.Tests"" },
+                { ""Name"": ""Lock"", ""Type"": ""AutomationServer.Tests.DoorLock, AutomationServer.Tests"" },
                 { ""Name"": ""HomeKit"", ""Type"": ""ZalraNor.HomeKit, ZalraNor"", ""Nodes"": [
                   { ""Name"": ""Endpoints"", ""Type"": ""ZalraNor.Endpoints, ZalraNor"", ""Settings"": { ""Enabled"": true, ""Port"": " + mPort + @" }, ""Nodes"": [
                     { ""Name"": ""Ceiling Light"", ""Type"": ""ZalraNor.Devices.LightBulb, ZalraNor"", ""Settings"": {
                       ""OnReference"": { ""ValueReference"": { ""ObjectName"": ""Lamp"", ""PropertyName"": ""On"" } },
-                      ""BrightnessReference"": { ""ValueReference"": { ""ObjectName"": ""Lamp"", ""PropertyName"": ""Brightness"" } } } } ] } ] } ] } }");
+                      ""BrightnessReference"": { ""ValueReference"": { ""ObjectName"": ""Lamp"", ""PropertyName"": ""Brightness"" } } } },
+                    { ""Name"": ""Front Door"", ""Type"": ""ZalraNor.Devices.LockMechanism, ZalraNor"", ""Settings"": {
+                      ""LockCurrentStateReference"": { ""ValueReference"": { ""ObjectName"": ""Lock"", ""PropertyName"": ""State"" } },
+                      ""LockTargetStateReference"": { ""ValueReference"": { ""ObjectName"": ""Lock"", ""PropertyName"": ""State"" } } } } ] } ] } ] } }");
             StartServer();
         }
 
@@ -103,6 +117,8 @@ namespace AutomationServer.Tests
             var bulb = accessories.Single(a => (int)a["aid"] == 2)["services"].Single(s => (string)s["type"] == "43");
             Assert.False((bool)bulb["characteristics"].Single(c => (string)c["type"] == "25")["value"]);
             Assert.Equal(40, (int)bulb["characteristics"].Single(c => (string)c["type"] == "8")["value"]);
+            var lockState = accessories.SelectMany(a => a["services"]).Single(s => (string)s["type"] == "45")["characteristics"].Single(c => (string)c["type"] == "1D");
+            Assert.Equal(("uint8", 1), ((string)lockState["format"], (int)lockState["value"]));
 
             controller.Close();
             mServer.Stop();

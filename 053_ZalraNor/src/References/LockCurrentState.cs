@@ -7,8 +7,8 @@ using ZalraNor.References.Base;
 namespace ZalraNor.References
 {
     /// <summary>
-    /// Read-only characteristic with type code 1D that notifies on change. Unlike the other lock
-    /// characteristics, it is sent as int rather than uint8.
+    /// Read-only characteristic with type code 1D that notifies on change. Like the other lock
+    /// characteristics, it is sent as uint8.
     /// </summary>
     [Serializable]
     public class LockCurrentState : IntReference
@@ -31,7 +31,7 @@ namespace ZalraNor.References
 
         #region Propert(y/ies)
 
-        public override string Format => "int";
+        public override string Format => "uint8";
         public override string Type => "1D";
 
         protected override bool IsDouble => false;
