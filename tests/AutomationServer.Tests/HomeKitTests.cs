@@ -169,6 +169,45 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void AFrameArrivingInTwoPiecesIsReadWhole()
+        {
+            using var paired = PairedController();
+            var relay = new TcpListener(IPAddress.Loopback, 0);                      // hands each write of the phone on in two writes
+            relay.Start();
+            Task.Run(() =>
+            {
+                using var phone = relay.AcceptTcpClient();
+                using var accessory = new TcpClient("127.0.0.1", mPort);
+                Task.Run(() => { try { accessory.GetStream().CopyTo(phone.GetStream()); } catch (Exception) { } });
+                var buffer = new byte[4096];
+                try
+                {
+                    for (int n; (n = phone.GetStream().Read(buffer, 0, buffer.Length)) > 0;)
+                    {
+                        accessory.GetStream().Write(buffer, 0, n / 2);
+                        Thread.Sleep(300);
+                        accessory.GetStream().Write(buffer, n / 2, n - n / 2);
+                    }
+                }
+                catch (Exception) { }
+            });
+            using var controller = new HapController("127.0.0.1", ((IPEndPoint)relay.LocalEndpoint).Port)
+            {
+                PairingId = paired.PairingId, LongTermKey = paired.LongTermKey,
+                AccessoryPairingId = paired.AccessoryPairingId, AccessoryLongTermPublicKey = paired.AccessoryLongTermPublicKey
+            };
+            try
+            {
+                Assert.Equal(200, controller.PairVerify().Status);
+                Assert.Equal(200, controller.Request("GET", "/accessories").Status);
+            }
+            finally
+            {
+                relay.Stop();
+            }
+        }
+
+        [Fact]
         public void ListPairingsPutsASeparatorBetweenTwoPairings()
         {
             const byte Permissions = 0x0B, Separator = 0xFF;

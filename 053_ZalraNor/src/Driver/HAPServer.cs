@@ -743,9 +743,24 @@ namespace ZalraNor.Driver
         private byte[] DecodeData(Stream stream, HAPSessionData authData)
         {
             byte[] buffer = new byte[10000];
-            // Reads once and treats what arrived as exactly one frame: length, ciphertext, then
-            // the tag in the last 16 bytes. At most 10000 bytes are taken in one read.
-            int read = stream.Read(buffer, 0, 10000);
+            // Reads exactly one frame, over as many reads as it takes: the two-byte length, then
+            // that many bytes of ciphertext and the 16-byte tag. A frame sent right behind it
+            // stays in the stream for the next call.
+            int read = 0;
+            int frameLength = 2;
+            while (read < frameLength)
+            {
+                int count = stream.Read(buffer, read, frameLength - read);
+                if (count == 0)
+                {
+                    throw new EndOfStreamException("The controller closed the connection inside a frame.");
+                }
+                read += count;
+                if (read == 2)
+                {
+                    frameLength = 2 + (buffer[0] | (buffer[1] << 8)) + 16;
+                }
+            }
             byte[] dataW = new byte[read];
             for (int i = 0; i < read; i++)
             {
