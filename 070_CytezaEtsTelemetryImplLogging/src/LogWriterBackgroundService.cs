@@ -30,7 +30,7 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
   {
     private readonly IBackgroundWriterConfiguration _configuration;
     private readonly ISnapshotWriterService<ILogSnapshot> _logWriterService;
-    private readonly ISnapshotProvider<ILogSnapshot> _snapshotProvider;
+    private readonly ILogSnapshotProvider _snapshotProvider;
     private readonly IUploadService _uploadService;
 
     /// <summary>
@@ -63,7 +63,7 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
     public LogWriterBackgroundService(
       IBackgroundWriterConfiguration configuration,
       IUploadService uploadService,
-      ISnapshotProvider<ILogSnapshot> snapshotProvider,
+      ILogSnapshotProvider snapshotProvider,
       ISnapshotWriterService<ILogSnapshot> logWriterService)
     {
       _configuration =
@@ -133,7 +133,7 @@ namespace Cyteza.Ets.Telemetry.Impl.Logging
     /// </summary>
     private async Task WriteSnapshotAsync(CancellationToken stoppingToken)
     {
-      var snapshot = _snapshotProvider.GetSnapshot();
+      var snapshot = _snapshotProvider.GetSnapshotAndClear();
 
       if (snapshot is null)
       {

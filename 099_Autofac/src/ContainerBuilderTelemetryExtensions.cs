@@ -29,7 +29,7 @@ namespace Autofac
             RegisterLogContext(builder);
 
             builder.RegisterType<MetricSnapshotProvider>().As<ISnapshotProvider<IMetricSnapshot>>().SingleInstance();
-            builder.RegisterType<LogSnapshotProvider>().As<ISnapshotProvider<ILogSnapshot>>().SingleInstance();
+            builder.RegisterType<LogSnapshotProvider>().As<ISnapshotProvider<ILogSnapshot>>().As<ILogSnapshotProvider>().SingleInstance();
             builder.RegisterType<TimestampedJsonFileStreamProvider>().As<ISerializationStreamProvider>().SingleInstance();
 
             builder.RegisterType<JsonMetricsWriterService>().As<ISnapshotWriterService<IMetricSnapshot>>().SingleInstance();

@@ -99,6 +99,28 @@ namespace Telemetry.Tests
         }
 
         [Fact]
+        public async Task LogWriter_WritesEachEntryOnce()
+        {
+            using (var container = Compose("http://127.0.0.1:1/api/"))
+            {
+                var logging = container.Resolve<ILoggingContext>();
+                var writer = container.Resolve<LogWriterBackgroundService>();
+                var folder = container.Resolve<ITelemetryConfiguration>().MetricsDirectoryPath;
+                logging.Error<TelemetryStackTests>().Message("first").Submit();
+                await writer.StartAsync(CancellationToken.None);
+                await writer.StopAsync(CancellationToken.None);
+                File.Delete(Directory.GetFiles(folder, "*-logs.json").Single());
+
+                logging.Error<TelemetryStackTests>().Message("second").Submit();
+                await writer.StopAsync(CancellationToken.None);
+
+                var logs = File.ReadAllText(Directory.GetFiles(folder, "*-logs.json").Single());
+                Assert.Contains("\"message\":\"second\"", logs);
+                Assert.DoesNotContain("\"message\":\"first\"", logs);
+            }
+        }
+
+        [Fact]
         public async Task UploadService_IsFalse_WhenTheUploaderFails()
         {
             using (var container = Compose($"http://127.0.0.1:{LocalService.FreePort()}/api/"))
