@@ -570,9 +570,9 @@ namespace JaldeMex.Omega.UI.Panels.Actuators
 
                 int? adaptedNewOriginId = null;
                 // When the move leaves the origin channel's function incompatible, the origin is
-                // adapted too; the returned identity lets RefreshChannel find the rebuilt origin
-                // channel.
-                if (originChannel != null && originChannel != channel && AdaptedFunctionHelper.IsOriginalChannelIncompatible(originChannel, channel))
+                // adapted too, once the load is known to fit the target; the returned identity lets
+                // RefreshChannel find the rebuilt origin channel.
+                if (incompatibleStatus == ConnectabilityStatus.Connectable && originChannel != null && originChannel != channel && AdaptedFunctionHelper.IsOriginalChannelIncompatible(originChannel, channel))
                 {
                     adaptedNewOriginId = AdaptedFunctionHelper.AdaptOriginalChannel(originChannel, channel);
                     refreshNeeded = true;
