@@ -531,9 +531,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                 case FunctionValue14Functions.Toggle:
                     preset = Multitouch.ExtFunctionPresetToggleOnOff;
                     break;
-                // Switching ("10") returns "pb_hm", the ExtFunctionPresetHeatingMode string.
+                // Switching ("10") returns "pb_oo_on", the ExtFunctionPresetSwitchingOn string.
                 case FunctionValue14Functions.Switching:
-                    preset = Multitouch.ExtFunctionPresetHeatingMode;
+                    preset = Multitouch.ExtFunctionPresetSwitchingOn;
                     break;
                 case FunctionValue14Functions.Diming:
                     preset = Multitouch.ExtFunctionPresetDimmingBrighterDarker;
