@@ -2215,7 +2215,7 @@ internal partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            System.IntPtr resized = Marshal.ReAllocHGlobal(new System.IntPtr((void*)begin), new System.IntPtr(*(int*)__pexit_list_size * 4 + 8));
+                            System.IntPtr resized = Marshal.ReAllocHGlobal(new System.IntPtr((void*)begin), new System.IntPtr(*(int*)__pexit_list_size * 4 + 16));
                             end = (delegate*<void>*)((nint)resized.ToPointer() - (nint)begin + (nint)end);
                             begin = (delegate*<void>*)resized.ToPointer();
                             *(int*)__pexit_list_size = *(int*)__pexit_list_size + 4;
