@@ -33,9 +33,15 @@ namespace BOSConfig.Editors.Common.Config.Helpers
                 if (!(e.Data.GetData(typeof(TreeNode)) is TreeNode node) || !(node.Tag is NodeHost host)) return;
                 var value = host.NodeObject.NodeValues.FirstOrDefault(v => !v.Hidden);
                 if (value == null) return;
-                References.Add(new ValueReference(host.Path, value.Name));
-                Items.Add(host.Path + "." + value.Name);
+                Add(new ValueReference(host.Path, value.Name));
             };
+        }
+
+        /// <summary>Adds a reference to the list and shows it as object.value.</summary>
+        public void Add(ValueReference reference)
+        {
+            References.Add(reference);
+            Items.Add(reference.ObjectName + "." + reference.PropertyName);
         }
 
         /// <summary>The clipboard format under which references are copied between lists.</summary>

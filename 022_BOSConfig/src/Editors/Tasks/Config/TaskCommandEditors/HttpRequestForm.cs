@@ -278,11 +278,7 @@ namespace BOSConfig.Editors.Tasks.Config.TaskCommandEditors
             numericUpDownTimeout.Value = mCommand.Timeout;
             textBoxURL.Text = mCommand.Url;
             textBoxPostData.Text = mCommand.PostData;
-            foreach (var reference in mCommand.ReportedProperties)
-            {
-                propertyReferenceListEditorReportedProperties.References.Add(reference);
-                propertyReferenceListEditorReportedProperties.Items.Add(reference.ObjectName + "." + reference.PropertyName);
-            }
+            mCommand.ReportedProperties.ForEach(propertyReferenceListEditorReportedProperties.Add);
         }
 
 		private void button1_Click(object sender, EventArgs e)
