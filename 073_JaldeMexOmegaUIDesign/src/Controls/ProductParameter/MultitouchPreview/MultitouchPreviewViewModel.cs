@@ -571,6 +571,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                                 // according to it.
                                 var position = buttonsPostitionParameter == null ? ScreenButtonPositionExt.OntButtonCentered : (ScreenButtonPositionExt)Enum.Parse(typeof(ScreenButtonPositionExt), buttonsPostitionParameter.Value);
                                 screen.ButtonPositionExt = position;
+                                // UpdateRepresentation reads the design from the first button.
+                                multitouchChannel.ScreenDesign = functionDesign;
 
                                 // The extra buttons are separate objects with ScreenDesign set
                                 // directly, even though they share Id and preset with the first
