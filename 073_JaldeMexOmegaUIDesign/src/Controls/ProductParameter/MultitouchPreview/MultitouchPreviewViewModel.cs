@@ -244,8 +244,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
             }
 
             // A rebuilt screen without sub-screens cannot stay in sub-screen mode. For example, a
-            // switch screen never gets SubScreens in UpdateRepresentation, so the mode is dropped.
-            if (screenToSelect.SubScreens == null)
+            // switch screen gets no sub-screen in UpdateRepresentation, so the mode is dropped.
+            if (screenToSelect.SubScreens == null || screenToSelect.SubScreens.Count == 0)
             {
                 displaySubScreensStatus = false;
             }
@@ -280,6 +280,13 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
         /// </summary>
         private void DisplaySubScreenExecute()
         {
+            // A top-level screen without sub-screens, such as a switch screen, has none to show,
+            // so the mode stays as it is.
+            if (!displaySubScreens && SelectedScreen != null && (SelectedScreen.SubScreens == null || SelectedScreen.SubScreens.Count == 0))
+            {
+                return;
+            }
+
             DisplaySubScreens = !displaySubScreens;
             // With nothing selected only the flag flips; the displayed list stays as it was.
             if (SelectedScreen == null)
