@@ -447,11 +447,11 @@ namespace JaldeMex.Omega.UI.Design.Floor
             try
             {
                 string filename = import.SelectFloorPlan();
-                // An empty or null file name, as from a cancelled selection, falls back to the
-                // default plan bytes.
+                // An empty or null file name, as from a cancelled selection, leaves the plan, its
+                // preview and its size as they are.
                 if (string.IsNullOrEmpty(filename))
                 {
-                    Plan = defaultPlan;
+                    return;
                 }
                 else
                 {
