@@ -75,17 +75,18 @@ namespace dalnetix.Net
 			Byte[] data = System.Text.Encoding.ASCII.GetBytes(_snd);
 			stream.Write(data, 0, data.Length);
 			
+			Byte[] response = new Byte[_response.Length];
 			int totalRead = 0;
 			int bytesRead;
 			while (totalRead < _response.Length)
 			{
-				if ((bytesRead = stream.Read(data, totalRead, _response.Length - totalRead)) == 0)
+				if ((bytesRead = stream.Read(response, totalRead, _response.Length - totalRead)) == 0)
 				{
-					return data.ToString();
+					return System.Text.Encoding.ASCII.GetString(response, 0, totalRead);
 				}
 				totalRead += bytesRead;
 			}
-			return "";
+			return System.Text.Encoding.ASCII.GetString(response, 0, totalRead);
 		}
 
 		public void Send(String _host, int _port, String _msg)
