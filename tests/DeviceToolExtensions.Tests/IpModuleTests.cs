@@ -22,6 +22,7 @@ using lanleLor.Ip.IoC;
 using lanleLor.Ip.IPDiscoverers;
 using lanleLor.Ip.IPRS30;
 using lanleLor.Ip.IPRS30.Interfaces;
+using lanleLor.Ip.RawData;
 using lanleLor.Ip.Communication;
 using lanleLor.Utils.Pool;
 using lanleLor.Utils;
@@ -196,6 +197,17 @@ namespace DeviceToolExtensions.Tests
             var pending = new UpdateLog("<header>\n<t1>\t<7>\t<-1>\t<1>\t<6>\t<0>\t<Waiting>");
             Assert.Equal(lanleLor.Base.ViewModels.TriStateStatus.Pending, pending.Status);
             Assert.Equal("Waiting", pending.StatusMessage);
+        }
+
+        [Fact]
+        public void Raw_data_of_an_ip_router_without_its_device_is_parsed_without_the_device_lines()
+        {
+            var input = string.Join("\n", "DRAVEVIO IPR/S 3.1", "", "", "IpAddr=192.168.0.10 Subnet=255.255.255.0 Gateway=192.168.0.1 DHCP=0",
+                                    "BaseT=100", "SerNum=00:02:01:00:00:01", "PA=0x1101", "RoutingMC=224.0.23.12", "ProgMode=OFF", "", "", "BusState=OK");
+
+            var rawData = Assert.IsType<Ipxs3RawData>(new RawDataFactory().CreateRawData(input, null));
+            Assert.Null(rawData.IpAddressAssignmentMethod);
+            Assert.Equal("Bus state = OK", rawData.BusState);
         }
     }
 }

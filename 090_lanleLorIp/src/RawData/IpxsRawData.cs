@@ -17,9 +17,8 @@ namespace lanleLor.Ip.RawData
 			if (device != null)
 			{
 				Firmware = "Firmware = " + device.FirmwareVersion;
+				IpAddressAssignmentMethod = ParseIpAddressAssignmentMethod(device);
 			}
-
-			IpAddressAssignmentMethod = ParseIpAddressAssignmentMethod(device);
 
 			BaseT = ParseBaseT(lines.First(l => l.Contains("BaseT")));
 
