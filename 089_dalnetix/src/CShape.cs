@@ -176,6 +176,8 @@ namespace dalnetix {
               }
             case SHAPE_TYPE.BORDER: {
                 myBorder = new Border();
+                // --- the border's outline is drawn by a rectangle ---
+                myShape = new Rectangle();
                 break;
               }
             default: {
