@@ -1,4 +1,6 @@
 using System.Linq;
+using Cyteza.Ets.Sdk;
+using Cyteza.Ets.Sdk.MasterData;
 using Cyteza.Ets.Sdk.Product;
 using Cyteza.Ets.Sdk.Project;
 using Xunit;
@@ -44,6 +46,19 @@ namespace EtsSdk.Tests
             ParameterInstanceRef delay = kitchen.ParameterInstanceRefs.Single(p => p.ParameterRef.Name == "Delay");
             Assert.Throws<Cyteza.Ets.Common.Types.Exceptions.DeviceLockedForEditingException>(() => delay.Value = "5");
             Assert.Equal("30", delay.Value);
+        }
+
+        /// <summary>A communication object's data point types list a subtype as the master data's subtype.</summary>
+        [Fact]
+        public void ListsADatapointSubtypeOfACommunicationObject()
+        {
+            Root root = SimulatedHost.OpenProject(out _);
+            Device kitchen = root.Projects.Single().Installations.Single().AllDevices.Single(d => d.Name == "Kitchen actuator");
+            ComObject comObject = kitchen.Hardware2Program.ApplicationProgram.ComObjects.First();
+            DatapointSubtype percentage = root.CytezaMasterData.DatapointTypes[5u].DatapointSubtypes["DPST-5-1"];
+            ((Cyteza.Ets.ObjectModel.Product.CommunicationObjectBase)comObject.DeagleObject).DatapointType.Add(percentage.TypedDeagleObject);
+
+            Assert.Same(percentage, comObject.DatapointType.Single());
         }
     }
 }

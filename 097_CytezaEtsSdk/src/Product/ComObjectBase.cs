@@ -158,6 +158,14 @@ namespace Cyteza.Ets.Sdk.Product
                 IList<DomObject> dpTypes = new List<DomObject>();
                 foreach (var dpType in TypedDeagleObject.DatapointType)
                 {
+                    if (dpType is ObjectModel.MasterData.DatapointSubtype)
+                    {
+                        var dpSub = dpType as ObjectModel.MasterData.DatapointSubtype;
+                        Sdk.MasterData.DatapointType dpSubDefType = (Sdk.MasterData.DatapointType)this.Root.CytezaMasterData.DatapointTypes[dpSub.Parent];
+                        dpTypes.Add((DomObject)dpSubDefType.DatapointSubtypes[dpSub]);
+                        continue;
+                    }
+
                     dpTypes.Add(new Cyteza.Ets.Sdk.MasterData.DatapointType(dpType as ObjectModel.MasterData.DatapointType, this.Root.CytezaMasterData.DatapointTypes));
                 }
 
