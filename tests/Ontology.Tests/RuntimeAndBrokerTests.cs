@@ -2,6 +2,7 @@ using System.Text;
 using Cyteza.Kim.Kim.Predefined;
 using Cyteza.Kim.Ext;
 using Cyteza.Kim.Ext.KimBroker;
+using Cyteza.Kim.Ext.Serialization;
 using Cyteza.Kim.KimClassesCore;
 using En5009062.Core;
 using Xunit;
@@ -43,6 +44,17 @@ core:dp7 a owl:NamedIndividual, core:Datapoint ; core:readable true ."));
             var thing = Assert.IsAssignableFrom<IDatapoint>(Assert.Single(loaded.IdentifierThingMapping[new Identifier("dp1")]));
             Assert.Equal(datapoint._iri, thing._iri);
             Assert.Equal((true, false), (thing.Readable, thing.Writable));
+        }
+
+        [Fact]
+        public void SemanticAnnotation_ExpandsThePrefixesItsHeaderDeclares()
+        {
+            const string annotation = "# Serialization-Format-Version=2, KIM-Version=(<http://schema.cyteza.org/2020/ontology/v2>, 1, 1), @prefix c: <" + Core + "> . # c:Datapoint";
+            var serializer = new SemanticAnnotationSerializer();
+
+            var iri = Assert.Single(serializer.DeserializeIris(serializer.GetHeaderOrDefault(annotation), annotation));
+
+            Assert.Equal(Core + "Datapoint", iri.ToString());
         }
     }
 }

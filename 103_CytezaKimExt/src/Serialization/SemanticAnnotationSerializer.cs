@@ -186,7 +186,7 @@ namespace Cyteza.Kim.Ext.Serialization
                 return
                         iris
                             .Split(Separator)
-                            .Select(ExpandPrefixes)
+                            .Select(iri => ExpandPrefixes(iri, versioningHeader.PrefixLookup))
                             .Select(iri => Iris.GetOrAdd(iri.Trim()));
             }
             else
@@ -246,9 +246,9 @@ namespace Cyteza.Kim.Ext.Serialization
             }
         }
 
-        private string ExpandPrefixes(string iri)
+        private string ExpandPrefixes(string iri, IDictionary<string, string> prefixLookup)
         {
-            foreach (var prefix in SerializationHeader.PrefixLookup)
+            foreach (var prefix in prefixLookup)
             {
                 if (iri.StartsWith(prefix.Key))
                 {
