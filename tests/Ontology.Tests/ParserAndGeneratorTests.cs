@@ -129,6 +129,17 @@ core:pulseCount a owl:DatatypeProperty .
             Assert.Contains("ulong PulseCount { get; }", File.ReadAllText(Path.Combine(folder, "En5009062", "Core", "IMeter.cs")));
         }
 
+        [Fact]
+        public void Generator_MarksTheInterfaceOfASingleSuperclassAsInterfaceOnly()
+        {
+            var templates = KimClassGenerator.GenerateClassTemplates(SaveOntology(), new[] { Iris.GetOrAdd(Core + "Thing") }, Path.GetTempFileName());
+            var device = templates.Single(t => t.ClassName.UnqualifiedName.AgnosticName == "Device");
+
+            var thing = device.ImplementedInterfacesForInterface.Single(i => i.Interface.UnqualifiedName.AgnosticName == "IThing");
+
+            Assert.False(thing.isClassWhileInterfaceRequired);
+        }
+
         private static string SaveOntology(string ontology = Ontology)
         {
             var path = Path.GetTempFileName();

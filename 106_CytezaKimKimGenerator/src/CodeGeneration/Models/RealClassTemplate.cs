@@ -594,7 +594,7 @@ namespace Cyteza.Kim.KimGenerator.CodeGeneration.Models
         {
             var superClasses = this.SuperClassTemplates.ToList().Distinct();
             List<ImplementedInterface> result;
-            if (superClasses.Select(r => r.ClassName.UnqualifiedName.AgnosticName).Contains(this.ClassName.UnqualifiedName.AgnosticName) || superClasses.Any(sc => superClasses.Select(s => s.ClassName.UnqualifiedName.AgnosticName).Contains(sc.ClassName.UnqualifiedName.AgnosticName)))
+            if (superClasses.Select(r => r.ClassName.UnqualifiedName.AgnosticName).Contains(this.ClassName.UnqualifiedName.AgnosticName) || superClasses.Any(sc => superClasses.Where(s => s != sc).Select(s => s.ClassName.UnqualifiedName.AgnosticName).Contains(sc.ClassName.UnqualifiedName.AgnosticName)))
             {
                 result = superClasses.Select(e => new ImplementedInterface(e.InterfaceName, true, false)).ToList();
             }
