@@ -160,7 +160,11 @@ namespace Cyteza.Kim.KimClassesCore.Templates
                             throw new ArgumentException("Choice for property " + prop.Name + " could not be applied: multiple values for choice were provided, but target property is not a collection.");
                         }
 
-                        prop.SetValue(bakedInstance, Convert.ChangeType(choices.Single(), prop.PropertyType));
+                        if (choices.Count == 1)
+                        {
+                            var choice = choices.Single();
+                            prop.SetValue(bakedInstance, choice is IConvertible ? Convert.ChangeType(choice, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType) : choice);
+                        }
                     }
                     else
                     {
