@@ -237,7 +237,7 @@ namespace Cyteza.Kim.KimClassesCore.Converters
                                 objectProperty.LinkedTemplates);
 
                 string urn =
-                    parsedTemplateInstance.AnnotationsForClass(PredefinedVocabularies.Iri(PredefinedVocabularies.DCTerms.description))
+                    parsedTemplateInstance.AnnotationsForClass(PredefinedVocabularies.Iri(PredefinedVocabularies.DCTerms.identifier))
                         .OfType<ITaggedStringAnnotation>()
                         .Select(stringAnnotation => stringAnnotation.ParsedLiteralValue)
                         .FirstOrDefault()
