@@ -12,6 +12,7 @@ using JaldeMex.Omega.Zigbee.Net;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Events;
 using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Messages;
+using JaldeMex.Omega.Zigbee.ZigbeeWebSockets.Models;
 using Xunit;
 
 namespace Omega.Tests
@@ -39,6 +40,12 @@ namespace Omega.Tests
                 await stream.WriteAsync(response, 0, response.Length);
                 foreach (string frame in new[] { "true" }.Concat(frames))
                 {
+                    // A null frame waits for the client's request before the frames after it.
+                    if (frame == null)
+                    {
+                        await stream.ReadAsync(new byte[1024], 0, 1024);
+                        continue;
+                    }
                     byte[] payload = Encoding.UTF8.GetBytes(frame);
                     byte[] header = payload.Length < 126 ? new byte[] { 0x81, (byte)payload.Length } : new byte[] { 0x81, 126, (byte)(payload.Length >> 8), (byte)payload.Length };
                     await stream.WriteAsync(header, 0, header.Length);
@@ -95,6 +102,27 @@ namespace Omega.Tests
             Assert.Contains(messages, m => m.From == name);
             Assert.Contains(messages, m => m.From == "ota" && m.Data.OtaClusterFrame.QueryNextImageRequest.FileVersion == uint.MaxValue);
             await server;
+            listener.Stop();
+        }
+
+        [Fact]
+        public async Task NetworkStateReply_IsPublishedOnce()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Task server = ServeAsync(listener, null, "RX{\"cmd\":\"getpermitjoin\",\"data\":{\"addr\":0}}");
+
+            int published = 0;
+            var client = new ZigbeeWebSocketsClient(
+                new ZigbeeConnectionInfo { Secure = false, Host = $"127.0.0.1:{port}", UserName = "a", UserPassword = "b" },
+                new ZigbeeCertificateValidation());
+            client.MessageReceived += (s, e) => { if (e.Message is CommandGetPermitJoinRoot) Interlocked.Increment(ref published); };
+
+            await client.ConnectAsync(CancellationToken.None);
+            Assert.Equal(ZigbeeNetworkStates.Open, await client.GetNetworkStateAsync(CancellationToken.None));
+            await server;
+            Assert.Equal(1, published);
             listener.Stop();
         }
     }

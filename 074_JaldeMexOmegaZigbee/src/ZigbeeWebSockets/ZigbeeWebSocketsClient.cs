@@ -297,16 +297,14 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
 
             CommandGetPermitJoinRoot getPermitJoinCommand = null;
 
-            // Every RX frame is parsed and republished through MessageReceived while this handler
-            // is attached. Only a CommandGetPermitJoinRoot ends the wait, and it is stored for the
-            // return value.
+            // Every RX frame is parsed while this handler is attached; the permanent handler alone
+            // publishes it through MessageReceived. Only a CommandGetPermitJoinRoot ends the wait,
+            // and it is stored for the return value.
             void _wrapper_MessageReceived(WebSocketWrapper sender, string message)
             {
                 if (message.StartsWith("RX"))
                 {
                     MessageBase messageBase = JsonHelper.Deserialize(message.Substring(2));
-
-                    CallOnMessage("RX", messageBase);
 
                     if (messageBase is CommandGetPermitJoinRoot cmdPermitJoin)
                     {
@@ -406,8 +404,6 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
                 if (message.StartsWith("RX"))
                 {
                     MessageBase messageBase = JsonHelper.Deserialize(message.Substring(2));
-
-                    CallOnMessage("RX", messageBase);
 
                     // The acknowledgement is matched as a CommandGetPermitJoinRoot, not as the set
                     // type that was sent, so any permit-join state frame completes this wait.
@@ -867,8 +863,7 @@ namespace JaldeMex.Omega.Zigbee.ZigbeeWebSockets
         }
 
         /// <summary>
-        /// Called by the permanent handler for every parsed TX and RX frame. It is called again by
-        /// the temporary handlers of GetNetworkStateAsync and SetNetworkStateAsync while they wait.
+        /// Called by the permanent handler for every parsed TX and RX frame.
         /// </summary>
         private void CallOnMessage(string type, MessageBase message)
         {
