@@ -656,6 +656,13 @@ namespace JaldeMex.Omega.UI.Panels.ActuatorCatalog
                     AddModbusDevice(domain, productModel, tempActuatorName);
                 }
 
+                // Without a created device there is nothing to list or name; the callers add the
+                // view model only when its Actuator is not null.
+                if (this.Actuator == null)
+                {
+                    return;
+                }
+
                 // Channels are built from the new device here without attaching loads, since a
                 // freshly created device has none connected.
                 RefreshChannelList();
