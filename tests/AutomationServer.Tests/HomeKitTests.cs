@@ -146,6 +146,21 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void APairSetupRequestWithoutStateDoesNotLeaveLaterSetupsBusy()
+        {
+            using (var client = new TcpClient("127.0.0.1", mPort) { ReceiveTimeout = 10000 })
+            {
+                var request = Encoding.ASCII.GetBytes("POST /pair-setup HTTP/1.1\r\nContent-Type: application/pairing+tlv8\r\nContent-Length: 3\r\n\r\n")
+                    .Concat(HapController.Tlv(HapController.Method, 0)).ToArray();              // no State item
+                client.GetStream().Write(request, 0, request.Length);
+                Assert.Equal(0, client.GetStream().Read(new byte[16], 0, 16));              // the accessory closes the connection
+            }
+
+            using var controller = new HapController("127.0.0.1", mPort);
+            Assert.Equal(200, controller.SetupStart().Status);                              // not 403, Error 07 (busy)
+        }
+
+        [Fact]
         public void WritesReachTheReferencedValueAndChangesComeBackAsEvents()
         {
             using var controller = PairedController();

@@ -60,7 +60,16 @@ namespace ZalraNor.Driver
                 }
                 else
                 {
-                    HandlePairSetup(client, stream, request);
+                    try
+                    {
+                        HandlePairSetup(client, stream, request);
+                    }
+                    finally
+                    {
+                        // A step that ends by exception, such as a request without the state
+                        // item, must not leave later attempts refused as busy.
+                        mPairingInProgress = false;
+                    }
                 }
             }
             else if (request.Name == Constants.HttpRequestPairVerify)
