@@ -78,6 +78,34 @@ namespace DeviceTool.Tests
         }
 
         [Fact]
+        public void A_composite_read_whose_bytes_fail_verification_reports_its_failure_to_the_caller()
+        {
+            SimulatedBus.Clear();
+            SimulatedBus.UsbInterfaces.Add(new UsbConnectorParameters { Name = "USB0", DeviceIndex = 0 });
+            var device = SimulatedBus.AddDevice("1.1.8", 0x07B0);
+            device.Properties[SimulatedBusDevice.Key(1, 60, 1)] = new byte[] { 0x7F };
+            var manager = CreateConnectionsManager();
+            var deviceAccess = new Falcon5DeviceAccess(new ConnectionStatistics(), new ValueLengthCalculator(), new EventAggregator(), manager);
+            Assert.True(deviceAccess.OpenConnection(manager.GetConnectionConfiguration("USB0"), "1.1.8").IsConnected);
+            var events = new EventAggregator();
+            var published = new System.Collections.Generic.List<ExecutedPropertyArgs>();
+            events.GetEvent<ExecutedPropertyEvent>().Subscribe(published.Add);
+
+            TimeDrivenCommandQueue.Instance.ExecutionsPerSecond = 50;
+            using (var controller = new CommunicationController(new lanleLor.Communication.Communication(deviceAccess), events, TimeDrivenCommandQueue.Instance, null, null))
+            {
+                controller.Start();
+                var composite = new CompositeOperation(new[] { new DirectReadOperation(new OperationRequest(Brightness), null) }, "Check", bytes => bytes[0] == 0x01, null);
+                controller.ScheduleAndWaitUntilExecuted(composite, Priority.Normal);
+                controller.Stop();
+            }
+            deviceAccess.CloseConnection();
+
+            var executed = Assert.Single(published);
+            Assert.Equal(("Check", ExecutionResult.RepeatRequired), (executed.PropertyName, executed.Result));
+        }
+
+        [Fact]
         public void Reading_all_channels_gives_each_channel_its_own_bytes_and_a_read_cancelled_by_stop_is_not_a_success()
         {
             SimulatedBus.Clear();

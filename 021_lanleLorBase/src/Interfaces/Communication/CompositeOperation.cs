@@ -3,7 +3,8 @@
  * calls ExecuteOperations, which runs each child and stops at the first one reporting anything but
  * Success. It checks only the first byte-array value with the verification function and joins
  * every byte-array value in order. On success the joined bytes go to the result handler and are
- * wrapped, together with the first child result, in a single CompositeOperationResult.
+ * wrapped, together with the first child result, in a single CompositeOperationResult. On failure
+ * the single CompositeOperationResult carries the failure code and no value.
  */
 using System;
 using System.Collections.Generic;
@@ -32,11 +33,15 @@ namespace lanleLor.Base.Interfaces.Communication {
       var repeatNumber = 1;
 
       var result = ExecutionResult.Unknown;
-      // With repeatNumber starting at 1 the loop body runs once, and a failed pass adds nothing to
-      // results, so the returned list is then empty.
+      // With repeatNumber starting at 1 the loop body runs once. A failed pass adds nothing to
+      // results; its failure code is then added below as the one result.
       while (repeatNumber > 0 && result != ExecutionResult.Success) {
         result = ExecuteOperations(results, deviceAccess, channel, timerRates);
         repeatNumber--;
+      }
+
+      if (result != ExecutionResult.Success) {
+        results.Add(new CompositeOperationResult(channel, result));
       }
 
       return results;

@@ -1,7 +1,8 @@
 namespace lanleLor.Base.Interfaces.Communication
 {
     /// <summary>
-    /// The one result of a CompositeOperation: the first child result with the joined bytes of all children.
+    /// The one result of a CompositeOperation: the first child result with the joined bytes of all children,
+    /// or the failure code of a failed run.
     /// </summary>
     public class CompositeOperationResult : IOperationResult
     {
@@ -13,6 +14,12 @@ namespace lanleLor.Base.Interfaces.Communication
             FailCause = firstResult.FailCause;
             CustomMessageInCaseOfError = firstResult.CustomMessageInCaseOfError;
             Value = value;
+        }
+
+        public CompositeOperationResult(int channel, ExecutionResult result)
+        {
+            Channel = channel;
+            Result = result;
         }
 
         public DeviceInfoProperty Property { get; }
