@@ -169,7 +169,7 @@ namespace hs_client_feedReader
         /// </summary>
         private static void MarkRead(Channel channel, SyndicationItem item)
         {
-            int key = !string.IsNullOrEmpty(item.Id) ? item.Id.GetHashCode() : item.Title.GetHashCode();
+            int key = !string.IsNullOrEmpty(item.Id) ? item.Id.GetHashCode() : item.Title.PlainText().GetHashCode();
             channel.ReadItems[key] = item.PublishDate;
         }
 

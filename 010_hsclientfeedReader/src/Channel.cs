@@ -175,7 +175,7 @@ namespace hs_client_feedReader
                     feedItem.myText2 = item.Title.PlainText();
 
                     int readKey = !string.IsNullOrEmpty(item.Id) ?
-                        item.Id.GetHashCode() : item.Title.GetHashCode();
+                        item.Id.GetHashCode() : item.Title.PlainText().GetHashCode();
 
                     feedItem.myIcon = ReadItems.ContainsKey(readKey) ? ReadIcon : icon;
 

@@ -37,6 +37,22 @@ namespace QuadTiles.Tests
         }
 
         [Fact]
+        public void ANewsItemWithoutIdReadOnceStaysReadAfterTheChannelReloads()
+        {
+            var channel = new Channel(null) { Url = DataFile("news-noguid.rss"), Icon = "feed.xaml" };
+            Assert.True(channel.Load());
+
+            // As a click on the first news item marks it read (the tile keys an item without id by its title).
+            var first = channel.GetItem(0);
+            channel.ReadItems[first.Title.PlainText().GetHashCode()] = first.PublishDate;
+            Assert.True(channel.Load());
+            var lines = channel.GetItems();
+
+            Assert.Null(lines[0].myIcon);
+            Assert.Equal("feed.xaml", lines[1].myIcon);
+        }
+
+        [Fact]
         public void ChannelReadsAtomAndGivesHtmlTitlesAsPlainText()
         {
             var channel = new Channel(null) { Url = DataFile("news.atom") };
