@@ -212,6 +212,23 @@ namespace BOSConfig.Tests
         }
 
         [Fact]
+        public void AValueRefreshedInTheValuesPanelShownTwiceIsNotSentToTheServer()
+        {
+            using (var form = Connect(mServer.Profile()))
+            using (var panel = new ValueSettingPanel())
+            {
+                var guest = form.ConfigPanel.Configuration.GetNode("Users\\Guest");
+                panel.ShowNodeValues(guest, false);
+                panel.ShowNodeValues(guest, false);
+
+                // A change the node reports is only shown in the grid, not written back to the node.
+                panel.RefreshValues("GoogleHomeAPIConnected", true);
+
+                Assert.False((bool)mServer.Server.MainNode.GetNode("Users\\Guest").GetValue("GoogleHomeAPIConnected"));
+            }
+        }
+
+        [Fact]
         public void ThePanelsAndEditorsTheNodesNameAreTheProgramsAndOpenForTheirNodes()
         {
             var program = typeof(MainForm).Assembly;

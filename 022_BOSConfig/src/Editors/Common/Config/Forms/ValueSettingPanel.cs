@@ -164,6 +164,7 @@ public partial class ValueSettingPanel : UserControl
             dgvObjects.AutoGenerateColumns = false;
             // Attached only after all rows exist, so filling the cells sends nothing back to the
             // node.
+            dgvObjects.CellValueChanged -= dgvObjects_CellValueChanged;
             dgvObjects.CellValueChanged += dgvObjects_CellValueChanged;
 
             // Sorting by Path also runs dgvObjects_SortCompare, which handles cells whose values
@@ -192,6 +193,7 @@ public partial class ValueSettingPanel : UserControl
                     AddRows(vd);
                 }
             }
+            dgvObjects.CellValueChanged -= dgvObjects_CellValueChanged;
             dgvObjects.CellValueChanged += dgvObjects_CellValueChanged;
         }
 
