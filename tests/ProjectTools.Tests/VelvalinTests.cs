@@ -74,9 +74,11 @@ namespace ProjectTools.Tests
         [Fact]
         public void Submit_writes_the_client_project()
         {
-            var proj = Run("Submit", "1");
+            // a widget folder without language files
+            var proj = Run("Submit", "1", dir => Directory.CreateDirectory(Path.Combine(dir, "quad/scripts/hsfsweb/widgets/w1")));
 
             Assert.Equal("1", Status(proj).Element("state").Value);
+            Assert.True(File.Exists(Path.Combine(proj, "hsupload/quad/hsfsweb.zip")));
             var project = XElement.Load(Path.Combine(proj, "hsupload/quad/client/project.xml"));
             Assert.Equal("http://example.org", (string)project.Element("browsers").Element("browser").Attribute("url0"));
             Assert.Equal("Kitchen", (string)project.Element("rooms").Element("room").Attribute("txt"));

@@ -105,7 +105,7 @@ namespace Velvalin.OutputFiles
                 {
                     sw.WriteLine("\"widgets/" + subDir.Name + "/index.html\"|\"text/html\"");
                     DirectoryInfo i18n = new DirectoryInfo(Path.Combine(widgetPath, subDir.Name, "i18n"));
-                    foreach (FileInfo i18nFile in i18n.GetFiles())
+                    foreach (FileInfo i18nFile in i18n.Exists ? i18n.GetFiles() : new FileInfo[0])
                     {
                         sw.WriteLine("\"widgets/" + subDir.Name + "/i18n/" + i18nFile.Name + "\"|\"application/json\"");
                     }
