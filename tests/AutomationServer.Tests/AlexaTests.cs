@@ -220,6 +220,15 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void DiscoveryListsTheMotionSensorsDetectionState()
+        {
+            var alexa = Tree(out _, out _, e => Reference(e.MotionSensor.MotionDetectedReference, "Lamp", "On"));
+            var discovery = (DiscoverResponse)alexa.AlexaRequest(JsonConvert.DeserializeObject<AlexaRequest>(Directive("Alexa.Discovery", "Discover", null, group: "Home")));
+            var sensor = discovery.Event.Payload.Endpoints.Single().Capabilities.Single(c => c.Interface == "Alexa.MotionSensor");
+            Assert.Equal(new[] { "detectionState" }, sensor.Properties.Supported.Select(p => p.Name));
+        }
+
+        [Fact]
         public void ConverterDiscoveryListsVolumeAndMuteUnderOneSpeaker()
         {
             var device = new BOSDeviceDiscovery { HostId = "tv", Name = "TV", References = { BOSReference.Volume, BOSReference.Mute } };

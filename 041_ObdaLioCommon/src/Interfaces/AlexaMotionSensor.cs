@@ -60,7 +60,7 @@ namespace ObdaLio.Common.Interfaces
             if (!IsSet())
                 return null;
 
-            return new AlexaCapability(InterfaceName) { Properties = { ProactivelyReported = true, Retrievable = true } };
+            return new AlexaCapability(InterfaceName) { Properties = { Supported = { new() { Name = "detectionState" } }, ProactivelyReported = true, Retrievable = true } };
         }
 
         public override AlexaResponse HandleDirective(AlexaDirective directive)
