@@ -200,6 +200,20 @@ namespace AutomationServer.Tests
         }
 
         [Fact]
+        public void ChannelIsSelectedByItsListedNumberAndAnUnknownCodeIsAnError()
+        {
+            var device = Tree(out var light, d =>
+            {
+                d.ChannelTrait.ChannelsReference.ObjectName = "Lamp";
+                d.ChannelTrait.ChannelsReference.PropertyName = "Mode";
+            });
+
+            Assert.Equal("ERROR", device.Execute(Command("action.devices.commands.selectChannel", "{\"channelCode\":\"Sport\"}")).Status);
+            Assert.Equal("SUCCESS", device.Execute(Command("action.devices.commands.selectChannel", "{\"channelNumber\":\"1\"}")).Status);
+            Assert.Equal(1, light.Mode.Mode);
+        }
+
+        [Fact]
         public void SceneActivatesWithoutTheOptionalDeactivateParameter()
         {
             var device = Tree(out var light, d =>

@@ -68,13 +68,12 @@ namespace SollaRex.Common.References
         {
           re.Mode = item.Value;
           // Set the value
-          this.SetValue(re);
-          break;
+          return base.SetReferenceValue(re);
         }
       }
 
-      // SUCCESS is returned even when no status matched and the stored value was left unchanged.
-      return ExecuteStateEnum.SUCCESS;
+      // ERROR is returned when no status matched; the stored value is left unchanged.
+      return ExecuteStateEnum.ERROR;
     }
 
     #endregion

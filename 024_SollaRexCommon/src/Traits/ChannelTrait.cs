@@ -131,17 +131,20 @@ namespace SollaRex.Common.Traits
         {
             if(command.Command == "action.devices.commands.selectChannel")
             {
-                // channelCode wins when both keys are present; either is written as a string, and
-                // a request with neither changes nothing yet still returns success.
+                // channelCode wins when both keys are present. A code is matched against the channel
+                // texts; a number selects the status whose value GetAttributes lists as its number,
+                // else it is matched against the texts too. The write's result is answered, and a
+                // request with neither changes nothing yet still returns success.
                 if (command.Params.ContainsKey("channelCode"))
                 {
                     string sChannelCode = command.Params["channelCode"].ToObject<string>();
-                    ChannelsReference.SetReferenceValue(sChannelCode);
+                    return ChannelsReference.SetReferenceValue(sChannelCode);
                 }
                 else if (command.Params.ContainsKey("channelNumber"))
                 {
                     string sChannelNumber = command.Params["channelNumber"].ToObject<string>();
-                    ChannelsReference.SetReferenceValue(sChannelNumber);
+                    var channel = ((BOSEnum)ChannelsReference.GetValue()).StatusValues.Find(x => x.Value.ToString() == sChannelNumber);
+                    return ChannelsReference.SetReferenceValue(channel != null ? channel.Text : sChannelNumber);
                 }
             }
             else if(command.Command == "action.devices.commands.relativeChannel")
