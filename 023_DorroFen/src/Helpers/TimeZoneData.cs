@@ -114,7 +114,7 @@ namespace DorroFen.Helpers
                         REG_TZI_FORMAT rtf = (REG_TZI_FORMAT)Marshal.PtrToStructure(ptr, typeof(REG_TZI_FORMAT));
                         Marshal.FreeHGlobal(ptr);
                         // The registry record carries no names, so the Std and Dlt values supply
-                        // them, and Std also becomes the TimeZoneID.
+                        // them, and the subkey name, the zone key, becomes the TimeZoneID.
                         TimeZoneInformation tzi = new TimeZoneInformation();
                         tzi.Bias = rtf.Bias;
                         tzi.StandardBias = rtf.StandardBias;
@@ -123,7 +123,7 @@ namespace DorroFen.Helpers
                         tzi.DaylightDate = rtf.DaylightDate;
                         tzi.StandardName = (string)rkSubKey.GetValue("Std");
                         tzi.DaylightName = (string)rkSubKey.GetValue("Dlt");
-                        timeZoneList.Add(new TimeZone(tzi, (string)rkSubKey.GetValue("Display"), (string)rkSubKey.GetValue("Std")));
+                        timeZoneList.Add(new TimeZone(tzi, (string)rkSubKey.GetValue("Display"), subKeyName));
                     }
             }
             timeZoneList.Sort((x, y) => y.CompareTo(x));
@@ -182,7 +182,7 @@ namespace DorroFen.Helpers
                         DaylightName = tzi.DaylightName,
                         DaylightDate = tzi.DaylightDate,
                         DaylightBias = tzi.DaylightBias,
-                        TimeZoneKeyName = tzi.StandardName,
+                        TimeZoneKeyName = Array.Find(SupportedTimeZones ?? new TimeZone[0], z => z.TimeZoneInfo.StandardName == tzi.StandardName)?.TimeZoneID ?? tzi.StandardName,
                         DynamicDaylightTimeDisabled = false
                     };
                     // Only this second call decides the result, because it overwrites the first
