@@ -43,9 +43,10 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
         /// <summary>
         /// Top-level screens, one for each configured screen number that has a screen-type
         /// parameter. It is replaced as a whole by InitScreens rather than edited in place, so
-        /// holding on to the old instance keeps the old screens.
+        /// holding on to the old instance keeps the old screens. It starts empty, so a product
+        /// without the screen-count parameter shows no screen.
         /// </summary>
-        private ObservableCollection<MultitouchScreen> multitouchScreens;
+        private ObservableCollection<MultitouchScreen> multitouchScreens = new ObservableCollection<MultitouchScreen>();
         /// <summary>
         /// Either the very same instance as multitouchScreens, or the SubScreens collection of one
         /// top-level screen, depending on sub-screen mode. It is never a filtered copy.
@@ -212,16 +213,17 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
 
             // Captured before InitScreens replaces every screen object. Sub-screens copy their
             // parent's Id, so when a sub-screen is selected this Id still identifies the parent
-            // among the rebuilt top-level screens.
-            var selectedScreenId = SelectedScreen.Id;
+            // among the rebuilt top-level screens. With nothing selected it is null, which matches
+            // no screen.
+            var selectedScreenId = SelectedScreen?.Id;
             var displaySubScreensStatus = DisplaySubScreens;
             // -1 marks that no sub-screen position was recorded, which is the case whenever
-            // sub-screen mode is off.
+            // sub-screen mode is off or nothing is selected.
             var currentIndex = -1;
             // In sub-screen mode the selection is a sub-screen, so ParentScreen leads to its
             // parent. Its index there, for example 1 for the second sub-screen, is used to pick
             // the same slot in the rebuilt parent.
-            if (displaySubScreensStatus)
+            if (displaySubScreensStatus && SelectedScreen != null)
             {
                 currentIndex = SelectedScreen.ParentScreen.SubScreens.IndexOf(SelectedScreen);
             }
@@ -258,10 +260,10 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
 
                 // InitScreens assigns no ParentScreen to top-level screens, so for them the
                 // fallback runs and picks the sub-screen at the remembered index. For example,
-                // index 1 selects the second sub-screen of the new parent. ElementAtOrDefault
-                // returns null when the new parent has fewer sub-screens, such as index 2 with
-                // only two sub-screens.
-                screenToSelect = screenToSelect.ParentScreen ?? DisplayedMultitouchScreens.ElementAtOrDefault(currentIndex);
+                // index 1 selects the second sub-screen of the new parent. When the new parent has
+                // fewer sub-screens, such as index 2 with only two sub-screens, or no index was
+                // recorded, its first sub-screen is selected.
+                screenToSelect = screenToSelect.ParentScreen ?? DisplayedMultitouchScreens.ElementAtOrDefault(currentIndex) ?? DisplayedMultitouchScreens.FirstOrDefault();
             }
 
             // The selection is assigned before the mode flag, so by the time DisplaySubScreens
@@ -388,8 +390,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                     }
 
 
-                    // Returns null for a one-function screen with more than two channels, or for a
-                    // two-function screen that does not have exactly two channels.
+                    // A one-function screen with more than two channels, or a two-function screen
+                    // that does not have exactly two channels, comes back flagged as having no
+                    // preview.
                     var screen = GenerateMultitouchScreen(channelViewModels, screenType, script);
 
                     // The optional 'screen-name-N' parameter supplies both the display name and
@@ -417,8 +420,9 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                     }
                     else
                     {
-                        // Without channels, the name parameter is the only source for the name.
-                        screen.Name = screenNameParameter.Value;
+                        // Without channels, the name parameter is the only source for the name;
+                        // a screen without it gets an empty name.
+                        screen.Name = screenNameParameter != null ? screenNameParameter.Value : string.Empty;
                     }
 
                     // The Id is the parameter's definition Id, such as 'screen-name-2', or empty.
@@ -445,8 +449,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
         /// Turns one screen's channels into MultitouchChannel entries that carry a preset id plus
         /// the symbol and design choices read from each channel's own parameters.
         /// UpdateRepresentation later reads only these entries and the screen's layout. It returns
-        /// null when a fixed-size screen gets the wrong number of channels, and a screen flagged
-        /// NoPreviewAvailable when a channel's preset cannot be determined.
+        /// a screen flagged NoPreviewAvailable when a fixed-size screen gets the wrong number of
+        /// channels or when a channel's preset cannot be determined.
         /// </summary>
         private static MultitouchScreen GenerateMultitouchScreen(List<ChannelViewModel> channels, ScreenType screenType, string extra = "")
         {
@@ -459,7 +463,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                     // read below.
                     if (channels.Count > 2)
                     {
-                        return null;
+                        screen.NoPreviewAvailable = true;
+                        return screen;
                     }
 
                     // A screen whose channel is hidden has no visible channel and no preview.
@@ -680,7 +685,8 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                     // places them on the left and right in the order they are added here.
                     if (channels.Count != 2)
                     {
-                        return null;
+                        screen.NoPreviewAvailable = true;
+                        return screen;
                     }
 
                     // Each channel is resolved on its own, with its own preset and its own symbol.
@@ -903,6 +909,14 @@ namespace JaldeMex.Omega.UI.Design.Controls.ProductParameter.MultitouchPreview
                     // extra here is the 'Which_screen_design_do_you_use-N' value from InitScreens,
                     // parsed as FunctionDesign.
                     var screenDesign = (FunctionDesign)Enum.Parse(typeof(FunctionDesign), extra);
+                    // A screen whose thermostat channel is hidden has no visible channel and no
+                    // preview.
+                    if (channels.Count == 0)
+                    {
+                        screen.NoPreviewAvailable = true;
+                        return screen;
+                    }
+
                     // First() takes the first thermostat channel; any further thermostat channels
                     // do not affect the preview.
                     var roomTemperatureChannel = channels.First();
