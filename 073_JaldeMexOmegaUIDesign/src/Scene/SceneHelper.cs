@@ -2,9 +2,10 @@
  * Adds or removes device channels in the selected scene or central command and keeps each
  * channel's membership and compatibility flags in step with the scene model.
  * CheckAndAddOrRemoveChannelToScene is the central entry point, and every template method routes
- * each chosen channel through it before writing actuator values. For that channel it may ask the
- * user to pick a preset or confirm a mismatch. AddChannelToScene then creates the link member and
- * clears out view models for any link or function that scene preparation removed.
+ * each chosen channel not yet in the scene through it before writing actuator values. For that
+ * channel it may ask the user to pick a preset or confirm a mismatch. AddChannelToScene then
+ * creates the link member and clears out view models for any link or function that scene
+ * preparation removed.
  * CheckSceneCompatibility recomputes the flags for every channel when the selection changes, and
  * SceneAnimation resets the new-scene highlight across a floor's products, zones and sub-zones.
  */
@@ -63,7 +64,7 @@ namespace JaldeMex.Omega.UI.Design.Scene
 			if (selectedScene is not null)
 			{
 				// The call toggles membership, so calling it on a channel already in the selected
-				// scene removes it, and the leave, light and blind templates below rely on this same toggle.
+				// scene removes it; the templates below therefore call it only for channels not in it.
 				if (channel.IsInSelectedScene)
 				{
 					LinkDesigner.DeleteMember(selectedScene.Link, selectedScene.Link.GetMember(channel.Function), false);
@@ -428,7 +429,8 @@ namespace JaldeMex.Omega.UI.Design.Scene
 					if (sceneValueType != SceneValueType.None)
 					{
 
-						CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, floor, false);
+						if (!channel.IsInSelectedScene)
+							CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, floor, false);
 						if (selectedScene?.Scene is null)
 							continue;
 						if (sceneValueType == SceneValueType.OnOffAlertValue)
@@ -481,7 +483,8 @@ namespace JaldeMex.Omega.UI.Design.Scene
 		{
 			foreach (ChannelViewModel channel in channelsToAdd.ToList())
 			{
-				CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
+				if (!channel.IsInSelectedScene)
+					CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
 				if (selectedScene?.Scene is not null)
 				{
 					var sceneValueType = SceneDesigner.GetSceneValueType(channel.Function);
@@ -525,7 +528,8 @@ namespace JaldeMex.Omega.UI.Design.Scene
 		{
 			foreach (ChannelViewModel channel in channelsToAdd.ToList())
 			{
-				CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
+				if (!channel.IsInSelectedScene)
+					CheckAndAddOrRemoveChannelToScene(channel, selectedScene, scenes, selectedFloor, false);
 				if (selectedScene?.Scene is not null)
 				{
 					SceneDesigner.SetActuatorValue(selectedScene.Scene, channel.Function, 1, isBlindDown ? "1" : "0");
