@@ -60,8 +60,13 @@ namespace lanleLor.Update
                                                _updateDescriptionCreator.GetDescription<AssemblyDescription>(
                                                    Path.Combine(lanleLorPath, UpdateConsts.ApplicationAssembly))
                                            };
+            var pluginAssemblyDescriptions = new List<IAssemblyDescription>();
+            foreach (var file in _assemblyClassificator.GetPlugins(Path.Combine(lanleLorPath, UpdateConsts.ApplicationAssembly)))
+            {
+                HandlePluginData(branding, pluginAssemblyDescriptions, file);
+            }
 
-            UpdateDescriptionParser.DumpUpdateDescription(assemblyDescriptions, null, null, outputStream);
+            UpdateDescriptionParser.DumpUpdateDescription(assemblyDescriptions, pluginAssemblyDescriptions, null, outputStream);
         }
 
         private void HandlePluginData(BrandingMode branding, List<IAssemblyDescription> pluginAssemblyDescriptions, string file)
@@ -76,7 +81,7 @@ namespace lanleLor.Update
                     "Extension.DALI.dll",
                     "Extension.DeviceData.dll",
                     "Extension.Dgsx.dll",
-                    "Extension.LightDevices.dll" }).Contains(file))
+                    "Extension.LightDevices.dll" }).Contains(Path.GetFileName(file)))
             {
                 return;
             }

@@ -65,6 +65,37 @@ namespace DeviceTool.Tests
             Assert.Throws<FileNotFoundException>(() => generator.Generate(NewDirectory(), BrandingMode.lanleLor, "Unused.xml"));
         }
 
+        private class JraExtension : ExtensionBase
+        {
+            public JraExtension() : base(null, null) { }
+            public override void Load() { }
+            protected override void UnloadExtension(Microsoft.Practices.Prism.Events.IEventAggregator eventAggregator) { }
+        }
+
+        private class JraPluginDescription : IPluginDescription
+        {
+            public string GetPluginDescription(BrandingMode mode) => "Jra for " + mode;
+        }
+
+        [Fact]
+        public void Generator_describes_the_extensions_beside_the_application_as_plugins()
+        {
+            var source = NewDirectory();
+            File.Copy(Assembly.GetExecutingAssembly().Location, Path.Combine(source, "Application.exe"));
+            File.Copy(Assembly.GetExecutingAssembly().Location, Path.Combine(source, "Extension.Jra.dll"));
+            var generator = new UpdateGenerator(new AssemblyClassificator(),
+                new LocalAssemblyProvider(new AssemblyFilter(), new PathUtils()));
+
+            generator.Generate(source, BrandingMode.lanleLor, "PluginUpdateDescription.xml");
+
+            using (var stream = File.OpenRead(Path.Combine(ToolDirectory, "PluginUpdateDescription.xml")))
+            {
+                var plugin = UpdateDescriptionParser.ParseUpdateDescription(stream).PluginAssembliesDescriptions.Single();
+                Assert.Equal("Extension.Jra.dll", plugin.File);
+                Assert.Equal("Jra for lanleLor", plugin.Metadata.Info);
+            }
+        }
+
         [Fact]
         public void Parser_takes_external_assemblies_as_core_and_plugins_apart()
         {
