@@ -61,6 +61,13 @@ namespace DeviceToolExtensions.Tests
         }
 
         [Fact]
+        public void A_firmware_file_ending_in_an_empty_line_loads_its_records()
+        {
+            var firmware = new FirmwareReader().ReadFirmware(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(":00000001FF\r\n\r\n")));
+            Assert.Equal(FirmwareBlockType.RecordEnd, Assert.Single(firmware.Blocks).BlockType);
+        }
+
+        [Fact]
         public void A_bootloader_that_keeps_waiting_for_its_sensor_ends_the_update()
         {
             var sensor = new SimulatedWeatherSensor();

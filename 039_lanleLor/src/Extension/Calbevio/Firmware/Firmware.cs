@@ -1,5 +1,5 @@
 /*
- * Parses a firmware text stream into blocks, one FirmwareBlock per line, empty lines included.
+ * Parses a firmware text stream into blocks, one FirmwareBlock per line, blank lines skipped.
  * Disposing the StreamReader also closes the input stream.
  */
 using System.Collections.Generic;
@@ -20,7 +20,8 @@ namespace Extension.Calbevio.Firmware
                 string line;
                 while ((line = streamReader.ReadLine()) != null)
                 {
-                    firmwareBlockList.Add(new FirmwareBlock(line));
+                    if (!string.IsNullOrWhiteSpace(line))
+                        firmwareBlockList.Add(new FirmwareBlock(line));
                 }
 
             }

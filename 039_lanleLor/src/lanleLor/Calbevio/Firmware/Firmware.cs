@@ -1,5 +1,5 @@
 /*
- * Parses a firmware text stream into one FirmwareBlock per line, read eagerly in file order.
+ * Parses a firmware text stream into one FirmwareBlock per non-blank line, read eagerly in file order.
  */
 using System.Collections.Generic;
 
@@ -12,14 +12,15 @@ namespace lanleLor.Calbevio.Firmware
         public Firmware(System.IO.Stream input)
         {
             var blocks = new List<FirmwareBlock>();
-            // Disposing the reader also closes the caller's stream. Every line, including an empty
-            // one, becomes a block, and a line without hex pairs makes FirmwareBlock throw.
+            // Disposing the reader also closes the caller's stream. A blank line is skipped; any other
+            // line becomes a block, and one without hex pairs makes FirmwareBlock throw.
             using (var reader = new System.IO.StreamReader(input))
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    blocks.Add(new FirmwareBlock(line));
+                    if (!string.IsNullOrWhiteSpace(line))
+                        blocks.Add(new FirmwareBlock(line));
                 }
             }
 
