@@ -41,9 +41,9 @@ namespace Extension.Calbevio.Firmware
 
             var bytesToBeSend = ExtractBytesToBeSend(firmwareBlock);
 
-            // A length of 2 marks a boot base block, except for verification start blocks, which
-            // take the normal split.
-            if (firmwareBlock.BlockType != FirmwareBlockType.NormalVerificationStart && firmwareBlock.Length == BootBaseTelegramLength)
+            // A length of 2 marks a boot base block, except for data blocks, which take the normal
+            // split.
+            if (firmwareBlock.BlockType != FirmwareBlockType.Data && firmwareBlock.Length == BootBaseTelegramLength)
             {
                 return new List<Telegram> { new Telegram(FirmwareBlockPart.Lower, TelegramType.BootBase, bytesToBeSend.ToArray()) };
             }

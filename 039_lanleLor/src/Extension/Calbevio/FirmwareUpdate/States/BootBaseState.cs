@@ -29,7 +29,7 @@ namespace Extension.Calbevio.FirmwareUpdate.States
 
             BootState bootState = BootLoaderCommunication.GetBootState();
 
-            if (bootState == BootState.BootCommandOK)
+            if (bootState == BootState.WaitingForNextTelegram)
                 return new BootDataState(BootLoaderCommunication, FirmwareTelegramGenerator, FirmwareUpdateProgressLogger);
 
             if (bootState == BootState.RepeatLastTelegram)

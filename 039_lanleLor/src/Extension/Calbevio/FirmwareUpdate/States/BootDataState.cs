@@ -70,14 +70,14 @@ namespace Extension.Calbevio.FirmwareUpdate.States
             }
 
             // The last line confirmed: progress is set to 100%.
-            if (bootState == BootState.BootCommandOK && _telegrams.Count == 0)
+            if (bootState == BootState.WaitingForNextTelegram && _telegrams.Count == 0)
             {
                 _numberOfSentTelegrams = _totalNumberOfTelegrams;
                 ReportProgress();
                 return new BootEndState(BootLoaderCommunication, FirmwareUpdateProgressLogger);
             }
 
-            if (bootState == BootState.BootCommandOK)
+            if (bootState == BootState.WaitingForNextTelegram)
             {
                 _numberOfSentTelegrams++;
                 _currentTelegram = _telegrams.Dequeue();

@@ -33,7 +33,7 @@ namespace Extension.Calbevio.FirmwareUpdate.States
             BootState bootState = BootLoaderCommunication.GetBootState();
             logger.Log(string.Format("Boot state: {0}", bootState));
 
-            if (bootState == BootState.BootCommandOK)
+            if (bootState == BootState.WaitingForNextTelegram)
                 return new BootBaseState(BootLoaderCommunication, FirmwareTelegramGenerator, FirmwareUpdateProgressLogger);
 
              if (bootState == BootState.RepeatLastTelegram || bootState == BootState.ErrorWhileWritingRestartBootMode)
