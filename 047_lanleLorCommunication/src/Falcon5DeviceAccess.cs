@@ -33,7 +33,6 @@ namespace lanleLor.Communication
         private readonly IEventAggregator _eventAggregator;
         private readonly IConnectionsManagerService _connectionsManagerService;
         private Bus _bus;
-        private Bus _groupBus;
         private Cyteza.Falcon.ManufacturerSdk.Device _device;
         private string _address;
 
@@ -255,18 +254,12 @@ namespace lanleLor.Communication
             });
         }
 
-        /// <summary>The local interface address group telegrams are routed from (a setting of the host).</summary>
-        public static string GroupRoutingLocalAddress { get; set; } = "10.3.102.149";
-
         public void WriteGroupValue(GroupAddress groupAddress, byte[] value)
         {
-            if (_groupBus == null)
+            lock (ConnectionLock)
             {
-                var parameters = new CytezaIpRoutingConnectorParameters("224.0.23.12", new IndividualAddress("15.11.0"), GroupRoutingLocalAddress);
-                _groupBus = new Bus(parameters);
-                _groupBus.Connect();
+                _bus.WriteValue(groupAddress, new Cyteza.Bus.Common.GroupValues.GroupValue(value), Cyteza.Bus.Common.Priority.Low);
             }
-            _groupBus.WriteValue(groupAddress, new Cyteza.Bus.Common.GroupValues.GroupValue(value), Cyteza.Bus.Common.Priority.Low);
         }
 
         public bool WriteManufacturerToIpDevice(IPAddress addressOfIpDevice,

@@ -67,7 +67,6 @@ namespace DeviceTool.Tests
                 Assert.Equal(new byte[] { 0x00, 0x02 }, memory);
             }
 
-            Falcon5DeviceAccess.GroupRoutingLocalAddress = "127.0.0.1";
             deviceAccess.WriteGroupValue(new GroupAddress("1/2/3"), new byte[] { 1 });
             Assert.Equal(new byte[] { 1 }, SimulatedBus.GroupTelegrams.Single().Value);
 
