@@ -63,6 +63,15 @@ core:dp7 a owl:NamedIndividual, core:Datapoint ; core:readable true ."));
             Assert.Equal(Core + "Datapoint", iri.ToString());
         }
 
+        [Fact]
+        public void SemanticAnnotation_ReadsAnEmptyAnnotationAsNoIris()
+        {
+            var serializer = new SemanticAnnotationSerializer();
+            var annotation = serializer.SerializeHeader() + serializer.Serialize(new global::Cyteza.Kim.Common.Rfc3987.Iri[0]);
+
+            Assert.Empty(serializer.DeserializeIris(serializer.GetHeaderOrDefault(annotation), annotation));
+        }
+
         [Theory]
         [InlineData(1u, false)]
         [InlineData(null, true)]

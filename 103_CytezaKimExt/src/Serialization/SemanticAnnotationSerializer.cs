@@ -185,7 +185,7 @@ namespace Cyteza.Kim.Ext.Serialization
                 var iris = match.Success ? serializedIris.Substring(match.Length) : serializedIris;
                 return
                         iris
-                            .Split(Separator)
+                            .Split(new[] { Separator }, StringSplitOptions.RemoveEmptyEntries)
                             .Select(iri => ExpandPrefixes(iri, versioningHeader.PrefixLookup))
                             .Select(iri => Iris.GetOrAdd(iri.Trim()));
             }
