@@ -93,6 +93,16 @@ core:Y a owl:Class ; rdfs:subClassOf core:X .");
         }
 
         [Fact]
+        public void Parser_ParsesASubPropertyWithTwoSuperProperties()
+        {
+            var parser = Parse(@"
+core:relatesTo a owl:ObjectProperty .
+core:hasSensorPoint a owl:ObjectProperty ; rdfs:subPropertyOf core:hasPoint, core:relatesTo ; rdfs:range core:Point, core:Thing .");
+
+            Assert.Single(parser.ParsedClasses[Class(parser, "Device")].ParsedObjectRestrictions().Single().GetSubProperties(true));
+        }
+
+        [Fact]
         public void Generator_RendersAClassFromTheTemplates()
         {
             var templates = KimClassGenerator.GenerateClassTemplates(SaveOntology(), new[] { Iris.GetOrAdd(Core + "Thing") }, Path.GetTempFileName());

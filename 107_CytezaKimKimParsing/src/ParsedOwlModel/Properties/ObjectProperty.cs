@@ -214,19 +214,21 @@ public partial class ObjectProperty :
         IOWLOntology ontology,
         IOWLReasoner reasoner)
     {
+        // Several named ranges all hold, so the one with the most super classes is taken; of several
+        // direct super properties, each bounds the range, and the first one is followed.
         var mostSpecificRange =
             ontology.ObjectPropertyRangeAxiomsForProperty(property)
                 .Select(rangeAxiom => rangeAxiom.Range).OfType<IOWLClass>()
-                .SingleOrDefault();
+                .OrderByDescending(range => reasoner.GetSuperClasses(range, false).Count()).FirstOrDefault();
 
-        IOWLObjectProperty? next = reasoner.GetSuperObjectProperties(property, true).SingleOrDefault();
+        IOWLObjectProperty? next = reasoner.GetSuperObjectProperties(property, true).FirstOrDefault();
         while (mostSpecificRange == null && next != null)
         {
             mostSpecificRange = ontology.ObjectPropertyRangeAxiomsForProperty(next).Select(
                 rangeAxiom =>
-                    rangeAxiom.Range).OfType<IOWLClass>().SingleOrDefault();
+                    rangeAxiom.Range).OfType<IOWLClass>().OrderByDescending(range => reasoner.GetSuperClasses(range, false).Count()).FirstOrDefault();
 
-            next = reasoner.GetSuperObjectProperties(next, true).SingleOrDefault();
+            next = reasoner.GetSuperObjectProperties(next, true).FirstOrDefault();
         }
 
         if (mostSpecificRange == null)
