@@ -66,6 +66,31 @@ namespace Catalogue.Tests
         }
 
         [Fact]
+        public void ProductDownloadCutOffByTheServerFails()
+        {
+            var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var buffer = new byte[4096];
+                    stream.Read(buffer, 0, buffer.Length);
+                    var cutOff = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\na\r\n0123456789\r\n");
+                    stream.Write(cutOff, 0, cutOff.Length);
+                    client.Client.Shutdown(System.Net.Sockets.SocketShutdown.Send);
+                    while (stream.Read(buffer, 0, buffer.Length) > 0) { }
+                }
+            }) { IsBackground = true }.Start();
+
+            var downloader = new Downloader(new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/"));
+
+            Assert.Throws<OnlineCatalogServerError>(() => downloader.DownloadProduct(new[] { "E1" }, new[] { "en-US" }, new FileInfo(Path.GetTempFileName())));
+            listener.Stop();
+        }
+
+        [Fact]
         public void MergeJoinsEntriesAndSectionsAndRejectsDuplicateEntries()
         {
             var merged = Index("S1", "E1").Merge(Index("S1", "E2")).Merge(Index("S2", "E3"));

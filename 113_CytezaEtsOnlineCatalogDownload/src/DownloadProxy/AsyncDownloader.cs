@@ -2,7 +2,7 @@
  * Copies a web stream into an output stream asynchronously in 64 KiB chunks. Each completed read
  * writes its chunk, reports the running byte total and starts the next read, so only one read is
  * ever in flight. At end of stream, or on any exception, both streams are closed and the event is
- * set. The event is the only completion signal and does not say whether the copy succeeded.
+ * set. Once it is set, Error holds the exception that ended the copy, or null if it succeeded.
  */
 using System;
 using System.IO;
@@ -22,6 +22,8 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
         /// another, it is never updated from two callbacks at once.
         /// </summary>
         private long _counter;
+
+        public Exception Error { get; private set; }
 
         public AsyncDownloader(Stream webStream, Stream outStream, ManualResetEvent wait, Action<long> progress)
         {
@@ -63,10 +65,11 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 _progress(_counter);
                 _webStream.BeginRead(_bytes, 0, _bytes.Length,  ReadChunk, null);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
                 // An exception in a callback ends the copy the same way as end of stream and is
-                // not passed on.
+                // kept in Error for the waiting caller.
+                Error = exception;
                 EndIt();
             }
         }

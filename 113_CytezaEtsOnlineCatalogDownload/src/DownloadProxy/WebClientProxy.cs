@@ -162,7 +162,8 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
 
         /// <summary>
         /// Synchronous POST download that lets the caller reject the response by its ContentLength
-        /// before any body is read. The copy to the file is handed to AsyncDownloader.
+        /// before any body is read. The copy to the file is handed to AsyncDownloader and waited
+        /// for, and an exception that ended it is thrown here.
         /// </summary>
         public void DownloadFileWithPost(string uri, string file, string postData, Predicate<long> predicateContinueBasedOnContentLength, Action<long> progress)
         {
@@ -193,6 +194,9 @@ namespace Cyteza.Ets.OnlineCatalog.Download.DownloadProxy
                 var waitForCompletionEvent = new ManualResetEvent(false);
                 var asyncDownloader = new AsyncDownloader(responseStream, fileStream, waitForCompletionEvent, progress);
                 asyncDownloader.Start();
+                waitForCompletionEvent.WaitOne();
+                if (asyncDownloader.Error != null)
+                    throw asyncDownloader.Error;
             }
             catch (WebException exception)
             {
